@@ -1,0 +1,42 @@
+using Ralvario.Infrastructure.Common.DDD;
+using Ralvario.Quokka.Employee.Service.Domain.Enums;
+
+namespace Ralvario.Quokka.Employee.Service.Domain.Entity
+{
+    /// <summary>
+    /// One clock-in/out or break period per row, open until LogoutTime is set.
+    /// </summary>
+    [TableName("Attendance")]
+    public class Attendance : AbstractBuzIdEntity
+    {
+        public int IDNo { get; set; }
+        public string StaffName { get; set; }
+        public DateTime LoginTime { get; set; }
+        public DateTime? LogoutTime { get; set; } 
+        public string StaffCode { get; set; }
+        public AttendanceTypeEnum Type{ get; set; }
+        /// <summary>
+        /// Links this period to a timesheet by its business id.
+        /// </summary>
+        public long TimeSheetBuzId { get; set; }
+
+        /// <summary>
+        /// Derives the last event of this period: an open period reports its start event, a closed
+        /// one of any kind reports ClockOut.
+        /// </summary>
+        public AttendanceDetailTypeEnum GetAttendanceDetailType()
+        {
+            // LoginTime is a non-nullable DateTime, so the null test is always true; only
+            // LogoutTime decides open versus closed.
+            if (Type == AttendanceTypeEnum.ClockInAndOut && LoginTime != null && !LogoutTime.HasValue)
+                return AttendanceDetailTypeEnum.ClockIn;
+            if (AttendanceTypeEnum.MealBreak == Type && LoginTime != null && !LogoutTime.HasValue)
+                return AttendanceDetailTypeEnum.StartMealBreak;
+            if (AttendanceTypeEnum.RestBreak == Type && LoginTime != null && !LogoutTime.HasValue)
+                return AttendanceDetailTypeEnum.StartRestBreak;
+            // Closed meal and rest breaks also land here, so the result never is EndMealBreak or
+            // EndRestBreak.
+            return AttendanceDetailTypeEnum.ClockOut;
+        }
+    }
+}

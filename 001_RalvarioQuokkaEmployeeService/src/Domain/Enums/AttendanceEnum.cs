@@ -1,0 +1,19 @@
+namespace Ralvario.Quokka.Employee.Service.Domain.Enums
+{
+    public enum AttendanceDetailTypeEnum
+    {
+        ClockIn = 1,
+        ClockOut = 2,
+        StartMealBreak = 3,
+        EndMealBreak = 4,
+        StartRestBreak = 5,
+        EndRestBreak = 6
+    }
+
+    public enum AttendanceTypeEnum
+    {
+        ClockInAndOut = 0,
+        MealBreak = 1,
+        RestBreak = 2
+    }
+}

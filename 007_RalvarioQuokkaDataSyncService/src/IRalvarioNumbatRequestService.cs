@@ -1,0 +1,6 @@
+namespace Ralvario.Quokka.DataSync.Service
+{
+    public class IRalvarioNumbatRequestService
+    {
+    }
+}

@@ -1,0 +1,12 @@
+namespace Ralvario.Quokka.Crm.Service.Dommain.Dtos
+{
+    /// <summary>
+    /// Points earned per income amount for one member grade.
+    /// </summary>
+    public class RewardRuleResp
+    {
+        public string GradeCode { get; set; }
+        public decimal IncomeAmount { get; set; }
+        public decimal RewardPoint { get; set; }
+    }
+}

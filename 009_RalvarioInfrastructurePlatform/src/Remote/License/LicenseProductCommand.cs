@@ -1,0 +1,9 @@
+using System;
+
+namespace Ralvario.Infrastructure.Platform.Remote.License
+{
+    public class LicenseProductCommand
+    {
+        public String productCode { get; set; }
+    }
+}

@@ -1,0 +1,23 @@
+namespace Ralvario.Kangaroo.Sync.Service.Domain.Enums
+{
+    /// <summary>
+    /// ParamType groups parameters for ListByParamType. None is used for internal defaults.
+    /// </summary>
+    public enum SysParamTypeEnum
+    {
+        /// <summary>
+        /// 无类型
+        /// </summary>
+        None = 0,
+
+        /// <summary>
+        /// 出品组容错
+        /// </summary>
+        Course = 1,
+
+        /// <summary>
+        /// RoyalPay参数
+        /// </summary>
+        RoyalPay = 2
+    }
+}

@@ -1,0 +1,45 @@
+namespace Ralvario.Kangaroo.Sync.Service.Domain.Enums
+{
+    /// <summary>
+    /// 资源类型
+    /// </summary>
+    public enum TrackingResourceTypeEnum
+    {
+        /// <summary>
+        /// 打印机
+        /// </summary>
+        PRINTER = 0,
+        /// <summary>
+        /// POS
+        /// </summary>
+        POSPAD = 1,
+        /// <summary>
+        /// KDS
+        /// </summary>
+        KDSPAD = 2,
+        /// <summary>
+        /// 硬盘可用空间
+        /// </summary>
+        HARD_DISK_FREE_SPACE = 3,
+        /// <summary>
+        /// 数据库文件
+        /// </summary>
+        DATABASE_FILE = 4,
+        /// <summary>
+        /// CPU
+        /// </summary>
+        CPU = 5,
+        /// <summary>
+        /// 内存
+        /// </summary>
+        MEMORY = 6,
+        /// <summary>
+        /// 本地服务器
+        /// </summary>
+        LOCALSERVER = 7,
+        /// <summary>
+        /// ADS
+        /// </summary>
+        ADSPAD = 8
+    }
+}

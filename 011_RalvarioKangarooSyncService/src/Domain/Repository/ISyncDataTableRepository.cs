@@ -1,0 +1,17 @@
+using Ralvario.Kangaroo.Sync.Service.Domain.Entity;
+using Ralvario.Infrastructure.Common.DDD;
+
+
+namespace Ralvario.Kangaroo.Sync.Service.Domain.Repository
+{
+    /// <summary>
+    /// 初始化同步表仓储
+    /// </summary>
+    public interface ISyncDataTableRepository: IBaseRepository<SyncDataTable>
+    {
+        /// <summary>
+        /// 清空初始同步状态
+        /// </summary>
+        void clearData();
+    }
+}

@@ -1,0 +1,70 @@
+using System.Collections.Generic;
+using System.Linq;
+
+namespace Ralvario.Quokka.Data.Repository.Migration.V01_00;
+
+
+
+/// <summary>
+/// Upgrade step that rewrites the OrderH sync trigger once, guarded by a sysparameter marker row so
+/// a rerun leaves the trigger alone.
+/// </summary>
+public class SqlMigrationV01_00_16_Reservation : ISqlMigration
+{
+    public decimal GetCurrentVersion()
+    {
+        // Version 100.1611 sorts after 100.16 and before 100.17, so it runs between those steps.
+        return 100.1611M;
+    }
+    public IList<string> GetSqlServerSql()
+    {
+        return new List<string>() { InitialSql() };
+    }
+
+    private string  InitialSql()
+    {
+        // ALTER TRIGGER must be the first statement in its batch, so it runs through EXEC; quotes
+        // inside are doubled for that string. The trigger reads one row from inserted, so a
+        // multi-row insert or update queues only one order.
+        return @"
+IF NOT EXISTS ( SELECT TOP 1 1 FROM sysparameter WHERE ParamCode='tr_orderh_online_data_trigger_modify' and ParamType=0 ) 
+	BEGIN 
+	insert into sysparameter(ParamCode,ParamValue,ParamValueEx,ParamType,Notes)
+		values('tr_orderh_online_data_trigger_modify','false','',0,'')
+	EXEC('
+ALTER TRIGGER [dbo].[tr_orderh_online_data_trigger]
+ON [dbo].[OrderH]
+                    FOR INSERT,UPDATE
+                    AS
+                    IF @@ROWCOUNT = 0
+                        RETURN
+
+                    SET NOCOUNT ON 
+	                    DECLARE 
+	                    @insertId nvarchar(32),
+	                    @table_name nvarchar(100),
+	                    @InsertOnlineOrderId nvarchar(20),
+	                    @bookNo nvarchar(100)
+	                    
+	                    set @table_name=''OrderH''
+	                    
+	                    SELECT @insertId=OrderNo,@bookNo=BookingNo FROM inserted
+	                    SELECT @InsertOnlineOrderId=OnlineOrderId from OnlineOrderReceiver where orderno=@insertId
+	                    
+		IF @insertId is not null and @insertId != '''' and @InsertOnlineOrderId is not null and @InsertOnlineOrderId != ''''
+		BEGIN
+			INSERT INTO dbo.SyncChangeDataTable(TableName, TableBusNo, BusType, Status, OptionType, ExtensionJson, CreateAt) 
+			SELECT @table_name, @insertId,2,0,''UPDATE'', '''', GETDATE()
+		END
+		IF @insertId is not null and @insertId != '''' and @bookNo is not null and @bookNo != '''' and @bookNo != ''NULL''
+
+		BEGIN
+			INSERT INTO dbo.SyncChangeDataTable(TableName, TableBusNo, BusType, Status, OptionType, ExtensionJson, CreateAt) 
+			SELECT @table_name, @insertId,1,0,''UPDATE'', '''', GETDATE()
+		END')
+END;
+";
+    }
+
+
+}

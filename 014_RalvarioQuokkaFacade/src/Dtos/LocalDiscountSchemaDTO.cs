@@ -1,0 +1,50 @@
+using System;
+using Newtonsoft.Json;
+using Ralvario.Quokka.Data.Service.Domain.Enums;
+
+namespace Ralvario.Quokka.Facade.Dtos
+{
+    /// <summary>
+    /// Local twin of DiscountSchemaDTO. The only difference is the converter on CreateAt, which
+    /// writes "yyyy-MM-dd HH:mm:ss" instead of the default ISO form.
+    /// </summary>
+    public class LocalDiscountSchemaDTO
+    {
+
+        /// <summary>
+        /// 优惠方案编号
+        /// </summary>
+		public string SchemaCode { get; set; }
+
+        /// <summary>
+        /// 优惠方案名称
+        /// </summary>
+		public string SchemaName { get; set; }
+
+        /// <summary>
+        /// 优惠比例
+        /// </summary>
+		public decimal Rate { get; set; }
+
+        /// <summary>
+        /// 优惠类型
+        /// </summary>
+		public DiscountSchemaKindEnum Kind { get; set; }
+
+        /// <summary>
+        /// 是否启用
+        /// </summary>
+		public bool Active { get; set; }
+
+        /// <summary>
+        /// 创建者
+        /// </summary>
+		public string CreateBy { get; set; }
+
+        /// <summary>
+        /// 创建时间
+        /// </summary>
+		[JsonConverter(typeof(CustomIsoDateTimeConverter))]
+        public DateTime CreateAt { get; set; }
+    }
+}

@@ -1,0 +1,25 @@
+using System.Collections.Generic;
+using Ralvario.Infrastructure.Common.Utilities;
+using Ralvario.Quokka.Common.Config;
+using Ralvario.Quokka.Data.Service.Config;
+using Ralvario.Quokka.Data.Service.Utilities;
+using Ralvario.Quokka.Facade.Print.Common;
+using Ralvario.Quokka.Hardware.Commands;
+using Ralvario.Quokka.Hardware.Contract.Printers;
+using Ralvario.Quokka.Order.Service.Application;
+using Ralvario.Quokka.Order.Service.Config;
+using Ralvario.Quokka.Order.Service.Domain.Entity;
+
+namespace Ralvario.Quokka.Facade.Print.CrmDeposit
+{
+    /// <summary>
+    /// print crm deposit
+    /// </summary>
+    public class DepositPrintOutData
+    {
+        /// <summary>
+        /// crm deposit records 
+        /// </summary>
+        public IEnumerable<Deposit> Deposits { get; set; }
+    }
+}

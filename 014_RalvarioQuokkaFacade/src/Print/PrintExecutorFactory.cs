@@ -1,0 +1,79 @@
+using Ninject;
+using System.Collections.Generic;
+using Ralvario.Infrastructure.Common.Utilities;
+using Ralvario.Quokka.Data.Service.Domain.Enums;
+using Ralvario.Quokka.Facade.Print.Bill;
+using Ralvario.Quokka.Facade.Print.CashOut;
+using Ralvario.Quokka.Facade.Print.CheckList;
+using Ralvario.Quokka.Facade.Print.CrmDeposit;
+using Ralvario.Quokka.Facade.Print.DailyReport;
+using Ralvario.Quokka.Facade.Print.Declaration;
+using Ralvario.Quokka.Facade.Print.GoWithMessage;
+using Ralvario.Quokka.Facade.Print.Invoice;
+using Ralvario.Quokka.Facade.Print.JobList;
+using Ralvario.Quokka.Facade.Print.KdsDone;
+using Ralvario.Quokka.Facade.Print.ParkingVoucher;
+using Ralvario.Quokka.Facade.Print.Pickup;
+using Ralvario.Quokka.Facade.Print.Taking;
+using Ralvario.Quokka.Facade.Print.Test;
+using Ralvario.Quokka.Facade.Print.Text;
+
+namespace Ralvario.Quokka.Facade.Print
+{
+    /// <summary>
+    /// Maps each print job kind to one executor, resolved from the container the first time any job
+    /// is printed and kept for the life of the process.
+    /// </summary>
+    public class PrintExecutorFactory
+    {
+        /// <summary>
+        /// Null until the first call to Factory; each executor in it is shared by every later print
+        /// job.
+        /// </summary>
+        static Dictionary<PrintJobKindEnum, IPrintExecutor> executorMap = null;
+
+        static object _lock = new object();
+        private static void Init()
+        {
+            executorMap = new Dictionary<PrintJobKindEnum, IPrintExecutor>();
+            // Each kind may be added only once, because Dictionary.Add throws ArgumentException on
+            // a duplicate key. One executor type may serve several kinds, as with
+            // JobListPrintExecutor and PrintTextPrintExecutor.
+            executorMap.Add(PrintJobKindEnum.接龙, StaticUtility.Kernel.Get<JobListPrintExecutor>());
+            executorMap.Add(PrintJobKindEnum.小票, StaticUtility.Kernel.Get<BillPrintExecutor>());
+            executorMap.Add(PrintJobKindEnum.发票, StaticUtility.Kernel.Get<InvoicePrintExecutor>());
+            executorMap.Add(PrintJobKindEnum.盘点, StaticUtility.Kernel.Get<CheckListPrintExecutor>());
+            executorMap.Add(PrintJobKindEnum.取餐单, StaticUtility.Kernel.Get<PickupPrintExecutor>());
+            executorMap.Add(PrintJobKindEnum.外卖订单, StaticUtility.Kernel.Get<GoWithMessageExecutor>());
+            executorMap.Add(PrintJobKindEnum.停车券码, StaticUtility.Kernel.Get<ParkingVoucherPrintExecutor>());
+            executorMap.Add(PrintJobKindEnum.打开钱箱, StaticUtility.Kernel.Get<OpenDrawerPrintExecutor>());
+            executorMap.Add(PrintJobKindEnum.付款凭条, StaticUtility.Kernel.Get<PayOutPrintExecutor>());
+            executorMap.Add(PrintJobKindEnum.预包装券码, StaticUtility.Kernel.Get<GiftCardPaymentPrintExecutor>());
+            executorMap.Add(PrintJobKindEnum.最大列表, StaticUtility.Kernel.Get<PrintTextPrintExecutor>());
+            executorMap.Add(PrintJobKindEnum.CommonText, StaticUtility.Kernel.Get<PrintTextPrintExecutor>());
+            executorMap.Add(PrintJobKindEnum.Test, StaticUtility.Kernel.Get<PrintTestPrintExecutor>());
+            executorMap.Add(PrintJobKindEnum.CrmDeposit, StaticUtility.Kernel.Get<PrintCrmDepositExecutor>());
+            executorMap.Add(PrintJobKindEnum.KDSDone, StaticUtility.Kernel.Get<KdsPrintExecutor>());
+            executorMap.Add(PrintJobKindEnum.日结报表, StaticUtility.Kernel.Get<DeclarationPrintExecutor>());
+            executorMap.Add(PrintJobKindEnum.CashFloat, StaticUtility.Kernel.Get<CashFloatPrintExecutor>());
+            executorMap.Add(PrintJobKindEnum.营业报表, StaticUtility.Kernel.Get<DailyReportExecutor>());
+            executorMap.Add(PrintJobKindEnum.最终账目列表, StaticUtility.Kernel.Get<JobListPrintExecutor>());
+            executorMap.Add(PrintJobKindEnum.加减现金详情, StaticUtility.Kernel.Get<TakingDetailPrintExecutor>());
+        }
+
+        public static IPrintExecutor Factory(PrintJobKindEnum printType)
+        {
+            // The lock keeps two first callers from both running Init and building two maps.
+            lock (_lock)
+            {
+                if (executorMap == null)
+                {
+                    Init();
+                }
+            }
+            // A kind with no entry in Init throws KeyNotFoundException here, so every kind that
+            // can be printed needs a line in Init.
+            return executorMap[printType];
+        }
+    }
+}

@@ -1,0 +1,17 @@
+using System.Collections.Generic;
+using Ralvario.Quokka.Order.Service.Domain.Enums;
+using Ralvario.Quokka.Product.Services.Dtos;
+
+namespace Ralvario.Quokka.Facade.Request
+{
+    /// <summary>
+    /// Internal class: only code in this assembly can use it.
+    /// </summary>
+    class OCConfigReq
+    {
+        public string OrderNo { get; set; }
+        public List<OCApproveItem> items { get; set; }
+    }
+
+    
+}

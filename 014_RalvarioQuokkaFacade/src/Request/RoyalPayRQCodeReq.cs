@@ -1,0 +1,10 @@
+namespace Ralvario.Quokka.Facade.Request
+{
+    /// <summary>
+    /// Asks for a payment QR code for an order.
+    /// </summary>
+    public class RoyalPayRQCodeReq
+    {
+        public string OrderNo { get; set; }
+    }
+}

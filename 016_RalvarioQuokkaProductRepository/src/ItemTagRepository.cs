@@ -1,0 +1,31 @@
+using System.Collections.Generic;
+using Ralvario.Infrastructure.Common.DDD;
+using Ralvario.Quokka.Product.Service.Domain.Entity;
+using Ralvario.Quokka.Product.Service.Domain.Repository;
+using Dapper;
+
+namespace Ralvario.Quokka.Product.Repository
+{
+    /// <summary>
+    /// Holds item tags with two descriptions and a colour.
+    /// </summary>
+    public class ItemTagRepository:BaseRepository<ItemTag>,IItemTagRepository
+    {
+        public override string[] ListColumns()
+        {
+            return new string[] { "Code","Description1", "Description2","Color"};
+        }
+
+        public IEnumerable<ItemTag> ListByCodes(List<string> codes)
+        {
+            using (var context = GetDbConnection())
+            {
+                // This query has no merchant filter, so tags with the same code from any merchant
+                // can come back.
+                var sql = $"select {GetColumns()} from {GetTableName()} where Code in @codes";
+
+                return context.Query<ItemTag>(sql,new { codes = codes});
+            }
+        }
+    }
+}

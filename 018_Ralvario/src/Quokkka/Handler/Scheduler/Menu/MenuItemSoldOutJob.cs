@@ -1,0 +1,40 @@
+using Ninject;
+using Quartz;
+using Ralvario.Infrastructure.Common.Utilities;
+using Ralvario.Quokka.Facade.MenuSync;
+
+namespace Ralvario.Quokkka.Handler.Scheduler.Menu
+{
+    /// <summary>
+    /// Quartz skips overlapping runs. The static lock object is one monitor shared by every
+    /// instance of this job.
+    /// </summary>
+    [DisallowConcurrentExecution]
+    public class MenuItemSoldOutJob : AbstractJob
+    {
+        public static JobRunModelEnum JobRunModel = JobRunModelEnum.LocalFirst;
+        private static readonly object _lockObj = new object();
+
+        public override void DoExecute(CancellationToken cancellationToken)
+        {
+            // Uses the same facade as the sold-out check and stock jobs, but each job has its own
+            // lock.
+            StaticUtility.Kernel.Get<MenuSyncDealFacade>().SyncMenuItemSoldOut();
+        }
+
+        public override object GetLockObject()
+        {
+            return _lockObj;
+        }
+
+        public override JobRunModelEnum GetJobRunModel()
+        {
+            return JobRunModel;
+        }
+
+        public override string GetRelateProductCode()
+        {
+            return "ralvario-pos";
+        }
+    }
+}

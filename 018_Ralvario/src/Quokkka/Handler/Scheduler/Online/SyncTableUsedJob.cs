@@ -1,0 +1,39 @@
+using Ninject;
+using Quartz;
+using Ralvario.Infrastructure.Common.Utilities;
+using Ralvario.Quokka.Facade.OnlineOrder;
+
+namespace Ralvario.Quokkka.Handler.Scheduler.Online
+{
+    /// <summary>
+    /// Quartz skips overlapping runs. The static lock object is one monitor shared by every
+    /// instance of this job.
+    /// </summary>
+    [DisallowConcurrentExecution]
+    public class SyncTableUsedJob : AbstractJob
+    {
+        public static JobRunModelEnum JobRunModel = JobRunModelEnum.LocalFirst;
+        private static readonly object _lockObj = new object();
+
+        public override void DoExecute(CancellationToken cancellationToken)
+        {
+            // One facade call per run, resolved from the kernel each time.
+            StaticUtility.Kernel.Get<OnlineOrderFacade>().SyncOnlineTableUsed();
+        }
+
+        public override object GetLockObject()
+        {
+            return _lockObj;
+        }
+
+        public override JobRunModelEnum GetJobRunModel()
+        {
+            return JobRunModel;
+        }
+
+        public override string GetRelateProductCode()
+        {
+            return "ralvario-pos";
+        }
+    }
+}

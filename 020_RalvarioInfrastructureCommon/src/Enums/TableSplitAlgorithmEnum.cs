@@ -1,0 +1,16 @@
+namespace Ralvario.Infrastructure.Common.Enums
+{
+    /// <summary>
+    /// Hash32's numeric value equals its maximum table count, 32.
+    /// </summary>
+    public enum TableSplitAlgorithmEnum
+    {
+        None = 0,
+
+        /// <summary>
+        /// 采用hash进行分表，最大分表数为32
+        /// </summary>
+        Hash32 = 32
+    }
+
+}

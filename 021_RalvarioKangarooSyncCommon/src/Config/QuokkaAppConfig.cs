@@ -1,0 +1,7 @@
+namespace Ralvario.Kangaroo.Sync.Common.Config
+{
+    public class QuokkaAppConfig
+    {
+        public string HttplistenPrefixes { get; set; }
+    }
+}

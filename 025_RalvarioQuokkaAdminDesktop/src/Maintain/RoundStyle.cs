@@ -1,0 +1,6 @@
+namespace Ralvario.Quokka.Admin.Desktop.Maintain
+{
+  class RoundStyle
+  {
+  }
+}

@@ -1,0 +1,13 @@
+using Ralvario.Infrastructure.Common.DDD;
+using Ralvario.Quokka.Data.Service.Domain.Entity;
+using Ralvario.Quokka.Data.Service.Domain.Repository;
+
+namespace Ralvario.Quokka.Data.Service.Application.Impl
+{
+    /// <summary>
+    /// Discount scheme service; everything is inherited from the base service.
+    /// </summary>
+    public class DiscountSchemaService : BaseService<DiscountSchema, IDiscountSchemaRepository>, IDiscountSchemaService
+    {
+    }
+}

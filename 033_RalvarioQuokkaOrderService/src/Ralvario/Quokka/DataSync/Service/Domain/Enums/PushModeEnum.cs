@@ -1,0 +1,23 @@
+namespace Ralvario.Quokka.DataSync.Service.Domain.Enums
+{
+    /// <summary>
+    /// 推送方法
+    /// </summary>
+    public enum PushModeEnum
+    {
+        /// <summary>
+        /// 按订单推送
+        /// </summary>
+        ByOrder = 1,
+
+        /// <summary>
+        /// 按日推送
+        /// </summary>
+        Daily = 2,
+
+        /// <summary>
+        /// 按日进行使用类目汇总后推送
+        /// </summary>
+        DailyCategory = 3
+    }
+}

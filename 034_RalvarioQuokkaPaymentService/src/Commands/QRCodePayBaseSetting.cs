@@ -1,0 +1,9 @@
+namespace Ralvario.Quokka.Payment.Service.Commands
+{
+    /// <summary>
+    /// 扫码交易调用
+    /// </summary>
+    public class QRCodePayBaseSetting
+    {
+    }
+}
