@@ -14,7 +14,7 @@ namespace Ralvario.Infrastructure.Common.Config
     /// </summary>
     public class AppSetting 
     {
-        public DatabaseTypeEnum DatabaseType { get; set; } = DatabaseTypeEnum.MsSql;
+        public DatabaseTypeEnum DatabaseType { get; set; } = DatabaseTypeEnum.SqlServer;
 
         public string ConnectionString { get; set; }
         public string EncryptConnectionString { get; set; }

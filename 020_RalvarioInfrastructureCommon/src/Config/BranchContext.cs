@@ -100,7 +100,7 @@ namespace Ralvario.Infrastructure.Common.Config
 
         public string BranchZoneId { get; set; }
 
-        public SysDeployModelEnum SysDeployModel { get; set; } = SysDeployModelEnum.Restaurant;
+        public SysDeployModelEnum SysDeployModel { get; set; } = SysDeployModelEnum.LocalServerNormal;
 
         public bool EnableServer { get; set; } = false;
 

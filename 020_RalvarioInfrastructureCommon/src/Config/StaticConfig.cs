@@ -33,7 +33,7 @@ namespace Ralvario.Infrastructure.Common.Config
         {
             // A database type other than the three handled here gives null.
             IDbConnection cn = null;
-            if (dbType == DatabaseTypeEnum.MsSql)
+            if (dbType == DatabaseTypeEnum.SqlServer)
             {
                 cn = new SqlConnection(conString);
             }

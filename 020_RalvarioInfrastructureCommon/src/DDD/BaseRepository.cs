@@ -4,6 +4,7 @@ using System.Data;
 using System.Linq;
 using Dapper;
 using Ralvario.Infrastructure.Common.Config;
+using DatabaseType = Ralvario.Infrastructure.Common.Enums.DatabaseTypeEnum;
 
 namespace Ralvario.Infrastructure.Common.DDD
 {

@@ -9,7 +9,6 @@ using System.Linq.Expressions;
 using Newtonsoft.Json;
 using Ninject;
 using Ralvario.Infrastructure.Common.Bus;
-using Ralvario.Infrastructure.Common.DTO;
 using Ralvario.Infrastructure.Common.Utilities;
 using System.Data;
 using NodaTime;

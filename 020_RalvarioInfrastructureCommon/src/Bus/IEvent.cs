@@ -1,0 +1,9 @@
+namespace Ralvario.Infrastructure.Common.Bus
+{
+    /// <summary>
+    /// Marker of an event that an IEventHandler handles.
+    /// </summary>
+    public interface IEvent
+    {
+    }
+}

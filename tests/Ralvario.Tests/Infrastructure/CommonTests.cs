@@ -1,0 +1,120 @@
+using System.Collections.Generic;
+using System.Data.SqlClient;
+using MySql.Data.MySqlClient;
+using Newtonsoft.Json;
+using Ralvario.Infrastructure.Common;
+using Ralvario.Infrastructure.Common.Config;
+using Ralvario.Infrastructure.Common.DDD;
+using Ralvario.Infrastructure.Common.Entities;
+using Ralvario.Infrastructure.Common.Enums;
+using Ralvario.Infrastructure.Common.Helper;
+using Xunit;
+
+namespace Ralvario.Tests.Infrastructure
+{
+    [TableName("Dish")]
+    public class Dish : AbstractBuzIdEntity
+    {
+        public string Name { get; set; }
+        public decimal Price { get; set; }
+    }
+
+    public class DishRepository : BaseRepository<Dish>
+    {
+        public override string[] ListColumns() => new[] { "BuzId", "Name", "Price" };
+    }
+
+    public class CommonTests
+    {
+        static CommonTests()
+        {
+            TestDb.Exec("CREATE TABLE IF NOT EXISTS dish(BuzId INTEGER PRIMARY KEY, Name TEXT, Price NUMERIC, TMerchantId TEXT, TBranchId TEXT)");
+        }
+
+        [Fact]
+        public void ConnectionFollowsDatabaseType()
+        {
+            Assert.IsType<SqlConnection>(StaticConfig.GetDbConnection(DatabaseTypeEnum.SqlServer, "Server=.;Database=x"));
+            Assert.IsType<MySqlConnection>(StaticConfig.GetDbConnection(DatabaseTypeEnum.MySql, "Server=localhost;Database=x"));
+            var first = StaticConfig.GetDbConnection(DatabaseTypeEnum.Sqlite, $"Data Source={TestDb.File}");
+            Assert.IsType<HostSqliteConnection>(first);
+            first.Dispose();
+            // Disposing hands the connection back to the pool, which gives it out again.
+            Assert.Same(first, StaticConfig.GetDbConnection(DatabaseTypeEnum.Sqlite, $"Data Source={TestDb.File}"));
+            first.Dispose();
+        }
+
+        [Fact]
+        public void RepositoryAddsReadsUpdatesAndRemoves()
+        {
+            TestDb.Use();
+            RequestContext.SetValue("m1", "b1");
+            var repo = new DishRepository();
+            var dish = new Dish { Name = "Laksa", Price = 12.5m };
+            Assert.True(repo.Add(dish));
+            Assert.NotEqual(0, dish.BuzId);
+
+            dish.Price = 13m;
+            Assert.True(repo.UpdateById(dish, dish.BuzId.ToString()));
+            Assert.Equal(13m, repo.GetById(dish.BuzId).Price);
+
+            Assert.True(repo.RemoveById(dish.BuzId));
+            Assert.Null(repo.GetById(dish.BuzId));
+        }
+
+        [Fact]
+        public void CloudRepositoryKeepsMerchantsApart()
+        {
+            TestDb.Use(DeployTypeEnum.Cloud);
+            var repo = new DishRepository();
+            RequestContext.SetValue("m1", "b1");
+            var dish = new Dish { Name = "Pho", Price = 9m };
+            repo.Add(dish);
+            Assert.NotNull(repo.GetById(dish.BuzId));
+
+            RequestContext.SetValue("m2", "b1");
+            Assert.Null(repo.GetById(dish.BuzId));
+
+            RequestContext.ClearValue();
+            Assert.Throws<System.Exception>(() => repo.GetById(dish.BuzId));
+        }
+
+        [Fact]
+        public void SettingsEncryptTheConnectionString()
+        {
+            var setting = new AppSetting { ConnectionString = "Data Source=pos.db" };
+            setting.EncryptFields();
+            Assert.NotEqual("Data Source=pos.db", setting.EncryptConnectionString);
+
+            var loaded = new AppSetting { EncryptConnectionString = setting.EncryptConnectionString };
+            loaded.DescryptFields();
+            Assert.Equal("Data Source=pos.db", loaded.ConnectionString);
+        }
+
+        [Fact]
+        public void JwtOnlyValidatesWithItsKey()
+        {
+            var token = JwtHelper.CreateJWT(new Dictionary<string, object> { { "aud", "cashier" } }, "key-one");
+            Assert.True(JwtHelper.ValidateJWT(token, "key-one", out var payload, out _));
+            Assert.Contains("cashier", payload);
+            Assert.False(JwtHelper.ValidateJWT(token, "key-two", out payload, out var message));
+            Assert.Equal("", payload);
+            Assert.False(string.IsNullOrEmpty(message));
+        }
+
+        [Fact]
+        public void MessagesComeFromTheResourceFile()
+        {
+            Assert.Equal("Operation succeeded", BooleanResult.Value(true).Message);
+            Assert.Equal("Operation failed", BooleanResult.Value(false).Message);
+        }
+
+        [Fact]
+        public void NumberArraysStayOnOneLine()
+        {
+            var json = JsonHelper.SerializeObject(new { Ids = new[] { 1, 2, 3 } });
+            Assert.Contains("[1,2,3]", json);
+            Assert.Equal(new[] { 1, 2, 3 }, JsonConvert.DeserializeAnonymousType(json, new { Ids = new int[0] }).Ids);
+        }
+    }
+}
