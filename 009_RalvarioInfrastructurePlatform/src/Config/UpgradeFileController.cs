@@ -1,6 +1,7 @@
 using System;
 using System.Diagnostics;
 using System.IO;
+using System.IO.Compression;
 using System.Linq;
 using System.Runtime.InteropServices;
 using Ralvario.Infrastructure.Common.Config;
@@ -158,7 +159,14 @@ namespace Ralvario.Infrastructure.Platform.Config
                 if (File.Exists(zipPath) == false)
                     return false;
 
-               
+                // Files in the zip replace those of the installed version.
+                using (var zip = ZipFile.OpenRead(zipPath))
+                    foreach (var entry in zip.Entries.Where(x => x.Name != ""))
+                    {
+                        var filePath = Path.Combine(targetDirectory, entry.FullName);
+                        Directory.CreateDirectory(Path.GetDirectoryName(filePath));
+                        entry.ExtractToFile(filePath, true);
+                    }
                 File.Delete(zipPath);
                 CopyCommonFiles(targetDirectory);
 

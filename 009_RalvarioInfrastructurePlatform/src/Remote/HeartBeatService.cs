@@ -4,11 +4,9 @@ using Ralvario.Infrastructure.Common.Config;
 using Ralvario.Infrastructure.Common.Entities;
 using Ralvario.Infrastructure.Common.Helper;
 using Ralvario.Infrastructure.Common.LocalConfig;
-using Ralvario.Infrastructure.Common.Plugins.Wmq.Entitys;
 using Ralvario.Infrastructure.Common.Utilities;
 using Ralvario.Infrastructure.Platform.Helper;
 using Ralvario.Infrastructure.Platform.Remote;
-using Ralvario.Infrastructure.Remote;
 using System;
 using System.Collections.Generic;
 

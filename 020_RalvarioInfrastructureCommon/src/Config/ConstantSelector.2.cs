@@ -35,5 +35,6 @@ namespace Ralvario.Infrastructure.Common.Config
         None = 0,
         Merchant = 1,
         Cloud = 2,
+        AllOnline = 3,
     }
 }

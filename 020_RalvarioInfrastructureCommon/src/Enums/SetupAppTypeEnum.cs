@@ -9,6 +9,12 @@ namespace Ralvario.Infrastructure.Common.Enums
 
         NormalExe = 1,
 
-        WinService = 2
+        WinService = 2,
+
+        WINFORM = 3,
+
+        CONSOLE = 4,
+
+        Core = 5
     }
 }

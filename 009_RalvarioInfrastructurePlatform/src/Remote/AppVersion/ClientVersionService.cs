@@ -2,8 +2,6 @@ using System.Collections.Generic;
 using Ralvario.Infrastructure.Common.Config;
 using Ralvario.Infrastructure.Common.Entities;
 using Ralvario.Infrastructure.Common.Helper;
-using Ralvario.Infrastructure.Common.Remote;
-using Ralvario.Infrastructure.Remote;
 
 namespace Ralvario.Infrastructure.Platform.Remote.AppVersion
 {

@@ -1,6 +1,5 @@
 using System;
 using System.Collections.Generic;
-using Ralvario.Infrastructure.Common.Plugins.Wmq.Entitys;
 
 namespace Ralvario.Infrastructure.Platform.Remote.License
 {

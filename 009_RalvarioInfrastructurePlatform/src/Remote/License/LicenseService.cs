@@ -5,7 +5,6 @@ using Ralvario.Infrastructure.Common.Config;
 using Ralvario.Infrastructure.Common.Entities;
 using Ralvario.Infrastructure.Common.Helper;
 using Ralvario.Infrastructure.Common.LocalConfig;
-using Ralvario.Infrastructure.Remote;
 
 namespace Ralvario.Infrastructure.Platform.Remote.License
 {
