@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.Text;
+using Ralvario.Quokka.Hardware.Commands.Base;
 
 namespace Ralvario.Quokka.Hardware.Commands
 {

@@ -7,6 +7,8 @@ using System.Collections.Generic;
 using System.Drawing;
 using System.IO;
 using System.Text;
+using System.Runtime.InteropServices;
+using Ralvario.Quokka.Hardware.Printer;
 
 namespace Ralvario.Quokka.Hardware.Commands
 {
@@ -206,6 +208,22 @@ namespace Ralvario.Quokka.Hardware.Commands
         private static byte[] AddPrintQRCode()
         {
             return new byte[] { 29, 40, 107, 3, 0, 49, 81, 48 };
+        }
+
+        /// <summary>
+        /// GS ( k function 169: error correction level, 48 to 51 for L, M, Q and H.
+        /// </summary>
+        private static byte[] AddSelectErrorCorrectionLevelForQRCode(int level)
+        {
+            return new byte[] { 29, 40, 107, 3, 0, 49, 69, (byte)level };
+        }
+
+        /// <summary>
+        /// GS ( k function 167: module size in dots.
+        /// </summary>
+        private static byte[] AddSelectSizeOfModuleForQRCode(int size)
+        {
+            return new byte[] { 29, 40, 107, 3, 0, 49, 67, (byte)size };
         }
 
 
@@ -425,6 +443,9 @@ namespace Ralvario.Quokka.Hardware.Commands
 
         public static RalvarioBitmapData GetBitmapData(string filePath)
         {
+            // GDI+ runs on Windows only; elsewhere the Skia renderer gives the same dots.
+            if (!RuntimeInformation.IsOSPlatform(OSPlatform.Windows))
+                return EscImageRendererFactory.Create().GetBitmapData(filePath);
             using (var image = (Bitmap)Image.FromFile(filePath))
             {
                 const int thresholdValue = 127; // RGB asc_thre
@@ -542,6 +563,40 @@ namespace Ralvario.Quokka.Hardware.Commands
             writer.Flush();
             return stream.ToArray();
         }
+        /// <summary>
+        /// Writes a rendered symbol in 24-dot rows, as GetCurrencySymbolCmdBytes does, then line
+        /// spacing 30.
+        /// </summary>
+        private static byte[] GetCurrencyRasterBytes(RalvarioBitmapData bitmap)
+        {
+            byte[] widthArray = BitConverter.GetBytes(bitmap.Width);
+            using (var stream = new MemoryStream())
+            using (var writer = new BinaryWriter(stream))
+            {
+                for (int offset = 0; offset < bitmap.Height; offset += 24)
+                {
+                    writer.Write(new byte[] { 0x1B, (byte)'*', 33, widthArray[0], widthArray[1] });
+                    for (int x = 0; x < bitmap.Width; ++x)
+                    {
+                        for (int k = 0; k < 3; ++k)
+                        {
+                            byte slice = 0;
+                            for (int b = 0; b < 8; ++b)
+                            {
+                                int i = ((((offset / 8) + k) * 8) + b) * bitmap.Width + x;
+                                if (i < bitmap.Dots.Length && bitmap.Dots[i])
+                                    slice |= (byte)(1 << (7 - b));
+                            }
+                            writer.Write(slice);
+                        }
+                    }
+                }
+                writer.Write(new byte[] { 0x1B, (byte)'3', 30 });
+                writer.Flush();
+                return stream.ToArray();
+            }
+        }
+
         public static byte[] GetCurrencySymbolCmdBytes(string symbol, int fontSize = 20)
         {
             if (string.IsNullOrEmpty(symbol))
@@ -553,6 +608,12 @@ namespace Ralvario.Quokka.Hardware.Commands
             if (_currencySymbolCache.TryGetValue(cacheKey, out byte[] cachedBytes))
             {
                 return cachedBytes;
+            }
+            if (!RuntimeInformation.IsOSPlatform(OSPlatform.Windows))
+            {
+                var symbolBytes = GetCurrencyRasterBytes(EscImageRendererFactory.Create().RenderCurrencySymbolBitmap(symbol, fontSize));
+                _currencySymbolCache.TryAdd(cacheKey, symbolBytes);
+                return symbolBytes;
             }
 
             using (var fontBitmap = new Bitmap(1, 1))            

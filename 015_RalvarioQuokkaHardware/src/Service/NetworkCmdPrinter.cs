@@ -63,13 +63,13 @@ namespace Ralvario.Quokka.Hardware.Service
                     {
                         return PrintProcessResultEnum.Success;
                     }
-                    return PrintProcessResultEnum.Fail;
+                    return PrintProcessResultEnum.Failed;
                 }
                 else
                 {
                     message = "Connection fail";
                     client.Close();
-                    return PrintProcessResultEnum.Fail;
+                    return PrintProcessResultEnum.Failed;
                 }
 
             }
@@ -77,13 +77,13 @@ namespace Ralvario.Quokka.Hardware.Service
             {
                 message = "Connection fail.";
                 LogHelper.Error(ex.Message, ex);
-                return PrintProcessResultEnum.Fail;
+                return PrintProcessResultEnum.Failed;
             }
             catch (Exception ex)
             {
                 message = ex.Message;
                 LogHelper.Error(ex.Message, ex);
-                return PrintProcessResultEnum.Fail;
+                return PrintProcessResultEnum.Failed;
             }
         }
     }
