@@ -1,5 +1,5 @@
 using Ralvario.Infrastructure.Common.Bus;
-using Ralvario.Quokka.Common.Operate;
+using Ralvario.Quokka.Common;
 
 namespace Ralvario.Quokka.Common.Events
 {

@@ -1,6 +1,5 @@
 using System;
 using System.Runtime.InteropServices;
-using static Ralvario.Infrastructure.Common.Config.SettingsManager;
 using RunEnvironmentTypeEnum = Ralvario.Infrastructure.Common.Config.RunEnvironmentTypeEnum;
 
 namespace Ralvario.Quokka.Common.Utils;
@@ -24,11 +23,11 @@ public class EnvironmentUtils
    */
   public static RunEnvironmentTypeEnum GetPublishEnv()
   {
-    // Both branches end with Property, so this method always returns Property.
-    RunEnvironmentTypeEnum type = RunEnvironmentTypeEnum.Test;
-    if (type == RunEnvironmentTypeEnum.Test)
+    // Both branches end with Production, so this method always returns Production.
+    RunEnvironmentTypeEnum type = RunEnvironmentTypeEnum.QA;
+    if (type == RunEnvironmentTypeEnum.QA)
     {
-      type = RunEnvironmentTypeEnum.Property;
+      type = RunEnvironmentTypeEnum.Production;
     }
     return type;
   }
