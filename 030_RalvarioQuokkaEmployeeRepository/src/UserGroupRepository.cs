@@ -56,7 +56,7 @@ namespace Ralvario.Quokka.Employee.Repository
         {
             // On MySQL each row goes through Add inside a single unit of work. Other databases
             // receive one multi-row INSERT instead.
-            if (StaticConfig.Settings.DatabaseType == DatabaseTypeEnum.MySQL)
+            if (StaticConfig.Settings.DatabaseType == DatabaseTypeEnum.MySql)
             {
                 using (var unitOfWork = new UnitOfWork())
                 {

@@ -198,7 +198,7 @@ namespace Ralvario.Quokka.Hardware.Commands
                     }
                 }
 
-                if (cacheList.Count > 0)
+                if (cacheList.Count > 0 || newList.Count > 0)
                 {
                     newList.AddRange(cacheList);
                     tempList.AddRange(newList);

@@ -58,6 +58,7 @@ namespace Ralvario.Quokka.Employee.Service.Application.Impl
                     }
                     return true;
                 }
+                throw new MessageException(QuokkaMessageType.StaffEndLogStatusIsInvalid);
             }
             else if (attendanceDetailType == AttendanceDetailTypeEnum.StartMealBreak ||
                 attendanceDetailType == AttendanceDetailTypeEnum.StartRestBreak)

@@ -2,6 +2,7 @@ namespace Ralvario.Quokka.Employee.Service.Domain.Enums
 {
     public enum AttendanceDetailTypeEnum
     {
+        Unknown = 0,
         ClockIn = 1,
         ClockOut = 2,
         StartMealBreak = 3,

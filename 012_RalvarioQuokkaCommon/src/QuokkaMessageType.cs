@@ -1,0 +1,15 @@
+namespace Ralvario.Quokka.Common
+{
+    /// <summary>
+    /// Messages the services raise to the caller; each member's name is its key in
+    /// Properties/Resource.resx (see QuokkaMessage).
+    /// </summary>
+    public enum QuokkaMessageType
+    {
+        StaffNameOrPasswordError,
+
+        StaffEndLogStatusIsInvalid,
+
+        TypeNotExist
+    }
+}
