@@ -15,6 +15,11 @@ namespace Ralvario.Quokka.Common.Config
         public static DeployTypeEnum DeployType { get; set; }
 
         /// <summary>
+        /// The "AppSetting" section, bound by the host at start.
+        /// </summary>
+        public static QuokkaAppSetting Settings { get; set; }
+
+        /// <summary>
         /// True on Linux, which includes the Android devices the server runs on.
         /// </summary>
         public static bool IsLinuxPlatform()

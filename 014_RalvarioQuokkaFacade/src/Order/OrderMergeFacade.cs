@@ -23,9 +23,8 @@ using Ralvario.Quokka.Online.Service.Commands;
 using Ralvario.Quokka.Order.Service.Application;
 using Ralvario.Quokka.Data.Service.Application;
 using Ralvario.Quokka.Common;
-using Ralvario.Quokka.Crm.Service.Domain;
+using Ralvario.Quokka.Crm.Service.Dommain;
 using System.Transactions;
-using Ralvario.Quokka.Crm.Service.Domain.Repository;
 
 namespace Ralvario.Quokka.Facade.Order
 {

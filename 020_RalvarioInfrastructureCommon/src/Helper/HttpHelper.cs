@@ -36,7 +36,7 @@ public class HttpHelper<T>
         }
 
 
-        public  RespMessage<T> HTTPGet(String url, object entity, IDictionary<string, string> headerPairs = null)
+        public  RespMessage<T> HTTPGet(String url, object entity = null, IDictionary<string, string> headerPairs = null)
         {
             return HTTPGet(url, entity, null, headerPairs);
         }

@@ -4,8 +4,6 @@ using Ralvario.Quokka.Admin.Facade;
 using Ralvario.Quokka.Common.Enums;
 using Ralvario.Quokka.Crm.Service.Commands;
 using Ralvario.Quokka.Crm.Service.Dommain.Dtos;
-using Ralvario.Quokka.Crm.Service.Dommain.Enums;
-using Ralvario.Quokka.Crm.Service.Dommain.RechargeStrategy;
 using Ralvario.Quokka.Facade;
 using Ralvario.Quokka.Facade.Crm;
 using Ralvario.Quokka.Facade.Dtos;

@@ -8,7 +8,6 @@ using Ralvario.Kangaroo.Sync.Service;
 using Ralvario.Quokka.Admin.Facade;
 using Ralvario.Quokka.Common;
 using Ralvario.Quokka.Common.Enums;
-using Ralvario.Quokka.Crm.Service.Dommain.RechargeStrategy;
 using Ralvario.Quokka.Data.Service.Domain.Enums;
 using Ralvario.Quokka.DataModel;
 using Ralvario.Quokka.DataModel.Data;

@@ -1,0 +1,16 @@
+using Ralvario.Infrastructure.Common.Config;
+
+namespace Ralvario.Quokka.Common.Config
+{
+    /// <summary>
+    /// The server's "AppSetting" section of appsettings.json: the base settings plus the
+    /// addresses of the cloud servers the Quokka services call.
+    /// </summary>
+    public class QuokkaAppSetting : AppSetting
+    {
+        /// <summary>
+        /// Base address of the EFTPOS callback server.
+        /// </summary>
+        public string KiwiServiceUrl { get; set; }
+    }
+}
