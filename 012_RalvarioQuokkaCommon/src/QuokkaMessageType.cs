@@ -10,6 +10,16 @@ namespace Ralvario.Quokka.Common
 
         StaffEndLogStatusIsInvalid,
 
-        TypeNotExist
+        TypeNotExist,
+
+        FParameterIsNull,
+
+        NotFound,
+
+        FMachineNotExist,
+
+        FMachineBindOtherClient,
+
+        FMachineIsDisabled
     }
 }

@@ -156,6 +156,18 @@ namespace Ralvario.Quokka.DataModel.Data
         /// </summary>
         DiscountLimit = 30,
         /// <summary>
+        /// 脚本备份表
+        /// </summary>
+        DBBackup = 31,
+        /// <summary>
+        /// 计量单位
+        /// </summary>
+        MeasureUnit = 32,
+        /// <summary>
+        /// 现金申报
+        /// </summary>
+        CashDeclarationSetting = 33,
+        /// <summary>
         /// 其他
         /// </summary>
         Other = 99

@@ -12,5 +12,15 @@ namespace Ralvario.Quokka.Common.Config
         /// Base address of the EFTPOS callback server.
         /// </summary>
         public string KiwiServiceUrl { get; set; }
+
+        /// <summary>
+        /// Base address of the cloud config, menu and backup server.
+        /// </summary>
+        public string NumbatServiceUrl { get; set; }
+
+        /// <summary>
+        /// Base address of the online order server.
+        /// </summary>
+        public string EagleServiceUrl { get; set; }
     }
 }

@@ -20,6 +20,25 @@ namespace Ralvario.Quokka.Common.Config
         public static QuokkaAppSetting Settings { get; set; }
 
         /// <summary>
+        /// Merchant and branch of this server, from the profile, set by the host at start.
+        /// </summary>
+        public static string MerchantId { get; set; }
+
+        public static string BranchId { get; set; }
+
+        /// <summary>
+        /// Id and serial number of this device in the IoT registry; 0 and null until registered.
+        /// </summary>
+        public static long iotDeviceId { get; set; }
+
+        public static string iotDeviceSerialNumber { get; set; }
+
+        /// <summary>
+        /// Which language column each culture reads, rebuilt from the system parameters.
+        /// </summary>
+        public static LanguageCondSetting LanguageCondSettings { get; set; }
+
+        /// <summary>
         /// True on Linux, which includes the Android devices the server runs on.
         /// </summary>
         public static bool IsLinuxPlatform()

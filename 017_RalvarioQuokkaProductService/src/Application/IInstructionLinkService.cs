@@ -13,6 +13,10 @@ namespace Ralvario.Quokka.Product.Service.Application
         public IList<InstructionLinkGroup> ListMenuInstructionGroups(string itemCode);
         public IEnumerable<InstructionLink> ListMenuInstructionLinks(IEnumerable<string> itemCodes);
         /// <summary>
+        /// Item codes that have at least one instruction link, each listed once.
+        /// </summary>
+        public IEnumerable<string> ListDistinctItemCodesWithInstructionLinks();
+        /// <summary>
         /// Replaces the links of a single group for one item code, leaving the item's other groups
         /// as they are in the signature.
         /// </summary>

@@ -13,7 +13,7 @@ public static class EntityUtils
 	/// Items and properties declared exactly as IEnumerable are skipped. D needs a public
 	/// parameterless constructor; a null source gives default(D).
 	/// </summary>
-	public static D Mapper<S, D>(S s)
+	public static D Mapper<S, D>(this S s)
 	{
 		if (s == null)
 		{
@@ -45,7 +45,7 @@ public static class EntityUtils
 	/// <summary>
 	/// A null source list yields null, not an empty list; null items map to default(D).
 	/// </summary>
-	public static IList<D> MapperList<S, D>(IEnumerable<S> listSource)
+	public static IList<D> MapperList<S, D>(this IEnumerable<S> listSource)
 	{
 		if (listSource == null)
 		{

@@ -25,6 +25,11 @@ namespace Ralvario.Quokka.Product.Service.Application.Impl
             return this.GetRepository().ListMenuInstructionLinks(itemCodes);
         }
 
+        public IEnumerable<string> ListDistinctItemCodesWithInstructionLinks()
+        {
+            return this.GetRepository().ListAll().Select(x => x.ItemCode).Distinct().ToList();
+        }
+
         /// <summary>
         /// Replaces every group and link for the item inside one UnitOfWork. Nothing is saved
         /// unless Complete is reached. listGroups must not be null. A null instructionLinks clears

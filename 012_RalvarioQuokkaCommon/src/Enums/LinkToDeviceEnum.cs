@@ -1,0 +1,12 @@
+namespace Ralvario.Quokka.Common.Enums
+{
+    /// <summary>
+    /// Device or channel a payment method is taken through; stored as an int in
+    /// payment.LinkToDevice, where 0 means none.
+    /// </summary>
+    public enum LinkToDeviceEnum
+    {
+        none = 0,
+        EFTPOS = 1,
+    }
+}

@@ -1,0 +1,12 @@
+using Ralvario.Infrastructure.Common.DDD;
+using Ralvario.Quokka.Product.Service.Domain.Entity;
+
+namespace Ralvario.Quokka.Product.Service.Domain.Repository
+{
+    /// <summary>
+    /// Repository for the sub-menu head of each set item.
+    /// </summary>
+    public interface ISubmenuLinkHeadRepository : IBaseRepository<SubmenuLinkHead>
+    {
+    }
+}
