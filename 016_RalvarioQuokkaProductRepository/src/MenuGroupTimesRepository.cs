@@ -23,9 +23,9 @@ namespace Ralvario.Quokka.Product.Repository
                 // Times are compared as strings, so every value must use the same zero-padded
                 // format. A window with a start later than its end wraps past midnight, for
                 // example 22:00 to 02:00 matches 23:30 and 01:00. The merchant filter is added
-                // after the OR groups, so its placement affects which rows it applies to.
-                var sql = $@"select {GetColumns()} from {GetTableName()} where (StartTime<=@CurrentTime and EndTime>=@CurrentTime) 
-                    or (StartTime > EndTime and(StartTime <= @CurrentTime or EndTime >= @CurrentTime)) {GetMerSqlCon()}";
+                // after the bracketed OR groups, so it applies to both.
+                var sql = $@"select {GetColumns()} from {GetTableName()} where ((StartTime<=@CurrentTime and EndTime>=@CurrentTime) 
+                    or (StartTime > EndTime and(StartTime <= @CurrentTime or EndTime >= @CurrentTime))) {GetMerSqlCon()}";
 
                 return context.Query<MenuGroupTimes>(sql, new { CurrentTime = currentTime});
 

@@ -2,7 +2,6 @@ using System.Linq;
 using Dapper;
 using System.Collections.Generic;
 using System;
-using Ralvario.Infrastructure.Common.DataAccess;
 using Ralvario.Quokka.Product.Service.Domain.Entity;
 using Ralvario.Quokka.Product.Service.Domain.Repository;
 using Ralvario.Infrastructure.Common.DDD;
@@ -274,8 +273,7 @@ namespace Ralvario.Quokka.Product.Repository
         }
 
         /// <summary>
-        /// There is no WHERE before the merchant conditions, so they rely on GetMerSqlCon producing
-        /// text that is valid right after the join.
+        /// WHERE 1=1 lets the merchant conditions filter rows rather than join into the LEFT JOIN.
         /// </summary>
         public IEnumerable<MenuItem> ListAllMenuItems()
         {
@@ -283,7 +281,7 @@ namespace Ralvario.Quokka.Product.Repository
             {
                 return conn.Query<MenuItem>($"select A.*,B.Code as CategoryCode,B.CourseCode from {GetTableName()} A" +
                     $" INNER JOIN categorymenuitem C on C.ItemCode=A.ItemCode" +
-                    $" LEFT JOIN category B ON C.Category=B.Category {GetMerSqlCon("A")} {GetMerSqlCon("B")} {GetMerSqlCon("C")} ORDER BY C.Category,A.MainPosition");
+                    $" LEFT JOIN category B ON C.Category=B.Category WHERE 1=1 {GetMerSqlCon("A")} {GetMerSqlCon("B")} {GetMerSqlCon("C")} ORDER BY C.Category,A.MainPosition");
             }
         }
 
@@ -396,8 +394,8 @@ namespace Ralvario.Quokka.Product.Repository
             using (var conn = GetDbConnection())
             {
                 return conn.Query<MenuItem>($"select {GetColumns("A")},B.Code as CategoryCode,B.CourseCode,C.OrderIndex " +
-                    $"from {GetTableName()} A INNER JOIN (select ItemCode,Category,OrderIndex from categorymenuitem C where Category in @Category" +
-                    $"\r\n GROUP BY ItemCode, Category,OrderIndex {GetMerSqlCon()}) C on C.ItemCode=A.ItemCode " +
+                    $"from {GetTableName()} A INNER JOIN (select ItemCode,Category,OrderIndex from categorymenuitem C where Category in @Category {GetMerSqlCon()}" +
+                    $"\r\n GROUP BY ItemCode, Category,OrderIndex) C on C.ItemCode=A.ItemCode " +
                     $"LEFT JOIN category B ON C.Category=B.Category WHERE 1=1 {GetMerSqlCon("A")} {GetMerSqlCon("B")} ORDER BY B.Category, A.MainPosition",
                     new
                     {
@@ -504,10 +502,9 @@ namespace Ralvario.Quokka.Product.Repository
         {
             using (var conn = GetDbConnection())
             {
-                // The merchant condition is appended after the OR with no brackets, so it binds
-                // only to the stock branch by SQL precedence unless GetMerSqlCon adds its own.
-                return conn.Query<MenuItem>($"SELECT {GetColumns()} FROM {GetTableName()} WHERE SoldOut = 1 OR " +
-                                            $"(StockControl = 1 AND StockQty <= 0) {GetMerSqlCon()}");
+                // Both OR branches are bracketed so the merchant condition applies to each.
+                return conn.Query<MenuItem>($"SELECT {GetColumns()} FROM {GetTableName()} WHERE (SoldOut = 1 OR " +
+                                            $"(StockControl = 1 AND StockQty <= 0)) {GetMerSqlCon()}");
             }
         }
 

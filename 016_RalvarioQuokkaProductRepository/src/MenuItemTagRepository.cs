@@ -1,6 +1,5 @@
 using System.Collections.Generic;
 using Dapper;
-using Ralvario.Infrastructure.Common.DataAccess;
 using Ralvario.Quokka.Product.Service.Domain.Entity;
 using Ralvario.Quokka.Product.Service.Domain.Respository;
 using Ralvario.Infrastructure.Common.DDD;

@@ -1,5 +1,4 @@
 using Dapper;
-using Ralvario.Infrastructure.Common.DataAccess;
 using Ralvario.Quokka.Product.Service.Domain.Entity;
 using Ralvario.Quokka.Product.Service.Domain.Repository;
 using Ralvario.Infrastructure.Common.DDD;
