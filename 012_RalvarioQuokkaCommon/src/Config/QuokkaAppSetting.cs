@@ -22,5 +22,15 @@ namespace Ralvario.Quokka.Common.Config
         /// Base address of the online order server.
         /// </summary>
         public string EagleServiceUrl { get; set; }
+
+        /// <summary>
+        /// Base address of the gateway (merchant login, branch list, reservation token) server.
+        /// </summary>
+        public string GatewayServerUrl { get; set; }
+
+        /// <summary>
+        /// Base address of the RoyalPay QR payment gateway.
+        /// </summary>
+        public string RoyalPayServiceUrl { get; set; }
     }
 }

@@ -36,7 +36,7 @@ using Ralvario.Quokka.Product.Service.Domain.Repository;
 using Ralvario.Quokka.Online.Service.Application;
 using Ralvario.Quokka.Online.Service.Commands;
 using Ralvario.Quokka.Online.Service.Dommain.OnlineOrder;
-using Ralvario.Quokka.Online.Service.Domain.OnlineOrder.Entity;
+using Ralvario.Quokka.Online.Service.Dommain.OnlineOrder.Enums;
 using Ralvario.Quokka.Online.Service.Queries.OnlineOrder;
 using Ralvario.Quokka.Order.Service.Domain.Entity.KDSModule;
 using Ralvario.Quokka.DataSync.Service.Domain.Entity;

@@ -10,7 +10,7 @@ using Ralvario.Quokka.Facade.Request;
 using Ralvario.Quokka.Online.Service.Application;
 using Ralvario.Quokka.Online.Service.Commands;
 using Ralvario.Quokka.Online.Service.Dommain.TableReservation;
-using Ralvario.Quokka.Online.Service.Dtos;
+using Ralvario.Quokka.Online.Service.Dommain;
 using Ralvario.Quokka.Online.Service.Queries;
 using Ralvario.Quokka.Order.Service.Application;
 using Ralvario.Quokka.Order.Service.Domain.Entity;

@@ -149,15 +149,15 @@ namespace Ralvario.Quokka.Online.Service.Application.Impl
             // Unknown rounding types leave the price unchanged, the same as NoRounding.
             switch (type)
             {
-                case RoundingTypeEnum.NoRounding://取消小数
+                case RoundingTypeEnum.NONE://取消小数
                     return price;
-                case RoundingTypeEnum.TenCents://四舍五入到1角
+                case RoundingTypeEnum.TEN_CENT://四舍五入到1角
                     return RoundToNearestTenCents(price);
-                case RoundingTypeEnum.FiveCents://四舍五入到5分
+                case RoundingTypeEnum.FIVE_CENT://四舍五入到5分
                     return RoundToNearestFiveCents(price);
-                case RoundingTypeEnum.FiftyCents://四舍五入到5毛
+                case RoundingTypeEnum.FIFTY_CENT://四舍五入到5毛
                     return RoundToNearestFiftyCents(price);
-                case RoundingTypeEnum.Dollar://四舍五入到元
+                case RoundingTypeEnum.ONE_DOLLAR://四舍五入到元
                     return RoundToNearestDollar(price);
                 default:
                     return price;
@@ -198,18 +198,18 @@ namespace Ralvario.Quokka.Online.Service.Application.Impl
                     {
                         decimal? matchRulePrice = null;
                         // 调整金额
-                        if (branchPriceTableConfigInfo.PriceType == PriceTypeEnum.AdjustAmount)
+                        if (branchPriceTableConfigInfo.PriceType == PriceTypeEnum.Fixed_Price)
                         {
                             // 加价
                             matchRulePrice = branchPriceTableConfigInfo.Amount + priceDifference;
                         }
-                        else if (branchPriceTableConfigInfo.PriceType == PriceTypeEnum.DecreaseAmount)
+                        else if (branchPriceTableConfigInfo.PriceType == PriceTypeEnum.Single_Discount)
                         {
                             //减价
                             matchRulePrice = price -branchPriceTableConfigInfo.Amount;
                         }
                         // 调整折扣
-                        else if (branchPriceTableConfigInfo.PriceType == PriceTypeEnum.DiscountRate)
+                        else if (branchPriceTableConfigInfo.PriceType == PriceTypeEnum.Proportional_Discount)
                         {
                             // 折扣
                             matchRulePrice = price - Math.Round(price * (branchPriceTableConfigInfo.Rate / 100), 2);
@@ -259,27 +259,27 @@ namespace Ralvario.Quokka.Online.Service.Application.Impl
         public PriceTableChannelEnum GetPriceTableChannel(string productCode)
         {
             // Null, empty or unlisted product codes give Unknown.
-            var channel = PriceTableChannelEnum.Unknown;
+            var channel = PriceTableChannelEnum.None;
             if (!string.IsNullOrEmpty(productCode))
             {
                 switch (productCode)
                 {
                     //POS
                     case "ralvario-pos":
-                        channel = PriceTableChannelEnum.Pos;
+                        channel = PriceTableChannelEnum.RalvarioPOS;
                         break;
                     //KIOSK
                     case "ralvario-kiosk":
                     // The POS pad product is priced as the Kiosk channel.
                     case "ralvario-pos_pad":
-                        channel = PriceTableChannelEnum.Kiosk;
+                        channel = PriceTableChannelEnum.RalvarioKiosk;
                         break;
                     //TO
                     case "ralvario-to":
-                        channel = PriceTableChannelEnum.TakeOut;
+                        channel = PriceTableChannelEnum.RalvarioTO;
                         break;
                     default:
-                        channel = PriceTableChannelEnum.Unknown;
+                        channel = PriceTableChannelEnum.None;
                         break;
                 }
             }
