@@ -20,6 +20,10 @@ namespace Ralvario.Quokka.Common
 
         FMachineBindOtherClient,
 
-        FMachineIsDisabled
+        FMachineIsDisabled,
+
+        RALVARIO_QR_CODE_PAY_ERROR,
+
+        RALVARIO_QR_CODE_PAY_QUERY_ERROR
     }
 }

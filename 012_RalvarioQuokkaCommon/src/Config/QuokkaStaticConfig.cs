@@ -34,6 +34,12 @@ namespace Ralvario.Quokka.Common.Config
         public static string iotDeviceSerialNumber { get; set; }
 
         /// <summary>
+        /// Unique id of this server host, the target its licence is issued for; set by the host at
+        /// start.
+        /// </summary>
+        public static string SysDeviceId { get; set; }
+
+        /// <summary>
         /// Which language column each culture reads, rebuilt from the system parameters.
         /// </summary>
         public static LanguageCondSetting LanguageCondSettings { get; set; }

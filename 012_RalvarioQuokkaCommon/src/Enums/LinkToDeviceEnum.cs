@@ -8,5 +8,12 @@ namespace Ralvario.Quokka.Common.Enums
     {
         none = 0,
         EFTPOS = 1,
+        WeChat = 3,
+        Alipayer = 4,
+        ShopBack = 5,
+        QRPOS = 6,
+        Pax = 7,
+        Linkly = 8,
+        EFTPOSSubSidy = 9,
     }
 }

@@ -1,23 +1,12 @@
-using Weixin.Request;
-using Weixin.Response;
-using Weixin.Util;
 using Ralvario.Infrastructure.Common.DDD;
 using Ralvario.Infrastructure.Common.Enums;
-using Ralvario.Infrastructure.Common.Exceptions;
 using Ralvario.Infrastructure.Common.Utilities;
-using Ralvario.Quokka.Common.App_Code;
-using Ralvario.Quokka.Common.ExceptionHandling;
-using Ralvario.Quokka.Common.Utilities;
 using Ralvario.Quokka.Payment.Service.Commands;
 using Ralvario.Quokka.Payment.Service.Domain;
 using Ninject;
-using Ralvario.Quokka.Common.Entity;
-using Ralvario.Infrastructure.Common.Monitoring;
 using Ralvario.Quokka.Common.Enums;
-using Ralvario.Quokka.Common.Enums.Logging;
 using Ralvario.Quokka.Payment.Service.Domain.Dtos;
 using Ralvario.Quokka.Payment.Service.Domain.Enums;
-using Ralvario.Infrastructure.Common.Logging;
 
 namespace Ralvario.Quokka.Payment.Service.Application
 {

@@ -198,11 +198,11 @@ namespace Ralvario.Quokka.Payment.Service.Application
 		private static string GetServerUrl()
 		{
 			// Both environments return the same endpoint.
-			if (StaticConfig.Environment == RunEnvironmentTypeEnum.UAT)
+			if (StaticConfig.Environment == RunEnvironmentTypeEnum.QA)
 			{
-				return "https://mpay.royalpay.com.au/api/v1.0/gateway/partners";
+				return Ralvario.Quokka.Common.Config.QuokkaStaticConfig.Settings.RoyalPayServiceUrl + "/api/v1.0/gateway/partners";
 			}
-			return "https://mpay.royalpay.com.au/api/v1.0/gateway/partners";
+			return Ralvario.Quokka.Common.Config.QuokkaStaticConfig.Settings.RoyalPayServiceUrl + "/api/v1.0/gateway/partners";
 		}
 
 		private string SignUrl(RoyalPaySetting paySetting)

@@ -1,0 +1,14 @@
+namespace Ralvario.Quokka.Common.Config
+{
+    /// <summary>
+    /// Fixed values shared by the Quokka services.
+    /// </summary>
+    public class QuokkaConstants
+    {
+        /// <summary>
+        /// Prefix of an account pay order number; a channel payment whose order number starts
+        /// with it pays an account order, not a sales order.
+        /// </summary>
+        public const string ACCOUNT_PAY_ORDER_PREX = "AP";
+    }
+}
