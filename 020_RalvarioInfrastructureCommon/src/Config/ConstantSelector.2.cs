@@ -36,5 +36,6 @@ namespace Ralvario.Infrastructure.Common.Config
         Merchant = 1,
         Cloud = 2,
         AllOnline = 3,
+        Client = 4,
     }
 }

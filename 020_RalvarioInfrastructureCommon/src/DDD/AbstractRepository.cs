@@ -71,6 +71,11 @@ namespace Ralvario.Infrastructure.Common.DDD
 
         protected virtual String GetDefaultSplitTableName(String tableName)
         {
+            // Tables are split in the cloud only, as DdEntityHelper.GetTableName does.
+            if (StaticConfig.Settings.DeployType != DeployTypeEnum.Cloud)
+            {
+                return tableName;
+            }
             return DdEntityHelper.GetDefaultSplitTableName(tableName);
         }
         

@@ -8,6 +8,13 @@ namespace Ralvario.Infrastructure.Common.Enums
         None = 0,
 
         /// <summary>
+        /// Time-based splits named by the order entities; DdEntityHelper keeps their table names.
+        /// </summary>
+        Month = 1,
+        MonthYY = 2,
+        ONE_DAY_ONE_TABLE = 3,
+
+        /// <summary>
         /// 采用hash进行分表，最大分表数为32
         /// </summary>
         Hash32 = 32

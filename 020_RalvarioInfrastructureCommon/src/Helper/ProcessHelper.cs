@@ -28,6 +28,14 @@ namespace Ralvario.Infrastructure.Common.Helper
         }
 
         /// <summary>
+        /// Number of running processes with exactly this name (no extension).
+        /// </summary>
+        public static int ProcessRunningCount(string processName)
+        {
+            return Process.GetProcessesByName(processName).Length;
+        }
+
+        /// <summary>
         /// 检查进程是否存在
         /// </summary>
         /// <param name="proName"></param>
