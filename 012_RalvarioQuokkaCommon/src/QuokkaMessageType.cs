@@ -24,6 +24,26 @@ namespace Ralvario.Quokka.Common
 
         RALVARIO_QR_CODE_PAY_ERROR,
 
-        RALVARIO_QR_CODE_PAY_QUERY_ERROR
+        RALVARIO_QR_CODE_PAY_QUERY_ERROR,
+
+        OrderNotExist,
+
+        OrderUpdateConflict,
+
+        OrderIsCheckOut,
+
+        TransferToSameTable,
+
+        FParameterIsInvalid,
+
+        FOrderAmountError,
+
+        FOverpayment,
+
+        CommandAborted,
+
+        ITEM_DONE_QTY_EXTENDS_MAX_VAL,
+
+        ITEM_REDO_QTY_EXTENDS_MAX_VAL
     }
 }

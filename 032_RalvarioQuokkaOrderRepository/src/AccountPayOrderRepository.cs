@@ -48,7 +48,7 @@ public class AccountPayOrderRepository : BaseRepository<AccountPayOrder>, IAccou
         var queryString = string.Format(sql, GetColumns(), GetTableName());
         var param = new
         {
-            GuestId = guestId, StartTime = startTime, EndTime = endTime, Status = AccountPayOrderStatus.Finish,
+            GuestId = guestId, StartTime = startTime, EndTime = endTime, Status = AccountPayOrderStatus.Success,
         };
         using var conn = GetDbConnection();
         return conn.Query<AccountPayOrder>(queryString, param).ToList();

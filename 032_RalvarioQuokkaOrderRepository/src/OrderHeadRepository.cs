@@ -214,7 +214,7 @@ namespace Ralvario.Quokka.Order.Repository
             // not match "A1". There is no Credit filter, so paid orders from the start time onward
             // are returned too.
             string sql = $"select {GetColumns()} from {GetTableName()} where OrderDate>= @OrderStartTime AND TableNo COLLATE Latin1_General_BIN =@TableNo {GetMerSqlCon()}";
-            if(StaticConfig.Settings.DatabaseType == DatabaseTypeEnum.SQLite)
+            if(StaticConfig.Settings.DatabaseType == DatabaseTypeEnum.Sqlite)
             {
                 // SQLite has no Latin1_General_BIN. BINARY gives the same exact byte comparison.
                 sql = $"select {GetColumns()} from {GetTableName()} where OrderDate>= @OrderStartTime AND TableNo COLLATE BINARY = @TableNo {GetMerSqlCon()}";
@@ -261,7 +261,7 @@ namespace Ralvario.Quokka.Order.Repository
                     // This also matches tables stored with a leading '#'. The key "12" matches the
                     // TableNo "#12".
                     sqlParams.Add("SearchTableNo", $"#{searchField.SearchKey}");
-                    if (StaticConfig.Settings.DatabaseType == DatabaseTypeEnum.SQLite)
+                    if (StaticConfig.Settings.DatabaseType == DatabaseTypeEnum.Sqlite)
                     {
                         // Only CustomerName uses a contains-match. Every other field must equal
                         // the key exactly, and TableNo is compared with a binary (case-sensitive)
@@ -304,7 +304,7 @@ namespace Ralvario.Quokka.Order.Repository
 
                 // SQL Server caps the result with TOP and SQLite uses LIMIT. Both cap at 1000 rows
                 // after ORDER BY, so the newest 1000 are kept.
-                if (StaticConfig.Settings.DatabaseType == DatabaseTypeEnum.SQLServer)
+                if (StaticConfig.Settings.DatabaseType == DatabaseTypeEnum.SqlServer)
                 {
                     return conn.Query<OrderHead>(
                         $"select TOP 1000 {GetColumns()} from {GetTableName()} a where 1=1 {sql} {GetMerSqlCon()} ORDER BY OrderDate DESC",
@@ -329,7 +329,7 @@ namespace Ralvario.Quokka.Order.Repository
             using (var conn = GetDbConnection())
             {
                 string sql; 
-                if (StaticConfig.Settings.DatabaseType == DatabaseTypeEnum.SQLServer)
+                if (StaticConfig.Settings.DatabaseType == DatabaseTypeEnum.SqlServer)
                 {
                     sql = $"select TOP 1000 {GetColumns()} from {GetTableName()} a where 1=1 and Credit=0 and OrderDate >= @StartTime and BillKind=@BillKind {GetMerSqlCon()} ORDER BY OrderDate DESC" ;
                     return conn.Query<OrderHead>(sql
@@ -351,7 +351,7 @@ namespace Ralvario.Quokka.Order.Repository
             {
                 string sql;
                 var bookingNoList = SplitBookingNos(bookingNos);
-                if (StaticConfig.Settings.DatabaseType == DatabaseTypeEnum.SQLServer)
+                if (StaticConfig.Settings.DatabaseType == DatabaseTypeEnum.SqlServer)
                 {
                     sql = $"select TOP 1000 {GetColumns()} from {GetTableName()} a where BookingNo in @BookingNos {GetMerSqlCon()}" ;
                     return conn.Query<OrderHead>(sql, new { BookingNos = bookingNoList });
@@ -551,8 +551,8 @@ namespace Ralvario.Quokka.Order.Repository
         }
 
         /// <summary>
-        /// With a null key, no pending filter is applied. PendingEnum.Normal selects PendingOrder
-        /// equal to Normal. Any other value selects everything that is not Normal, not just that
+        /// With a null key, no pending filter is applied. PendingEnum.Processing selects PendingOrder
+        /// equal to Processing (0). Any other value selects everything that is not Processing, not just that
         /// value.
         /// </summary>
         public IEnumerable<OrderHead> GetTodayOrders(DateTime startTime, PendingEnum? key)
@@ -560,7 +560,7 @@ namespace Ralvario.Quokka.Order.Repository
             string pendingSql = "";
             if (key.HasValue)
             {
-                pendingSql = $" AND h.PendingOrder{( key == PendingEnum.Normal?"=": "!=")}{(int)PendingEnum.Normal}";
+                pendingSql = $" AND h.PendingOrder{( key == PendingEnum.Processing?"=": "!=")}{(int)PendingEnum.Processing}";
             }
             string sql = $"SELECT {GetColumns()} FROM {GetDefaultSplitTableName("orderh")} h WHERE h.OrderDate>=@StartTime AND h.ExperienceFlag=1"+ pendingSql;
             using (var conn = GetDbConnection())

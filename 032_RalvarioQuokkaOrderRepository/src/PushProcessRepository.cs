@@ -6,7 +6,7 @@ using Ralvario.Quokka.Order.Service.Domain.Entity.PushCenter;
 using Ralvario.Infrastructure.Common.DDD;
 using Ralvario.Infrastructure.Common.Entities;
 using Ralvario.Infrastructure.Common.Config;
-using Ralvario.Infrastructure.Common.Config.StaticConfig;
+using static Ralvario.Infrastructure.Common.Config.StaticConfig;
 using Ralvario.Infrastructure.Common.Enums;
 using Ralvario.Quokka.DataSync.Service.Domain.Enums;
 
@@ -28,7 +28,7 @@ namespace Ralvario.Quokka.Order.Repository
                 IEnumerable<PushProcess> pushProcesses;
                 // Both branches select invoiced records plus uninvoiced ones whose PushTime equals
                 // PUSH_TIME, newest PId first.
-                if (Settings.DatabaseType == DatabaseTypeEnum.MSSQL)
+                if (Settings.DatabaseType == DatabaseTypeEnum.SqlServer)
                 {
                     var st = (pageNo - 1) * pageSize + 1;
                     var ed = pageNo * pageSize;

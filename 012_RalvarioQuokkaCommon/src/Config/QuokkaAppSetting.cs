@@ -32,5 +32,10 @@ namespace Ralvario.Quokka.Common.Config
         /// Base address of the RoyalPay QR payment gateway.
         /// </summary>
         public string RoyalPayServiceUrl { get; set; }
+
+        /// <summary>
+        /// Base address of the tracking (data sync) center the local server pushes its changes to.
+        /// </summary>
+        public string TrackingServerUrl { get; set; }
     }
 }

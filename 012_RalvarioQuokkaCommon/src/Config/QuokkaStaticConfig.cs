@@ -27,6 +27,11 @@ namespace Ralvario.Quokka.Common.Config
         public static string BranchId { get; set; }
 
         /// <summary>
+        /// Database (schema) name of this server, the profile's InitialCatalog, set by the host at start.
+        /// </summary>
+        public static string TableSchema { get; set; }
+
+        /// <summary>
         /// Id and serial number of this device in the IoT registry; 0 and null until registered.
         /// </summary>
         public static long iotDeviceId { get; set; }

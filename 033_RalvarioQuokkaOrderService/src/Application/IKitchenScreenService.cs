@@ -38,7 +38,7 @@ namespace Ralvario.Quokka.Order.Service.Application
         /// <param name="beginTime"></param>
         /// <param name="screenNumber"></param>
         /// <returns></returns>
-        IEnumerable<KitchenScreenItemDataVO> GetKitchenScreenItemDatas(DateTime beginTime, int? screenNumber);
+        IEnumerable<KitchenScreenItemDataVO> GetKitchenScreenItemDatas(DateTime beginTime, int? screenNumber = null);
 
 
         /// <summary>

@@ -7,15 +7,8 @@ using Ralvario.Infrastructure.Common.DDD;
 using Ralvario.Quokka.Common;
 using Ralvario.Quokka.Order.Service.Domain.Repository;
 using Ralvario.Quokka.Order.Service.Domain.Enums;
-using Ralvario.Quokka.Product.Service;
-using Ralvario.Quokka.DataModel.BaseKitchen;
-using Ralvario.Quokka.Data.Service;
-using Ralvario.Quokka.Query.Service;
 using Ralvario.Quokka.Order.Service.Domain.VO;
-using Ralvario.Infrastructure.Common.Extension;
 using Ralvario.Quokka.Facade.Dtos;
-using Ralvario.Quokka.Order.Service.Domain.Exts;
-using Ralvario.Quokka.Domain.Enums;
 using Ralvario.Infrastructure.Platform;
 
 namespace Ralvario.Quokka.Order.Service.Application
@@ -30,7 +23,7 @@ namespace Ralvario.Quokka.Order.Service.Application
         /// 获取当前未买单的账单
         /// </summary>
         /// <returns></returns>
-        OrderHead GetUnpaidLasteastOrderNo(string tableNo, DateTime orderStartTime, bool withItem);
+        OrderHead GetUnpaidLasteastOrderNo(string tableNo, DateTime orderStartTime, bool withItem = false);
 
         /// <summary>
         /// 获取全部未买单账单
@@ -205,7 +198,7 @@ namespace Ralvario.Quokka.Order.Service.Application
         /// Returns a BooleanResult, not a plain bool, so the caller can see why it failed.
         /// changeCredit controls whether the credit state is touched.
         /// </summary>
-        BooleanResult OrderRefund(RecvAcct refundRecvAcct, bool changeCredit);
+        BooleanResult OrderRefund(RecvAcct refundRecvAcct, bool changeCredit = false);
 
         /// <summary>
         /// Returns the draft header, a separate entity from OrderHead.

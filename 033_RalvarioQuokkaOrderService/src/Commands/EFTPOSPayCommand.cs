@@ -1,5 +1,4 @@
 using Ralvario.Infrastructure.Common.Enums;
-using Ralvario.Infrastructure.Common.Extensions;
 using Ralvario.Quokka.Common;
 using Ralvario.Quokka.Common.Enums;
 using Ralvario.Quokka.Order.Service.Domain.Entity;

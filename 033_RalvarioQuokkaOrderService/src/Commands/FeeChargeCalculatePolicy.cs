@@ -92,7 +92,7 @@ namespace Ralvario.Quokka.Order.Service.Commands
                         // compared with the integer value of each FreDayOfWeekList entry.
                         int weekValue = FormatUtils.DayOfWeek1_7(orderDate);
 
-                        var weekChargeList = ChargeScopes.Where(x => x.Model == ChargeScopeModelEnum.FreDayOfWeek &&  ApplyCope(x, orderType) && x.FreDayOfWeekList.Any(p => (int)p == weekValue)).ToList();
+                        var weekChargeList = ChargeScopes.Where(x => x.Model == ChargeScopeModelEnum.Week &&  ApplyCope(x, orderType) && x.FreDayOfWeekList.Any(p => (int)p == weekValue)).ToList();
                         if (weekChargeList !=null &&  weekChargeList.Any())
                         {
                             weekChargeList = weekChargeList.OrderByDescending(x => x.CreatedAt).ToList();
@@ -105,7 +105,7 @@ namespace Ralvario.Quokka.Order.Service.Commands
                     {
                        // The every day tier has no time window check here: any matching every day
                        // scope allows the charge.
-                       var everyDayChargeList = ChargeScopes.Where(p => p.Model == ChargeScopeModelEnum.EveryDate && ApplyCope(p, orderType)).ToList();
+                       var everyDayChargeList = ChargeScopes.Where(p => p.Model == ChargeScopeModelEnum.Universal && ApplyCope(p, orderType)).ToList();
                         if(everyDayChargeList !=null && everyDayChargeList.Any())
                         {
                             result = true;

@@ -23,11 +23,11 @@ namespace Ralvario.Quokka.Data.Service.Application.Impl
                     foreach (var d in chargeScopes)
                     {
                         var e = d.Mapper<ChargeScopeDTO, ChargeScope>();
-                        if (e.Model == ChargeScopeModelEnum.Everyday)
+                        if (e.Model == ChargeScopeModelEnum.Universal)
                         {
                             e.Frequency = string.Empty;
                         }
-                        else if (e.Model == ChargeScopeModelEnum.Frequency)
+                        else if (e.Model == ChargeScopeModelEnum.Week)
                         {
                             if (d.FreDayOfWeekList?.Any() == true)
                             {
@@ -36,7 +36,7 @@ namespace Ralvario.Quokka.Data.Service.Application.Impl
                                 e.Frequency = string.Join(';', d.FreDayOfWeekList.Select(x => (int)x));
                             }
                         }
-                        else if (e.Model == ChargeScopeModelEnum.Special)
+                        else if (e.Model == ChargeScopeModelEnum.SpecialDate)
                         {
                             // An unset date, DateTime.MinValue, is stored as an empty string, for
                             // example ";2024-05-31" when only the end date is given.

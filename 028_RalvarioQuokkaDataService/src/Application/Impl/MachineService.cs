@@ -50,23 +50,23 @@ namespace Ralvario.Quokka.Data.Service.Application.Impl
         {
             if (string.IsNullOrWhiteSpace(machineID))
             {
-                return BooleanResult.Value(false, QuokkaMessage.GetMessage(QuokkaMessageType.Required, "MachineID"));
+                return BooleanResult.Value(false, QuokkaMessage.GetMessage(QuokkaMessageType.FParameterIsNull, "MachineID"));
             }
             if (string.IsNullOrWhiteSpace(clientUniqueID))
             {
-                return BooleanResult.Value(false, QuokkaMessage.GetMessage(QuokkaMessageType.Required, "ClientUniqueID"));
+                return BooleanResult.Value(false, QuokkaMessage.GetMessage(QuokkaMessageType.FParameterIsNull, "ClientUniqueID"));
             }
             var repository = GetRepository();
             var value = repository.GetById(machineID);
             if (value == null)
             {
-                return BooleanResult.Value(false, QuokkaMessage.GetMessage(QuokkaMessageType.MachineRegister));
+                return BooleanResult.Value(false, QuokkaMessage.GetMessage(QuokkaMessageType.FMachineNotExist, machineID));
             }
             if (value.Disabled == false)
             {
                 if (value.MachineType != machineType)
                 {
-                    return BooleanResult.Value(false, QuokkaMessage.GetMessage(QuokkaMessageType.MachineRegister));
+                    return BooleanResult.Value(false, QuokkaMessage.GetMessage(QuokkaMessageType.FMachineNotExist, machineID));
                 }
                 // Reads from the cache and removes the other machine outright rather than just
                 // unbinding it.
@@ -92,7 +92,7 @@ namespace Ralvario.Quokka.Data.Service.Application.Impl
                     // must catch it.
                     if (value.ClientUniqueID != clientUniqueID)
                     {
-                        throw new MessageException(QuokkaMessageType.MachineClientRepeat, machineID);
+                        throw new MessageException(QuokkaMessageType.FMachineBindOtherClient, machineID);
                     }
                     else if (!string.IsNullOrWhiteSpace(ipAddress) && value.IpAddress != ipAddress)
                     {
@@ -104,7 +104,7 @@ namespace Ralvario.Quokka.Data.Service.Application.Impl
             }
             else if (value.Disabled)
             {
-                return BooleanResult.Value(false, QuokkaMessage.GetMessage(QuokkaMessageType.MachineRegister));
+                return BooleanResult.Value(false, QuokkaMessage.GetMessage(QuokkaMessageType.FMachineIsDisabled, machineID));
             }
             return BooleanResult.Value(true);
         }
@@ -117,12 +117,12 @@ namespace Ralvario.Quokka.Data.Service.Application.Impl
         {
             if (string.IsNullOrWhiteSpace(clientUniqueID))
             {
-                throw new MessageException(QuokkaMessageType.Required, "ClientUniqueID");
+                throw new MessageException(QuokkaMessageType.FParameterIsNull, "ClientUniqueID");
             }
             var list = ListAll(true).Where(x => x.ClientUniqueID == clientUniqueID && x.MachineType == machineType && x.Disabled == false);
             if(list == null || list.Count() == 0)
             {
-                throw new MessageException(QuokkaMessageType.DataNotFound,"");
+                throw new MessageException(QuokkaMessageType.NotFound,"");
             }
             return list.FirstOrDefault();
         }

@@ -2,13 +2,10 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using Ralvario.Infrastructure.Common.DDD;
-using Ralvario.Infrastructure.Common.Exceptions;
-using Ralvario.Infrastructure.Common.Log;
 using Ralvario.Infrastructure.Common.Utilities;
 using Newtonsoft.Json;
 using Ralvario.Quokka.Common;
 using Ralvario.Quokka.Common.Config;
-using Ralvario.Quokka.Common.LanguageXmlConfig;
 using Ralvario.Quokka.Data.Service.Domain.Entity;
 using Ralvario.Quokka.Data.Service.Domain.Repository;
 using Ralvario.Quokka.DataModel.Data;
@@ -31,7 +28,7 @@ namespace Ralvario.Quokka.Data.Service.Application.Impl
                 ParamCode = "en",
                 ParamValue = "English",
                 ParamValueEx = "en;en-us;en-gb;en-au;en-ca;en-nz;en-ie",
-                ParamType = SysParamTypeEnum.Language,
+                ParamType = SysParamTypeEnum.Languages,
                 OrderIndex = 0
             });
             sysParameters.Add(new SysParameter()
@@ -39,7 +36,7 @@ namespace Ralvario.Quokka.Data.Service.Application.Impl
                 ParamCode = "zh",
                 ParamValue = "中文",
                 ParamValueEx = "zh;zh-cn;zh-tw;zh-sg",
-                ParamType = SysParamTypeEnum.Language,
+                ParamType = SysParamTypeEnum.Languages,
                 OrderIndex = 1
             });
             sysParameters.Add(new SysParameter()
@@ -47,7 +44,7 @@ namespace Ralvario.Quokka.Data.Service.Application.Impl
                 ParamCode = "zh-hk",
                 ParamValue = "繁体中文",
                 ParamValueEx = "zh-hk",
-                ParamType = SysParamTypeEnum.Language,
+                ParamType = SysParamTypeEnum.Languages,
                 OrderIndex = 2
             });
             sysParameters.Add(new SysParameter()
@@ -55,7 +52,7 @@ namespace Ralvario.Quokka.Data.Service.Application.Impl
                 ParamCode = "ja",
                 ParamValue = "日本語",
                 ParamValueEx = "ja;ja-JP",
-                ParamType = SysParamTypeEnum.Language,
+                ParamType = SysParamTypeEnum.Languages,
                 OrderIndex = 3
             });
             sysParameters.Add(new SysParameter()
@@ -63,7 +60,7 @@ namespace Ralvario.Quokka.Data.Service.Application.Impl
                 ParamCode = "kr",
                 ParamValue = "한국어",
                 ParamValueEx = "kr",
-                ParamType = SysParamTypeEnum.Language,
+                ParamType = SysParamTypeEnum.Languages,
                 OrderIndex = 4
             });
             sysParameters.Add(new SysParameter()
@@ -71,7 +68,7 @@ namespace Ralvario.Quokka.Data.Service.Application.Impl
                 ParamCode = "fr",
                 ParamValue = "Français",
                 ParamValueEx = "fr;fr-be;fr-fr-ca;fr-ch;fr-lu",
-                ParamType = SysParamTypeEnum.Language,
+                ParamType = SysParamTypeEnum.Languages,
                 OrderIndex = 5
             });
             sysParameters.Add(new SysParameter()
@@ -79,7 +76,7 @@ namespace Ralvario.Quokka.Data.Service.Application.Impl
                 ParamCode = "it",
                 ParamValue = "Italiano",
                 ParamValueEx = "it;it-IT;it-CH",
-                ParamType = SysParamTypeEnum.Language,
+                ParamType = SysParamTypeEnum.Languages,
                 OrderIndex = 6
             });
             sysParameters.Add(new SysParameter()
@@ -87,7 +84,7 @@ namespace Ralvario.Quokka.Data.Service.Application.Impl
                 ParamCode = "es",
                 ParamValue = "Español",
                 ParamValueEx = "es",
-                ParamType = SysParamTypeEnum.Language,
+                ParamType = SysParamTypeEnum.Languages,
                 OrderIndex = 7
             });
             return sysParameters;
@@ -147,7 +144,7 @@ namespace Ralvario.Quokka.Data.Service.Application.Impl
         public IEnumerable<SysParameter> ListByParamType(SysParamTypeEnum paramType)
         {
             IEnumerable<SysParameter> list = null;
-            if (paramType == SysParamTypeEnum.Language)
+            if (paramType == SysParamTypeEnum.Languages)
             {
                 list = ListSupportLanguageParameters();
             }
@@ -182,12 +179,12 @@ namespace Ralvario.Quokka.Data.Service.Application.Impl
             using (UnitOfWork unitOfWork = new UnitOfWork())
             {
                 //先根据类型删除原本数据表中对应的值，在插入
-                if (sysParameterType.ParamType == SysParamTypeEnum.LanguageCond)
+                if (sysParameterType.ParamType == SysParamTypeEnum.MultiLanguageCond)
                 {
                     // For LanguageCond, every stored row of that type is removed before the
                     // submitted rows are added. A condition left out of the request therefore
                     // disappears from the table.
-                    foreach(var existSys in GetRepository().ListByParamType(SysParamTypeEnum.LanguageCond))
+                    foreach(var existSys in GetRepository().ListByParamType(SysParamTypeEnum.MultiLanguageCond))
                     {
                         repository.RemoveById(existSys.ParamCode);
                     }
@@ -226,10 +223,10 @@ namespace Ralvario.Quokka.Data.Service.Application.Impl
 
             // The refresh runs after the unit of work is disposed. A rebuild that fails therefore
             // cannot undo the save that has already been committed.
-            if (sysParameterType.ParamType == SysParamTypeEnum.LanguageCond
-                || sysParameterType.ParamType == SysParamTypeEnum.TimingSetting
-                || sysParameterType.ParamType == SysParamTypeEnum.TableTrackingSetting
-                || sysParameterType.ParamType == SysParamTypeEnum.CustomerSetting
+            if (sysParameterType.ParamType == SysParamTypeEnum.MultiLanguageCond
+                || sysParameterType.ParamType == SysParamTypeEnum.Hold
+                || sysParameterType.ParamType == SysParamTypeEnum.TableTimeLimit
+                || sysParameterType.ParamType == SysParamTypeEnum.People
                 )
             {
                 // Saving any of these four groups forces the language conditions to be rebuilt
@@ -264,7 +261,7 @@ namespace Ralvario.Quokka.Data.Service.Application.Impl
 
             // The language conditions are rebuilt only when at least one item is of type
             // LanguageCond. Other edits leave the cached language settings untouched.
-            if (sysParameters.Any(x => x.ParamType == SysParamTypeEnum.LanguageCond))
+            if (sysParameters.Any(x => x.ParamType == SysParamTypeEnum.MultiLanguageCond))
             {
                 RefreshLangSettings(true);
             }
@@ -278,7 +275,7 @@ namespace Ralvario.Quokka.Data.Service.Application.Impl
             foreach (SysParamTypeEnum type in paramTypes)
             {
                 IEnumerable<SysParameter> l = null;
-                if (type == SysParamTypeEnum.Language)
+                if (type == SysParamTypeEnum.Languages)
                 {
                     // Language again comes from the built-in list and not from the repository,
                     // matching ListByParamType.
@@ -339,7 +336,7 @@ namespace Ralvario.Quokka.Data.Service.Application.Impl
             {
                 ParamCode = "HOLD_ENABLED",
                 ParamValue = "false",
-                ParamType = SysParamTypeEnum.TimingSetting,
+                ParamType = SysParamTypeEnum.Hold,
                 OrderIndex = 2
             };
             list.Add(item);
@@ -348,7 +345,7 @@ namespace Ralvario.Quokka.Data.Service.Application.Impl
             {
                 ParamCode = "DINE_IN_HOLD_ENABLED",
                 ParamValue = "false",
-                ParamType = SysParamTypeEnum.TimingSetting,
+                ParamType = SysParamTypeEnum.Hold,
                 OrderIndex = 3
             };
             list.Add(item);
@@ -357,7 +354,7 @@ namespace Ralvario.Quokka.Data.Service.Application.Impl
             {
                 ParamCode = "TAKE_AWAY_HOLD_ENABLED",
                 ParamValue = "false",
-                ParamType = SysParamTypeEnum.TimingSetting,
+                ParamType = SysParamTypeEnum.Hold,
                 OrderIndex = 4
             };
             list.Add(item);
@@ -366,7 +363,7 @@ namespace Ralvario.Quokka.Data.Service.Application.Impl
             {
                 ParamCode = "QUICK_SALE_HOLD_ENABLED",
                 ParamValue = "false",
-                ParamType = SysParamTypeEnum.TimingSetting,
+                ParamType = SysParamTypeEnum.Hold,
                 OrderIndex = 5
             };
             list.Add(item);
@@ -375,7 +372,7 @@ namespace Ralvario.Quokka.Data.Service.Application.Impl
             {
                 ParamCode = "DELIVERY_HOLD_ENABLED",
                 ParamValue = "false",
-                ParamType = SysParamTypeEnum.TimingSetting,
+                ParamType = SysParamTypeEnum.Hold,
                 OrderIndex = 6
             };
             list.Add(item);
@@ -384,7 +381,7 @@ namespace Ralvario.Quokka.Data.Service.Application.Impl
             {
                 ParamCode = "PICK_UP_HOLD_ENABLED",
                 ParamValue = "false",
-                ParamType = SysParamTypeEnum.TimingSetting,
+                ParamType = SysParamTypeEnum.Hold,
                 OrderIndex = 7
             };
             list.Add(item);
@@ -393,7 +390,7 @@ namespace Ralvario.Quokka.Data.Service.Application.Impl
             {
                 ParamCode = "DISHES_PREPARE_TIMES",
                 ParamValue = "0",
-                ParamType = SysParamTypeEnum.TimingSetting,
+                ParamType = SysParamTypeEnum.Hold,
                 OrderIndex = 8
             };
             list.Add(item);
@@ -402,7 +399,7 @@ namespace Ralvario.Quokka.Data.Service.Application.Impl
             {
                 ParamCode = "TABLE_TIME_LIMIT_ENABLED",
                 ParamValue = "false",
-                ParamType = SysParamTypeEnum.TableTrackingSetting,
+                ParamType = SysParamTypeEnum.TableTimeLimit,
                 OrderIndex = 10
             };
             list.Add(item);
@@ -411,7 +408,7 @@ namespace Ralvario.Quokka.Data.Service.Application.Impl
             {
                 ParamCode = "TABLE_TIME_LIMIT",
                 ParamValue = "0",
-                ParamType = SysParamTypeEnum.TableTrackingSetting,
+                ParamType = SysParamTypeEnum.TableTimeLimit,
                 OrderIndex = 11
             };
             list.Add(item);
@@ -420,7 +417,7 @@ namespace Ralvario.Quokka.Data.Service.Application.Impl
             {
                 ParamCode = "PERSON_NECESSARY_ENABLED",
                 ParamValue = "false",
-                ParamType = SysParamTypeEnum.CustomerSetting,
+                ParamType = SysParamTypeEnum.People,
                 OrderIndex = 14
             };
             list.Add(item);
@@ -429,7 +426,7 @@ namespace Ralvario.Quokka.Data.Service.Application.Impl
             {
                 ParamCode = "KDS_DISCOLOR_ENABLED",
                 ParamValue = "false",
-                ParamType = SysParamTypeEnum.KDSSetting,
+                ParamType = SysParamTypeEnum.KDS,
                 OrderIndex = 15
             };
             list.Add(item);
@@ -438,7 +435,7 @@ namespace Ralvario.Quokka.Data.Service.Application.Impl
             {
                 ParamCode = "FIRST_ALERT_START_PHASES",
                 ParamValue = "",
-                ParamType = SysParamTypeEnum.KDSSetting,
+                ParamType = SysParamTypeEnum.KDS,
                 OrderIndex = 16
             };
             list.Add(item);
@@ -447,7 +444,7 @@ namespace Ralvario.Quokka.Data.Service.Application.Impl
             {
                 ParamCode = "SECOND_ALERT_START_PHASES",
                 ParamValue = "",
-                ParamType = SysParamTypeEnum.KDSSetting,
+                ParamType = SysParamTypeEnum.KDS,
                 OrderIndex = 17
             };
             list.Add(item);
@@ -456,7 +453,7 @@ namespace Ralvario.Quokka.Data.Service.Application.Impl
             {
                 ParamCode = "THIRD_ALERT_START_PHASES",
                 ParamValue = "",
-                ParamType = SysParamTypeEnum.KDSSetting,
+                ParamType = SysParamTypeEnum.KDS,
                 OrderIndex = 18
             };
             list.Add(item);
@@ -465,7 +462,7 @@ namespace Ralvario.Quokka.Data.Service.Application.Impl
             {
                 ParamCode = "KDS_ORDER_TIME_SORT_ENABLED",
                 ParamValue = "false",
-                ParamType = SysParamTypeEnum.KDSSetting,
+                ParamType = SysParamTypeEnum.KDS,
                 OrderIndex = 18
             };
             list.Add(item);
@@ -474,7 +471,7 @@ namespace Ralvario.Quokka.Data.Service.Application.Impl
             {
                 ParamCode = "KDS_DININ_TIME",
                 ParamValue = "0",
-                ParamType = SysParamTypeEnum.KDSSetting,
+                ParamType = SysParamTypeEnum.KDS,
                 OrderIndex = 18
             };
             list.Add(item);
@@ -483,7 +480,7 @@ namespace Ralvario.Quokka.Data.Service.Application.Impl
             {
                 ParamCode = "KDS_TAKEAWAY_TIME",
                 ParamValue = "0",
-                ParamType = SysParamTypeEnum.KDSSetting,
+                ParamType = SysParamTypeEnum.KDS,
                 OrderIndex = 18
             };
             list.Add(item);
@@ -492,7 +489,7 @@ namespace Ralvario.Quokka.Data.Service.Application.Impl
             {
                 ParamCode = "KDS_QUICK_SALE_TIME",
                 ParamValue = "0",
-                ParamType = SysParamTypeEnum.KDSSetting,
+                ParamType = SysParamTypeEnum.KDS,
                 OrderIndex = 18
             };
             list.Add(item);
@@ -501,7 +498,7 @@ namespace Ralvario.Quokka.Data.Service.Application.Impl
             {
                 ParamCode = "ZIITO_EACH_ITEM_BALANCE_ENABLED",
                 ParamValue = "false",
-                ParamType = SysParamTypeEnum.ZiitoSetting,
+                ParamType = SysParamTypeEnum.RalvarioTOBalance,
                 OrderIndex = 20
             };
             list.Add(item);
@@ -510,7 +507,7 @@ namespace Ralvario.Quokka.Data.Service.Application.Impl
             {
                 ParamCode = "ASSIGN_DINING_TIME_ENABLED",
                 ParamValue = "false",
-                ParamType = SysParamTypeEnum.AssignTimeSetting,
+                ParamType = SysParamTypeEnum.AssignDineTime,
                 OrderIndex = 21
             };
             list.Add(item);
@@ -519,7 +516,7 @@ namespace Ralvario.Quokka.Data.Service.Application.Impl
             {
                 ParamCode = "ASSIGN_DINE_IN_TIME_ENABLED",
                 ParamValue = "false",
-                ParamType = SysParamTypeEnum.AssignTimeSetting,
+                ParamType = SysParamTypeEnum.AssignDineTime,
                 OrderIndex = 22
             };
             list.Add(item);
@@ -528,7 +525,7 @@ namespace Ralvario.Quokka.Data.Service.Application.Impl
             {
                 ParamCode = "ASSIGN_TAKE_AWAY_TIME_ENABLED",
                 ParamValue = "false",
-                ParamType = SysParamTypeEnum.AssignTimeSetting,
+                ParamType = SysParamTypeEnum.AssignDineTime,
                 OrderIndex = 23
             };
             list.Add(item);
@@ -537,7 +534,7 @@ namespace Ralvario.Quokka.Data.Service.Application.Impl
             {
                 ParamCode = "ASSIGN_QUICK_SALE_TIME_ENABLED",
                 ParamValue = "false",
-                ParamType = SysParamTypeEnum.AssignTimeSetting,
+                ParamType = SysParamTypeEnum.AssignDineTime,
                 OrderIndex = 24
             };
             list.Add(item);
@@ -546,7 +543,7 @@ namespace Ralvario.Quokka.Data.Service.Application.Impl
             {
                 ParamCode = "ASSIGN_DELIVERY_TIME_ENABLED",
                 ParamValue = "false",
-                ParamType = SysParamTypeEnum.AssignTimeSetting,
+                ParamType = SysParamTypeEnum.AssignDineTime,
                 OrderIndex = 25
             };
             list.Add(item);
@@ -555,7 +552,7 @@ namespace Ralvario.Quokka.Data.Service.Application.Impl
             {
                 ParamCode = "ASSIGN_PICK_UP_TIME_ENABLED",
                 ParamValue = "false",
-                ParamType = SysParamTypeEnum.AssignTimeSetting,
+                ParamType = SysParamTypeEnum.AssignDineTime,
                 OrderIndex = 26
             };
             list.Add(item);
@@ -564,7 +561,7 @@ namespace Ralvario.Quokka.Data.Service.Application.Impl
             {
                 ParamCode = "AUTO_TO_CHECKOUT_ENABLED",
                 ParamValue = "false",
-                ParamType = SysParamTypeEnum.CheckoutSetting,
+                ParamType = SysParamTypeEnum.CheckOut,
                 OrderIndex = 27
             };
             list.Add(item);
@@ -573,7 +570,7 @@ namespace Ralvario.Quokka.Data.Service.Application.Impl
             {
                 ParamCode = "DUETIME_POP_POSITION",
                 ParamValue = "0",
-                ParamType = SysParamTypeEnum.AssignTimeSetting,
+                ParamType = SysParamTypeEnum.AssignDineTime,
                 OrderIndex = 28
             };
             list.Add(item);
@@ -582,7 +579,7 @@ namespace Ralvario.Quokka.Data.Service.Application.Impl
             {
                 ParamCode = "CHECKOUT_PATTERN_01",
                 ParamValue = "true",
-                ParamType = SysParamTypeEnum.CheckoutSetting,
+                ParamType = SysParamTypeEnum.CheckOut,
                 OrderIndex = 29
             };
             list.Add(item);
@@ -591,7 +588,7 @@ namespace Ralvario.Quokka.Data.Service.Application.Impl
             {
                 ParamCode = "CHECKOUT_PATTERN_02",
                 ParamValue = "false",
-                ParamType = SysParamTypeEnum.CheckoutSetting,
+                ParamType = SysParamTypeEnum.CheckOut,
                 OrderIndex = 30
             };
             list.Add(item);
@@ -600,7 +597,7 @@ namespace Ralvario.Quokka.Data.Service.Application.Impl
             {
                 ParamCode = "LOCK_SCREEN_TIME",
                 ParamValue = "5",
-                ParamType = SysParamTypeEnum.SystemSetting,
+                ParamType = SysParamTypeEnum.RalvarioPos,
                 OrderIndex = 31
             };
             list.Add(item);
@@ -609,7 +606,7 @@ namespace Ralvario.Quokka.Data.Service.Application.Impl
             {
                 ParamCode = "LOCK_SCREEN_TIME_ENABLE",
                 ParamValue = "true",
-                ParamType = SysParamTypeEnum.SystemSetting,
+                ParamType = SysParamTypeEnum.RalvarioPos,
                 OrderIndex = 32
             };
             list.Add(item);
@@ -617,7 +614,7 @@ namespace Ralvario.Quokka.Data.Service.Application.Impl
             {
                 ParamCode = "ORDER_CACHED_WHEN_LOCK_SCREEN",
                 ParamValue = "false",
-                ParamType = SysParamTypeEnum.SystemSetting,
+                ParamType = SysParamTypeEnum.RalvarioPos,
                 OrderIndex = 32
             };
             list.Add(item);
@@ -625,7 +622,7 @@ namespace Ralvario.Quokka.Data.Service.Application.Impl
             {
                 ParamCode = "SEND_TO_KITCHEN_TIPS_ENABLED",
                 ParamValue = "false",
-                ParamType = SysParamTypeEnum.SystemSetting,
+                ParamType = SysParamTypeEnum.RalvarioPos,
                 OrderIndex = 32
             };
             list.Add(item);
@@ -634,7 +631,7 @@ namespace Ralvario.Quokka.Data.Service.Application.Impl
             {
                 ParamCode = "DISCOUNT_ENABLED",
                 ParamValue = "false",
-                ParamType = SysParamTypeEnum.SystemSetting,
+                ParamType = SysParamTypeEnum.RalvarioPos,
                 OrderIndex = 32
             };
             list.Add(item);
@@ -643,7 +640,7 @@ namespace Ralvario.Quokka.Data.Service.Application.Impl
             {
                 ParamCode = "INPUT_TABLE_NO_ENABLED",
                 ParamValue = "false",
-                ParamType = SysParamTypeEnum.TableSetting,
+                ParamType = SysParamTypeEnum.Kiosk,
                 OrderIndex = 33
             };
             list.Add(item);
@@ -652,7 +649,7 @@ namespace Ralvario.Quokka.Data.Service.Application.Impl
             {
                 ParamCode = "COUNTER_PAYMENT_ENABLED",
                 ParamValue = "false",
-                ParamType = SysParamTypeEnum.TableSetting,
+                ParamType = SysParamTypeEnum.Kiosk,
                 OrderIndex = 33
             };
             list.Add(item);
@@ -661,7 +658,7 @@ namespace Ralvario.Quokka.Data.Service.Application.Impl
             {
                 ParamCode = "ATTENDANCE_ENABLED",
                 ParamValue = "false",
-                ParamType = SysParamTypeEnum.UserSetting,
+                ParamType = SysParamTypeEnum.Attendance,
                 OrderIndex = 34
             };
             list.Add(item);
@@ -670,7 +667,7 @@ namespace Ralvario.Quokka.Data.Service.Application.Impl
             {
                 ParamCode = "RELATE_DEPUTY_ENABLED",
                 ParamValue = "false",
-                ParamType = SysParamTypeEnum.UserSetting,
+                ParamType = SysParamTypeEnum.Attendance,
                 OrderIndex = 35
             };
             list.Add(item);
@@ -681,7 +678,7 @@ namespace Ralvario.Quokka.Data.Service.Application.Impl
             {
                 ParamCode = "CRM_MEMBER_IMAGE1_CODE",
                 ParamValue = "",
-                ParamType = SysParamTypeEnum.CRMSetting,
+                ParamType = SysParamTypeEnum.MemberBackImage,
                 OrderIndex = 36
             };
             list.Add(item);
@@ -690,7 +687,7 @@ namespace Ralvario.Quokka.Data.Service.Application.Impl
             {
                 ParamCode = "CRM_MEMBER_IMAGE2_CODE",
                 ParamValue = "",
-                ParamType = SysParamTypeEnum.CRMSetting,
+                ParamType = SysParamTypeEnum.MemberBackImage,
                 OrderIndex = 37
             };
             list.Add(item);
@@ -698,7 +695,7 @@ namespace Ralvario.Quokka.Data.Service.Application.Impl
             {
                 ParamCode = "CRM_MEMBER_IMAGE3_CODE",
                 ParamValue = "",
-                ParamType = SysParamTypeEnum.CRMSetting,
+                ParamType = SysParamTypeEnum.MemberBackImage,
                 OrderIndex = 38
             };
             list.Add(item);
@@ -706,7 +703,7 @@ namespace Ralvario.Quokka.Data.Service.Application.Impl
             {
                 ParamCode = "CRM_MEMBER_IMAGE4_CODE",
                 ParamValue = "",
-                ParamType = SysParamTypeEnum.CRMSetting,
+                ParamType = SysParamTypeEnum.MemberBackImage,
                 OrderIndex = 39
             };
             list.Add(item);
@@ -715,7 +712,7 @@ namespace Ralvario.Quokka.Data.Service.Application.Impl
             {
                 ParamCode = "CRM_JOIN_MEMBER_IMAGE1_CODE",
                 ParamValue = "",
-                ParamType = SysParamTypeEnum.CRMJoinMemberSetting,
+                ParamType = SysParamTypeEnum.JoinMemberBackImage,
                 OrderIndex = 40
             };
             list.Add(item);
@@ -724,7 +721,7 @@ namespace Ralvario.Quokka.Data.Service.Application.Impl
             {
                 ParamCode = "CRM_JOIN_MEMBER_IMAGE2_CODE",
                 ParamValue = "",
-                ParamType = SysParamTypeEnum.CRMJoinMemberSetting,
+                ParamType = SysParamTypeEnum.JoinMemberBackImage,
                 OrderIndex = 41
             };
             list.Add(item);
@@ -733,7 +730,7 @@ namespace Ralvario.Quokka.Data.Service.Application.Impl
             {
                 ParamCode = "CRM_JOIN_MEMBER_IMAGE3_CODE",
                 ParamValue = "",
-                ParamType = SysParamTypeEnum.CRMJoinMemberSetting,
+                ParamType = SysParamTypeEnum.JoinMemberBackImage,
                 OrderIndex = 42
             };
             list.Add(item);
@@ -742,7 +739,7 @@ namespace Ralvario.Quokka.Data.Service.Application.Impl
             {
                 ParamCode = "CRM_JOIN_MEMBER_IMAGE4_CODE",
                 ParamValue = "",
-                ParamType = SysParamTypeEnum.CRMJoinMemberSetting,
+                ParamType = SysParamTypeEnum.JoinMemberBackImage,
                 OrderIndex = 43
             };
             list.Add(item);
@@ -751,7 +748,7 @@ namespace Ralvario.Quokka.Data.Service.Application.Impl
             {
                 ParamCode = "AutoPrintDeliveryChecklist",
                 ParamValue = "false",
-                ParamType = SysParamTypeEnum.PrintSetting,
+                ParamType = SysParamTypeEnum.PrintOptions,
                 OrderIndex = 44
             };
             list.Add(item);
@@ -760,7 +757,7 @@ namespace Ralvario.Quokka.Data.Service.Application.Impl
             {
                 ParamCode = "AutoPrintPickUpChecklist",
                 ParamValue = "false",
-                ParamType = SysParamTypeEnum.PrintSetting,
+                ParamType = SysParamTypeEnum.PrintOptions,
                 OrderIndex = 45
             };
             list.Add(item);
@@ -768,7 +765,7 @@ namespace Ralvario.Quokka.Data.Service.Application.Impl
             {
                 ParamCode = "AutoPrintQuickChecklist",
                 ParamValue = "false",
-                ParamType = SysParamTypeEnum.PrintSetting,
+                ParamType = SysParamTypeEnum.PrintOptions,
                 OrderIndex = 46
             };
             list.Add(item);
@@ -777,7 +774,7 @@ namespace Ralvario.Quokka.Data.Service.Application.Impl
             {
                 ParamCode = "AutoPrintTableChecklist",
                 ParamValue = "false",
-                ParamType = SysParamTypeEnum.PrintSetting,
+                ParamType = SysParamTypeEnum.PrintOptions,
                 OrderIndex = 47
             };
             list.Add(item);
@@ -785,7 +782,7 @@ namespace Ralvario.Quokka.Data.Service.Application.Impl
             {
                 ParamCode = "AutoPrintTakeAwayChecklist",
                 ParamValue = "false",
-                ParamType = SysParamTypeEnum.PrintSetting,
+                ParamType = SysParamTypeEnum.PrintOptions,
                 OrderIndex = 48
             };
             list.Add(item);
@@ -794,7 +791,7 @@ namespace Ralvario.Quokka.Data.Service.Application.Impl
             {
                 ParamCode = "SpecialChargeName",
                 ParamValue = "Special Charge",
-                ParamType = SysParamTypeEnum.CheckoutSetting,
+                ParamType = SysParamTypeEnum.CheckOut,
                 OrderIndex = 49
             };
             list.Add(item);
@@ -812,7 +809,7 @@ namespace Ralvario.Quokka.Data.Service.Application.Impl
             {
                 ParamCode = "PrintMerchantCopy",
                 ParamValue = "true",
-                ParamType = SysParamTypeEnum.ReportSetting,
+                ParamType = SysParamTypeEnum.Report,
                 OrderIndex = 51
             };
             list.Add(item);
@@ -821,7 +818,7 @@ namespace Ralvario.Quokka.Data.Service.Application.Impl
             {
                 ParamCode = "NotPrintCustomerCopy",
                 ParamValue = "false",
-                ParamType = SysParamTypeEnum.ReportSetting,
+                ParamType = SysParamTypeEnum.Report,
                 OrderIndex = 52
             };
             list.Add(item);
@@ -830,7 +827,7 @@ namespace Ralvario.Quokka.Data.Service.Application.Impl
             {
                 ParamCode = "PrintDeclinedCopy",
                 ParamValue = "true",
-                ParamType = SysParamTypeEnum.ReportSetting,
+                ParamType = SysParamTypeEnum.Report,
                 OrderIndex = 53
             };
             list.Add(item);
@@ -839,7 +836,7 @@ namespace Ralvario.Quokka.Data.Service.Application.Impl
             {
                 ParamCode = "DropTheFraction",
                 ParamValue = "false",
-                ParamType = SysParamTypeEnum.ReportSetting,
+                ParamType = SysParamTypeEnum.Report,
                 OrderIndex = 65
             };
             list.Add(item);
@@ -848,7 +845,7 @@ namespace Ralvario.Quokka.Data.Service.Application.Impl
             {
                 ParamCode = "PRINT_CUSTOMER_NAME_ON_JOB_LIST_TOP",
                 ParamValue = "false",
-                ParamType = SysParamTypeEnum.PrintSetting,
+                ParamType = SysParamTypeEnum.PrintOptions,
                 OrderIndex = 54
             };
             list.Add(item);
@@ -857,7 +854,7 @@ namespace Ralvario.Quokka.Data.Service.Application.Impl
             {
                 ParamCode = "PRINT_LABEL_DIRECTION_FORWARD",
                 ParamValue = "true",
-                ParamType = SysParamTypeEnum.PrintLabelSetting,
+                ParamType = SysParamTypeEnum.PrintFormat,
                 OrderIndex = 55
             };
             list.Add(item);
@@ -866,7 +863,7 @@ namespace Ralvario.Quokka.Data.Service.Application.Impl
             {
                 ParamCode = "PRINT_LABEL_FONT_SIZE",
                 ParamValue = "1",
-                ParamType = SysParamTypeEnum.PrintLabelSetting,
+                ParamType = SysParamTypeEnum.PrintFormat,
                 OrderIndex = 56
             };
             list.Add(item);
@@ -875,7 +872,7 @@ namespace Ralvario.Quokka.Data.Service.Application.Impl
             {
                 ParamCode = "PRINT_JOB_LIST_ESC_POS_UPSIDE_DOWN",
                 ParamValue = "false",
-                ParamType = SysParamTypeEnum.PrintLabelSetting,
+                ParamType = SysParamTypeEnum.PrintFormat,
                 OrderIndex = 57
             };
             list.Add(item);
@@ -884,7 +881,7 @@ namespace Ralvario.Quokka.Data.Service.Application.Impl
             {
                 ParamCode = "CHANGE_USER_LOGIN_NO_NEED_PASSWORD",
                 ParamValue = "false",
-                ParamType = SysParamTypeEnum.SystemSetting,
+                ParamType = SysParamTypeEnum.RalvarioPos,
                 OrderIndex = 58
             };
             list.Add(item);
@@ -893,7 +890,7 @@ namespace Ralvario.Quokka.Data.Service.Application.Impl
             {
                 ParamCode = "GST_NAME",
                 ParamValue = "G.S.T",
-                ParamType = SysParamTypeEnum.SystemSetting,
+                ParamType = SysParamTypeEnum.RalvarioPos,
                 OrderIndex = 59
             };
             list.Add(item);
@@ -902,7 +899,7 @@ namespace Ralvario.Quokka.Data.Service.Application.Impl
             {
                 ParamCode = "DEFAULT_MEAL_TYPE",
                 ParamValue = "-1",
-                ParamType = SysParamTypeEnum.SystemSetting,
+                ParamType = SysParamTypeEnum.RalvarioPos,
                 OrderIndex = 60
             };
             list.Add(item);
@@ -911,7 +908,7 @@ namespace Ralvario.Quokka.Data.Service.Application.Impl
             {
                 ParamCode = "ACC_SALSE_ENABLE",
                 ParamValue = "false",
-                ParamType = SysParamTypeEnum.ReportSetting,
+                ParamType = SysParamTypeEnum.Report,
                 OrderIndex = 61
             };
             list.Add(item);
@@ -920,7 +917,7 @@ namespace Ralvario.Quokka.Data.Service.Application.Impl
             {
                 ParamCode = "ACC_SALE_EMAIL_FREQUENCY",
                 ParamValue = "0",
-                ParamType = SysParamTypeEnum.ReportSetting,
+                ParamType = SysParamTypeEnum.Report,
                 OrderIndex = 62
             };
             list.Add(item);
@@ -929,7 +926,7 @@ namespace Ralvario.Quokka.Data.Service.Application.Impl
             {
                 ParamCode = "ACC_PAYMENT_DETAIL",
                 ParamValue = "",
-                ParamType = SysParamTypeEnum.ReportSetting,
+                ParamType = SysParamTypeEnum.Report,
                 OrderIndex = 63
             };
             list.Add(item);
@@ -938,7 +935,7 @@ namespace Ralvario.Quokka.Data.Service.Application.Impl
             {
                 ParamCode = "ACC_PAYMENT_TERMS",
                 ParamValue = "",
-                ParamType = SysParamTypeEnum.ReportSetting,
+                ParamType = SysParamTypeEnum.Report,
                 OrderIndex = 64
             };
             list.Add(item);
@@ -947,7 +944,7 @@ namespace Ralvario.Quokka.Data.Service.Application.Impl
             {
                 ParamCode = "XERO_PUSH_ENABLE",
                 ParamValue = "false",
-                ParamType = SysParamTypeEnum.XeroSetting,
+                ParamType = SysParamTypeEnum.Xero,
                 OrderIndex = 66
             };
             list.Add(item);
@@ -956,7 +953,7 @@ namespace Ralvario.Quokka.Data.Service.Application.Impl
             {
                 ParamCode = "SYNC_TABLE_LOG_RECOVER",
                 ParamValue = "true",
-                ParamType = SysParamTypeEnum.AutoSyncSetting,
+                ParamType = SysParamTypeEnum.SyncTableLogRecover,
                 OrderIndex = 67
             };
             list.Add(item);
@@ -984,20 +981,20 @@ namespace Ralvario.Quokka.Data.Service.Application.Impl
             LanguageIndexEnum currentLang = RequestThread.CurrentLangIndex;
             SysParameter r = null;
             if (currentLang == LanguageIndexEnum.language2) {
-                if (type == SysParamTypeEnum.CRMSetting) {
+                if (type == SysParamTypeEnum.MemberBackImage) {
                     r = list.Where(x => x.ParamCode == "CRM_MEMBER_IMAGE2_CODE").FirstOrDefault();
                 } else {
                     r = list.Where(x => x.ParamCode == "CRM_JOIN_MEMBER_IMAGE2_CODE").FirstOrDefault();
                 }
             } else if (currentLang == LanguageIndexEnum.language3) {
-                if (type == SysParamTypeEnum.CRMSetting) {
+                if (type == SysParamTypeEnum.MemberBackImage) {
                     r = list.Where(x => x.ParamCode == "CRM_MEMBER_IMAGE3_CODE").FirstOrDefault();
                 } else {
                     r = list.Where(x => x.ParamCode == "CRM_JOIN_MEMBER_IMAGE3_CODE").FirstOrDefault();
                 }
 
             } else if (currentLang == LanguageIndexEnum.language4) {
-                if (type == SysParamTypeEnum.CRMSetting) {
+                if (type == SysParamTypeEnum.MemberBackImage) {
                     r = list.Where(x => x.ParamCode == "CRM_MEMBER_IMAGE4_CODE").FirstOrDefault();
                 } else {
                     r = list.Where(x => x.ParamCode == "CRM_JOIN_MEMBER_IMAGE4_CODE").FirstOrDefault();

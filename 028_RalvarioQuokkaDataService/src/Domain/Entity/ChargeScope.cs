@@ -84,7 +84,7 @@ namespace Ralvario.Quokka.Data.Service.Domain.Entity
             get
             {
                 List<DayOfWeekEnum> list = new List<DayOfWeekEnum>();
-                if (Model == ChargeScopeModelEnum.Weekly && !string.IsNullOrEmpty(Frequency))
+                if (Model == ChargeScopeModelEnum.Week && !string.IsNullOrEmpty(Frequency))
                 {
                     string[] arr = Frequency.Split(";");
                     foreach (var numStr in arr)
@@ -117,7 +117,7 @@ namespace Ralvario.Quokka.Data.Service.Domain.Entity
             // MinValue as "no date".
             get
             {
-                if (Model == ChargeScopeModelEnum.Specific && !string.IsNullOrEmpty(Frequency))
+                if (Model == ChargeScopeModelEnum.SpecialDate && !string.IsNullOrEmpty(Frequency))
                 {
                     string[] arr = Frequency.Split(";");
                     if (arr.Count() > 0)
@@ -144,7 +144,7 @@ namespace Ralvario.Quokka.Data.Service.Domain.Entity
             // part, an empty part or an unparsable part gives DateTime.MinValue.
             get
             {
-                if (Model == ChargeScopeModelEnum.Specific && !string.IsNullOrEmpty(Frequency))
+                if (Model == ChargeScopeModelEnum.SpecialDate && !string.IsNullOrEmpty(Frequency))
                 {
                     string[] arr = Frequency.Split(";");
                     if (arr.Count() > 1)

@@ -1,5 +1,4 @@
 using System;
-using Ralvario.Infrastructure.Common.Base;
 using Ralvario.Infrastructure.Common.DDD;
 using Ralvario.Quokka.Data.Service.Domain.Enums;
 

@@ -1,8 +1,6 @@
 using System.Collections.Concurrent;
 using Ralvario.Infrastructure.Common.DDD;
 using Ralvario.Infrastructure.Common.Entities;
-using Ralvario.Infrastructure.Common.Utils;
-using Ralvario.Quokka.Common.DomainPattern;
 
 namespace Ralvario.Quokka.Data.Service.Domain.Entity;
 

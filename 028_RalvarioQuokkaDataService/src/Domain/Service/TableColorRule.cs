@@ -1,5 +1,4 @@
 using System;
-using Ralvario.Quokka.Common.Base;
 using Ralvario.Quokka.Data.Service.Domain.Entity;
 
 namespace Ralvario.Quokka.Data.Service.Domain.Service
@@ -18,7 +17,7 @@ namespace Ralvario.Quokka.Data.Service.Domain.Service
             // only when checkTableStatus is true.
             if (tableSet.PropertyFlag)
             {
-                if (checkTableStatus && tableSet.Status == TableStatusEnum.Unavailable)
+                if (checkTableStatus && tableSet.Status == TableStatusEnum.UnAvailable)
                 {
                     tableColor = cTableUnAvailableColor;
                 }

@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using Ninject;
 using Ralvario.Quokka.Common;
-using Ralvario.Infrastructure.Common.DataAccess.Query;
 using Ralvario.Infrastructure.Platform.Service.Sequence;
 using Ralvario.Quokka.Order.Service.Domain.VO;
 using Ralvario.Quokka.Order.Service.Domain.Repository;

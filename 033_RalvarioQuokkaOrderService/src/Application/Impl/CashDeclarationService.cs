@@ -2,7 +2,6 @@ using Microsoft.Extensions.Logging;
 using Ninject;
 using System;
 using System.Collections.Generic;
-using Ralvario.Infrastructure.Platform.Service.Application;
 using Ralvario.Quokka.Order.Service.Domain.Entity;
 using Ralvario.Quokka.Order.Service.Domain.Repository;
 using Ralvario.Quokka.Order.Service.Domain.VO;

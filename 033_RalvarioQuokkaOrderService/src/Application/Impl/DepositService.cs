@@ -4,7 +4,6 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using Ralvario.Infrastructure.Common.Entities;
-using Ralvario.Infrastructure.Platform.Service.Application;
 using Ralvario.Quokka.Order.Service.Domain.Entity;
 using Ralvario.Quokka.Order.Service.Domain.Repository;
 

@@ -1,6 +1,5 @@
 using Microsoft.Extensions.Logging;
 using Ninject;
-using Ralvario.Infrastructure.Platform.Service.Application;
 using Ralvario.Quokka.Order.Service.Domain.Entity;
 using Ralvario.Quokka.Order.Service.Domain.Repository;
 

@@ -7,7 +7,6 @@ using Ralvario.Infrastructure.Common.Config;
 using Ralvario.Infrastructure.Common.DDD;
 using Ralvario.Infrastructure.Common.Entities;
 using Ralvario.Infrastructure.Common.Helper;
-using Ralvario.Infrastructure.Common.Log;
 using Ralvario.Infrastructure.Common.Utilities;
 using Ralvario.Quokka.Common;
 using Ralvario.Quokka.Common.Config;
@@ -19,11 +18,9 @@ using Ralvario.Quokka.Order.Service.Domain.Enums;
 using Ralvario.Quokka.Order.Service.Domain.Repository;
 using Ralvario.Quokka.Order.Service.Domain.Service;
 using Ralvario.Quokka.Order.Service.Domain.VO;
-using Ralvario.Quokka.Order.Service.Infrastructure;
 using Ralvario.Quokka.Product.Service.Application;
 using Ralvario.Quokka.Product.Service.Domain.Entity;
 using Ralvario.Quokka.Common.Enums;
-using Ralvario.Quokka.Order.Service.Commands.ChannelOrder;
 using Ralvario.Infrastructure.Platform.Service.Sequence;
 
 
@@ -294,7 +291,7 @@ namespace Ralvario.Quokka.Order.Service.Application.Impl
                 }
                 else if(!this.CheckOrderStatus(balanceHead.OrderNo, balanceHead.OrderVersion, balanceHead.OpFrom, out orderHead))
                 {
-                    throw new ConflictException(QuokkaMessageType.OrderConflict);
+                    throw new ConflictException(QuokkaMessageType.OrderUpdateConflict);
                 }
 
                 // BuzUpdateAt advances only when business data actually changed, so a rebalance
@@ -376,12 +373,12 @@ namespace Ralvario.Quokka.Order.Service.Application.Impl
 
             if (souceOrder.TableNo == command.TargetTableNo)
             {
-                throw new MessageException(QuokkaMessageType.PleaseChangeTable);
+                throw new MessageException(QuokkaMessageType.TransferToSameTable);
             }
 
             if (souceOrder.PaymentStatus == OrderPaymentStatusEnum.Paid)
             {
-                throw new MessageException(QuokkaMessageType.OrderAlreadyPaid);
+                throw new MessageException(QuokkaMessageType.OrderIsCheckOut);
             }
 
 
@@ -470,7 +467,7 @@ namespace Ralvario.Quokka.Order.Service.Application.Impl
                 // quantity; otherwise the whole merge fails.
                 if (reItem == null || reItem.VoidFlag || reItem.Qty - reItem.PaidQty <= 0)
                 {
-                    throw new MessageException(QuokkaMessageType.InvalidObject, "Items");
+                    throw new MessageException(QuokkaMessageType.FParameterIsInvalid, "Items");
                 }
                 reItem.VoidFlag = true;
                 reItem.SIDNo = reItem.IDNo;
@@ -1007,7 +1004,7 @@ namespace Ralvario.Quokka.Order.Service.Application.Impl
                 }
                 else
                 {
-                    throw new ConflictException(QuokkaMessageType.OrderConflict);
+                    throw new ConflictException(QuokkaMessageType.OrderUpdateConflict);
                 }
             }
             // The version check above runs before this null check, so a missing order is only
@@ -1019,14 +1016,14 @@ namespace Ralvario.Quokka.Order.Service.Application.Impl
 
             if (oldOrderHead.PaymentStatus == OrderPaymentStatusEnum.Paid)
             {
-                throw new MessageException(QuokkaMessageType.OrderAlreadyPaid);
+                throw new MessageException(QuokkaMessageType.OrderIsCheckOut);
             }
 
-            if (oldOrderHead.BillKind == BillKindEnum.DineIn)
+            if (oldOrderHead.BillKind == BillKindEnum.TableService)
             {
                 if (payCommand.TableNo != null && oldOrderHead.TableNo != payCommand.TableNo)
                 {
-                    throw new MessageException(QuokkaMessageType.InvalidObject, "TableNo");
+                    throw new MessageException(QuokkaMessageType.FParameterIsInvalid, "TableNo");
                 }
             }
 
@@ -1124,7 +1121,7 @@ namespace Ralvario.Quokka.Order.Service.Application.Impl
                     // rejected and reported in the message.
                     if (oldOrderHead.PaidAmount - oldOrderHead.FullTotalAmount != pointsAmount)
                     {
-                        throw new MessageException(QuokkaMessageType.PleaseAddPaymentTransaction, (oldOrderHead.PaidAmount - oldOrderHead.FullTotalAmount).ToString());
+                        throw new MessageException(QuokkaMessageType.FOverpayment, (oldOrderHead.PaidAmount - oldOrderHead.FullTotalAmount).ToString());
                     }
                 }
             }
@@ -1223,14 +1220,14 @@ namespace Ralvario.Quokka.Order.Service.Application.Impl
                         // above Qty is rejected rather than rounded down.
                         if (item.PaidQty > item.Qty)
                         {
-                            throw new MessageException(QuokkaMessageType.InvalidObject, "Paid Qty");
+                            throw new MessageException(QuokkaMessageType.FParameterIsInvalid, "Paid Qty");
                         }
                         item.PaidQty = Math.Round(item.PaidQty, 6);
                         item.MarkDirty();
                     }
                     else if (!cmdItem.ItemCode.Equals("----"))
                     {
-                        throw new MessageException(QuokkaMessageType.InvalidObject, string.Format("IDNo:{0},ItemCode:{1}", cmdItem.IDNo, cmdItem.ItemCode));
+                        throw new MessageException(QuokkaMessageType.FParameterIsInvalid, string.Format("IDNo:{0},ItemCode:{1}", cmdItem.IDNo, cmdItem.ItemCode));
                     }
 
                 }

@@ -4,6 +4,7 @@ using System.Collections.Generic;
 using Ralvario.Infrastructure.Common.DDD;
 using Ralvario.Infrastructure.Common.Entities;
 using Ralvario.Quokka.Order.Service.Domain.Entity;
+using Ralvario.Quokka.Order.Service.Domain.Enums;
 using Ralvario.Quokka.Order.Service.Domain.Repository;
 
 namespace Ralvario.Quokka.Order.Service.Application.Impl

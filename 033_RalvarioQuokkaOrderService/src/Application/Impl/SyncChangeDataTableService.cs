@@ -6,6 +6,7 @@ using Ralvario.Infrastructure.Common.DDD;
 using Ralvario.Infrastructure.Common.Entities;
 using Ralvario.Infrastructure.Common.Enums;
 using Ralvario.Quokka.Order.Service.Domain.Entity;
+using Ralvario.Quokka.Order.Service.Domain.Enums;
 using Ralvario.Quokka.Order.Service.Domain.Repository;
 
 namespace Ralvario.Quokka.Order.Service.Application.Impl

@@ -45,7 +45,7 @@ namespace Ralvario.Quokka.Order.Service.Domain.Entity
         {
             get
             {
-                if(SourceOrderType == OrderTypeEnum.Unknown)
+                if(SourceOrderType == OrderTypeEnum.None)
                 {
                     return OrderTypeAndKindConverter.ToBillType(BillKind);
                 }

@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using Ralvario.Infrastructure.Common.DDD;
 using Ralvario.Quokka.Order.Service.Domain.Enums;
-using Ralvario.Quokka.Order.Service.Domain.ValueObjects;
 
 namespace Ralvario.Quokka.Order.Service.Domain.Entity
 {

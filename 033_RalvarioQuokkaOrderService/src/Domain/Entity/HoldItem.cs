@@ -1,5 +1,4 @@
 using Ralvario.Infrastructure.Common.DDD;
-using Ralvario.Quokka.Order.Service.Domain.ValueObjects;
 
 namespace Ralvario.Quokka.Order.Service.Domain.Entity
 {

@@ -4,20 +4,15 @@ using System.Data;
 using System.Collections.Generic;
 using Ralvario.Quokka.Order.Service.Domain.Enums;
 using System.Linq;
-using Ralvario.Quokka.Common.Helper;
-using Ralvario.Quokka.Common.Data;
 using Ralvario.Infrastructure.Common.Utilities;
 using Ralvario.Infrastructure.Common.Helper;
 using Ralvario.Infrastructure.Common.Config;
 using Ralvario.Infrastructure.Common.Enums;
-using Ralvario.Quokka.DataModel.Order;
 using Ralvario.Quokka.Common;
-using Ralvario.Quokka.Common.TableModel.CRM;
 using Ralvario.Quokka.Common.Utils;
 using Ralvario.Quokka.Order.Service.Commands;
 using Ralvario.Quokka.Order.Service.Domain.Service;
 using Newtonsoft.Json;
-using Ralvario.Quokka.DataModel.Order.Params;
 
 namespace Ralvario.Quokka.Order.Service.Domain.Entity
 {
@@ -111,6 +106,11 @@ namespace Ralvario.Quokka.Order.Service.Domain.Entity
         public decimal RefundPointMultiplierAmount { get; set; }
         public decimal DepositBalance { get; set; }
         public decimal PointsBalance { get; set; }
+
+        /// <summary>
+        /// Total saved by member prices on the items (OrderH.MemberSavings).
+        /// </summary>
+        public decimal MemberSavings { get; set; }
 
         public OrderNotifyStatus NotifyStatus { get; set; }
         public DateTime? NotifyAt { get; set; }
@@ -497,9 +497,9 @@ namespace Ralvario.Quokka.Order.Service.Domain.Entity
         public bool Validate(out string message)
         {
             message = "";
-            if (string.IsNullOrEmpty(TableNo) && (BillKind == BillKindEnum.TakeOut))
+            if (string.IsNullOrEmpty(TableNo) && (BillKind == BillKindEnum.QuickSale))
             {
-                throw new MessageException(Quokka.Common.QuokkaMessageType.InvalidData, "Table No.");
+                throw new MessageException(Quokka.Common.QuokkaMessageType.FParameterIsInvalid, "Table No.");
             }
             // The item total counts non-removed, non-gift lines; Amount must match it less
             // discounts and points within 0.01, or else within 0.01 after ActualPointsAmount is
@@ -517,7 +517,7 @@ namespace Ralvario.Quokka.Order.Service.Domain.Entity
                     && SourceKind != SourceKindEnum.AppOrder && SourceKind != SourceKindEnum.WeChatOrdr)
                 {
 
-                    throw new MessageException(Quokka.Common.QuokkaMessageType.OrderItemAmountNotMatch, $"Amount:{Amount},itemAmount:{iAmount},TotalDiscount:{TotalDiscount},RedeemPoints:{RedeemPoints}");
+                    throw new MessageException(Quokka.Common.QuokkaMessageType.FOrderAmountError, $"Amount:{Amount},itemAmount:{iAmount},TotalDiscount:{TotalDiscount},RedeemPoints:{RedeemPoints}");
                 }
             }
 
@@ -544,7 +544,7 @@ namespace Ralvario.Quokka.Order.Service.Domain.Entity
                     gst += GSTCalculator.calcGST(amount * item.Qty, item.TaxRate, PriceIncludesGST);
                 }
             }
-            if (DiscountKind == DiscountKindEnum.None)
+            if (DiscountKind == DiscountKindEnum.AllDiscount)
             {
                 VoucherDiscount = 0;
             }
@@ -807,7 +807,7 @@ namespace Ralvario.Quokka.Order.Service.Domain.Entity
                     return 0;
                 }
 
-                if (DiscountKind == DiscountKindEnum.None || DiscountKind == DiscountKindEnum.MemberDiscount)
+                if (DiscountKind == DiscountKindEnum.AllDiscount || DiscountKind == DiscountKindEnum.MemberDiscount)
                 {
                     // Shows the largest item discount percent; other discount kinds give 0.
                     return OrderItems.Max(x => x.Discount);

@@ -1,13 +1,10 @@
 using System;
 using System.Collections.Generic;
 using Ralvario.Infrastructure.Common.DDD;
-using Ralvario.Infrastructure.Common.DDD.Extend;
 using Ralvario.Infrastructure.Common.Enums;
-using Ralvario.Infrastructure.Common.Exceptions;
 using Ralvario.Infrastructure.Common.Helper;
 using Ralvario.Quokka.Order.Service.Domain.Enums;
 using Ralvario.Quokka.Order.Service.Domain.Service;
-using StoreEntities = Ralvario.Quokka.DataModel.StoreEntities;
 using System.ComponentModel.DataAnnotations;
 using Ralvario.Quokka.Common;
 
@@ -17,7 +14,7 @@ namespace Ralvario.Quokka.Order.Service.Domain.Entity
     /// Draft order header. The table is split by month and year, so reads and writes must resolve
     /// the right partition from the order.
     /// </summary>
-    [TableName("orderhdraft"), TableSplit(splitType: TableSplitAlgorithmEnum.MonthYY)]
+    [TableName("orderhdraft"), TableSplit(TableSplitAlgorithmEnum.MonthYY)]
     public class OrderHeadDraft : AbstractOrderHead
     {
         [IdField]
@@ -238,7 +235,7 @@ namespace Ralvario.Quokka.Order.Service.Domain.Entity
             {
                 // When no source type was recorded, the type is derived from BillKind, Delivery,
                 // VIPNo and SourceKind, so changing any of those changes the reported OrderType.
-                if (SourceOrderType == OrderTypeEnum.UnKnown)
+                if (SourceOrderType == OrderTypeEnum.None)
                 {
                     return OrderTypeAndKindConverter.ToBillType(BillKind, Delivery, VIPNo, SourceKind);
                 }

@@ -1,5 +1,4 @@
 using Ralvario.Infrastructure.Common.DDD;
-using Ralvario.Infrastructure.Common.DDD.Extend;
 using Ralvario.Infrastructure.Common.Enums;
 using Ralvario.Infrastructure.Common.Helper;
 using Ralvario.Quokka.Order.Service.Domain.Enums;
@@ -11,7 +10,7 @@ namespace Ralvario.Quokka.Order.Service.Domain.Entity
     /// Order item rows are split by month and year like the header. OrderNo links each row to its
     /// parent order.
     /// </summary>
-    [TableName("orderi"), TableSplit(splitType: TableSplitAlgorithmEnum.MonthYY)]
+    [TableName("orderi"), TableSplit(TableSplitAlgorithmEnum.MonthYY)]
     public class OrderItem: AbstractOrderItem
     {
         [IdField]
@@ -77,6 +76,10 @@ namespace Ralvario.Quokka.Order.Service.Domain.Entity
         public bool CoursePrintFlag { get; set; } // CoursePrintFlag
 
         public bool OtherChargeItem { get; set; } // OtherChargeItem
+        /// <summary>
+        /// Price is a member price; OriginalPrice then keeps the non-member price.
+        /// </summary>
+        public bool UsedMemberPrice { get; set; } // UsedMemberPrice
 
         [OrderByField]
         public int OrderIndex { get; set; } // OrderIndex

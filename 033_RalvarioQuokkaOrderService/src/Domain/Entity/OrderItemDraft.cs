@@ -8,7 +8,7 @@ namespace Ralvario.Quokka.Order.Service.Domain.Entity
     /// <summary>
     /// Draft line item, split by month and year like the draft header.
     /// </summary>
-    [TableName("orderidraft"), TableSplit(splitType: TableSplitAlgorithmEnum.MonthYY)]
+    [TableName("orderidraft"), TableSplit(TableSplitAlgorithmEnum.MonthYY)]
     public class OrderItemDraft : AbstractOrderItem
     {
         [IdField]
@@ -27,5 +27,13 @@ namespace Ralvario.Quokka.Order.Service.Domain.Entity
         public bool DelFlag { get; set; }
 
         public ItemPendingStatus PendingFlag { get; set; }
+
+        /// <summary>
+        /// A draft line keeps no printed quantity, so its whole Qty is printed.
+        /// </summary>
+        public override decimal GetPrintJobListQty(bool printAll)
+        {
+            return Qty;
+        }
     }
 }

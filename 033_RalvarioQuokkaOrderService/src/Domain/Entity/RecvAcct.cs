@@ -1,7 +1,6 @@
 using System;
 using System.ComponentModel.DataAnnotations;
 using Ralvario.Infrastructure.Common.DDD;
-using Ralvario.Infrastructure.Common.DDD.Extend;
 using Ralvario.Infrastructure.Common.Enums;
 using Ralvario.Quokka.Common;
 using Ralvario.Quokka.Common.Enums;
@@ -12,7 +11,7 @@ namespace Ralvario.Quokka.Order.Service.Domain.Entity
     /// One payment line received against an order, split by month and year. Several rows may share
     /// an OrderNo.
     /// </summary>
-    [TableName("recvacct"), TableSplit(splitType: TableSplitAlgorithmEnum.MonthYY)]
+    [TableName("recvacct"), TableSplit(TableSplitAlgorithmEnum.MonthYY)]
     public class RecvAcct : AbstractBaseEntity
     {
 

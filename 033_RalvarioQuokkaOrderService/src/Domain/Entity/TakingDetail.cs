@@ -1,5 +1,4 @@
 using Ralvario.Infrastructure.Common.DDD;
-using Ralvario.Infrastructure.Common.DDD.Extend;
 using System;
 
 namespace Ralvario.Quokka.Order.Service.Domain.Entity

@@ -1,5 +1,4 @@
 using Ralvario.Infrastructure.Common.DDD;
-using Ralvario.Infrastructure.Common.DDD.Extend;
 using System;
 using System.Collections.Generic;
 

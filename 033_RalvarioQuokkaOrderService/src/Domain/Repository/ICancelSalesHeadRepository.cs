@@ -1,6 +1,5 @@
 using System.Collections.Generic;
 using Ralvario.Infrastructure.Common.DDD;
-using Ralvario.Quokka.Domain.Enums;
 
 namespace Ralvario.Quokka.Order.Service.Domain.Repository
 {

@@ -1,7 +1,6 @@
 using System;
 using System.Collections.Generic;
 using Ralvario.Infrastructure.Common.DDD;
-using Ralvario.Quokka.Domain.Enums;
 using Ralvario.Quokka.Order.Service.Domain.Entity;
 using Ralvario.Quokka.Order.Service.Domain.Enums;
 

@@ -18,6 +18,16 @@ namespace Ralvario.Quokka.DataSync.Service.Domain.Enums
         /// <summary>
         /// 按日进行使用类目汇总后推送
         /// </summary>
-        DailyCategory = 3
+        DailyCategory = 3,
+
+        /// <summary>
+        /// Push records are kept in the local PushProcess table
+        /// </summary>
+        RALVARIO = 4,
+
+        /// <summary>
+        /// Push records are kept by the Numbat push center
+        /// </summary>
+        NUMBAT = 5
     }
 }

@@ -17,6 +17,11 @@ namespace Ralvario.Quokka.DataSync.Service.Domain.Enums
         /// <summary>
         /// 已撤销（退单）
         /// </summary>
-        CANCEL = 2
+        CANCEL = 2,
+
+        /// <summary>
+        /// Still not pushed after the last allowed attempt
+        /// </summary>
+        ABNORMAL = 3
     }
 }

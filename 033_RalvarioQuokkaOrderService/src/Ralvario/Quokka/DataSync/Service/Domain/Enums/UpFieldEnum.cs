@@ -30,6 +30,11 @@ namespace Ralvario.Quokka.DataSync.Service.Domain.Enums
         /// <summary>
         /// 推送状态  0：未推送  1：推送成功  2:推送失败
         /// </summary>
-        PushStatus = 4
+        PushStatus = 4,
+
+        /// <summary>
+        /// Set once customer, account, invoice and credit note have all been pushed
+        /// </summary>
+        XeroPushFlag = 5
     }
 }

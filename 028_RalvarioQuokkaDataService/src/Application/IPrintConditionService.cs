@@ -1,0 +1,11 @@
+using Ralvario.Infrastructure.Common.DDD;
+using Ralvario.Quokka.Data.Service.Domain.Entity;
+
+namespace Ralvario.Quokka.Data.Service.Application;
+
+/// <summary>
+/// Print conditions; the shared base service operations are all it needs.
+/// </summary>
+public interface IPrintConditionService : IBaseService<PrintCondition>
+{
+}

@@ -1,0 +1,11 @@
+using Ralvario.Infrastructure.Common.DDD;
+using Ralvario.Quokka.Data.Service.Domain.Entity;
+
+namespace Ralvario.Quokka.Data.Service.Domain.Repository;
+
+/// <summary>
+/// Repository for item groups; the shared base operations are all it needs.
+/// </summary>
+public interface IItemGroupRepository : IBaseRepository<ItemGroup>
+{
+}
