@@ -84,6 +84,18 @@ namespace Ralvario.Kangaroo.Sync.Repository
                "TableName","DataReadyTime","SyncInitTime","Status"
             };
         }
+
+        /// <summary>
+        /// Writes the initial-load status and times of one table.
+        /// </summary>
+        public void UpdateInitStatus(SyncDataTable syncDataTable)
+        {
+            using (IDbConnection dbCon = GetDbConnection())
+            {
+                dbCon.Execute("update SyncDataTable set Status=@Status, DataReadyTime=@DataReadyTime, SyncInitTime=@SyncInitTime where TableName=@TableName",
+                    new { syncDataTable.Status, syncDataTable.DataReadyTime, syncDataTable.SyncInitTime, syncDataTable.TableName });
+            }
+        }
         
     }
     public class SyncInitialDataRepository : AbstractRepository, ISyncInitialDataRepository
@@ -242,7 +254,7 @@ END";
         
         public void CreateTrigger(string tableName)
         {
-            if (Ralvario.Infrastructure.Common.Config.StaticConfig.Settings.DatabaseType == Infrastructure.Common.Enums.DatabaseTypeEnum.Mssql)
+            if (Ralvario.Infrastructure.Common.Config.StaticConfig.Settings.DatabaseType == Infrastructure.Common.Enums.DatabaseTypeEnum.SqlServer)
             {
                 string key = getPrimaryKeyName(tableName);
                 if (!string.IsNullOrEmpty(key))
@@ -359,7 +371,7 @@ END";
             // none.
             string key = "PID";
             string nowFun = "datetime('now','localtime')";
-            if (Ralvario.Infrastructure.Common.Config.StaticConfig.Settings.DatabaseType == Infrastructure.Common.Enums.DatabaseTypeEnum.Mssql)
+            if (Ralvario.Infrastructure.Common.Config.StaticConfig.Settings.DatabaseType == Infrastructure.Common.Enums.DatabaseTypeEnum.SqlServer)
             {
                 nowFun = "getdate()";
                 key = getPrimaryKeyName(tableName);
@@ -462,7 +474,7 @@ END";
         {
             string tableSql = "";
             // For any other database type the query text stays empty.
-            if(Ralvario.Infrastructure.Common.Config.StaticConfig.Settings.DatabaseType == Infrastructure.Common.Enums.DatabaseTypeEnum.Mssql)
+            if(Ralvario.Infrastructure.Common.Config.StaticConfig.Settings.DatabaseType == Infrastructure.Common.Enums.DatabaseTypeEnum.SqlServer)
             {
                 tableSql = "SELECT OBJECT_NAME (id) FROM sysobjects WHERE xtype = 'U' AND OBJECTPROPERTY (id, 'IsMSShipped') = 0";
             }
@@ -496,6 +508,42 @@ END";
             }
         }
 
+
+        /// <summary>
+        /// Tells whether the sync trigger(s) that CreateTrigger makes exist on the table.
+        /// </summary>
+        public bool HasSyncTrigger(string tableName)
+        {
+            string lower = tableName.ToLower();
+            string sql = "select count(1) from sysobjects where id=object_id(@TriggerName) and OBJECTPROPERTY(id, N'IsTrigger') = 1";
+            object param = new { TriggerName = "[dbo].[tr_sync_trigger_" + lower + "]" };
+            if (Ralvario.Infrastructure.Common.Config.StaticConfig.Settings.DatabaseType == Infrastructure.Common.Enums.DatabaseTypeEnum.Sqlite)
+            {
+                sql = "select count(1) from sqlite_master WHERE type='trigger' and name in @Names";
+                param = new { Names = new[] { "tr_insert_" + lower, "tr_update_" + lower, "tr_delete_" + lower } };
+            }
+            using (IDbConnection dbCon = GetDbConnection())
+            {
+                return dbCon.Query<int>(sql, param).FirstOrDefault() > 0;
+            }
+        }
+
+        /// <summary>
+        /// Runs the action as one SQLite init-sync scope (see SqliteInitSyncDdlHelper); on other
+        /// databases the action just runs.
+        /// </summary>
+        public void RunUnderSqliteInitSync(Action action)
+        {
+            SqliteInitSyncDdlHelper.RunUnderInitSync(action);
+        }
+
+        /// <summary>
+        /// Drops pooled SQLite connections after DDL so later ones see the new schema.
+        /// </summary>
+        public void ClearSqlitePoolsAfterDdl()
+        {
+            SqliteInitSyncDdlHelper.InvalidateConnectionPoolAfterSchemaChange();
+        }
 
         public void TruncateTable(string tableName)
         {

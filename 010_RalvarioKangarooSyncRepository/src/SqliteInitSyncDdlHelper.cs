@@ -29,7 +29,7 @@ namespace Ralvario.Kangaroo.Sync.Repository
 
         public static void RunUnderInitSync(Action action)
         {
-            if (StaticConfig.Settings.DatabaseType != DatabaseTypeEnum.SQLite)
+            if (StaticConfig.Settings.DatabaseType != DatabaseTypeEnum.Sqlite)
             {
                 action();
                 return;
@@ -88,7 +88,7 @@ namespace Ralvario.Kangaroo.Sync.Repository
         /// </summary>
         public static void InvalidateConnectionPoolAfterSchemaChange(string baseConnectionString = null)
         {
-            if (StaticConfig.Settings.DatabaseType != DatabaseTypeEnum.SQLite)
+            if (StaticConfig.Settings.DatabaseType != DatabaseTypeEnum.Sqlite)
             {
                 return;
             }
@@ -121,7 +121,7 @@ namespace Ralvario.Kangaroo.Sync.Repository
 
         public static void WaitUntilIdle()
         {
-            if (StaticConfig.Settings.DatabaseType != DatabaseTypeEnum.SQLite)
+            if (StaticConfig.Settings.DatabaseType != DatabaseTypeEnum.Sqlite)
             {
                 return;
             }
@@ -153,7 +153,7 @@ namespace Ralvario.Kangaroo.Sync.Repository
 
         public static int ExecuteSql(string sql, object param = null)
         {
-            if (StaticConfig.Settings.DatabaseType != DatabaseTypeEnum.SQLite)
+            if (StaticConfig.Settings.DatabaseType != DatabaseTypeEnum.Sqlite)
             {
                 throw new InvalidOperationException("ExecuteSql helper is SQLite InitSync-only.");
             }
@@ -176,7 +176,7 @@ namespace Ralvario.Kangaroo.Sync.Repository
 
         public static System.Collections.Generic.IEnumerable<T> QuerySql<T>(string sql, object param = null)
         {
-            if (StaticConfig.Settings.DatabaseType != DatabaseTypeEnum.SQLite)
+            if (StaticConfig.Settings.DatabaseType != DatabaseTypeEnum.Sqlite)
             {
                 throw new InvalidOperationException("QuerySql helper is SQLite InitSync-only.");
             }
@@ -271,7 +271,7 @@ namespace Ralvario.Kangaroo.Sync.Repository
         {
             // Every helper connection is forced through the no-pool form, even if the shared
             // string currently holds a rotated pooled one.
-            var conn = StaticConfig.GetDbConnection(DatabaseTypeEnum.SQLite, ToInitSyncConnectionString(StaticConfig.Settings.ConnectionString));
+            var conn = StaticConfig.GetDbConnection(DatabaseTypeEnum.Sqlite, ToInitSyncConnectionString(StaticConfig.Settings.ConnectionString));
             conn.Open();
             return conn;
         }

@@ -44,6 +44,32 @@ namespace Ralvario.Quokka.Common
 
         ITEM_DONE_QTY_EXTENDS_MAX_VAL,
 
-        ITEM_REDO_QTY_EXTENDS_MAX_VAL
+        ITEM_REDO_QTY_EXTENDS_MAX_VAL,
+
+        PrinterNoConfig,
+
+        OperateFail,
+
+        FMachineNotConfigDrawer,
+
+        FDrawerIsDisabled,
+
+        DrawerIsNotConfig,
+
+        PackageChargeName,
+
+        DeliveryFeeName,
+
+        OperateSuccess,
+
+        RequestSignFail,
+
+        NotAuthorise,
+
+        FThirdPaymentNotSuccess,
+
+        FThirdPaymentAmountNotCorrect,
+
+        CLIENT_DISCONNECT
     }
 }

@@ -1,5 +1,6 @@
 using System.Diagnostics;
-using Ralvario.Infrastructure.AppUpgrader.Utils;
+using Ralvario.Infrastructure.Common.Helper;
+using Ralvario.UpgradeManager.Utils;
 
 namespace Ralvario.ConsoleUpgrader
 {

@@ -1,6 +1,6 @@
 using System;
-using Ralvario.Infrastructure.AppUpgrader.Models;
-using Ralvario.Infrastructure.AppUpgrader.Utils;
+using Ralvario.UpgradeManager.Models;
+using Ralvario.UpgradeManager.Utils;
 
 namespace Ralvario.ConsoleUpgrader
 {

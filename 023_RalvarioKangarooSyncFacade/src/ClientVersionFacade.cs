@@ -3,7 +3,6 @@ using System;
 using System.Diagnostics;
 using Ralvario.Infrastructure.Common.DDD;
 using Ralvario.Infrastructure.Common.Entities;
-using Ralvario.Infrastructure.Common.Excepions;
 using Ralvario.Infrastructure.Common.Helper;
 using Ralvario.Infrastructure.Common.Utilities;
 using Ralvario.Kangaroo.Sync.Service.core.Application;

@@ -1,5 +1,5 @@
 using System.Collections.Generic;
-using Ralvario.Kangaroo.Sync.Service.Domain.ValueObjects;
+using Ralvario.Kangaroo.Sync.Service.Domain.Entity;
 using Ralvario.Kangaroo.Sync.Service.Commands;
 using Ralvario.Infrastructure.Platform.Remote;
  

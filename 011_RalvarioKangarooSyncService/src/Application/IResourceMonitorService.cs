@@ -1,5 +1,5 @@
 using Ralvario.Kangaroo.Sync.Service.Domain.Enums;
-using Ralvario.Kangaroo.Sync.Service.Domain.ValueObjects;
+using Ralvario.Kangaroo.Sync.Service.Domain.Entity;
 using System;
 
 namespace Ralvario.Kangaroo.Sync.Service.Application

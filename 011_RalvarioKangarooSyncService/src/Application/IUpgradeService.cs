@@ -1,5 +1,3 @@
-using Ralvario.Kangaroo.Sync.Common.Logger;
-
 namespace Ralvario.Kangaroo.Sync.Service.Application
 {
     /// <summary>

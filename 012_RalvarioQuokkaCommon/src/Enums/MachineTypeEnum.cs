@@ -12,5 +12,6 @@ namespace Ralvario.Quokka.Common.Enums
         TV = 2,
         KIOSK = 3,
         TO = 4,
+        WebappPixel8Pro = 5,
     }
 }

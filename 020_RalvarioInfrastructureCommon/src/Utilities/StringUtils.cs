@@ -24,5 +24,29 @@ namespace Ralvario.Infrastructure.Common.Utilities
             }
             return new string(digits);
         }
+
+        /// <summary>
+        /// Lays text out for a receipt: split on the separators, each line cut into pieces of at
+        /// most width characters and centred in width; the lines are joined with "\n".
+        /// </summary>
+        public static string MiddleString(string text, int width, params string[] separators)
+        {
+            if (string.IsNullOrEmpty(text) || width <= 0)
+            {
+                return text;
+            }
+            var lines = new List<string>();
+            foreach (string line in text.Replace("\r", "").Split(separators, StringSplitOptions.None))
+            {
+                string rest = line.TrimEnd();
+                do
+                {
+                    string piece = rest.Length > width ? rest.Substring(0, width) : rest;
+                    rest = rest.Substring(piece.Length);
+                    lines.Add(new string(' ', (width - piece.Length) / 2) + piece);
+                } while (rest.Length > 0);
+            }
+            return string.Join("\n", lines);
+        }
     }
 }

@@ -23,7 +23,7 @@ namespace Ralvario.Kangaroo.Sync.Facade.Kernel
         public static IKernel CreateKernel()
         {
             // Bindings use the default transient scope, so every resolution gets a new instance.
-            IKernel kernel = new StandardKernel();
+            var kernel = new StandardKernel();
 
             kernel.Bind<IInitialDataRepository>().To<InitialDataRepository>();
             kernel.Bind<ISyncDataTableRepository>().To<SyncDataTableRepository>();

@@ -31,7 +31,7 @@ namespace Ralvario.Kangaroo.Sync.Service.Application.impl
                 MerchantId = KangarooConfig.MerchantId,
                 BranchId = KangarooConfig.BranchId,
                 TimeStamp = (long)((DateTime.Now.Ticks - new DateTime(1970, 1, 1, 8, 0, 0).Ticks) / 10000),
-                Token = QuokkaStaticConfig.SystemToken,
+                Token = Ralvario.Infrastructure.Common.Entities.RequestContext.GetCurrentSystemToken(),
                 Body = JsonHelper.SerializeObjectDateFormat(context)
             };
 
@@ -48,7 +48,7 @@ namespace Ralvario.Kangaroo.Sync.Service.Application.impl
                 MerchantId = KangarooConfig.MerchantId,
                 BranchId = KangarooConfig.BranchId,
                 TimeStamp = (long)((DateTime.Now.Ticks - new DateTime(1970, 1, 1, 8, 0, 0).Ticks) / 10000),
-                Token = QuokkaStaticConfig.SystemToken,
+                Token = Ralvario.Infrastructure.Common.Entities.RequestContext.GetCurrentSystemToken(),
                 Body = JsonHelper.SerializeObjectDateFormat(context)
             };
 

@@ -1,7 +1,7 @@
 using Ninject;
 using System.Collections.Generic;
 using Ralvario.Infrastructure.Common.DDD;
-using Ralvario.Infrastructure.Common.Infrastructure.Cache;
+using Ralvario.Infrastructure.Common.Caching;
 using Ralvario.Kangaroo.Sync.Service.Domain.Entity;
 using Ralvario.Kangaroo.Sync.Service.Domain.Enums;
 using Ralvario.Kangaroo.Sync.Service.Domain.Repository;

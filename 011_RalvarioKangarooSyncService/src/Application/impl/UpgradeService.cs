@@ -4,7 +4,6 @@ using Ralvario.Kangaroo.Sync.Service.Application;
 using Ralvario.Kangaroo.Sync.Service.Domain.Entity;
 using Ralvario.Kangaroo.Sync.Service.Domain.Enums;
 using Ralvario.Kangaroo.Sync.Service.Domain.Repository;
-using Ralvario.Kangaroo.Sync.Service.Infrastructure.Persistence.Repository;
 
 namespace Ralvario.Kangaroo.Sync.Service.Application.impl
 {

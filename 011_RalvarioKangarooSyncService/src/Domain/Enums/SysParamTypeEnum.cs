@@ -18,6 +18,11 @@ namespace Ralvario.Kangaroo.Sync.Service.Domain.Enums
         /// <summary>
         /// RoyalPay参数
         /// </summary>
-        RoyalPay = 2
+        RoyalPay = 2,
+
+        /// <summary>
+        /// 文本值 (the value the server's own list of this shared table calls Other)
+        /// </summary>
+        String = 99
     }
 }

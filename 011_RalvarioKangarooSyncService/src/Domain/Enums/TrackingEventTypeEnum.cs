@@ -32,6 +32,18 @@ namespace Ralvario.Kangaroo.Sync.Service.Domain.Enums
         /// <summary>
         /// 本地服务器可用
         /// </summary>
-        LOCALSERVER_AVAILABLE = 7
+        LOCALSERVER_AVAILABLE = 7,
+        /// <summary>
+        /// 账单空间可用
+        /// </summary>
+        BILL_SPACE_AVAILABLE = 8,
+        /// <summary>
+        /// 日志文件空间可用
+        /// </summary>
+        LOGFILE_SPACE_AVAILABLE = 9,
+        /// <summary>
+        /// 上传账单流量
+        /// </summary>
+        UPLOADBILL_TRAFFIC = 10
     }
 }

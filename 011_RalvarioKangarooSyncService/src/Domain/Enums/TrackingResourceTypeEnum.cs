@@ -40,6 +40,14 @@ namespace Ralvario.Kangaroo.Sync.Service.Domain.Enums
         /// <summary>
         /// ADS
         /// </summary>
-        ADSPAD = 8
+        ADSPAD = 8,
+        /// <summary>
+        /// 关账单API
+        /// </summary>
+        CLOSEDBILL_API = 9,
+        /// <summary>
+        /// 查询设备状态API
+        /// </summary>
+        QUERYDEVICESTATUS_API = 10
     }
 }

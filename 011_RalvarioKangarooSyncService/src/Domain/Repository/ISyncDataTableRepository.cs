@@ -13,5 +13,10 @@ namespace Ralvario.Kangaroo.Sync.Service.Domain.Repository
         /// 清空初始同步状态
         /// </summary>
         void clearData();
+
+        /// <summary>
+        /// 更新初始化状态(Status, DataReadyTime, SyncInitTime)
+        /// </summary>
+        void UpdateInitStatus(SyncDataTable syncDataTable);
     }
 }

@@ -1,3 +1,4 @@
+using System;
 using System.Collections.Generic;
 
 namespace Ralvario.Kangaroo.Sync.Service.Domain.Repository
@@ -79,5 +80,23 @@ namespace Ralvario.Kangaroo.Sync.Service.Domain.Repository
         /// </summary>
         /// <param name="tableName"></param>
         void TruncateTable(string tableName);
+
+        /// <summary>
+        /// 表是否有同步触发器
+        /// </summary>
+        /// <param name="tableName"></param>
+        /// <returns></returns>
+        bool HasSyncTrigger(string tableName);
+
+        /// <summary>
+        /// 在SQLite独占初始化事务中执行(其他库直接执行)
+        /// </summary>
+        /// <param name="action"></param>
+        void RunUnderSqliteInitSync(Action action);
+
+        /// <summary>
+        /// DDL后清除SQLite连接池
+        /// </summary>
+        void ClearSqlitePoolsAfterDdl();
     }
 }

@@ -92,5 +92,20 @@ namespace Ralvario.Kangaroo.Sync.Service.Domain.Repository
         /// 批量更新同步状态
         /// </summary>
         void BatchUpdateSyncStatus(string TableName, string OperateType, IEnumerable<string> TableKeyInfos , DateTime startTime, DateTime endTime);
+
+        /// <summary>
+        /// 统计指定表的日志数
+        /// </summary>
+        int CountLogsByTableNames(IEnumerable<string> tableNames);
+
+        /// <summary>
+        /// 删除指定表的日志,返回删除数
+        /// </summary>
+        int DeleteByTableNames(IEnumerable<string> tableNames);
+
+        /// <summary>
+        /// 删除全部日志,返回删除数
+        /// </summary>
+        int ClearAllSyncTableLog();
     }
 }

@@ -1,6 +1,5 @@
 using Ralvario.Infrastructure.Common.DDD;
 using Ralvario.Kangaroo.Sync.Service.Domain.Entity;
-using Ralvario.Kangaroo.Sync.Service.Domain.ValueObjects;
 using System.Collections.Generic;
 
 namespace Ralvario.Kangaroo.Sync.Service.Domain.Repository

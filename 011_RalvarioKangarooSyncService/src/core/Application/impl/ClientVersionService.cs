@@ -16,7 +16,7 @@ namespace Ralvario.Kangaroo.Sync.Service.core.Application.impl
         /// and version, needs an upgrade. Merchant and branch come from the current request
         /// context, not from the caller.
         /// </summary>
-        public Ralvario.Infrastructure.Common.Entities.RespMessage<Domain.Entity.ClientVersionResp> CheckVersion(string clientName, int versionValue, string dependClient, int dependVersion, bool forceUpgrade)
+        public Ralvario.Infrastructure.Common.Entities.RespMessage<ClientVersionResp> CheckVersion(string clientName, int versionValue, string dependClient, int dependVersion, bool forceUpgrade)
         {
             var para = new Dictionary<string, object>()
             {

@@ -36,7 +36,7 @@ namespace Ralvario.Kangaroo.Sync.Service.core.Application.impl
         public List<string> GenerateScript(string tableName)
         {
             // Any database type other than SQL Server or Sqlite gets an empty list.
-            if (Ralvario.Infrastructure.Common.Config.StaticConfig.Settings.DatabaseType ==Ralvario.Infrastructure.Common.Enums.DatabaseTypeEnum.SQLServer)
+            if (Ralvario.Infrastructure.Common.Config.StaticConfig.Settings.DatabaseType ==Ralvario.Infrastructure.Common.Enums.DatabaseTypeEnum.SqlServer)
             {
                 return createSqlServerTableScript(tableName);
             }
