@@ -37,7 +37,7 @@ namespace Ralvario.Quokka.Data.Repository
         public IEnumerable<MessiDTO> Search(MessiQuery query)
         {
             string sqlFilter = " 1=1";
-            if (query.MessiType != MessiTypeEnum.unknow)
+            if (query.MessiType != MessiTypeEnum.None)
             {
                 sqlFilter += " AND MessiType=@MessiType";
             }
@@ -82,7 +82,7 @@ namespace Ralvario.Quokka.Data.Repository
         public MessiNumberDTO SearchCount(MessiQuery query)
         {
             string sqlFilter = " 1=1";
-            if (query.MessiType != MessiTypeEnum.unknow)
+            if (query.MessiType != MessiTypeEnum.None)
             {
                 sqlFilter += " AND MessiType=@MessiType";
             }
@@ -122,7 +122,7 @@ namespace Ralvario.Quokka.Data.Repository
                     }
                     // SQL Server takes TOP 1, while the other databases take LIMIT 1. Both forms
                     // return only the newest row.
-                    if (StaticConfig.Settings.DatabaseType == DatabaseTypeEnum.sqlserver)
+                    if (StaticConfig.Settings.DatabaseType == DatabaseTypeEnum.SqlServer)
                     {
                         sql =  $"select TOP 1 {GetColumns()} FROM {GetTableName()} WHERE {sqlFilter} {GetMerSqlCon()} ORDER BY CreateAt DESC";
                      }

@@ -25,9 +25,9 @@ namespace Ralvario.Quokka.Data.Repository
         public IEnumerable<PrintJob> ListActiveAsyncPrintJobs(PrintJobActiveQuery query, DateTime updateStartTime, DateTime updateEndTime)
         {
             
-            var sql = $"SELECT * FROM printjob WHERE InvokeType={(int)PrintJobInvokeTypeEnum.Asynchronism}" +
+            var sql = $"SELECT * FROM printjob WHERE InvokeType={(int)PrintInvokeTypeEnum.Asynchronous}" +
                 $" AND CreateAt>@UpdateStartTime AND CreateAt<@UpdateEndTime" +
-                $" AND PrintResult IN({(int)PrintExecuteResult.InQueue},{(int)PrintExecuteResult.PrintFailed}) and RetryTimes<{MAX_FAIL_TIMES} ";
+                $" AND PrintResult IN({(int)PrintExecuteResult.Init},{(int)PrintExecuteResult.PrintFail}) and RetryTimes<{MAX_FAIL_TIMES} ";
             if (query != null && !String.IsNullOrWhiteSpace(query.MachineID))
             {
                 sql += " AND MachineID = @MachineID";
@@ -56,29 +56,29 @@ namespace Ralvario.Quokka.Data.Repository
             List<PrintExecuteResult> refreshResult = new List<PrintExecuteResult>();
             switch (printJob.PrintResult)
             {
-                case PrintExecuteResult.PrintSucceeded:
-                case PrintExecuteResult.UnRetried:
-                    refreshResult.Add(PrintExecuteResult.InQueue); //还未提交队列
-                    refreshResult.Add(PrintExecuteResult.PrintFailed); //打印失败状态
-                    refreshResult.Add(PrintExecuteResult.Sumbmitted); //已经提交队列
+                case PrintExecuteResult.PrintSuccess:
+                case PrintExecuteResult.NoPrint:
+                    refreshResult.Add(PrintExecuteResult.Init); //还未提交队列
+                    refreshResult.Add(PrintExecuteResult.PrintFail); //打印失败状态
+                    refreshResult.Add(PrintExecuteResult.SentCmdSuccess); //已经提交队列
                     break;
-                case PrintExecuteResult.PrintFailed:
-                    refreshResult.Add(PrintExecuteResult.InQueue); //还未提交队列
-                    refreshResult.Add(PrintExecuteResult.Sumbmitted); //已经提交队列
-                    refreshResult.Add(PrintExecuteResult.PrintFailed); //打印失败状态
+                case PrintExecuteResult.PrintFail:
+                    refreshResult.Add(PrintExecuteResult.Init); //还未提交队列
+                    refreshResult.Add(PrintExecuteResult.SentCmdSuccess); //已经提交队列
+                    refreshResult.Add(PrintExecuteResult.PrintFail); //打印失败状态
                     // The increment happens before saving, so each reported failure uses up one
                     // retry.
                     printJob.RetryTimes++; //再次提交,开始重试
                     break;
-                case PrintExecuteResult.Sumbmitted:
-                    refreshResult.Add(PrintExecuteResult.InQueue); //还未提交队列
-                    refreshResult.Add(PrintExecuteResult.PrintFailed); //打印失败状态
+                case PrintExecuteResult.SentCmdSuccess:
+                    refreshResult.Add(PrintExecuteResult.Init); //还未提交队列
+                    refreshResult.Add(PrintExecuteResult.PrintFail); //打印失败状态
                     // A job that has used up its retries is not moved back to Submitted.
                     andWhere = $" and RetryTimes<{MAX_FAIL_TIMES}"; 
                     break;
-                case PrintExecuteResult.Held:
-                    refreshResult.Add(PrintExecuteResult.InQueue); //还未提交队列
-                    refreshResult.Add(PrintExecuteResult.PrintFailed);
+                case PrintExecuteResult.PrintPatialSuccess:
+                    refreshResult.Add(PrintExecuteResult.Init); //还未提交队列
+                    refreshResult.Add(PrintExecuteResult.PrintFail);
                     break;
             }
 

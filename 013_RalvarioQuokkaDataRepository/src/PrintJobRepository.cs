@@ -65,7 +65,7 @@ namespace Ralvario.Quokka.Data.Repository
 
 			string sql = "";
 
-			if (StaticConfig.Settings.DatabaseType == DatabaseTypeEnum.SQLServer)
+			if (StaticConfig.Settings.DatabaseType == DatabaseTypeEnum.SqlServer)
 			{
 				// This changes the caller's query object: Take becomes the inclusive end row for
 				// BETWEEN; for example Skip 1 with Take 20 becomes rows 1 to 21.

@@ -38,7 +38,7 @@ namespace Ralvario.Quokka.Data.Repository
         }
 
         /// <summary>
-        /// Tasks created after the given time that are not currently Printing and are still under
+        /// Tasks created after the given time that have not printed successfully and are still under
         /// the retry limit, oldest first so they are retried in creation order.
         /// </summary>
         public IEnumerable<PrinterTask> ListNoPrintedPrinterTasks(DateTime updateAtLaterThan, int retryTimesLessThan)
@@ -46,7 +46,7 @@ namespace Ralvario.Quokka.Data.Repository
             var sql = "SELECT * FROM printertask WHERE CreateAt>@updateAtLaterThan AND PrintResult<>@printResult AND RetryTimes < @retryTimesLessThan " + this.GetMerSqlCon(null) + " ORDER BY CreateAt";
             using (var conn = this.GetDbConnection())
             {
-                return conn.Query<PrinterTask>(sql, new { updateAtLaterThan = updateAtLaterThan, retryTimesLessThan = retryTimesLessThan, printResult = PrinterTaskExecuteResult.Printing }, null, true, null, CommandType.Text);
+                return conn.Query<PrinterTask>(sql, new { updateAtLaterThan = updateAtLaterThan, retryTimesLessThan = retryTimesLessThan, printResult = PrinterTaskExecuteResult.Success }, null, true, null, CommandType.Text);
             }
         }
 
@@ -91,7 +91,7 @@ namespace Ralvario.Quokka.Data.Repository
         public PrinterTask getLastTask(int printerNo, DateTime startTime)
         {
             string sql = "SELECT TOP 1 t.* FROM printertask  t inner join printjob j on t.JobId = j.JobId  WHERE t.PrinterNo = @printerNo and j.JobKind  not in ( 7,18,19) AND t.CreateAt>= @startTime   ORDER BY t.CreateAt DESC";
-            if (StaticConfig.Settings.DatabaseType == DatabaseTypeEnum.SQLite)
+            if (StaticConfig.Settings.DatabaseType == DatabaseTypeEnum.Sqlite)
             {
                 sql = "SELECT t.* FROM printertask t inner join printjob j on t.JobId = j.JobId   WHERE t.PrinterNo = @printerNo  and j.JobKind  not in ( 7,18,19) AND t.CreateAt>= @startTime  ORDER BY CreateAt DESC LIMIT 1;";
             }
@@ -162,7 +162,7 @@ namespace Ralvario.Quokka.Data.Repository
             // SQL Server ROW_NUMBER starts at 1, so the rows are inclusive; for example pageNo 3
             // with pageSize 20 gives rows 41 to 60.
             var skip = (pageNo - 1) * pageSize + 1;
-            if (StaticConfig.Settings.DatabaseType == DatabaseTypeEnum.SQLite)
+            if (StaticConfig.Settings.DatabaseType == DatabaseTypeEnum.Sqlite)
             {
                 sql += " ORDER BY t.CreateAt desc ";
                 sql += " limit @skip, @take ";

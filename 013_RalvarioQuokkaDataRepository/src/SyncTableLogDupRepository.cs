@@ -46,7 +46,7 @@ namespace Ralvario.Quokka.Data.Repository
                 string sql = "";
                 // SQL Server limits rows with TOP, while other engines take LIMIT at the end of
                 // the query.
-                if (StaticConfig.Settings.DatabaseType == DatabaseTypeEnum.Ms)
+                if (StaticConfig.Settings.DatabaseType == DatabaseTypeEnum.SqlServer)
                 {
                     // take is formatted straight into the text, since row counts in TOP and LIMIT
                     // are written here as literals.

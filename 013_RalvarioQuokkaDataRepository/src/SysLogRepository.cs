@@ -24,7 +24,7 @@ namespace Ralvario.Quokka.Data.Repository
             using (IDbConnection conn = base.GetDbConnection())
             {
                 // Row limit syntax differs by engine: TOP for SQL Server, LIMIT otherwise.
-                if (StaticConfig.Settings.DatabaseType == DatabaseTypeEnum.Ms)
+                if (StaticConfig.Settings.DatabaseType == DatabaseTypeEnum.SqlServer)
                 {
                     return conn.Query<long>("SELECT TOP 100 PId FROM syslog WHERE LogDate<@EndTime ORDER BY LogDate",
                         param: new { EndTime = endTime });

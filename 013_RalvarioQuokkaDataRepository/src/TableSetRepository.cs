@@ -3,11 +3,9 @@ using System;
 using System.Collections;
 using System.Collections.Generic;
 using System.Data.Common;
-using Ralvario.Infrastructure.Common.AppServ;
 using Ralvario.Infrastructure.Common.Config;
 using Ralvario.Infrastructure.Common.DDD;
 using Ralvario.Infrastructure.Common.Enums;
-using Ralvario.Infrastructure.Common.Utils;
 using Ralvario.Quokka.Data.Service.Domain.Entity;
 using Ralvario.Quokka.Data.Service.Domain.Repository;
 

@@ -45,22 +45,22 @@ namespace Ralvario.Quokka.Data.Repository
                     tables.Add("MenuItemRelation");
                     tables.Add("menuitem");
                     break;
-                case DataTypeEnum.SubmenuLink:
+                case DataTypeEnum.SubMenuLink:
                     tables.Add("SubmenuLinkDetail");
                     tables.Add("SubmenuLinkHead");
                     break;
                 case DataTypeEnum.SubItemGroup:
                     tables.Add("SubItemGroup");
                     break;
-                case DataTypeEnum.InsturctionLink:
+                case DataTypeEnum.InstructionLink:
                     tables.Add("instructionlink");
                     tables.Add("InstructionLinkGroup");
                     break;
-                case DataTypeEnum.Table:
+                case DataTypeEnum.Log:
                     tables.Add("SyncTableLog");
                     break;
                 // All clears only the pre_ and back_ copies, not the live menu tables.
-                case DataTypeEnum.All:
+                case DataTypeEnum.PreAndBack:
                     tables.Add("pre_menugrouptable");
                     tables.Add("pre_MenuGroupLinkCategory");
                     tables.Add("pre_ItemGroupTable");
@@ -136,11 +136,12 @@ namespace Ralvario.Quokka.Data.Repository
 
         public void UpgradeStructure()
         {
-            // No schema upgrade without settings, for file storage, or in multi-merchant mode.
-            if (StaticConfig.Settings == null || StaticConfig.Settings.DatabaseType == DatabaseTypeEnum.File || StaticConfig.Settings.SupportMultiMerchant)
+            // No schema upgrade without settings or in multi-merchant mode. SQL Server and MySql
+            // share one runner, which picks each step's scripts for the database type.
+            if (StaticConfig.Settings == null || StaticConfig.Settings.SupportMultiMerchant)
                 return;
 
-            if (StaticConfig.Settings.DatabaseType == DatabaseTypeEnum.Sqlserver)
+            if (StaticConfig.Settings.DatabaseType != DatabaseTypeEnum.Sqlite)
             {
                 dbStructrue.SqlServerUpdateStructrue.updateStructrue();
             }

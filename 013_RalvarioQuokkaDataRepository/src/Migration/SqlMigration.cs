@@ -2,11 +2,7 @@ using Dapper;
 using System.Collections.Generic;
 using System.Linq;
 using Ralvario.Infrastructure.Common;
-using Ralvario.Infrastructure.Common.Data;
 using Ralvario.Infrastructure.Common.Enums;
-using Ralvario.Infrastructure.Common.Network;
-using Ralvario.Infrastructure.Common.Object;
-using Ralvario.Quokka.Data.Repository.Repositories.Ring50Business;
 
 namespace Ralvario.Quokka.Data.Repository.Migration
 {

@@ -132,6 +132,19 @@ namespace Ralvario.Quokka.Data.Repository.dbStructrue
             migrationQueue.Enqueue(new SqlMigrationV02_10_06());
             migrationQueue.Enqueue(new SqlMigrationV02_10_07());
             migrationQueue.Enqueue(new SqlMigrationV02_10_08());
+            migrationQueue.Enqueue(new SqlMigrationV02_10_09());
+            migrationQueue.Enqueue(new SqlMigrationV02_10_10());
+            migrationQueue.Enqueue(new SqlMigrationV02_10_11());
+            migrationQueue.Enqueue(new SqlMigrationV02_10_12());
+            migrationQueue.Enqueue(new SqlMigrationV02_10_13());
+            migrationQueue.Enqueue(new SqlMigrationV02_10_14());
+            migrationQueue.Enqueue(new SqlMigrationV02_10_15());
+            migrationQueue.Enqueue(new SqlMigrationV02_10_20());
+            migrationQueue.Enqueue(new SqlMigrationV02_10_16());
+            migrationQueue.Enqueue(new SqlMigrationV02_10_17());
+            migrationQueue.Enqueue(new SqlMigrationV02_10_18());
+            migrationQueue.Enqueue(new SqlMigrationV02_10_21());
+            migrationQueue.Enqueue(new SqlMigrationV02_10_22());
 
 
 

@@ -93,6 +93,19 @@ namespace Ralvario.Quokka.Data.Repository.dbStructrue
             sqlMigrations.Enqueue(new SqlMigrationV02_10_06());
             sqlMigrations.Enqueue(new SqlMigrationV02_10_07());
             sqlMigrations.Enqueue(new SqlMigrationV02_10_08());
+            sqlMigrations.Enqueue(new SqlMigrationV02_10_09());
+            sqlMigrations.Enqueue(new SqlMigrationV02_10_10());
+            sqlMigrations.Enqueue(new SqlMigrationV02_10_11());
+            sqlMigrations.Enqueue(new SqlMigrationV02_10_12());
+            sqlMigrations.Enqueue(new SqlMigrationV02_10_13());
+            sqlMigrations.Enqueue(new SqlMigrationV02_10_14());
+            sqlMigrations.Enqueue(new SqlMigrationV02_10_15());
+            sqlMigrations.Enqueue(new SqlMigrationV02_10_20());
+            sqlMigrations.Enqueue(new SqlMigrationV02_10_16());
+            sqlMigrations.Enqueue(new SqlMigrationV02_10_17());
+            sqlMigrations.Enqueue(new SqlMigrationV02_10_18());
+            sqlMigrations.Enqueue(new SqlMigrationV02_10_21());
+            sqlMigrations.Enqueue(new SqlMigrationV02_10_22());
 
             while (sqlMigrations.Count > 0)
             {

@@ -1,7 +1,5 @@
 using System;
 using System.Collections.Generic;
-using Ralvario.Infrastructure.Common.Database;
-using Ralvario.Quokka.Data.Service.V02_00.Databases;
 
 namespace Ralvario.Quokka.Data.Repository.Migration.V01_00
 {

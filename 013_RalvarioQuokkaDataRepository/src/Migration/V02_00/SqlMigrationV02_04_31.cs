@@ -1,7 +1,6 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
-using Ralvario.Infrastructure.Common.Extension;
 
 namespace Ralvario.Quokka.Data.Repository.Migration.V02_00
 {

@@ -1,6 +1,5 @@
 using Dapper;
 using System.Collections.Generic;
-using Ralvario.Infrastructure.Common.Extension;
 
 namespace Ralvario.Quokka.Data.Repository.Migration.V02_00
 {

@@ -1,8 +1,6 @@
 using Dapper;
 using System.Collections.Generic;
 using System.Linq;
-using Ralvario.Infrastructure.Common.Extension;
-using Ralvario.Quokka.Data.DataModel;
 
 namespace Ralvario.Quokka.Data.Repository.Migration.V02_00
 {

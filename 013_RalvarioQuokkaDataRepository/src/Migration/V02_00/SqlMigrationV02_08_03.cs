@@ -1,5 +1,4 @@
 using System.Collections.Generic;
-using Ralvario.Quokka.Data.Service.Entity.OnlineOrder;
 
 namespace Ralvario.Quokka.Data.Repository.Migration.V02_00
 {

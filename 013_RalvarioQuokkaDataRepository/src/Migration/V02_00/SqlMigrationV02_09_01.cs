@@ -1,6 +1,5 @@
 using System.Collections.Generic;
 using System.Linq;
-using Ralvario.Quokka.Data.Service.Entity.OnlineOrder;
 
 namespace Ralvario.Quokka.Data.Repository.Migration.V02_00
 {

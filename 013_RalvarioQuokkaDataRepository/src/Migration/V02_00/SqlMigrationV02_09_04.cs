@@ -1,6 +1,4 @@
 using System.Collections.Generic;
-using Ralvario.Quokka.Data.Service.Entity.OnlineOrder;
-using Ralvario.Quokka.Data.Service.Entity.Sync;
 
 namespace Ralvario.Quokka.Data.Repository.Migration.V02_00
 {

@@ -1,4 +1,3 @@
-using Ralvario.Quokka.Data.Service.DbRepository;
 
 namespace Ralvario.Quokka.Data.Repository.Migration.V02_00;
 

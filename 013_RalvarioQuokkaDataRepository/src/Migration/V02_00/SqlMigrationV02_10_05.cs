@@ -1,6 +1,4 @@
 using System.Collections.Generic;
-using Ralvario.Infrastructure.Common.Database;
-using Ralvario.Quokka.Data.Service.V02_00.Databases;
 
 namespace Ralvario.Quokka.Data.Repository.Migration.V02_00
 {
