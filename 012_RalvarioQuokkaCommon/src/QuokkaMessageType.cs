@@ -58,7 +58,7 @@ namespace Ralvario.Quokka.Common
 
         PackageChargeName,
 
-        DeliveryFeeName,
+        DeliveryChargeName,
 
         OperateSuccess,
 
@@ -70,6 +70,36 @@ namespace Ralvario.Quokka.Common
 
         FThirdPaymentAmountNotCorrect,
 
-        CLIENT_DISCONNECT
+        CLIENT_DISCONNECT,
+
+        FTableNotExist,
+
+        ParamIsNull,
+
+        RefundAmountExceedOrderTotal,
+
+        DeclarationClosed,
+
+        EntityExist,
+
+        EntityNotExist,
+
+        MemberNotExist,
+
+        ClientNotBindMachine,
+
+        LicenseIsOutOfAuth,
+
+        OrderPaidCannotCancel,
+
+        FTableIsUsedByOther,
+
+        BARCODE_DUPLICATE,
+
+        BARCODE_EXIST,
+
+        XERO_ACCOUNT_EXIST,
+
+        MenuInstructionLinkSoNotDelete
     }
 }

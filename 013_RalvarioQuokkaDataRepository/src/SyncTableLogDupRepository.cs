@@ -110,5 +110,111 @@ namespace Ralvario.Quokka.Data.Repository
                 conn.Execute(sql);
             };
         }
+
+        public void ResetFailCountAndStatusByIds(IEnumerable<long> ids)
+        {
+            using (IDbConnection conn = base.GetDbConnection())
+            {
+                conn.Execute($"UPDATE {GetTableName()} SET SyncStatus = 0, SyncAt = NULL, FailCount = 0 WHERE Id IN @Ids", new { Ids = ids });
+            }
+        }
+
+        public void DeleteByIds(IEnumerable<long> ids)
+        {
+            using (IDbConnection conn = base.GetDbConnection())
+            {
+                conn.Execute($"DELETE FROM {GetTableName()} WHERE Id IN @Ids", new { Ids = ids });
+            }
+        }
+
+        /// <summary>
+        /// Synced entries (SyncStatus 1), plus failed unsynced ones when includeFailed is set;
+        /// pending entries that never failed are always kept.
+        /// </summary>
+        private static string PurgeCondition(bool includeFailed)
+        {
+            return "OperateAt < @Cutoff AND " + (includeFailed ? "(SyncStatus = 1 OR FailCount > 0)" : "SyncStatus = 1");
+        }
+
+        public int CountPurgeCandidates(DateTime cutoff, bool includeFailed)
+        {
+            using (IDbConnection conn = base.GetDbConnection())
+            {
+                return conn.ExecuteScalar<int>($"SELECT COUNT(*) FROM {GetTableName()} WHERE {PurgeCondition(includeFailed)}", new { Cutoff = cutoff });
+            }
+        }
+
+        public int DeletePurgeBatch(DateTime cutoff, bool includeFailed, int batchSize)
+        {
+            return DeleteBatch(GetTableName(), "Id", PurgeCondition(includeFailed), new { Cutoff = cutoff, Take = batchSize });
+        }
+
+        /// <summary>
+        /// Only printjob and printertask may be named; both are aged by CreateAt.
+        /// </summary>
+        private static string PrintTableKey(string physicalTable)
+        {
+            switch (physicalTable)
+            {
+                case "printjob": return "JobId";
+                case "printertask": return "TaskId";
+                default: throw new ArgumentException("Not a print table: " + physicalTable);
+            }
+        }
+
+        public int CountPrintTableOlderThan(string physicalTable, DateTime cutoffUtc)
+        {
+            PrintTableKey(physicalTable);
+            using (IDbConnection conn = base.GetDbConnection())
+            {
+                return conn.ExecuteScalar<int>($"SELECT COUNT(*) FROM {physicalTable} WHERE CreateAt < @Cutoff", new { Cutoff = cutoffUtc });
+            }
+        }
+
+        public int DeletePrintTableBatch(string physicalTable, DateTime cutoffUtc, int batchSize)
+        {
+            return DeleteBatch(physicalTable, PrintTableKey(physicalTable), "CreateAt < @Cutoff", new { Cutoff = cutoffUtc, Take = batchSize });
+        }
+
+        /// <summary>
+        /// Deletes at most @Take rows matching condition: TOP on SQL Server, elsewhere through a
+        /// LIMIT subquery (wrapped once more, as MySQL takes no LIMIT directly inside IN).
+        /// </summary>
+        private int DeleteBatch(string table, string key, string condition, object param)
+        {
+            string sql = StaticConfig.Settings.DatabaseType == DatabaseTypeEnum.SqlServer
+                ? $"DELETE TOP (@Take) FROM {table} WHERE {condition}"
+                : $"DELETE FROM {table} WHERE {key} IN (SELECT {key} FROM (SELECT {key} FROM {table} WHERE {condition} ORDER BY {key} LIMIT @Take) batch)";
+            using (IDbConnection conn = base.GetDbConnection())
+            {
+                return conn.Execute(sql, param);
+            }
+        }
+
+        public List<long> ListFailedIdsForRetry(string scope, List<long> ids, List<string> tableNames, int maxRows, int olderThanMinutes, out int rowsScanned)
+        {
+            string condition = "SyncStatus = 0 AND FailCount > 0";
+            if (scope == "by_ids")
+            {
+                condition += " AND Id IN @Ids";
+            }
+            else if (scope == "by_table")
+            {
+                condition += " AND TableName IN @TableNames";
+            }
+            if (olderThanMinutes > 0)
+            {
+                condition += " AND OperateAt <= @Before";
+            }
+            var param = new { Ids = ids, TableNames = tableNames, Before = DateTime.Now.AddMinutes(-olderThanMinutes), Take = maxRows };
+            string sql = StaticConfig.Settings.DatabaseType == DatabaseTypeEnum.SqlServer
+                ? $"SELECT TOP (@Take) Id FROM {GetTableName()} WHERE {condition} ORDER BY Id"
+                : $"SELECT Id FROM {GetTableName()} WHERE {condition} ORDER BY Id LIMIT @Take";
+            using (IDbConnection conn = base.GetDbConnection())
+            {
+                rowsScanned = conn.ExecuteScalar<int>($"SELECT COUNT(*) FROM {GetTableName()} WHERE {condition}", param);
+                return conn.Query<long>(sql, param).AsList();
+            }
+        }
     }
 }

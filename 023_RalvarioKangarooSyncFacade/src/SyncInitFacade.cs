@@ -1,4 +1,6 @@
 using Ninject;
+using Ralvario.Infrastructure.Common.Utilities;
+using Ralvario.Kangaroo.Sync.Common.Config;
 using Ralvario.Kangaroo.Sync.Service.Application;
 using Ralvario.Kangaroo.Sync.Service.Domain.Entity;
 using Ralvario.Kangaroo.Sync.Service.Domain.Repository;
@@ -88,6 +90,37 @@ namespace Ralvario.Kangaroo.Sync.Facade
             // instead of failing on a duplicate.
             this.InitialDataRepository.RemoveTrigger(tableName);
             this.InitialDataRepository.CreateTrigger(tableName);
+        }
+
+        /// <summary>
+        /// 创建触发器以及主键. With recreateTrigger (a forced init run) the table's sync trigger is
+        /// dropped and built again, as above; without it the key and trigger are only created, for
+        /// a table that has no sync trigger yet.
+        /// </summary>
+        public void CreateTriggerAndPId(string tableName, bool recreateTrigger)
+        {
+            if (recreateTrigger)
+            {
+                CreateTriggerAndPId(tableName);
+                return;
+            }
+            if (!this.SyncDataTableService.IsInitialTableExist(tableName))
+            {
+                return;
+            }
+            this.InitialDataRepository.CreateTableKey(tableName);
+            this.InitialDataRepository.CreateTrigger(tableName);
+        }
+
+        /// <summary>
+        /// Gives the sync jobs the merchant and branch of the server's profile, and marks them
+        /// ready when the sync tables are in place.
+        /// </summary>
+        public static void initKangarooConfig()
+        {
+            KangarooConfig.MerchantId = Ralvario.Quokka.Common.Config.QuokkaStaticConfig.MerchantId;
+            KangarooConfig.BranchId = Ralvario.Quokka.Common.Config.QuokkaStaticConfig.BranchId;
+            KangarooConfig.Is_Initialized = StaticUtility.Kernel.Get<IInitialDataRepository>().CheckIsInitialized();
         }
     }
 }

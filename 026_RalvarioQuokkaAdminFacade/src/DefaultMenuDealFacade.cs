@@ -34,8 +34,8 @@ namespace Ralvario.Quokka.Admin.Facade
 
             return new MenuDealContainer()
             {
-                AuditDefaultMenus = dtos.Where(x => x.DealType == Ralvario.Quokka.Data.Service.Domain.Enums.DefaultMenuDealTypeEnum.AUDIT).ToList(),
-                KidsDefaultMenus=dtos.Where(x=>x.DealType== Ralvario.Quokka.Data.Service.Domain.Enums.DefaultMenuDealTypeEnum.KIDS).ToList()
+                AuditDefaultMenus = dtos.Where(x => x.DealType == Ralvario.Quokka.Data.Service.Domain.Enums.DefaultMenuDealTypeEnum.AuditMenu).ToList(),
+                KidsDefaultMenus=dtos.Where(x=>x.DealType== Ralvario.Quokka.Data.Service.Domain.Enums.DefaultMenuDealTypeEnum.KidsMenu).ToList()
             };
         }
 
@@ -52,7 +52,7 @@ namespace Ralvario.Quokka.Admin.Facade
                 {
                     var entity = new DefaultMenuDeal()
                     {
-                        DealType = Ralvario.Quokka.Data.Service.Domain.Enums.DefaultMenuDealTypeEnum.AUDIT,
+                        DealType = Ralvario.Quokka.Data.Service.Domain.Enums.DefaultMenuDealTypeEnum.AuditMenu,
                         MenuItemCode = auditMenu.MenuItemCode,
                         CreatedAt = DateUtils.NowTime,
                         UpdatedAt = DateUtils.NowTime
@@ -66,7 +66,7 @@ namespace Ralvario.Quokka.Admin.Facade
                 {
                     var entity = new DefaultMenuDeal()
                     {
-                        DealType = Ralvario.Quokka.Data.Service.Domain.Enums.DefaultMenuDealTypeEnum.KIDS,
+                        DealType = Ralvario.Quokka.Data.Service.Domain.Enums.DefaultMenuDealTypeEnum.KidsMenu,
                         MenuItemCode = kidsMenu.MenuItemCode,
                         CreatedAt = DateUtils.NowTime,
                         UpdatedAt = DateUtils.NowTime

@@ -3,7 +3,6 @@ using System;
 using System.Linq;
 using Ralvario.Infrastructure.Common.DDD;
 using Ralvario.Infrastructure.Common.Entities;
-using Ralvario.Infrastructure.Common.Service;
 using Ralvario.Infrastructure.Common.Utilities;
 using Ralvario.Quokka.Admin.Facade.Dtos;
 using Ralvario.Quokka.Common.Config;

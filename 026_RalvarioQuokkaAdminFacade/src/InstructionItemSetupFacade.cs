@@ -4,7 +4,6 @@ using System.Collections.Generic;
 using System.Linq;
 using Ralvario.Infrastructure.Common.Config;
 using Ralvario.Infrastructure.Common.Entities;
-using Ralvario.Infrastructure.Common.Service;
 using Ralvario.Infrastructure.Common.Utilities;
 using Ralvario.Infrastructure.Platform.Service.Sequence;
 using Ralvario.Quokka.Admin.Facade.Dtos;
@@ -52,7 +51,7 @@ public class InstructionItemSetupFacade : BaseSetupFacade<IMenuItemService, Inst
         // deployment type: "^" for Global, "_" otherwise.
         if (string.IsNullOrWhiteSpace(setupDTO.ItemCode))
         {
-            if (QuokkaStaticConfig.DeployType == DeployTypeEnum.Global)
+            if (QuokkaStaticConfig.DeployType == DeployTypeEnum.Cloud)
             {
                 setupDTO.ItemCode = this.SequenceRepository.GetNextStringSequence("MENU_ITEM_INS", "^", 3);
             }

@@ -5,7 +5,6 @@ using System.Linq;
 using Ralvario.Infrastructure.Common.Config;
 using Ralvario.Infrastructure.Common.DDD;
 using Ralvario.Infrastructure.Common.Entities;
-using Ralvario.Infrastructure.Common.Exceptions;
 using Ralvario.Infrastructure.Common.Utilities;
 using Ralvario.Quokka.Admin.Facade.Dtos;
 using Ralvario.Quokka.Common;
@@ -147,7 +146,7 @@ namespace Ralvario.Quokka.Admin.Facade
                 instructionGroups.Add(instructionLinkGroup);
             }
             base.GetService().UpdateMenuInstructionLinks(instructionLinkHead.ItemCode, instructionGroups, instructionEntities);
-            return BooleanResult.Value(true, LocalizeMessageType.Information);
+            return BooleanResult.Value(true, LocalizeMessageType.OperateSuccess);
         }
 
         /// <summary>

@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using Ralvario.Quokka.Data.Service.Application;
 using Ralvario.Quokka.Data.Service.Domain.Entity;
 using Ralvario.Infrastructure.Common.Utilities;
-using Ralvario.Infrastructure.Common.Extensions;
 using Ralvario.Infrastructure.Common.Entities;
 using Ralvario.Quokka.Admin.Facade.Dtos;
 
@@ -78,7 +77,7 @@ namespace Ralvario.Quokka.Admin.Facade
                 {
                     ParamCode = "SpecialChargeName",
                     ParamValue = specialChargeName,
-                    ParamType = Quokka.DataModel.Data.SysParamTypeEnum.System,
+                    ParamType = Quokka.DataModel.Data.SysParamTypeEnum.CheckOut,
                     OrderIndex = 49,
                 };
                 sysParameterService.Add(specialChargeNameEntity);

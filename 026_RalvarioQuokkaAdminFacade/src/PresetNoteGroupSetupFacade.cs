@@ -7,7 +7,6 @@ using Ralvario.Infrastructure.Common.Entities;
 using Ralvario.Quokka.Data.Service.Application;
 using Ralvario.Quokka.Data.Service.Domain.Entity;
 using Ralvario.Infrastructure.Common.Utilities;
-using Ralvario.Infrastructure.Common.Extensions;
 using Ralvario.Infrastructure.Common.DDD;
 using Ralvario.Quokka.Admin.Facade.Dtos;
 

@@ -1,7 +1,6 @@
 using System.Collections.Generic;
 using System.Linq;
 using Ralvario.Infrastructure.Common.Entities;
-using Ralvario.Infrastructure.Common.Extensions;
 using Ralvario.Infrastructure.Common.Utilities;
 using Ralvario.Quokka.Admin.Facade.Dtos;
 using Ralvario.Quokka.Common;

@@ -1,6 +1,5 @@
 using Ninject;
 using Ralvario.Infrastructure.Common.Entities;
-using Ralvario.Infrastructure.Common.Extensions;
 using Ralvario.Infrastructure.Common.Utilities;
 using Ralvario.Quokka.Admin.Facade.Dtos;
 using Ralvario.Quokka.Common;

@@ -7,8 +7,6 @@ using Ralvario.Quokka.Data.Service.Application;
 using Ralvario.Quokka.Data.Service.Domain.Entity;
 using Ralvario.Quokka.DataModel.Data;
 using Ralvario.Quokka.Common.Config;
-using Ralvario.Infrastructure.Common.Base;
-using Ralvario.Quokka.DataModel.Interaction;
 
 namespace Ralvario.Quokka.Admin.Facade
 {

@@ -3,7 +3,6 @@ using Ralvario.Infrastructure.Common.Utilities;
 using Ralvario.Quokka.Data.Service.Application;
 using Ralvario.Quokka.Data.Service.Domain.Entity;
 using Ralvario.Quokka.DataModel.Data;
-using Ralvario.Infrastructure.Common.Base;
 
 namespace Ralvario.Quokka.Admin.Facade
 {

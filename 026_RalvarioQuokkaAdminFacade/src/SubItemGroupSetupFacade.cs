@@ -2,7 +2,6 @@ using System.Collections.Generic;
 using Ninject;
 using Ralvario.Infrastructure.Common.Entities;
 using Ralvario.Infrastructure.Common.Utilities;
-using Ralvario.Infrastructure.Common.Base;
 using Ralvario.Quokka.Admin.Facade.Dtos;
 using Ralvario.Quokka.Common;
 using Ralvario.Quokka.Common.Config;

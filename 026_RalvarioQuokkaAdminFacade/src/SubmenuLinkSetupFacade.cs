@@ -255,7 +255,7 @@ namespace Ralvario.Quokka.Admin.Facade
             // deployments draw codes with different prefixes.
             if (string.IsNullOrWhiteSpace(submenuLinkHead.ItemCode))
             {
-                if (QuokkaStaticConfig.DeployType == Infrastructure.Common.Config.DeployTypeEnum.Api)
+                if (QuokkaStaticConfig.DeployType == Infrastructure.Common.Config.DeployTypeEnum.Cloud)
                 {
                     submenuLinkHead.ItemCode = SequenceRepository.GetNextStringSequence("MENU_ITEM_SUB", "~", 3, 1);
                 }
@@ -271,7 +271,7 @@ namespace Ralvario.Quokka.Admin.Facade
 
             if (existingItem != null)
             {
-                return BooleanResult.Value(false, QuokkaMessage.GetMessage(Common.QuokkaMessageType.SubLinkHeadAlreadyExists, submenuLinkHead.ItemCode));
+                return BooleanResult.Value(false, QuokkaMessage.GetMessage(Common.QuokkaMessageType.EntityExist, submenuLinkHead.ItemCode));
             }
 
             // The head's MenuItem is created active, non-instruction and without open price, with
@@ -345,7 +345,7 @@ namespace Ralvario.Quokka.Admin.Facade
             var existingItem = MenuItemService.GetById(submenuLinkHead.ItemCode);
             if (existingItem == null)
             {
-                return BooleanResult.Value(false, QuokkaMessage.GetMessage(Common.QuokkaMessageType.SubLinkHeadNotExists, submenuLinkHead.ItemCode));
+                return BooleanResult.Value(false, QuokkaMessage.GetMessage(Common.QuokkaMessageType.EntityNotExist, submenuLinkHead.ItemCode));
             }
 
             // Only non-blank description and ItemGroup values overwrite the stored ones, so blank

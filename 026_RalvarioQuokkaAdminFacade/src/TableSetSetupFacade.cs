@@ -62,10 +62,10 @@ namespace Ralvario.Quokka.Admin.Facade
             IList<TablePageLayoutDTO> result = new List<TablePageLayoutDTO>();
             foreach (var tablePage in tablePages)
             {
-                var pageLayout = tablePage.MapperTo<TablePage, TablePageLayoutDTO>();
+                var pageLayout = tablePage.Mapper<TablePage, TablePageLayoutDTO>();
                 foreach (var tableSet in allTableSets.Where(x => x.PageFlag == tablePage.PageNo).ToList())
                 {
-                    var dto = tableSet.MapperTo<TableSet, TableLayoutDTO>();
+                    var dto = tableSet.Mapper<TableSet, TableLayoutDTO>();
                     dto.PageFlagDesc = tablePage.Description;
                     // Back-office preview colour: the false/false/0 arguments pass fixed values
                     // rather than any live order state, and only the profile's CheckTableStatus
@@ -80,7 +80,7 @@ namespace Ralvario.Quokka.Admin.Facade
 
         public TableSetDTO GetTableSetDTO(string tableNo)
         {
-            return TableSetService.GetTableSetByTableNo(tableNo).MapperTo<TableSet, TableSetDTO>();
+            return TableSetService.GetTableSetByTableNo(tableNo).Mapper<TableSet, TableSetDTO>();
         }
     }
 }

@@ -40,7 +40,7 @@ namespace Ralvario.Quokka.Admin.Facade
             var dbAccessMenu = AccessMenuService.GetById(staffName);
             if (dbAccessMenu == null)
                 return null;
-            var dto = dbAccessMenu.MapperTo<AccessMenu, UserAccessDTO>();
+            var dto = dbAccessMenu.Mapper<AccessMenu, UserAccessDTO>();
             dto.Rights = ReflectToRightList(dbAccessMenu);
             return dto;
         }
@@ -51,7 +51,7 @@ namespace Ralvario.Quokka.Admin.Facade
             if (String.IsNullOrEmpty(req.LastName))
                 req.LastName = req.FirstName;
 
-            var newAccessMenu = req.MapperTo<UserAccessReq, AccessMenu>();
+            var newAccessMenu = req.Mapper<UserAccessReq, AccessMenu>();
             newAccessMenu.LastUpdatedTime = DateTime.Now;
             ReflectToSetRightValue(ref newAccessMenu, req.Rights);
             // StaffCode is a new upper-case GUID in "D" format, e.g.

@@ -58,7 +58,7 @@ namespace Ralvario.Quokka.DataSync.Repository
         {
             using (var conn = GetDbConnection())
             {
-                if (StaticConfig.Settings.DatabaseType == DatabaseTypeEnum.SQLServer)
+                if (StaticConfig.Settings.DatabaseType == DatabaseTypeEnum.SqlServer)
                 {
                     return conn.Query<TrackingSync>($"SELECT TOP  {take} {GetColumns()} FROM {GetTableName()} WHERE CommitStatus=0 AND CreateAt<'{DateUtils.UtcTime.AddSeconds(-5).ToString("yyyy-MM-dd HH:mm:ss")}' {GetMerSqlCon()} ORDER BY OperateAt,BuzId");
                 }
@@ -76,7 +76,7 @@ namespace Ralvario.Quokka.DataSync.Repository
         {
             using (var conn = GetDbConnection())
             {
-                if (StaticConfig.Settings.DatabaseType == DatabaseTypeEnum.SQLServer)
+                if (StaticConfig.Settings.DatabaseType == DatabaseTypeEnum.SqlServer)
                 {
                     return conn.Query<TrackingSync>($"SELECT TOP  {take} {GetColumns()} FROM {GetTableName()} WHERE CommitStatus=1 {GetMerSqlCon()} AND OperateAt<@OperateEndAt ORDER BY OperateAt,CreateAt", new { OperateEndAt = operateEndAt });
                 }
@@ -99,7 +99,7 @@ namespace Ralvario.Quokka.DataSync.Repository
             string merId = MerchantCodeConvert.ConvertToCode(RequestContext.MerchantId);
             string branchId = MerchantCodeConvert.ConvertToCode(RequestContext.BranchId);
 
-            if (StaticConfig.Settings.DatabaseType == DatabaseTypeEnum.SQLServer)
+            if (StaticConfig.Settings.DatabaseType == DatabaseTypeEnum.SqlServer)
             {
                 using (UnitOfWork work = new UnitOfWork())
                 {
@@ -182,7 +182,7 @@ namespace Ralvario.Quokka.DataSync.Repository
         public void InsertRowsData(TrackingSync trackingSync, IList<Dictionary<string, object>> dtColKeyValues)
         {
             string tableName = trackingSync.GetTableName();
-            if (StaticConfig.Settings.DatabaseType == DatabaseTypeEnum.MySQL)
+            if (StaticConfig.Settings.DatabaseType == DatabaseTypeEnum.MySql)
             {
                 foreach (var item in dtColKeyValues)
                 {
@@ -197,7 +197,7 @@ namespace Ralvario.Quokka.DataSync.Repository
                     {
                         //INSERT IGNORE会忽略数据库中已经存在的数据，如果数据库没有数据，就插入新的数据，
                         string cmd = $"INSERT IGNORE INTO {tableName}({GetInsertColumns(columnNames, false)}) VALUES({GetInsertColumnParams(columnNames, false)})";
-                        conn.Execute(cmd, data);
+                        conn.Execute(cmd, (object)data);
 
                     }
                 }
@@ -230,7 +230,7 @@ namespace Ralvario.Quokka.DataSync.Repository
 
                     using (var conn = GetDbConnection())
                     {
-                        conn.Execute(cmd, data);
+                        conn.Execute(cmd, (object)data);
 
                     }
                 }
@@ -284,7 +284,7 @@ namespace Ralvario.Quokka.DataSync.Repository
                 using (var conn = GetDbConnection())
                 {
                     string strSql = "";
-                    if (StaticConfig.Settings.DatabaseType == DatabaseTypeEnum.SQLServer)
+                    if (StaticConfig.Settings.DatabaseType == DatabaseTypeEnum.SqlServer)
                     {
                         //获取表信息
                         strSql = "select column_name from information_schema.columns where table_name = @TableName AND TABLE_CATALOG=@Database";
@@ -368,7 +368,7 @@ namespace Ralvario.Quokka.DataSync.Repository
 
                         using (var conn = GetDbConnection())
                         {
-                            conn.Execute(cmd, data);
+                            conn.Execute(cmd, (object)data);
                         }
                     }
                 }

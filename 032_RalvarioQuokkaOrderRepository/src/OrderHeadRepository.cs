@@ -753,5 +753,14 @@ namespace Ralvario.Quokka.Order.Repository
                     new { OrderStartTime = orderStartTime});
             }
         }
+
+        public IEnumerable<string> ListOrderNosByOrderDate(DateTime dateFrom, DateTime dateTo)
+        {
+            string sql = $"select OrderNo from {GetTableName()} where OrderDate>=@DateFrom and OrderDate<=@DateTo {GetMerSqlCon()}";
+            using (var conn = GetDbConnection())
+            {
+                return conn.Query<string>(sql, new { DateFrom = dateFrom, DateTo = dateTo });
+            }
+        }
     }
 }

@@ -265,5 +265,13 @@ namespace Ralvario.Quokka.Order.Repository
                 return conn.Query<string>(sql, new { idNos = orderNoList.ToList() });
             };
         }
+
+        public IEnumerable<long> ListPidsByOrderNos(List<string> orderNos)
+        {
+            using (var conn = GetDbConnection())
+            {
+                return conn.Query<long>($"SELECT PId FROM {GetTableName()} WHERE OrderNo in @OrderNos", new { OrderNos = orderNos });
+            }
+        }
     }
 }

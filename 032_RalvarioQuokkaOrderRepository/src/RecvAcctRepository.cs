@@ -33,5 +33,12 @@ namespace Ralvario.Quokka.Order.Repository
             }
         }
 
+        public IEnumerable<long> ListPidsByOrderNos(List<string> orderNos)
+        {
+            using (var conn = GetDbConnection())
+            {
+                return conn.Query<long>($"SELECT PId FROM {GetTableName()} WHERE OrderNo in @OrderNos", new { OrderNos = orderNos });
+            }
+        }
     }
 }

@@ -31,7 +31,7 @@ namespace Ralvario.Quokka.DataAssistant.Importer
                 // groups are then saved with null links.
                 instructionLinks = attachData as IEnumerable<InstructionLinkDTO>;
             }
-            return base.ImportData(sheetData, attachData);
+            return base.ImportData(sheetData, (object)attachData);
         }
 
         protected override InstructionLinkGroupDTO GetExistEntity(dynamic data)
@@ -68,7 +68,7 @@ namespace Ralvario.Quokka.DataAssistant.Importer
                 links = instructionLinks.Where(x => x.ItemCode == entityDTO.ItemCode && x.Kind == entityDTO.Kind);
             }
             InstructionLinkSetupFacade.AddList(entityDTO.ItemCode, entityDTO, links);
-            return BooleanResult.Value();
+            return BooleanResult.Value(true);
         }
 
         protected override string Validate(InstructionLinkGroupDTO entityDTO, int iRow)

@@ -2,7 +2,6 @@ using System.Linq;
 
 using Ralvario.Quokka.DataAssistant.Utils;
 using Ralvario.Infrastructure.Common.Entities;
-using Ralvario.Infrastructure.Common.Extension;
 
 using Ninject;
 using Npoi.Mapper;

@@ -6,7 +6,7 @@ namespace Ralvario.Quokka.DataAssistant.Utils
     /// <summary>
     /// 动态类方法帮助类
     /// </summary>
-    public class DynamicUtils
+    public static class DynamicUtils
     {
         /// <summary>
         /// 判断动态类中是否包含属性（字段）
@@ -14,7 +14,7 @@ namespace Ralvario.Quokka.DataAssistant.Utils
         /// <param name="data"></param>
         /// <param name="propertyname"></param>
         /// <returns></returns>
-        public static bool IsPropertyExist(dynamic data, string propertyname)
+        public static bool IsPropertyExist(this object data, string propertyname)
         {
             // An ExpandoObject exposes its members only through its dictionary, so reflection
             // would never find them there.

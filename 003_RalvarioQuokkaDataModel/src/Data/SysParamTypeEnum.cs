@@ -167,6 +167,9 @@ namespace Ralvario.Quokka.DataModel.Data
         /// 现金申报
         /// </summary>
         CashDeclarationSetting = 33,
+        ServiceCallType = 34,
+        CallerIconPath = 35,
+        FaceRecognition = 36,
         /// <summary>
         /// 其他
         /// </summary>

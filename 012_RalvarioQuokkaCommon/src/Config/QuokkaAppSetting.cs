@@ -64,5 +64,58 @@ namespace Ralvario.Quokka.Common.Config
         /// Base address of the Linkly cloud POS server (sessions: transactions, status, keys).
         /// </summary>
         public string LinklyPosUrl { get; set; }
+
+        /// <summary>
+        /// Base address of the web portal that requests no local endpoint matches are forwarded
+        /// to; empty, the portal of the environment is used.
+        /// </summary>
+        public string WebPortalUrl { get; set; }
+
+        /// <summary>
+        /// Host name of the IoT (MQTT) broker the registered device listens to; empty, the
+        /// broker of the cloud.
+        /// </summary>
+        public string IotEndpoint { get; set; }
+
+        /// <summary>
+        /// When true, the server runs the scheduled jobs.
+        /// </summary>
+        public bool EnableScheduler { get; set; }
+
+        /// <summary>
+        /// When true, a stuck online order receive job is interrupted and, if still stuck, set up
+        /// again; with RequireConsecutive only after two unhealthy checks in a row.
+        /// </summary>
+        public bool EnableOnlineOrderReceiveJobSelfHeal { get; set; }
+
+        public bool OnlineOrderReceiveJobSelfHealRequireConsecutive { get; set; }
+
+        /// <summary>
+        /// When true, uploaded pictures are also sent to the S3 bucket.
+        /// </summary>
+        public bool Image2AmazonS3Enabled { get; set; }
+
+        /// <summary>
+        /// Process name of this server in the setup config, whose installed version the upgrade
+        /// job checks; unset, no upgrade check runs.
+        /// </summary>
+        public string AppProcessName { get; set; }
+
+        public string GetAppProcessName()
+        {
+            return AppProcessName;
+        }
+
+        private string _environment;
+
+        /// <summary>
+        /// Environment folder that downloaded pictures and videos are kept under
+        /// (base/kind/env/merchant/branch); unset, the lower-cased StaticConfig.Environment.
+        /// </summary>
+        public string Environment
+        {
+            get => string.IsNullOrWhiteSpace(_environment) ? StaticConfig.Environment.ToString().ToLower() : _environment;
+            set => _environment = value;
+        }
     }
 }

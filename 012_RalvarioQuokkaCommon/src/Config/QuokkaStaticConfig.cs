@@ -45,9 +45,44 @@ namespace Ralvario.Quokka.Common.Config
         public static string SysDeviceId { get; set; }
 
         /// <summary>
+        /// Addresses of the profile the server listens on (HTTP and websocket), set by the host at
+        /// start.
+        /// </summary>
+        public static string HttplistenPrefixes { get; set; }
+
+        public static string SocketPrefixes { get; set; }
+
+        /// <summary>
+        /// System token of the profile, set by the host at start.
+        /// </summary>
+        public static string SystemToken { get; set; }
+
+        /// <summary>
+        /// True while the web host runs and its start tasks have not failed.
+        /// </summary>
+        public static bool HttpIsListening { get; set; }
+
+        /// <summary>
+        /// Cancelled to stop (and restart) the web host, and the scheduled jobs.
+        /// </summary>
+        public static System.Threading.CancellationTokenSource ProcessTokenSource { get; set; }
+
+        public static System.Threading.CancellationTokenSource QuartzProcessTokenSource { get; set; }
+
+        /// <summary>
         /// Which language column each culture reads, rebuilt from the system parameters.
         /// </summary>
         public static LanguageCondSetting LanguageCondSettings { get; set; }
+
+        /// <summary>
+        /// True once the host has set the deploy type and loaded the settings and the database
+        /// connection of its profile; background jobs wait for this before they start.
+        /// </summary>
+        public static bool ConfigIsInitialized()
+        {
+            return DeployType != DeployTypeEnum.None && Settings != null
+                && !string.IsNullOrWhiteSpace(StaticConfig.Settings?.ConnectionString);
+        }
 
         /// <summary>
         /// True on Linux, which includes the Android devices the server runs on.

@@ -15,5 +15,6 @@ namespace Ralvario.Quokka.Common.Diagnostics
         Print = 1 << 3,
         Booking = 1 << 4,
         OnlineOrder = 1 << 5,
+        Api = 1 << 6,
     }
 }

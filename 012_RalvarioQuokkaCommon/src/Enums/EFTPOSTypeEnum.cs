@@ -42,5 +42,20 @@ namespace Ralvario.Quokka.Common.Enums
         STORECLOUD_2_CUSTOMER = 32,
         STORECLOUD_3_CUSTOMER = 33,
         STORECLOUD_4_CUSTOMER = 34,
+        // Terminal families the order refund and payment screens (014 Order) branch on.
+        P17 = 35,
+        P13 = 36,
+        D200_NEW = 37,
+        D200_OLD = 38,
+        Elavon = 39,
+        StoneP13n2Elavon = 40,
+        StoneP13n2Smartpay = 41,
+        SmartPay = 42,
+        Kounta = 43,
+        // Terminal families the store data screen (014 Data) names.
+        OldSPI = 44,
+        SPI = 45,
+        Stripe = 46,
+        RalvarioPay = 47,
     }
 }

@@ -8,6 +8,7 @@ namespace Ralvario.Quokka.Common.Enums
     {
         none = 0,
         EFTPOS = 1,
+        Giftcard = 2,
         WeChat = 3,
         Alipayer = 4,
         ShopBack = 5,

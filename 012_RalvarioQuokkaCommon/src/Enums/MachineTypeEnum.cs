@@ -13,5 +13,9 @@ namespace Ralvario.Quokka.Common.Enums
         KIOSK = 3,
         TO = 4,
         WebappPixel8Pro = 5,
+        /// <summary>
+        /// The web admin portal, which binds no machine licence.
+        /// </summary>
+        AdminPortal = 6,
     }
 }

@@ -7,5 +7,10 @@ namespace Ralvario.Quokka.Common.Enums
     public enum QRCodePayTypeEnum
     {
         None = 0,
+        // The numbers follow the providers' SysParamTypeEnum values there (2, set on upgraded
+        // profiles, is RoyalPay).
+        PayLinx = 20,
+        OmiPay = 21,
+        Huepay = 29,
     }
 }

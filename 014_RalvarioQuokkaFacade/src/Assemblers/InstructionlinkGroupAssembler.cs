@@ -1,7 +1,5 @@
 using Ralvario.Infrastructure.Common.Utilities;
 using Ralvario.Quokka.Common.Config;
-using Ralvario.Quokka.DataModel.Product;
-using Ralvario.Quokka.DataModel.Product.Join;
 using Ralvario.Quokka.Facade.Dtos;
 using System;
 using System.Collections.Generic;
@@ -24,7 +22,7 @@ namespace Ralvario.Quokka.Facade.Assemblers
             var result = new List<InstructionlinkGroupDTO>();
             if (linkGroups == null) return result;
             // The language index is read but never used in this method.
-            int index = RequestThread.CurrentLangIndex;
+            int index = (int)RequestThread.CurrentLangIndex;
             foreach (var linkGroup in linkGroups)
             {
                 var linkGroupDTO = EntityUtils.Mapper<InstructionLinkGroup, InstructionlinkGroupDTO>(linkGroup);

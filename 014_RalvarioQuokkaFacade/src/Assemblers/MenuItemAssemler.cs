@@ -1,6 +1,4 @@
 using Ralvario.Infrastructure.Common.Utilities;
-using Ralvario.Quokka.DataModel.ObjectValues;
-using Ralvario.Quokka.DataModel.Product;
 using Ralvario.Quokka.Facade.Dtos;
 using System;
 using Ralvario.Quokka.Product.Service.Domain.Entity;

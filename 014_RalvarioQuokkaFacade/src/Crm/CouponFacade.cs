@@ -4,7 +4,6 @@ using Ralvario.Infrastructure.Common;
 using Ninject;
 using Ralvario.Quokka.Crm.Service.Application;
 using Ralvario.Quokka.Product.Service.Domain.Entity;
-using Ralvario.Quokka.Order.Service.Domain.Aggregate;
 using Ralvario.Quokka.Product.Service.Domain.Repository;
 using Ralvario.Quokka.Crm.Service.Queries;
 using Ralvario.Infrastructure.Common.Entities;

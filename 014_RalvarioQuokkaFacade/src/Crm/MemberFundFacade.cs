@@ -24,8 +24,6 @@ using Ralvario.Quokka.Order.Service.Domain.Entity;
 using Ralvario.Quokka.Payment.Service.Domain;
 using Ralvario.Quokka.Payment.Service.Domain.Enums;
 using Ralvario.Quokka.Product.Service.Domain.Enums;
-using Ralvario.Quokka.Product.Service.Interfaces;
-using Ralvario.Quokka.Product.Service.Interfaces.DTO;
 
 namespace Ralvario.Quokka.Facade.Crm;
 
@@ -68,12 +66,12 @@ public class MemberFundFacade
                 // validate payment is paid
                 var validPayments =
                     ChannelPaymentRecordRepository.ListValidPaymentActivity(fundActivityReq.RelateBusinessId, "v1",
-                        payment.PaymentMethod).Where(x => x.Status == PayActivityStatusEnum.paid);
+                        payment.PaymentMethod).Where(x => x.Status == PayActivityStatusEnum.Success);
                 // There must be at least one paid record for this business id and payment method.
                 // Otherwise the top-up is refused before any balance change.
                 if (validPayments == null || validPayments.Count() == 0)
                 {
-                    throw new MessageException(QuokkaMessageType.DepositFailWithPaymentNotPaid, payMethod.Payment);
+                    throw new MessageException(QuokkaMessageType.FThirdPaymentNotSuccess, payMethod.Payment);
                 }
                 else
                 {
@@ -85,7 +83,7 @@ public class MemberFundFacade
                     // request, including items already checked.
                     if (amount != validAmount)
                     {
-                        throw new MessageException(QuokkaMessage.GetMessage(QuokkaMessageType.DepositFailWithPaymentAmountNotEqual, payMethod.Payment, validAmount));
+                        throw new MessageException(QuokkaMessage.GetMessage(QuokkaMessageType.FThirdPaymentAmountNotCorrect, payMethod.Payment, validAmount));
                     }
                 }
             }
@@ -143,8 +141,8 @@ public class MemberFundFacade
         OpenDraw(fundActivityReq);
         // The receipt job gets the deposit ids as a comma-separated list, for example
         // "10001,10002".
-        PrintFacade.AddPrintJob(PrintJobKindEnum.CustomerDeposit, fundActivityReq.MemberCode,
-            string.Join(",", deposits.Select(x => x.ID.ToString())), false, fundActivityReq.MachineID);
+        PrintFacade.AddPrintJob(PrintJobKindEnum.PrintDepositPayment, fundActivityReq.MemberCode,
+            string.Join(",", deposits.Select(x => x.ID.ToString())), false, fundActivityReq.MachineID, PrintInvokeTypeEnum.Synchronization);
     }
 
     /// <summary>

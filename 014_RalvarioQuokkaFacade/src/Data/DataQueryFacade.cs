@@ -27,7 +27,6 @@ using Ralvario.Quokka.Data.Service.Domain.Service;
 using Ralvario.Quokka.Data.Service.Application;
 
 using Ralvario.Quokka.Facade.Payment;
-using Ralvario.Quokka.Facade.Dtos.Menu;
 using Ralvario.Quokka.Order.Service.Application;
 using Ralvario.Quokka.Order.Service.Domain.Entity;
 using Ralvario.Quokka.Order.Service.Domain.Repository;
@@ -35,8 +34,6 @@ using Ralvario.Quokka.Order.Service.Domain.Repository;
 using Ralvario.Quokka.Online.Service.Application;
 
 using Ralvario.Quokka.Payment.Service.Application;
-using Ralvario.Quokka.Payment.Service.Domain.Repository;
-using Ralvario.Quokka.Payment.Service.Application.Query;
 
 using Ralvario.Quokka.Product.Service.Application;
 using Ralvario.Quokka.Product.Service.Domain.Repository;
@@ -48,9 +45,7 @@ using Ralvario.Quokka.Employee.Service.Application;
 using Ralvario.Quokka.Admin.Facade;
 
 using Ralvario.Quokka.DataModel.Data;
-using Ralvario.Quokka.DataModel.FormModel;
 
-using Ralvario.Quokka.Facade.Resp;
 using Ralvario.Quokka.Common.Config;
 
 namespace Ralvario.Quokka.Facade.Data
@@ -379,7 +374,7 @@ namespace Ralvario.Quokka.Facade.Data
             {
                 // Outside the test environment, the old SPI integration also hides EFTPOS methods
                 // on the POS list.
-                if (Ralvario.Infrastructure.Common.Config.StaticConfig.Environment != Ralvario.Infrastructure.Common.Config.RunEnvironmentTypeEnum.Test)
+                if (Ralvario.Infrastructure.Common.Config.StaticConfig.Environment != Ralvario.Infrastructure.Common.Config.RunEnvironmentTypeEnum.QA)
                 {
                     if (synProfile.GeneralInfo.LinkEFTPOSType == EFTPOSTypeEnum.OldSPI)
                     {
@@ -402,7 +397,7 @@ namespace Ralvario.Quokka.Facade.Data
                         ShowOnList = true,
                         SurchargeRate = 0,
                         EFTPOSPayment = false,
-                        LinkToDevice = LinkToDeviceEnum.NONE,
+                        LinkToDevice = LinkToDeviceEnum.none,
                         CounterPayment = true
                     };
 
@@ -494,7 +489,7 @@ namespace Ralvario.Quokka.Facade.Data
         public IEnumerable<LanguageDTO> Languages()
         {
             var langs = SysParameterService.ListByParamType(SysParamTypeEnum.Languages);
-            var condValueList = SysParameterService.ListByParamType(SysParamTypeEnum.LangConds);
+            var condValueList = SysParameterService.ListByParamType(SysParamTypeEnum.MultiLanguageCond);
             // A language is offered only if some LangConds parameter value equals its code.
             var dtos = langs.Where(x => condValueList.Any(y => y.ParamValue == x.ParamCode)).Select(x => new LanguageDTO() { CultureName = x.ParamCode, LanguageName = x.ParamValue }).ToList();
 
@@ -590,7 +585,7 @@ namespace Ralvario.Quokka.Facade.Data
                 if (machineMatched != null)
                 {
                     var paymentMethods = PaymentMethodService.ListAll(false);
-                    if (paymentMethods.Any(x => x.LinkToDevice == LinkToDeviceEnum.EFTPOS2))
+                    if (paymentMethods.Any(x => x.LinkToDevice == LinkToDeviceEnum.EFTPOSSubSidy))
                     {
                         var machinePairResp = EftActivityFacade.GetMachinePairResp(machineMatched.MachineID, 2);
                         if (machinePairResp != null)
@@ -633,18 +628,18 @@ namespace Ralvario.Quokka.Facade.Data
                 case EFTPOSTypeEnum.OldSPI:
                     //Old SPI
                     return "SPI (OLD)";
-                case EFTPOSTypeEnum.LinklyCloud:
+                case EFTPOSTypeEnum.Linkly:
                     //Linkly Cloud
                     return "Linkly Cloud";
-                case EFTPOSTypeEnum.LinklyCloudUAT:
+                case EFTPOSTypeEnum.LinklyTCPIP:
                     return "Linkly On-perm";
                 case EFTPOSTypeEnum.Windcave:
                     //Windcave
                     return "Windcave";
-                case EFTPOSTypeEnum.Worldline:
+                case EFTPOSTypeEnum.WorldlinePaySDK:
                     return "Worldline ANZ";
 
-                case EFTPOSTypeEnum.Fiserv:
+                case EFTPOSTypeEnum.FiservCloudPOS:
                     //Fiserv
                     return "Fiserv";
 

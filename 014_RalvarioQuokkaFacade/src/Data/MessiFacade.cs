@@ -55,7 +55,7 @@ public class MessiFacade
     {
         var buzEntity = MessiService.GetById(buzId);
         if (buzEntity == null)
-            return BooleanResult.Value(false, LocalizeMessageType.NOT_FOUND);
+            return BooleanResult.Value(false, LocalizeMessageType.NotFound);
 
         // Setting the flag to its current value is a successful no-op, so no update is written and
         // no print job is queued.
@@ -71,11 +71,11 @@ public class MessiFacade
         var result = MessiService.UpdateById(buzEntity, buzId.ToString());
         
         //Printjob
-        if(result.Result && !string.IsNullOrWhiteSpace(buzEntity.OrderNo) && buzEntity.MessiType == MessiTypeEnum.CALL_SERVICE) //note: support CALL_SERVICE only for now
+        if(result.Result && !string.IsNullOrWhiteSpace(buzEntity.OrderNo) && buzEntity.MessiType == MessiTypeEnum.CallForService) //note: support CALL_SERVICE only for now
         {
             // The print job is queued only after the update succeeded, the message carries an
             // order number, and its type is CALL_SERVICE; other types are never printed here.
-            PrintFacade.AddPrintJob(PrintJobKindEnum.OTHERS, buzEntity.OrderNo, "", true, cmd.MachineID);
+            PrintFacade.AddPrintJob(PrintJobKindEnum.OTHERS, buzEntity.OrderNo, "", true, cmd.MachineID, PrintInvokeTypeEnum.Synchronization);
         }
         
         return result;

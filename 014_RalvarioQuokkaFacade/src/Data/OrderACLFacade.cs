@@ -35,7 +35,7 @@ namespace Ralvario.Quokka.Facade.Data
             // The start of today's business day depends on the branch opening and closing times,
             // so it is recomputed on every call from the cached profile.
             DateTime begintime = BusinessTimeRule.GetTodayOrderBeiginTime(BRANCH_Btime, BRANCH_Etime);
-            return EntityUtils.MapperList<OrderHead, TableOrderDTO>(OrderService.ListAllNotPaidOrders(begintime, BillKindEnum.Sale).Where(x => x.PaymentStatus != OrderPaymentStatusEnum.Paid));
+            return EntityUtils.MapperList<OrderHead, TableOrderDTO>(OrderService.ListAllNotPaidOrders(begintime, BillKindEnum.TableService).Where(x => x.PaymentStatus != OrderPaymentStatusEnum.Paid));
         }
 
         public IEnumerable<OrderHead> ListUnpaidTableOrders()
@@ -44,7 +44,7 @@ namespace Ralvario.Quokka.Facade.Data
             DateTime BRANCH_Btime = profile.BranchInfo.BeginTime;
             DateTime BRANCH_Etime = profile.BranchInfo.EndTime;
             DateTime begintime = BusinessTimeRule.GetTodayOrderBeiginTime(BRANCH_Btime, BRANCH_Etime);
-            return OrderService.ListAllNotPaidOrders(begintime, BillKindEnum.Sale).Where(x => x.PaymentStatus != OrderPaymentStatusEnum.Paid);
+            return OrderService.ListAllNotPaidOrders(begintime, BillKindEnum.TableService).Where(x => x.PaymentStatus != OrderPaymentStatusEnum.Paid);
         }
 
         public IEnumerable<BookingTableSetDTO> ListBookingTableSets(int bookingKind)

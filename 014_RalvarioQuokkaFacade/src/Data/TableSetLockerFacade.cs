@@ -13,7 +13,6 @@ using Ralvario.Quokka.Facade.Order;
 using Ralvario.Quokka.Online.Service.Application;
 using Ralvario.Infrastructure.Common.Entities;
 using Ralvario.Quokka.Online.Service.Commands;
-using Ralvario.Quokka.Data.Service.Domain.Events;
 
 namespace Ralvario.Quokka.Facade.Data;
 
@@ -54,7 +53,7 @@ public class TableSetLockerFacade
             && tableSet.TableLockerName != tableLockerName)
         {
             return BooleanResult.Value(false,
-                QuokkaMessage.GetMessage(QuokkaMessageType.TABLE_LOCK_EXIST, tableNo, tableSet.TableLockerName));
+                QuokkaMessage.GetMessage(QuokkaMessageType.FTableIsUsedByOther, tableNo, tableSet.TableLockerName));
         }
 
         return BooleanResult.Value(TableSetService.LockTableSet(tableNo, tableLockerName));
@@ -73,7 +72,7 @@ public class TableSetLockerFacade
         // the service call decides a real release.
         if (tableSet.TableLockerName != tableLockerName && !forceRelease)
         {
-            return BooleanResult.Value(true,QuokkaMessage.GetMessage(QuokkaMessageType.TABLE_LOCK_EXIST, tableNo, tableSet.TableLockerName));
+            return BooleanResult.Value(true,QuokkaMessage.GetMessage(QuokkaMessageType.FTableIsUsedByOther, tableNo, tableSet.TableLockerName));
         }
 
         return BooleanResult.Value(TableSetService.ReleaseTableSet(tableNo, tableLockerName, forceRelease));
@@ -103,7 +102,7 @@ public class TableSetLockerFacade
                 var tableSet = TableSetService.GetById(tableInfo.TableNo);
                 if (tableSet == null)
                 {
-                    throw new MessageException(QuokkaMessageType.TABLE_NOT_EXISTS, tableInfo.TableNo);
+                    throw new MessageException(QuokkaMessageType.FTableNotExist, tableInfo.TableNo);
                 }
 
                 // A table that already has a ralvario-to lock is skipped silently, keeping the
@@ -124,7 +123,7 @@ public class TableSetLockerFacade
                 
                     if (!result.Result)
                     {
-                        throw new MessageException(QuokkaMessageType.LOCK_TABLE_FAIL, "");
+                        throw new MessageException(QuokkaMessageType.OperateFail, "");
                     }
                     
                     lockedTable.Add(tableInfo);
@@ -172,7 +171,7 @@ public class TableSetLockerFacade
             {
                 if (!TableSetService.ReleaseRalvarioTOTableSet(tableInfo.TableNo))
                 {
-                    throw new MessageException(QuokkaMessageType.RELEASE_TABLE_FAIL, "");
+                    throw new MessageException(QuokkaMessageType.OperateFail, "");
                 }
 
                 if (license.GetLicenseCount("online-order") > 0 || license.GetLicenseCount("qrcode-order") > 0)

@@ -1,4 +1,5 @@
 using System.Collections.Generic;
+using Ralvario.Quokka.Admin.Facade.Dtos;
 using Ralvario.Quokka.DataModel.Data;
 
 namespace Ralvario.Quokka.Facade.Dtos
@@ -29,5 +30,26 @@ namespace Ralvario.Quokka.Facade.Dtos
         /// 0 云数据， 1 Host数据
         /// </summary>
         public int ConfigType { get; set; }
+
+        /// <summary>
+        /// Merchant, branch and system token of the request; set only when a merchant is known.
+        /// </summary>
+        public string MerchantId { get; set; }
+
+        public string BranchId { get; set; }
+
+        public string Token { get; set; }
+
+        /// <summary>
+        /// Currency code and country codes of the branch's organization setting, and the
+        /// currency sign used for printing.
+        /// </summary>
+        public string Currency { get; set; }
+
+        public string Iso2 { get; set; }
+
+        public string Iso3 { get; set; }
+
+        public string CurrencySign { get; set; }
     }
 }

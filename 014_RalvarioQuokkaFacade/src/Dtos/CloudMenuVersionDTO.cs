@@ -119,14 +119,13 @@ namespace Ralvario.Quokka.Facade.Dtos
             switch (entity.UpdateStaus)
             {
                 case CloudMenuUpdateStatus.Init:
-                case CloudMenuUpdateStatus.Default:
                     dto.State = 0;
                     break;
-                case CloudMenuUpdateStatus.Pending:
-                case CloudMenuUpdateStatus.Downloaded:
+                case CloudMenuUpdateStatus.PrepareComplete:
+                case CloudMenuUpdateStatus.DataFinsh:
                     dto.State = 1;
                     break;
-                case CloudMenuUpdateStatus.Completed:
+                case CloudMenuUpdateStatus.Complete:
                     dto.State = 2;
                     break;
                 // Any other status value, including one not named above, reads as 0, the same as

@@ -55,9 +55,9 @@ namespace Ralvario.Quokka.Facade.Dtos
         /// The status enums come from the data service's entity namespace. Changing their numeric
         /// values alters what existing clients read.
         /// </summary>
-        public Data.Service.Domain.Entity.TableStatusEnum Status { get; set; }
+        public Ralvario.Quokka.Data.Service.Domain.Entity.TableStatusEnum Status { get; set; }
 
-        public Data.Service.Domain.Entity.TableServiceStatusEnum ServiceStatus { get; set; }
+        public Ralvario.Quokka.Data.Service.Domain.Entity.TableServiceStatusEnum ServiceStatus { get; set; }
 
         public string IPAddress { get; set; }
 

@@ -2,9 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.ComponentModel.DataAnnotations;
 using System.IO;
-using Ralvario.Infrastructure.Common.Attributes;
 using Ralvario.Infrastructure.Common.Helper;
-using Ralvario.Infrastructure.Common.Log;
 using Ralvario.Quokka.Product.Service.Domain.Entity;
 
 namespace Ralvario.Quokka.Facade.Dtos

@@ -68,18 +68,18 @@ namespace Ralvario.Quokka.Facade.Dtos
         {
             get
             {
-                OrderTypeEnum result = OrderTypeEnum.EatIn;
+                OrderTypeEnum result = OrderTypeEnum.None;
                 if ((!string.IsNullOrEmpty(TableNo)) && (DeliveryMethod == 0))
                 {
-                    result = OrderTypeEnum.DineIn;
+                    result = OrderTypeEnum.TableServiceDineIn;
                 }
                 else if (DeliveryMethod == 1)
                 {
-                    result = OrderTypeEnum.PickUp;
+                    result = OrderTypeEnum.PhoneOrderPickUp;
                 }
                 else if (DeliveryMethod == 2)
                 {
-                    result = OrderTypeEnum.Delivery;
+                    result = OrderTypeEnum.PhoneOrderDelivery;
                 }
                 return result;
             }

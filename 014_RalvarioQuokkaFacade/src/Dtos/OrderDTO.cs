@@ -215,15 +215,15 @@ namespace Ralvario.Quokka.Facade.Dtos
             {
                 switch (OrderType)
                 {
-                    case OrderTypeEnum.DineIn:
+                    case OrderTypeEnum.TableServiceDineIn:
                         return "DineIn";
-                    case OrderTypeEnum.Delivery:
+                    case OrderTypeEnum.PhoneOrderDelivery:
                         return "Delivery";
-                    case OrderTypeEnum.PickUp:
+                    case OrderTypeEnum.PhoneOrderPickUp:
                         return "PickUp";
-                    case OrderTypeEnum.TakeAway:
+                    case OrderTypeEnum.PhoneOrderTakeaway:
                         return "Take away";
-                    case OrderTypeEnum.QuickSale:
+                    case OrderTypeEnum.QuickSaleTakeaway:
                         return "Quick Service";
                     default:
                         return "";

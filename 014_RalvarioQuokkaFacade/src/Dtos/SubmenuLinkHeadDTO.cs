@@ -1,4 +1,5 @@
 using System.Collections.Generic;
+using Ralvario.Quokka.Admin.Facade.Dtos;
 
 namespace Ralvario.Quokka.Facade.Dtos
 {

@@ -2,7 +2,6 @@ using System.Collections.Generic;
 using Ralvario.Infrastructure.Common.Utilities;
 using Ralvario.Quokka.Data.Service.Domain.Entity;
 using Ralvario.Quokka.Order.Service.Domain.Entity;
-using Ralvario.Quokka.Product.Service.Exception;
 
 namespace Ralvario.Quokka.Facade.Dtos
 {

@@ -2,7 +2,6 @@ using System;
 using Ralvario.Quokka.Common;
 using Ralvario.Quokka.Employee.Service.Application;
 using Ralvario.Quokka.Employee.Service.Domain.Enums;
-using Ralvario.Infrastructure.Common.Extensions;
 using Ralvario.Quokka.Facade.Dtos;
 
 namespace Ralvario.Quokka.Facade.Employee

@@ -1,18 +1,12 @@
 using Ralvario.Infrastructure.Common;
 using Ralvario.Infrastructure.Common.DDD;
 using Ralvario.Infrastructure.Common.Entities;
-using Ralvario.Infrastructure.Common.Exceptions;
-using Ralvario.Infrastructure.Common.Extensions;
 using Ralvario.Infrastructure.Common.Helper;
 using Ralvario.Infrastructure.Common.Utilities;
-using Ralvario.Infrastructure.Common.Validation;
-using Ralvario.Infrastructure.Platform.Dto;
 using Ralvario.Infrastructure.Platform.Helper;
-using Ralvario.Infrastructure.Platform.Repository;
 using Ralvario.Quokka.Common;
 using Ralvario.Quokka.Common.Config;
 using Ralvario.Quokka.Common.Enums;
-using Ralvario.Quokka.Common.Helper;
 using Ralvario.Quokka.Crm.Service;
 using Ralvario.Quokka.Crm.Service.Application;
 using Ralvario.Quokka.Crm.Service.Commands;
@@ -26,6 +20,7 @@ using Ralvario.Quokka.Data.Service.Application;
 using Ralvario.Quokka.Data.Service.Domain.Entity;
 using Ralvario.Quokka.Data.Service.Domain.Service;
 using Ralvario.Quokka.Employee.Service.Domain.Entity;
+using Ralvario.Quokka.Employee.Service.Domain.Enums;
 using Ralvario.Quokka.Facade.Admin;
 using Ralvario.Quokka.Facade.Dtos;
 using Ralvario.Quokka.Facade.General;
@@ -37,11 +32,9 @@ using Ralvario.Quokka.Order.Service.Application;
 using Ralvario.Quokka.Order.Service.Domain;
 using Ralvario.Quokka.Order.Service.Domain.Entity;
 using Ralvario.Quokka.Order.Service.Domain.Enums;
-using Ralvario.Quokka.Order.Service.Infrastructure.Repositories;
 using Ralvario.Quokka.Payment.Service.Application;
 using Ralvario.Quokka.Payment.Service.Domain;
 using Ralvario.Quokka.Payment.Service.Domain.Enums;
-using Ralvario.Quokka.Payment.Service.Infrastructure.Repositories;
 using Ralvario.Quokka.Product.Service.Application;
 using Ralvario.Quokka.Product.Service.Domain;
 using Ralvario.Quokka.Product.Service.Domain.Entity;
@@ -51,9 +44,6 @@ using System.Data;
 using System.Linq;
 using System.Threading.Channels;
 using System.Reflection;
-using Ralvario.Quokka.Query.Service.Command;
-using Ralvario.Quokka.Query.Service.Dto;
-using Ralvario.Quokka.DataSync.Service.Dtos;
 
 namespace Ralvario.Quokka.Facade.Employee
 {
@@ -91,12 +81,12 @@ namespace Ralvario.Quokka.Facade.Employee
             {
                 if (!notNeedPassword && string.IsNullOrWhiteSpace(loginReq.Signature))
                 {
-                    return QuokkaMessage.GetMessage(QuokkaMessageType.Common_Param_Empty_Msg, "Signature");
+                    return QuokkaMessage.GetMessage(QuokkaMessageType.FParameterIsNull, "Signature");
                 }
             }
             else if (string.IsNullOrWhiteSpace(loginReq.UserName))
             {
-                return QuokkaMessage.GetMessage(QuokkaMessageType.Common_Param_Empty_Msg, "UserName");
+                return QuokkaMessage.GetMessage(QuokkaMessageType.FParameterIsNull, "UserName");
             }
 
             MachineTypeEnum machineType = MachineTypeEnum.Unknown;
@@ -115,13 +105,13 @@ namespace Ralvario.Quokka.Facade.Employee
                 {
                     if (string.IsNullOrWhiteSpace(loginReq.MachineID))
                     {
-                        return QuokkaMessage.GetMessage(QuokkaMessageType.Common_Param_Empty_Msg, "MachineID");
+                        return QuokkaMessage.GetMessage(QuokkaMessageType.FParameterIsNull, "MachineID");
                     }
                 }
 
                 if (string.IsNullOrWhiteSpace(loginReq.ClientUniqueID))
                 {
-                    return QuokkaMessage.GetMessage(QuokkaMessageType.Common_Param_Empty_Msg, "ClientUniqueID");
+                    return QuokkaMessage.GetMessage(QuokkaMessageType.FParameterIsNull, "ClientUniqueID");
                 }
 
             }
@@ -152,7 +142,7 @@ namespace Ralvario.Quokka.Facade.Employee
                 accessMenu = AccessMenuService.GetById(loginReq.UserName);
                 if (accessMenu == null || !accessMenu.AccountEnabled || (!userLoginNotNeedPassword && accessMenu.SecureCode != loginReq.Password))
                 {
-                    return new LoginResp { LoginResult = false, LoginMsg = QuokkaMessage.GetMessage(Common.QuokkaMessageType.Invoice_Transfer_VerifyOpName)};
+                    return new LoginResp { LoginResult = false, LoginMsg = QuokkaMessage.GetMessage(Common.QuokkaMessageType.StaffNameOrPasswordError)};
                 }
             }
             else if (loginReq.LoginType == 1)
@@ -160,7 +150,7 @@ namespace Ralvario.Quokka.Facade.Employee
                 var orgSetting = organizationSettingService.GetById(RequestContext.BranchId, RequestContext.MerchantId);
                 if (orgSetting == null || orgSetting.EncryptSystemToken != loginReq.Password)
                 {
-                    return new LoginResp { LoginResult = false, LoginMsg = QuokkaMessage.GetMessage(Common.QuokkaMessageType.Invoice_Transfer_VerifyOpName) };
+                    return new LoginResp { LoginResult = false, LoginMsg = QuokkaMessage.GetMessage(Common.QuokkaMessageType.StaffNameOrPasswordError) };
                 }
             }
             else if (loginReq.LoginType == 2)
@@ -168,7 +158,7 @@ namespace Ralvario.Quokka.Facade.Employee
                 string tempSignature = TokenGenerator.GetSignature(loginReq.GetSignKeys());
                 if (tempSignature != loginReq.Signature)
                 {
-                    return new LoginResp { LoginResult = false, LoginMsg = QuokkaMessage.GetMessage(QuokkaMessageType.Common_Signature_Validate_Msg) };
+                    return new LoginResp { LoginResult = false, LoginMsg = QuokkaMessage.GetMessage(QuokkaMessageType.RequestSignFail) };
                 }
             }
             else
@@ -241,7 +231,7 @@ namespace Ralvario.Quokka.Facade.Employee
 
             if (string.IsNullOrWhiteSpace(username))
             {
-                return new LoginResp { LoginResult = false, LoginMsg = QuokkaMessage.GetMessage(QuokkaMessageType.Common_Param_Empty_Msg,"UserName") };
+                return new LoginResp { LoginResult = false, LoginMsg = QuokkaMessage.GetMessage(QuokkaMessageType.FParameterIsNull,"UserName") };
             }
 
 
@@ -260,7 +250,7 @@ namespace Ralvario.Quokka.Facade.Employee
             string token = JwtHelper.CreateUserJWT(username, expireTime, key);
 
             // 7. 响应
-            LoginResp loginResp = new LoginResp { LoginResult = true, LoginMsg = QuokkaMessage.GetMessage(QuokkaMessageType.Common_Operation_Success_Msg), Token = token, ExpireUtcTime = expireTime, UserName = username };
+            LoginResp loginResp = new LoginResp { LoginResult = true, LoginMsg = QuokkaMessage.GetMessage(QuokkaMessageType.OperateSuccess), Token = token, ExpireUtcTime = expireTime, UserName = username };
             if (machineType != MachineTypeEnum.Unknown)
             {
                 loginResp.Permissions = ListUserPermissions(accessMenu);
@@ -292,7 +282,7 @@ namespace Ralvario.Quokka.Facade.Employee
             {
                 var bindTerminalResp = new BindTerminalResp();
                 bindTerminalResp.BindResult = false;
-                bindTerminalResp.BindMsg = QuokkaMessage.GetMessage(QuokkaMessageType.Machine_Not_Exists, bindTeminalReq.MachineID);
+                bindTerminalResp.BindMsg = QuokkaMessage.GetMessage(QuokkaMessageType.FMachineNotExist, bindTeminalReq.MachineID);
                 return bindTerminalResp;
             }
 
@@ -350,7 +340,7 @@ namespace Ralvario.Quokka.Facade.Employee
             }
 
             // 7. 返回结果
-            return new BindTerminalResp { BindResult = true, BindMsg = QuokkaMessage.GetMessage(QuokkaMessageType.Common_Operation_Success_Msg), Token = token, UserName = username, LoyaltyEnable = loyaltyEnable };
+            return new BindTerminalResp { BindResult = true, BindMsg = QuokkaMessage.GetMessage(QuokkaMessageType.OperateSuccess), Token = token, UserName = username, LoyaltyEnable = loyaltyEnable };
 
         }
 
@@ -378,7 +368,7 @@ namespace Ralvario.Quokka.Facade.Employee
                     return Ralvario.Infrastructure.Common.Entities.BooleanResult.Value(true);
                 }
             }
-            return Ralvario.Infrastructure.Common.Entities.BooleanResult.Value(false, Common.Config.QuokkaMessage.GetMessage(Common.QuokkaMessageType.Invoice_Transfer_VerifyOpName));
+            return Ralvario.Infrastructure.Common.Entities.BooleanResult.Value(false, Common.Config.QuokkaMessage.GetMessage(Common.QuokkaMessageType.StaffNameOrPasswordError));
         }
 
         private BooleanResult ValidatePermission(AccessMenu accessMenu, string permission)
@@ -396,7 +386,7 @@ namespace Ralvario.Quokka.Facade.Employee
                     }
                 }
             }
-            return Ralvario.Infrastructure.Common.Entities.BooleanResult.Value(false, Common.Config.QuokkaMessage.GetMessage(Common.QuokkaMessageType.Login_User_Rights_Msg));
+            return Ralvario.Infrastructure.Common.Entities.BooleanResult.Value(false, Common.Config.QuokkaMessage.GetMessage(Common.QuokkaMessageType.NotAuthorise));
         }
 
 
@@ -533,9 +523,9 @@ namespace Ralvario.Quokka.Facade.Employee
                 string username = loginReq.UserName;
                 long expireTime = DateTimeOffset.UtcNow.AddDays(1).UtcTicks;
                 string token = JwtHelper.CreateUserJWT(username, expireTime, key);
-                return new LoginResp { LoginResult = true, LoginMsg = QuokkaMessage.GetMessage(QuokkaMessageType.Common_Operation_Success_Msg), Token = token, Permissions = ListUserPermissions(accessMenu),Subscriptions= ListSubscription(),ConfigType= configType };
+                return new LoginResp { LoginResult = true, LoginMsg = QuokkaMessage.GetMessage(QuokkaMessageType.OperateSuccess), Token = token, Permissions = ListUserPermissions(accessMenu),Subscriptions= ListSubscription(),ConfigType= configType };
             }
-            return new LoginResp { LoginResult = false, LoginMsg = QuokkaMessage.GetMessage(QuokkaMessageType.Invoice_Transfer_VerifyOpName) , ConfigType = configType };
+            return new LoginResp { LoginResult = false, LoginMsg = QuokkaMessage.GetMessage(QuokkaMessageType.StaffNameOrPasswordError) , ConfigType = configType };
         }
 
         public GatewayTokenResp GatewayToken()

@@ -3,7 +3,6 @@ using Ralvario.Quokka.Data.Service.Application;
 using Ralvario.Quokka.Data.Service.Domain.Enums;
 using Ralvario.Quokka.Employee.Service.Application;
 using Ralvario.Infrastructure.Platform.Service.Sequence;
-using Ralvario.Infrastructure.Platform.Service.Cloud;
 
 namespace Ralvario.Quokka.Facade.General
 {

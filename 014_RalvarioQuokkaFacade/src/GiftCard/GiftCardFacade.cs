@@ -5,7 +5,6 @@ using Ralvario.Infrastructure.Common;
 using Ralvario.Infrastructure.Common.Entities;
 using Ralvario.Infrastructure.Common.Helper;
 using Ralvario.Infrastructure.Common.Utilities;
-using Ralvario.Infrastructure.Platform.Service.OneTime;
 using Ralvario.Quokka.Crm.Service.Application;
 using Ralvario.Quokka.Crm.Service.Dommain.Dtos;
 using Ralvario.Quokka.Data.Service.Domain.Enums;
@@ -70,7 +69,7 @@ namespace Ralvario.Quokka.Facade.GiftCard
             try
             {
                 //开钱箱
-                Data.Service.Domain.Entity.ProfileRoot prof = ProfileService.GetProfileRootCache();
+                Quokka.Data.Service.Domain.Entity.ProfileRoot prof = ProfileService.GetProfileRootCache();
                 // A zero sale never opens the drawer. When the profile limits the drawer to cash
                 // payments, it opens only if one of the payment lines is "CASH".
                 if (req.SaleAmount > 0)
@@ -106,11 +105,11 @@ namespace Ralvario.Quokka.Facade.GiftCard
             }
             // The receipt job is queued under the fixed machine "Online" rather than
             // req.MachineID. Reprints pass the caller's machine id instead.
-            PrintFacade.AddPrintJob(PrintJobKindEnum.GiftCard, req.CardCode, "", false, "Online");
+            PrintFacade.AddPrintJob(PrintJobKindEnum.PrintGiftCardPayment, req.CardCode, "", false, "Online", PrintInvokeTypeEnum.Synchronization);
         }
         public BooleanResult reprintSales(string cardId,string MachineId)
         {
-            return PrintFacade.AddPrintJob(PrintJobKindEnum.GiftCard, cardId, "", true, MachineId);
+            return PrintFacade.AddPrintJob(PrintJobKindEnum.PrintGiftCardPayment, cardId, "", true, MachineId, PrintInvokeTypeEnum.Synchronization);
         }
 
         /// <summary>

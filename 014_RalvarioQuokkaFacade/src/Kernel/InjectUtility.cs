@@ -5,10 +5,8 @@ using Ralvario.Infrastructure.Platform.Remote.AppVersion;
 using Ralvario.Infrastructure.Platform.Remote.Connection;
 using Ralvario.Infrastructure.Platform.Remote.License;
 using Ralvario.Infrastructure.Platform.Service.Sequence;
-using Ralvario.Kangaroo.Sync.Service.Domain.Repository.pull;
 using Ralvario.Quokka.Crm.Service.Application.Impl;
 using Ralvario.Quokka.Data.Repository;
-using Ralvario.Quokka.Data.Repository.core;
 using Ralvario.Quokka.Data.Service.Application;
 using Ralvario.Quokka.Data.Service.Application.Impl;
 using Ralvario.Quokka.Data.Service.Domain.Repository;
@@ -82,7 +80,7 @@ namespace Ralvario.Quokka.Facade.Kernel
             // every other value falls through to MemoryCacheManager. The deployment type must
             // already be loaded before CreateKernel runs. Changing it afterwards does not rebind
             // the cache; a new kernel has to be created.
-            if (QuokkaStaticConfig.DeployType == Infrastructure.Common.Config.DeployTypeEnum.Online)
+            if (QuokkaStaticConfig.DeployType == Infrastructure.Common.Config.DeployTypeEnum.AllOnline)
                 kernel.Bind<IGeneralCacheManager>().To<RedisCacheManager>().InSingletonScope();
             else
                 kernel.Bind<IGeneralCacheManager>().To<MemoryCacheManager>().InSingletonScope();

@@ -4,6 +4,7 @@ using System.Collections.Generic;
 using Ralvario.Infrastructure.Common.Helper;
 using Ralvario.Quokka.Common;
 using Ralvario.Quokka.Common.Config;
+using Ralvario.Quokka.Common.Enums;
 using Ralvario.Quokka.Common.Utils;
 using System.IO;
 using Ralvario.Infrastructure.Common.Utilities;
@@ -13,7 +14,6 @@ using Ralvario.Quokka.Product.Service.Domain.Repository;
 using Ralvario.Quokka.Product.Service.Domain.Respository;
 using Ralvario.Quokka.Admin.Facade.Dtos;
 using Ninject;
-using Ralvario.Infrastructure.Common.Extension;
 using Ralvario.Quokka.Product.Service.Domain.Entity;
 using Ralvario.Infrastructure.Common.DDD;
 using System.Threading.Tasks;
@@ -133,9 +133,9 @@ namespace Ralvario.Quokka.Facade.MenuSync
                 // A forced update may only start once the staged data is complete: at
                 // AddPrepareMenus, HandleDealMethod or FinishedMenuUpdate. Earlier steps fall
                 // through to the normal download and merge path.
-                if ((localItem.NextVersionStep == MenuUpdateStep.FinishedMenuUpdate
-                    || localItem.NextVersionStep == MenuUpdateStep.HandleDealMethod
-                    || localItem.NextVersionStep == MenuUpdateStep.AddPrepareMenus) && forceUpdate)
+                if ((localItem.NextVersionStep == MenuUpdateStep.Finish
+                    || localItem.NextVersionStep == MenuUpdateStep.DealMethodFillComplete
+                    || localItem.NextVersionStep == MenuUpdateStep.PrepareDataImported) && forceUpdate)
                 {
                     LogHelper.Info($"version {localItem.NextVersion} forceUpdate");
                     // Sold-out and stock values are copied into the staged rows again right before
@@ -159,11 +159,11 @@ namespace Ralvario.Quokka.Facade.MenuSync
                 // goes straight to the confirm check below.
                 switch (localItem.NextVersionStep)
                 {
-                    case MenuUpdateStep.None:
+                    case MenuUpdateStep.Init:
                         DownloadCloudMenu(localItem);
                         mainMergeStep();
                         break;
-                    case MenuUpdateStep.DownloadJson:
+                    case MenuUpdateStep.JsonDownload:
                         mainMergeStep();
                         break;
                 }
@@ -409,7 +409,7 @@ namespace Ralvario.Quokka.Facade.MenuSync
             now.NextVersionName = remoteMenuVerion.Data.versionName;
             // Resetting the step to None makes checkMenuProcess download again, even if an earlier
             // version was partly staged.
-            now.NextVersionStep = MenuUpdateStep.None;
+            now.NextVersionStep = MenuUpdateStep.Init;
             now.CanModifyCloudMenu = remoteMenuVerion.Data.canModifyCloudMenu;
             CloudMenuSyncRepository.UpdateById(now, now.PId.ToString());
             
@@ -430,7 +430,7 @@ namespace Ralvario.Quokka.Facade.MenuSync
             newRecord.MenuId = remoteMenuVerion.Data.menuId;
             newRecord.CreatedAt = DateUtils.NowTime;
             newRecord.UpdatedAt = DateUtils.NowTime;
-            newRecord.UpdateStaus = CloudMenuUpdateStatus.Pending;
+            newRecord.UpdateStaus = CloudMenuUpdateStatus.Init;
             newRecord.VersionName = remoteMenuVerion.Data.versionName;
             CloudMenuVersionRepository.Add(newRecord);
             LogHelper.Info($"add cloud menu version complete, {newRecord.MenuVersion},{newRecord.VersionName}");
@@ -473,7 +473,7 @@ namespace Ralvario.Quokka.Facade.MenuSync
             File.WriteAllText(filePath, JsonConvert.SerializeObject(remoteMenu.Data));
             LogHelper.Info("Download menu file :"+filePath);
             localItem.NextVersionFilePath = filePath;
-            localItem.NextVersionStep = MenuUpdateStep.DownloadJson;
+            localItem.NextVersionStep = MenuUpdateStep.JsonDownload;
             CloudMenuSyncRepository.UpdateById(localItem, localItem.PId.ToString());
             
             MenuSyncLogRepository.Add(new MenuSyncLog()
@@ -641,7 +641,7 @@ namespace Ralvario.Quokka.Facade.MenuSync
             var cloudMenuSync = CloudMenuSyncRepository.GetMenu();
             // The step moves to HandleDealMethod only after the whole merge, so a forced update is
             // never applied to a half-marked stage.
-            cloudMenuSync.NextVersionStep = MenuUpdateStep.HandleDealMethod;
+            cloudMenuSync.NextVersionStep = MenuUpdateStep.DealMethodFillComplete;
             CloudMenuSyncRepository.UpdateById(cloudMenuSync, cloudMenuSync.PId.ToString());
             this.MenuSyncLogRepository.Add(new MenuSyncLog()
             {
@@ -654,7 +654,7 @@ namespace Ralvario.Quokka.Facade.MenuSync
             var cloudMenuVersion = CloudMenuVersionRepository.getByVersion(cloudMenuSync.NextVersion);
             if (cloudMenuVersion != null)
             {
-                cloudMenuVersion.UpdateStaus = CloudMenuUpdateStatus.JSON_MERG_OK;
+                cloudMenuVersion.UpdateStaus = CloudMenuUpdateStatus.PrepareComplete;
                 cloudMenuVersion.UpdatedAt = DateUtils.NowTime;
                 CloudMenuVersionRepository.UpdateById(cloudMenuVersion, cloudMenuVersion.PId.ToString());
             }
@@ -718,7 +718,7 @@ namespace Ralvario.Quokka.Facade.MenuSync
                     LogHelper.Info($"confirm Other Item Update complete");
 
                     //更新版本
-                    cloudMenuSync.NextVersionStep = MenuUpdateStep.FinishedMenuUpdate;
+                    cloudMenuSync.NextVersionStep = MenuUpdateStep.Finish;
                     cloudMenuSync.CurrentVersion = cloudMenuSync.NextVersion;
                     cloudMenuSync.CurrentVersionName = cloudMenuSync.NextVersionName;
                     cloudMenuSync.CurrentVersionConfirmAt = DateUtils.NowTime;
@@ -727,14 +727,14 @@ namespace Ralvario.Quokka.Facade.MenuSync
                     // PIC_WAIT_FOR_INSTALL and the picture job finishes it later. Otherwise it is
                     // marked done now.
                     bool needDwonLoadPic = hasNotCompletePicDownloadJob(cloudMenuSync.CurrentVersion);
-                    CloudMenuUpdateStatus newStatus = CloudMenuUpdateStatus.PIC_WAIT_FOR_INSTALL;
+                    CloudMenuUpdateStatus newStatus = CloudMenuUpdateStatus.DataFinsh;
                     if (!needDwonLoadPic)
                     {
                         if (cloudMenuSync.CurrentVerPicDownloadAt == null)
                         {
                             cloudMenuSync.CurrentVerPicDownloadAt = DateUtils.NowTime;
                         }
-                        newStatus = CloudMenuUpdateStatus.PIC_DOWNLOAD_DONE;
+                        newStatus = CloudMenuUpdateStatus.Complete;
                     }
                     else
                     {
@@ -745,7 +745,7 @@ namespace Ralvario.Quokka.Facade.MenuSync
                     cloudMenuSync.NextVersionEffectiveTime = null;
                     cloudMenuSync.NextVersionFilePath = "";
                     cloudMenuSync.NextVersionName = "";
-                    cloudMenuSync.NextVersionStep = MenuUpdateStep.None;
+                    cloudMenuSync.NextVersionStep = MenuUpdateStep.Init;
                     cloudMenuSync.NextVersionNotifyAt = null;
                     CloudMenuSyncRepository.UpdateById(cloudMenuSync, cloudMenuSync.PId.ToString());
                     
@@ -806,7 +806,7 @@ namespace Ralvario.Quokka.Facade.MenuSync
             LogHelper.Info("backup Menus complete");
             //通知前台正在备份数据
             var cloudMenuSync = CloudMenuSyncRepository.GetMenu();
-            cloudMenuSync.NextVersionStep = MenuUpdateStep.BackupMenus;
+            cloudMenuSync.NextVersionStep = MenuUpdateStep.BackupComplete;
             CloudMenuSyncRepository.UpdateById(cloudMenuSync, cloudMenuSync.PId.ToString());
             this.MenuSyncLogRepository.Add(new MenuSyncLog()
             {
@@ -849,7 +849,7 @@ namespace Ralvario.Quokka.Facade.MenuSync
             LogHelper.Info("add prepare menu data to db complete");
             //通知前台正在写入菜单数据
             var cloudMenuSync = CloudMenuSyncRepository.GetMenu();
-            cloudMenuSync.NextVersionStep = MenuUpdateStep.AddPrepareMenus;
+            cloudMenuSync.NextVersionStep = MenuUpdateStep.PrepareDataImported;
             CloudMenuSyncRepository.UpdateById(cloudMenuSync, cloudMenuSync.PId.ToString());
             
             this.MenuSyncLogRepository.Add(new MenuSyncLog()
@@ -868,7 +868,7 @@ namespace Ralvario.Quokka.Facade.MenuSync
         {
             // True when any picture job for this menu version is not Done; Failed and Pending jobs
             // both count.
-            return this.CloudMenuPictureRepository.queryByMenuVersion(menuVersion).Where(x=> x.DownloadStatus != CloudFileDownloadStatus.Done).Count() > 0;
+            return this.CloudMenuPictureRepository.queryByMenuVersion(menuVersion).Where(x=> x.DownloadStatus != CloudFileDownloadStatus.Success).Count() > 0;
         }
         
         public void addPictureDownloadJob()
@@ -884,7 +884,7 @@ namespace Ralvario.Quokka.Facade.MenuSync
                     cloudMenuPicture = new CloudMenuPicture()
                     {
                         CloudAddr = menu.PictureCloudAddr,
-                        DownloadStatus = CloudFileDownloadStatus.Pending,
+                        DownloadStatus = CloudFileDownloadStatus.Init,
                         ItemCode = menu.ItemCode,
                         CreatedAt = DateUtils.NowTime,
                         ItemVersion = menu.Version,
@@ -924,7 +924,7 @@ namespace Ralvario.Quokka.Facade.MenuSync
                     var filePath = FileUtils.DownLoadNetImage(pic.CloudAddr, ImageBuzType.Menu, QuokkaStaticConfig.Settings.Environment, 
                         QuokkaStaticConfig.MerchantId, QuokkaStaticConfig.BranchId);
                     pic.LocalAddr = filePath;
-                    pic.DownloadStatus = CloudFileDownloadStatus.Done;
+                    pic.DownloadStatus = CloudFileDownloadStatus.Success;
                     pic.UpdatedAt = DateUtils.NowTime;
                     pic.SyncItemAddrAt = DateUtils.NowTime;
                     pic.DownloadAt = DateUtils.NowTime;
@@ -981,7 +981,7 @@ namespace Ralvario.Quokka.Facade.MenuSync
                     var cloudMenuVersion = CloudMenuVersionRepository.getByVersion(cloudMenuSync.CurrentVersion);
                     if (cloudMenuVersion != null)
                     {
-                        cloudMenuVersion.UpdateStaus = CloudMenuUpdateStatus.PIC_DOWNLOAD_DONE;
+                        cloudMenuVersion.UpdateStaus = CloudMenuUpdateStatus.Complete;
                         cloudMenuVersion.UpdatedAt = DateUtils.NowTime;
                         cloudMenuVersion.PicDownloadAt = DateUtils.NowTime;
                         CloudMenuVersionRepository.UpdateById(cloudMenuVersion, cloudMenuVersion.PId.ToString());

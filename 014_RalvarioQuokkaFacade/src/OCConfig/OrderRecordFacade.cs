@@ -28,15 +28,15 @@ namespace Ralvario.Quokka.Facade.OCConfig
 
                 // Defaults to 新增 and is only overridden when the quantity sign matches the void
                 // flag; a zero quantity, or a sign that disagrees with the flag, stays 新增.
-                string operateType = nameof(OrderOperateType.新增);
+                string operateType = nameof(OrderOperateType.Default);
                 // 退菜 needs both a negative quantity and a void flag of true.
                 if (item.Qty < 0 && item.VoidFlag == true)
                 {
-                    operateType = nameof(OrderOperateType.退菜);
+                    operateType = nameof(OrderOperateType.Delete);
                 }
                 if (item.Qty > 0 && item.VoidFlag == false)
                 {
-                    operateType = nameof(OrderOperateType.加菜);
+                    operateType = nameof(OrderOperateType.Approve);
                 }
                 orderRecord.OperateType = operateType;
                 // Uses local server time, not UTC.

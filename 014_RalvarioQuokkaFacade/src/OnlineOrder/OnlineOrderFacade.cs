@@ -13,10 +13,7 @@ using Ralvario.Quokka.Data.Service.Application;
 using Ralvario.Quokka.Data.Service.Domain.Entity;
 using Ralvario.Quokka.Data.Service.Domain.Repository;
 using Ralvario.Quokka.DataModel.Data;
-using Ralvario.Quokka.DataModel.KDS.KDSModel;
-using Ralvario.Quokka.Employee.Service.Application.Decorate;
 using Ralvario.Quokka.Facade.Dtos;
-using Ralvario.Quokka.Facade.KDS;
 using Ralvario.Quokka.Facade.Order;
 using Ralvario.Quokka.Facade.Payment;
 using Ralvario.Quokka.Facade.Request;
@@ -38,14 +35,10 @@ using Ralvario.Quokka.Online.Service.Commands;
 using Ralvario.Quokka.Online.Service.Dommain.OnlineOrder;
 using Ralvario.Quokka.Online.Service.Dommain.OnlineOrder.Enums;
 using Ralvario.Quokka.Online.Service.Queries.OnlineOrder;
-using Ralvario.Quokka.Order.Service.Domain.Entity.KDSModule;
 using Ralvario.Quokka.DataSync.Service.Domain.Entity;
-using DataAccess.Policies;
 using System.Data.Common;
 using Ralvario.Quokka.Facade.General;
 using Ralvario.Infrastructure.Common.DDD;
-using Ralvario.Quokka.Facade.OnlineOrder.Dto;
-using Ralvario.Quokka.Order.Service.Domain.Entity.LiveMode;
 
 namespace Ralvario.Quokka.Facade.OnlineOrder
 {
@@ -157,15 +150,15 @@ namespace Ralvario.Quokka.Facade.OnlineOrder
             LogHelper.Info("begin place order:" + placeOrder?.OnlineOrderId);
             if (placeOrder == null)
             {
-                throw new MessageException(QuokkaMessageType.Core_DDA_ORDER_REQUEST_NOT_NULL, "Request");
+                throw new MessageException(QuokkaMessageType.FParameterIsNull, "Request");
             }
             if (string.IsNullOrEmpty(placeOrder.OnlineOrderId))
             {
-                throw new MessageException(QuokkaMessageType.Core_DDA_ORDER_ONLINE_ORDERNO_NOTEXIST, "");
+                throw new MessageException(QuokkaMessageType.OrderNotExist, "");
             }
             if (!SimpleSyncLocker.Lock(placeOrder.OnlineOrderId))
             {
-                throw new MessageException(QuokkaMessageType.Core_DDA_ORDER_DUPLICATE, "");
+                throw new MessageException(QuokkaMessageType.OrderUpdateConflict, "");
             }
             try
             {
@@ -175,7 +168,7 @@ namespace Ralvario.Quokka.Facade.OnlineOrder
                 if (!orderDtoResp.isSuccess() || orderDtoResp.Data == null)
                 {
                     LogHelper.Info("place order fail, query cloud order null:" + placeOrder.OnlineOrderId);
-                    throw new MessageException(QuokkaMessageType.Core_DDA_ORDER_EXIST, "");
+                    throw new MessageException(QuokkaMessageType.OrderNotExist, "");
                 }
                 var dto = orderDtoResp.Data;
 
@@ -265,7 +258,7 @@ namespace Ralvario.Quokka.Facade.OnlineOrder
 
                 if (!string.IsNullOrEmpty(dto.InvoiceNo) && order == null)
                 {
-                    throw new MessageException(QuokkaMessageType.Core_DDA_ORDER_INVOICE_NO_EXIST, "");
+                    throw new MessageException(QuokkaMessageType.OrderNotExist, "");
                 }
                 if (onlineOrderReceiver != null)
                 {
@@ -302,7 +295,7 @@ namespace Ralvario.Quokka.Facade.OnlineOrder
                     dto.TableNo = dto.TableNo + "#";
                 }
 
-                var sysParams = SysParameterRepository.ListByParamType(SysParamTypeEnum.POS);
+                var sysParams = SysParameterRepository.ListByParamType(SysParamTypeEnum.Hold);
                 var isHoldOrderAllowed = false;
                 if (sysParams.Any(x => x.ParamCode == "HOLD_ENABLED" && x.ParamValue == "true"))
                 {
@@ -418,7 +411,7 @@ namespace Ralvario.Quokka.Facade.OnlineOrder
                         if (!orderDtoResp.isSuccess() || orderDtoResp.Data == null)
                         {
                             LogHelper.Info("place order fail, query cloud order null:" + req.OnlineOrderId);
-                            throw new MessageException(QuokkaMessageType.Core_DDA_ORDER_EXIST, "");
+                            throw new MessageException(QuokkaMessageType.OrderNotExist, "");
                         }
                         var dto = orderDtoResp.Data;
 
@@ -486,7 +479,7 @@ namespace Ralvario.Quokka.Facade.OnlineOrder
 
             if (!orderDtoResp.isSuccess() || orderDtoResp.Data == null)
             {
-                throw new MessageException(QuokkaMessageType.Core_DDA_ORDER_EXIST, "");
+                throw new MessageException(QuokkaMessageType.OrderNotExist, "");
             }
 
             var dto = orderDtoResp.Data;
@@ -519,7 +512,7 @@ namespace Ralvario.Quokka.Facade.OnlineOrder
 
             if (!orderDtoResp.isSuccess() || orderDtoResp.Data == null)
             {
-                throw new MessageException(QuokkaMessageType.Core_DDA_ORDER_EXIST, "");
+                throw new MessageException(QuokkaMessageType.OrderNotExist, "");
             }
 
             var dto = orderDtoResp.Data;
@@ -552,7 +545,7 @@ namespace Ralvario.Quokka.Facade.OnlineOrder
 
             if (!orderDtoResp.isSuccess() || orderDtoResp.Data == null)
             {
-                throw new MessageException(QuokkaMessageType.Core_DDA_ORDER_EXIST, "");
+                throw new MessageException(QuokkaMessageType.OrderNotExist, "");
             }
 
             var dto = orderDtoResp.Data;
@@ -692,7 +685,7 @@ namespace Ralvario.Quokka.Facade.OnlineOrder
             var now = DateUtils.LocalTime;
             var end = now.AddSeconds(-10);
             var begin = end.AddHours(-24);
-            IList<SyncBusDataTable> busDataTables = SyncBusDataTableService.ListPartionNotSyncBusData("Order", (int)SyncBusStatusEnum.Sending, begin, end);
+            IList<SyncBusDataTable> busDataTables = SyncBusDataTableService.ListPartionNotSyncBusData("Order", (int)SyncBusStatusEnum.Sending, begin, end).ToList();
             foreach (var syncItem in busDataTables)
             {
                 if (!string.IsNullOrEmpty(syncItem.MerchantId) && !string.IsNullOrEmpty(syncItem.BranchId))
@@ -804,7 +797,7 @@ namespace Ralvario.Quokka.Facade.OnlineOrder
         }
         private void ResetInitOrderHSync(string TableName,string BuzId)
         {
-            IList<SyncChangeDataTable> dataTables = SyncChangeDataTableService.ListAllSyncChangeDataByBusNo(TableName, BuzId);
+            IList<SyncChangeDataTable> dataTables = SyncChangeDataTableService.ListAllSyncChangeDataByBusNo(TableName, BuzId).ToList();
 
             foreach (var dt in dataTables)
             {
@@ -908,7 +901,7 @@ namespace Ralvario.Quokka.Facade.OnlineOrder
             var begin = now.AddDays(-1);
             var end = now.AddMinutes(-2);
             
-            IList<SyncBusDataTable> busDataTables = SyncBusDataTableService.ListPartionNotSyncBusData("TableUsed", 3, begin, end);
+            IList<SyncBusDataTable> busDataTables = SyncBusDataTableService.ListPartionNotSyncBusData("TableUsed", 3, begin, end).ToList();
 
             foreach (var syncItem in busDataTables)
             {
@@ -1011,7 +1004,7 @@ namespace Ralvario.Quokka.Facade.OnlineOrder
                             if (!orderDtoResp.isSuccess() || orderDtoResp.Data == null)
                             {
                                 LogHelper.Info("place order fail, query cloud order null:" + orderItem.OrderSn);
-                                throw new MessageException(QuokkaMessageType.Core_DDA_ORDER_EXIST, "");
+                                throw new MessageException(QuokkaMessageType.OrderNotExist, "");
                             }
                             if (syncInfo != null && syncInfo.OrderVersion == orderDtoResp.Data.OrderVersion) // 版本相同说明已同步过
                             {

@@ -327,7 +327,7 @@ namespace Ralvario.Quokka.Facade.Order
 
                 OpName = req.OpName,
                 PaidAmount = 0,// 支付的金额
-                Status = AccountPayOrderStatus.New,
+                Status = AccountPayOrderStatus.Init,
                 OrderDate = DateUtils.NowTime,
                 PayDate = null,
                 OrderPaidAmount = 0,//实际支付
@@ -369,7 +369,7 @@ namespace Ralvario.Quokka.Facade.Order
                 order.MachineID = req.MachineID;
                 order.Surcharge = req.Surcharge;
                 order.SpecialCharge = req.SpecialCharge;
-                order.Status = AccountPayOrderStatus.Completed;
+                order.Status = AccountPayOrderStatus.Success;
                 order.OrderPaidAmount = order.OrderPaidAmount + req.OrderPaidAmount - req.RoundingAmount;
                 AccountPayOrderService.UpdateById(order, order.AccountPayOrderNo);
                 var notPaySalesList = AccountSalesService.QueryGuestNotPayList(order.GuestId);

@@ -97,7 +97,7 @@ namespace Ralvario.Quokka.Facade.Order
             try
             {
                 // 若设置为备货完成，且是云端来的订单，设置云端订单状态为备货完成
-                if (status == OrderNotifyStatus.产品已打包)
+                if (status == OrderNotifyStatus.ReadyToCall)
                 {
                     var onlineOrder = OnlineOrderReceiverRepository.SelectOnlineOrderByOrderNo(orderNo);
                     // Orders with no online-order record only get the local status change.
@@ -132,7 +132,7 @@ namespace Ralvario.Quokka.Facade.Order
 
             // The business-day start is always the first argument; the caller's time only replaces
             // the second, and without it both arguments are the same value.
-            return KDSService.GetKDSDoneOrders(todayBeginTime, time.Value);
+            return KDSService.GetKDSDoneOrders(todayBeginTime, time.Value, 0);
         }
 
     }

@@ -130,7 +130,7 @@ namespace Ralvario.Quokka.Facade.Order
             {
                 if (lastCashDeclaration == null)
                 {
-                    throw new MessageException(Common.QuokkaMessageType.DeclarationNotFound, "未营业不能执行交班操作");
+                    throw new MessageException(Common.QuokkaMessageType.NotFound, "未营业不能执行交班操作");
                 }
 
                 if (!lastCashDeclaration.IsOpening)
@@ -181,7 +181,7 @@ namespace Ralvario.Quokka.Facade.Order
             var destination = CashDeclarationService.GetById(id);
             if (destination == null)
             {
-                return BooleanResult.Value(false, LocalizeMessageType.ConfigDataError);
+                return BooleanResult.Value(false, LocalizeMessageType.NotFound);
             }
 
             var source = cashDeclarationReq.Mapper<CashDeclarationReq, CashDeclaration>();
@@ -196,7 +196,7 @@ namespace Ralvario.Quokka.Facade.Order
             source.Opening = destination.Opening;
             source.LastEditDate = DateUtils.LocalTime;
             CashDeclarationService.UpdateById(source, id.ToString());
-            return BooleanResult.Value(true, LocalizeMessageType.ConfigUpdateSuccess);
+            return BooleanResult.Value(true, LocalizeMessageType.OperateSuccess);
         }
     }
 }

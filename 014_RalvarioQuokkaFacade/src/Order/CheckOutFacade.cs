@@ -96,11 +96,11 @@ namespace Ralvario.Quokka.Facade.Order
             {
                 // Methods set to 不联动 or 付款将自动关闭 skip the device-record check; every other linked
                 // method needs a channel record before checkout.
-                if (paymentMethods.Any(x => x.Payment == paymentItem.PayBy && x.LinkToDevice != LinkToDeviceEnum.不联动 && x.LinkToDevice != LinkToDeviceEnum.付款将自动关闭))
+                if (paymentMethods.Any(x => x.Payment == paymentItem.PayBy && x.LinkToDevice != LinkToDeviceEnum.none))
                 {
                     // Only successful channel activities recorded for this exact order version
                     // count as proof of payment for a device-linked method.
-                    var chnActivitys = ChannelPaymentRecordRepository.ListValidPaymentActivity(command.OrderNo, command.OrderVersion, paymentItem.PayBy).Where(x => x.Status == Payment.Service.Domain.Enums.PayActivityStatusEnum.Success);
+                    var chnActivitys = ChannelPaymentRecordRepository.ListValidPaymentActivity(command.OrderNo, command.OrderVersion, paymentItem.PayBy).Where(x => x.Status == Quokka.Payment.Service.Domain.Enums.PayActivityStatusEnum.Success);
                     if (chnActivitys == null || chnActivitys.Count() == 0)
                     {
                         // With no record for this version, the item must carry Notes or
@@ -108,18 +108,18 @@ namespace Ralvario.Quokka.Facade.Order
                         // it by BuzId.
                         if (string.IsNullOrEmpty(paymentItem.Notes) && string.IsNullOrEmpty(paymentItem.ChannelOrderId))
                         {
-                            throw new MessageException(QuokkaMessageType.不使用session无备注信息, "");
+                            throw new MessageException(QuokkaMessageType.FParameterIsNull, "");
                         }
                         // This search drops the version filter and looks at every successful
                         // activity for the order and payment method, so a payment made before the
                         // order was changed can still be matched.
-                        var allOrderActivity= ChannelPaymentRecordRepository.ListOrderPaymentActivity(command.OrderNo, paymentItem.PayBy).Where(x => x.Status == Payment.Service.Domain.Enums.PayActivityStatusEnum.Success);
+                        var allOrderActivity= ChannelPaymentRecordRepository.ListOrderPaymentActivity(command.OrderNo, paymentItem.PayBy).Where(x => x.Status == Quokka.Payment.Service.Domain.Enums.PayActivityStatusEnum.Success);
                         var channelRecord = allOrderActivity
                             .Where(x => paymentItem.Notes == (x.BuzId.ToString() ?? "") || paymentItem.ChannelOrderId == (x.BuzId.ToString() ?? "")).FirstOrDefault(); 
 
                         if (channelRecord == null)
                         {
-                           throw new MessageException(QuokkaMessageType.自助收款记录不存在, paymentItem.PayBy);
+                           throw new MessageException(QuokkaMessageType.FThirdPaymentNotSuccess, paymentItem.PayBy);
                         }
 
                         //如果自助记录已经结账，就阻止二次结账
@@ -131,12 +131,12 @@ namespace Ralvario.Quokka.Facade.Order
                         // settle the order twice.
                         if (recvAcctItem != null)
                         {
-                            throw new MessageException(QuokkaMessageType.订单不能重复结账, "");
+                            throw new MessageException(QuokkaMessageType.OrderIsCheckOut, "");
                         }
                       
                         // From here on the matched record stands in as the only channel activity,
                         // so the amount check below compares against that single payment.
-                        chnActivitys = new List<Payment.Service.Domain.ChannelPaymentActivity>() { channelRecord };
+                        chnActivitys = new List<Quokka.Payment.Service.Domain.ChannelPaymentActivity>() { channelRecord };
                     }
                     // Tips and the two charges count toward what the channel collected. For
                     // example, Amount 50, Tips 5, Surcharge 1 and Specialcharge 0 give 56, so any
@@ -144,7 +144,7 @@ namespace Ralvario.Quokka.Facade.Order
                     var totalChnActivitys = chnActivitys.Sum(x => x.Amount+ x.Tips+x.Surcharge +x.Specialcharge);
                     if (paymentItem.PaidAmount > totalChnActivitys)
                     {
-                        throw new MessageException(QuokkaMessage.GetMessage(QuokkaMessageType.自助收款记录金额不一致,paymentItem.PayBy,paymentItem.PaidAmount));
+                        throw new MessageException(QuokkaMessage.GetMessage(QuokkaMessageType.FThirdPaymentAmountNotCorrect,paymentItem.PayBy,paymentItem.PaidAmount));
                     }
                 }
                 else if (orderHead.SourceKind == SourceKindEnum.OfflineRetail && paymentItem.IsDeposit())
@@ -155,7 +155,7 @@ namespace Ralvario.Quokka.Facade.Order
                     {
                         memberCode = orderHead.MemberID,
                         paymentKey = paymentItem.DepositPwd,
-                        amount = paymentItem.PaidAmount.MoneyToCent(),
+                        amount = DigitHelper.MoneyToCent(paymentItem.PaidAmount),
                     };
                     var vResp = AuthService.PaymentTokenVerify(verifyReq);
                     if (!vResp.isSuccess())
@@ -191,7 +191,7 @@ namespace Ralvario.Quokka.Facade.Order
                 // does not wait.
                 if (!SimpleSyncLocker.Lock(command.LockKey))
                 {
-                    throw new MessageException(QuokkaMessageType.订单繁忙,"");
+                    throw new MessageException(QuokkaMessageType.OrderUpdateConflict,"");
                 }
                 // orderHead is replaced by the settled order, so every step after this one works
                 // on the post-checkout state.
@@ -211,12 +211,12 @@ namespace Ralvario.Quokka.Facade.Order
             }
             // Tables are freed only when the order is fully paid, its bill kind is NoProcess and
             // it has a table number.
-            if (orderHead.PaymentStatus == OrderPaymentStatusEnum.PAID && orderHead.BillKind == BillKindEnum.NoProcess&&!string.IsNullOrEmpty(orderHead.TableNo))
+            if (orderHead.PaymentStatus == OrderPaymentStatusEnum.Paid && orderHead.BillKind == BillKindEnum.TableService&&!string.IsNullOrEmpty(orderHead.TableNo))
             {
                 if (orderHead.SourceKind != SourceKindEnum.OfflineRetail)
                 {
                     // Offline retail orders hold no physical table, so they never mark one dirty.
-                    TableSetService.UpdateTableStatus(orderHead.TableNo,TableStatusEnum.DIRTY);
+                    TableSetService.UpdateTableStatus(orderHead.TableNo,TableStatusEnum.UnAvailable, false);
                     if (orderHead.SourceKind == SourceKindEnum.RalvarioTO)
                     {
                         var timelist = new List<RalvarioTOReleaseTableReq>();
@@ -237,7 +237,7 @@ namespace Ralvario.Quokka.Facade.Order
                         new TableCombinationReq()
                         {
                             TableNoList = ts.Select(x => x.TableNo).ToList(),
-                            status = TeamsOrderStatusEnum.ALREADY_ORDER
+                            status = TeamsOrderStatusEnum.Finish
                         }
                     );
                     foreach (TableSet i in ts)
@@ -246,7 +246,7 @@ namespace Ralvario.Quokka.Facade.Order
                         var tb = i.TableNo;
                         if (tb != orderHead.TableNo)
                         {
-                            TableSetService.UpdateTableStatus(tb, TableStatusEnum.DIRTY);
+                            TableSetService.UpdateTableStatus(tb, TableStatusEnum.UnAvailable, false);
                             // An external lock is released only for tables flagged
                             // RalvarioTOTableLocked.
                             if (i.RalvarioTOTableLocked)
@@ -276,7 +276,7 @@ namespace Ralvario.Quokka.Facade.Order
                 {
                     if (profileRoot.GeneralInfo.OnlyOpenDrawerForCashPayment)
                     {
-                        if (command.PaymentItems.Any(x => x.PayBy == QuokkaConstant.CASH))
+                        if (command.PaymentItems.Any(x => x.PayBy == QuokkaConstants.CASH))
                         {
                             PrintFacade.OpenDrawerByConfigInBackEnd(new OpenDrawerReq()
                             {
@@ -318,7 +318,7 @@ namespace Ralvario.Quokka.Facade.Order
                 var machineID = command.MachineID;
                 // A POS dine-in order prints on the first machine linked to its real table, when
                 // such a link exists, rather than on the machine that sent the command.
-                if (command.OpFrom == SourceKindEnum.POS && orderHead.OrderType == OrderTypeEnum.DineIn)
+                if (command.OpFrom == SourceKindEnum.POS && orderHead.OrderType == OrderTypeEnum.TableServiceDineIn)
                 {
                     var machineLinkTables = MachineLinkTableGroupService.ListByTableNo(orderHead.RealTableNo);
                     if (machineLinkTables != null && machineLinkTables.Any())
@@ -337,14 +337,14 @@ namespace Ralvario.Quokka.Facade.Order
                         // DineInPriorityCheckout, and must also be Credit.
                         if (orderHead.SourceKind != SourceKindEnum.OfflineRetail 
                             && 
-                            ((orderHead.OrderType == OrderTypeEnum.PickUp
-                              || orderHead.OrderType == OrderTypeEnum.TakeAway
-                              || orderHead.OrderType == OrderTypeEnum.POSBar
-                              || (orderHead.OrderType == OrderTypeEnum.DineIn && profileRoot.BranchInfo.DineInPriorityCheckout))
+                            ((orderHead.OrderType == OrderTypeEnum.PhoneOrderPickUp
+                              || orderHead.OrderType == OrderTypeEnum.PhoneOrderTakeaway
+                              || orderHead.OrderType == OrderTypeEnum.QuickSaleTakeaway
+                              || (orderHead.OrderType == OrderTypeEnum.TableServiceDineIn && profileRoot.BranchInfo.DineInPriorityCheckout))
                              && orderHead.Credit)
                             || (orderHead.SourceKind == SourceKindEnum.OfflineRetail && orderHead.Credit))
                         {
-                            PrintFacade.AddPrintJob(PrintJobKindEnum.PickUpSlip, command.OrderNo, "",false, machineID, PrintInvokeTypeEnum.POSAuto, orderHead.OpName);
+                            PrintFacade.AddPrintJob(PrintJobKindEnum.PrintPickupSlip, command.OrderNo, "",false, machineID, PrintInvokeTypeEnum.Asynchronous, orderHead.OpName);
                         }
 
 
@@ -356,16 +356,16 @@ namespace Ralvario.Quokka.Facade.Order
                     // Offline retail orders always print a bill, whatever the per-type options
                     // say.
                     if ((profileRoot.PrintOptionInfo.AutoPrintBill
-                         && (orderHead.OrderType == OrderTypeEnum.FreeCheckIn
-                             || orderHead.OrderType == OrderTypeEnum.DineIn))
-                        || (profileRoot.PrintOptionInfo.AutoPrintDeliveryBill && orderHead.OrderType == OrderTypeEnum.Delivery)
-                        || (profileRoot.PrintOptionInfo.AutoPrintTakeAwayBill && orderHead.OrderType == OrderTypeEnum.TakeAway)
-                        || (profileRoot.PrintOptionInfo.POSOrderList && orderHead.OrderType == OrderTypeEnum.POSBar)
-                        || (profileRoot.PrintOptionInfo.AutoPrintPickUpBill && orderHead.OrderType == OrderTypeEnum.PickUp)
+                         && (orderHead.OrderType == OrderTypeEnum.None
+                             || orderHead.OrderType == OrderTypeEnum.TableServiceDineIn))
+                        || (profileRoot.PrintOptionInfo.AutoPrintDeliveryBill && orderHead.OrderType == OrderTypeEnum.PhoneOrderDelivery)
+                        || (profileRoot.PrintOptionInfo.AutoPrintTakeAwayBill && orderHead.OrderType == OrderTypeEnum.PhoneOrderTakeaway)
+                        || (profileRoot.PrintOptionInfo.POSOrderList && orderHead.OrderType == OrderTypeEnum.QuickSaleTakeaway)
+                        || (profileRoot.PrintOptionInfo.AutoPrintPickUpBill && orderHead.OrderType == OrderTypeEnum.PhoneOrderPickUp)
                         || (orderHead.SourceKind == SourceKindEnum.OfflineRetail)
                     )
                     {
-                        PrintFacade.AddPrintJob(PrintJobKindEnum.Bill, command.OrderNo, "",false, machineID, PrintInvokeTypeEnum.POSAuto, orderHead.OpName);
+                        PrintFacade.AddPrintJob(PrintJobKindEnum.PrintBill, command.OrderNo, "",false, machineID, PrintInvokeTypeEnum.Asynchronous, orderHead.OpName);
                     }
 
                 }
@@ -373,19 +373,19 @@ namespace Ralvario.Quokka.Facade.Order
                 if (!splitCheckOut || (splitCheckOut && orderHead.Credit))
                 {
                     if ((profileRoot.PrintOptionInfo.AutoPrintInvoice
-                         && (orderHead.OrderType == OrderTypeEnum.FreeCheckIn
-                             || orderHead.OrderType == OrderTypeEnum.DineIn))
-                        || (profileRoot.PrintOptionInfo.POSInvoice && orderHead.OrderType == OrderTypeEnum.POSBar)
-                        || (profileRoot.PrintOptionInfo.AutoPrintDeliveryInvoice && orderHead.OrderType == OrderTypeEnum.Delivery)
-                        || (profileRoot.PrintOptionInfo.AutoPrintTakeAwayInvoice && orderHead.OrderType == OrderTypeEnum.TakeAway)
-                        || (profileRoot.PrintOptionInfo.AutoPrintPickUpInvoice && orderHead.OrderType == OrderTypeEnum.PickUp)
+                         && (orderHead.OrderType == OrderTypeEnum.None
+                             || orderHead.OrderType == OrderTypeEnum.TableServiceDineIn))
+                        || (profileRoot.PrintOptionInfo.POSInvoice && orderHead.OrderType == OrderTypeEnum.QuickSaleTakeaway)
+                        || (profileRoot.PrintOptionInfo.AutoPrintDeliveryInvoice && orderHead.OrderType == OrderTypeEnum.PhoneOrderDelivery)
+                        || (profileRoot.PrintOptionInfo.AutoPrintTakeAwayInvoice && orderHead.OrderType == OrderTypeEnum.PhoneOrderTakeaway)
+                        || (profileRoot.PrintOptionInfo.AutoPrintPickUpInvoice && orderHead.OrderType == OrderTypeEnum.PhoneOrderPickUp)
                     )
                     {
                         // An invoice for an offline retail order prints only once the order is
                         // Credit.
                         if (orderHead.SourceKind != SourceKindEnum.OfflineRetail || (orderHead.SourceKind == SourceKindEnum.OfflineRetail && orderHead.Credit))
                         {
-                            PrintFacade.AddPrintJob(PrintJobKindEnum.Invoice, command.OrderNo, "",false, machineID, PrintInvokeTypeEnum.POSAuto, orderHead.OpName);
+                            PrintFacade.AddPrintJob(PrintJobKindEnum.PrintInvoice, command.OrderNo, "",false, machineID, PrintInvokeTypeEnum.Asynchronous, orderHead.OpName);
                         }
                     }
 
@@ -406,7 +406,7 @@ namespace Ralvario.Quokka.Facade.Order
                     if (!string.IsNullOrWhiteSpace(printListIdNotPrinted) ||
                         !string.IsNullOrWhiteSpace(printListIdAdd) || !string.IsNullOrWhiteSpace(printListIdCancel))
                     {
-                        var printJobList = PrintJobListFacade.PrintJobListPro(orderHead.OrderNo, printListIdNotPrinted,
+                        PrintJobListFacade.PrintJobListPro(orderHead.OrderNo, printListIdNotPrinted,
                             false, orderHead.MachineID, command.OpFrom,
                             printListIdAdd, printListIdCancel);
                     }

@@ -3,12 +3,9 @@ using System.Linq;
 using Ninject;
 using Newtonsoft.Json;
 using System.Collections.Generic;
-using Ralvario.Quokka.Order.Repository.Query;
 using Ralvario.Quokka.Order.Service.Application;
 using Ralvario.Quokka.Order.Service.Domain.Entity;
-using Ralvario.Quokka.Common.Entities;
 using Ralvario.Quokka.Order.Service.Domain.VO;
-using Ralvario.Quokka.Common.Common;
 using Ralvario.Infrastructure.Common.Entities;
 using Ralvario.Infrastructure.Common.Utilities;
 using Ralvario.Infrastructure.Common.Helper;
@@ -68,7 +65,7 @@ namespace Ralvario.Quokka.Facade.Order
                 var isSettledByGiftCard = payments.Any(n => n.PayBy.ToUpper().Equals("GIFTCARD"));
                 // A sale is uploaded only once, only when submitted, and only if it has a member
                 // or was paid by gift card. A refund skips these checks.
-                if (!refund && (orderHead.PaymentStatus != OrderPaymentStatusEnum.SUBMITTED || ((string.IsNullOrWhiteSpace(orderHead.MemberID) && !isSettledByGiftCard) || orderHead.PointsUploaded)))
+                if (!refund && (orderHead.PaymentStatus != OrderPaymentStatusEnum.Paid || ((string.IsNullOrWhiteSpace(orderHead.MemberID) && !isSettledByGiftCard) || orderHead.PointsUploaded)))
                 {
                     return;
                 }
@@ -262,7 +259,7 @@ namespace Ralvario.Quokka.Facade.Order
             var curRedeemAmount = payments.Where(x => !(x.PayBy.ToUpper().Equals("ROUNDING"))).Sum(x => x.PaidAmount) - orderHead.Tips;
             // Same sum, but a row counts only if it is positive or flagged NoSettlement, so refund
             // rows are left out.
-            var curRedeemAmount2 = payments.Where(x => !(x.PayBy.ToUpper().Equals("ROUNDING")) && (x.PaidAmount > 0 || x.PaymentFlag == RecvAcctPaymentFlagEnum.NoSettlement)).Sum(x => x.PaidAmount) - orderHead.Tips;
+            var curRedeemAmount2 = payments.Where(x => !(x.PayBy.ToUpper().Equals("ROUNDING")) && (x.PaidAmount > 0 || x.PaymentFlag == RecvAcctPaymentFlagEnum.Change)).Sum(x => x.PaidAmount) - orderHead.Tips;
             var pointMultiplierAmount = orderHead.PointMultiplierAmount;
             var refundMultiplierAmount = orderHead.RefundPointMultiplierAmount;
             decimal newRefundMultiplierAmount = 0;
@@ -325,7 +322,7 @@ namespace Ralvario.Quokka.Facade.Order
         /// </summary>
         public void CrmCheckOut(OrderHead orderHead)
         {
-            CrmCheckOut(orderHead, false, "", RefundMethod.Default, null);
+            CrmCheckOut(orderHead, false, "", RefundMethod.RefundPaymentAmout, null);
         }
 
         public void CrmTaskAsync(OrderHead orderHead)

@@ -32,7 +32,7 @@ namespace Ralvario.Quokka.Facade.Order
 			EFTPOSCheckOutResp eFTPOSCheckOutResp = new EFTPOSCheckOutResp();
 			eFTPOSCheckOutResp.Result = result2;
 			eFTPOSCheckOutResp.PayResult = true;
-			if (eftTransactionActiveReq.PayStatus != PayActivityStatusEnum.Paid)
+			if (eftTransactionActiveReq.PayStatus != PayActivityStatusEnum.Success)
 			{
 				eFTPOSCheckOutResp.PayResult = false;
 				return eFTPOSCheckOutResp;

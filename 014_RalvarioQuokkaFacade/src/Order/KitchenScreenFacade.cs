@@ -111,7 +111,7 @@ namespace Ralvario.Quokka.Facade.Order
         /// new rows are saved, and only after that are void lines taken off the quantities of the
         /// rows they cancel.
         /// </summary>
-        public void SendToScreen(string orderNo, string itemIDStr, bool sendAll)
+        public void SendToScreen(string orderNo, string itemIDStr, bool sendAll = false)
         {
             IEnumerable<ScreenOrderItemVO> screenOrderItemVOs = KitchenScreenService.GetScreenOrderItemVOs(orderNo, itemIDStr);
 
@@ -215,7 +215,7 @@ namespace Ralvario.Quokka.Facade.Order
         {
             KitchenScreen kitchenScreen = ScreenOrderItemVO.MapTo(screenOrderItemVO);
             kitchenScreen.ID = screenOrderItemVO.IDNo;
-            kitchenScreen.SentDateTime = DateUtils.LocalTime.removeMilliseconds();
+            kitchenScreen.SentDateTime = QuokkaDateUtils.removeMilliseconds(DateUtils.LocalTime);
             // 1970/01/01 is stored as the done time of a row that is not done yet.
             DateTime tmpDate = DateTime.ParseExact("1970/01/01", "yyyy/MM/dd", CultureInfo.CurrentCulture);
             kitchenScreen.DoneDateTime = tmpDate;
@@ -244,7 +244,7 @@ namespace Ralvario.Quokka.Facade.Order
 
             //获取套菜是否允许点菜
             bool courseOn = false;
-            IEnumerable<SysParameter> sysParamters = sysParameterRepository.ListByParamType(SysParamTypeEnum.COMMON);
+            IEnumerable<SysParameter> sysParamters = sysParameterRepository.ListByParamType(SysParamTypeEnum.Course);
             // When no COURSE_ENABLED parameter is found, courseOn stays false.
             if (sysParamters != null && sysParamters.Count() > 0)
             {
@@ -473,15 +473,15 @@ namespace Ralvario.Quokka.Facade.Order
                     // The deadline is the earliest send time plus the minutes for the order type.
                     // Example: sent 12:00 with 15 dine-in minutes gives 12:15. Any other order
                     // type keeps the default LastPrepareTime.
-                    if (kDSOrderDTO.OrderType == OrderTypeEnum.DINE_IN)
+                    if (kDSOrderDTO.OrderType == OrderTypeEnum.TableServiceDineIn)
                     {
                         kDSOrderDTO.LastPrepareTime = kDSOrderDTO.OrderDate.AddMinutes(dineInTime);
                     }
-                    else if (kDSOrderDTO.OrderType == OrderTypeEnum.TAKEAWAY || kDSOrderDTO.OrderType == OrderTypeEnum.DELIVERT_1 || kDSOrderDTO.OrderType == OrderTypeEnum.DELIVERT_2)
+                    else if (kDSOrderDTO.OrderType == OrderTypeEnum.PhoneOrderTakeaway || kDSOrderDTO.OrderType == OrderTypeEnum.PhoneOrderDelivery || kDSOrderDTO.OrderType == OrderTypeEnum.PhoneOrderPickUp)
                     {
                         kDSOrderDTO.LastPrepareTime = kDSOrderDTO.OrderDate.AddMinutes(takeawayTime);
                     }
-                    else if (kDSOrderDTO.OrderType == OrderTypeEnum.QUICK_SALE)
+                    else if (kDSOrderDTO.OrderType == OrderTypeEnum.QuickSaleTakeaway)
                     {
                         kDSOrderDTO.LastPrepareTime = kDSOrderDTO.OrderDate.AddMinutes(quickSaleTime);
                     }
@@ -651,20 +651,20 @@ namespace Ralvario.Quokka.Facade.Order
         {
             if (req == null || req.Count() <= 0)
             {
-                throw new MessageException(QuokkaMessageType.PRINT_NO_VOID_ITEM);
+                throw new MessageException(QuokkaMessageType.ParamIsNull);
             }
             foreach (var item in req)
             {
                 if (item.Items == null || item.Items.Count() <= 0)
                 {
-                    throw new MessageException(QuokkaMessageType.PRINT_NO_VOID_ITEM);
+                    throw new MessageException(QuokkaMessageType.ParamIsNull);
                 }
                 IList<KitchenScreenDoneCommand> kitchenScreenDoneCommands = EntityUtils.MapperList<KitchenOrderItemDoneReq, KitchenScreenDoneCommand>(item.Items);
 
                 var doneItems = KitchenScreenService.KitchenDoneItems(item.OrderNo, machineID, kitchenScreenDoneCommands).Where(x => x.DoneQty > 0);
                 this.PrintFacade.OrderPrint(new OrderPrintReq()
                 {
-                    JobKind = Ralvario.Quokka.Data.Service.Domain.Enums.PrintJobKindEnum.KITCHEN_SCREEN,
+                    JobKind = Ralvario.Quokka.Data.Service.Domain.Enums.PrintJobKindEnum.KdsDonePrintJobList,
                     MachineID = machineID,
                     OrderNo = item.OrderNo,
                     ItemIDStr = string.Join(",", doneItems.Select(x => x.BuzId)),
@@ -696,13 +696,13 @@ namespace Ralvario.Quokka.Facade.Order
         {
             if (req == null || req.Count() <= 0)
             {
-                throw new MessageException(QuokkaMessageType.PRINT_NO_VOID_ITEM);
+                throw new MessageException(QuokkaMessageType.ParamIsNull);
             }
             foreach (var item in req)
             {
                 if (item.Items == null || item.Items.Count() <= 0)
                 {
-                    throw new MessageException(QuokkaMessageType.PRINT_NO_VOID_ITEM);
+                    throw new MessageException(QuokkaMessageType.ParamIsNull);
                 }
                 IList<KitchenScreenRedoCommand> kitchenScreenRedoCommands = EntityUtils.MapperList<KitchenOrderItemRedoReq, KitchenScreenRedoCommand>(item.Items);
                 KitchenScreenService.KitchenRedoItems(item.OrderNo, kitchenScreenRedoCommands);
@@ -759,15 +759,15 @@ namespace Ralvario.Quokka.Facade.Order
                 // The same dish with a different price choice or special order counts as a
                 // separate summary line. Example key: "A01-1-No salt".
                 keyIndex = item.ItemCode + "-" + item.PriceSelect + "-" + item.SpecialOrder; //序列字段
-                if (orderHead.OrderType == OrderTypeEnum.DINE_IN)
+                if (orderHead.OrderType == OrderTypeEnum.TableServiceDineIn)
                 {
                     kDSItemSummaryDTO.LastPrepareTime = (DateTime)item.EarliestSendTime.AddMinutes(dineInTime);
                 }
-                else if (orderHead.OrderType == OrderTypeEnum.TAKEAWAY || orderHead.OrderType == OrderTypeEnum.DELIVERT_1 || orderHead.OrderType == OrderTypeEnum.DELIVERT_2)
+                else if (orderHead.OrderType == OrderTypeEnum.PhoneOrderTakeaway || orderHead.OrderType == OrderTypeEnum.PhoneOrderDelivery || orderHead.OrderType == OrderTypeEnum.PhoneOrderPickUp)
                 {
                     kDSItemSummaryDTO.LastPrepareTime = (DateTime)item.EarliestSendTime.AddMinutes(takeawayTime);
                 }
-                else if (orderHead.OrderType == OrderTypeEnum.QUICK_SALE)
+                else if (orderHead.OrderType == OrderTypeEnum.QuickSaleTakeaway)
                 {
                     kDSItemSummaryDTO.LastPrepareTime = (DateTime)item.EarliestSendTime.AddMinutes(quickSaleTime);
                 }
@@ -879,16 +879,16 @@ namespace Ralvario.Quokka.Facade.Order
                         orderInMenuSummaryDTO.ServicePerson = orderHead.ServicePerson;
                         orderInMenuSummaryDTO.IDNo = kDSMenuSummaryDTO.IDNo;
 
-                        if (orderHead.OrderType == OrderTypeEnum.DINE_IN)
+                        if (orderHead.OrderType == OrderTypeEnum.TableServiceDineIn)
                         {
                             orderInMenuSummaryDTO.LastPrepareTime = item.SentDateTime.AddMinutes(dineInTime);
                         }
-                        else if (orderHead.OrderType == OrderTypeEnum.TAKEAWAY || orderHead.OrderType == OrderTypeEnum.DELIVERT_1 || orderHead.OrderType == OrderTypeEnum.DELIVERT_2)
+                        else if (orderHead.OrderType == OrderTypeEnum.PhoneOrderTakeaway || orderHead.OrderType == OrderTypeEnum.PhoneOrderDelivery || orderHead.OrderType == OrderTypeEnum.PhoneOrderPickUp)
                         {
                             orderInMenuSummaryDTO.LastPrepareTime = item.SentDateTime.AddMinutes(takeawayTime);
 
                         }
-                        else if (orderHead.OrderType == OrderTypeEnum.QUICK_SALE)
+                        else if (orderHead.OrderType == OrderTypeEnum.QuickSaleTakeaway)
                         {
                             orderInMenuSummaryDTO.LastPrepareTime = item.SentDateTime.AddMinutes(quickSaleTime);
                         }
@@ -1095,15 +1095,15 @@ namespace Ralvario.Quokka.Facade.Order
                     kdsEeachTime.DueTime = ((DateTime)orderInfo.DueTime).ToString("HH:mm");
                 }
 
-                if (kdsEeachTime.OrderType == OrderTypeEnum.DINE_IN)
+                if (kdsEeachTime.OrderType == OrderTypeEnum.TableServiceDineIn)
                 {
                     kdsEeachTime.LastPrepareTime = mainItem.SentDateTime.AddMinutes(dineInTime);
                 }
-                else if (kdsEeachTime.OrderType == OrderTypeEnum.TAKEAWAY || kdsEeachTime.OrderType == OrderTypeEnum.DELIVERT_1 || kdsEeachTime.OrderType == OrderTypeEnum.DELIVERT_2)
+                else if (kdsEeachTime.OrderType == OrderTypeEnum.PhoneOrderTakeaway || kdsEeachTime.OrderType == OrderTypeEnum.PhoneOrderDelivery || kdsEeachTime.OrderType == OrderTypeEnum.PhoneOrderPickUp)
                 {
                     kdsEeachTime.LastPrepareTime = mainItem.SentDateTime.AddMinutes(takeawayTime);
                 }
-                else if (kdsEeachTime.OrderType == OrderTypeEnum.QUICK_SALE)
+                else if (kdsEeachTime.OrderType == OrderTypeEnum.QuickSaleTakeaway)
                 {
                     kdsEeachTime.LastPrepareTime = mainItem.SentDateTime.AddMinutes(quickSaleTime);
                 }
@@ -1250,16 +1250,16 @@ namespace Ralvario.Quokka.Facade.Order
             IEnumerable<string> ids = req.Items.Select(x => x.BuzId.ToString());
             if (ids == null || ids.Count() == 0)
             {
-                throw new MessageException(QuokkaMessageType.PRINT_KITCHEN_REDO_IS_NOT_FROM_DONE_SCREEN);
+                throw new MessageException(QuokkaMessageType.NotFound);
             }
             var items = KitchenDoneActivityService.ListByIds(ids);
             if (items.Count() == 0)
             {
-                throw new MessageException(QuokkaMessageType.PRINT_KITCHEN_REDO_IS_NOT_FROM_DONE_SCREEN);
+                throw new MessageException(QuokkaMessageType.NotFound);
             }
             return this.PrintFacade.OrderPrint(new OrderPrintReq()
             {
-                JobKind = Ralvario.Quokka.Data.Service.Domain.Enums.PrintJobKindEnum.KITCHEN_SCREEN,
+                JobKind = Ralvario.Quokka.Data.Service.Domain.Enums.PrintJobKindEnum.KdsDonePrintJobList,
                 MachineID = req.MachineID,
                 OrderNo = req.OrderNo,
                 ItemIDStr = string.Join(",", items.Select(x => x.BuzId)),

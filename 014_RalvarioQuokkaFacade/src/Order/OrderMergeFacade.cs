@@ -89,33 +89,33 @@ namespace Ralvario.Quokka.Facade.Order
         public BooleanResult MergeOrder(MergeOrderCommand command)
         {
             if (string.IsNullOrWhiteSpace(command.OrderNo)) {
-                throw new MessageException(QuokkaMessageType.QUOKKA_FIELD_NOTNULL, "Order no.");
+                throw new MessageException(QuokkaMessageType.FParameterIsNull, "Order no.");
             }
             if (string.IsNullOrWhiteSpace(command.MachineID)) {
-                throw new MessageException(QuokkaMessageType.QUOKKA_FIELD_NOTNULL, "Machine id");
+                throw new MessageException(QuokkaMessageType.FParameterIsNull, "Machine id");
             }
             if (string.IsNullOrWhiteSpace(command.OpName)) {
-                throw new MessageException(QuokkaMessageType.QUOKKA_FIELD_NOTNULL, "OpName");
+                throw new MessageException(QuokkaMessageType.FParameterIsNull, "OpName");
             }
             if (string.IsNullOrWhiteSpace(command.TargetTableNo)) {
-                throw new MessageException(QuokkaMessageType.QUOKKA_FIELD_NOTNULL, "Target table");
+                throw new MessageException(QuokkaMessageType.FParameterIsNull, "Target table");
             }
             if (command.Items == null || command.Items.Count == 0) {
-                throw new MessageException(QuokkaMessageType.QUOKKA_FIELD_NOTNULL, "Items");
+                throw new MessageException(QuokkaMessageType.FParameterIsNull, "Items");
             }
 
             // A target table holding more than one balanced unpaid order is rejected, because the
             // merge cannot tell which of them should receive the items.
             var orders = OrderQueryFacade.GetBalancedUnpaidOrdersByTableNo(command.TargetTableNo);
             if (orders != null && orders.Count() > 1) {
-                throw new MessageException(QuokkaMessageType.QUOKKA_FIELD_UNKONW, "Multiple orders for one table cannot be merged");
+                throw new MessageException(QuokkaMessageType.FParameterIsInvalid, "Multiple orders for one table cannot be merged");
             }
             var orderNo = OrderQueryFacade.GetTabletOrderNo(command.TargetTableNo);
             // The caller's TargetOrderNo must match the order currently on the target table. Null
             // is accepted only when the table has no order, so a request built on a stale view of
             // the table fails here.
             if ((command.TargetOrderNo == null && !string.IsNullOrEmpty(orderNo)) || (command.TargetOrderNo != null && command.TargetOrderNo != orderNo)) {
-                throw new MessageException(QuokkaMessageType.QUOKKA_FIELD_UNKONW, "Target Order No.");
+                throw new MessageException(QuokkaMessageType.FParameterIsInvalid, "Target Order No.");
             }
             var orderheadEntity = OrderService.GetOrderByOrderNo(command.OrderNo);
             string teamTables = "";
@@ -125,8 +125,8 @@ namespace Ralvario.Quokka.Facade.Order
             // empty when passed to MergeOrder.
             if (string.IsNullOrEmpty(command.TargetOrderNo))
             {
-                if (orderheadEntity != null && orderheadEntity.BillKind == BillKindEnum.Standard && !string.IsNullOrEmpty(command.TargetTableNo)
-                    && orderheadEntity.OrderType == OrderTypeEnum.Tablet)
+                if (orderheadEntity != null && orderheadEntity.BillKind == BillKindEnum.TableService && !string.IsNullOrEmpty(command.TargetTableNo)
+                    && orderheadEntity.OrderType == OrderTypeEnum.TableServiceDineIn)
                 {
                     // This assumes GetTableSetByTableNo returns a table set for TargetTableNo; a
                     // null result would throw here.
@@ -140,7 +140,7 @@ namespace Ralvario.Quokka.Facade.Order
             // The source order's team tables are captured before the merge, so they can still be
             // released after MergeOrder changes the order's team fields.
             IEnumerable<TableSet> tables = new List<TableSet>();
-            if (orderheadEntity != null && orderheadEntity.BillKind == BillKindEnum.Standard && !string.IsNullOrEmpty(orderheadEntity.TeamNo)) {
+            if (orderheadEntity != null && orderheadEntity.BillKind == BillKindEnum.TableService && !string.IsNullOrEmpty(orderheadEntity.TeamNo)) {
                 tables = TableSetService.ListTableSetByTeamNo(orderheadEntity.TeamNo);
             }
             var chargePolicy = new FeeChargeCalculatePolicy();
@@ -159,7 +159,7 @@ namespace Ralvario.Quokka.Facade.Order
             chargePolicy.SurchargeStartTime = StartTime;
             chargePolicy.SurchargeEndTime = EndTime;
             chargePolicy.ChargeScopes = ChargeScopeService.ListAll(false);
-            var data = this.SysParameterService.ListByParamType(SysParamTypeEnum.Print);
+            var data = this.SysParameterService.ListByParamType(SysParamTypeEnum.Course);
             bool courseEnabled = false;
             if (data != null && data.Count() > 0)
             {
@@ -193,11 +193,11 @@ namespace Ralvario.Quokka.Facade.Order
                         this.PrintJobListFacade.OutBuilSendToKitchenListId(targetOrderEntity.OrderItems, profile, out archiveId, out suitCourseArchiveId, out courseCategoryArchiveId, false);
                         if (courseEnabled && !string.IsNullOrWhiteSpace(courseCategoryArchiveId))
                         {
-                            this.KitchenScreenFacade.SendToScreen(targetOrderEntity.OrderNo, courseCategoryArchiveId, IsUnionJobList: false);
+                            this.KitchenScreenFacade.SendToScreen(targetOrderEntity.OrderNo, courseCategoryArchiveId, sendAll: false);
                         }
                         else
                         {
-                            this.KitchenScreenFacade.SendToScreen(targetOrderEntity.OrderNo, archiveId, IsUnionJobList: false);
+                            this.KitchenScreenFacade.SendToScreen(targetOrderEntity.OrderNo, archiveId, sendAll: false);
                         }
                     }
                     if ((sourceOrderEntity.PayAfterDinner == true || sourceOrderEntity.Credit) && sourceOrderEntity.HoldCanPrint())
@@ -210,11 +210,11 @@ namespace Ralvario.Quokka.Facade.Order
                         this.PrintJobListFacade.OutBuildPrintJobListId(sourceOrderEntity.OrderItems, profile, out archiveId, out suitCourseArchiveId, out courseCategoryArchiveId, false);
                         if (courseEnabled && !string.IsNullOrWhiteSpace(courseCategoryArchiveId))
                         {
-                            this.KitchenScreenFacade.SendToScreen(sourceOrderEntity.OrderNo, courseCategoryArchiveId, IsUnionJobList: false);
+                            this.KitchenScreenFacade.SendToScreen(sourceOrderEntity.OrderNo, courseCategoryArchiveId, sendAll: false);
                         }
                         else
                         {
-                            this.KitchenScreenFacade.SendToScreen(sourceOrderEntity.OrderNo, archiveId, IsUnionJobList: false);
+                            this.KitchenScreenFacade.SendToScreen(sourceOrderEntity.OrderNo, archiveId, sendAll: false);
                         }
                     }
                     var targetOrderNo=targetOrderEntity.OrderNo;
@@ -275,7 +275,7 @@ namespace Ralvario.Quokka.Facade.Order
 
                 // A paid standard bill frees its table. It also clears the team and locker fields
                 // on every table in the source's original team.
-                if (merged.Item1.PaymentStatus == OrderPaymentStatusEnum.Paid && merged.Item1.BillKind == BillKindEnum.Standard) {
+                if (merged.Item1.PaymentStatus == OrderPaymentStatusEnum.Paid && merged.Item1.BillKind == BillKindEnum.TableService) {
                     if (!string.IsNullOrEmpty(merged.Item1.TableNo)) {
                         if (tables.Count() > 0) {
                             foreach (var pad in tables) {
@@ -307,7 +307,7 @@ namespace Ralvario.Quokka.Facade.Order
                                 }
                             }
                         }
-                        this.TableSetService.UpdateTableStatus(merged.Item1.TableNo, TableStatusEnum.Vacant, false);
+                        this.TableSetService.UpdateTableStatus(merged.Item1.TableNo, TableStatusEnum.Ready, false);
                         // The pending push-process record for this order is removed once its table
                         // is vacant.
                         PushProcessRepository.RemoveById(merged.Item1.OrderNo);
@@ -318,8 +318,8 @@ namespace Ralvario.Quokka.Facade.Order
                 // This handles the case where the merge went into a table with no order and the
                 // source tablet order has no table number. That table status is then set to Vacant
                 // with the third argument true.
-                if (string.IsNullOrEmpty(command.TargetOrderNo) && merged.Item2.OrderType == OrderTypeEnum.Tablet && string.IsNullOrWhiteSpace(merged.Item2.TableNo)) {
-                    TableSetService.UpdateTableStatus(merged.Item2.TableNo, TableStatusEnum.Vacant, true);
+                if (string.IsNullOrEmpty(command.TargetOrderNo) && merged.Item2.OrderType == OrderTypeEnum.TableServiceDineIn && string.IsNullOrWhiteSpace(merged.Item2.TableNo)) {
+                    TableSetService.UpdateTableStatus(merged.Item2.TableNo, TableStatusEnum.Ready, true);
                 }
                 // Nothing done inside the unit of work is completed unless execution reaches this
                 // line. An exception in any sync or table update leaves it uncompleted, but

@@ -165,7 +165,7 @@ namespace Ralvario.Quokka.Facade.Order
 
                 if (tableSet == null)
                 {
-                    throw new MessageException(QuokkaMessageType.TableNoNotValid, tableNo);
+                    throw new MessageException(QuokkaMessageType.FTableNotExist, tableNo);
                 }
             }
 
@@ -253,7 +253,7 @@ namespace Ralvario.Quokka.Facade.Order
 
                 if (tableSet == null)
                 {
-                    throw new MessageException(QuokkaMessageType.TableNoNotValid, tableNo);
+                    throw new MessageException(QuokkaMessageType.FTableNotExist, tableNo);
                 }
             }
 
@@ -517,7 +517,7 @@ namespace Ralvario.Quokka.Facade.Order
                     if (booking != null)
                     {
                         orderDTO.ReserveNo = booking.BookingNo;
-                        var allPledgeRecvAccts = this.RecvAcctService.ListByParentId(orderNo).Where(x => x.PaymentFlag == RecvAcctPaymentFlagEnum.Pledge || x.PaymentFlag == RecvAcctPaymentFlagEnum.SwipePledge);
+                        var allPledgeRecvAccts = this.RecvAcctService.ListByParentId(orderNo).Where(x => x.PaymentFlag == RecvAcctPaymentFlagEnum.PledgeCharged || x.PaymentFlag == RecvAcctPaymentFlagEnum.PledgeUsed);
                         // With no pledge payments, the whole booking prepayment is still to be
                         // processed. Otherwise the amount still to process is the prepayment minus
                         // the pledges paid. For example, 100 prepaid with 30 paid leaves 70.
@@ -653,7 +653,7 @@ namespace Ralvario.Quokka.Facade.Order
 
                 // Surcharge counts as refundable only for the WindcaveV2 and Kounta EFTPOS links.
                 // For other links it is taken off the refundable amount.
-                bool surchargeRefundable = profile.GeneralInfo.LinkEFTPOSType == EFTPOSTypeEnum.WindcaveV2 || profile.GeneralInfo.LinkEFTPOSType == EFTPOSTypeEnum.Kounta;
+                bool surchargeRefundable = profile.GeneralInfo.LinkEFTPOSType == EFTPOSTypeEnum.Windcave || profile.GeneralInfo.LinkEFTPOSType == EFTPOSTypeEnum.Kounta;
                 var paymentMethods = this.PaymentMethodService.ListAll();
                 // Received accounts are grouped by method, flag, notes and activity id. The
                 // refundable amount is paid minus special charge and tips, minus surcharge where
@@ -676,7 +676,7 @@ namespace Ralvario.Quokka.Facade.Order
                         - x.Tips),
                         Tips = q.Sum(x => x.Tips),
                         IDNos = q.Select(x => x.IDNo).ToList(),
-                        LinkToDevice = paymentMethods.Where(x => q.Key.PayBy == x.Payment).FirstOrDefault()==null ? LinkToDeviceEnum.Unknow : paymentMethods.Where(x => q.Key.PayBy == x.Payment).FirstOrDefault().LinkToDevice
+                        LinkToDevice = paymentMethods.Where(x => q.Key.PayBy == x.Payment).FirstOrDefault()==null ? LinkToDeviceEnum.none : paymentMethods.Where(x => q.Key.PayBy == x.Payment).FirstOrDefault().LinkToDevice
                     };
 
                     return payDTO;
@@ -711,7 +711,7 @@ namespace Ralvario.Quokka.Facade.Order
 
                 // For customer discounts, any preset code is cleared and a fixed label is shown in
                 // its place.
-                if (orderDTO.DiscountKind == DiscountKindEnum.CustomerDiscount)
+                if (orderDTO.DiscountKind == DiscountKindEnum.MemberDiscount)
                 {
                     orderDTO.PresetDiscountCode = "";
                     orderDTO.PresetDiscountCodeName = "Member Discount";
@@ -774,7 +774,7 @@ namespace Ralvario.Quokka.Facade.Order
                 return new List<PaymentStatusDTO>();
             }
             //payment Activity
-            var paymentSource = this.ChannelPaymentRecordRepository.ListOrderPaymentActivity(orderNo).Where(x => x.Status==PayActivityStatusEnum.Paid && x.PaymentTime.CompareTo(DateTime.Today.AddDays(-9))>0  && x.Amount > 0);
+            var paymentSource = this.ChannelPaymentRecordRepository.ListOrderPaymentActivity(orderNo).Where(x => x.Status==PayActivityStatusEnum.Success && x.PaymentTime.CompareTo(DateTime.Today.AddDays(-9))>0  && x.Amount > 0);
             IEnumerable<RecvAcct> recvAccts = this.RecvAcctService.ListOrderRecvAcct(orderNo);
 
             List<PaymentStatusDTO> payList = new List<PaymentStatusDTO>();
@@ -962,7 +962,7 @@ namespace Ralvario.Quokka.Facade.Order
 
             foreach (OrderHead item in orders)
             {
-                var mergeFlag = key == PendingEnum.Matured;
+                var mergeFlag = key == PendingEnum.Pending;
                 OrderPanelDTO orderPanelDTO = GetOrderPanel(item.OrderNo, mergeFlag);
 
                 panelDTOs.Add(orderPanelDTO);
@@ -984,7 +984,7 @@ namespace Ralvario.Quokka.Facade.Order
         {
             using (UnitOfWork uow = new UnitOfWork())
             {
-                var orders = this.GetTodayOrders(PendingEnum.Matured).ToList();
+                var orders = this.GetTodayOrders(PendingEnum.Pending).ToList();
                 for (int i = 0; i < orders.Count(); i++)
                 {
                     OrderHead item = orders[i];
@@ -995,7 +995,7 @@ namespace Ralvario.Quokka.Facade.Order
                     // unless auto-flagged, and have a PendingEndAt at or before now. Items with no
                     // end time never auto-approve.
                     List<OrderItem> itemList = item.OrderItems.ToList().Where(x =>
-                    x.PendingFlag != ItemPendingStatus.Novoid &&
+                    x.PendingFlag != ItemPendingStatus.NotPending &&
                     (!x.VoidFlag || x.AutoFlag) &&
                     x.PendingEndAt != null &&
                     x.PendingEndAt <= DateTime.Now).ToList();
@@ -1006,7 +1006,7 @@ namespace Ralvario.Quokka.Facade.Order
 
                         // Only the expired items are sent. The order's other pending items wait
                         // for a later run.
-                        balanceFacade.ApprovePending(approveReq, ItemPendingStatus.AutoAware);
+                        balanceFacade.ApprovePending(approveReq, ItemPendingStatus.AutoPass);
                     }
                 }
 

@@ -4,7 +4,6 @@ using Ralvario.Infrastructure.Common.Entities;
 using Ralvario.Infrastructure.Common.Helper;
 using Ralvario.Infrastructure.Common.Utilities;
 using Ralvario.Infrastructure.Platform.Service.Sequence;
-using Ralvario.Kangaroo.Sync.Service.core.Services;
 using Ralvario.Quokka.Common.Config;
 using Ralvario.Quokka.Data.Service.Application;
 using Ralvario.Quokka.Data.Service.Domain.Entity;
@@ -14,12 +13,10 @@ using Ralvario.Quokka.DataModel.Data;
 using Ralvario.Quokka.DataSync.Repository;
 using Ralvario.Quokka.Employee.Service.Application;
 using Ralvario.Quokka.Facade.Dtos;
-using Ralvario.Quokka.Facade.Iot;
 using Ralvario.Quokka.Facade.Print;
 using Ralvario.Quokka.Hardware.Service;
 using Ralvario.Quokka.Order.Service.Application;
 using Ralvario.Quokka.Order.Service.Commands;
-using Ralvario.Quokka.Order.Service.Commands.ItemCommands;
 using Ralvario.Quokka.Order.Service.Domain.Entity;
 using Ralvario.Quokka.Order.Service.Domain.Enums;
 
@@ -56,7 +53,7 @@ namespace Ralvario.Quokka.Facade.Order
                     MachineID = payOutDTO.MachineID,
                     Reason = "Cash Pay Out",
                 });
-                if (resp.Result != PrintProcessResultEnum.SUCCESS)
+                if (resp.Result != PrintProcessResultEnum.Success)
                 {
                     return BooleanResult.Value(false, resp.PrintMessage);
                 }
@@ -69,7 +66,7 @@ namespace Ralvario.Quokka.Facade.Order
             PayOutService.Add(payOut);
             // The slip is queued only after the record is stored, because the print job refers to
             // the new ID.
-            PrintFacade.AddPrintJob(PrintJobKindEnum.PAYOUT, payOut.ID.ToString(), "", machineId: payOut.MachineID);
+            PrintFacade.AddPrintJob(PrintJobKindEnum.PayOut, payOut.ID.ToString(), "", false, payOut.MachineID, PrintInvokeTypeEnum.Synchronization);
             return BooleanResult.Value(true);
         }
 
@@ -85,7 +82,7 @@ namespace Ralvario.Quokka.Facade.Order
                     MachineID = cashFloatDTO.MachineID,
                     Reason = "Cash Flow",
                 });
-                if (resp.Result != PrintProcessResultEnum.SUCCESS)
+                if (resp.Result != PrintProcessResultEnum.Success)
                 {
                     return BooleanResult.Value(false, resp.PrintMessage);
                 }
@@ -112,7 +109,7 @@ namespace Ralvario.Quokka.Facade.Order
             // independently.
             cashFloat.ID = (int)SequenceRepository.GetNextLongSequence(QuokkaStaticConfig.DeployType, "CASH_FLOAT", "", 5);
             CashFloatService.Add(cashFloat);
-            PrintFacade.AddPrintJob(PrintJobKindEnum.CASH_FLOAT, cashFloat.ID.ToString(), "", machineId: cashFloat.MachineID);
+            PrintFacade.AddPrintJob(PrintJobKindEnum.CashFloat, cashFloat.ID.ToString(), "", false, cashFloat.MachineID, PrintInvokeTypeEnum.Synchronization);
             return BooleanResult.Value(true);
         }
     }

@@ -19,39 +19,24 @@ using Ralvario.Quokka.Crm.Service.Dommain.Dtos;
 using Ralvario.Quokka.Data.Service.Application;
 using Ralvario.Quokka.Data.Service.Domain.Entity;
 using Ralvario.Quokka.Data.Service.Domain.Repository;
-using Ralvario.Quokka.Data.Service.Dtos;
-using Ralvario.Quokka.EFTPOSInterface;
-using Ralvario.Quokka.EFTPOSInterface.Hardware;
-using Ralvario.Quokka.EFTPOSInterface.Hardware.StoneP13n2Elavon;
 using Ralvario.Quokka.Facade.Dtos;
 using Ralvario.Quokka.Facade.Employee;
-using Ralvario.Quokka.Facade.GenExchange;
 using Ralvario.Quokka.Facade.Order;
 using Ralvario.Quokka.Facade.Payment;
 using Ralvario.Quokka.Facade.Print;
 using Ralvario.Quokka.Facade.Request;
 using Ralvario.Quokka.Facade.Report;
-using Ralvario.Quokka.Facade.RestDto;
-using Ralvario.Quokka.Facade.RestDto.SyncDto;
-using Ralvario.Quokka.Facade.RestDto.SyncDto.KdsOutput;
 using Ralvario.Quokka.Facade.Response;
-using Ralvario.Quokka.Facade.SyncService;
 using Ralvario.Quokka.Hardware;
-using Ralvario.Quokka.Hardware.Vh;
 using Ralvario.Quokka.Order.Service.Application;
 using Ralvario.Quokka.Order.Service.Commands;
 using Ralvario.Quokka.Order.Service.Domain;
 using Ralvario.Quokka.Order.Service.Domain.Entity;
 using Ralvario.Quokka.Order.Service.Domain.Repository;
 using Ralvario.Quokka.Order.Service.Domain.Service;
-using Ralvario.Quokka.Order.Service.Dtos;
-using Ralvario.Quokka.Order.Service.Queries;
 using Ralvario.Quokka.Payment.Service.Application;
 using Ralvario.Quokka.Payment.Service.Domain;
-using Ralvario.Quokka.Payment.Service.Domain.Commands;
 using Ralvario.Quokka.Payment.Service.Domain.Enums;
-using Ralvario.Quokka.Payment.Service.Domain.Repository;
-using Members = Ralvario.Quokka.Facade.RestDto.Members;
 
 namespace Ralvario.Quokka.Facade.Order;
 
@@ -113,7 +98,7 @@ public class PaymentManageFacade
         var payments = RecvAcctService.ListByParentId(orderNo);
         var paymentMethods = PaymentMethodService.ListAll();
         var quickPayments = payments.Where(c =>
-            paymentMethods.Any(x => x.LinkToDevice == LinkToDeviceEnum.SmallPayment && c.PayBy == x.Payment));
+            paymentMethods.Any(x => x.LinkToDevice == LinkToDeviceEnum.EFTPOS && c.PayBy == x.Payment));
         // EFTPOS refunds are allowed only when the card payments add up to more than zero and none
         // of them is already a negative refund row.
         if (quickPayments.Sum(x => x.PaidAmount) <= 0 || quickPayments.Any(x => x.PaidAmount < 0))
@@ -133,9 +118,9 @@ public class PaymentManageFacade
     {
         // 检查是否有这支付信息
         var recvAcct = RecvAcctService.ListByParentId(orderNo);
-        if (recvAcct == null) return BooleanResult.Value(false, LocalizeMessageType.ObjectNotFound);
+        if (recvAcct == null) return BooleanResult.Value(false, LocalizeMessageType.NotFound);
         var recvItem = recvAcct.FirstOrDefault(x => x.IDNo == idNo);
-        if (recvItem == null) return BooleanResult.Value(false, LocalizeMessageType.ObjectNotFound);
+        if (recvItem == null) return BooleanResult.Value(false, LocalizeMessageType.NotFound);
 
         var command = recvItem.Mapper<RecvAcct, UpdateAcctCommand>();
 
@@ -218,7 +203,7 @@ public class PaymentManageFacade
     {
         var ret = false;
         var recvItem = RecvAcctService.GetById(idNo, orderNo);
-        if (recvItem == null) return BooleanResult.Value(false, LocalizeMessageType.ObjectNotFound);
+        if (recvItem == null) return BooleanResult.Value(false, LocalizeMessageType.NotFound);
 
         using (var unitOfWork = new UnitOfWork())
         {
@@ -256,7 +241,7 @@ public class PaymentManageFacade
         var recvAccts = RecvAcctService.ListByParentId(orderNo);
         // 以及退款 || 总支付金额为0不能退款 || Rounding不能退款  || 退款类型为Online不能退款 || 退款类型为GiftCard不能退款
         var filterRecvAccts = recvAccts.Where(x => (x.RelatedRecvID == 0 || x.IDNo == x.RelatedRecvID) && x.PaidAmount > 0 && x.PayBy.ToUpper() != "ROUNDING" && x.PayBy.ToUpper() != "ONLINE"
-       && x.PayBy.ToUpper() != "GIFTCARD" && x.PayBy.ToUpper() != "DEPOSIT" && x.PaymentFlag != RecvAcctPaymentFlagEnum.Refunded);
+       && x.PayBy.ToUpper() != "GIFTCARD" && x.PayBy.ToUpper() != "DEPOSIT" && x.PaymentFlag != RecvAcctPaymentFlagEnum.Refund);
         var refundablePayments = new List<OrderRefundableItemDTO>();
         OrderRefundableItemDTO refundableItem;
         var paymentMethods = PaymentMethodService.ListAll();
@@ -287,8 +272,8 @@ public class PaymentManageFacade
                 OrgrefundableAmount = recvItem.PaidAmount - (isSurSplit ? 0 : recvItem.Surcharge) - recvItem.SpecialCharge - recvItem.Tips
             };
 
-            if (method.LinkToDevice == LinkToDeviceEnum.SmallPayment ||
-               method.LinkToDevice == LinkToDeviceEnum.SecondPayment)
+            if (method.LinkToDevice == LinkToDeviceEnum.EFTPOS ||
+               method.LinkToDevice == LinkToDeviceEnum.EFTPOSSubSidy)
             {
                 if (!string.IsNullOrEmpty(recvItem.PaymentActivityBuzId))
                 {
@@ -327,7 +312,7 @@ public class PaymentManageFacade
         var recvAccts = RecvAcctService.ListByParentId(orderNo);
         // 以及退款 || 总支付金额为0不能退款 || Rounding不能退款  || 退款类型为Online不能退款 || 退款类型为GiftCard不能退款
         var filterRecvAccts = recvAccts.Where(x => (x.RelatedRecvID == 0 || x.IDNo == x.RelatedRecvID) && x.PaidAmount > 0 && x.PayBy.ToUpper() != "ROUNDING" && x.PayBy.ToUpper() != "ONLINE"
-        && x.PayBy.ToUpper() != "GIFTCARD" && x.PayBy.ToUpper() != "DEPOSIT" && x.PaymentFlag != RecvAcctPaymentFlagEnum.Refunded);
+        && x.PayBy.ToUpper() != "GIFTCARD" && x.PayBy.ToUpper() != "DEPOSIT" && x.PaymentFlag != RecvAcctPaymentFlagEnum.Refund);
         var refundablePayments = new List<OrderRefundableItemDTO>();
         var paymentMethods = PaymentMethodService.ListAll();
         foreach (var recvItem in filterRecvAccts)
@@ -373,7 +358,7 @@ public class PaymentManageFacade
         var filterRecvAccts = recvAccts.Where(x => (x.RelatedRecvID == 0 || x.IDNo == x.RelatedRecvID) && x.PaidAmount > 0 &&
         x.PayBy.ToUpper() != "ROUNDING" && x.PayBy.ToUpper() != "ONLINE"
        && x.PayBy.ToUpper() != "GIFTCARD"
-       && x.PaymentFlag != RecvAcctPaymentFlagEnum.Refunded);
+       && x.PaymentFlag != RecvAcctPaymentFlagEnum.Refund);
         var refundablePayments = new List<OrderRefundableItemDTO>();
         var paymentMethods = PaymentMethodService.ListAll();
         OrderRefundableItemDTO refundableItem;
@@ -405,8 +390,8 @@ public class PaymentManageFacade
                 OrgrefundableAmount = recvItem.PaidAmount - recvItem.Tips
             };
 
-            if (method.LinkToDevice == LinkToDeviceEnum.SmallPayment ||
-                method.LinkToDevice == LinkToDeviceEnum.SecondPayment)
+            if (method.LinkToDevice == LinkToDeviceEnum.EFTPOS ||
+                method.LinkToDevice == LinkToDeviceEnum.EFTPOSSubSidy)
             {
                 if (!string.IsNullOrEmpty(recvItem.PaymentActivityBuzId))
                 {
@@ -496,7 +481,7 @@ public class PaymentManageFacade
         var recvAccts = RecvAcctService.ListByParentId(orderNo);
         // 以及退款 || 总支付金额为0不能退款 || Rounding不能退款  || 退款类型为Online不能退款 || 退款类型为GiftCard不能退款
         var filterRecvAccts = recvAccts.Where(x => (x.RelatedRecvID == 0 || x.IDNo == x.RelatedRecvID) && x.PaidAmount > 0 && x.PayBy.ToUpper() != "ROUNDING" && x.PayBy.ToUpper() != "ONLINE"
-       && x.PayBy.ToUpper() != "GIFTCARD" && x.PayBy.ToUpper() != "DEPOSIT" && x.PaymentFlag != RecvAcctPaymentFlagEnum.Refunded);
+       && x.PayBy.ToUpper() != "GIFTCARD" && x.PayBy.ToUpper() != "DEPOSIT" && x.PaymentFlag != RecvAcctPaymentFlagEnum.Refund);
         var refundablePayments = new List<OrderRefundableItemDTO>();
         var paymentMethods = PaymentMethodService.ListAll();
         foreach (var recvItem in filterRecvAccts)
@@ -537,7 +522,7 @@ public class PaymentManageFacade
     {
         var profileRoot = ProfileService.GetProfileRootCache();
         var eftPOSType = profileRoot.GeneralInfo.LinkEFTPOSType;
-        if (linkToDevice == LinkToDeviceEnum.SecondPayment)
+        if (linkToDevice == LinkToDeviceEnum.EFTPOSSubSidy)
         {
             eftPOSType = profileRoot.GeneralInfo.LinkEFTPOSType2;
         }
@@ -560,7 +545,7 @@ public class PaymentManageFacade
     public OrderRefundResp OrderRefund(string orderNo, OrderRefundReq req)
     {
         var order = OrderService.GetOrderByOrderNo(orderNo);
-        if (order == null) throw new MessageException(QuokkaMessageType.ObjectNotExist);
+        if (order == null) throw new MessageException(QuokkaMessageType.NotFound);
 
         // The amount is rounded to 2 places before any limit check, so the checks compare cents.
         req.RefundAmount = Math.Round(req.RefundAmount, 2);
@@ -577,10 +562,10 @@ public class PaymentManageFacade
             // Online and deposit refunds may go ahead with no matching payment method or with a
             // zero amount. Any other pay type throws.
             if (req.PayBy.ToLower() != "online" && req.PayBy.ToLower() != "deposit")
-                throw new MessageException(QuokkaMessageType.ObjectNotExist);
+                throw new MessageException(QuokkaMessageType.NotFound);
         }
         var allReceAccts = this.RecvAcctService.ListByParentId(orderNo);
-        if (allReceAccts.Count() <= 0) throw new MessageException(QuokkaMessageType.ObjectNotExist);
+        if (allReceAccts.Count() <= 0) throw new MessageException(QuokkaMessageType.NotFound);
 
         //判断退款支付信息是否以及退款过了
         var paidReceAccts = new List<RecvAcct>();
@@ -596,7 +581,7 @@ public class PaymentManageFacade
         {
             paidReceAccts = allReceAccts.Where(x => x.PayBy == req.PayBy).ToList();
             // CASH may be refunded even when no cash was paid.
-            if (paidReceAccts.Count() <= 0 && req.PayBy != "CASH") throw new MessageException(QuokkaMessageType.ObjectNotExist);
+            if (paidReceAccts.Count() <= 0 && req.PayBy != "CASH") throw new MessageException(QuokkaMessageType.NotFound);
         }
 
         //判断退款方式的支付金额之和是否大于退款金额
@@ -607,7 +592,7 @@ public class PaymentManageFacade
         if (req.PayBy != "CASH" && req.IDNo > 0)
         {
             var allPaidRecvItem = allReceAccts.Where(x => x.IDNo == req.IDNo).FirstOrDefault();
-            if (allPaidRecvItem == null) throw new MessageException(QuokkaMessageType.ObjectNotExist);
+            if (allPaidRecvItem == null) throw new MessageException(QuokkaMessageType.NotFound);
             var allPaidRefundItem =
                 allReceAccts.Where(
                     x => x.PaidAmount < 0 && x.RelatedRecvID == req.IDNo);
@@ -637,8 +622,8 @@ public class PaymentManageFacade
         if (paymentMethod != null)
         {
             //处理小卡退款
-            if (paymentMethod.LinkToDevice == LinkToDeviceEnum.SmallPayment ||
-                paymentMethod.LinkToDevice == LinkToDeviceEnum.SecondPayment)
+            if (paymentMethod.LinkToDevice == LinkToDeviceEnum.EFTPOS ||
+                paymentMethod.LinkToDevice == LinkToDeviceEnum.EFTPOSSubSidy)
             {
                 // For the listed terminal types, the POS app runs the refund using the request as
                 // JSON. For other types it gets a URL to open, with amounts in cents and Seq set
@@ -646,8 +631,8 @@ public class PaymentManageFacade
                 var data = "";
 
                 var profileRoot = ProfileService.GetProfileRootCache();
-                var deviceId = paymentMethod.LinkToDevice == LinkToDeviceEnum.SecondPayment ? 2 : 1;
-                var eftPOSType = paymentMethod.LinkToDevice == LinkToDeviceEnum.SecondPayment ? profileRoot.GeneralInfo.LinkEFTPOSType2 : profileRoot.GeneralInfo.LinkEFTPOSType;
+                var deviceId = paymentMethod.LinkToDevice == LinkToDeviceEnum.EFTPOSSubSidy ? 2 : 1;
+                var eftPOSType = paymentMethod.LinkToDevice == LinkToDeviceEnum.EFTPOSSubSidy ? profileRoot.GeneralInfo.LinkEFTPOSType2 : profileRoot.GeneralInfo.LinkEFTPOSType;
                 if (eftPOSType == EFTPOSTypeEnum.P17 ||
                     eftPOSType == EFTPOSTypeEnum.P13 ||
                     eftPOSType == EFTPOSTypeEnum.D200_NEW ||
@@ -674,16 +659,15 @@ public class PaymentManageFacade
         //处理ALiPay,微信退款
         if (paymentMethod != null)
         {
-            if (paymentMethod.LinkToDevice == LinkToDeviceEnum.Alipay ||
-                paymentMethod.LinkToDevice == LinkToDeviceEnum.Wechat1 ||
-                paymentMethod.LinkToDevice == LinkToDeviceEnum.Wechat2)
+            if (paymentMethod.LinkToDevice == LinkToDeviceEnum.Alipayer ||
+                paymentMethod.LinkToDevice == LinkToDeviceEnum.WeChat)
             {
                 //通过 RoyalPay 退款
                 var lastActivity = this.ChannelPaymentRecordRepository.QueryLatestPaymentActivity(orderNo, req.PayBy);
                 // When an earlier QR wallet activity is still pending, its version and amount are
                 // returned and no new refund is sent.
-                if (lastActivity != null && lastActivity.Status != PayActivityStatusEnum.Succeeded &&
-                    lastActivity.Status != PayActivityStatusEnum.Failed)
+                if (lastActivity != null && lastActivity.Status != PayActivityStatusEnum.Success &&
+                    lastActivity.Status != PayActivityStatusEnum.Fail)
                 {
                     return OrderRefundResp.ValueOf(true, orderNo, lastActivity.OrderVersion, true, null, true, Math.Abs(lastActivity.Amount));
                 }
@@ -779,7 +763,7 @@ public class PaymentManageFacade
             LogHelper.Error(ex);
         }
 
-        return OrderRefundResp.ValueOf(ret.Result, orderNo, newVersion);
+        return OrderRefundResp.ValueOf(ret.Result, orderNo, newVersion, false);
     }
 
     public OrderRefundResp OrderRefundOthers(string orderNo, OrderRefundOthersReq req)
@@ -916,11 +900,11 @@ public class PaymentManageFacade
 
         switch (method.LinkToDevice)
         {
-            case LinkToDeviceEnum.SmallPayment:
-            case LinkToDeviceEnum.SecondPayment:
+            case LinkToDeviceEnum.EFTPOS:
+            case LinkToDeviceEnum.EFTPOSSubSidy:
                 var profileRoot = this.ProfileService.GetProfileRootCache();
                 var eftPOSType = profileRoot.GeneralInfo.LinkEFTPOSType;
-                if (method.LinkToDevice == LinkToDeviceEnum.SecondPayment)
+                if (method.LinkToDevice == LinkToDeviceEnum.EFTPOSSubSidy)
                 {
                     eftPOSType = profileRoot.GeneralInfo.LinkEFTPOSType2;
                 }
@@ -929,7 +913,7 @@ public class PaymentManageFacade
                     string trxId = recvItem.PaymentActivityBuzId;
                     // Smartpay receipts are looked up by order number plus the channel record's
                     // IDNo, not by the activity ID.
-                    if (eftPOSType == EFTPOSTypeEnum.Smartpay)
+                    if (eftPOSType == EFTPOSTypeEnum.SmartPay)
                     {
                         var interaActivity = this.ChannelPaymentRecordRepository.GetById(recvItem.PaymentActivityBuzId);
                         trxId = recvItem.OrderNo + "_" + interaActivity.IDNo;

@@ -8,7 +8,6 @@ using Ralvario.Infrastructure.Common.Helper;
 using Ralvario.Quokka.Common;
 using Ralvario.Quokka.Common.Config;
 using Ralvario.Infrastructure.Platform.Service.Sequence;
-using Ralvario.Kangaroo.Sync.Service.core.Services;
 using Ralvario.Quokka.Data.Service.Application;
 using Ralvario.Quokka.Data.Service.Domain.Entity;
 using Ralvario.Quokka.Data.Service.Domain.Enums;
@@ -17,12 +16,10 @@ using Ralvario.Quokka.DataModel.Data;
 using Ralvario.Quokka.DataSync.Repository;
 using Ralvario.Quokka.Employee.Service.Application;
 using Ralvario.Quokka.Facade.Dtos;
-using Ralvario.Quokka.Facade.Iot;
 using Ralvario.Quokka.Facade.Print;
 using Ralvario.Quokka.Hardware.Service;
 using Ralvario.Quokka.Order.Service.Application;
 using Ralvario.Quokka.Order.Service.Commands;
-using Ralvario.Quokka.Order.Service.Commands.ItemCommands;
 using Ralvario.Quokka.Order.Service.Domain.Entity;
 using Ralvario.Quokka.Order.Service.Domain.Enums;
 using Ralvario.Quokka.Order.Service.Domain.Service;
@@ -64,7 +61,7 @@ namespace Ralvario.Quokka.Facade.Order
             // reads below would throw.
             var profile = ProfileService.ListAll()
                 .FirstOrDefault();
-            var sysParams = SysParameterService.ListByParamType(SysParamTypeEnum.PROFILE_PRINT)
+            var sysParams = SysParameterService.ListByParamType(SysParamTypeEnum.PrintOptions)
                 ;
             var orderHead = OrderService.GetOrderByOrderNo(OrderNo);
             // Nothing is printed or sent unless at least one ID list is non-empty. For
@@ -74,7 +71,7 @@ namespace Ralvario.Quokka.Facade.Order
             {
                 if (!IsPayAsYouGo || profile.PrintJobListAfterEachPayment)
                 {
-                    var mainParameters = SysParameterService.ListByParamType(SysParamTypeEnum.MAIN);
+                    var mainParameters = SysParameterService.ListByParamType(SysParamTypeEnum.Course);
                     var courseEnabledValue = false;
                     if (mainParameters != null && mainParameters.Count() > 0)
                     {
@@ -90,22 +87,22 @@ namespace Ralvario.Quokka.Facade.Order
                     // checklist parameter. Any other type, such as Table, uses the table settings.
                     switch (orderHead.OrderType)
                     {
-                        case OrderTypeEnum.Delivery:
+                        case OrderTypeEnum.PhoneOrderDelivery:
                             printJobList = profile.AutoPrintDeliveryJobList;
                             checklistSysParameter = sysParams.ToList()
                                 .Where(n => n.ParamCode == "AutoPrintDeliveryChecklist").FirstOrDefault();
                             break;
-                        case OrderTypeEnum.PickUp:
+                        case OrderTypeEnum.PhoneOrderPickUp:
                             printJobList = profile.AutoPrintPickUpJobList;
                             checklistSysParameter = sysParams.ToList()
                                 .Where(n => n.ParamCode == "AutoPrintPickUpChecklist").FirstOrDefault();
                             break;
-                        case OrderTypeEnum.TakeLeft:
+                        case OrderTypeEnum.PhoneOrderTakeaway:
                             printJobList = profile.AutoPrintTakeAwayJobList;
                             checklistSysParameter = sysParams.ToList()
                                 .Where(n => n.ParamCode == "AutoPrintTakeAwayChecklist").FirstOrDefault();
                             break;
-                        case OrderTypeEnum.Quick:
+                        case OrderTypeEnum.QuickSaleTakeaway:
                             printJobList = profile.POSJobList;
                             checklistSysParameter = sysParams.ToList()
                                 .Where(n => n.ParamCode == "AutoPrintQuickChecklist").FirstOrDefault();
@@ -128,7 +125,7 @@ namespace Ralvario.Quokka.Facade.Order
 
                     // Scan-code table orders print on the machine linked to the table's group, not
                     // the caller's machine. If no link exists, machineID is unchanged.
-                    if (opFrom == SourceKindEnum.ScanCodeOrder && orderHead.OrderType == OrderTypeEnum.Table)
+                    if (opFrom == SourceKindEnum.ScanCodeOrder && orderHead.OrderType == OrderTypeEnum.TableServiceDineIn)
                     {
                         //扫码下单自动打印单 指定打印机 扫码点单打印机
                         var gl = MachineLinkTableGroupService.ListByTableNo(orderHead.RealTableNo);
@@ -144,17 +141,17 @@ namespace Ralvario.Quokka.Facade.Order
                     
                     if (printChecklist)
                     {
-                        PrintFacade.AddPrintJob(PrintJobKindEnum.AFTER_BILL, OrderNo, JobListID, printAll, machineID, opName: orderHead.OpName);
+                        PrintFacade.AddPrintJob(PrintJobKindEnum.PrintCheckList, OrderNo, JobListID, printAll, machineID, PrintInvokeTypeEnum.Synchronization, opName: orderHead.OpName);
                     }
 
                     if (printJobList)
                     {
-                        PrintFacade.AddPrintJob(PrintJobKindEnum.JOB_LIST, OrderNo, JobListID, printAll, machineID, opName: orderHead.OpName);
+                        PrintFacade.AddPrintJob(PrintJobKindEnum.PrintJobList, OrderNo, JobListID, printAll, machineID, PrintInvokeTypeEnum.Synchronization, opName: orderHead.OpName);
                         // Course job lists print only when courses are enabled, and only together
                         // with the regular job list.
                         if (courseEnabledValue && !string.IsNullOrWhiteSpace(courseJobListID))
                         {
-                            PrintFacade.AddPrintJob(PrintJobKindEnum.COURSE_JOB_LIST, OrderNo, courseJobListID, printAll, machineID, opName: orderHead.OpName);
+                            PrintFacade.AddPrintJob(PrintJobKindEnum.CourseJobList, OrderNo, courseJobListID, printAll, machineID, PrintInvokeTypeEnum.Synchronization, opName: orderHead.OpName);
                         }
                         
                         sw.Stop();
@@ -163,7 +160,7 @@ namespace Ralvario.Quokka.Facade.Order
 
                     switch (orderHead.BillKind)
                     {
-                        case BillKindEnum.AFTER_BILL:
+                        case BillKindEnum.TableService:
                             if (profile.AutoSendJobListToScreen)
                             {
                                 sw.Restart();
@@ -181,7 +178,7 @@ namespace Ralvario.Quokka.Facade.Order
                             }
 
                             break;
-                        case BillKindEnum.PAY_AS_YOU_GO:
+                        case BillKindEnum.QuickSale:
                             if (profile.AutoSendJobListToScreen)
                             {
                                 //发送到厨房KDS
@@ -196,7 +193,7 @@ namespace Ralvario.Quokka.Facade.Order
                             }
 
                             break;
-                        case BillKindEnum.BEFORE_BILL:
+                        case BillKindEnum.PhoneOrder:
                             if (profile.AutoSendJobListToScreen)
                             {
                                 //发送到厨房KDS
@@ -304,7 +301,7 @@ namespace Ralvario.Quokka.Facade.Order
 
             bool courseEnabledValue = false;
 
-            var mainParameters = SysParameterService.ListByParamType(SysParamTypeEnum.MAIN);
+            var mainParameters = SysParameterService.ListByParamType(SysParamTypeEnum.Course);
             if (mainParameters != null && mainParameters.Count() > 0)
             {
                 var courseEnabled = mainParameters.ToList().Where(n => n.ParamCode == "COURSE_ENABLED").FirstOrDefault();
@@ -315,7 +312,7 @@ namespace Ralvario.Quokka.Facade.Order
 
             foreach (var logicInfo in OrderItems)
             {
-                if (logicInfo.PendingFlag == ItemPendingStatus.PASSED || logicInfo.PendingFlag == ItemPendingStatus.PENDING)
+                if (logicInfo.PendingFlag == ItemPendingStatus.Pass || logicInfo.PendingFlag == ItemPendingStatus.Pending)
                 {
                     continue; //若已经通过审核或待审核，继续下个菜品处理
                 }
@@ -419,7 +416,7 @@ namespace Ralvario.Quokka.Facade.Order
 
             bool courseEnabledValue = false;
 
-            var mainParameters = SysParameterService.ListByParamType(SysParamTypeEnum.MAIN);
+            var mainParameters = SysParameterService.ListByParamType(SysParamTypeEnum.Course);
             if (mainParameters != null && mainParameters.Count() > 0)
             {
                 var courseEnabled = mainParameters.ToList().Where(n => n.ParamCode == "COURSE_ENABLED").FirstOrDefault();

@@ -9,7 +9,6 @@ using Ralvario.Quokka.DataModel.Data;
 using Ralvario.Quokka.Data.Service.Application;
 using Ralvario.Quokka.Data.Service.Domain.Entity;
 using Ralvario.Quokka.Data.Service.Domain.Repository;
-using Ralvario.Quokka.Data.Service.Domain.Specification;
 using Ralvario.Quokka.Data.Service.Application.Impl;
 
 using Ralvario.Quokka.Order.Service.Application;
@@ -19,30 +18,21 @@ using Ralvario.Quokka.Order.Service.Domain.Repository;
 
 
 using Ralvario.Quokka.Product.Service.Application;
-using Ralvario.Quokka.Product.Service.Web.Models;
 using Ralvario.Quokka.Product.Service.Domain.Entity;
 using Ralvario.Quokka.Product.Service.Domain.Repository;
-using Ralvario.Quokka.Product.Service.Domain.Specification;
 
 using Ralvario.Quokka.Payment.Service.Domain;
-using Ralvario.Quokka.Payment.Service.Domain.ACL;
 using Ralvario.Quokka.Payment.Service.Commands;
 using Ralvario.Quokka.Payment.Service.Domain.Enums;
 using Ralvario.Quokka.Payment.Service.Domain.Dtos;
-using Ralvario.Quokka.Payment.Service.Domain.Utilities;
-using Ralvario.Quokka.Payment.Service.Domain.Repository;
-using Ralvario.Quokka.Payment.Service.Repository.PaymentActivity;
 
 using Ralvario.Quokka.Common;
 using Ralvario.Quokka.Common.Enums;
 using Ralvario.Quokka.Facade.Response;
-using Ralvario.Quokka.Common.Constants;
 using Ralvario.Infrastructure.Common.Utilities;
-using Ralvario.Quokka.Data.Service.Domain.Repository.Impl;
 using Ralvario.Quokka.Product.Service.Application.Impl;
 using Ralvario.Quokka.Facade.Dtos;
 using Ralvario.Infrastructure.Common.DDD;
-using static Ralvario.Quokka.Payment.Service.Domain.Utilities.QRPayUtility;
 
 namespace Ralvario.Quokka.Facade.Payment;
 
@@ -61,7 +51,7 @@ public class ChannelPaymentFacade
     {
         // Only payment methods linked to STORECLOUD, KMC or SHOPBACK count as QR channels; any
         // other channel is rejected.
-        var paymentMethod = PaymentMethodService.ListAll().Where(x => x.Payment == channel && (LinkToDeviceEnum.STORECLOUD == x.LinkToDevice || LinkToDeviceEnum.KMC == x.LinkToDevice || LinkToDeviceEnum.SHOPBACK == x.LinkToDevice)).FirstOrDefault();
+        var paymentMethod = PaymentMethodService.ListAll().Where(x => x.Payment == channel && (LinkToDeviceEnum.QRPOS == x.LinkToDevice || LinkToDeviceEnum.Pax == x.LinkToDevice || LinkToDeviceEnum.ShopBack == x.LinkToDevice)).FirstOrDefault();
         if (paymentMethod == null)
         {
             throw new MessageException("Payment channel not support");
@@ -69,11 +59,11 @@ public class ChannelPaymentFacade
 
         // Only SHOPBACK can be set to scan mode, through a profile parameter; every other channel
         // always uses QR.
-        if (paymentMethod.LinkToDevice == LinkToDeviceEnum.SHOPBACK)
+        if (paymentMethod.LinkToDevice == LinkToDeviceEnum.ShopBack)
         {
             return (QRCodePayModeEnum)SysParameterService.GetFromCache(
-                SysParamKeyEnum.ShopbackMode.ToString(),
-                SysParamTypeEnum.Profile)
+                "ShopbackMode",
+                SysParamTypeEnum.Shopback)
                 .GetIntValue();
         }
 
@@ -86,7 +76,7 @@ public class ChannelPaymentFacade
         var paymentMethods = PaymentMethodService.ListAll();
 
         var paymentMethod = paymentMethods.Where(x => x.Payment == channelPayCommand.Channel
-            && (LinkToDeviceEnum.STORECLOUD == x.LinkToDevice || LinkToDeviceEnum.KMC == x.LinkToDevice || LinkToDeviceEnum.SHOPBACK == x.LinkToDevice))
+            && (LinkToDeviceEnum.QRPOS == x.LinkToDevice || LinkToDeviceEnum.Pax == x.LinkToDevice || LinkToDeviceEnum.ShopBack == x.LinkToDevice))
             .FirstOrDefault();
         if (paymentMethod != null)
         {
@@ -94,11 +84,11 @@ public class ChannelPaymentFacade
 
             var qrPayMode = QRCodePayModeEnum.QR;
 
-            if (paymentMethod.LinkToDevice == LinkToDeviceEnum.SHOPBACK)
+            if (paymentMethod.LinkToDevice == LinkToDeviceEnum.ShopBack)
             {
                 qrPayMode = (QRCodePayModeEnum)SysParameterService.GetFromCache(
-                    SysParamKeyEnum.ShopbackMode.ToString(),
-                    SysParamTypeEnum.Profile)
+                    "ShopbackMode",
+                    SysParamTypeEnum.Shopback)
                     .GetIntValue();
             }
 
@@ -116,7 +106,7 @@ public class ChannelPaymentFacade
             if (!result.RequestSuccess())
             {
                 LogHelper.Info("ChannelPay error,return code:" + result.return_code);
-                throw new MessageException(QuokkaMessageType.CANNOT_GENERATE_QR_CODE, "");
+                throw new MessageException(QuokkaMessageType.RALVARIO_QR_CODE_PAY_ERROR, "");
             }
 
             return ChannelPayResp.ValueOf(
@@ -129,13 +119,13 @@ public class ChannelPaymentFacade
         else
         {
             var redirectPaymentMethod = paymentMethods.Where(x => x.Payment == channelPayCommand.Channel
-            && LinkToDeviceEnum.LINKLY == x.LinkToDevice).FirstOrDefault();
+            && LinkToDeviceEnum.Linkly == x.LinkToDevice).FirstOrDefault();
 
             //eftpos terminal had expired need to try qr payment
             if (channelPayCommand.Seq == 2)
             {
                 redirectPaymentMethod = paymentMethods.Where(x => x.Payment == channelPayCommand.Channel
-                   && LinkToDeviceEnum.KMC_RETRY == x.LinkToDevice).FirstOrDefault();
+                   && LinkToDeviceEnum.EFTPOSSubSidy == x.LinkToDevice).FirstOrDefault();
             }
 
             if (redirectPaymentMethod != null)
@@ -163,7 +153,7 @@ public class ChannelPaymentFacade
         var paymentActivity = ChannelPaymentRecordRepository.SelectLatestPaymentActivity(orderNo, orderVersion, channel);
         if (paymentActivity == null)
         {
-            resut.status = PayActivityStatusEnum.NEW;
+            resut.status = PayActivityStatusEnum.Init;
             resut.Amount = 0;
             resut.Surcharge = 0;
             resut.Tips = 0;
@@ -171,14 +161,14 @@ public class ChannelPaymentFacade
             return resut;
         }
 
-        if (paymentActivity.Status == PayActivityStatusEnum.SUCCESS
-            || paymentActivity.Status == PayActivityStatusEnum.CANCEL)
+        if (paymentActivity.Status == PayActivityStatusEnum.Success
+            || paymentActivity.Status == PayActivityStatusEnum.Fail)
         {
             resut.ChannelOrderId = paymentActivity.BuzId.ToString();
 
             // A cancelled terminal payment is reported as NEW unless the profile links to one of
             // the MTPOS or customer-display terminal types, so the caller can start again.
-            if (paymentActivity.IsEFTPOSPayment() && paymentActivity.Status == PayActivityStatusEnum.CANCEL)
+            if (paymentActivity.IsEFTPOSPayment() && paymentActivity.Status == PayActivityStatusEnum.Fail)
             {
                 var profile = ProfileService.GetProfileRootCache();
                 var isLinkToEftMtPos =
@@ -191,7 +181,7 @@ public class ChannelPaymentFacade
                     || profile.GeneralInfo.LinkEFTPOSType == EFTPOSTypeEnum.STORECLOUD_4_CUSTOMER;
                 if (!isLinkToEftMtPos)
                 {
-                    paymentActivity.Status = PayActivityStatusEnum.NEW;
+                    paymentActivity.Status = PayActivityStatusEnum.Init;
                 }
             }
 
@@ -258,7 +248,7 @@ public class ChannelPaymentFacade
                         OpName = paymentActivity.OpName,
                         MachineID = paymentActivity.MachineID,
                         Notes = paymentActivity.Notes,
-                        PaymentFlag = RecvAcctPaymentFlagEnum.COMPLETED,
+                        PaymentFlag = RecvAcctPaymentFlagEnum.Refund,
                         RelatedRecvID = paymentActivity.LinkRecvIDNo,
                         PaymentActivityBuzId = paymentActivity.BuzId.ToString(),
                         RefundGst = paymentActivity.RefundGst
@@ -313,7 +303,7 @@ public class ChannelPaymentFacade
             paymentActivity.ChannelReturnCode = eftTransactionActive.Result;
             paymentActivity.Status = eftTransactionActive.PayStatus;
 
-            if (paymentActivity.Status == PayActivityStatusEnum.SUCCESS)
+            if (paymentActivity.Status == PayActivityStatusEnum.Success)
             {
                 paymentActivity.SuccessTime = DateUtils.LocalTime.ToString("yyyy-MM-dd HH:mm:ss");
                 // KMC and STORECLOUD keep the surcharge already on the activity; every other
@@ -324,7 +314,7 @@ public class ChannelPaymentFacade
                     paymentActivity.Surcharge = eftTransactionActive.Surcharge;
                 }
 
-                if (eftTransactionActive.EFTPOSType == EFTPOSTypeEnum.LINKLY)
+                if (eftTransactionActive.EFTPOSType == EFTPOSTypeEnum.Linkly)
                 {
                     paymentActivity.Tips = eftTransactionActive.Tips;
                     paymentActivity.RealAmount = eftTransactionActive.BaseAmount;
@@ -369,8 +359,8 @@ public class ChannelPaymentFacade
                     paymentActivity.RealAmount = -1 * Math.Abs(paymentActivity.RealAmount);
                 }
 
-                if (paymentActivity.LinkToDevice == LinkToDeviceEnum.LINKLY
-                    || paymentActivity.LinkToDevice == LinkToDeviceEnum.KMC_RETRY)
+                if (paymentActivity.LinkToDevice == LinkToDeviceEnum.Linkly
+                    || paymentActivity.LinkToDevice == LinkToDeviceEnum.EFTPOSSubSidy)
                 {
                     // For LINKLY and KMC_RETRY refunds the receipt and the order's paid total are
                     // written here, rather than left to a later step.
@@ -411,7 +401,7 @@ public class ChannelPaymentFacade
 
                         RecvAcctService.Append(new RecvAcct
                         {
-                            PaymentFlag = RecvAcctPaymentFlagEnum.COMPLETED,
+                            PaymentFlag = RecvAcctPaymentFlagEnum.Refund,
                             AccountDate = paymentActivity.PaymentTime,
                             MachineID = paymentActivity.MachineID,
                             OpName = paymentActivity.OpName,
@@ -453,7 +443,7 @@ public class ChannelPaymentFacade
         //Query successful records with a positive transaction amount that is not offset
         var paymentActivitys = ChannelPaymentRecordRepository.ListOrderPaymentActivity(orderNo).Where(x =>
         {
-            if (x.Status == PayActivityStatusEnum.SUCCESS)
+            if (x.Status == PayActivityStatusEnum.Success)
             {
                 var finishTime = x.PaymentTime;
                 //Starting from the system date three days ago, the records that have not been offset, more than three days are automatically offset in the system

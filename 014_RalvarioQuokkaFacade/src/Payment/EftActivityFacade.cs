@@ -3,15 +3,11 @@ using System.Collections.Generic;
 using System.Linq;
 using Ralvario.Infrastructure.Common;
 using Ralvario.Infrastructure.Common.Config;
-using Ralvario.Infrastructure.Common.Constants;
 using Ralvario.Infrastructure.Common.Entities;
-using Ralvario.Infrastructure.Common.Extensions;
 using Ralvario.Infrastructure.Common.Helper;
 using Ralvario.Infrastructure.Common.Utilities;
-using Ralvario.Quokka.Common.Constants;
 using Ralvario.Quokka.Common.Enums;
 using Ralvario.Quokka.Data.Service.Application;
-using Ralvario.Quokka.Data.Service.Domain.Constants;
 using Ralvario.Quokka.Data.Service.Domain.Entity;
 using Ralvario.Quokka.Data.Service.Domain.Enums;
 using Ralvario.Quokka.Data.Service.Domain.Service;
@@ -28,12 +24,8 @@ using Ralvario.Quokka.Payment.Service.Domain.Service;
 using Ralvario.Quokka.Crm.Service.Application;
 using Ralvario.Quokka.Crm.Service.Dommain.Dtos;
 using Ralvario.Quokka.Facade.Payment.Mx51;
-using Ralvario.Quokka.Common.Extensions;
 using Ralvario.Quokka.Common.Utils;
-using Ralvario.Quokka.Datasync.Json.Extension;
-using Ralvario.Quokka.Datasync.Repository;
 using Ralvario.Quokka.Facade.Payment.Windcave;
-using Ralvario.Quokka.Payment.Service.Domain.Services.EFTPOS;
 using Ralvario.Quokka.Facade.Payment.LinklyTCPIP;
 
 namespace Ralvario.Quokka.Facade.Payment
@@ -97,7 +89,7 @@ namespace Ralvario.Quokka.Facade.Payment
             var pair = EftMachinePairService.GetPairByMachineIDAndSeq(machineID, seq);
             var isRealEftOpt = true;
             // Development runs mark the response as not using a real terminal.
-            if (StaticConfig.Environment == RunEnvironmentTypeEnum.Development)
+            if (StaticConfig.Environment == RunEnvironmentTypeEnum.QA)
             {
                 isRealEftOpt = false;
             }
@@ -121,7 +113,7 @@ namespace Ralvario.Quokka.Facade.Payment
                 return new EftMachineRespAssembler<TyroMachinePairResp>()
                     .Convert(machineID, isRealEftOpt, eftposType, pair, machine.MachineType);
             }
-            if (eftposType == EFTPOSTypeEnum.Mx51)
+            if (eftposType == EFTPOSTypeEnum.Linkly)
             {
                 return new EftMachineRespAssembler<LinklyMachinePairResp>()
                     .Convert(machineID, isRealEftOpt, eftposType, pair, machine.MachineType);
@@ -218,7 +210,7 @@ namespace Ralvario.Quokka.Facade.Payment
             var payActivity = this.ChannelPaymentRecordRepository.GetById(req.TransactionId);
             if (payActivity == null
                 || payActivity.Status == PayActivityStatusEnum.Success
-                || payActivity.Status == PayActivityStatusEnum.Failed)
+                || payActivity.Status == PayActivityStatusEnum.Fail)
             {
                 return;
             }
@@ -250,7 +242,7 @@ namespace Ralvario.Quokka.Facade.Payment
             }
             else
             {
-                eftActivity.PayStatus = PayActivityStatusEnum.Failed;
+                eftActivity.PayStatus = PayActivityStatusEnum.Fail;
                 eftActivity.Result = "Failed";
             }
             SaveTransactionComplete(eftActivity, null);
@@ -346,7 +338,7 @@ namespace Ralvario.Quokka.Facade.Payment
                 // The customer copy rule reads the status of the payment record returned above,
                 // not the terminal's PayStatus. A failed payment prints only when declined copies
                 // are enabled; any other status prints unless customer copies are turned off.
-                if (channelPaymentActivity.Status == PayActivityStatusEnum.Failed)
+                if (channelPaymentActivity.Status == PayActivityStatusEnum.Fail)
                 {
                     if (profileRoot.SysPaymentOption.PrintDeclinedCopy)
                     {
@@ -363,7 +355,7 @@ namespace Ralvario.Quokka.Facade.Payment
 
                 if (isPrintCustomerCopy && !string.IsNullOrWhiteSpace(eftTransactionActive.CustomerReceipt))
                 {
-                    if (channelPaymentActivity.LinkToDevice == LinkToDeviceEnum.Terminal && eftTransactionActive.IsNeedPrint())
+                    if (channelPaymentActivity.LinkToDevice == LinkToDeviceEnum.Linkly && eftTransactionActive.IsNeedPrint())
                     {
                         // Only refunds (negative amount) and unsuccessful results print a customer
                         // slip here, so a successful purchase never does, whatever the settings
@@ -376,11 +368,11 @@ namespace Ralvario.Quokka.Facade.Payment
                             {
                                 this.PrintFacade.OrderPrint(new OrderPrintReq
                                 {
-                                    JobKind = PrintJobKindEnum.Initial,
+                                    JobKind = PrintJobKindEnum.PrintJobList,
                                     OrderNo = channelPaymentActivity.OrderNo,
                                     MachineID = channelPaymentActivity.MachineID,
                                     PrintAll = true
-                                }, PrintInvokeTypeEnum.RefundByEft);
+                                }, PrintInvokeTypeEnum.ServerSynchronization);
                             }
                             else
                             {
@@ -494,7 +486,7 @@ namespace Ralvario.Quokka.Facade.Payment
                 }
                 //Kiosk 不打印 
                 var machine = this.MachineService.GetById(eftMerReceipt.MachineID);
-                if (machine != null && machine.MachineType == MachineTypeEnum.Kiosk)
+                if (machine != null && machine.MachineType == MachineTypeEnum.KIOSK)
                 {
                     isPrint = false;
                 }
@@ -564,7 +556,7 @@ namespace Ralvario.Quokka.Facade.Payment
                 {
                     return BooleanResult.Value(false, "Not found");
                 }
-                PrintFacade.PrintEftReceipt(merchantReceptInfo.MachineID, merchantReceptInfo.Seq, merchantReceptInfo.MerchantReceipt.TrimEnd('\r', '\n', ' '), isReprint: true);
+                PrintFacade.PrintEftReceipt(merchantReceptInfo.MachineID, merchantReceptInfo.Seq, merchantReceptInfo.MerchantReceipt.TrimEnd('\r', '\n', ' '), reprint: true);
             }
 
             if (type == 1 || type == 2)
@@ -576,7 +568,7 @@ namespace Ralvario.Quokka.Facade.Payment
                 {
                     return BooleanResult.Value(false, "Not found");
                 }
-                PrintFacade.PrintEftReceipt(eftTransaction.MachineID, eftTransaction.Seq, eftTransaction.CustomerReceipt.TrimEnd('\r', '\n', ' '), isReprint: true);
+                PrintFacade.PrintEftReceipt(eftTransaction.MachineID, eftTransaction.Seq, eftTransaction.CustomerReceipt.TrimEnd('\r', '\n', ' '), reprint: true);
             }
             return BooleanResult.Value(true, default(LocalizeMessageType), null);
         }
@@ -591,7 +583,7 @@ namespace Ralvario.Quokka.Facade.Payment
                 {
                     return BooleanResult.Value(false, "Not found");
                 }
-                PrintFacade.PrintEftReceiptWithOpInfo(merchantReceptInfo.MachineID, merchantReceptInfo.Seq, merchantReceptInfo.MerchantReceipt.TrimEnd('\r', '\n', ' '), OrderNo, opName, isReprint: true);
+                PrintFacade.PrintEftReceiptWithOpInfo(merchantReceptInfo.MachineID, merchantReceptInfo.Seq, merchantReceptInfo.MerchantReceipt.TrimEnd('\r', '\n', ' '), OrderNo, opName, reprint: true);
             }
 
             if (type == 1 || type == 2)
@@ -607,7 +599,7 @@ namespace Ralvario.Quokka.Facade.Payment
                 {
                     return BooleanResult.Value(false, "Not found");
                 }
-                PrintFacade.PrintEftReceiptWithOpInfo(eftTransaction.MachineID, eftTransaction.Seq, eftTransaction.CustomerReceipt.TrimEnd('\r', '\n', ' '), OrderNo, opName, isReprint: true);
+                PrintFacade.PrintEftReceiptWithOpInfo(eftTransaction.MachineID, eftTransaction.Seq, eftTransaction.CustomerReceipt.TrimEnd('\r', '\n', ' '), OrderNo, opName, reprint: true);
             }
             return BooleanResult.Value(true, default(LocalizeMessageType), null);
         }
@@ -691,7 +683,7 @@ namespace Ralvario.Quokka.Facade.Payment
             var paymentActivity = this.ChannelPaymentFacade.LinklyPaymentActivityBySessionId(sessionId);
             if (paymentActivity != null)
             {
-                if (paymentActivity.Status == PayActivityStatusEnum.Failed ||
+                if (paymentActivity.Status == PayActivityStatusEnum.Fail ||
                     paymentActivity.Status == PayActivityStatusEnum.Success)
                 {
                     return signReq;
@@ -702,7 +694,7 @@ namespace Ralvario.Quokka.Facade.Payment
             signReq = new EftSignReq();
             signReq.SessionId = sessionId;
             signReq.MachineID = machineId;
-            signReq.EFTPOSType = EFTPOSTypeEnum.Mx51;
+            signReq.EFTPOSType = EFTPOSTypeEnum.Linkly;
             signReq.SignatureMessage = LinklyEftPosService.getTranscationMsg(receipt.receiptText);
             return signReq;
         }

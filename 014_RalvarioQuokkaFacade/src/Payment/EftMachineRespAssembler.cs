@@ -44,7 +44,7 @@ namespace Ralvario.Quokka.Facade.Payment
                         MachineType = machineType,
                     };
 
-                    if (eftposType == EFTPOSTypeEnum.PAX)
+                    if (eftposType == EFTPOSTypeEnum.Pax)
                     {
                         currentPair.EftEnvironment = EftEnvironmentEnum.Pax;
                     }

@@ -37,17 +37,17 @@ namespace Ralvario.Quokka.Facade.Payment
             }
             switch (eftPosType)
             {
-                case EFTPOSTypeEnum.MX51:
+                case EFTPOSTypeEnum.Linkly:
                     LinklyEftPosService linklyService = Ralvario.Infrastructure.Common.Utilities.StaticUtility.Kernel.Get<LinklyEftPosService>();
                     linklyService.AddObserver(this);
                     return linklyService;
 
-                case EFTPOSTypeEnum.MX51_TCPIP:
+                case EFTPOSTypeEnum.LinklyTCPIP:
                     EftPosLinklyTCPIPService linklyTCPPIPService = Ralvario.Infrastructure.Common.Utilities.StaticUtility.Kernel.Get<EftPosLinklyTCPIPService>();
                     linklyTCPPIPService.AddObserver(this);
                     return linklyTCPPIPService;
 
-                case EFTPOSTypeEnum.WINDCAVE:
+                case EFTPOSTypeEnum.Windcave:
                     EftPosWindcaveService windcaveService = Ralvario.Infrastructure.Common.Utilities.StaticUtility.Kernel.Get<EftPosWindcaveService>();
                     windcaveService.AddObserver(this);
                     return windcaveService;
@@ -228,28 +228,28 @@ namespace Ralvario.Quokka.Facade.Payment
         {
             EftMachinePair pairInfo = EftMachinePairService.GetPairByMachineID(machineID);
             bool needShowSaveButton = true;
-            if (Ralvario.Infrastructure.Common.Config.StaticConfig.Environment == Ralvario.Infrastructure.Common.Config.RunEnvironmentTypeEnum.prod)
+            if (Ralvario.Infrastructure.Common.Config.StaticConfig.Environment == Ralvario.Infrastructure.Common.Config.RunEnvironmentTypeEnum.Production)
             {
                 needShowSaveButton = false;
             }
             ProfileRoot profileRoot = ProfileService.GetProfileRootCache();
             Ralvario.Quokka.Data.Service.Domain.Entity.Machine machine = MachineService.GetById(machineID);
             EFTPOSTypeEnum eftPOSTypeEnum = profileRoot.GeneralInfo.LinkEFTPOSType;
-            if (eftPOSTypeEnum == EFTPOSTypeEnum.LINKLY)
+            if (eftPOSTypeEnum == EFTPOSTypeEnum.Linkly)
             {
                 return new EftMachineRespAssembler<LinklyMachinePairResp>().Convert(machineID, needShowSaveButton, eftPOSTypeEnum, pairInfo, machine.MachineType);
             }
-            else if (eftPOSTypeEnum== EFTPOSTypeEnum.MX51)
+            else if (eftPOSTypeEnum== EFTPOSTypeEnum.Linkly)
             {
                 return new EftMachineRespAssembler<LinklyMachinePairResp>().Convert(machineID,needShowSaveButton, eftPOSTypeEnum, pairInfo, machine.MachineType);
                
             }
-            else if (eftPOSTypeEnum == EFTPOSTypeEnum.MX51_TCPIP)
+            else if (eftPOSTypeEnum == EFTPOSTypeEnum.LinklyTCPIP)
             {
                 return new EftMachineRespAssembler<LinklyTCPIPMachinePairResp>().Convert(machineID, needShowSaveButton, eftPOSTypeEnum,pairInfo, machine.MachineType);
                 
             }
-            else if (eftPOSTypeEnum == EFTPOSTypeEnum.WINDCAVE)
+            else if (eftPOSTypeEnum == EFTPOSTypeEnum.Windcave)
             {
                 return new EftMachineRespAssembler<WindcaveMachinePairResp>().Convert(machineID, needShowSaveButton, eftPOSTypeEnum, pairInfo, machine.MachineType);
             }

@@ -39,26 +39,26 @@ namespace Ralvario.Quokka.Facade.Print
             // Each kind may be added only once, because Dictionary.Add throws ArgumentException on
             // a duplicate key. One executor type may serve several kinds, as with
             // JobListPrintExecutor and PrintTextPrintExecutor.
-            executorMap.Add(PrintJobKindEnum.接龙, StaticUtility.Kernel.Get<JobListPrintExecutor>());
-            executorMap.Add(PrintJobKindEnum.小票, StaticUtility.Kernel.Get<BillPrintExecutor>());
-            executorMap.Add(PrintJobKindEnum.发票, StaticUtility.Kernel.Get<InvoicePrintExecutor>());
-            executorMap.Add(PrintJobKindEnum.盘点, StaticUtility.Kernel.Get<CheckListPrintExecutor>());
-            executorMap.Add(PrintJobKindEnum.取餐单, StaticUtility.Kernel.Get<PickupPrintExecutor>());
-            executorMap.Add(PrintJobKindEnum.外卖订单, StaticUtility.Kernel.Get<GoWithMessageExecutor>());
-            executorMap.Add(PrintJobKindEnum.停车券码, StaticUtility.Kernel.Get<ParkingVoucherPrintExecutor>());
-            executorMap.Add(PrintJobKindEnum.打开钱箱, StaticUtility.Kernel.Get<OpenDrawerPrintExecutor>());
-            executorMap.Add(PrintJobKindEnum.付款凭条, StaticUtility.Kernel.Get<PayOutPrintExecutor>());
-            executorMap.Add(PrintJobKindEnum.预包装券码, StaticUtility.Kernel.Get<GiftCardPaymentPrintExecutor>());
-            executorMap.Add(PrintJobKindEnum.最大列表, StaticUtility.Kernel.Get<PrintTextPrintExecutor>());
-            executorMap.Add(PrintJobKindEnum.CommonText, StaticUtility.Kernel.Get<PrintTextPrintExecutor>());
-            executorMap.Add(PrintJobKindEnum.Test, StaticUtility.Kernel.Get<PrintTestPrintExecutor>());
-            executorMap.Add(PrintJobKindEnum.CrmDeposit, StaticUtility.Kernel.Get<PrintCrmDepositExecutor>());
-            executorMap.Add(PrintJobKindEnum.KDSDone, StaticUtility.Kernel.Get<KdsPrintExecutor>());
-            executorMap.Add(PrintJobKindEnum.日结报表, StaticUtility.Kernel.Get<DeclarationPrintExecutor>());
+            executorMap.Add(PrintJobKindEnum.PrintJobList, StaticUtility.Kernel.Get<JobListPrintExecutor>());
+            executorMap.Add(PrintJobKindEnum.PrintBill, StaticUtility.Kernel.Get<BillPrintExecutor>());
+            executorMap.Add(PrintJobKindEnum.PrintInvoice, StaticUtility.Kernel.Get<InvoicePrintExecutor>());
+            executorMap.Add(PrintJobKindEnum.PrintCheckList, StaticUtility.Kernel.Get<CheckListPrintExecutor>());
+            executorMap.Add(PrintJobKindEnum.PrintPickupSlip, StaticUtility.Kernel.Get<PickupPrintExecutor>());
+            executorMap.Add(PrintJobKindEnum.PrintGoWithMessage, StaticUtility.Kernel.Get<GoWithMessageExecutor>());
+            executorMap.Add(PrintJobKindEnum.PrintParkingVoucher, StaticUtility.Kernel.Get<ParkingVoucherPrintExecutor>());
+            executorMap.Add(PrintJobKindEnum.OpenCashDraw, StaticUtility.Kernel.Get<OpenDrawerPrintExecutor>());
+            executorMap.Add(PrintJobKindEnum.PayOut, StaticUtility.Kernel.Get<PayOutPrintExecutor>());
+            executorMap.Add(PrintJobKindEnum.PrintGiftCardPayment, StaticUtility.Kernel.Get<GiftCardPaymentPrintExecutor>());
+            executorMap.Add(PrintJobKindEnum.EftReceipt, StaticUtility.Kernel.Get<PrintTextPrintExecutor>());
+            executorMap.Add(PrintJobKindEnum.EftSignature, StaticUtility.Kernel.Get<PrintTextPrintExecutor>());
+            executorMap.Add(PrintJobKindEnum.PrintTestPage, StaticUtility.Kernel.Get<PrintTestPrintExecutor>());
+            executorMap.Add(PrintJobKindEnum.PrintDepositPayment, StaticUtility.Kernel.Get<PrintCrmDepositExecutor>());
+            executorMap.Add(PrintJobKindEnum.KdsDonePrintJobList, StaticUtility.Kernel.Get<KdsPrintExecutor>());
+            executorMap.Add(PrintJobKindEnum.CashDeclaration, StaticUtility.Kernel.Get<DeclarationPrintExecutor>());
             executorMap.Add(PrintJobKindEnum.CashFloat, StaticUtility.Kernel.Get<CashFloatPrintExecutor>());
-            executorMap.Add(PrintJobKindEnum.营业报表, StaticUtility.Kernel.Get<DailyReportExecutor>());
-            executorMap.Add(PrintJobKindEnum.最终账目列表, StaticUtility.Kernel.Get<JobListPrintExecutor>());
-            executorMap.Add(PrintJobKindEnum.加减现金详情, StaticUtility.Kernel.Get<TakingDetailPrintExecutor>());
+            executorMap.Add(PrintJobKindEnum.DailyReport, StaticUtility.Kernel.Get<DailyReportExecutor>());
+            executorMap.Add(PrintJobKindEnum.CourseJobList, StaticUtility.Kernel.Get<JobListPrintExecutor>());
+            executorMap.Add(PrintJobKindEnum.TakingDetail, StaticUtility.Kernel.Get<TakingDetailPrintExecutor>());
         }
 
         public static IPrintExecutor Factory(PrintJobKindEnum printType)

@@ -17,7 +17,6 @@ using Ralvario.Quokka.Common.Utils;
 using Ralvario.Quokka.Data.Service.Application;
 using Ralvario.Quokka.Data.Service.Domain.Entity;
 using Ralvario.Quokka.Data.Service.Domain.Enums;
-using Ralvario.Quokka.Data.Service.Domain.Vo;
 using Ralvario.Quokka.DataModel.Data;
 using Ralvario.Quokka.Hardware.Commands;
 using Ralvario.Quokka.Hardware.Service;
@@ -61,11 +60,11 @@ namespace Ralvario.Quokka.Facade.Print
         {
             if (openDrawerReq.DeviceBuiltInPrint)
             {
-                return OpenDrawerDevice(openDrawerReq, PrintInvokeTypeEnum.BackEnd);
+                return OpenDrawerDevice(openDrawerReq, PrintInvokeTypeEnum.Asynchronous);
             }
             else
             {
-                return OpenDrawerDevice(openDrawerReq, PrintInvokeTypeEnum.Normal);
+                return OpenDrawerDevice(openDrawerReq, PrintInvokeTypeEnum.Synchronization);
             }
         }
         /// <summary>
@@ -87,11 +86,11 @@ namespace Ralvario.Quokka.Facade.Print
             }
             if (QuokkaStaticConfig.Settings.ClientPrint || openDrawerReq.DeviceBuiltInPrint)
             {
-                return OpenDrawerDevice(openDrawerReq, PrintInvokeTypeEnum.BackEnd);
+                return OpenDrawerDevice(openDrawerReq, PrintInvokeTypeEnum.Asynchronous);
             }
             else
             {
-                return OpenDrawerDevice(openDrawerReq, PrintInvokeTypeEnum.Normal);
+                return OpenDrawerDevice(openDrawerReq, PrintInvokeTypeEnum.Synchronization);
             }
         }
 
@@ -108,11 +107,11 @@ namespace Ralvario.Quokka.Facade.Print
             }
             if (QuokkaStaticConfig.Settings.ClientPrint || openDrawerReq.DeviceBuiltInPrint)
             {
-                OpenDrawerDeviceInBackEnd(openDrawerReq, PrintInvokeTypeEnum.BackEnd);
+                OpenDrawerDeviceInBackEnd(openDrawerReq, PrintInvokeTypeEnum.Asynchronous);
             }
             else
             {
-                OpenDrawerDeviceInBackEnd(openDrawerReq, PrintInvokeTypeEnum.Normal);
+                OpenDrawerDeviceInBackEnd(openDrawerReq, PrintInvokeTypeEnum.Synchronization);
             }
         }
 
@@ -143,7 +142,7 @@ namespace Ralvario.Quokka.Facade.Print
                 var lastTask = PrinterTaskQueueService.getLastTask(printerItem.PrinterNo);
                 printerItemVO.ErrorCount = failedTaskCount;
                 int healthLevel = 0;
-                if (lastTask != null && lastTask.PrintResult == PrinterTaskExecuteResult.开发异常)
+                if (lastTask != null && lastTask.PrintResult == PrinterTaskExecuteResult.Fail)
                 {
                     healthLevel = 10;
                 }
@@ -224,7 +223,7 @@ namespace Ralvario.Quokka.Facade.Print
         /// Drawer opening runs on a new thread so that the caller does not wait. Errors are only
         /// logged, and no result is returned.
         /// </summary>
-        public void OpenDrawerDeviceInBackEnd(OpenDrawerReq openDrawerReq, PrintInvokeTypeEnum invokeType = PrintInvokeTypeEnum.Normal)
+        public void OpenDrawerDeviceInBackEnd(OpenDrawerReq openDrawerReq, PrintInvokeTypeEnum invokeType = PrintInvokeTypeEnum.Synchronization)
         {
             openDrawerReq.printInvokeType = invokeType;
             Thread t = new Thread(new ParameterizedThreadStart(OpenDrawerDeviceProcess));
@@ -253,16 +252,16 @@ namespace Ralvario.Quokka.Facade.Print
         /// machine type gets NotNeed. For the Normal invoke type with client printing, the built
         /// commands are returned to the caller straight away, while BackEnd only reports Success.
         /// </summary>
-        public PrintResp OpenDrawerDevice(OpenDrawerReq openDrawerReq, PrintInvokeTypeEnum invokeType = PrintInvokeTypeEnum.Normal)
+        public PrintResp OpenDrawerDevice(OpenDrawerReq openDrawerReq, PrintInvokeTypeEnum invokeType = PrintInvokeTypeEnum.Synchronization)
         {
             var printResult = new PrintResp();
             printResult.Result = PrintProcessResultEnum.NotNeed;
             var machine = MachineService.GetById(openDrawerReq.MachineID);
-            if (machine != null && machine.MachineType != MachineTypeEnum.Own)
+            if (machine != null && machine.MachineType != MachineTypeEnum.POS)
             {
                 return printResult;
             }
-            BooleanResult result = BuildJob(PrintJobKindEnum.BackOpenDrawer, openDrawerReq.BusinessNo, JsonHelper.SerializeObject(openDrawerReq), true, openDrawerReq.MachineID, invokeType, false, out PrintContext printContext, openDrawerReq.OpName);
+            BooleanResult result = BuildJob(PrintJobKindEnum.OpenCashDraw, openDrawerReq.BusinessNo, JsonHelper.SerializeObject(openDrawerReq), true, openDrawerReq.MachineID, invokeType, false, out PrintContext printContext, openDrawerReq.OpName);
             if (!result.Result)
             {
                 printResult.Result = PrintProcessResultEnum.Failed;
@@ -270,16 +269,16 @@ namespace Ralvario.Quokka.Facade.Print
                 return printResult;
             }
 
-            if (invokeType != PrintInvokeTypeEnum.Online)  //本地离线打印
+            if (invokeType != PrintInvokeTypeEnum.ServerSynchronization)  //本地离线打印
             {
                 // The job is saved before the response is built. BuildPrintResp marks it Fetched,
                 // and that status change needs the stored job.
-                if (invokeType == PrintInvokeTypeEnum.BackEnd || QuokkaStaticConfig.Settings.ClientPrint)
+                if (invokeType == PrintInvokeTypeEnum.Asynchronous || QuokkaStaticConfig.Settings.ClientPrint)
                 {
-                    printContext.PrintJob.PrintResult = PrintExecuteResult.UnFetch;
+                    printContext.PrintJob.PrintResult = PrintExecuteResult.Init;
                     PrintJobService.Add(printContext.PrintJob);
 
-                    if (invokeType == PrintInvokeTypeEnum.Normal)
+                    if (invokeType == PrintInvokeTypeEnum.Synchronization)
                     {
                         return BuildPrintResp(printContext.PrintJob, false);
                     }
@@ -293,7 +292,7 @@ namespace Ralvario.Quokka.Facade.Print
             PrintBuildResult dataResult = printContext.PrintExecutor.Print(printContext);
             if (dataResult.Result == PrintProcessResultEnum.Success)
             {
-                printContext.PrintJob.PrintResult = PrintExecuteResult.UnFetch;
+                printContext.PrintJob.PrintResult = PrintExecuteResult.Init;
                 PrintJobService.Add(printContext.PrintJob);
                 PrinterQueueManager.DoExcutePrintOnServer(printContext, printContext.PrintJob, dataResult);
                 printResult.Result = PrintProcessResultEnum.Success;
@@ -307,24 +306,24 @@ namespace Ralvario.Quokka.Facade.Print
 
         public BooleanResult CommonPrint(PrintReq printReq)
         {
-            return AddPrintJob(printReq.JobKind, printReq.BusinessNo, printReq.BusinessAttach, printReq.PrintAll, printReq.MachineID, PrintInvokeTypeEnum.Normal, printReq.IsReprint, null, printReq.OpName); ;
+            return AddPrintJob(printReq.JobKind, printReq.BusinessNo, printReq.BusinessAttach, printReq.PrintAll, printReq.MachineID, PrintInvokeTypeEnum.Synchronization, printReq.IsReprint, null, printReq.OpName); ;
         }
 
         /// <summary>
         /// Settle receipts are always queued as BackEnd, as are jobs for built-in device printers.
         /// Other jobs use the invoke type that was passed in.
         /// </summary>
-        public BooleanResult OrderPrint(OrderPrintReq orderPrintReq, PrintInvokeTypeEnum printInvokeType = PrintInvokeTypeEnum.Normal, bool isReprint = true)
+        public BooleanResult OrderPrint(OrderPrintReq orderPrintReq, PrintInvokeTypeEnum printInvokeType = PrintInvokeTypeEnum.Synchronization, bool isReprint = true)
         {
 
-            if (orderPrintReq.JobKind == PrintJobKindEnum.Settle)
+            if (orderPrintReq.JobKind == PrintJobKindEnum.PrintInvoice)
             {
-                return AddPrintJob(orderPrintReq.JobKind, orderPrintReq.OrderNo, orderPrintReq.ItemIDStr, orderPrintReq.PrintAll, orderPrintReq.MachineID, PrintInvokeTypeEnum.BackEnd, isReprint, orderPrintReq.PayCommand, orderPrintReq.OpName); ;
+                return AddPrintJob(orderPrintReq.JobKind, orderPrintReq.OrderNo, orderPrintReq.ItemIDStr, orderPrintReq.PrintAll, orderPrintReq.MachineID, PrintInvokeTypeEnum.Asynchronous, isReprint, orderPrintReq.PayCommand, orderPrintReq.OpName); ;
             }
             else
             {
                 if (orderPrintReq.DeviceBuiltInPrint) {
-                    return AddPrintJob(orderPrintReq.JobKind, orderPrintReq.OrderNo, orderPrintReq.ItemIDStr, orderPrintReq.PrintAll, orderPrintReq.MachineID, PrintInvokeTypeEnum.BackEnd, isReprint, orderPrintReq.PayCommand, orderPrintReq.OpName);
+                    return AddPrintJob(orderPrintReq.JobKind, orderPrintReq.OrderNo, orderPrintReq.ItemIDStr, orderPrintReq.PrintAll, orderPrintReq.MachineID, PrintInvokeTypeEnum.Asynchronous, isReprint, orderPrintReq.PayCommand, orderPrintReq.OpName);
                 } 
                 else
                 {
@@ -339,16 +338,16 @@ namespace Ralvario.Quokka.Facade.Print
             if (reportReq.DeviceBuiltInPrint) { 
                 // The report type is used as the business number, and the whole request is stored
                 // as the job's attachment.
-                return AddPrintJob(PrintJobKindEnum.DailyBalanceReports, reportReq.PrintType.ToString(), JsonHelper.SerializeObject(reportReq), printAll: true, reportReq.MachineID, PrintInvokeTypeEnum.BackEnd); 
+                return AddPrintJob(PrintJobKindEnum.DailyReport, reportReq.PrintType.ToString(), JsonHelper.SerializeObject(reportReq), printAll: true, reportReq.MachineID, PrintInvokeTypeEnum.Asynchronous); 
             }
-            return AddPrintJob(PrintJobKindEnum.DailyBalanceReports, reportReq.PrintType.ToString(), JsonHelper.SerializeObject(reportReq), printAll: true, reportReq.MachineID, PrintInvokeTypeEnum.Normal);
+            return AddPrintJob(PrintJobKindEnum.DailyReport, reportReq.PrintType.ToString(), JsonHelper.SerializeObject(reportReq), printAll: true, reportReq.MachineID, PrintInvokeTypeEnum.Synchronization);
         }
 
 
         public BooleanResult PrintTakingRecord(TakingRecord entity, String machineID)
         {
            
-            return AddPrintJob(PrintJobKindEnum.TakingRecord, entity.BatchID.ToString(), JsonHelper.SerializeObject(entity), true, machineID, PrintInvokeTypeEnum.Normal);
+            return AddPrintJob(PrintJobKindEnum.TakingDetail, entity.BatchID.ToString(), JsonHelper.SerializeObject(entity), true, machineID, PrintInvokeTypeEnum.Synchronization);
         }
 
         public BooleanResult AddPrintJob(PrintJobKindEnum jobKind, string businessNo, string itemIDStr, bool printAll, string machineID, PrintInvokeTypeEnum invokeType, string opName)
@@ -369,11 +368,11 @@ namespace Ralvario.Quokka.Facade.Print
             {
                 return result;
             }
-            if (invokeType != PrintInvokeTypeEnum.Online)  //本地离线打印
+            if (invokeType != PrintInvokeTypeEnum.ServerSynchronization)  //本地离线打印
             {
-                if (invokeType == PrintInvokeTypeEnum.BackEnd || QuokkaStaticConfig.Settings.ClientPrint)
+                if (invokeType == PrintInvokeTypeEnum.Asynchronous || QuokkaStaticConfig.Settings.ClientPrint)
                 {
-                    printContext.PrintJob.PrintResult = PrintExecuteResult.UnFetch;
+                    printContext.PrintJob.PrintResult = PrintExecuteResult.Init;
                     PrintJobService.Add(printContext.PrintJob);
                     return BooleanResult.Value(true, "Sent");
                 }
@@ -381,19 +380,19 @@ namespace Ralvario.Quokka.Facade.Print
             PrintBuildResult dataResult = printContext.PrintExecutor.Print(printContext);
             if (dataResult.Result == PrintProcessResultEnum.Success)
             {
-                printContext.PrintJob.PrintResult = PrintExecuteResult.UnFetch;
+                printContext.PrintJob.PrintResult = PrintExecuteResult.Init;
                 PrintJobService.Add(printContext.PrintJob);
 
                 // If a docking-picking job could not be printed on the server, a copy with a new
                 // id and BackEnd invoke type is saved, so a queue client can still print it. The
                 // original job record stays as it was.
                 bool doExecuteResult = PrinterQueueManager.DoExcutePrintOnServer(printContext, printContext.PrintJob, dataResult);
-                if (!doExecuteResult && jobKind == PrintJobKindEnum.ItemDockingPicking)
+                if (!doExecuteResult && jobKind == PrintJobKindEnum.PrintJobList)
                 {
                     printContext.PrintJob.JobId = Guid.NewGuid().ToString();  //复制一份给Queue角色打印
                     printContext.PrintJob.CreateAt = DateUtils.UtcTime;
                     printContext.PrintJob.UpdateAt = DateUtils.UtcTime;
-                    printContext.PrintJob.InvokeType = PrintInvokeTypeEnum.BackEnd;
+                    printContext.PrintJob.InvokeType = PrintInvokeTypeEnum.Asynchronous;
                     PrintJobService.Add(printContext.PrintJob);
                 }
 
@@ -412,7 +411,7 @@ namespace Ralvario.Quokka.Facade.Print
             printContext = GetPrintContext();
             if (printContext == null)
             {
-                return BooleanResult.Value(false, QuokkaMessage.GetMessage(QuokkaMessageType.Printer_NotSetting));
+                return BooleanResult.Value(false, QuokkaMessage.GetMessage(QuokkaMessageType.PrinterNoConfig));
             }
             IPrintExecutor printExecutor = PrintExecutorFactory.Factory(jobKind);
             if (printExecutor == null)
@@ -431,15 +430,15 @@ namespace Ralvario.Quokka.Facade.Print
             printJob.MerchantId = QuokkaStaticConfig.MerchantId;
             // When ClientPrint is on, every job except a drawer opening is stored as BackEnd so
             // that clients fetch it. A drawer job keeps the invoke type it was given.
-            if (jobKind != PrintJobKindEnum.BackOpenDrawer && QuokkaStaticConfig.Settings.ClientPrint)
+            if (jobKind != PrintJobKindEnum.OpenCashDraw && QuokkaStaticConfig.Settings.ClientPrint)
             {
-                printJob.InvokeType = PrintInvokeTypeEnum.BackEnd;
+                printJob.InvokeType = PrintInvokeTypeEnum.Asynchronous;
             }
             else
             {
                 printJob.InvokeType = invokeType;
             }
-            printJob.PrintResult = PrintExecuteResult.UnFetch;
+            printJob.PrintResult = PrintExecuteResult.Init;
             printContext.PrintJob = printJob;
             printContext.PrintExecutor = printExecutor;
             // Validation runs after the context is filled in, because the executor checks the job
@@ -498,7 +497,7 @@ namespace Ralvario.Quokka.Facade.Print
             // The true argument is passed on to CanBePrinter, the job's own check of whether it
             // may still be printed. When it fails, the job is cancelled below instead of being
             // left pending.
-            if (printJob.CanBePrinter(true))
+            if (printJob.CanBePrinter(1))
             {
                 var printExecutor = PrintExecutorFactory.Factory(printJob.JobKind);
                 if (printExecutor == null)
@@ -551,7 +550,7 @@ namespace Ralvario.Quokka.Facade.Print
                         // The job is returned only if it can be marked Fetched. When the update
                         // fails, which can happen if another client already took the job, NotNeed
                         // is returned so the job is not printed twice.
-                        if (UpdatePrintJobStatus(printJob, PrintExecuteResult.Fetched, "pull"))
+                        if (UpdatePrintJobStatus(printJob, PrintExecuteResult.SentCmdSuccess, "pull"))
                         {
                             printResult.Result = PrintProcessResultEnum.Success;
                             printResult.AddItem(dataResult.PrintJobId, dataResult.JobKind, items);
@@ -560,13 +559,13 @@ namespace Ralvario.Quokka.Facade.Print
                     }
                     else
                     {
-                        UpdatePrintJobStatus(printJob, PrintExecuteResult.Cancel, "no print content");
+                        UpdatePrintJobStatus(printJob, PrintExecuteResult.NoPrint, "no print content");
                     }
                 }
             }
             else
             {
-                UpdatePrintJobStatus(printJob, PrintExecuteResult.Cancel, "cannot be printed");
+                UpdatePrintJobStatus(printJob, PrintExecuteResult.NoPrint, "cannot be printed");
             }
             return printResult;
         }
@@ -600,7 +599,7 @@ namespace Ralvario.Quokka.Facade.Print
                 return null;
             }
             var machines = MachineService.ListAll(true);
-            var pics = PictureMetaService.ListAll(false).Where(x => x.MetaType == PictureMeta.PictureMetaType.ReceiptLogo);
+            var pics = PictureMetaService.ListAll(false).Where(x => x.MetaType == PictureMeta.PictureMetaType.LogoForTicket);
             PictureMeta pictureMeta = null;
             foreach (var pic in pics)
             {
@@ -628,10 +627,10 @@ namespace Ralvario.Quokka.Facade.Print
             return printContext;
         }
 
-        public BooleanResult PrintTestPage(PrinterDeviceItem printerDeviceItem, PrintInvokeTypeEnum printInvokeType = PrintInvokeTypeEnum.Normal)
+        public BooleanResult PrintTestPage(PrinterDeviceItem printerDeviceItem, PrintInvokeTypeEnum printInvokeType = PrintInvokeTypeEnum.Synchronization)
         {
             // The text "PrintTest" is used in place of a machine id.
-            return AddPrintJob(PrintJobKindEnum.PrintTest, printerDeviceItem.PrinterNo.ToString(), JsonHelper.SerializeObject(printerDeviceItem), true, "PrintTest", printInvokeType);
+            return AddPrintJob(PrintJobKindEnum.PrintTestPage, printerDeviceItem.PrinterNo.ToString(), JsonHelper.SerializeObject(printerDeviceItem), true, "PrintTest", printInvokeType);
         }
 
         /// <summary>
@@ -646,7 +645,7 @@ namespace Ralvario.Quokka.Facade.Print
             {
                 return BooleanResult.Value(true, "No Need Print");
             }
-            return AddPrintJob(PrintJobKindEnum.EftReceipt, "", text, true,machineId, PrintInvokeTypeEnum.BackEnd);
+            return AddPrintJob(PrintJobKindEnum.EftReceipt, "", text, true,machineId, PrintInvokeTypeEnum.Asynchronous);
         }
         public BooleanResult PrintEftReceiptWithOpInfo(string machineId, int Seq, string text, string OrderNo, string opName,bool reprint = false)
         {
@@ -657,12 +656,12 @@ namespace Ralvario.Quokka.Facade.Print
             }
             // This receipt is always stored with IsReprint set to true, whatever value is passed
             // in reprint.
-            return AddPrintJob(PrintJobKindEnum.EftReceipt, OrderNo, text, true, machineId, PrintInvokeTypeEnum.BackEnd,true, null, opName);
+            return AddPrintJob(PrintJobKindEnum.EftReceipt, OrderNo, text, true, machineId, PrintInvokeTypeEnum.Asynchronous,true, null, opName);
         }
 
         public BooleanResult PrintText(string machineId, string text)
         {
-            return AddPrintJob(PrintJobKindEnum.BackPrintText, "", text, true, machineId, PrintInvokeTypeEnum.BackEnd);
+            return AddPrintJob(PrintJobKindEnum.EftSignature, "", text, true, machineId, PrintInvokeTypeEnum.Asynchronous);
         }
 
         public void ClearOldPrinterTask(DateTime endDate)

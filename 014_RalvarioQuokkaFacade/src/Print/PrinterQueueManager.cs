@@ -261,7 +261,7 @@ namespace Ralvario.Quokka.Facade.Print
 
             IEnumerable<Machine> machines = MachineService.ListAll(true);
 
-            IEnumerable<PictureMeta> metas = PictureMetaService.ListAll(false).Where(x => x.MetaType == PictureMeta.PictureMetaType.ReceiptLogo);
+            IEnumerable<PictureMeta> metas = PictureMetaService.ListAll(false).Where(x => x.MetaType == PictureMeta.PictureMetaType.LogoForTicket);
             PictureMeta receiptLogo = null;
             foreach (var meta in metas)
             {
@@ -298,7 +298,7 @@ namespace Ralvario.Quokka.Facade.Print
             int circleRetryTimes = 1;
             while (circleRetryTimes <= 2)
             {
-                if (DoExcutePrint(printContext, pJobListRecord, circleRetryTimes, printBuildResult) != PrintExecuteResult.Fail)
+                if (DoExcutePrint(printContext, pJobListRecord, circleRetryTimes, printBuildResult) != PrintExecuteResult.PrintFail)
                 {
                     return true;
                 }
@@ -324,7 +324,7 @@ namespace Ralvario.Quokka.Facade.Print
                     if (printExecutor != null)
                     {
                         bool bAllPrinterItemOK = true;
-                        PrintCompeleteReq printCompeleteReq = new PrintCompeleteReq { PrintResult = PrintExecuteResult.Empty};                       
+                        PrintCompeleteReq printCompeleteReq = new PrintCompeleteReq { PrintResult = PrintExecuteResult.Init};                       
 
                         // A prebuilt result is reused on the second attempt too, so it is built
                         // once per call at most.
@@ -354,7 +354,7 @@ namespace Ralvario.Quokka.Facade.Print
                                     RetryTimes = 0,
                                     JobId = pJobListRecord.JobId,
                                     BusinessNo = pJobListRecord.BusinessNo,
-                                    PrintResult = PrinterTaskExecuteResult.Empty,
+                                    PrintResult = PrinterTaskExecuteResult.Init,
                                     PrintMessage = printerMsg,
                                     Command = JsonConvert.SerializeObject(item.Command),
                                     PrinterName = item.Printer.PrinterName,
@@ -367,16 +367,16 @@ namespace Ralvario.Quokka.Facade.Print
                            
                             // Set even if every printer was skipped; in that case the flag below
                             // stops it from being recorded.
-                            printCompeleteReq.PrintResult = PrintExecuteResult.Success;
+                            printCompeleteReq.PrintResult = PrintExecuteResult.PrintSuccess;
                         }
                         else if (printBuildResult.Result == PrintProcessResultEnum.NoPrint)
                         {
-                            printCompeleteReq.PrintResult = PrintExecuteResult.Nothing;
+                            printCompeleteReq.PrintResult = PrintExecuteResult.NoPrint;
                             printCompeleteReq.PrintMessage = printBuildResult.PrintMessage;
                         }
                         else 
                         {
-                            printCompeleteReq.PrintResult = PrintExecuteResult.Fail;
+                            printCompeleteReq.PrintResult = PrintExecuteResult.PrintFail;
                             printCompeleteReq.PrintMessage = printBuildResult.PrintMessage;
                         }
 
@@ -390,16 +390,16 @@ namespace Ralvario.Quokka.Facade.Print
 
                 // Returned when the job is not printable now, has no executor, or had a printer
                 // skipped; the retry loop treats it as done.
-                return PrintExecuteResult.Nothing;
+                return PrintExecuteResult.NoPrint;
             }
             catch (Exception e)
             {
                 LogHelper.Error(e.Message, e);
                 // An exception marks the job as a failed attempt in memory only; nothing is saved
                 // here, and the loop then retries.
-                pJobListRecord.SetTryPrint(PrintExecuteResult.Fail);
+                pJobListRecord.SetTryPrint(PrintExecuteResult.PrintFail);
                 pJobListRecord.PrintMessage = e.Message;
-                return PrintExecuteResult.Fail;
+                return PrintExecuteResult.PrintFail;
             }
         }
 
@@ -409,14 +409,14 @@ namespace Ralvario.Quokka.Facade.Print
         /// </summary>
         public static bool PrintCompleteCallBack(PrintJob printJob, PrintCompeleteReq printCompeleteReq)
         {
-            if(printCompeleteReq == null || printCompeleteReq.PrintResult == PrintExecuteResult.Empty) { 
+            if(printCompeleteReq == null || printCompeleteReq.PrintResult == PrintExecuteResult.Init) { 
                 return false;
             }
 
             printJob.SetTryPrint(printCompeleteReq.PrintResult);
             printJob.PrintMessage = printCompeleteReq.PrintMessage;
             bool bSuccess = PrintJobQueueService.PrintCompleted(printJob);
-            if (bSuccess && (printCompeleteReq.PrintResult == PrintExecuteResult.Success || printCompeleteReq.PrintResult == PrintExecuteResult.SentToAsync || printCompeleteReq.PrintResult == PrintExecuteResult.PartialSuccess))
+            if (bSuccess && (printCompeleteReq.PrintResult == PrintExecuteResult.PrintSuccess || printCompeleteReq.PrintResult == PrintExecuteResult.SentCmdSuccess || printCompeleteReq.PrintResult == PrintExecuteResult.PrintPatialSuccess))
             {
                 IPrintExecutor printExecutor = PrintExecutorFactory.Factory(printJob.JobKind);
                 if (printExecutor != null)

@@ -43,7 +43,7 @@ namespace Ralvario.Quokka.Facade.Report
             int? billKind = null;
             // Unknow means every order type, so billKind stays null and the service applies no
             // kind filter.
-            if (reportReq.OrderType != OrderTypeEnum.Unknow)
+            if (reportReq.OrderType != OrderTypeEnum.None)
             {
                 var kind = OrderTypeAndKindConverter.ToBillKind(reportReq.OrderType);
                 billKind =(int)kind;
@@ -66,7 +66,7 @@ namespace Ralvario.Quokka.Facade.Report
                 machineIDs = reportReq.MachineIDs.Split(new char[] { ',' }, StringSplitOptions.RemoveEmptyEntries).ToList();
             }
             int? billKind = null;
-            if (reportReq.OrderType != OrderTypeEnum.Unknow)
+            if (reportReq.OrderType != OrderTypeEnum.None)
             {
                 BillKindEnum kind = OrderTypeAndKindConverter.ToBillKind(reportReq.OrderType);
                 billKind = (int)kind;

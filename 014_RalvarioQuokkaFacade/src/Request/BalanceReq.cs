@@ -2,6 +2,7 @@ using System;
 using System.Linq;
 using Ralvario.Infrastructure.Common.Helper;
 using Ralvario.Infrastructure.Common.Utilities;
+using Ralvario.Quokka.Common;
 using Ralvario.Quokka.Common.Enums;
 using Ralvario.Quokka.Common.Utils;
 using Ralvario.Quokka.Online.Service.Dommain.OnlineOrder;
@@ -80,19 +81,19 @@ namespace Ralvario.Quokka.Facade.Request
             // OrderType as it was.
             if (onlineOrder.MealType == 1)
             {
-                OrderType = Order.Service.Domain.Enums.OrderTypeEnum.Dinein;
+                OrderType = Ralvario.Quokka.Order.Service.Domain.Enums.OrderTypeEnum.TableServiceDineIn;
             }
             else if (onlineOrder.MealType == 2)
             {
-                OrderType = Order.Service.Domain.Enums.OrderTypeEnum.Walkin;
+                OrderType = Ralvario.Quokka.Order.Service.Domain.Enums.OrderTypeEnum.PhoneOrderTakeaway;
             }
             else if (onlineOrder.MealType == 3)
             {
-                OrderType = Order.Service.Domain.Enums.OrderTypeEnum.Takeaway;
+                OrderType = Ralvario.Quokka.Order.Service.Domain.Enums.OrderTypeEnum.PhoneOrderPickUp;
             }
             else if (onlineOrder.MealType == 4)
             {
-                OrderType = Order.Service.Domain.Enums.OrderTypeEnum.Delivery;
+                OrderType = Ralvario.Quokka.Order.Service.Domain.Enums.OrderTypeEnum.PhoneOrderDelivery;
                 Delivery = true;
             }
 
@@ -116,7 +117,7 @@ namespace Ralvario.Quokka.Facade.Request
                 // placed in only one of them.
                 case 1:
                     VoucherDiscount = onlineOrder.VoucherAmount;
-                    DiscountKind = DiscountKindEnum.Voucher;
+                    DiscountKind = DiscountKindEnum.VoucherDiscount;
                     break;
                 case 2:
                     VoucherAmount = onlineOrder.DollarDiscount;
@@ -157,16 +158,16 @@ namespace Ralvario.Quokka.Facade.Request
             }
             else
             {
-                PayMode = Order.Service.Domain.Enums.PayModeEnum.PayDirectly;
+                PayMode = Ralvario.Quokka.Order.Service.Domain.Enums.PayModeEnum.OnlinePay;
             }
             // When PickUpTime is set on a takeaway order, ExcRecvTime is dereferenced without a
             // null check, so it must have a value in that case.
-            if (OrderType == Order.Service.Domain.Enums.OrderTypeEnum.Takeaway && !string.IsNullOrEmpty(onlineOrder.PickUpTime))
+            if (OrderType == Ralvario.Quokka.Order.Service.Domain.Enums.OrderTypeEnum.PhoneOrderPickUp && !string.IsNullOrEmpty(onlineOrder.PickUpTime))
             {
                 DueTime = QuokkaDateUtils.GetDateTimeMilliseconds(onlineOrder.ExcRecvTime.Value);
             }
-            else if (OrderType == Order.Service.Domain.Enums.OrderTypeEnum.Delivery ||
-                     OrderType == Order.Service.Domain.Enums.OrderTypeEnum.Takeaway)
+            else if (OrderType == Ralvario.Quokka.Order.Service.Domain.Enums.OrderTypeEnum.PhoneOrderDelivery ||
+                     OrderType == Ralvario.Quokka.Order.Service.Domain.Enums.OrderTypeEnum.PhoneOrderPickUp)
             {
                 if (onlineOrder.ExceptDeliveryTime != null)
                 {
@@ -206,8 +207,8 @@ namespace Ralvario.Quokka.Facade.Request
             {
                 MachineID = "ONLINE";
             }
-            if (OrderType == Order.Service.Domain.Enums.OrderTypeEnum.Delivery ||
-                OrderType == Order.Service.Domain.Enums.OrderTypeEnum.Takeaway)
+            if (OrderType == Ralvario.Quokka.Order.Service.Domain.Enums.OrderTypeEnum.PhoneOrderDelivery ||
+                OrderType == Ralvario.Quokka.Order.Service.Domain.Enums.OrderTypeEnum.PhoneOrderPickUp)
             {
                 // Delivery and takeaway orders are always paid up front; dine-in orders pay after
                 // dinner unless priority checkout is requested.

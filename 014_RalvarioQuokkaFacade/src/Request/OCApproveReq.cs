@@ -3,7 +3,6 @@ using Ralvario.Quokka.Common;
 using Ralvario.Quokka.Common.Enums;
 using Ralvario.Quokka.Order.Service.Domain;
 using Ralvario.Quokka.Order.Service.Domain.Enums;
-using Ralvario.Quokka.Product.Services.Dtos;
 using System;
 using System.Collections.Generic;
 using System.ComponentModel.DataAnnotations;

@@ -1,6 +1,5 @@
 using System.Collections.Generic;
 using Ralvario.Quokka.Order.Service.Domain.Enums;
-using Ralvario.Quokka.Product.Services.Dtos;
 
 namespace Ralvario.Quokka.Facade.Request
 {

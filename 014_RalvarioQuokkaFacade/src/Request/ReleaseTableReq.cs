@@ -1,7 +1,6 @@
 using Ralvario.Quokka.Common;
 using Ralvario.Quokka.Common.Enums;
 using Ralvario.Quokka.Order.Service.Domain;
-using Ralvario.Quokka.Order.Service.Domain.Request;
 using System.ComponentModel.DataAnnotations;
 
 namespace Ralvario.Quokka.Facade.Request

@@ -65,7 +65,7 @@ namespace Ralvario.Quokka.Facade.Settings
         public static void InitializeAllRelateBranchInfo()
         {
             var merchantFacade = StaticUtility.Kernel.Get<MerchantFacade>();
-            if (StaticConfig.Settings.DeployType == DeployTypeEnum.ChainSide)
+            if (StaticConfig.Settings.DeployType == DeployTypeEnum.Cloud)
             {
                 IList<BranchInfoDTO> list = merchantFacade.ListBranchInfo();
                 if (list != null)
@@ -167,7 +167,7 @@ namespace Ralvario.Quokka.Facade.Settings
                     // A locally hosted branch is queued for the initial-data check on every sync,
                     // whether or not any field changed, so CheckInitialData must tolerate repeated
                     // calls.
-                    if (orgSetting.SysDeployModel == SysDeployModelEnum.LocalServer)
+                    if (orgSetting.SysDeployModel == SysDeployModelEnum.LocalServerNormal)
                     {
                         changeOrgSettings.Add(oldSetting);
                     }
@@ -176,7 +176,7 @@ namespace Ralvario.Quokka.Facade.Settings
                 {
                     orgSetting.MarkNew();
                     oldSettings.Add(orgSetting);
-                    if (orgSetting.SysDeployModel == SysDeployModelEnum.LocalServer)
+                    if (orgSetting.SysDeployModel == SysDeployModelEnum.LocalServerNormal)
                     {
                         changeOrgSettings.Add(orgSetting);
                     }
@@ -190,7 +190,7 @@ namespace Ralvario.Quokka.Facade.Settings
                 OrganizationSettingService.InitBranchContexts();
             }
             //组织设置本地服务发生改变, 要看下是否要更新初始数据
-            if (changeOrgSettings.Any() && StaticConfig.Settings.DeployType == DeployTypeEnum.ChainSide)
+            if (changeOrgSettings.Any() && StaticConfig.Settings.DeployType == DeployTypeEnum.Cloud)
             {
                 foreach (var orgSetting in changeOrgSettings)
                 {
@@ -245,7 +245,7 @@ namespace Ralvario.Quokka.Facade.Settings
                     BranchZoneId = "",
                     SystemToken = systemToken,
                     EnableServer = true,
-                    SysDeployModel = SysDeployModelEnum.CloudServer
+                    SysDeployModel = SysDeployModelEnum.CloudOnly
                 };
                 OrganizationSettingService.AddOrUpdateOrgSetting(item);
             }
@@ -280,7 +280,7 @@ namespace Ralvario.Quokka.Facade.Settings
             // invalid_branch; blank input instead returns null without any lookup.
             if (retVal == null || retVal.SystemToken != systemToken)
             {
-                throw new MessageException(QuokkaMessageType.invalid_branch);
+                throw new MessageException(QuokkaMessageType.NotAuthorise);
             }
             return retVal;
         }
@@ -294,7 +294,7 @@ namespace Ralvario.Quokka.Facade.Settings
             // Only non-chain deployments with an initialized config and both ids set get a default
             // context; chain-side deployments always return false and rely on per-branch contexts
             // instead.
-            if (QuokkaStaticConfig.DeployType != DeployTypeEnum.ChainSide
+            if (QuokkaStaticConfig.DeployType != DeployTypeEnum.Cloud
                 && QuokkaStaticConfig.ConfigIsInitialized()
                 && !string.IsNullOrWhiteSpace(QuokkaStaticConfig.MerchantId) && !string.IsNullOrWhiteSpace(QuokkaStaticConfig.BranchId))
             {

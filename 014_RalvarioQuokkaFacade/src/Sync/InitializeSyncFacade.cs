@@ -75,7 +75,7 @@ namespace Ralvario.Quokka.Facade.Sync
             {
                 return;
             }
-            if (StaticConfig.Settings.DeployType != DeployTypeEnum.Local)
+            if (StaticConfig.Settings.DeployType != DeployTypeEnum.Merchant)
             {
                 return;
             }

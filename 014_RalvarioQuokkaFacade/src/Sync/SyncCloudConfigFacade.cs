@@ -9,7 +9,6 @@ using Ralvario.Infrastructure.Common.Entities;
 using Ralvario.Infrastructure.Common.Helper;
 using Ralvario.Infrastructure.Common.Utilities;
 using Ralvario.Quokka.Common.Config;
-using Ralvario.Quokka.Common.Constants;
 using Ralvario.Quokka.Common.Enums;
 using Ralvario.Quokka.Common.Utils;
 using Ralvario.Quokka.Crm.Service.Application;
@@ -237,7 +236,7 @@ namespace Ralvario.Quokka.Facade.Sync
                         {
                             RelatedPictureId = p.MetaId,
                             CloudAddr = p.PictureCloudAddr,
-                            DownloadStatus = CloudFileDownloadStatus.NOT_DOWNLOAD,
+                            DownloadStatus = CloudFileDownloadStatus.Init,
                             PictureType = ImageBuzType.PromotionPicture,
                             CreatedAt = DateTime.Now,
                             UpdatedAt = DateTime.Now
@@ -325,7 +324,7 @@ namespace Ralvario.Quokka.Facade.Sync
                             {
                                 RelatedPictureId = p.ParamCode,
                                 CloudAddr = p.ParamValue,
-                                DownloadStatus = CloudFileDownloadStatus.NOT_DOWNLOAD,
+                                DownloadStatus = CloudFileDownloadStatus.Init,
                                 PictureType = ImageBuzType.LED_ADD,
                                 CreatedAt = DateTime.Now,
                                 UpdatedAt = DateTime.Now
@@ -711,7 +710,7 @@ namespace Ralvario.Quokka.Facade.Sync
                 foreach (var cloudItemToClean in restDownloadItems)
                 {
                     cloudItemToClean.LocalAddr = "";
-                    cloudItemToClean.DownloadStatus = CloudFileDownloadStatus.NOT_AVAILABLE;
+                    cloudItemToClean.DownloadStatus = CloudFileDownloadStatus.Success;
                     cloudItemToClean.UpdatedAt = DateUtils.NowTime;
                     cloudItemToClean.DownloadAt = DateUtils.NowTime;//更新时间
                     ConfigPictureDownloadRepository.UpdateById(cloudItemToClean, cloudItemToClean.PId.ToString());
@@ -740,7 +739,7 @@ namespace Ralvario.Quokka.Facade.Sync
                     }
                     string savePath = "";
                     bool isVideo = false;
-                    if (pictureMeta != null && pictureMeta.MetaType == PictureMetaType.Video)
+                    if (pictureMeta != null && pictureMeta.MetaType == PictureMetaType.KioskVideo)
                     {
                         isVideo = true;
                        savePath = FileUtils.DownLoadNetVideo(newestDownload.CloudAddr, newestDownload.PictureType, QuokkaStaticConfig.Settings.Environment, QuokkaStaticConfig.MerchantId, QuokkaStaticConfig.BranchId);
@@ -756,7 +755,7 @@ namespace Ralvario.Quokka.Facade.Sync
                     newestDownload.LocalAddr = savePath;
                     // A finished download is set to NOT_AVAILABLE, the same status as retired
                     // records, so it leaves the not-downloaded list and is not fetched again.
-                    newestDownload.DownloadStatus = CloudFileDownloadStatus.NOT_AVAILABLE;
+                    newestDownload.DownloadStatus = CloudFileDownloadStatus.Success;
                     newestDownload.UpdatedAt = DateUtils.NowTime;
                     newestDownload.DownloadAt = DateUtils.NowTime;//更新时间
                     ConfigPictureDownloadRepository.UpdateById(newestDownload, newestDownload.PId.ToString());
@@ -794,12 +793,12 @@ namespace Ralvario.Quokka.Facade.Sync
                     // are saved each time so the 6-hour wait can apply.
                     if (newestDownload.RetryTimes > 100)
                     {
-                        newestDownload.DownloadStatus = CloudFileDownloadStatus.NOT_AVAILABLE;
+                        newestDownload.DownloadStatus = CloudFileDownloadStatus.Success;
 
                     }
                     else
                     {
-                        newestDownload.DownloadStatus = CloudFileDownloadStatus.DOWNLOAD_FAIL;
+                        newestDownload.DownloadStatus = CloudFileDownloadStatus.Failed;
                     }
                     newestDownload.UpdatedAt = DateUtils.NowTime;
                     newestDownload.RetryTimes += 1;

@@ -39,6 +39,13 @@ namespace Ralvario.Infrastructure.Common.Caching
             CacheTime = cacheTime;
         }
 
+        /// <summary>
+        /// Merchant-scoped key kept for the default CacheTime of 10 minutes.
+        /// </summary>
+        public CacheKey(string key) : this(key, 10)
+        {
+        }
+
         public CacheKey(string key, int cacheTime,List<string> prefixes, bool withMerPrefix = true)
         {
             if (withMerPrefix && !string.IsNullOrWhiteSpace(RequestContext.MerchantId) && !string.IsNullOrWhiteSpace(RequestContext.BranchId))

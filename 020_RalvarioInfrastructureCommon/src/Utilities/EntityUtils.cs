@@ -60,9 +60,26 @@ public static class EntityUtils
 	}
 
 	/// <summary>
+	/// Maps through a JSON round trip, so properties match by name and values convert between
+	/// types (int to int?, one enum to another by number); a null source gives default(D).
+	/// </summary>
+	public static D Mapper<D>(this object s)
+	{
+		return s == null ? default(D) : Newtonsoft.Json.JsonConvert.DeserializeObject<D>(Newtonsoft.Json.JsonConvert.SerializeObject(s));
+	}
+
+	/// <summary>
+	/// Mapper&lt;D&gt; for each item; a null source list yields null.
+	/// </summary>
+	public static IList<D> MapperList<D>(this IEnumerable<object> listSource)
+	{
+		return listSource?.Select(Mapper<D>).ToList();
+	}
+
+	/// <summary>
 	/// d must be non-null whenever s is, because its runtime type is read.
 	/// </summary>
-	public static D CopySimplePropeties<S, D>(S s, D d, bool ignoreNull = false)
+	public static D CopySimplePropeties<S, D>(this S s, D d, bool ignoreNull = false)
 	{
 		if (s == null)
 		{

@@ -23,7 +23,8 @@ namespace Ralvario.Kangaroo.Sync.Facade.Kernel
         public static IKernel CreateKernel()
         {
             // Bindings use the default transient scope, so every resolution gets a new instance.
-            var kernel = new StandardKernel();
+            // When the server has already built its kernel, these bindings join it.
+            var kernel = StaticUtility.Kernel ?? new StandardKernel();
 
             kernel.Bind<IInitialDataRepository>().To<InitialDataRepository>();
             kernel.Bind<ISyncDataTableRepository>().To<SyncDataTableRepository>();

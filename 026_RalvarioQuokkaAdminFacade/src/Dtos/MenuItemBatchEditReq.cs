@@ -1,8 +1,6 @@
 using System.Collections.Generic;
 using System.ComponentModel;
 using Ralvario.Quokka.Common.Enums;
-using Ralvario.Quokka.Common.Exceptions;
-using Ralvario.Quokka.Common.Helper;
 
 namespace Ralvario.Quokka.Admin.Facade.Dtos
 {

@@ -26,9 +26,9 @@ namespace Ralvario.Quokka.Admin.Facade.Dtos {
 		/// </summary>
 		public string MetaTypeDesc {
 			get {
-				if(this.MetaType == Data.Service.Domain.Entity.PictureMeta.PictureMetaType.SecondScreenPicture)
+				if(this.MetaType == Data.Service.Domain.Entity.PictureMeta.PictureMetaType.SecoundScreem)
 					return "Second Screen Picture";
-				if(this.MetaType == Data.Service.Domain.Entity.PictureMeta.PictureMetaType.SelfServicePadCoverPicture)
+				if(this.MetaType == Data.Service.Domain.Entity.PictureMeta.PictureMetaType.SelfPadCover)
 					return "SelfService Pad Cover Picture";
 				return "";
 			}

@@ -73,19 +73,19 @@ public class ProfilePaymentDTO : IProfilePartialDTO
     {
         if (this.QRCodePayType == QRCodePayTypeEnum.PayLinx)
         {
-            return SysParamTypeEnum.PayLinxAuth;
+            return SysParamTypeEnum.PayLinx;
         }
         else if (this.QRCodePayType == QRCodePayTypeEnum.OmiPay)
         {
-            return SysParamTypeEnum.OmiPayAuth;
+            return SysParamTypeEnum.OmiPay;
         }
         else if (this.QRCodePayType == QRCodePayTypeEnum.Huepay)
         {
-            return SysParamTypeEnum.HuepayAuth;
+            return SysParamTypeEnum.Huepay;
         }
         else
         {
-            return SysParamTypeEnum.EFTPOS;
+            return SysParamTypeEnum.RoyalPay;
         }
     }
 
@@ -101,19 +101,19 @@ public class ProfilePaymentDTO : IProfilePartialDTO
         {
             list.Add(new SysParameterDTO
             {
-                ParamType = SysParamTypeEnum.PayLinxAuth,
+                ParamType = SysParamTypeEnum.PayLinx,
                 ParamCode = "PayLinxMerchantID",
                 ParamValue = PayLinxMerchantID
             });
             list.Add(new SysParameterDTO
             {
-                ParamType = SysParamTypeEnum.PayLinxAuth,
+                ParamType = SysParamTypeEnum.PayLinx,
                 ParamCode = "PayLinxStoreID",
                 ParamValue = PayLinxStoreID
             });
             list.Add(new SysParameterDTO
             {
-                ParamType = SysParamTypeEnum.PayLinxAuth,
+                ParamType = SysParamTypeEnum.PayLinx,
                 ParamCode = "PayLinxKey",
                 ParamValue = PayLinxKey
             });
@@ -122,19 +122,19 @@ public class ProfilePaymentDTO : IProfilePartialDTO
         {
             list.Add(new SysParameterDTO
             {
-                ParamType = SysParamTypeEnum.OmiPayAuth,
+                ParamType = SysParamTypeEnum.OmiPay,
                 ParamCode = "OmiPayMNumber",
                 ParamValue = OmiPayMNumber
             });
             list.Add(new SysParameterDTO
             {
-                ParamType = SysParamTypeEnum.OmiPayAuth,
+                ParamType = SysParamTypeEnum.OmiPay,
                 ParamCode = "OmiPayONumber",
                 ParamValue = OmiPayONumber
             });
             list.Add(new SysParameterDTO
             {
-                ParamType = SysParamTypeEnum.OmiPayAuth,
+                ParamType = SysParamTypeEnum.OmiPay,
                 ParamCode = "OmiPaySecretKey",
                 ParamValue = OmiPaySecretKey
             });
@@ -143,7 +143,7 @@ public class ProfilePaymentDTO : IProfilePartialDTO
         {
             list.Add(new SysParameterDTO
             {
-                ParamType = SysParamTypeEnum.HuepayAuth,
+                ParamType = SysParamTypeEnum.Huepay,
                 ParamCode = "HuepayClientId",
                 ParamValue = HuepayClientId
             });
@@ -152,13 +152,13 @@ public class ProfilePaymentDTO : IProfilePartialDTO
         {
             list.Add(new SysParameterDTO
             {
-                ParamType = SysParamTypeEnum.EFTPOS,
+                ParamType = SysParamTypeEnum.RoyalPay,
                 ParamCode = "RoyalPayPartnerCode",
                 ParamValue = RoyalPayPartnerCode
             });
             list.Add(new SysParameterDTO
             {
-                ParamType = SysParamTypeEnum.EFTPOS,
+                ParamType = SysParamTypeEnum.RoyalPay,
                 ParamCode = "RoyalPayCredentialCode",
                 ParamValue = RoyalPayCredentialCode
             });
@@ -166,7 +166,7 @@ public class ProfilePaymentDTO : IProfilePartialDTO
 
         list.Add(new SysParameterDTO
         {
-            ParamType = SysParamTypeEnum.ShopbackConfig,
+            ParamType = SysParamTypeEnum.Shopback,
             ParamCode = "ShopbackTerminalId",
             ParamValue = ShopbackTerminalId
         });
@@ -175,7 +175,7 @@ public class ProfilePaymentDTO : IProfilePartialDTO
         // renumbering QRCodePayModeEnum changes how existing records read.
         list.Add(new SysParameterDTO
         {
-            ParamType = SysParamTypeEnum.ShopbackConfig,
+            ParamType = SysParamTypeEnum.Shopback,
             ParamCode = "ShopbackMode",
             ParamValue = ((int)ShopbackMode).ToString()
         });
@@ -184,19 +184,19 @@ public class ProfilePaymentDTO : IProfilePartialDTO
         // ("True"/"False"). bool.Parse accepts either casing.
         list.Add(new SysParameterDTO
         {
-            ParamType = SysParamTypeEnum.EFTPOSPrintReceipt,
+            ParamType = SysParamTypeEnum.Report,
             ParamCode = "PrintMerchantCopy",
             ParamValue = PrintMerchantCopy.ToString()
         });
         list.Add(new SysParameterDTO
         {
-            ParamType = SysParamTypeEnum.EFTPOSPrintReceipt,
+            ParamType = SysParamTypeEnum.Report,
             ParamCode = "NotPrintCustomerCopy",
             ParamValue = NotPrintCustomerCopy.ToString()
         });
         list.Add(new SysParameterDTO
         {
-            ParamType = SysParamTypeEnum.EFTPOSPrintReceipt,
+            ParamType = SysParamTypeEnum.Report,
             ParamCode = "PrintDeclinedCopy",
             ParamValue = PrintDeclinedCopy.ToString()
         });
@@ -204,31 +204,31 @@ public class ProfilePaymentDTO : IProfilePartialDTO
         // receipt-copy flags.
         list.Add(new SysParameterDTO
         {
-            ParamType = SysParamTypeEnum.EFTPOSPrintReceipt,
+            ParamType = SysParamTypeEnum.Report,
             ParamCode = "ACC_SALSE_ENABLE",
             ParamValue = ACC_SALSE_ENABLE.ToString()
         });
         list.Add(new SysParameterDTO
         {
-            ParamType = SysParamTypeEnum.EFTPOSPrintReceipt,
+            ParamType = SysParamTypeEnum.Report,
             ParamCode = "ACC_SALE_EMAIL_FREQUENCY",
             ParamValue = ACC_SALE_EMAIL_FREQUENCY.ToString()
         });
         list.Add(new SysParameterDTO
         {
-            ParamType = SysParamTypeEnum.EFTPOSPrintReceipt,
+            ParamType = SysParamTypeEnum.Report,
             ParamCode = "ACC_PAYMENT_DETAIL",
             ParamValue = ACC_PAYMENT_DETAIL
         });
         list.Add(new SysParameterDTO
         {
-            ParamType = SysParamTypeEnum.EFTPOSPrintReceipt,
+            ParamType = SysParamTypeEnum.Report,
             ParamCode = "ACC_PAYMENT_TERMS",
             ParamValue = ACC_PAYMENT_TERMS
         });
         list.Add(new SysParameterDTO
         {
-            ParamType = SysParamTypeEnum.EFTPOSPrintReceipt,
+            ParamType = SysParamTypeEnum.Report,
             ParamCode = "DropTheFraction",
             ParamValue = DropTheFraction.ToString()
         });

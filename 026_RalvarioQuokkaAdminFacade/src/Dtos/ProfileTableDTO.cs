@@ -19,7 +19,7 @@ namespace Ralvario.Quokka.Admin.Facade.Dtos
         /// </summary>
         public SysParamTypeEnum GetParamType()
         {
-            return SysParamTypeEnum.Profile;
+            return SysParamTypeEnum.ProfileBranch;
         }
 
         /// <summary>

@@ -23,7 +23,7 @@ namespace Ralvario.Quokka.DataSync.Repository.core
             using (var conn = GetDbConnection())
             {
                 string sql = "";
-                if (StaticConfig.Settings.DatabaseType == DatabaseTypeEnum.SQLServer)
+                if (StaticConfig.Settings.DatabaseType == DatabaseTypeEnum.SqlServer)
                 {
                     sql = "SELECT OBJECT_NAME (id) FROM sysobjects WHERE xtype = 'U' AND OBJECTPROPERTY (id, 'IsMSShipped') = 0";
                 }
@@ -45,7 +45,7 @@ namespace Ralvario.Quokka.DataSync.Repository.core
         public DataTable ListSyncDataTable(string tableName, string orderKey, int page, int pageSize)
         {
             string sql = "";
-            if (StaticConfig.Settings.DatabaseType == DatabaseTypeEnum.SQLServer)
+            if (StaticConfig.Settings.DatabaseType == DatabaseTypeEnum.SqlServer)
             {
                 sql = $"select top {pageSize} * from (select row_number() over(order by {orderKey} asc) as rownumber,* from {tableName}) temp_row where rownumber>({page}*{pageSize})";
             }

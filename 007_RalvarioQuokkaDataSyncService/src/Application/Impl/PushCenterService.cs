@@ -5,6 +5,7 @@ using Ralvario.Quokka.DataSync.Service.Domain.Dtos;
 using Ralvario.Quokka.Order.Service.Domain.Repository;
 using Ralvario.Quokka.Product.Service.Domain.Repository;
 using Ralvario.Quokka.Data.Service.Domain.Repository;
+using Ralvario.Quokka.Data.Service.Application;
 using Ralvario.Quokka.Order.Service.Domain.Entity.PushCenter;
 using Ralvario.Infrastructure.Common.Entities;
 using Ralvario.Infrastructure.Common.DDD;
@@ -156,7 +157,7 @@ namespace Ralvario.Quokka.DataSync.Service.Application.Impl
                 }
                 else
                 {
-                    PushProcessService.UpdatePushProcess(new List<String>() { order.OrderNo }, Domain.Enums.UpFieldEnum.PAYMENT_FIELD);
+                    PushProcessService.UpdatePushProcess(new List<String>() { order.OrderNo }, Domain.Enums.UpFieldEnum.XeroCreditNoteFlag);
                 }
             }
             // Orders with no customer name have nothing to create as a contact, so their customer
@@ -167,7 +168,7 @@ namespace Ralvario.Quokka.DataSync.Service.Application.Impl
                 // The in-memory flag must be set as well as the stored one, because the filter
                 // below reads these objects.
                 limits.ForEach(nc => nc.XeroCustomerFlag = true);
-                PushProcessRepository.UpdatePushProcess(limits.Select(nc => nc.OrderNo).ToList(), Domain.Enums.UpFieldEnum.XERO_CUSTOMER_FIELD, 1);
+                PushProcessRepository.UpdatePushProcess(limits.Select(nc => nc.OrderNo).ToList(), Domain.Enums.UpFieldEnum.XeroCustomerFlag, 1);
             }
             var exportCustomers = EntityUtils.MapperList<PushProcess, OrderHead>(orders.Where(order => !order.XeroCustomerFlag)).ToList();
             if (!CustomerPushed)
@@ -240,7 +241,7 @@ namespace Ralvario.Quokka.DataSync.Service.Application.Impl
             using (var unitOfWork = new UnitOfWork())
             {
                 var payTypeExports = new List<XeroAccountReq>();
-                var sysParameter = SysParameterService.ListByParamType(SysParamTypeEnum.XERO_CONFIG);
+                var sysParameter = SysParameterService.ListByParamType(SysParamTypeEnum.Xero);
                 foreach (var payment in payments)
                 {
                     var payExport = new XeroAccountReq();
@@ -332,7 +333,7 @@ namespace Ralvario.Quokka.DataSync.Service.Application.Impl
                     if (export.isSuccess())
                     {
                         var arrays = exportCustomers.Select(vc => vc.OrderNo).ToList();
-                        PushProcessService.UpdatePushProcess(arrays, Domain.Enums.UpFieldEnum.XERO_CUSTOMER_FIELD);
+                        PushProcessService.UpdatePushProcess(arrays, Domain.Enums.UpFieldEnum.XeroCustomerFlag);
                         // CustomerPushed becomes true only when the placeholder entry was in a
                         // batch that was accepted.
                         var isP = arrays.Find((String on) => { return "CUSTOMER".Equals(on); });
@@ -365,7 +366,7 @@ namespace Ralvario.Quokka.DataSync.Service.Application.Impl
                 allMenuItems.AddRange(pushItem);
             }
             var accountExports = new List<XeroAccountReq>();
-            var sysParameter = SysParameterService.ListByParamType(SysParamTypeEnum.XERO_CONFIG);
+            var sysParameter = SysParameterService.ListByParamType(SysParamTypeEnum.Xero);
             foreach (var itemAccount in allMenuItems)
             {
                 var accountExport = new XeroAccountReq();
@@ -391,7 +392,7 @@ namespace Ralvario.Quokka.DataSync.Service.Application.Impl
             if (!accountExports.Any())
             {
                 var arrayx = accountProtos.Select(x => x.OrderNo).ToList(); ;
-                PushProcessService.UpdatePushProcess(arrayx, Domain.Enums.UpFieldEnum.XERO_ACCOUNT_FIELD);
+                PushProcessService.UpdatePushProcess(arrayx, Domain.Enums.UpFieldEnum.XeroAccountFlag);
                 return true;
             }
             XeroAccountMainReq export = new XeroAccountMainReq();
@@ -414,7 +415,7 @@ namespace Ralvario.Quokka.DataSync.Service.Application.Impl
                     }
 
                     var arrayv = accountProtos.Select(x => x.OrderNo).ToList(); ;
-                    PushProcessService.UpdatePushProcess(arrayv, Domain.Enums.UpFieldEnum.XERO_ACCOUNT_FIELD);
+                    PushProcessService.UpdatePushProcess(arrayv, Domain.Enums.UpFieldEnum.XeroAccountFlag);
                     unitOfWork.Complete();
                 }
             }
@@ -438,7 +439,7 @@ namespace Ralvario.Quokka.DataSync.Service.Application.Impl
                 allMenuCategories.AddRange(pushItem);
             }
             var accountExports = new List<XeroAccountReq>();
-            var sysParameter = SysParameterService.ListByParamType(SysParamTypeEnum.XERO_CONFIG);
+            var sysParameter = SysParameterService.ListByParamType(SysParamTypeEnum.Xero);
             foreach (var itemAccount in allMenuCategories)
             {
                 var accountExport = new XeroAccountReq();
@@ -461,7 +462,7 @@ namespace Ralvario.Quokka.DataSync.Service.Application.Impl
                 var arrayx = accountProtos.Select(x => x.OrderNo).ToList(); ;
                 // The category path marks the same account field as the item path, and it only
                 // does so here, when there is nothing to push.
-                PushProcessService.UpdatePushProcess(arrayx, Domain.Enums.UpFieldEnum.XERO_ACCOUNT_FIELD);
+                PushProcessService.UpdatePushProcess(arrayx, Domain.Enums.UpFieldEnum.XeroAccountFlag);
                 return true;
             }
             XeroAccountMainReq export = new XeroAccountMainReq();
@@ -621,7 +622,7 @@ namespace Ralvario.Quokka.DataSync.Service.Application.Impl
                     // remainder is 8.
                     var notTaximals = order.GST - GSTCalculator.calcGST(order.ServiceCharge + order.OtherCharge + order.PackageCharge + order.DeliveryFee - order.DollarDiscount - order.VoucherAmount - order.RedeemPoints, order.CurrentGSTRate, order.PriceIncludesGST);
                     MenuItem lastTaxMenuItem = new MenuItem();
-                    if (DiscountKindEnum.FULL_ORDER_DISCOUNT == order.DiscountKind)
+                    if (DiscountKindEnum.DollarDiscount == order.DiscountKind)
                     {
                         notTaximals -= order.DollarDiscount * order.CurrentGSTRate / 100;
                         lastTaxMenuItem = items.LastOrDefault();
@@ -641,7 +642,7 @@ namespace Ralvario.Quokka.DataSync.Service.Application.Impl
                     var itemTotalDiscount = 0M;
                     var isNotfit = false;
                     var discountItems = new Dictionary<string, decimal>();
-                    var sysParameter = SysParameterService.ListByParamType(SysParamTypeEnum.XERO_CONFIG);
+                    var sysParameter = SysParameterService.ListByParamType(SysParamTypeEnum.Xero);
                     foreach (var item in order.OrderItems)
                     {
                         var itemMake = MenuItemRepository.GetById(item.ItemCode);
@@ -678,7 +679,7 @@ namespace Ralvario.Quokka.DataSync.Service.Application.Impl
                             invoiceItemDTO.CategoryAccountCode = string.IsNullOrEmpty(catid.XeroAccountCode) ? "200" : $"ZM-{catid.XeroAccountCode}";
                         }
                         var taxAmount = 0M;
-                        if (DiscountKindEnum.ALL == order.DiscountKind || DiscountKindEnum.MENUITEM_1 == order.DiscountKind || DiscountKindEnum.MENUITEM_2 == order.DiscountKind || DiscountKindEnum.MENUITEM_3 == order.DiscountKind )
+                        if (DiscountKindEnum.AllDiscount == order.DiscountKind || DiscountKindEnum.ItemDiscount == order.DiscountKind || DiscountKindEnum.MemberDiscount == order.DiscountKind)
                         {
                             decimal thisTotal = item.Price * item.Qty;
                             if (itemMake.AllowDiscount)
@@ -757,7 +758,7 @@ namespace Ralvario.Quokka.DataSync.Service.Application.Impl
                                 taxAmount = GSTCalculator.calcGST(invoiceItemDTO.UnitAmount * invoiceItemDTO.Quantity - invoiceItemDTO.DiscountAmount, itemMake.TaxRate, order.PriceIncludesGST);
                             }
                         }
-                        else if (DiscountKindEnum.FULL_ORDER_DISCOUNT == order.DiscountKind)
+                        else if (DiscountKindEnum.DollarDiscount == order.DiscountKind)
                         {
                             // The order-wide discount share is rounded to four places. For
                             // example, a discount of 15 on a total of 200 gives 0.075, so a 40
@@ -856,7 +857,7 @@ namespace Ralvario.Quokka.DataSync.Service.Application.Impl
                                         && "CASH".Equals(recv.PayBy)).Sum(acct => acct.PaidAmount);
                                     if (cash > decimal.Zero)
                                     {
-                                        exportRecvs.Add(new RecvAcct() { PaymentFlag = RecvAcctPaymentFlagEnum.Sale, PaidAmount = cash, PayBy = "CASH" });
+                                        exportRecvs.Add(new RecvAcct() { PaymentFlag = RecvAcctPaymentFlagEnum.News, PaidAmount = cash, PayBy = "CASH" });
                                     }
                                     var rounding = recvAccts.Where(recv => "ROUNDING".Equals(recv.PayBy))
                                         .Sum(acct => acct.PaidAmount);
@@ -1201,7 +1202,7 @@ namespace Ralvario.Quokka.DataSync.Service.Application.Impl
                     if (isAll)
                     {
                         var fux = new List<string>() { order.OrderNo };
-                        PushProcessService.UpdatePushProcess(fux, Domain.Enums.UpFieldEnum.PAYMENT_FIELD);
+                        PushProcessService.UpdatePushProcess(fux, Domain.Enums.UpFieldEnum.XeroCreditNoteFlag);
                     }
                 }
             }
@@ -1269,7 +1270,7 @@ namespace Ralvario.Quokka.DataSync.Service.Application.Impl
                     if (creditResp.isSuccess())
                     {
                         var dirs = canPushOrders.Select(vc => vc.OrderNo).ToList();
-                        PushProcessService.UpdatePushProcess(dirs, Domain.Enums.UpFieldEnum.PAYMENT_FIELD);
+                        PushProcessService.UpdatePushProcess(dirs, Domain.Enums.UpFieldEnum.XeroCreditNoteFlag);
                         unitOfWork.Complete();
                     }
                 }

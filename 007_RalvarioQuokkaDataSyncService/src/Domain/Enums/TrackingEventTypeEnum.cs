@@ -33,5 +33,17 @@ namespace Ralvario.Quokka.DataSync.Service.Domain.Enums
         /// Pos服务的可用性,包括RT和状态
         /// </summary>
         LOCALSERVER_AVAILABLE = 7,
+        /// <summary>
+        /// 健康连接
+        /// </summary>
+        HEALTHCONNECTION = 8,
+        /// <summary>
+        /// BigQuery的可用性
+        /// </summary>
+        BIGQUERY = 9,
+        /// <summary>
+        /// SQL二维码查询
+        /// </summary>
+        SQLQRCODE = 10,
     }
 }

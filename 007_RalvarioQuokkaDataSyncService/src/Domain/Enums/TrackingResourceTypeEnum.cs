@@ -17,5 +17,7 @@ namespace Ralvario.Quokka.DataSync.Service.Domain.Enums
         CPU,
         MEMORY,
         LOCALSERVER,
+        BIGQUERY,
+        SQLSERVER,
     }
 }

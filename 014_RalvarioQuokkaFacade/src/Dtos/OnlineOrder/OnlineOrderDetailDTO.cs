@@ -271,15 +271,15 @@ namespace Ralvario.Quokka.Facade.Dtos.OnlineOrder
         {
             get
             {
-                var result = OrderTypeEnum.Unknow;
+                var result = OrderTypeEnum.None;
                 // The table check comes first, so DeliveryMethod 0 without a table falls through
                 // to Unknow.
                 if (!String.IsNullOrEmpty(TableNo) && DeliveryMethod == 0)
-                    result = OrderTypeEnum.Dine;
+                    result = OrderTypeEnum.TableServiceDineIn;
                 else if (DeliveryMethod == 1)
-                    result = OrderTypeEnum.Takeout;
+                    result = OrderTypeEnum.PhoneOrderTakeaway;
                 else if (DeliveryMethod == 2)
-                    result = OrderTypeEnum.Delivery;
+                    result = OrderTypeEnum.PhoneOrderDelivery;
 
                 return result;
             }

@@ -13,9 +13,7 @@ using Ralvario.Quokka.Payment.Service.Application;
 using Ralvario.Infrastructure.Common.DDD;
 using Ninject;
 using Ralvario.Quokka.Common;
-using Ralvario.Infrastructure.Common.Extensions;
 using System.Security.Cryptography;
-using Ralvario.Quokka.Payment.Service.Application.Dtos;
 
 namespace Ralvario.Quokka.Facade.Payment.EftSignalr
 {

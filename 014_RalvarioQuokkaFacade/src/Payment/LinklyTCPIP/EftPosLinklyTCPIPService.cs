@@ -14,7 +14,6 @@ using Ralvario.Quokka.Common.PCEFTPOS;
 using Newtonsoft.Json;
 using Ralvario.Quokka.Common.PCEFTPOS.Model;
 using Ralvario.Quokka.Common.Enums;
-using Ralvario.Quokka.Common.PCEFTPOS.Messaging;
 using Ralvario.Quokka.Common;
 using Ninject;
 using Ralvario.Quokka.Payment.Service.Domain;
@@ -98,7 +97,7 @@ namespace Ralvario.Quokka.Facade.Payment.LinklyTCPIP
                         // for signing at the counter unless the machine is MPOS.
                         if ((response as EFTDisplayResponse).DisplayText[0].Contains("SIGNATURE"))
                         {
-                            if (posClient.MachineType != Common.Enums.MachineTypeEnum.MPOS)
+                            if (posClient.MachineType != Common.Enums.MachineTypeEnum.POS)
                             {
                                 ConsoleWriteLine(connectionId, (response as EFTDisplayResponse).DisplayText[0], EftMSGConst.MSG_SIGN_AT_COUNTER);
                             }
@@ -474,7 +473,7 @@ namespace Ralvario.Quokka.Facade.Payment.LinklyTCPIP
             var sb = new StringBuilder();
             if (resp.Success)
             {
-                tran.PayStatus = PayActivityStatusEnum.SUCCESS;
+                tran.PayStatus = PayActivityStatusEnum.Success;
                 resultObserver.PurchaseCompleted(tran);
                 var result = ResponseMessage.BoolMessage(true, "Payment Successfull");
                 resultObserver.SendMessageToClient(connectionId, EftMSGConst.MSG_PURCHASE_FINISHED, JsonHelper.SerializeObject(result));
@@ -492,7 +491,7 @@ namespace Ralvario.Quokka.Facade.Payment.LinklyTCPIP
                 {
                     sb.AppendLine("# TRANSACTION DECLINED  :(");
                     sb.AppendLine($"# Error Detail: {resp.ResponseText})");
-                    tran.PayStatus = PayActivityStatusEnum.FAILED;
+                    tran.PayStatus = PayActivityStatusEnum.Fail;
                     resultObserver.PurchaseCompleted(tran);
                     ConsoleWriteLine(connectionId, sb.ToString(), EftMSGConst.MSG_COMMON_INFO);
                 }
@@ -544,7 +543,7 @@ namespace Ralvario.Quokka.Facade.Payment.LinklyTCPIP
             // response code.
             if (resp.Success)
             {
-                tran.PayStatus = PayActivityStatusEnum.SUCCESS;
+                tran.PayStatus = PayActivityStatusEnum.Success;
                 resultObserver.RefundCompleted(tran);
                 var result = ResponseMessage.BoolMessage(true, "Payment Successfull");
                 resultObserver.SendMessageToClient(connectionId, EftMSGConst.MSG_REFUND_SUCCESS, JsonHelper.SerializeObject(result));
@@ -553,7 +552,7 @@ namespace Ralvario.Quokka.Facade.Payment.LinklyTCPIP
             {
                 sb.AppendLine("# REFUND DECLINED  :(");
                 sb.AppendLine($"# Error Detail: {resp.ResponseText})");
-                tran.PayStatus = PayActivityStatusEnum.FAILED;
+                tran.PayStatus = PayActivityStatusEnum.Fail;
                 resultObserver.RefundCompleted(tran);
                 ConsoleWriteLine(connectionId, sb.ToString(), EftMSGConst.MSG_COMMON_INFO);
             }

@@ -2,7 +2,6 @@ using System;
 using System.Text.Json;
 using System.Text.Json.Serialization;
 using Ralvario.Quokka.Common.Enums;
-using Ralvario.Quokka.Payment.Service.ViewModel.DB;
 
 namespace Ralvario.Quokka.Facade.Payment.Mx51
 {

@@ -1,6 +1,5 @@
 using System.Collections.Generic;
 using System.Text.Json;
-using Ralvario.Infrastructure.Common.DataModel;
 using Ralvario.Quokka.Common.Enums;
 using Ralvario.Quokka.Payment.Service;
 

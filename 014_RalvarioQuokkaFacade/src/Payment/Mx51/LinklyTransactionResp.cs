@@ -1,7 +1,6 @@
 using System;
 using System.Collections.Generic;
 using System.Net;
-using Ralvario.Infrastructure.Common.DataModel;
 using Ralvario.Quokka.Common.Enums;
 using Ralvario.Quokka.Payment.Service;
 

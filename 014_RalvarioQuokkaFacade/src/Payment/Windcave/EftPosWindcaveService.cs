@@ -7,26 +7,17 @@ using Ralvario.Quokka.Common.Utils;
 using Ralvario.Infrastructure.Common.DDD;
 using Ralvario.Infrastructure.Common.Entities;
 using Ralvario.Infrastructure.Common.Helper;
-using Ralvario.Infrastructure.Common.Json;
 using Ralvario.Infrastructure.Common.Utilities;
 using System;
 using System.Threading;
 using System.Threading.Tasks;
-using Ralvario.Quokka.Facade.Common;
 using Ralvario.Quokka.Facade.Request;
 using Ralvario.Quokka.Facade.Response;
-using Ralvario.Quokka.Payment.Service.Domain.Events;
 using Ralvario.Infrastructure.Common;
-using Ralvario.Quokka.Facade.Dto.Request;
-using Ralvario.Quokka.Facade.Dto.Response.OrderActivity;
 using Ralvario.Quokka.Facade.Payment.Mx51;
-using Ralvario.Quokka.Payment.Service.Domain.EPayment;
 using Ralvario.Quokka.Order.Service.Domain;
 using Ralvario.Quokka.Order.Service.Domain.Enums;
-using Ralvario.Quokka.Order.Service.Domain.OrderRelated;
-using Ralvario.Quokka.Product.Service.Domain.ProductInventory;
 using EftTransactionActiveReq = Ralvario.Quokka.Facade.Request.EftTransactionActiveReq;
-using ReceiptActivity = Ralvario.Quokka.Order.Service.Domain.OrderRelated.ReceiptActivity;
 
 namespace Ralvario.Quokka.Facade.Payment.Windcave
 {
@@ -320,7 +311,7 @@ namespace Ralvario.Quokka.Facade.Payment.Windcave
                     if (response.TransactionIsApproved())
                     {
                         eftResult.CustomerReceipt = response.GetFomartRcpt();
-                        eftResult.PayStatus = PayActivityStatusEnum.Paid_Success;
+                        eftResult.PayStatus = PayActivityStatusEnum.Success;
                         // The merchant receipt is the customer receipt with its copy heading
                         // replaced; it is empty when there is no receipt.
                         eftResult.MerchantReceipt = eftResult.CustomerReceipt != null ? eftResult.CustomerReceipt.Replace("CUSTOMER COPY", "MERCHANT COPY") : "";
@@ -331,7 +322,7 @@ namespace Ralvario.Quokka.Facade.Payment.Windcave
                     else
                     {
                         eftResult.CustomerReceipt = response.GetFomartRcpt();
-                        eftResult.PayStatus = PayActivityStatusEnum.Paid_Fail;
+                        eftResult.PayStatus = PayActivityStatusEnum.Fail;
                         eftResult.MerchantReceipt = eftResult.CustomerReceipt != null ? eftResult.CustomerReceipt.Replace("CUSTOMER COPY", "MERCHANT COPY") : "";
                         eftResult.Result = "FAIL";
                         eftResult.ResultText = response.Result?.RC;//decline

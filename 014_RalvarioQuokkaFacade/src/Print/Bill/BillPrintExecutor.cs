@@ -73,7 +73,7 @@ namespace Ralvario.Quokka.Facade.Print.Bill
             var defaultPrinter = printContext.GetDefaultPrinter(printContext.PrintJob.MachineID);
             if (defaultPrinter == null)
             {
-                return PrintBuildResult.NoPrintResult(QuokkaMessage.GetMessage(QuokkaMessageType.PrinterNoneDefault));
+                return PrintBuildResult.NoPrintResult(QuokkaMessage.GetMessage(QuokkaMessageType.PrinterNoConfig));
             }
 
             var sourceData = new BillPrintSourceData();
@@ -209,7 +209,7 @@ namespace Ralvario.Quokka.Facade.Print.Bill
             if (sourceData.OrderHead.SourceKind == SourceKindEnum.Online && !sourceData.OrderHead.Credit)
             {
                 var machine = printContext.getMachine(printContext.PrintJob.MachineID);
-                if (machine != null && machine.MachineType == MachineTypeEnum.KITCHEN)
+                if (machine != null && machine.MachineType == MachineTypeEnum.KDS)
                 {
                     escCommand.SetBlackFontC();
                     str = "Unpaid";
@@ -305,7 +305,7 @@ namespace Ralvario.Quokka.Facade.Print.Bill
             escCommand.OutPutToPrinter(strLine);
             var Order = sourceData.OrderHead;
             strTemp = Order.OrderDate.ToString("dd/MM/yyyy HH:mm:ss");
-            if (Order.BillKind == BillKindEnum.TABLE)
+            if (Order.BillKind == BillKindEnum.TableService)
             {
                 // Team tables take precedence over the single table number. Non-table bills carry
                 // no table number.
@@ -359,14 +359,14 @@ namespace Ralvario.Quokka.Facade.Print.Bill
             }
             escCommand.SetBlackFontB();
             str = "";
-            if (Order.BillKind == BillKindEnum.TABLE)
+            if (Order.BillKind == BillKindEnum.TableService)
             {
                 if (printContext.ProfilePrintOption.PrintTableNo && !string.IsNullOrEmpty(TalbeNo))
                 {
                     str = "Table:";
                 }
             }
-            else if (Order.BillKind == BillKindEnum.QUICKSALE)
+            else if (Order.BillKind == BillKindEnum.QuickSale)
             {
                 if (printContext.ProfileGeneral.EnableEatInTakeAwayFunction)
                 {
@@ -386,7 +386,7 @@ namespace Ralvario.Quokka.Facade.Print.Bill
             }
             else if (Order.Delivery)
                 str += "Delivery";
-            else if (Order.OrderType == OrderTypeEnum.PICKUP)
+            else if (Order.OrderType == OrderTypeEnum.PhoneOrderPickUp)
                 str += "Pickup";
             else
                 str += "TakeAway";
@@ -424,7 +424,7 @@ namespace Ralvario.Quokka.Facade.Print.Bill
             nSpecialCharge = Order.SpecialCharge;
             nPriceIncludesGST = Order.PriceIncludesGST;
 
-            nVIPNo = Order.VIPNo;
+            nVIPNo = Order.VIPNo.ToString();
             sMemberID = Order.MemberID;
             var nBillKind = Order.BillKind;
             nGSTRate = Order.CurrentGSTRate;
@@ -443,15 +443,15 @@ namespace Ralvario.Quokka.Facade.Print.Bill
                 if (Order.DueTime.Value.ToString("dd/MM/yyyy") != "01/01/1900")
                 {
                     strBilPayName = "Due Time: ";
-                    if (Order.OrderType == OrderTypeEnum.DELIVERY)
+                    if (Order.OrderType == OrderTypeEnum.PhoneOrderDelivery)
                         strBilPayName = "Delivery Time: ";
-                    else if (Order.OrderType == OrderTypeEnum.PICKUP)
+                    else if (Order.OrderType == OrderTypeEnum.PhoneOrderPickUp)
                         strBilPayName = "Pick Up Time: ";
-                    else if (Order.OrderType == OrderTypeEnum.TAKEAWAY)
+                    else if (Order.OrderType == OrderTypeEnum.PhoneOrderTakeaway)
                         strBilPayName = "Take Away Time: ";
-                    else if (Order.OrderType == OrderTypeEnum.DINEIN)
+                    else if (Order.OrderType == OrderTypeEnum.TableServiceDineIn)
                         strBilPayName = "Dine-In Time: ";
-                    else if (Order.OrderType == OrderTypeEnum.QUICKSALE)
+                    else if (Order.OrderType == OrderTypeEnum.QuickSaleTakeaway)
                         strBilPayName = "Quick Sale Time: ";
                     escCommand.SetBlackFontB();
                     escCommand.OutPutToPrinter(strBilPayName);
@@ -622,8 +622,8 @@ namespace Ralvario.Quokka.Facade.Print.Bill
                             nPrice = 0;
 
                         nAmt = nAmt + nPrice * nQty;
-                        if (nDiscountKind == (int)DiscountKindEnum.ITEMLIST ||
-                            nDiscountKind == (int)DiscountKindEnum.ITEM)
+                        if (nDiscountKind == (int)DiscountKindEnum.AllDiscount ||
+                            nDiscountKind == (int)DiscountKindEnum.ItemDiscount)
                         {
                             if (orderItem.Discount >= 0.01M)
                             {
@@ -691,8 +691,8 @@ namespace Ralvario.Quokka.Facade.Print.Bill
                         // −4.00.
                         if (printContext.ProfilePrintOption.PrintDiscountRateOnBill)
                         {
-                            if (nDiscountKind == (int)DiscountKindEnum.ITEMLIST ||
-                                nDiscountKind == (int)DiscountKindEnum.ITEM)
+                            if (nDiscountKind == (int)DiscountKindEnum.AllDiscount ||
+                                nDiscountKind == (int)DiscountKindEnum.ItemDiscount)
                             {
                                 if (orderItem.Discount >= 0.01M)
                                 {
@@ -711,7 +711,7 @@ namespace Ralvario.Quokka.Facade.Print.Bill
             }
             #endregion
 
-            if (nDiscountKind == (int)DiscountKindEnum.ORDER || nDiscountKind == (int)DiscountKindEnum.VOUCHER || nDiscountKind == (int)DiscountKindEnum.REDEEM)
+            if (nDiscountKind == (int)DiscountKindEnum.DollarDiscount || nDiscountKind == (int)DiscountKindEnum.VoucherDiscount || nDiscountKind == (int)DiscountKindEnum.MemberDiscount)
             {
                 nDiscountAmt = nDiscountValue + nVoucherDiscount;
                 if (nPriceIncludesGST)
@@ -760,9 +760,9 @@ namespace Ralvario.Quokka.Facade.Print.Bill
 
                 if (Math.Abs(nDiscountAmt) >= 0.01M)
                 {
-                    if (nDiscountKind == (int)DiscountKindEnum.ITEMLIST)
+                    if (nDiscountKind == (int)DiscountKindEnum.AllDiscount)
                         strDescription = $"Discount({nDiscountRate * 100:0.##}%):";
-                    else if (nDiscountKind == (int)DiscountKindEnum.VOUCHER)
+                    else if (nDiscountKind == (int)DiscountKindEnum.VoucherDiscount)
                         strDescription = "Voucher Discount:";
                     else
                         strDescription = "Discount:";
@@ -976,7 +976,7 @@ namespace Ralvario.Quokka.Facade.Print.Bill
                         decimal Balance = recvAcc.GiftCardBalance - recvAcc.PaidAmount;
                         DateTime? ExpireDate = recvAcc.GiftCardExpireDate;
                     }
-                    else if (paymentMethod != null && paymentMethod.LinkToDevice == LinkToDeviceEnum.WECHAT)
+                    else if (paymentMethod != null && paymentMethod.LinkToDevice == LinkToDeviceEnum.WeChat)
                     {
                         strReceipt = string.IsNullOrEmpty(recvAcc.PaymentActivityBuzId) ? recvAcc.Notes : recvAcc.PaymentActivityBuzId;
                     }
@@ -1419,12 +1419,12 @@ namespace Ralvario.Quokka.Facade.Print.Bill
             }
 
             str = "";
-            if (Order.BillKind == BillKindEnum.TABLE)
+            if (Order.BillKind == BillKindEnum.TableService)
             {
                 if (printContext.ProfilePrintOption.PrintTableNo && !string.IsNullOrEmpty(TalbeNo)) //打印台号
                     str = "Table: " + TalbeNo .Replace(" ", "");
             }
-            else if (Order .BillKind == BillKindEnum.QUICKSALE)
+            else if (Order .BillKind == BillKindEnum.QuickSale)
             {
                 // The pager number is shown unless the table number is empty or holds one of the
                 // listed placeholder values.
@@ -1461,7 +1461,7 @@ namespace Ralvario.Quokka.Facade.Print.Bill
             }
             else if (Order.Delivery)
                 str += "Delivery";
-            else if (Order.OrderType == OrderTypeEnum.PICKUP)
+            else if (Order.OrderType == OrderTypeEnum.PhoneOrderPickUp)
                 str += "Pickup";
             else
                 str += "TakeAway";
@@ -1584,7 +1584,7 @@ namespace Ralvario.Quokka.Facade.Print.Bill
                             nGSTRate = orderItem.TaxRate;
                             nPrice = orderItem.Price;
                             nAmt = nAmt + nPrice * nQty;
-                            if (nDiscountKind == (int)DiscountKindEnum.ITEMLIST || nDiscountKind == (int)DiscountKindEnum.ITEM)
+                            if (nDiscountKind == (int)DiscountKindEnum.AllDiscount || nDiscountKind == (int)DiscountKindEnum.ItemDiscount)
                             {
                                 if (orderItem.Discount >= 0.01M)
                                 {

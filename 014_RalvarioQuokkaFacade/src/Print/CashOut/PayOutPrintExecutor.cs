@@ -38,13 +38,13 @@ public class PayOutPrintExecutor: IPrintExecutor
         var payOut = PayOutService.GetById(printContext.PrintJob.BusinessNo);
         if (payOut == null)
         {
-            throw new MessageException(QuokkaMessageType.税控设备打印失败, "");
+            throw new MessageException(QuokkaMessageType.NotFound, "");
         }
         // The printer is chosen by the payout's machine, not by the job's machine.
         var printerDeviceItem = printContext.GetDefaultPrinter(payOut.MachineID);
         if (printerDeviceItem == null)
         {
-            return PrintBuildResult.NoPrintResult(QuokkaMessage.GetMessage(QuokkaMessageType.未设定打印机));
+            return PrintBuildResult.NoPrintResult(QuokkaMessage.GetMessage(QuokkaMessageType.PrinterNoConfig));
         }
         // Paper-feed and Chinese-support settings come from the context's printer device, while
         // thermal mode comes from the chosen printer item.

@@ -54,7 +54,7 @@ namespace Ralvario.Quokka.Facade.Print.CheckList
             var defaultPrinter = printContext.GetDefaultCheckListPrinter();
             if (defaultPrinter == null)
             {
-                return PrintBuildResult.NoPrintResult(QuokkaMessage.GetMessage(QuokkaMessageType.NotConfigPrinter));
+                return PrintBuildResult.NoPrintResult(QuokkaMessage.GetMessage(QuokkaMessageType.PrinterNoConfig));
             }
             EscCommand escCommand = new EscCommand(printContext.PrinterDevice.SupportChinese, defaultPrinter.Thermal, printContext.PrinterDevice.FeedLinesBeforePringJob, printContext.PrinterDevice.FeedLinesBeforeCut);
             // Returns false when the order is missing or no items survive filtering, and Print
@@ -71,7 +71,7 @@ namespace Ralvario.Quokka.Facade.Print.CheckList
             }
             else
             {
-                return PrintBuildResult.NoPrintResult(QuokkaMessage.GetMessage(QuokkaMessageType.NotFoundOrderToPrint));
+                return PrintBuildResult.NoPrintResult(QuokkaMessage.GetMessage(QuokkaMessageType.OrderNotExist));
             }
         }
 
@@ -107,7 +107,7 @@ namespace Ralvario.Quokka.Facade.Print.CheckList
             // PrintOutPro then skips that line.
             switch (orderHead.BillKind)
             {
-                case BillKindEnum.FastFoodKind:
+                case BillKindEnum.TableService:
                     {
                         // A merged team of tables takes priority over the single table number.
                         // Spaces are removed so a list like "1, 2" prints as "1,2".
@@ -115,17 +115,17 @@ namespace Ralvario.Quokka.Facade.Print.CheckList
                         checkListHeadData.TableNo = "Table:  " + tableNo.Replace(" ", "");
                     }
                     break;
-                case BillKindEnum.QuickSaleKind:
+                case BillKindEnum.QuickSale:
                     checkListHeadData.TableNo = "Quick Sale";
                     break;
-                case BillKindEnum.TakeAwayKind:
+                case BillKindEnum.PhoneOrder:
                     // Delivery is checked before the order type, so a delivery flagged PickUp
                     // still prints as "Delivery".
                     if (orderHead.Delivery)
                     {
                         checkListHeadData.TableNo = "Delivery";
                     }
-                    else if (orderHead.OrderType == OrderTypeEnum.PickUp)
+                    else if (orderHead.OrderType == OrderTypeEnum.PhoneOrderPickUp)
                     {
                         checkListHeadData.TableNo = "Pick Up";
                     }
@@ -259,16 +259,16 @@ namespace Ralvario.Quokka.Facade.Print.CheckList
                     {
                         switch (orderItem.PriceSelect)
                         {
-                            case (int)PriceSelectEnum.NoSelect:
+                            case (int)OrderItemPriceSelectEnum.Price1:
                                 subDescription = menuItem.SubDescription;
                                 break;
-                            case (int)PriceSelectEnum.Sector1:
+                            case (int)OrderItemPriceSelectEnum.Price2:
                                 subDescription = menuItem.SubDescription1;
                                 break;
-                            case (int)PriceSelectEnum.Sector2:
+                            case (int)OrderItemPriceSelectEnum.Price3:
                                 subDescription = menuItem.SubDescription2;
                                 break;
-                            case (int)PriceSelectEnum.Sector3:
+                            case (int)OrderItemPriceSelectEnum.Price4:
                                 subDescription = menuItem.SubDescription3;
                                 break;
                         }
@@ -364,16 +364,16 @@ namespace Ralvario.Quokka.Facade.Print.CheckList
                     {
                         switch (holdItem.PriceSelect)
                         {
-                            case (int)PriceSelectEnum.NoSelect:
+                            case (int)OrderItemPriceSelectEnum.Price1:
                                 subDescription = menuItem.SubDescription;
                                 break;
-                            case (int)PriceSelectEnum.Sector1:
+                            case (int)OrderItemPriceSelectEnum.Price2:
                                 subDescription = menuItem.SubDescription1;
                                 break;
-                            case (int)PriceSelectEnum.Sector2:
+                            case (int)OrderItemPriceSelectEnum.Price3:
                                 subDescription = menuItem.SubDescription2;
                                 break;
-                            case (int)PriceSelectEnum.Sector3:
+                            case (int)OrderItemPriceSelectEnum.Price4:
                                 subDescription = menuItem.SubDescription3;
                                 break;
                         }

@@ -1,17 +1,12 @@
 using Ninject;
 using System;
-using Ralvario.Infrastructure.Common.Entity;
 using Ralvario.Infrastructure.Common.Utilities;
 using Ralvario.Quokka.Common.Config;
-using Ralvario.Quokka.Common.Entity;
 using Ralvario.Quokka.Data.Service.Domain.Entity;
 using Ralvario.Quokka.Facade.Print.Common;
 using Ralvario.Quokka.Hardware.Commands;
-using Ralvario.Quokka.Hardware.Contract.Printers;
 using Ralvario.Quokka.Order.Service.Application;
-using Ralvario.Quokka.Order.Service.Config;
 using Ralvario.Quokka.Order.Service.Domain.Entity;
-using Ralvario.Quokka.Order.Service.Domain.Enum;
 using Ralvario.Quokka.Query.Service.Application;
 
 namespace Ralvario.Quokka.Facade.Print.CheckList

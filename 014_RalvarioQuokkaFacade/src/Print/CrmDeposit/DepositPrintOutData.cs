@@ -1,13 +1,9 @@
 using System.Collections.Generic;
 using Ralvario.Infrastructure.Common.Utilities;
 using Ralvario.Quokka.Common.Config;
-using Ralvario.Quokka.Data.Service.Config;
-using Ralvario.Quokka.Data.Service.Utilities;
 using Ralvario.Quokka.Facade.Print.Common;
 using Ralvario.Quokka.Hardware.Commands;
-using Ralvario.Quokka.Hardware.Contract.Printers;
 using Ralvario.Quokka.Order.Service.Application;
-using Ralvario.Quokka.Order.Service.Config;
 using Ralvario.Quokka.Order.Service.Domain.Entity;
 
 namespace Ralvario.Quokka.Facade.Print.CrmDeposit

@@ -3,14 +3,10 @@ using System.Linq;
 using Ralvario.Infrastructure.Common.Utilities;
 using Ralvario.Quokka.Common;
 using Ralvario.Quokka.Common.Config;
-using Ralvario.Quokka.Data.Service.Config;
-using Ralvario.Quokka.Data.Service.Utilities;
 using Ralvario.Quokka.Facade.Print.Common;
 using Ralvario.Quokka.Hardware.Commands;
-using Ralvario.Quokka.Hardware.Contract.Printers;
 using Ralvario.Quokka.Order.Service.Application;
 using Ralvario.Quokka.Data.Service.Domain.Entity;
-using Order = Ralvario.Quokka.Order.Service.Domain.Entity.Order;
 
 namespace Ralvario.Quokka.Facade.Print.CrmDeposit
 {
@@ -32,7 +28,7 @@ namespace Ralvario.Quokka.Facade.Print.CrmDeposit
 
             if (printerDevice == null)
             {
-                return PrintBuildResult.NoPrintResult(QuokkaMessage.GetMessage(QuokkaMessageType.PrintOutDeviceNotExist)); // No printer is assigned to a current POS 
+                return PrintBuildResult.NoPrintResult(QuokkaMessage.GetMessage(QuokkaMessageType.PrinterNoConfig)); // No printer is assigned to a current POS 
             }
 
             //Find Deposit by memberId & Ref 
@@ -41,7 +37,7 @@ namespace Ralvario.Quokka.Facade.Print.CrmDeposit
              // receipt build would throw.
              if (deposits == null || deposits.Count() == 0)
             {
-                return PrintBuildResult.NoPrintResult(QuokkaMessage.GetMessage(QuokkaMessageType.RecordNotExist));
+                return PrintBuildResult.NoPrintResult(QuokkaMessage.GetMessage(QuokkaMessageType.NotFound));
             }	                
 
             DepositPrintOutData orderPrintOutData = new DepositPrintOutData()

@@ -8,14 +8,13 @@ using Ralvario.Infrastructure.Common.Utilities;
 using Ralvario.Quokka.Common;
 using Ralvario.Quokka.Common.Config;
 using Ralvario.Quokka.Data.Service.Domain.Entity;
-using Ralvario.Quokka.Data.Service.Domain.Enum;
-using Ralvario.Quokka.Data.Service.ResourceAccess;
 using Ralvario.Quokka.Facade.Dtos;
 using Ralvario.Quokka.Facade.Print.Common;
 using Ralvario.Quokka.Facade.Report;
 using Ralvario.Quokka.Facade.Request;
 using Ralvario.Quokka.Hardware.Commands;
 using Ralvario.Quokka.Hardware.Service;
+using Ralvario.Quokka.Order.Service.Domain.Enums;
 using Ralvario.Quokka.Query.Service.Domain.Entity;
 
 namespace Ralvario.Quokka.Facade.Print.DailyReport
@@ -92,7 +91,7 @@ namespace Ralvario.Quokka.Facade.Print.DailyReport
 
             if (printerDeviceItem == null)
             {
-                return PrintBuildResult.NoPrintResult(QuokkaMessage.GetMessage(QuokkaMessageType.NoMachineOrPrinterForReport));
+                return PrintBuildResult.NoPrintResult(QuokkaMessage.GetMessage(QuokkaMessageType.PrinterNoConfig));
             }
 
             // Thermal mode comes from the chosen printer item. Chinese support and the feed lines
@@ -120,7 +119,7 @@ namespace Ralvario.Quokka.Facade.Print.DailyReport
 
             if (printerDeviceItem == null)
             {
-                return PrintBuildResult.NoPrintResult(QuokkaMessage.GetMessage(QuokkaMessageType.NoMachineOrPrinterForReport));
+                return PrintBuildResult.NoPrintResult(QuokkaMessage.GetMessage(QuokkaMessageType.PrinterNoConfig));
             }
 
             EscCommand escCommand = new EscCommand(printContext.PrinterDevice.SupportChinese,
@@ -143,7 +142,7 @@ namespace Ralvario.Quokka.Facade.Print.DailyReport
 
             if (printerDeviceItem == null)
             {
-                return PrintBuildResult.NoPrintResult(QuokkaMessage.GetMessage(QuokkaMessageType.NoMachineOrPrinterForReport));
+                return PrintBuildResult.NoPrintResult(QuokkaMessage.GetMessage(QuokkaMessageType.PrinterNoConfig));
             }
             EscCommand escCommand = new EscCommand(printContext.PrinterDevice.SupportChinese,
                           printerDeviceItem.Thermal, printContext.PrinterDevice.FeedLinesBeforePringJob,
@@ -720,7 +719,7 @@ namespace Ralvario.Quokka.Facade.Print.DailyReport
             //外送费
             if (Math.Abs(dailyReport.TotalDeliveryFee) >= 0.01m)
             {
-                title = QuokkaMessage.GetMessage(QuokkaMessageType.DeliveryFeeName) + ":";
+                title = QuokkaMessage.GetMessage(QuokkaMessageType.DeliveryChargeName) + ":";
                 content = FormatHelper.FormatCurrency(dailyReport.TotalDeliveryFee);
                 content = FormatHelper.PaddingStringFormat("{0,-" + (printWidth - title.Length - content.Length).ToString() + "}{1}", "", content);
                 itemline = FormatHelper.PaddingStringFormat("{0}{1}", title, content);
@@ -1372,13 +1371,13 @@ namespace Ralvario.Quokka.Facade.Print.DailyReport
                 // printed at the end.
                 string tmpName = "    ";
 
-                if (category.PayState == (int)BillPayStateEnum.Unpaid)
+                if (category.PayState == (int)OrderPaymentStatusEnum.Unpaid)
                 {
                     tmpName = " (-)";
                 }
                 // Checked after Unpaid. A row matching both would get "(*)", but one PayState
                 // value can only equal one of them.
-                if (category.PayState == (int)BillPayStateEnum.Partial)
+                if (category.PayState == (int)OrderPaymentStatusEnum.PartialPayment)
                 {
                     tmpName = " (*)";
                 }

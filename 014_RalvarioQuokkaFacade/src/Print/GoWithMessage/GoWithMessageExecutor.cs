@@ -1,10 +1,12 @@
 using System;
 using System.Linq;
 using Ninject;
+using Ralvario.Quokka.Common;
 using Ralvario.Quokka.Common.Config;
 using Ralvario.Quokka.Data.Service.Domain.Entity;
 using Ralvario.Quokka.Hardware.Commands;
 using Ralvario.Quokka.Order.Service.Application;
+using Ralvario.Quokka.Order.Service.Domain.Entity;
 using Ralvario.Quokka.Order.Service.Domain.Enums;
 using Ralvario.Quokka.Product.Service.Application;
 using Ralvario.Quokka.Product.Service.Domain.Entity;
@@ -37,7 +39,7 @@ namespace Ralvario.Quokka.Facade.Print.GoWithMessage
       OrderHead orderHead = OrderService.GetOrderByOrderNo(printContext.PrintJob.BusinessNo);
       if (orderHead == null)
       {
-        return PrintBuildResult.NoPrintResult(QuokkaMessage.GetMessage(Common.QuokkaMessageType.NoItemsToPrint));
+        return PrintBuildResult.NoPrintResult(QuokkaMessage.GetMessage(QuokkaMessageType.NotFound));
       }
       // An order with a blank OrderNo prints nothing and falls through to the NoItemsToPrint
       // result.
@@ -49,7 +51,7 @@ namespace Ralvario.Quokka.Facade.Print.GoWithMessage
         var printers = menuItems.Select(x=>x.PrinterPort).Concat(menuItems.Select(x=>x.PrinterPort1)).Concat(menuItems.Select(x=>x.PrinterPort2)).Concat(menuItems.Select(x=>x.PrinterPort3)).Distinct().ToList();
         if(printers.Count()==0)
         {
-          return PrintBuildResult.NoPrintResult(QuokkaMessage.GetMessage(Common.QuokkaMessageType.NoItemsToPrint));
+          return PrintBuildResult.NoPrintResult(QuokkaMessage.GetMessage(QuokkaMessageType.NotFound));
         }
         string lineStr="";
         // Separator of 20 '=' characters.
@@ -72,7 +74,7 @@ namespace Ralvario.Quokka.Facade.Print.GoWithMessage
             var tableNo = String.IsNullOrEmpty(orderHead.TeamTables) ? orderHead.TableNo : orderHead.TeamTables;
             // For non-dine-in orders the table line shows a short order number instead. OrderNo
             // must be at least 10 characters, or Substring throws.
-            if (orderHead.OrderType != OrderTypeEnum.Dine && printContext.ProfilePrintOption.OnlyPrintLastTwoDigitalOrderNo)
+            if (orderHead.OrderType != OrderTypeEnum.TableServiceDineIn && printContext.ProfilePrintOption.OnlyPrintLastTwoDigitalOrderNo)
             {
               // Characters 7 to 9 of OrderNo, e.g. "...0342..." gives 342, then 342 % 100 = 42,
               // printed as "#042"; a remainder of 0 prints "#100".
@@ -106,9 +108,9 @@ namespace Ralvario.Quokka.Facade.Print.GoWithMessage
             }.AddItem(printer, command);
           }
         }
-        return PrintBuildResult.NoPrintResult(QuokkaMessage.GetMessage(Common.QuokkaMessageType.NoItemsConfigToPrint));
+        return PrintBuildResult.NoPrintResult(QuokkaMessage.GetMessage(QuokkaMessageType.NotFound));
       }
-      return PrintBuildResult.NoPrintResult(QuokkaMessage.GetMessage(Common.QuokkaMessageType.NoItemsToPrint));
+      return PrintBuildResult.NoPrintResult(QuokkaMessage.GetMessage(QuokkaMessageType.NotFound));
       
     }
 

@@ -4,25 +4,20 @@ using System.Linq;
 using System.Collections.Generic;
 using Ralvario.Infrastructure.Common.DDD;
 using Ralvario.Infrastructure.Common.Entities;
-using Ralvario.Infrastructure.Common.Exceptions;
-using Ralvario.Infrastructure.Common.Log;
 using Ralvario.Infrastructure.Common.Utilities;
 using Ralvario.Infrastructure.Platform;
 using Ralvario.Quokka.Common;
 using Ralvario.Quokka.Common.Config;
 using Ralvario.Quokka.Common.Enums;
 using Ralvario.Quokka.Common.Utils;
-using Ralvario.Quokka.Data.Repository.Repository;
 using Ralvario.Quokka.Data.Service.Application;
 using Ralvario.Quokka.Data.Service.Domain.Entity;
-using Ralvario.Quokka.Data.Service.Domain.Query;
 using Ralvario.Quokka.Employee.Service.Application;
 using Ralvario.Quokka.Facade.Print.Common;
 using Ralvario.Quokka.Admin.Facade;
 using Ralvario.Quokka.Facade.Print.JobList;
 using Ralvario.Quokka.Hardware;
 using Ralvario.Quokka.Hardware.Commands;
-using Ralvario.Quokka.Hardware.Utils;
 using Ralvario.Quokka.Online.Service.Application;
 using Ralvario.Quokka.Order.Service.Application;
 using Ralvario.Quokka.Order.Service.Commands;
@@ -31,8 +26,6 @@ using Ralvario.Quokka.Order.Service.Domain.Enums;
 using Ralvario.Quokka.Payment.Service.Application;
 using Ralvario.Quokka.Payment.Service.Domain;
 using Ralvario.Quokka.Payment.Service.Domain.Enums;
-using Ralvario.Quokka.Payment.Service.Domain.Repository;
-using Ralvario.Quokka.Payment.Service.Infrastructure;
 using Ralvario.Quokka.Product.Service.Application;
 using Ralvario.Quokka.Product.Service.Domain.Entity;
 
@@ -88,14 +81,14 @@ namespace Ralvario.Quokka.Facade.Print.Invoice
             // With no default printer for the job's machine, nothing is loaded and nothing prints.
             if (defaultPrinter == null)
             {
-                return PrintBuildResult.NoPrintResult(QuokkaMessage.GetMessage(QuokkaMessageType.Printer_No_Found));
+                return PrintBuildResult.NoPrintResult(QuokkaMessage.GetMessage(QuokkaMessageType.PrinterNoConfig));
             }
 
             var inv_source_data = new InvoicePrintSourceData();
             inv_source_data.OrderHead = OrderService.GetOrderByOrderNo(printContext.PrintJob.BusinessNo);
             if (inv_source_data.OrderHead == null)
             {
-                return PrintBuildResult.NoPrintResult(QuokkaMessage.GetMessage(QuokkaMessageType.Order_No_Found));
+                return PrintBuildResult.NoPrintResult(QuokkaMessage.GetMessage(QuokkaMessageType.OrderNotExist));
             }
 
             // Categories are looked up from the loaded menu items, so menu items must be loaded
@@ -112,7 +105,7 @@ namespace Ralvario.Quokka.Facade.Print.Invoice
                 var orderInvoiceNo = OrderService.InitOrderInvoiceCode(inv_source_data.OrderHead.OrderNo, printContext.ProfileBranch.Initial);
                 if (string.IsNullOrWhiteSpace(orderInvoiceNo))
                 {
-                    return PrintBuildResult.NoPrintResult(QuokkaMessage.GetMessage(QuokkaMessageType.Order_No_Found));
+                    return PrintBuildResult.NoPrintResult(QuokkaMessage.GetMessage(QuokkaMessageType.OrderNotExist));
                 }
 
                 inv_source_data.OrderHead.InvoiceNo = orderInvoiceNo;
@@ -420,7 +413,7 @@ namespace Ralvario.Quokka.Facade.Print.Invoice
             head = sourceData.OrderHead;
             // Only dine-in orders show a table, and team tables take precedence over the single
             // table number.
-            if (head.BillKind == BillKindEnum.DineIn)
+            if (head.BillKind == BillKindEnum.TableService)
             {
                 table = string.IsNullOrEmpty(head.TeamTables) ? head.TableNo : head.TeamTables;
             }
@@ -512,7 +505,7 @@ namespace Ralvario.Quokka.Facade.Print.Invoice
 
             command.SetBlackFontB();
             area = "";
-            if (head.BillKind == BillKindEnum.DineIn)
+            if (head.BillKind == BillKindEnum.TableService)
             {
                 if (printContext.ProfilePrintOption.PrintTableNo)
                 {
@@ -541,7 +534,7 @@ namespace Ralvario.Quokka.Facade.Print.Invoice
             {
                 area += "Delivery";
             }
-            else if (head.OrderType == OrderTypeEnum.PickUp)
+            else if (head.OrderType == OrderTypeEnum.PhoneOrderPickUp)
             {
                 area += "Pickup";
             }
@@ -615,23 +608,23 @@ namespace Ralvario.Quokka.Facade.Print.Invoice
             {
                 // Order types not listed here keep the "Due Time: " label.
                 str1 = "Due Time: ";
-                if (head.OrderType == OrderTypeEnum.TakeOut)
+                if (head.OrderType == OrderTypeEnum.PhoneOrderDelivery)
                 {
                     str1 = "Delivery Time: ";
                 }
-                else if (head.OrderType == OrderTypeEnum.PickUp)
+                else if (head.OrderType == OrderTypeEnum.PhoneOrderPickUp)
                 {
                     str1 = "Pick Up Time: ";
                 }
-                else if (head.OrderType == OrderTypeEnum.Quick)
+                else if (head.OrderType == OrderTypeEnum.PhoneOrderTakeaway)
                 {
                     str1 = "Take Away Time: ";
                 }
-                else if (head.OrderType == OrderTypeEnum.Normal)
+                else if (head.OrderType == OrderTypeEnum.TableServiceDineIn)
                 {
                     str1 = "Dine-In Time: ";
                 }
-                else if (head.OrderType == OrderTypeEnum.Express)
+                else if (head.OrderType == OrderTypeEnum.QuickSaleTakeaway)
                 {
                     str1 = "Quick Sale Time: ";
                 }
@@ -879,7 +872,7 @@ namespace Ralvario.Quokka.Facade.Print.Invoice
                         // tax: price 20, qty 2, discount 10 gives a net unit price of 18 and a
                         // discount of 4. The tax is 36 × (1 − 1/1.1) ≈ 3.27 when inclusive, or 36
                         // × 0.1 = 3.60 when exclusive.
-                        if (discountKind == DiscountKindEnum.Percent || discountKind == DiscountKindEnum.CrossTotal)
+                        if (discountKind == DiscountKindEnum.AllDiscount || discountKind == DiscountKindEnum.ItemDiscount)
                         {
                             //当导入的订单明细项目没有扣率也没有折扣的时候，不用再除以100（会导致没有扣减的item折扣显示错误）
                             if (orderItem.Discount >= (decimal)0.01)
@@ -959,8 +952,8 @@ namespace Ralvario.Quokka.Facade.Print.Invoice
 
                         if (printContext.ProfilePrintOption.PrintDiscountRateOnBill)
                         {
-                            if (discountKind == DiscountKindEnum.CrossTotal || discountKind == DiscountKindEnum.Percent ||
-                                discountKind == DiscountKindEnum.NoSVCIncludeTax)
+                            if (discountKind == DiscountKindEnum.ItemDiscount || discountKind == DiscountKindEnum.AllDiscount ||
+                                discountKind == DiscountKindEnum.MemberDiscount)
                             {
                                 if (orderItem.Discount >= (decimal)0.01)
                                 {
@@ -993,8 +986,8 @@ namespace Ralvario.Quokka.Facade.Print.Invoice
             #region caculate totals
 
             //$折扣 
-            if (discountKind == DiscountKindEnum.DollarDiscount || discountKind == DiscountKindEnum.VoucherCoupon ||
-                discountKind == DiscountKindEnum.NoSVCIncludeTax)
+            if (discountKind == DiscountKindEnum.DollarDiscount || discountKind == DiscountKindEnum.VoucherDiscount ||
+                discountKind == DiscountKindEnum.MemberDiscount)
             {
                 // For these kinds the order-level dollar and voucher amounts replace any per-item
                 // discount total. Tax is then reduced at the order's CurrentGSTRate, not the item
@@ -1067,12 +1060,12 @@ namespace Ralvario.Quokka.Facade.Print.Invoice
                 //輸出折扣
                 if (Math.Abs(itemDiscountTotal) >= (decimal)0.01)
                 {
-                    if (discountKind == DiscountKindEnum.Percent)
+                    if (discountKind == DiscountKindEnum.AllDiscount)
                     {
                         // Example: a last discounted rate of 0.125 prints "Discount(12.5%):".
                         sub_total_text = "Discount(" + (discountRate * 100).ToString("0.##") + "%):";
                     }
-                    else if (discountKind == DiscountKindEnum.VoucherCoupon)
+                    else if (discountKind == DiscountKindEnum.VoucherDiscount)
                     {
                         sub_total_text = "Voucher Discount:";
                     }
@@ -1343,7 +1336,7 @@ namespace Ralvario.Quokka.Facade.Print.Invoice
 
                         // The payment's PaymentActivityBuzId is used, falling back to its Notes.
                         // The last matching receipt wins.
-                        if (paymentMethod != null && paymentMethod.LinkToDevice == LinkToDeviceEnum.WECHATPAY
+                        if (paymentMethod != null && paymentMethod.LinkToDevice == LinkToDeviceEnum.WeChat
                             && !(recvAcc.Notes != null && recvAcc.PayBy.ToUpper().Equals("GIFTCARD")))
                         {
                             //加入tansactionId
@@ -1744,7 +1737,7 @@ namespace Ralvario.Quokka.Facade.Print.Invoice
 
             //輸出Bill類型
             outStr = "";
-            if (head.BillKind == BillKindEnum.DineIn)
+            if (head.BillKind == BillKindEnum.TableService)
             {
                 if (printContext.ProfilePrintOption.PrintTableNo)
                 {
@@ -1781,7 +1774,7 @@ namespace Ralvario.Quokka.Facade.Print.Invoice
             {
                 outStr += "Delivery";
             }
-            else if (head.OrderType == OrderTypeEnum.PickUp)
+            else if (head.OrderType == OrderTypeEnum.PhoneOrderPickUp)
             {
                 outStr += "Pickup";
             }
@@ -1936,7 +1929,7 @@ namespace Ralvario.Quokka.Facade.Print.Invoice
                         dec_je = decimal.Zero;
                         itemTotalPrice += (dec_price * dj);
 
-                        if (head.DiscountKind == DiscountKindEnum.Percent || head.DiscountKind == DiscountKindEnum.CrossTotal)
+                        if (head.DiscountKind == DiscountKindEnum.AllDiscount || head.DiscountKind == DiscountKindEnum.ItemDiscount)
                         {
                             if (orderItem.Discount >= (decimal)0.01)//当导入的订单明细项目没有扣率也没有折扣的时候，不用再除以100（会导致没有扣减的item折扣显示错误）
                             {

@@ -1,6 +1,7 @@
 using System.Collections.Generic;
 using System.Linq;
 using Ninject;
+using Ralvario.Quokka.Common;
 using Ralvario.Quokka.Common.Config;
 using Ralvario.Quokka.Data.Service.Domain.Entity;
 using Ralvario.Quokka.Facade.Print.Common;
@@ -30,12 +31,12 @@ namespace Ralvario.Quokka.Facade.Print.JobList
       // With no default printer for the job's machine, nothing is printed.
       var printerDevice = printContext.GetDefaultPrinter(printContext.PrintJob.MachineID);
       if (printerDevice == null)
-        return PrintBuildResult.NoPrintResult(QuokkaMessage.GetMessage(Common.QuokkaMessageType.NoPrinterIsconfigured));
+        return PrintBuildResult.NoPrintResult(QuokkaMessage.GetMessage(QuokkaMessageType.PrinterNoConfig));
 
       var outData = BuildGiftCardPaymentData(printContext);
       if (outData == null)
       {
-        return PrintBuildResult.NoPrintResult(QuokkaMessage.GetMessage(Common.QuokkaMessageType.NoItemsToPrint));
+        return PrintBuildResult.NoPrintResult(QuokkaMessage.GetMessage(QuokkaMessageType.NotFound));
       }
 
       // Font and feed settings come from the context's PrinterDevice, while the thermal flag comes
@@ -51,7 +52,7 @@ namespace Ralvario.Quokka.Facade.Print.JobList
         }.AddItem(printerDevice, escCommand);
       }
 
-      return PrintBuildResult.NoPrintResult(QuokkaMessage.GetMessage(Common.QuokkaMessageType.NoItemsToPrint));
+      return PrintBuildResult.NoPrintResult(QuokkaMessage.GetMessage(QuokkaMessageType.NotFound));
     }
 
     public void AfterPrinted(PrintJob printJob)

@@ -6,7 +6,6 @@ using Ralvario.Quokka.Order.Service.Application;
 using Ralvario.Quokka.Order.Service.Domain.Entity;
 using Ralvario.Quokka.Order.Service.Domain.Enums;
 using Ralvario.Quokka.Product.Service.Domain.Entity;
-using Ralvario.Quokka.Setting.Service.Domain.Entity;
 using Ralvario.Infrastructure.Common.Entities;
 
 namespace Ralvario.Quokka.Facade.Print.JobList

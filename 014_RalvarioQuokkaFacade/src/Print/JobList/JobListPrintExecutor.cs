@@ -10,10 +10,8 @@ using Ralvario.Infrastructure.Common.Utilities;
 using Ralvario.Quokka.Common;
 using Ralvario.Quokka.Common.Enums;
 using Ralvario.Quokka.Data.Service.Domain.Enums;
-using Ralvario.Quokka.DataModel.Entity;
 using Ralvario.Quokka.Hardware;
 using Ralvario.Quokka.Hardware.Commands;
-using Ralvario.Quokka.Hardware.Interface;
 using Ralvario.Quokka.Order.Service.Application;
 using Ralvario.Quokka.Order.Service.Domain.Entity;
 using Ralvario.Quokka.Order.Service.Domain;
@@ -86,13 +84,13 @@ namespace Ralvario.Quokka.Facade.Print.JobList
         {
             var businessAttach = string.IsNullOrEmpty(printJob.JobListResultAttach) ? printJob.BusinessAttach : printJob.JobListResultAttach; ;
 
-            if (printJob.JobKind == PrintJobKindEnum.KitchenScreenOrder)
+            if (printJob.JobKind == PrintJobKindEnum.KdsDonePrintJobList)
             {
                 KitchenScreenService.UpdateOrderItemPrinted(printJob.BusinessNo, businessAttach);
                 return;
             }
 
-            if (printJob.JobKind == PrintJobKindEnum.AddNewItemCourse)
+            if (printJob.JobKind == PrintJobKindEnum.CourseJobList)
             {
                 OrderService.UpdateCourseOrderItemPrinted(printJob.BusinessNo, businessAttach);
                 return;
@@ -112,7 +110,7 @@ namespace Ralvario.Quokka.Facade.Print.JobList
             JobListHeadData jobListHeadData = BuildJobListMainData(printContext, ref printOrderRoot);
             if (jobListHeadData == null)
             {
-                return PrintBuildResult.NoPrintResult(QuokkaMessage.GetMessage(QuokkaMessageType.Data_11));
+                return PrintBuildResult.NoPrintResult(QuokkaMessage.GetMessage(QuokkaMessageType.NotFound));
             }
 
             IList<JobListItemData> allJobListItemDatas = null;
@@ -138,13 +136,13 @@ namespace Ralvario.Quokka.Facade.Print.JobList
 
                 #region 准备打印格式、分类
 
-                if (printContext.PrintJob.JobKind == PrintJobKindEnum.KitchenScreenOrder)
+                if (printContext.PrintJob.JobKind == PrintJobKindEnum.KdsDonePrintJobList)
                 {
                     // The fixed printer is looked up once before the loop. If it is missing, the
                     // whole job stops at the first complete printer, and any tickets already built
                     // are dropped.
                     if (machineFixedJobListPrinter == null)
-                        return PrintBuildResult.NoPrintResult(QuokkaMessage.GetMessage(QuokkaMessageType.Print_45));
+                        return PrintBuildResult.NoPrintResult(QuokkaMessage.GetMessage(QuokkaMessageType.PrinterNoConfig));
 
                     JobListFormat = 13; //厨房召回类型的工单（样式和打单一样，只是打印机不同、而且只打印指定机台的商品数据）
                 }
@@ -157,11 +155,11 @@ namespace Ralvario.Quokka.Facade.Print.JobList
                 }
                 else
                 {
-                    if (jobListHeadData.OrderKind == (int)DiningType.TableService)
+                    if (jobListHeadData.OrderKind == (int)BillKindEnum.TableService)
                     {
                         JobListFormat = printContext.ProfilePrintFormat.TableServiceJobListFormat;
                     }
-                    else if (jobListHeadData.OrderKind == (int)DiningType.QuickService)
+                    else if (jobListHeadData.OrderKind == (int)BillKindEnum.QuickSale)
                     {
                         JobListFormat = printContext.ProfilePrintFormat.QuickServiceJobListFormat;
                     }
@@ -308,7 +306,7 @@ namespace Ralvario.Quokka.Facade.Print.JobList
             // Building no ticket for any printer reports the job as having nothing to print.
             if (printBuildResultItems.Count() == 0)
             {
-                return PrintBuildResult.NoPrintResult(QuokkaMessage.GetMessage(QuokkaMessageType.Data_11));
+                return PrintBuildResult.NoPrintResult(QuokkaMessage.GetMessage(QuokkaMessageType.NotFound));
             }
 
             return new PrintBuildResult
@@ -328,7 +326,7 @@ namespace Ralvario.Quokka.Facade.Print.JobList
             var orderHead = OrderService.GetOrderByOrderNo(printContext.PrintJob.BusinessNo);
             AbstractOrderHead orderHeadData = orderHead;
             // Bar bills also load their table set for the header builder.
-            if (orderHead.BillKind == BillKindEnum.Bill_Bar)
+            if (orderHead.BillKind == BillKindEnum.TableService)
             {
                 printOrderRoot.TableSet = TableSetService.GetTableSetByTableNo(orderHead.TableNo);
             }
@@ -378,7 +376,7 @@ namespace Ralvario.Quokka.Facade.Print.JobList
                 if (printContext.ProfilePrintOption.AutoPrintJobList)
                 {
                     //课程打印也记录了PrintFlag，所以需要分开判断
-                    if (printContext.PrintJob.JobKind == PrintJobKindEnum.AddNewItemCourse)
+                    if (printContext.PrintJob.JobKind == PrintJobKindEnum.CourseJobList)
                     {
                         // A reprint keeps lines that were already printed. Only first prints
                         // exclude them.
@@ -491,7 +489,7 @@ namespace Ralvario.Quokka.Facade.Print.JobList
         {
             // Main lines (Condition 0 or ModelItem) with a quantity above 1 are split into single
             // units. Child lines are handled together with their parent.
-            var needSplitItems = jobListItemDatas?.Where(item => (item.Condition == 0 || item.Condition == ModelItemSetConditionEquipment.ModelItem) && item.Qty > 1).ToList();
+            var needSplitItems = jobListItemDatas?.Where(item => (item.Condition == 0 || item.Condition == ItemConditionEnum.SET_ITEM) && item.Qty > 1).ToList();
             if (needSplitItems == null || !needSplitItems.Any())
             {
                 return jobListItemDatas;
@@ -500,7 +498,7 @@ namespace Ralvario.Quokka.Facade.Print.JobList
             var needSplitSerialNos = new HashSet<string>(needSplitItems.Select(x => x.SerialNo));
             // Child lines are kept as they are only when their parent is not being split. Children
             // of split parents are rebuilt per unit below.
-            var otherItems = jobListItemDatas?.Where(item => !needSplitSerialNos.Contains(item.ParentSerialNo) && item.Condition != 0 && item.Condition != ModelItemSetConditionEquipment.ModelItem).ToList();
+            var otherItems = jobListItemDatas?.Where(item => !needSplitSerialNos.Contains(item.ParentSerialNo) && item.Condition != 0 && item.Condition != ItemConditionEnum.SET_ITEM).ToList();
             if (otherItems != null && otherItems.Any())
             {
 
@@ -510,7 +508,7 @@ namespace Ralvario.Quokka.Facade.Print.JobList
                 splitItems.AddRange(otherItems);
             }
 
-            var allQtyItems = jobListItemDatas?.Where(item => (item.Condition == 0 || item.Condition == ModelItemSetConditionEquipment.ModelItem) && item.Qty <= 1).ToList();
+            var allQtyItems = jobListItemDatas?.Where(item => (item.Condition == 0 || item.Condition == ItemConditionEnum.SET_ITEM) && item.Qty <= 1).ToList();
             if (allQtyItems != null && allQtyItems.Any())
             {
 
@@ -543,7 +541,7 @@ namespace Ralvario.Quokka.Facade.Print.JobList
                     splitItemData.SerialNo = item.SerialNo + "-" + i;
                     splitItemData.ParentSerialNo = item.ParentSerialNo + "-" + i;
                     splitItems.Add(splitItemData);
-                    var childrenItems = jobListItemDatas ?.Where(insItem => insItem.ParentSerialNo == item.SerialNo && insItem.Condition != 0 && insItem.Condition != ModelItemSetConditionEquipment.ModelItem);
+                    var childrenItems = jobListItemDatas ?.Where(insItem => insItem.ParentSerialNo == item.SerialNo && insItem.Condition != 0 && insItem.Condition != ItemConditionEnum.SET_ITEM);
                     if (childrenItems != null && childrenItems.Any())
                     {
                         //将子项下面的相同商品合并（以最小粒度的数量合并）
@@ -668,7 +666,7 @@ namespace Ralvario.Quokka.Facade.Print.JobList
             // A line goes to this printer if any of its four PrinterNumber slots matches, so
             // PrinterNumber must have at least four entries. Hold lines are routed to every
             // printer.
-            var printItemDatas = jobListItemDatas.Where(x => (x.Condition == 0 || x.Condition == ModelItemSetConditionEquipment.ModelItem)
+            var printItemDatas = jobListItemDatas.Where(x => (x.Condition == 0 || x.Condition == ItemConditionEnum.SET_ITEM)
                                                 && (x.ItemGroup == "----" || x.PrinterNumber[0] == printer.PrinterNo ||
                                                     x.PrinterNumber[1] == printer.PrinterNo || x.PrinterNumber[2] == printer.PrinterNo || x.PrinterNumber[3] == printer.PrinterNo));
 
@@ -775,7 +773,7 @@ namespace Ralvario.Quokka.Facade.Print.JobList
                     // Unlike the ticket formats, labels leave out hold lines, because this filter
                     // has no "----" clause.
                     var jobListItemDatasWhere = jobListItemDatas.OrderBy(x => x.CourseIndex).ThenBy(x => x.IDNo)
-                        .Where(x => (x.Condition == 0 || x.Condition == ModelItemSetConditionEquipment.ModelItem) &&
+                        .Where(x => (x.Condition == 0 || x.Condition == ItemConditionEnum.SET_ITEM) &&
                                     (x.PrinterNumber[0] == printer.PrinterNo || x.PrinterNumber[1] == printer.PrinterNo ||
                                      x.PrinterNumber[2] == printer.PrinterNo || x.PrinterNumber[3] == printer.PrinterNo));   //前后道菜需求
 
@@ -804,14 +802,14 @@ namespace Ralvario.Quokka.Facade.Print.JobList
                             // ParentSerialNo match, so its ParentSerialNo has to equal its own
                             // SerialNo.
                             childLevelDatas = orignalItemData.Where(x => x.ParentSerialNo == parentLevelNode.SerialNo
-                                                                         && x.Condition != ModelItemSetConditionEquipment.ModelItem).OrderBy(x => x.IDNo);
+                                                                         && x.Condition != ItemConditionEnum.SET_ITEM).OrderBy(x => x.IDNo);
                         }
-                        else if (parentLevelNode.Condition == ModelItemSetConditionEquipment.ModelItem)
+                        else if (parentLevelNode.Condition == ItemConditionEnum.SET_ITEM)
                         {
                             // A ModelItem parent is added explicitly by its SerialNo, next to its
                             // children.
                             childLevelDatas = orignalItemData.Where(x => (x.ParentSerialNo == parentLevelNode.SerialNo
-                                                                         && x.Condition != ModelItemSetConditionEquipment.ModelItem)
+                                                                         && x.Condition != ItemConditionEnum.SET_ITEM)
                                                                          || x.SerialNo == parentLevelNode.SerialNo).OrderBy(x => x.IDNo);
                         }
 
@@ -842,7 +840,7 @@ namespace Ralvario.Quokka.Facade.Print.JobList
                                 // still printed on the label.
                                 if (item.Barcode == "IGN") continue;
 
-                                if ((item.Condition == 0 || item.Condition == ModelItemSetConditionEquipment.ModelItem)
+                                if ((item.Condition == 0 || item.Condition == ItemConditionEnum.SET_ITEM)
                                     && item.Barcode != "")
                                 {
                                     qrcodeDetail += item.Barcode;
@@ -863,7 +861,7 @@ namespace Ralvario.Quokka.Facade.Print.JobList
                                 // and then 1400.
                                 int burgerCount = (int)Math.Ceiling(childLevelDatas
                                                     .Where(x => x.Condition != 0
-                                                    && x.Condition != ModelItemSetConditionEquipment.ModelItem)
+                                                    && x.Condition != ItemConditionEnum.SET_ITEM)
                                                     .ToList().Sum(x => x.Cost));
 
                                 if (burgerCount < 0) burgerCount = 0;
@@ -888,12 +886,12 @@ namespace Ralvario.Quokka.Facade.Print.JobList
                                     // example, order A1, main X with barcode B and child Y gives
                                     // "A1+X+B+Y".
                                     qrcodeDetail += (item.Condition == 0
-                                                    || item.Condition == ModelItemSetConditionEquipment.ModelItem)
+                                                    || item.Condition == ItemConditionEnum.SET_ITEM)
                                                     ? printContent : printContent2;
                                 }
                                 qrcodeDetail += item.ItemCode.Replace("_","");
 
-                                if ((item.Condition == 0 || item.Condition == ModelItemSetConditionEquipment.ModelItem)
+                                if ((item.Condition == 0 || item.Condition == ItemConditionEnum.SET_ITEM)
                                     && item.Barcode != "")
                                 {
                                     qrcodeDetail += printContent + item.Barcode;
@@ -1017,7 +1015,7 @@ namespace Ralvario.Quokka.Facade.Print.JobList
                 else if (JobListFormat == 13)
                 {
                     var jobListItemDatasWhere = jobListItemDatas
-                        .Where(x => (x.Condition == 0 || x.Condition == ModelItemSetConditionEquipment.ModelItem)
+                        .Where(x => (x.Condition == 0 || x.Condition == ItemConditionEnum.SET_ITEM)
                                     && (x.PrinterNumber[0] == printer.PrinterNo || x.PrinterNumber[1] == printer.PrinterNo ||
                                         x.PrinterNumber[2] == printer.PrinterNo || x.PrinterNumber[3] == printer.PrinterNo));
                     int j = 0;
@@ -1058,12 +1056,12 @@ namespace Ralvario.Quokka.Facade.Print.JobList
                             if (parentLevelNode.Condition == 0)
                             {
                                 childLevelDatas = jobListItemDatas.Where(x => x.ParentSerialNo == parentLevelNode.SerialNo
-                                                                             && x.Condition != ModelItemSetConditionEquipment.ModelItem).OrderBy(x => x.IDNo);
+                                                                             && x.Condition != ItemConditionEnum.SET_ITEM).OrderBy(x => x.IDNo);
                             }
-                            else if (parentLevelNode.Condition == ModelItemSetConditionEquipment.ModelItem)
+                            else if (parentLevelNode.Condition == ItemConditionEnum.SET_ITEM)
                             {
                                 childLevelDatas = jobListItemDatas.Where(x => (x.ParentSerialNo == parentLevelNode.SerialNo
-                                                                             && x.Condition != ModelItemSetConditionEquipment.ModelItem)
+                                                                             && x.Condition != ItemConditionEnum.SET_ITEM)
                                                                              || x.SerialNo == parentLevelNode.SerialNo).OrderBy(x => x.IDNo);
                             }
 
@@ -1082,12 +1080,12 @@ namespace Ralvario.Quokka.Facade.Print.JobList
 
                                 string temp = "";
                                 string temp1 = "";
-                                if (jobListHeadData.OrderKind == (int)DiningType.TableService)
+                                if (jobListHeadData.OrderKind == (int)BillKindEnum.TableService)
                                 {
                                     temp = "Table ";
                                     temp1 = jobListHeadData.TableNo;
                                 }
-                                else if (jobListHeadData.OrderKind == (int)DiningType.QuickService)
+                                else if (jobListHeadData.OrderKind == (int)BillKindEnum.QuickSale)
                                 {
                                     if (printContext.ProfileGeneral.EnableEatInTakeAwayFunction)
                                     {
@@ -1106,11 +1104,11 @@ namespace Ralvario.Quokka.Facade.Print.JobList
                                     }
 
                                 }
-                                else if (jobListHeadData.OrderType == (int)OrderType.Delivery)
+                                else if (jobListHeadData.OrderType == (int)OrderTypeEnum.PhoneOrderDelivery)
                                 {
                                     temp = "Delivery";
                                 }
-                                else if (jobListHeadData.OrderType == (int)OrderType.PickUp)
+                                else if (jobListHeadData.OrderType == (int)OrderTypeEnum.PhoneOrderPickUp)
                                 {
                                     temp = "Pick Up";
                                 }
@@ -1155,23 +1153,23 @@ namespace Ralvario.Quokka.Facade.Print.JobList
                                         escCommand.OutPutToPrinter(LineStr);
                                         string timeTitle = "Due Time: ";
 
-                                        if (jobListHeadData.OrderType == (int)OrderType.Delivery)
+                                        if (jobListHeadData.OrderType == (int)OrderTypeEnum.PhoneOrderDelivery)
                                         {
                                             timeTitle = "Delivery Time: ";
                                         }
-                                        else if (jobListHeadData.OrderType == (int)OrderType.PickUp)
+                                        else if (jobListHeadData.OrderType == (int)OrderTypeEnum.PhoneOrderPickUp)
                                         {
                                             timeTitle = "Pick Up Time: ";
                                         }
-                                        else if (jobListHeadData.OrderType == (int)OrderType.TakeAway)
+                                        else if (jobListHeadData.OrderType == (int)OrderTypeEnum.PhoneOrderTakeaway)
                                         {
                                             timeTitle = "Take Away Time: ";
                                         }
-                                        else if (jobListHeadData.OrderType == (int)OrderType.DineInTakeAway)
+                                        else if (jobListHeadData.OrderType == (int)OrderTypeEnum.TableServiceDineIn)
                                         {
                                             timeTitle = "Dine-In Time: ";
                                         }
-                                        else if (jobListHeadData.OrderType == (int)OrderType.Quick_Sale)
+                                        else if (jobListHeadData.OrderType == (int)OrderTypeEnum.QuickSaleTakeaway)
                                         {
                                             timeTitle = "Quick Sale Time: ";
                                         }
@@ -1257,7 +1255,7 @@ namespace Ralvario.Quokka.Facade.Print.JobList
                                         escCommand.SetBlackFontB();
                                         escCommand.OutPutToPrinter(jobListHeadData.CustomerName);
                                     }
-                                    if (jobListHeadData.OrderKind == (int)DiningType.PhoneOrder)
+                                    if (jobListHeadData.OrderKind == (int)BillKindEnum.PhoneOrder)
                                     {
                                         escCommand.SetBlackFontA();
                                         if (!string.IsNullOrEmpty(jobListHeadData.CustomerTelephone))
@@ -1302,7 +1300,7 @@ namespace Ralvario.Quokka.Facade.Print.JobList
                     {
                         existCourses = false;
                         jobListItemDatasWhere = jobListItemDatas.OrderBy(x => x.Category).ThenBy(x => x.IDNo)
-                            .Where(x => (x.Condition == 0 || x.Condition == ModelItemSetConditionEquipment.ModelItem)
+                            .Where(x => (x.Condition == 0 || x.Condition == ItemConditionEnum.SET_ITEM)
                                         && (x.ItemGroup == "----" || x.PrinterNumber[0] == printer.PrinterNo ||
                                             x.PrinterNumber[1] == printer.PrinterNo ||
                                             x.PrinterNumber[2] == printer.PrinterNo ||
@@ -1311,7 +1309,7 @@ namespace Ralvario.Quokka.Facade.Print.JobList
                     else
                     {
                         jobListItemDatasWhere = jobListItemDatas.OrderBy(x => x.CourseIndex).ThenBy(x => x.IDNo)
-                            .Where(x => (x.Condition == 0 || x.Condition == ModelItemSetConditionEquipment.ModelItem)
+                            .Where(x => (x.Condition == 0 || x.Condition == ItemConditionEnum.SET_ITEM)
                                         && (x.ItemGroup == "----" || x.PrinterNumber[0] == printer.PrinterNo ||
                                             x.PrinterNumber[1] == printer.PrinterNo ||
                                             x.PrinterNumber[2] == printer.PrinterNo ||
@@ -1361,9 +1359,9 @@ namespace Ralvario.Quokka.Facade.Print.JobList
                         if (parentLevelNode.Condition == 0)
                         {
                             childLevelDatas = jobListItemDatas.Where(x => x.ParentSerialNo == parentLevelNode.SerialNo
-                                                                         && x.Condition != ModelItemSetConditionEquipment.ModelItem).OrderBy(x => x.IDNo);
+                                                                         && x.Condition != ItemConditionEnum.SET_ITEM).OrderBy(x => x.IDNo);
                         }
-                        else if (parentLevelNode.Condition == ModelItemSetConditionEquipment.ModelItem)
+                        else if (parentLevelNode.Condition == ItemConditionEnum.SET_ITEM)
                         {
                             // For the ticket formats, a ModelItem parent takes every line under
                             // its serial, ModelItem children included. The label and format 13
@@ -1445,19 +1443,19 @@ namespace Ralvario.Quokka.Facade.Print.JobList
             ResetFontSize(printContext, ref escCommand);
 
             //字体加粗
-            if (jobListHeadData.OrderKind == (int)DiningType.TableService && printContext.ProfilePrintOption.AutoPrintJobList)
+            if (jobListHeadData.OrderKind == (int)BillKindEnum.TableService && printContext.ProfilePrintOption.AutoPrintJobList)
             {
                 escCommand.SetBlackFontC();
             }
 
             string temp;
-            if (jobListHeadData.OrderKind == (int)DiningType.TableService && printContext.ProfilePrintOption.AutoPrintJobList)
+            if (jobListHeadData.OrderKind == (int)BillKindEnum.TableService && printContext.ProfilePrintOption.AutoPrintJobList)
             {
                 // The ADD NEW ITEM or SEND COURSE banner marks tickets for lines added to an
                 // order. It is not shown for full reprints.
                 if (!printContext.PrintJob.PrintAll && jobListHeadData.IsAddNewItem)
                 {
-                    if (printContext.PrintJob.JobKind == PrintJobKindEnum.AddNewItemCourse)
+                    if (printContext.PrintJob.JobKind == PrintJobKindEnum.CourseJobList)
                     {
                         temp = "*** SEND COURSE ***";
                     }
@@ -1475,7 +1473,7 @@ namespace Ralvario.Quokka.Facade.Print.JobList
                 }
             }
             //分单打印课程时，需要标识[SEND COURSE]
-            else if (printContext.PrintJob.JobKind == PrintJobKindEnum.AddNewItemCourse && printContext.ProfilePrintOption.AutoPrintJobList && !printContext.PrintJob.PrintAll && jobListHeadData.IsAddNewItem && printContext.PrintJob.JobKind == PrintJobKindEnum.AddNewItemCourse)
+            else if (printContext.PrintJob.JobKind == PrintJobKindEnum.CourseJobList && printContext.ProfilePrintOption.AutoPrintJobList && !printContext.PrintJob.PrintAll && jobListHeadData.IsAddNewItem && printContext.PrintJob.JobKind == PrintJobKindEnum.CourseJobList)
             {
                 temp = "*** SEND COURSE ***";
                 escCommand.OutPutToPrinter(temp);
@@ -1489,10 +1487,10 @@ namespace Ralvario.Quokka.Facade.Print.JobList
             string temp1;
             switch (jobListHeadData.OrderKind)
             {
-                case (int)DiningType.TableService:
+                case (int)BillKindEnum.TableService:
                     temp1 = printer.TableOrderJobListTitle;
                     break;
-                case (int)DiningType.PhoneOrder:
+                case (int)BillKindEnum.PhoneOrder:
                     temp1 = printer.PhoneOrderJobListTitle;
                     break;
                 default:
@@ -1538,7 +1536,7 @@ namespace Ralvario.Quokka.Facade.Print.JobList
                 temp2 = "";
             }
 
-            if (jobListHeadData.OrderKind == (int)DiningType.TableService)
+            if (jobListHeadData.OrderKind == (int)BillKindEnum.TableService)
             {
                 if (printContext.ProfilePrintFormat.PrintTableNumberChoice == 1 && !string.IsNullOrEmpty(jobListHeadData.TableDescription))
                 {
@@ -1569,7 +1567,7 @@ namespace Ralvario.Quokka.Facade.Print.JobList
                     escCommand.OutPutToPrinter(temp);
                 }
             }
-            else if (jobListHeadData.OrderKind == (int)DiningType.QuickService)
+            else if (jobListHeadData.OrderKind == (int)BillKindEnum.QuickSale)
             {
                 if (printContext.ProfileGeneral.EnableEatInTakeAwayFunction)
                 {
@@ -1619,11 +1617,11 @@ namespace Ralvario.Quokka.Facade.Print.JobList
             }
             else
             {
-                if (jobListHeadData.OrderType == (int)OrderType.Delivery)
+                if (jobListHeadData.OrderType == (int)OrderTypeEnum.PhoneOrderDelivery)
                 {
                     temp = "Delivery";
                 }
-                else if (jobListHeadData.OrderType == (int)OrderType.PickUp)
+                else if (jobListHeadData.OrderType == (int)OrderTypeEnum.PhoneOrderPickUp)
                 {
                     temp = "Pick Up";
                 }
@@ -1698,23 +1696,23 @@ namespace Ralvario.Quokka.Facade.Print.JobList
                 if (jobListHeadData.DueTime.Value.ToString("dd/MM/yyyy") != "01/01/1900")
                 {
                     string timeTitle = "Due Time: ";
-                    if (jobListHeadData.OrderType == (int)OrderType.Delivery)
+                    if (jobListHeadData.OrderType == (int)OrderTypeEnum.PhoneOrderDelivery)
                     {
                         timeTitle = "Delivery Time: ";
                     }
-                    else if (jobListHeadData.OrderType == (int)OrderType.PickUp)
+                    else if (jobListHeadData.OrderType == (int)OrderTypeEnum.PhoneOrderPickUp)
                     {
                         timeTitle = "Pick Up Time: ";
                     }
-                    else if (jobListHeadData.OrderType == (int)OrderType.TakeAway)
+                    else if (jobListHeadData.OrderType == (int)OrderTypeEnum.PhoneOrderTakeaway)
                     {
                         timeTitle = "Take Away Time: ";
                     }
-                    else if (jobListHeadData.OrderType == (int)OrderType.DineInTakeAway)
+                    else if (jobListHeadData.OrderType == (int)OrderTypeEnum.TableServiceDineIn)
                     {
                         timeTitle = "Dine-In Time: ";
                     }
-                    else if (jobListHeadData.OrderType == (int)OrderType.Quick_Sale)
+                    else if (jobListHeadData.OrderType == (int)OrderTypeEnum.QuickSaleTakeaway)
                     {
                         timeTitle = "Quick Sale Time: ";
                     }
@@ -2218,7 +2216,7 @@ namespace Ralvario.Quokka.Facade.Print.JobList
             tempStr1 = tempStr4;
             // Set items show their quantity before the name when it is not 1. For example, 2 gives
             // "2x Cheese".
-            if (jobListItemData.Condition == ModelItemSetCondition.ModelItemSetItem)
+            if (jobListItemData.Condition == ItemConditionEnum.SET_ITEM)
             {
                 //隔离开修改，为标签添加商品数量
                 decimal tempQty = jobListItemData.Qty;
@@ -2480,7 +2478,7 @@ namespace Ralvario.Quokka.Facade.Print.JobList
                     escCommand.OutPutToPrinter(jobListHeadData.CustomerName);
                     printFirst = true;
                 }
-                if (jobListHeadData.OrderKind == (int)DiningType.PhoneOrder)
+                if (jobListHeadData.OrderKind == (int)BillKindEnum.PhoneOrder)
                 {
                     escCommand.SetBlackFontA();
                     if (!string.IsNullOrEmpty(jobListHeadData.CustomerTelephone))

@@ -5,14 +5,12 @@ using System.Linq;
 using Ralvario.Quokka.Common;
 using Ralvario.Quokka.Common.Enums;
 using Ralvario.Quokka.Common.Config;
-using Ralvario.Quokka.Common.Utilities;
 using Ralvario.Quokka.Data.Service.Application;
 using Ralvario.Quokka.Data.Service.Domain.Entity;
 using Ralvario.Quokka.Data.Service.Domain.Enums;
 using Ralvario.Quokka.Employee.Service.Application;
 using Ralvario.Quokka.Facade.Print.JobList;
 using Ralvario.Quokka.Hardware.Commands;
-using Ralvario.Quokka.Hardware.Device;
 using Ralvario.Quokka.Order.Service.Application;
 using Ralvario.Quokka.Order.Service.Domain.Entity;
 using Ralvario.Quokka.Order.Service.Domain.Enums;
@@ -69,23 +67,23 @@ namespace Ralvario.Quokka.Facade.Print.KdsDone
             var headData = BuildJobListMainData(printContext, ref printData);
             if (headData == null)
             {
-                return PrintBuildResult.NoPrintResult(QuokkaMessage.GetMessage(QuokkaMessageType.IsNull));
+                return PrintBuildResult.NoPrintResult(QuokkaMessage.GetMessage(QuokkaMessageType.NotFound));
             }
             var printerSetting = printContext.GetMachineFixedJobListPrinter(printContext.PrintJob.MachineID);
             if (printerSetting == null || !printerSetting.IsConfigCompelete())
             {
-                return PrintBuildResult.NoPrintResult(QuokkaMessage.GetMessage(QuokkaMessageType.HardWareNotSetted));
+                return PrintBuildResult.NoPrintResult(QuokkaMessage.GetMessage(QuokkaMessageType.PrinterNoConfig));
             }
             var itemDatas = BuildJobListItemData(printContext, ref printData);
             if (itemDatas == null)
             {
-                return PrintBuildResult.NoPrintResult(QuokkaMessage.GetMessage(QuokkaMessageType.IsNull));
+                return PrintBuildResult.NoPrintResult(QuokkaMessage.GetMessage(QuokkaMessageType.NotFound));
             }
             var escCommand = new EscCommand(printContext.PrinterDevice.SupportChinese, printerSetting.Thermal, printContext.PrinterDevice.FeedLinesBeforePringJob, printContext.PrinterDevice.FeedLinesBeforeCut);
             var toPrint = this.PrintOutPro(printContext, escCommand, printerSetting, headData, itemDatas);
             if (toPrint == false)
             {
-                return PrintBuildResult.NoPrintResult(QuokkaMessage.GetMessage(QuokkaMessageType.IsNull));
+                return PrintBuildResult.NoPrintResult(QuokkaMessage.GetMessage(QuokkaMessageType.NotFound));
             }
             return new PrintBuildResult
             {
@@ -97,7 +95,7 @@ namespace Ralvario.Quokka.Facade.Print.KdsDone
         private JobListHeadData BuildJobListMainData(PrintContext printContext, ref JobListPrintSourceData printOrderRoot)
         {
             var orderhead = OrderService.GetOrderByOrderNo(printContext.PrintJob.BusinessNo);
-            if (orderhead.BillKind == BillKindEnum.NormalBill)
+            if (orderhead.BillKind == BillKindEnum.TableService)
             {
                 printOrderRoot.TableSet = TableSetService.GetTableSetByTableNo(orderhead.TableNo);
             }
@@ -127,7 +125,7 @@ namespace Ralvario.Quokka.Facade.Print.KdsDone
             List<MenuItem> menuitems;
 
 
-            if (printContext.PrintJob.JobKind == PrintJobKindEnum.KdsDone)
+            if (printContext.PrintJob.JobKind == PrintJobKindEnum.KdsDonePrintJobList)
             {
                 // BusinessAttach holds the comma-separated kitchen-done activity ids for this job.
                 // Empty entries are dropped, so a trailing comma does not produce a blank id.

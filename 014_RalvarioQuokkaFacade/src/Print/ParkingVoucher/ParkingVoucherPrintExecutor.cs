@@ -31,7 +31,7 @@ namespace Ralvario.Quokka.Facade.Print.ParkingVoucher
             PrinterDeviceItem printer = printContext.GetDefaultPrinter(printContext.PrintJob.MachineID);
             if (printer == null)
             {
-                return PrintBuildResult.NoPrintResult(QuokkaMessage.GetMessage(QuokkaMessageType.NoFoundPrimaryPrinter));
+                return PrintBuildResult.NoPrintResult(QuokkaMessage.GetMessage(QuokkaMessageType.PrinterNoConfig));
             }
 
 
@@ -42,7 +42,7 @@ namespace Ralvario.Quokka.Facade.Print.ParkingVoucher
 
             if (id == "" || machineid == "" || workstationid == "")
             {
-                return PrintBuildResult.NoPrintResult(QuokkaMessage.GetMessage(QuokkaMessageType.PrintJobProcessFailed));
+                return PrintBuildResult.NoPrintResult(QuokkaMessage.GetMessage(QuokkaMessageType.OperateFail));
             }
 
 
@@ -52,7 +52,7 @@ namespace Ralvario.Quokka.Facade.Print.ParkingVoucher
             OrderHead takingTicket = this.OrderService.GetOrderByOrderNo(printContext.PrintJob.BusinessNo);
             if (takingTicket == null)
             {
-                return PrintBuildResult.NoPrintResult(QuokkaMessage.GetMessage(QuokkaMessageType.NoOrderNotFind));
+                return PrintBuildResult.NoPrintResult(QuokkaMessage.GetMessage(QuokkaMessageType.OrderNotExist));
             }
 
 
@@ -66,7 +66,7 @@ namespace Ralvario.Quokka.Facade.Print.ParkingVoucher
             // the order.
             if (create_date_time < DateTime.Today)
             {
-                return PrintBuildResult.NoPrintResult(QuokkaMessage.GetMessage(QuokkaMessageType.PrintJobProcessFailed));
+                return PrintBuildResult.NoPrintResult(QuokkaMessage.GetMessage(QuokkaMessageType.OperateFail));
             }
 
             escCommand.SetBlackFontA();

@@ -39,7 +39,7 @@ namespace Ralvario.Quokka.Facade.Print.Test
 
             if (printer == null)
             {
-                return PrintBuildResult.NoPrintResult(QuokkaMessage.GetMessage(QuokkaMessageType.NoFoundPrimaryPrinter));
+                return PrintBuildResult.NoPrintResult(QuokkaMessage.GetMessage(QuokkaMessageType.PrinterNoConfig));
             }
             // Font support and feed settings come from the context's device, while thermal mode
             // comes from the printer in the payload.
@@ -55,10 +55,10 @@ namespace Ralvario.Quokka.Facade.Print.Test
                 }.AddItem(printer, escCommand);
             }
 
-            return PrintBuildResult.NoPrintResult(QuokkaMessage.GetMessage(QuokkaMessageType.PrintJobProcessFailed));
+            return PrintBuildResult.NoPrintResult(QuokkaMessage.GetMessage(QuokkaMessageType.OperateFail));
         }
 
-        public void AfterPrinted(Data.Service.Domain.Entity.PrintJob printJob)
+        public void AfterPrinted(PrintJob printJob)
         {
 
         }

@@ -1,7 +1,6 @@
 using Ralvario.Infrastructure.Common.Utilities;
 using Ralvario.Quokka.Common;
 using Ralvario.Quokka.Common.Config;
-using Ralvario.Quokka.Common.Contracts;
 using Ralvario.Quokka.Data.Service.Application;
 using Ralvario.Quokka.Data.Service.Domain.Entity;
 using Ralvario.Quokka.Hardware.Commands;
@@ -28,7 +27,7 @@ public class PrintTextPrintExecutor: IPrintExecutor
 
         if (printerDeviceItem == null)
         {
-            return PrintBuildResult.NoPrintResult(QuokkaMessage.GetMessage(QuokkaMessageType.未找到打印机));
+            return PrintBuildResult.NoPrintResult(QuokkaMessage.GetMessage(QuokkaMessageType.PrinterNoConfig));
         }
         var escCommand =
             new EscCommand(printContext.PrinterDevice.SupportChinese, (printerDeviceItem.Thermal),
@@ -41,7 +40,7 @@ public class PrintTextPrintExecutor: IPrintExecutor
         }
         else
         {
-            return PrintBuildResult.NoPrintResult(QuokkaMessage.GetMessage(QuokkaMessageType.未找到打印机));
+            return PrintBuildResult.NoPrintResult(QuokkaMessage.GetMessage(QuokkaMessageType.PrinterNoConfig));
 
         }
 

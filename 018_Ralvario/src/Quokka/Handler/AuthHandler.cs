@@ -6,8 +6,6 @@ using Ralvario.Quokka.Crm.Service.Commands;
 using Ralvario.Quokka.Facade.Employee;
 using Ralvario.Quokka.Facade.Request;
 using Ralvario.Quokka.Facade.Response;
-using Ralvario.Quokka.Services.Host.Entity;
-using Ralvario.Quokka.Services.Host.Handler;
 
 namespace Ralvario.Quokka.Handler
 {

@@ -1,12 +1,9 @@
 using Ninject;
 using Ralvario.Infrastructure.Common.Entities;
-using Ralvario.Quokka.DataModel.Employee;
 using Ralvario.Quokka.Facade.Order;
 using Ralvario.Quokka.Online.Service.Dommain.OrderPendingSummary;
 using Ralvario.Quokka.Online.Service.Dommain.TableReservation;
 using Ralvario.Quokka.Online.Service.Queries;
-using Ralvario.Quokka.Services.Host.Handler;
-using Ralvario.Quokka.Services.Host.Util;
 
 namespace Ralvario.Quokka.Handler
 {

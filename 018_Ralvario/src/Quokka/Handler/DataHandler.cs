@@ -1,8 +1,5 @@
 using System.Collections.Generic;
 using Ralvario.Infrastructure.Common.Entities;
-using Ralvario.Infrastructure.Common.Events;
-using Ralvario.Infrastructure.Platform.Business;
-using Ralvario.Infrastructure.Platform.Controller;
 using Ralvario.Kangaroo.sync.Facade;
 using Ralvario.Kangaroo.Sync.Service;
 using Ralvario.Quokka.Admin.Facade;
@@ -13,7 +10,6 @@ using Ralvario.Quokka.DataModel;
 using Ralvario.Quokka.DataModel.Data;
 using Ralvario.Quokka.DataSync.Service;
 using Ralvario.Quokka.Employee.Service.Application;
-using Ralvario.Quokka.Employee.Service.Dommain.Dtos.Response;
 using Ralvario.Quokka.Facade;
 using Ralvario.Quokka.Facade.Data;
 using Ralvario.Quokka.Facade.Dtos;
@@ -24,9 +20,6 @@ using Ralvario.Quokka.Facade.Request;
 using Ralvario.Quokka.Facade.Response;
 using Ralvario.Quokka.Online.Service.Dommain.OrderPendingSummary;
 using Ralvario.Quokka.Order.Service.Application;
-using Ralvario.Quokka.Order.Service.Dommain;
-using Ralvario.Quokka.Order.Service.Dommain.Commands.Query;
-using Ralvario.Quokka.Order.Service.DomManager;
 using Ralvario.Quokka.Payment.Service.Application;
 using Ralvario.Quokka.Payment.Service.Domain.Enums;
 namespace Ralvario.Quokka.Handler

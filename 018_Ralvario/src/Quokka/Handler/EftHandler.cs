@@ -1,13 +1,10 @@
 using System;
 using System.Collections.Generic;
 using Ralvario.Infrastructure.Common.Entities;
-using Ralvario.Infrastructure.Platform.Business;
-using Ralvario.Infrastructure.Platform.Controller;
 using Ralvario.Quokka.Common.Enums;
 using Ralvario.Quokka.Crm.Service.Dommain.Dtos;
 using Ralvario.Quokka.DataModel;
 using Ralvario.Quokka.Facade.Data;
-using Ralvario.Quokka.Facade.Internal.IProxy;
 using Ralvario.Quokka.Facade.Report;
 using Ralvario.Quokka.Facade.Request;
 using Ralvario.Quokka.Facade.Print;
@@ -239,7 +236,7 @@ namespace Ralvario.Quokka.Handler
                 //立即把签字发送给打印机
                 //如果机器不是自助机型则弹出打印
 
-                if (MachineService.GetById(machineId).MachineType== MachineTypeEnum.SelfOrdering)
+                if (MachineService.GetById(machineId).MachineType== MachineTypeEnum.KIOSK)
                 {
                     // Self-ordering machines get the dialog flag and NotSupportDeduct but no
                     // print. MachineService.GetById must return a machine here, or the member
@@ -264,11 +261,11 @@ namespace Ralvario.Quokka.Handler
 
             // A missing activity and a status equal to the enum default are both reported as
             // WaiPayment, so a caller never sees the default value itself.
-            PayActivityStatusEnum result = PayActivityStatusEnum.WaiPayment;
+            PayActivityStatusEnum result = PayActivityStatusEnum.Paying;
             var linkly=ChannelPaymentFacade.LinklyPaymentActivityBySessionId(sessionId);
             if (linkly == null || linkly.Status == default(PayActivityStatusEnum))
             {
-                result = PayActivityStatusEnum.WaiPayment;
+                result = PayActivityStatusEnum.Paying;
             }
             else {
                 result = linkly.Status;

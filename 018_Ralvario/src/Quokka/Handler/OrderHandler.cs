@@ -72,14 +72,14 @@ namespace Ralvario.Quokka.Handler
         {
             MachineTypeEnum machineType = MachineProductConvert.ToMachineType(RequestContext.ProductCode);
 
-            if (machineType is MachineTypeEnum.tablet)
+            if (machineType is MachineTypeEnum.TO)
             {
                 balanceReq = BalanceFacade.UpdatePeopleNum(balanceReq);
             }
 
             BalanceResp balanceResp = BalanceFacade.Balance(balanceReq);
 
-            if (machineType is MachineTypeEnum.tablet)
+            if (machineType is MachineTypeEnum.TO)
             {
                 BalanceFacade.UpdateExFlagStatus(balanceReq.OrderNo);
             }
@@ -88,7 +88,7 @@ namespace Ralvario.Quokka.Handler
 
         public void ApprovePending(OCApproveReq approveReq)
         {
-           BalanceFacade.ApprovePending(approveReq, ItemPendingStatus.Waiting);
+           BalanceFacade.ApprovePending(approveReq, ItemPendingStatus.AutoPass);
         }
 
         public void SaveDraft(OCApproveReq req)

@@ -6,8 +6,6 @@ using Ralvario.Infrastructure.Common.Utilities;
 using Ninject;
 using System.Collections.Generic;
 using Ralvario.Quokka.Common.Enums;
-using Ralvario.Quokka.Data.Service.Common;
-using Ralvario.Quokka.Data.Service.Domain.Data;
 using Ralvario.Quokka.Data.Service.Domain.Entity;
 using Ralvario.Quokka.Facade.Dtos;
 using Ralvario.Quokka.Facade.Employee;

@@ -1,6 +1,5 @@
 using Ninject;
 using Ralvario.Infrastructure.Common.Entities;
-using Ralvario.Quokka.DataModel.Dtos;
 using Ralvario.Quokka.Facade.Payment;
 using Ralvario.Quokka.Facade.Print;
 using Ralvario.Quokka.Facade.Request;

@@ -9,7 +9,7 @@ using Ralvario.Quokka.Handler;
 using Ralvario.Quokka.Order.Service.Domain.Enums;
 using Ralvario.Quokka.Order.Service.Domain.VO;
 
-namespace Ralvario.Quokkka.Handler
+namespace Ralvario.Quokka.Handler
 {
     public class ADSHandler:IRequestHandler
     {

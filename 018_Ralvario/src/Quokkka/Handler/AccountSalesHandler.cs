@@ -5,17 +5,14 @@ using Ralvario.Quokka.Facade.Dtos.AccountOrder;
 using Ralvario.Quokka.Facade.Order;
 using Ralvario.Quokka.Facade.Payment.Mx51;
 using Ralvario.Quokka.Order.Service.Domain.Entity;
-using Ralvario.Infrastructure.Platform.Application;
 using Ralvario.Quokka.Employee.Service.Application;
 using Ralvario.Quokka.Payment.Service.Domain.Entity;
-using Ralvario.Infrastructure.Common.Extensions;
 using Ralvario.Quokka.Facade.Settings;
 using Ralvario.Infrastructure.Common.Utilities;    
 using System.Collections;
-using Ralvario.Quokka.Data.Service.Committee;    
 using Ralvario.Quokka.Handler;
 
-namespace Ralvario.Quokkka.Handler
+namespace Ralvario.Quokka.Handler
 {
     public class AccountSalesHandler : IRequestHandler
     {

@@ -10,7 +10,7 @@ using Ralvario.Quokka.Facade.Print;
 using Ralvario.Quokka.Facade.Request.GiftCard;
 using Ralvario.Quokka.Handler;
 
-namespace Ralvario.Quokkka.Handler
+namespace Ralvario.Quokka.Handler
 {
     /// <summary>
     /// 礼品卡
@@ -79,7 +79,7 @@ namespace Ralvario.Quokkka.Handler
         {
             // Queues a gift card payment print job directly, with the card code as the job key and
             // the source fixed to "Online".
-            bool isOk = PrintFacade.AddPrintJob(PrintJobKindEnum.GiftCardPayment, giftCardCode, "", false, "Online", PrintInvokeTypeEnum.Normal, false);
+            bool isOk = PrintFacade.AddPrintJob(PrintJobKindEnum.PrintGiftCardPayment, giftCardCode, "", false, "Online", PrintInvokeTypeEnum.Asynchronous, false).Result;
             return ResponseMessage.BoolMessage(isOk);
         }
 

@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using System.Linq;
 using Ralvario.Infrastructure.Common.Entities;
 using Ralvario.Quokka.Common.Enums;
-using Ralvario.Quokka.Common.Utilities;
 using Ralvario.Quokka.Crm.Service.Application;
 using Ralvario.Quokka.Crm.Service.Commands;
 using Ralvario.Quokka.Crm.Service.Dommain.Dtos;
@@ -11,7 +10,7 @@ using Ralvario.Quokka.Facade.Crm;
 using Ralvario.Quokka.Facade.Dtos.CRM;
 using Ralvario.Quokka.Handler;
 
-namespace Ralvario.Quokkka.Handler
+namespace Ralvario.Quokka.Handler
 {
     /// <summary>
     /// 会员

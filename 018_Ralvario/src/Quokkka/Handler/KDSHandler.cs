@@ -4,7 +4,6 @@ using System.Collections.Generic;
 using System.ComponentModel.DataAnnotations;
 using System.Linq;
 using Ralvario.Infrastructure.Common.Entities;
-using Ralvario.Infrastructure.Common.Extensions;
 using Ralvario.Quokka.Common.Enums;
 using Ralvario.Quokka.Crm.Service.Dommain.Dtos;
 using Ralvario.Quokka.Data.Service.Application;
@@ -15,7 +14,7 @@ using Ralvario.Quokka.Handler;
 using Ralvario.Quokka.Order.Service.Application;
 using Ralvario.Quokka.Order.Service.Domain.Repository;
 
-namespace Ralvario.Quokkka.Handler
+namespace Ralvario.Quokka.Handler
 {
     /// <summary>
     /// 厨房

@@ -2,19 +2,14 @@ using Ninject;
 using System;
 using Ralvario.Infrastructure.Common.DDD;
 using Ralvario.Infrastructure.Common.Entities;
-using Ralvario.Infrastructure.Common.Exceptions;
-using Ralvario.Infrastructure.Common.Extensions;
-using Ralvario.Quokka.Common.Machine;
-using Ralvario.Quokka.Common.Utilities;
 using Ralvario.Quokka.Crm.Service.Commands;
 using Ralvario.Quokka.Facade.Dtos;
 using Ralvario.Quokka.Facade.OnlineOrder;
-using Ralvario.Quokka.Facade.OrderDiscount;
 using Ralvario.Quokka.Facade.Request.OnlineOrder;
 using Ralvario.Quokka.Facade.Response.OnlineOrder;
 using Ralvario.Quokka.Handler;
 
-namespace Ralvario.Quokkka.Handler
+namespace Ralvario.Quokka.Handler
 {
     public class OnlineOrderHandler : IRequestHandler
     {

@@ -5,7 +5,7 @@ using Ralvario.Quokka.Handler;
 using Ralvario.Infrastructure.Common.Entities;
 
 
-namespace Ralvario.Quokkka.Handler
+namespace Ralvario.Quokka.Handler
 {
     public class PromotionHandler : IRequestHandler
     {

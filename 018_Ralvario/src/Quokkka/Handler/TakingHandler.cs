@@ -12,7 +12,7 @@ using Ralvario.Quokka.Handler;
 using Ralvario.Quokka.Order.Service.Application;
 using Ralvario.Quokka.Order.Service.Domain.Entity;
 
-namespace Ralvario.Quokkka.Handler
+namespace Ralvario.Quokka.Handler
 {
     public class TakingHandler : IRequestHandler
     {

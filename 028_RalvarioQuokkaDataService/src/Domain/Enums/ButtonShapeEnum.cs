@@ -33,5 +33,12 @@ public enum ButtonShapeEnum
     /// <summary>
     /// 正方形按钮
     /// </summary>
-    Square = 5
+    Square = 5,
+
+    /// <summary>
+    /// Stored shape that clients are sent as ct (014 DataQueryFacade).
+    /// </summary>
+    dt = 6,
+
+    ct = 7
 }

@@ -1,7 +1,7 @@
 namespace Ralvario.Quokka.Data.Service.Domain.Enums;
 
 /// <summary>
-/// Print job kinds, stored as a number. Value 17 is unused, so existing values must not be shifted.
+/// Print job kinds, stored as a number. Value 17 is OTHERS; existing values must not be shifted.
 /// </summary>
 public enum PrintJobKindEnum
 {
@@ -89,6 +89,10 @@ public enum PrintJobKindEnum
     /// 现金申报
     /// </summary>
     CashDeclaration = 18,
+    /// <summary>
+    /// Other jobs, such as a service call from a message (014 MessiFacade).
+    /// </summary>
+    OTHERS = 17,
 
     /// <summary>
     /// These three kinds have no summary here.

@@ -30,4 +30,40 @@ public interface ISyncTableLogDupRepository : IBaseRepository<SyncTableLogDup>
     /// </summary>
     void recoverFaildLog();
 
+    /// <summary>
+    /// Sets the given entries back to unsynced with no failures, so they sync again.
+    /// </summary>
+    void ResetFailCountAndStatusByIds(IEnumerable<long> ids);
+
+    void DeleteByIds(IEnumerable<long> ids);
+
+    /// <summary>
+    /// Counts entries before the cutoff that may be purged: synced ones, and failed ones too when
+    /// includeFailed is set.
+    /// </summary>
+    int CountPurgeCandidates(DateTime cutoff, bool includeFailed);
+
+    /// <summary>
+    /// Deletes at most batchSize purge candidates (see CountPurgeCandidates) and returns how many.
+    /// </summary>
+    int DeletePurgeBatch(DateTime cutoff, bool includeFailed, int batchSize);
+
+    /// <summary>
+    /// Counts rows of printjob or printertask created before the UTC cutoff.
+    /// </summary>
+    int CountPrintTableOlderThan(string physicalTable, DateTime cutoffUtc);
+
+    /// <summary>
+    /// Deletes at most batchSize rows of printjob or printertask created before the UTC cutoff and
+    /// returns how many.
+    /// </summary>
+    int DeletePrintTableBatch(string physicalTable, DateTime cutoffUtc, int batchSize);
+
+    /// <summary>
+    /// Ids of failed entries (unsynced with a fail count) for scope all_failed, by_ids (within ids)
+    /// or by_table (within tableNames), older than olderThanMinutes when above 0; at most maxRows in
+    /// id order, with rowsScanned the number that matched.
+    /// </summary>
+    List<long> ListFailedIdsForRetry(string scope, List<long> ids, List<string> tableNames, int maxRows, int olderThanMinutes, out int rowsScanned);
+
 }

@@ -82,6 +82,14 @@ namespace Ralvario.Quokka.Data.Service.Domain.Service
             return tableColor;
         }
 
+        /// <summary>
+        /// For a table that holds at most one order.
+        /// </summary>
+        public static string GetTableColor(TableSet tableSet, bool reserved, bool hasOrder, decimal orderBalance, bool checkTableStatus)
+        {
+            return GetTableColor(tableSet, reserved, hasOrder, orderBalance, checkTableStatus, false);
+        }
+
         #region 预设颜色
 
         private static string cTableUnAvailableColor = "#FF00FF";

@@ -11,6 +11,14 @@ namespace Ralvario.Quokka.Order.Service.Domain.Enums
         /// PartialPayment is 2, not in between Unpaid and Paid, so do not compare these values by
         /// order.
         /// </summary>
-        PartialPayment = 2
+        PartialPayment = 2,
+        /// <summary>
+        /// Order searches only: a cancelled order (from the cancelled-sales records).
+        /// </summary>
+        Cancelled = 3,
+        /// <summary>
+        /// Order searches only: orders in any payment state.
+        /// </summary>
+        All = -1
     }
 }

@@ -12,5 +12,10 @@ namespace Ralvario.Quokka.Order.Service.Domain.Repository
         /// Returns the draft only if it is valid, while the base lookup has no validity check.
         /// </summary>
         OrderHeadDraft GetValidById(string orderNo);
+
+        /// <summary>
+        /// Inserts one draft head.
+        /// </summary>
+        void SpeedInsert(OrderHeadDraft orderHD);
     }
 }

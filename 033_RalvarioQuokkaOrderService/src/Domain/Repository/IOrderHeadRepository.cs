@@ -196,5 +196,10 @@ namespace Ralvario.Quokka.Order.Service.Domain.Repository
         /// <param name="orderStartTime"></param>
         /// <returns></returns>
         IEnumerable<VO.OrderMemberVO> ListOrderMembersWithMember(DateTime orderStartTime);
+
+        /// <summary>
+        /// Bill numbers of the orders dated from dateFrom to dateTo, both inclusive.
+        /// </summary>
+        IEnumerable<string> ListOrderNosByOrderDate(DateTime dateFrom, DateTime dateTo);
     }
 }

@@ -13,5 +13,10 @@ namespace Ralvario.Quokka.Order.Service.Domain.Repository
         /// Updates the status of the given drafts of one bill.
         /// </summary>
         void UpdateDraftStatus(string orderNo, List<OrderItemDraft> orderItems);
+
+        /// <summary>
+        /// Inserts the draft lines one by one.
+        /// </summary>
+        void SpeedInsert(List<OrderItemDraft> orderItems);
     }
 }

@@ -60,5 +60,10 @@ namespace Ralvario.Quokka.Order.Service.Domain.Repository
         /// Takes bill numbers and returns a subset of them.
         /// </summary>
         IEnumerable<string> checkVoidItems(IEnumerable<string> orderNoList);
+
+        /// <summary>
+        /// PIds of every item line of the given bills.
+        /// </summary>
+        IEnumerable<long> ListPidsByOrderNos(List<string> orderNos);
     }
 }

@@ -16,5 +16,10 @@ namespace Ralvario.Quokka.Order.Service.Domain.Repository
         /// Sums the cash amount collected between startTime and endTime.
         /// </summary>
         decimal GetCashAmount(DateTime startTime, DateTime endTime);
+
+        /// <summary>
+        /// PIds of every payment row of the given bills.
+        /// </summary>
+        IEnumerable<long> ListPidsByOrderNos(List<string> orderNos);
     }
 }

@@ -6,7 +6,7 @@ using Ralvario.Infrastructure.Common.Utilities;
 using Ralvario.Quokka.Facade.Order;
 using Ralvario.Quokka.Facade.Settings;
 using Ralvario.Quokka.Order.Service.Domain.VO;
-using Ralvario.Quokkka.Handler.Scheduler;
+using Ralvario.Quokka.Handler.Scheduler;
 
 namespace Ralvario.Quokka.Handler.Scheduler
 {

@@ -4,7 +4,7 @@ using System.Threading;
 using Ralvario.Quokka.Facade.Crm;
 using Ralvario.Quokka.Facade.General;
 using Ralvario.Infrastructure.Common.Utilities;
-using Ralvario.Quokkka.Handler.Scheduler;
+using Ralvario.Quokka.Handler.Scheduler;
 
 namespace Ralvario.Quokka.Handler.Scheduler
 {

@@ -7,7 +7,7 @@ using Ralvario.Quokka.Facade.Order;
 using Ralvario.Quokka.Facade.Payment;
 using Ralvario.Quokka.Facade.Settings;
 using Ralvario.Quokka.Payment.Service.Domain;
-using Ralvario.Quokkka.Handler.Scheduler;
+using Ralvario.Quokka.Handler.Scheduler;
 
 namespace Ralvario.Quokka.Handler.Scheduler
 {

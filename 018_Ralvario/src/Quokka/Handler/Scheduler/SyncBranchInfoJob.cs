@@ -2,12 +2,9 @@ using Ninject;
 using Quartz;
 using System.Threading;
 using Ralvario.Quokka.Common;
-using Ralvario.Quokka.Common.Utilities;
-using Ralvario.Quokka.Data.Service.Basic;
-using Ralvario.Quokka.Data.Service.Committee.Dtos;
 using Ralvario.Quokka.Facade.General;
 using Ralvario.Quokka.Facade.Settings;
-using Ralvario.Quokkka.Handler.Scheduler;
+using Ralvario.Quokka.Handler.Scheduler;
 
 namespace Ralvario.Quokka.Handler.Scheduler
 {

@@ -5,7 +5,7 @@ using Ralvario.Infrastructure.Common.Utilities;
 using Ralvario.Quokka.Common.Config;
 using Ralvario.Quokka.Facade.Crm;
 using Ralvario.Quokka.Facade.Version;
-using Ralvario.Quokkka.Handler.Scheduler;
+using Ralvario.Quokka.Handler.Scheduler;
 
 namespace Ralvario.Quokka.Handler.Scheduler
 {

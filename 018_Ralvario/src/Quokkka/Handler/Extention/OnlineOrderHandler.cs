@@ -1,7 +1,7 @@
 using Ralvario.Infrastructure.Common.Entities;
 using Ralvario.Quokka.Facade.Request.OnlineOrder;
 
-namespace Ralvario.Quokkka.Handler.Extention
+namespace Ralvario.Quokka.Handler.Extention
 {
     public class OnlineOrderHandler
     {

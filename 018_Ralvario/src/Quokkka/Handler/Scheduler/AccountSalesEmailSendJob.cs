@@ -2,11 +2,10 @@ using System.Threading;
 using Ninject;
 using Quartz;
 using Ralvario.Infrastructure.Common.DDD;
-using Ralvario.Infrastructure.Common.DDD.Entity;
 using Ralvario.Infrastructure.Common.Utilities;
 using Ralvario.Quokka.Facade.Order;
 
-namespace Ralvario.Quokkka.Handler.Scheduler;
+namespace Ralvario.Quokka.Handler.Scheduler;
 
 /// <summary>
 /// Quartz never runs two instances of this job at once; the static lock object is returned

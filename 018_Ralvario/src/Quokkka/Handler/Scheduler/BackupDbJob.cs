@@ -4,7 +4,7 @@ using System.Threading;
 using Ralvario.Infrastructure.Common.Utilities;
 using Ralvario.Quokka.Common.Config;
 
-namespace Ralvario.Quokkka.Handler.Scheduler
+namespace Ralvario.Quokka.Handler.Scheduler
 {
     /// <summary>
     /// Runs only on Linux; on other platforms each firing returns at once without a backup.

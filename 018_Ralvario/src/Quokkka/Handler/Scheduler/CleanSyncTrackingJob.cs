@@ -4,7 +4,7 @@ using Ralvario.Infrastructure.Common.Utilities;
 using Ralvario.Quokka.Facade.Sync;
 using System.Threading;
 
-namespace Ralvario.Quokkka.Handler.Scheduler
+namespace Ralvario.Quokka.Handler.Scheduler
 {
     /// <summary>
     /// Deletes tracking data older than three days in batches until the facade reports nothing left

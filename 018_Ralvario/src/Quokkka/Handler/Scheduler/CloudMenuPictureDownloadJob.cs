@@ -4,7 +4,7 @@ using Quartz;
 using Ralvario.Infrastructure.Common.Utilities;
 using Ralvario.Quokka.Facade.MenuSync;
 
-namespace Ralvario.Quokkka.Handler.Scheduler;
+namespace Ralvario.Quokka.Handler.Scheduler;
 
 /// <summary>
 /// Downloads menu pictures; LocalFirst run model, with Quartz preventing overlapping runs of this

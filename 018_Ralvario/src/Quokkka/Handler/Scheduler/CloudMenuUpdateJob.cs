@@ -4,7 +4,7 @@ using Quartz;
 using Ralvario.Infrastructure.Common.Utilities;
 using Ralvario.Quokka.Facade.MenuSync;
 
-namespace Ralvario.Quokkka.Handler.Scheduler;
+namespace Ralvario.Quokka.Handler.Scheduler;
 
 /// <summary>
 /// Checks for cloud menu updates; Quartz prevents overlapping runs of this job.

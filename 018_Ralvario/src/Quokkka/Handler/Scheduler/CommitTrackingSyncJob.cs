@@ -4,7 +4,7 @@ using Ralvario.Infrastructure.Common.Config;
 using Ralvario.Infrastructure.Common.Utilities;
 using Ralvario.Quokka.Facade.Sync;
 
-namespace Ralvario.Quokkka.Handler.Scheduler
+namespace Ralvario.Quokka.Handler.Scheduler
 {
     /// <summary>
     /// Run model is Both, the only job here using it.

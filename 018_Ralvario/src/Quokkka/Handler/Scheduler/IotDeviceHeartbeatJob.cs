@@ -10,10 +10,9 @@ using Newtonsoft.Json;
 using Quartz;
 using Ralvario.Infrastructure.Common.Helper;
 using Ralvario.Quokka.Common.Config;
-using Ralvario.Quokka.Common.Config.Enum;
 using Thread = System.Threading.Thread;
 
-namespace Ralvario.Quokkka.Handler.Scheduler
+namespace Ralvario.Quokka.Handler.Scheduler
 {
     /// <summary>
     /// 向 numbat 服務端 POST device heartbeat

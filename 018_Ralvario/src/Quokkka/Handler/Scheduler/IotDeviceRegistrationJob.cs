@@ -12,7 +12,7 @@ using Ralvario.Quokka.Common.Iot.Certificate;
 using Ralvario.Quokka.Common.Iot.Certificate.Linux;
 using Ralvario.Quokka.Common.Iot.Certificate.Windows;
 
-namespace Ralvario.Quokkka.Handler.Scheduler
+namespace Ralvario.Quokka.Handler.Scheduler
 {
     /// <summary>
     /// Registers the device once and skips later runs while both the status file and a stored

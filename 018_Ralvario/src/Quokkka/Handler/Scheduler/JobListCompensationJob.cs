@@ -4,7 +4,7 @@ using Ralvario.Infrastructure.Common.Helper;
 using Ralvario.Infrastructure.Common.Utilities;
 using Ralvario.Quokka.Facade.Order;
 
-namespace Ralvario.Quokkka.Handler.Scheduler
+namespace Ralvario.Quokka.Handler.Scheduler
 {
     /// <summary>
     /// Re-runs pending print job list work; Quartz prevents overlapping runs of this job.

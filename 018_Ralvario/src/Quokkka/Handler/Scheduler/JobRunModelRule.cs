@@ -1,7 +1,7 @@
 using Ralvario.Infrastructure.Common.Config;
 using Ralvario.Quokka.Common.Config;
 
-namespace Ralvario.Quokkka.Handler.Scheduler;
+namespace Ralvario.Quokka.Handler.Scheduler;
 
 public class JobRunModelRule
 {
@@ -16,7 +16,7 @@ public class JobRunModelRule
             return false;
         }
 
-        if (jobRunModel == JobRunModelEnum.OnlyLocal && QuokkaStaticConfig.DeployType != DeployTypeEnum.Local)
+        if (jobRunModel == JobRunModelEnum.OnlyLocal && QuokkaStaticConfig.DeployType != DeployTypeEnum.Merchant)
         {
             return false;
         }

@@ -1,6 +1,6 @@
 using System.Threading;
 
-namespace Ralvario.Quokkka.Handler.Scheduler;
+namespace Ralvario.Quokka.Handler.Scheduler;
 
 /// <summary>
 /// Carries merchant, branch and cancellation token for the thread running a job.

@@ -4,7 +4,7 @@ using Quartz;
 using Ralvario.Infrastructure.Common.Utilities;
 using Ralvario.Quokka.Facade.Order;
 
-namespace Ralvario.Quokkka.Handler.Scheduler;
+namespace Ralvario.Quokka.Handler.Scheduler;
 
 /// <summary>
 /// Refreshes the member cache through the kitchen screen facade; Quartz prevents overlapping runs

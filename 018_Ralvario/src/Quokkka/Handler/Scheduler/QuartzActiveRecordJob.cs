@@ -5,7 +5,7 @@ using Ralvario.Quokka.Data.Service.Application;
 using Ralvario.Quokka.Data.Service.Domain.Entity;
 using Ralvario.Quokka.DataModel.Data;
 
-namespace Ralvario.Quokkka.Handler.Scheduler
+namespace Ralvario.Quokka.Handler.Scheduler
 {
     /// <summary>
     /// Writes a heartbeat timestamp to the QUARTZ_ACTIVE_RECORD system parameter on every run,
@@ -31,7 +31,7 @@ namespace Ralvario.Quokkka.Handler.Scheduler
                 var newParam = new SysParameter
                 {
                     ParamCode = "QUARTZ_ACTIVE_RECORD",
-                    ParamType = SysParamTypeEnum.SysCommon,
+                    ParamType = SysParamTypeEnum.Quartz,
                     ParamValue = nowTimeStr,
                 };
 

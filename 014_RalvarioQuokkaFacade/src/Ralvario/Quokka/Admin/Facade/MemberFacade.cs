@@ -88,7 +88,7 @@ namespace Ralvario.Quokka.Admin.Facade
 
             if(response.Data == null)
             {
-                throw new MessageException(QuokkaMessage.GetMessage(QuokkaMessageType.CM0027));
+                throw new MessageException(QuokkaMessage.GetMessage(QuokkaMessageType.MemberNotExist));
             }
 
             MemberInformationDTO memberInfo = Ralvario.Infrastructure.Common.Utilities.EntityUtils.Mapper<MemberInformationResp, MemberInformationDTO>(response.Data);
@@ -204,7 +204,7 @@ namespace Ralvario.Quokka.Admin.Facade
 
             if (response.Data == null)
             {
-                throw new MessageException(QuokkaMessage.GetMessage(QuokkaMessageType.CM0027));
+                throw new MessageException(QuokkaMessage.GetMessage(QuokkaMessageType.MemberNotExist));
             }
 
             MemberInformationDTO memberInfo = Ralvario.Infrastructure.Common.Utilities.EntityUtils.Mapper<MemberInformationResp, MemberInformationDTO>(response.Data);
@@ -461,13 +461,13 @@ namespace Ralvario.Quokka.Admin.Facade
             OrderHead OrderData = OrderService.GetOrderByOrderNo(command.OrderNo);
             if (OrderData == null)
             {
-                throw new MessageException(QuokkaMessageType.CM0033);
+                throw new MessageException(QuokkaMessageType.OrderNotExist);
             }
 
             // 不是掛帳的話 不允許發送
             if (OrderData.Credit == false)
             {
-                throw new MessageException(QuokkaMessageType.CM0090);
+                throw new MessageException(QuokkaMessageType.OrderIsCheckOut);
             }
 
             ProfileRoot MallInfo = ProfileService.GetProfileRootCache();
@@ -515,11 +515,11 @@ namespace Ralvario.Quokka.Admin.Facade
             // The branches run in priority order. BillKind decides first, so a Meal or Quick bill
             // is labelled by its kind even if the Delivery flag is set. Delivery then wins over
             // Pickup, and anything left over is TakeAway.
-            if (OrderData.BillKind == Order.Service.Domain.Enums.BillKindEnum.Meal)
+            if (OrderData.BillKind == Order.Service.Domain.Enums.BillKindEnum.TableService)
             {
                 invoiceMainCommand.orderTypeDesc = "Table Service";
             }
-            else if (OrderData.BillKind == Order.Service.Domain.Enums.BillKindEnum.Quick)
+            else if (OrderData.BillKind == Order.Service.Domain.Enums.BillKindEnum.QuickSale)
             {
 
                 invoiceMainCommand.orderTypeDesc = "Quick Service";
@@ -528,7 +528,7 @@ namespace Ralvario.Quokka.Admin.Facade
             {
                 invoiceMainCommand.orderTypeDesc = "Delivery";
             }
-            else if (OrderData.OrderType == Order.Service.Domain.Enums.OrderTypeEnum.Pickup)
+            else if (OrderData.OrderType == Order.Service.Domain.Enums.OrderTypeEnum.PhoneOrderPickUp)
             {
                 invoiceMainCommand.orderTypeDesc = "Pickup";
             }
@@ -547,7 +547,7 @@ namespace Ralvario.Quokka.Admin.Facade
                 // Adjust rows represent the change handed back and are labelled "Change". Refund
                 // rows keep their payment name with a "(Refund)" suffix. PaidAmount is passed
                 // through as recorded, whatever its sign.
-                if (recvAcct.PaymentFlag == RecvAcctPaymentFlagEnum.Adjust)
+                if (recvAcct.PaymentFlag == RecvAcctPaymentFlagEnum.Change)
                 {
                     itemCommand.payBy = "Change";
                 }
@@ -679,11 +679,11 @@ namespace Ralvario.Quokka.Admin.Facade
                 // Internal-terminal transactions contribute only one receipt: the newest one whose
                 // trimmed Result is "APPROVED". Declined or retried attempts are never printed.
                 // Every other terminal type appends each of its receipts in list order.
-                if(item.EFTPOSType == EFTPOSTypeEnum.EFTPOSInternal)
+                if(item.EFTPOSType == EFTPOSTypeEnum.Eftpos_Int)
                 {
                     if(!hasCheckInternal)
                     {
-                        EftTransactionActive verifyInternal = eftTransactions.Where(x => x.EFTPOSType == EFTPOSTypeEnum.EFTPOSInternal && x.Result.Trim() == "APPROVED")
+                        EftTransactionActive verifyInternal = eftTransactions.Where(x => x.EFTPOSType == EFTPOSTypeEnum.Eftpos_Int && x.Result.Trim() == "APPROVED")
                                                                .OrderByDescending(x => x.CreateAt)
                                                                .FirstOrDefault();
                         if(verifyInternal != null)

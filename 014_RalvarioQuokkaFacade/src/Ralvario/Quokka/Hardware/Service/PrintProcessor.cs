@@ -30,64 +30,29 @@ namespace Ralvario.Quokka.Hardware.Service
             if (printer != null)
             {
                 // Picks the driver from the printer type. Network kinds send to PortSetting on
-                // port 9100; local and document kinds use PrinterName.
+                // port 9100.
                 var printerType = printer.GetPrinterType();
-                if (printerType == PrinterTypeEnum.NET_PORT)
+                if (printerType == PrinterTypeEnum.NET_HPRT || printerType == PrinterTypeEnum.NET_OTHER)
                 {
                     return NetworkCmdPrinter.Instance().ExcutePrint(printer.PortSetting, 9100, escCommand, copies, out message);
                 }
-                else if (printerType == PrinterTypeEnum.LOCAL)
-                {
-                    return LocalCmdPrinter.Instance().ExcutePrint(printer.PrinterName, escCommand, copies, true, out message);
-                }
-                else if (printerType == PrinterTypeEnum.DOCUMENT)
-                {
-                    return DocumentPrinter.Instance().ExcutePrint(printer.PrinterName, escCommand, copies, out message);
-                }
-                else if (printerType == PrinterTypeEnum.NETZEBRA)
-                {
-                    return NetZebraPrinter.Instance().ExcutePrint(printer.PortSetting, 9100, escCommand, copies, out message);
-                }
-                else if (printerType == PrinterTypeEnum.NETTSPL)
+                else if (printerType == PrinterTypeEnum.NET_LABEL_TSPL)
                 {
                     // Both TSPL kinds use the same driver and differ only in the text encoding and
                     // font passed: utf-8 with "2", or gbk with "TSS24.BF2".
                     return NetTSPLPrinter.Instance().ExcutePrint(printer.PortSetting, 9100, escCommand, copies, out message, "utf-8", "2");
                 }
-                else if (printerType == PrinterTypeEnum.NETTSPLGBK)
+                else if (printerType == PrinterTypeEnum.NET_LABEL_TSPL_XPRINTER)
                 {
                     return NetTSPLPrinter.Instance().ExcutePrint(printer.PortSetting, 9100, escCommand, copies, out message, "gbk", "TSS24.BF2");
                 }
-                else if (printerType == PrinterTypeEnum.WEBPRINT)
-                {
-                    // Web printers are never printed from here; this always returns FAILED.
-                    return PrintProcessResultEnum.FAILED;
-                }
-                else
-                {
-                    // Every other type, NET included, goes to the Hprt drivers, which get the
-                    // model type and port setting.
-                    string portSetting = printer.PortSetting;
-                    if (printerType == PrinterTypeEnum.NET)
-                    {
-                        // For NET printers the port setting gets a "Net," prefix; any other type
-                        // passes PortSetting unchanged.
-                        portSetting = "Net," + printer.PortSetting;//网络
-                    }
-                    // The 32-bit driver is used on an x86 or 32-bit Arm OS, or whenever the
-                    // process itself is 32-bit, even on a 64-bit OS.
-                    if (RuntimeInformation.OSArchitecture == Architecture.X86 || RuntimeInformation.OSArchitecture == Architecture.Arm || !Environment.Is64BitProcess)
-                    {
-                        return HprtPrinter32.Instance().ExcutePrint(printer.ModelType, portSetting, escCommand, copies, out message);
-                    }
-                    else
-                    {
-                        return HprtPrinter.Instance().ExcutePrint(printer.ModelType, portSetting, escCommand, copies, out message);
-                    }
-                }
+                // Local, Zebra, Bluetooth and built-in printers have no server driver: their jobs
+                // are printed by the POS device that owns them.
+                message = "Printer type " + printerType + " is not printed by the server.";
+                return PrintProcessResultEnum.Failed;
             }
             // Reached only when printer is null.
-            return PrintProcessResultEnum.FAILED;
+            return PrintProcessResultEnum.Failed;
         }
     }
 }

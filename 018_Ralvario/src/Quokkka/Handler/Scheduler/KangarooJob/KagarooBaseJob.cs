@@ -2,7 +2,7 @@ using Quartz;
 using Ralvario.Infrastructure.Common.Helper;
 using Ralvario.Quokka.Facade.General;
 
-namespace Ralvario.Quokkka.Handler.Scheduler.KangarooJob
+namespace Ralvario.Quokka.Handler.Scheduler.KangarooJob
 {
     /// <summary>
     /// 进销存交互基类任务

@@ -3,7 +3,7 @@ using Quartz;
 using Ralvario.Infrastructure.Common.Utilities;
 using Ralvario.Quokka.Facade.MenuSync;
 
-namespace Ralvario.Quokkka.Handler.Scheduler.Menu
+namespace Ralvario.Quokka.Handler.Scheduler.Menu
 {
     /// <summary>
     /// Quartz skips overlapping runs. The static lock object is one monitor shared by every

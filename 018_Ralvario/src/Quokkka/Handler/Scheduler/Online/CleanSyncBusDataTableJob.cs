@@ -4,7 +4,7 @@ using System.Threading;
 using Ralvario.Infrastructure.Common.Utilities;
 using Ralvario.Quokka.Order.Service.Application;
 
-namespace Ralvario.Quokkka.Handler.Scheduler.Online
+namespace Ralvario.Quokka.Handler.Scheduler.Online
 {
     /// <summary>
     /// 清理与云端物理表历史数据

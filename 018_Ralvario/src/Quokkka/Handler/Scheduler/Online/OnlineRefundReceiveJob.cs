@@ -3,7 +3,7 @@ using Quartz;
 using Ralvario.Infrastructure.Common.Utilities;
 using Ralvario.Quokka.Facade.OnlineOrder;
 
-namespace Ralvario.Quokkka.Handler.Scheduler.Online
+namespace Ralvario.Quokka.Handler.Scheduler.Online
 {
     /// <summary>
     /// 在线订单

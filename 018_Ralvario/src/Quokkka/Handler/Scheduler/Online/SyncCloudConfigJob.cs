@@ -3,7 +3,7 @@ using Quartz;
 using Ralvario.Infrastructure.Common.Utilities;
 using Ralvario.Quokka.Facade.Sync;
 
-namespace Ralvario.Quokkka.Handler.Scheduler.Online
+namespace Ralvario.Quokka.Handler.Scheduler.Online
 {
     /// <summary>
     /// Quartz skips overlapping runs. The static lock object is one monitor shared by every

@@ -3,7 +3,7 @@ using Quartz;
 using Ralvario.Infrastructure.Common.Utilities;
 using Ralvario.Quokka.Facade.Order;
 
-namespace Ralvario.Quokkka.Handler.Scheduler.Online
+namespace Ralvario.Quokka.Handler.Scheduler.Online
 {
     /// <summary>
     /// 桌位预定

@@ -3,7 +3,7 @@ using Quartz;
 using Ralvario.Infrastructure.Common.Utilities;
 using Ralvario.Quokka.Facade.Sync;
 
-namespace Ralvario.Quokkka.Handler.Scheduler.Tracking
+namespace Ralvario.Quokka.Handler.Scheduler.Tracking
 {
     [DisallowConcurrentExecution]
     public class CommandControlJob : AbstractJob

@@ -3,7 +3,7 @@ using Quartz;
 using Ralvario.Infrastructure.Common.Utilities;
 using Ralvario.Quokka.Facade.Sync;
 
-namespace Ralvario.Quokkka.Handler.Scheduler.Tracking
+namespace Ralvario.Quokka.Handler.Scheduler.Tracking
 {
     /// <summary>
     /// Quartz skips overlapping runs. The static lock object is one monitor shared by every

@@ -3,7 +3,7 @@ using Quartz;
 using Ralvario.Infrastructure.Common.Utilities;
 using Ralvario.Quokka.DataSync.Service;
 
-namespace Ralvario.Quokkka.Handler.Scheduler.Xero
+namespace Ralvario.Quokka.Handler.Scheduler.Xero
 {
     /// <summary>
     /// Xero数据推送

@@ -1,6 +1,5 @@
 using System;
 using System.ComponentModel.DataAnnotations;
-using Ralvario.Quokka.Order.Service.Commands.CreateOrder;
 using Ralvario.Quokka.Order.Service.Domain.Enums;
 
 namespace Ralvario.Quokka.Crm.Service.Commands

@@ -1,0 +1,12 @@
+namespace Ralvario.Quokka.Facade.Dtos
+{
+    /// <summary>
+    /// How a refund is made: by menu items (the items and quantities are listed) or by an amount
+    /// of the payments.
+    /// </summary>
+    public enum RefundMethod
+    {
+        RefundPaymentAmout = 0,
+        MenuRefund = 1
+    }
+}
