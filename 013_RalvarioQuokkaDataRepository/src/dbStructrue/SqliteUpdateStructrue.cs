@@ -20,8 +20,13 @@ namespace Ralvario.Quokka.Data.Repository.dbStructrue
         {
             decimal currentVersion = GetDBVersionName();
             // A stored version of 0 is treated as 204.41, so on a fresh database every migration
-            // at or below 204.41 is skipped.
-            if (currentVersion == 0) currentVersion = 204.41m;
+            // at or below 204.41 is skipped; such a database first gets the 204.41 base tables.
+            if (currentVersion == 0)
+            {
+                ISqlMigration baseTables = new SqlMigrationV02_04_41_SqliteBase();
+                MigrationExcutor(baseTables);
+                currentVersion = baseTables.GetCurrentVersion();
+            }
             Queue<ISqlMigration> sqlMigrations = new Queue<ISqlMigration>();
 
             // 02_04
