@@ -14,7 +14,7 @@ namespace Ralvario.Quokka.Payment.Repository
         public override string[] ListColumns()
         {
             return new string[] {
-               "BuzId","TerminalBusinessDay","MerID","TerminalID","Amount","CardType","MerchantReference"
+               "BuzId","TerminalBusinessDay","MerId","TerminalID","Amount","CardType","MerchantReference"
                ,"LocalDateTime","TransType"
                ,"TyroReference","ReconcilResult","ReconcilNote","CreateAt","UpdateAt"
             };

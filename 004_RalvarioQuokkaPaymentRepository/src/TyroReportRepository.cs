@@ -13,7 +13,7 @@ namespace Ralvario.Quokka.Payment.Repository
         public override string[] ListColumns()
         {
             return new string[] {
-                "ReportCode", "MerId", "TerminalId", "ReconcilDate", "ReportType", "ReportFormat", "ReportData", "Result",
+                "ReportCode", "MerID", "TerminalID", "ReconcilDate", "ReportType", "ReportFormat", "ReportData", "Result",
                 "CreateAt"
             };
         }

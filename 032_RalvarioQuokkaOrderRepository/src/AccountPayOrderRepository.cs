@@ -19,7 +19,7 @@ public class AccountPayOrderRepository : BaseRepository<AccountPayOrder>, IAccou
     {
         return new[]
         {
-            "GuestId", "AccountPayOrderNo", "OrderDate", "Amount", "Payby", "ChangeAmount", "RoundingAmount",
+            "GuestId", "AccountPayOrderNo", "OrderDate", "Amount", "PayBy", "ChangeAmount", "RoundingAmount",
             "PaidAmount", "OrderPaidAmount", "Status", "PayDate", "OpName", "MachineID", "Notes", "Surcharge", "Tips",
             "SpecialCharge"
         };
@@ -29,7 +29,7 @@ public class AccountPayOrderRepository : BaseRepository<AccountPayOrder>, IAccou
     {
         var columns = new[]
         {
-            "GuestId", "AccountPayOrderNo", "OrderDate", "Amount", "Payby", "ChangeAmount", "RoundingAmount",
+            "GuestId", "AccountPayOrderNo", "OrderDate", "Amount", "PayBy", "ChangeAmount", "RoundingAmount",
             "PaidAmount", "OrderPaidAmount", "Status", "PayDate", "OpName", "MachineID", "Notes", "Surcharge", "Tips",
             "SpecialCharge"
         };

@@ -60,6 +60,8 @@ namespace Ralvario.Quokka.Payment.Service.Domain
         /// </summary>
         public decimal RefundGst { get; set; }
 
+        public decimal SpecialCharge { get; set; }
+
 
         public ChannelPayPurpose PayPurpose { get; set; }
 

@@ -10,7 +10,7 @@ namespace Ralvario.Quokka.Data.Service.Domain.Entity
     /// 收费范围
     /// </summary>
     [TableName("chargescope")]
-    public class ChargeScope : AbstractBaseEntity
+    public class ChargeScope : AbstractDDAPIdEntity
     {
         /// <summary>
         /// 收费比例
