@@ -1,6 +1,12 @@
 using System.IO;
+using Ninject;
 using Ralvario.Infrastructure.Common.Config;
+using Ralvario.Infrastructure.Common.Entities;
 using Ralvario.Infrastructure.Common.Enums;
+using Ralvario.Infrastructure.Common.Utilities;
+using Ralvario.Quokka.Common.Config;
+using Ralvario.Quokka.Facade.General;
+using Ralvario.Quokka.Facade.Kernel;
 
 namespace Ralvario.Tests
 {
@@ -11,6 +17,9 @@ namespace Ralvario.Tests
     public static class TestDb
     {
         public static readonly string File = Path.Combine(Path.GetTempPath(), $"ralvario-tests-{System.Environment.ProcessId}.db");
+
+        private static readonly object LockObj = new object();
+        private static bool programReady;
 
         public static void Use(DeployTypeEnum deployType = DeployTypeEnum.Merchant)
         {
@@ -30,6 +39,31 @@ namespace Ralvario.Tests
             using var cmd = cn.CreateCommand();
             cmd.CommandText = sql;
             cmd.ExecuteNonQuery();
+        }
+
+        /// <summary>
+        /// Joins the program as the server's start does: the kernel of 014, the schema brought to
+        /// the current version by the upgrade path, and the initial data seeded; once per run.
+        /// Returns the kernel, with the request context set to merchant m1, branch b1.
+        /// </summary>
+        public static IKernel Program()
+        {
+            lock (LockObj)
+            {
+                Use();
+                QuokkaStaticConfig.DeployType = DeployTypeEnum.Merchant;
+                QuokkaStaticConfig.Settings ??= new QuokkaAppSetting { DatabaseType = DatabaseTypeEnum.Sqlite, ConnectionString = StaticConfig.Settings.ConnectionString, DeployType = DeployTypeEnum.Merchant };
+                RequestContext.SetValue("m1", "b1");
+                if (!programReady)
+                {
+                    InjectUtility.CreateKernel();
+                    var upgrade = StaticUtility.Kernel.Get<UpgradeFacade>();
+                    upgrade.UpgradeStructure();
+                    upgrade.CheckInitialData();
+                    programReady = true;
+                }
+                return StaticUtility.Kernel;
+            }
         }
     }
 }

@@ -19,7 +19,7 @@ namespace Ralvario.Tests.Platform
         [Fact]
         public void SequencesCountUpPerItemCode()
         {
-            TestDb.Exec("CREATE TABLE IF NOT EXISTS sequenceid(SequenceId TEXT, ItemCode TEXT, NowNumber INTEGER, TMerchantId TEXT, TBranchId TEXT)");
+            TestDb.Program();
             RequestContext.SetValue("m1", "b1");
             var repo = new SequenceRepository();
             Assert.Equal(1, repo.GetNextSequence("ORDER", "A"));
