@@ -120,7 +120,7 @@ namespace Ralvario.Kangaroo.Sync.Facade
         {
             KangarooConfig.MerchantId = Ralvario.Quokka.Common.Config.QuokkaStaticConfig.MerchantId;
             KangarooConfig.BranchId = Ralvario.Quokka.Common.Config.QuokkaStaticConfig.BranchId;
-            KangarooConfig.Is_Initialized = StaticUtility.Kernel.Get<IInitialDataRepository>().CheckIsInitialized();
+            KangarooConfig.Is_Initialized = StaticUtility.Kernel.Get<Ralvario.Kangaroo.Sync.Repository.SyncInitialDataRepository>().CheckIsInitialized();
         }
     }
 }

@@ -24,6 +24,7 @@ namespace Ralvario.Quokka.Api
         private static ApplicationManager _appManager;
         private bool _running;
         private bool _restart;
+        private IHost _host;
 
         public bool Restarting { get { return _restart; } }
 
@@ -40,7 +41,11 @@ namespace Ralvario.Quokka.Api
             return _appManager;
         }
 
-        public void Start()
+        /// <summary>
+        /// Runs the server until it stops; url, when given, replaces the listen address of the
+        /// profile.
+        /// </summary>
+        public void Start(string url = null)
         {
             if (_running)
                 return;
@@ -61,7 +66,7 @@ namespace Ralvario.Quokka.Api
 
             _restart = false;
 
-            Run(profileSetting?.HttplistenPrefixes, QuokkaStaticConfig.ProcessTokenSource.Token);
+            Run(url ?? profileSetting?.HttplistenPrefixes, QuokkaStaticConfig.ProcessTokenSource.Token);
         }
 
         public void Run(string url, CancellationToken cancellationToken)
@@ -80,6 +85,7 @@ namespace Ralvario.Quokka.Api
             IHost host = null;
 
             host = CreateHostBuilder(new string[] { }).Build();
+            _host = host;
 
             Models.HuContextManager.HubContext = (Microsoft.AspNetCore.SignalR.IHubContext<EftHub>)host.Services.GetService(typeof(Microsoft.AspNetCore.SignalR.IHubContext<EftHub>));
 
@@ -170,6 +176,9 @@ namespace Ralvario.Quokka.Api
             //取消
             if (QuokkaStaticConfig.QuartzProcessTokenSource != null)
                 QuokkaStaticConfig.QuartzProcessTokenSource.Cancel();
+
+            // Not awaited: a request that asks for the stop finishes first, then Run returns.
+            _host?.StopAsync();
 
             _running = false;
         }

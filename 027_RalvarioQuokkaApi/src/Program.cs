@@ -21,17 +21,26 @@ namespace Ralvario.Quokka.Api
             }
         }
 
+        /// <summary>
+        /// The start of a desktop host: runs the server on url, reporting to runContainer, until
+        /// the token is cancelled or Stop is called; a restart asked for meanwhile runs it again.
+        /// </summary>
         public static void Run(string url, CancellationToken cancellationToken, IRunContainer runContainer)
         {
-
-
-
+            RalvarioStartupTask.RunContainer = runContainer;
+            ApplicationManager applicationManager = ApplicationManager.Load();
+            using (cancellationToken.Register(Stop))
+            {
+                do
+                {
+                    applicationManager.Start(url);
+                } while (applicationManager.Restarting && !cancellationToken.IsCancellationRequested);
+            }
         }
 
         public static void Stop()
         {
-
-
+            ApplicationManager.Load().Stop();
         }
     }
 }    

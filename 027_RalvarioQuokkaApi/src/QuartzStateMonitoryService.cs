@@ -64,7 +64,7 @@ namespace Ralvario.Quokka.Api
                 if (string.IsNullOrEmpty(QuokkaStaticConfig.MerchantId))
                     return;
                 if (QuokkaStaticConfig.Settings.EnableScheduler == false ||
-                    (QuokkaStaticConfig.DeployType != Ralvario.Infrastructure.Common.Config.DeployTypeEnum.Windows &&
+                    (QuokkaStaticConfig.DeployType != Ralvario.Infrastructure.Common.Config.DeployTypeEnum.Merchant &&
                     !EnvironmentUtils.IsAspNetCoreModuleLoaded()))
                     return;
 

@@ -25,6 +25,7 @@ namespace Ralvario.Quokka.Api
             }
 
             QuokkaStaticConfig.DeployType = deployType;
+            QuokkaStaticConfig.SysDeviceId = GetSysDeviceId();
 
             ILoggerRepository repository = LogManager.GetRepository();
             string configPath = "log4net.config";
@@ -57,8 +58,11 @@ namespace Ralvario.Quokka.Api
             StaticConfig.Settings.SystemCode = "1009";
             StaticConfig.Settings.SystemKey = "<system-key>";
             // Must run after Environment is assigned above, since both URL helpers read it.
-            StaticConfig.Settings.ServiceUrl = GetServerUrl();
-            StaticConfig.Settings.MonitorUrl = GetMonitorUrl();
+            // An address given in the "BaseSetting" section is kept.
+            if (string.IsNullOrWhiteSpace(StaticConfig.Settings.ServiceUrl))
+                StaticConfig.Settings.ServiceUrl = GetServerUrl();
+            if (string.IsNullOrWhiteSpace(StaticConfig.Settings.MonitorUrl))
+                StaticConfig.Settings.MonitorUrl = GetMonitorUrl();
             StaticConfig.Settings.DeployType = QuokkaStaticConfig.DeployType;
 
             return true;
@@ -76,7 +80,7 @@ namespace Ralvario.Quokka.Api
             {
                 profSetting = new QuokkaProfileSetting();
                 profSetting.ProfileSetting = new ProfileSetting();
-                profSetting.ProfileSetting.DBType = ((int) DatabaseTypeEnum.SQLITE).ToString();
+                profSetting.ProfileSetting.DBType = ((int) DatabaseTypeEnum.Sqlite).ToString();
                 profSetting.ProfileSetting.DataSource = "/sdcard/ziifiles/db/";
                 profSetting.ProfileSetting.InitialCatalog = "quokka.db";
                 profSetting.ProfileSetting.HttplistenPrefixes = "http://127.0.0.1:8080/";
@@ -94,7 +98,7 @@ namespace Ralvario.Quokka.Api
                     // A database still on the old external path is copied into app storage once;
                     // after DataSource is changed and committed, this branch no longer matches on
                     // later starts.
-                    if (profileSetting.DatabaseType == DatabaseTypeEnum.SQLITE &&
+                    if (profileSetting.DatabaseType == DatabaseTypeEnum.Sqlite &&
                         profileSetting.DataSource == "/sdcard/ziifiles/db/")
                     {
                         try
@@ -178,6 +182,25 @@ namespace Ralvario.Quokka.Api
         }
 
         /// <summary>
+        /// The id the operating system keeps for this machine, the target the licence is issued
+        /// for: the machine-id on Linux, the MachineGuid on Windows.
+        /// </summary>
+        private static string GetSysDeviceId()
+        {
+            if (OperatingSystem.IsWindows())
+            {
+                using var key = Microsoft.Win32.Registry.LocalMachine.OpenSubKey(@"SOFTWARE\Microsoft\Cryptography");
+                return key?.GetValue("MachineGuid")?.ToString();
+            }
+            foreach (var file in new[] { "/etc/machine-id", "/var/lib/dbus/machine-id" })
+            {
+                if (File.Exists(file))
+                    return File.ReadAllText(file).Trim();
+            }
+            return null;
+        }
+
+        /// <summary>
         /// Testing, Production and Gray each map to a fixed server URL; any other environment
         /// throws.
         /// </summary>
@@ -185,7 +208,7 @@ namespace Ralvario.Quokka.Api
         {
             switch (StaticConfig.Environment)
             {
-                case RunEnvironmentTypeEnum.Testing:
+                case RunEnvironmentTypeEnum.QA:
                     return "https://test-server.example";
                 case RunEnvironmentTypeEnum.Production:
                     return "https://server.example";
@@ -203,7 +226,7 @@ namespace Ralvario.Quokka.Api
         {
             switch (StaticConfig.Environment)
             {
-                case RunEnvironmentTypeEnum.Testing:
+                case RunEnvironmentTypeEnum.QA:
                     return "https://test-monitor.example";
                 case RunEnvironmentTypeEnum.Production:
                     return "https://monitor.example";

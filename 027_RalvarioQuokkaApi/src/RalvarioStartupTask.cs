@@ -54,7 +54,7 @@ public class RalvarioStartupTask
                     StartProcessServerPrintQueue();
                 }
 
-                if (StaticConfig.Settings.DeployType == DeployTypeEnum.ServerApplication)
+                if (StaticConfig.Settings.DeployType == DeployTypeEnum.Merchant)
                 {
                     ShowProcessMessage("Broadcast service started");
 
@@ -72,7 +72,7 @@ public class RalvarioStartupTask
                     RunContainer.SeviceStatusChanged();
                 }
 
-                if (StaticConfig.Settings.DeployType == DeployTypeEnum.ServerApplication)
+                if (StaticConfig.Settings.DeployType == DeployTypeEnum.Merchant)
                 {
                     // Load can return null, but the later GetById call reads profileSetting
                     // without a null check and would throw into the catch below.
@@ -83,7 +83,7 @@ public class RalvarioStartupTask
                         OrgSettingManager.AddOrgSetting(profileSetting.ProfileSetting.MerchantId,
                             profileSetting.ProfileSetting.BranchId,
                             profileSetting.ProfileSetting.SystemToken,
-                            Ralvario.Infrastructure.Common.Enums.SysDeployModelEnum.SOFTWARE);
+                            Ralvario.Infrastructure.Common.Enums.SysDeployModelEnum.LocalServerNormal);
                     }
 
                     SyncInitFacade.initKangarooConfig();
@@ -125,7 +125,7 @@ public class RalvarioStartupTask
 
         if (QuokkaStaticConfig.Settings != null)
         {
-            if (QuokkaStaticConfig.DeployType == DeployTypeEnum.ServerApplication)
+            if (QuokkaStaticConfig.DeployType == DeployTypeEnum.Merchant)
                 BroadcastUtils.StopReceiveBroadcast();
         }
 
@@ -211,7 +211,7 @@ public class RalvarioStartupTask
             ShowProcessMessage("Start verifying database.");
             ShowProcessMessage("database type: " + StaticConfig.Settings.DatabaseType.ToDescription());
 
-            if (StaticConfig.Settings.DatabaseType == Ralvario.Infrastructure.Common.Enums.DatabaseTypeEnum.SQLITE)
+            if (StaticConfig.Settings.DatabaseType == Ralvario.Infrastructure.Common.Enums.DatabaseTypeEnum.Sqlite)
             {
                 ShowProcessMessage("sqlite connection : " + StaticConfig.Settings.ConnectionString);
             }
@@ -235,7 +235,7 @@ public class RalvarioStartupTask
 
             if (StaticConfig.Settings != null)
             {
-                if (StaticConfig.Settings.DeployType == DeployTypeEnum.ServerApplication &&
+                if (StaticConfig.Settings.DeployType == DeployTypeEnum.Merchant &&
                     !StaticConfig.Settings.SupportMultiMerchant &&
                     !string.IsNullOrWhiteSpace(QuokkaStaticConfig.MerchantId) &&
                     !string.IsNullOrWhiteSpace(QuokkaStaticConfig.BranchId))
@@ -311,7 +311,7 @@ public class RalvarioStartupTask
         }
 
         // 只有服务器模式才启动MQTT监听
-        if (StaticConfig.Settings.DeployType != DeployTypeEnum.ServerApplication)
+        if (StaticConfig.Settings.DeployType != DeployTypeEnum.Merchant)
         {
             return;
         }

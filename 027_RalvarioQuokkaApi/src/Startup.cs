@@ -15,11 +15,9 @@ using System.Text;
 using System.Threading.Tasks;
 using Ralvario.Infrastructure.Common;
 using Ralvario.Infrastructure.Common.Config;
-using Ralvario.Infrastructure.Common.EventBus;
+using Ralvario.Infrastructure.Common.Bus;
 using Ralvario.Infrastructure.Common.Helper;
-using Ralvario.Infrastructure.Common.Interface;
 using Ralvario.Infrastructure.Common.Utilities;
-using Ralvario.Quokka.Api.AppHub;
 using Ralvario.Quokka.Api.Extensions;
 using Ralvario.Quokka.Api.Filters;
 using Ralvario.Quokka.Api.Middleware;
@@ -29,7 +27,6 @@ using Ralvario.Quokka.Common.Utils;
 using Ralvario.Quokka.Data.Service;
 using Ralvario.Quokka.DataAssistant;
 using Ralvario.Quokka.Facade.Config;
-using Ralvario.Quokka.Facade.Events;
 using Ralvario.Quokka.Facade.Kernel;
 using Ralvario.Quokka.SimpleTask.Extensions;
 using Ralvario.Quokka.SimpleTask.Filters;
@@ -37,7 +34,6 @@ using Ralvario.Quokka.SimpleTask.Models;
 using Ralvario.Quokka.SimpleTask.Utility;
 using static Ralvario.Quokka.SimpleTask.Extensions.QuartzNETExtension;
 using static Ralvario.Quokka.SimpleTask.Extensions.StaticHttpContextExtensions;
-using IFactory = Ralvario.Quokka.Common.Interface.IFactory;
 
 namespace Ralvario.Quokka.Api
 {
@@ -166,7 +162,7 @@ namespace Ralvario.Quokka.Api
             // When the deployment type gives no environment, the "Environment" text from the
             // "AppSetting" section decides it: "prod" maps to Production, "gray" to Staging and
             // "qa" to Development.
-            if (environment==RunEnvironmentTypeEnum.Others)
+            if (environment==RunEnvironmentTypeEnum.None)
             {
                 if (Ralvario.Quokka.Common.Config.QuokkaStaticConfig.Settings.Environment=="prod")
                 {
@@ -174,11 +170,11 @@ namespace Ralvario.Quokka.Api
                 }
                 else if (Ralvario.Quokka.Common.Config.QuokkaStaticConfig.Settings.Environment == "gray")
                 {
-                    environment = RunEnvironmentTypeEnum.Staging;
+                    environment = RunEnvironmentTypeEnum.Gray;
                 }
                 else if (Ralvario.Quokka.Common.Config.QuokkaStaticConfig.Settings.Environment == "qa")
                 {
-                    environment = RunEnvironmentTypeEnum.Development;
+                    environment = RunEnvironmentTypeEnum.QA;
                 }
                 else
                 {
@@ -246,11 +242,11 @@ namespace Ralvario.Quokka.Api
                 // IsDevelopment below follows it. For Others, the host's own name is kept.
                 env.EnvironmentName = "Production";
             }
-            else if (StaticConfig.Environment == RunEnvironmentTypeEnum.Staging)
+            else if (StaticConfig.Environment == RunEnvironmentTypeEnum.Gray)
             {
                 env.EnvironmentName = "Staging";
             }
-            else if (StaticConfig.Environment == RunEnvironmentTypeEnum.Development)
+            else if (StaticConfig.Environment == RunEnvironmentTypeEnum.QA)
             {
                 env.EnvironmentName = "Development";
             }
@@ -278,7 +274,7 @@ namespace Ralvario.Quokka.Api
 
             //启用swagger
             app.UseOpenApi();
-            app.UseSwaggerUi3();
+            app.UseSwaggerUi();
 
             //启用路由
             app.UseRouting();
@@ -341,13 +337,18 @@ namespace Ralvario.Quokka.Api
         {
             var frontUrl = "";
             var path = context.Request.Path.ToUriComponent();
-            if (StaticConfig.Environment == RunEnvironmentTypeEnum.Development)
+            if (!string.IsNullOrWhiteSpace(QuokkaStaticConfig.Settings.WebPortalUrl))
+            {
+                // A portal address in the settings is used in every environment.
+                frontUrl = QuokkaStaticConfig.Settings.WebPortalUrl;
+            }
+            else if (StaticConfig.Environment == RunEnvironmentTypeEnum.QA)
             {
                 // Development and Staging use fixed portal addresses. Every other environment,
                 // including Others, uses the configured address.
                 frontUrl = "https://web-portal-qa.example";
             }
-            else if (StaticConfig.Environment == RunEnvironmentTypeEnum.Staging)
+            else if (StaticConfig.Environment == RunEnvironmentTypeEnum.Gray)
             {
                 frontUrl = "https://web-portal-gray.example";
             }

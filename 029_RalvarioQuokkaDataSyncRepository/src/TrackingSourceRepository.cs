@@ -104,7 +104,7 @@ namespace Ralvario.Quokka.DataSync.Repository
             if (!string.IsNullOrWhiteSpace(TrackingSource.DataId))
             {
                 dataIds = TrackingSource.DataId
-                    .Split(",", StringSplitOptions.RemoveEmptyEntries);
+                    .Split(new[] { ',' }, StringSplitOptions.RemoveEmptyEntries);
             }
 
             string querySql;

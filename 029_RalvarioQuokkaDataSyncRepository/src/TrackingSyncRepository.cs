@@ -384,7 +384,7 @@ namespace Ralvario.Quokka.DataSync.Repository
             IList<string> dataIds = null;
             if (!string.IsNullOrWhiteSpace(trackingSync.DataId) && trackingSync.DataId.IndexOf(",") != -1)
             {
-                dataIds = trackingSync.DataId.Split(",", StringSplitOptions.RemoveEmptyEntries).ToList();
+                dataIds = trackingSync.DataId.Split(new[] { ',' }, StringSplitOptions.RemoveEmptyEntries).ToList();
             }
 
             string tableName = trackingSync.GetTableName();

@@ -372,7 +372,7 @@ namespace Ralvario.Quokka.Order.Repository
         private static List<string> SplitBookingNos(string bookingNos)
         {
             return bookingNos.Replace(" ", "")
-                .Split(',', StringSplitOptions.RemoveEmptyEntries)
+                .Split(new[] { ',' }, StringSplitOptions.RemoveEmptyEntries)
                 .Select(no => no.Trim('\''))
                 .Where(no => no.Length > 0)
                 .ToList();

@@ -77,7 +77,7 @@ namespace Ralvario.Quokka.DataAssistant.Importer
                 // Each ';'-separated entry must be "code,order"; entries without exactly two comma
                 // parts are dropped, and a non-numeric order makes int.Parse throw. Example:
                 // "G1,2;G2;G3,1" gives G1 with order 2 and G3 with order 1.
-                entityDTO.MenuGroupList = entityDTO.CategoryGroupSort.Split(";", System.StringSplitOptions.RemoveEmptyEntries).Select(e => e.Split(",", System.StringSplitOptions.RemoveEmptyEntries)).Where(e => e.Length == 2).Select(e => new Admin.Facade.Dtos.MenuGroupDTO
+                entityDTO.MenuGroupList = entityDTO.CategoryGroupSort.Split(new[] { ';' }, System.StringSplitOptions.RemoveEmptyEntries).Select(e => e.Split(new[] { ',' }, System.StringSplitOptions.RemoveEmptyEntries)).Where(e => e.Length == 2).Select(e => new Admin.Facade.Dtos.MenuGroupDTO
                 {
                     Code = e[0],
                     OrderIndex = int.Parse(e[1])
@@ -87,7 +87,7 @@ namespace Ralvario.Quokka.DataAssistant.Importer
             {
                 // Without a sort column, each ';'-separated group code is kept with no OrderIndex
                 // set.
-                entityDTO.MenuGroupList = entityDTO.MenuGroupCode.Split(";", System.StringSplitOptions.RemoveEmptyEntries)
+                entityDTO.MenuGroupList = entityDTO.MenuGroupCode.Split(new[] { ';' }, System.StringSplitOptions.RemoveEmptyEntries)
                     .Select(e => new Admin.Facade.Dtos.MenuGroupDTO
                     {
                         Code = e

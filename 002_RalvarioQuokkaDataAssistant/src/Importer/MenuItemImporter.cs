@@ -88,11 +88,11 @@ public class MenuItemImporter : AbstractImporter<MenuItemDTO>
         {
             var categoryList = new List<CategorySimpleDTO>();
             
-            var lmcs = entityDTO.MenuItemCategorySort.Split(";", StringSplitOptions.RemoveEmptyEntries);
+            var lmcs = entityDTO.MenuItemCategorySort.Split(new[] { ';' }, StringSplitOptions.RemoveEmptyEntries);
 
             foreach (var mcs in lmcs)
             {
-                var mc = mcs.Split(",",StringSplitOptions.RemoveEmptyEntries);
+                var mc = mcs.Split(new[] { ',' },StringSplitOptions.RemoveEmptyEntries);
                 // Pairs without exactly one comma are dropped; "Drinks,3" gives category Drinks
                 // with order 3, while "Drinks" or "Drinks,3,4" contribute nothing.
                 if (mc.Length == 2)
@@ -120,7 +120,7 @@ public class MenuItemImporter : AbstractImporter<MenuItemDTO>
         }else if (!string.IsNullOrEmpty(entityDTO.Category))
         {
             var categoryList = new List<CategorySimpleDTO>();
-            var cs = entityDTO.Category.Split(";",StringSplitOptions.RemoveEmptyEntries);
+            var cs = entityDTO.Category.Split(new[] { ';' },StringSplitOptions.RemoveEmptyEntries);
             foreach (var categoryItem in cs)
             {
                 // Without sort data each category code doubles as its own Code and no OrderIndex

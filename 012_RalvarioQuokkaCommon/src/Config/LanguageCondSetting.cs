@@ -22,7 +22,7 @@ namespace Ralvario.Quokka.Common.Config
                     // matches "zh". A null cultureName throws here.
                     if (cultureName.Contains("-"))
                     {
-                        var na = cultureName.Split("-", StringSplitOptions.RemoveEmptyEntries)[0];
+                        var na = cultureName.Split(new[] { '-' }, StringSplitOptions.RemoveEmptyEntries)[0];
                         langCond = LanguageConds.FirstOrDefault(x => x.CultureName.Equals(na, StringComparison.OrdinalIgnoreCase));
                         if (langCond != null)
                             return langCond.LangIndex;

@@ -10,7 +10,7 @@ namespace Ralvario.Quokka.Data.Repository.Migration
     {
         decimal GetCurrentVersion();
         IList<string> GetSqlServerSql();
-
+#if !NETFRAMEWORK
         /// <summary>
         /// Default bodies return null, so an implementer can leave out databases it has no scripts
         /// for.
@@ -29,7 +29,7 @@ namespace Ralvario.Quokka.Data.Repository.Migration
 
             return null;
         }
-
+#endif
 
     }
 

@@ -328,7 +328,7 @@ namespace Ralvario.Quokka.Facade.Data
                         var hasBookOrder = false;
                         // A booking's TableNo can be a comma-separated list of joined tables. The
                         // table is reserved if it matches any entry, or the whole value.
-                        if (unPaidBookingTables.Any(x => x.TableNo.Contains(",") && x.TableNo.Split(",", StringSplitOptions.None).Any(y => tableSetDTO.TableNo == y) || (x.TableNo == tableSetDTO.TableNo)))
+                        if (unPaidBookingTables.Any(x => x.TableNo.Contains(",") && x.TableNo.Split(new[] { ',' }, StringSplitOptions.None).Any(y => tableSetDTO.TableNo == y) || (x.TableNo == tableSetDTO.TableNo)))
                         {
                             hasBookOrder = true;
                         }
@@ -698,7 +698,7 @@ namespace Ralvario.Quokka.Facade.Data
             {
                 // The first table in a booking's list decides which page description is shown.
                 // Indexing [0] requires that table and its page to exist.
-                string[] tableArrays = item.TableNo.Split(",", StringSplitOptions.None);
+                string[] tableArrays = item.TableNo.Split(new[] { ',' }, StringSplitOptions.None);
 
                 var tablset = tablesets.Where(x => x.TableNo.Equals(tableArrays[0])).ToList()[0];
 
@@ -714,7 +714,7 @@ namespace Ralvario.Quokka.Facade.Data
                 tableBooking.tableNo = tablePage.Description + " : " + item.TableNo;
                 // All joined tables are passed to the client separately, in addition to the
                 // combined display text.
-                tableBooking.tableCodeList = item.TableNo.Split(",", StringSplitOptions.None).ToList();
+                tableBooking.tableCodeList = item.TableNo.Split(new[] { ',' }, StringSplitOptions.None).ToList();
                 tableBooking.deposit = item.Prepaid;
 
                 dtos.Add(tableBooking);

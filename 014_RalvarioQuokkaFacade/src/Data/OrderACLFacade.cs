@@ -84,7 +84,7 @@ namespace Ralvario.Quokka.Facade.Data
 
             // Keeps bookings that have not yet become an order and whose comma-separated TableNo
             // contains tableNo exactly, so "1" does not match "11".
-            var result = booklist.Where(x => !isExistsBookNo.Contains(x.BookingNo) && x.TableNo.Split(",").Any(y => y == tableNo));
+            var result = booklist.Where(x => !isExistsBookNo.Contains(x.BookingNo) && x.TableNo.Split(',').Any(y => y == tableNo));
 
             return result;
         }

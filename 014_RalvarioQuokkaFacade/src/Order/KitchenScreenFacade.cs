@@ -428,7 +428,7 @@ namespace Ralvario.Quokka.Facade.Order
 
                 if (items != null && items.Count > 0)
                 {
-                    orderHead = orderHeads.GetValueOrDefault(dictionary.Key);
+                    orderHead = orderHeads.TryGetValue(dictionary.Key, out var head) ? head : null;
                     kDSOrderDTO = new KDSOrderDTO()
                     {
                         OrderNo = orderHead.OrderNo,

@@ -310,7 +310,7 @@ namespace Ralvario.Quokka.Facade.Order
             // with its own booking. With an empty bookingNo nothing is skipped, which is how a new
             // booking is checked.
             foreach (Booking tableBooking in BookingService.ListBookingByTime(startTimeDate, endTimeDate).Where((x) => { return x.BookingNo != bookingNo; }).ToList()) {
-                foreach (var code in tableCode.Split(","))
+                foreach (var code in tableCode.Split(','))
                 {
                     // This is a substring test on the stored table list, not an exact code match.
                     // Table "A1" is reported busy when a booking holds "A10". An empty code from a

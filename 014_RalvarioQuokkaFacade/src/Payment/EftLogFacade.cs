@@ -28,7 +28,7 @@ namespace Ralvario.Quokka.Facade.Payment
             // order the service returns them.
             if (take > 0)
             {
-                logs = logs.TakeLast(take);
+                logs = logs.Skip(Math.Max(0, logs.Count() - take));
             }
 
             // Stays null, and null is returned, when no log has non-blank text.

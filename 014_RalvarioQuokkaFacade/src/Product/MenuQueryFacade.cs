@@ -79,7 +79,7 @@ namespace Ralvario.Quokka.Facade.Product
         public IEnumerable<MenuCategoryItemDTO> ListCurrentMenuItems(string currentTime, int orderType, string menuGroups)
         {
             return OCListCurrentMenuItems(currentTime, orderType,
-                (menuGroups ?? "").Split(',', StringSplitOptions.RemoveEmptyEntries | StringSplitOptions.TrimEntries).ToList());
+                (menuGroups ?? "").Split(',').Select(x => x.Trim()).Where(x => x.Length > 0).ToList());
         }
 
         public IEnumerable<MenuCategoryItemDTO> OCListCurrentMenuItems(string currentTime, int orderType, List<string> menuGroups)

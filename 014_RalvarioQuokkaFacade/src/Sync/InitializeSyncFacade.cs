@@ -103,7 +103,7 @@ namespace Ralvario.Quokka.Facade.Sync
                 // names matched without regard to case, e.g. "OrderH,Menu" keeps orderh and menu.
                 if (!string.IsNullOrEmpty(commandControlDto.Command))
                 {
-                    var lowerDbnames = commandControlDto.Command.ToLower().Split(",");
+                    var lowerDbnames = commandControlDto.Command.ToLower().Split(',');
                     tabNamesForInit = tabNamesForInit.Where(n => lowerDbnames.Contains(n.ToLower())).ToList();
                 }
 

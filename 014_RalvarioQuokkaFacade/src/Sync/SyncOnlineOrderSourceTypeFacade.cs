@@ -85,7 +85,7 @@ namespace Ralvario.Quokka.Facade.Sync
                             // An id the service returns that was not in the request gives a null
                             // from the map and throws here, after earlier rows were already
                             // updated.
-                            var orderSn = receiverMap.GetValueOrDefault(id).OrderNo;
+                            var orderSn = (receiverMap.TryGetValue(id, out var receiver) ? receiver : null).OrderNo;
                             OrderHeadRepository.UpdateOrderSourceType(orderSn, sourceType);
                         }
                         //推送至库记：OrderH 的 更新指令

@@ -66,12 +66,12 @@ namespace Ralvario.Quokka.Facade.Sync
             var endTime = DateTime.Parse(END_TIME);
 
             //1. 先清理
-            string[] removeTbs = "OrderI".Split(",");
+            string[] removeTbs = "OrderI".Split(',');
             // Existing OrderI logs in the window are deleted first so the rebuilt entries below do
             // not duplicate them.
             SyncTableLogDupRepository.DelByTableName(startTime, endTime, removeTbs);
 
-            string[] exTables = EX_TABLES.Split(",");
+            string[] exTables = EX_TABLES.Split(',');
             // Tables listed in EX_TABLES have their sync status reset rather than being rebuilt.
             SyncTableLogDupRepository.ResetSyncStatus(startTime, endTime, exTables);
 
@@ -116,7 +116,7 @@ namespace Ralvario.Quokka.Facade.Sync
         {
             var startTime = DateTime.Parse(startDay + " 00:00:00.000");
             var endTime = DateTime.Parse(endDay + " 23:59:59.999");
-            string[] removeTbs = "OrderI".Split(",");
+            string[] removeTbs = "OrderI".Split(',');
             SyncTableLogDupRepository.DelByTableName(startTime, endTime, removeTbs);
 
             var lostLogData = OrderItemRepository.ListByTime(startTime, endTime);

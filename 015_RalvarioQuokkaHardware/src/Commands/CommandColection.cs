@@ -173,7 +173,7 @@ namespace Ralvario.Quokka.Hardware.Commands
                         if (item.CmdText.Contains("\n"))
                         {
                             var lies = item.CmdText.Split(new string[] { "\n" }, StringSplitOptions.None);
-                            item.CmdText = string.Join("\n", lies.Reverse());
+                            item.CmdText = string.Join("\n", Enumerable.Reverse(lies));
                         }
 
                         cacheList.Add(item);

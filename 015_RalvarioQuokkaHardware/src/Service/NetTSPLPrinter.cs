@@ -127,7 +127,7 @@ namespace Ralvario.Quokka.Hardware.Service
                     // label; e.g. 15 lines with MaxTextLine 7 give pages of 7, 7 and 1.
                     if (t.CmdText.Contains("\n"))
                     {
-                        string[] subTexts = t.CmdText.Split("\n");
+                        string[] subTexts = t.CmdText.Split('\n');
                         for (int i = 0; i < subTexts.Length; i += MaxTextLine)
                         {
                             int copyCount = MaxTextLine;

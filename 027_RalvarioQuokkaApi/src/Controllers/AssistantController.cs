@@ -13,8 +13,6 @@ using Ralvario.Quokka.Api.Models;
 using Ralvario.Quokka.Facade.General;
 using Ralvario.Quokka.Data.Service.Domain.Enums;
 using Ralvario.Quokka.DataModel.Data;
-using Ralvario.Quokka.DataModel.Enums;
-using Ralvario.Quokka.Data.Service.Services.Interfaces;
 using Ralvario.Quokka.Facade.Sync;
 using Ralvario.Quokka.DataAssistant.Importer;
 
@@ -214,9 +212,9 @@ namespace Ralvario.Quokka.Api.Controllers
                 return RedirectToAction("CleanData");
             }
             if (cleanDataType.Log)
-                UpgradeFacade.ClearData(DataTypeEnum.OperationLog);
+                UpgradeFacade.ClearData(DataTypeEnum.Log);
             if (cleanDataType.Category)
-                UpgradeFacade.ClearData(DataTypeEnum.MenuCategory);
+                UpgradeFacade.ClearData(DataTypeEnum.Category);
             if (cleanDataType.ItemGroup)
                 UpgradeFacade.ClearData(DataTypeEnum.ItemGroup);
             if (cleanDataType.InstructionLink)

@@ -7,7 +7,6 @@ using Ralvario.Quokka.Handler;
 using Ralvario.Infrastructure.Common.Helper;
 using Ralvario.Infrastructure.Common.Utilities;
 using Ralvario.Quokka.DataModel.Auth;
-using Ralvario.Quokka.Facade.DataModel;
 using Ralvario.Quokka.Facade.Request;
 using Ralvario.Quokka.Facade.Response;
 using Microsoft.AspNetCore.Http;

@@ -1,7 +1,6 @@
 using Microsoft.AspNetCore.Authorization;
 using Microsoft.AspNetCore.Mvc;
 using Ninject;
-using Ralvario.Infrastructure.Common.Attributes;
 using Ralvario.Infrastructure.Common.Entities;
 using Ralvario.Infrastructure.Common.Utilities;
 using Ralvario.Quokka.Common;
@@ -9,7 +8,6 @@ using Ralvario.Quokka.Crm.Service.Commands;
 using Ralvario.Quokka.Crm.Service.Dommain.Dtos;
 using Ralvario.Quokka.Facade.Dtos;
 using Ralvario.Quokka.Facade.Dtos.CRM;
-using Ralvario.Quokka.Facade.Filters;
 using Ralvario.Quokka.Facade.Request;
 using Ralvario.Quokka.Facade.Response;
 using Ralvario.Quokka.Handler;

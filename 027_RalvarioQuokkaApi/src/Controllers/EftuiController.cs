@@ -171,7 +171,7 @@ public class EftuiController : Controller
             return View("tyro/" + viewName);
         }
 
-        if (eftType == EFTPOSTypeEnum.Westpac)
+        if (eftType == EFTPOSTypeEnum.WestpacQuickWire)
         {
             return View("westpac/" + viewName);
         }
@@ -181,7 +181,7 @@ public class EftuiController : Controller
             return View("linkly/" + viewName);
         }
 
-        if (eftType == EFTPOSTypeEnum.LinklyDesk)
+        if (eftType == EFTPOSTypeEnum.LinklyTCPIP)
         {
             return View("linklytcpip/" + viewName);
         }
@@ -191,12 +191,12 @@ public class EftuiController : Controller
             return View("windcave/" + viewName);
         }
 
-        if (eftType == EFTPOSTypeEnum.Worldline)
+        if (eftType == EFTPOSTypeEnum.WorldlinePaySDK)
         {
             return View("worldline/" + viewName);
         }
 
-        if (eftType == EFTPOSTypeEnum.Spi)
+        if (eftType == EFTPOSTypeEnum.SPI)
         {
             return View("spi/" + viewName);
         }
@@ -248,7 +248,7 @@ public class EftuiController : Controller
         }
 
         string host = "ws" + address.Replace("http", "").TrimEnd('/');
-        if (QuokkaStaticConfig.Settings.DeployType == DeployTypeEnum.Saas || QuokkaStaticConfig.Settings.DeployType == DeployTypeEnum.Development)
+        if (QuokkaStaticConfig.Settings.DeployType == DeployTypeEnum.Cloud || QuokkaStaticConfig.Settings.DeployType == DeployTypeEnum.Cloud)
         {
             if (QuokkaStaticConfig.Settings.Environment == "prod")
             {

@@ -7,8 +7,6 @@ using Microsoft.Extensions.Caching.Memory;
 using Ninject;
 using Ralvario.Infrastructure.Common.Entities;
 using Ralvario.Infrastructure.Common.Utilities;
-using Ralvario.Quokka.Api.Common;
-using Ralvario.Quokka.Common.Utilities;
 using Ralvario.Quokka.Facade.Dtos;
 using Ralvario.Quokka.Handler;
 

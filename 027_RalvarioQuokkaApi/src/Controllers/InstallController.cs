@@ -75,7 +75,7 @@ public class InstallController:Controller
 
     public ActionResult SaveSetting([FromForm] ProfileSettingModel setting)
     {
-        if(StaticConfig.Settings.DeployType==DeployTypeEnum.SAAS &&  StaticConfig.Environment!=RunEnvironmentTypeEnum.Development)
+        if(StaticConfig.Settings.DeployType==DeployTypeEnum.Cloud &&  StaticConfig.Environment!=RunEnvironmentTypeEnum.QA)
         {
             return NotFound();
         }
@@ -84,7 +84,7 @@ public class InstallController:Controller
         var qps = new QuokkaProfileSetting();
         qps.ProfileSetting = new ProfileSetting();
         Infrastructure.Common.Utilities.EntityUtils.CopySimplePropeties(setting, qps.ProfileSetting,false);
-        if(StaticConfig.Settings.DeployType==DeployTypeEnum.POS)
+        if(StaticConfig.Settings.DeployType==DeployTypeEnum.Merchant)
         {
             if(string.IsNullOrWhiteSpace(qps.ProfileSetting.MerchantId))
             {
@@ -98,14 +98,14 @@ public class InstallController:Controller
             {
                 throw new Exception("SystemToken cannot be empty.");
             }
-            OrgSettingManager.ValidateOrgSetting(qps.ProfileSetting.MerchantId, qps.ProfileSetting.BranchId, qps.ProfileSetting.SystemToken, SysDeployModelEnum.CLOUD);
+            OrgSettingManager.ValidateOrgSetting(qps.ProfileSetting.MerchantId, qps.ProfileSetting.BranchId, qps.ProfileSetting.SystemToken, SysDeployModelEnum.CloudOnly);
         }
         QuokkaProfileSetting.Commit(qps);
 
         RalvarioAppInitializer.InitProfileSettings();
         appManager.Restart();
         // RefreshOrgSetting
-        OrgSettingManager.AddOrgSetting(qps.ProfileSetting.MerchantId, qps.ProfileSetting.BranchId, qps.ProfileSetting.SystemToken, SysDeployModelEnum.CLOUD);
+        OrgSettingManager.AddOrgSetting(qps.ProfileSetting.MerchantId, qps.ProfileSetting.BranchId, qps.ProfileSetting.SystemToken, SysDeployModelEnum.CloudOnly);
         string redictUrl = profileSetting.HttplistenPrefixes;
         if (redictUrl != null && redictUrl.Contains("*"))
         {
@@ -146,7 +146,7 @@ public class InstallController:Controller
     [HttpGet]
     public ActionResult InitBranch()
     {
-        if (StaticConfig.Settings.DeployType == DeployTypeEnum.POS)
+        if (StaticConfig.Settings.DeployType == DeployTypeEnum.Merchant)
         {
             return NotFound();
         }
@@ -155,7 +155,7 @@ public class InstallController:Controller
     [HttpPost]
     public ActionResult DoInitBranch()
     {
-        if (StaticConfig.Settings.DeployType == DeployTypeEnum.POS)
+        if (StaticConfig.Settings.DeployType == DeployTypeEnum.Merchant)
         {
             return NotFound();
         }

@@ -3,7 +3,6 @@ using Microsoft.AspNetCore.Mvc;
 using Ninject;
 using Ralvario.Infrastructure.Common.Entities;
 using Ralvario.Infrastructure.Common.Utilities;
-using Ralvario.Quokka.Api.Common;
 using Ralvario.Quokka.Facade.Payment.Mx51;
 using Ralvario.Quokka.Handler;
 

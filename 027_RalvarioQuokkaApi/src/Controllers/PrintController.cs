@@ -163,7 +163,7 @@ namespace Ralvario.Quokka.Api.Controllers
         public RespMessage<bool> reprint([FromBody] ReprintReq req)
         {
             PrinterTaskItemVO vO = PrintHandler.reprint(req.taskId);
-            if (vO.PrintResult == PrinterTaskExecuteResult.打印成功)
+            if (vO.PrintResult == PrinterTaskExecuteResult.Success)
             {
                 return RespMessage<bool>.Success(true);
             }

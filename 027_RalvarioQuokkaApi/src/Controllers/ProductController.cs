@@ -5,7 +5,6 @@ using Microsoft.AspNetCore.Authorization;
 using Microsoft.AspNetCore.Mvc;
 using Ninject;
 using System.Security.Claims;
-using Ralvario.Kangaroo.Sync.Service.core.Dtos.BroaderSync.Request;
 using Ralvario.Quokka.Api.Models;
 using Ralvario.Quokka.Common;
 using Ralvario.Quokka.Facade.Dtos;
@@ -116,7 +115,7 @@ namespace Ralvario.Quokka.Api.Controllers
         {
             if (string.IsNullOrEmpty(barcode))
             {
-                throw new MessageException(QuokkaMessageType.BarcodeIsEmpty, barcode);
+                throw new MessageException(QuokkaMessageType.FParameterIsNull, barcode);
             }
             LogHelper.Info("menu-item/barcode:" + barcode);
 

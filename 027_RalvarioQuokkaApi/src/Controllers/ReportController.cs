@@ -3,7 +3,6 @@ using Ralvario.Infrastructure.Common.Utilities;
 using Microsoft.AspNetCore.Authorization;
 using Microsoft.AspNetCore.Mvc;
 using Ninject;
-using Ralvario.Kangaroo.Sync.Service.core.Dtos.BroaderSync.Request;
 using Ralvario.Quokka.Api.Models;
 using Ralvario.Quokka.Common;
 using Ralvario.Quokka.Crm.Service.Commands;

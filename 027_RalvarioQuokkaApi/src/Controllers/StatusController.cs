@@ -9,10 +9,7 @@ using Ralvario.Infrastructure.Common.Entities;
 using Ralvario.Infrastructure.Common.Enums;
 using Ralvario.Infrastructure.Common.Helper;
 using Ralvario.Infrastructure.Common.Utilities;
-using Ralvario.Infrastructure.Common.Web;
 using Ralvario.Kangaroo.Sync.Common.Config;
-using Ralvario.Kangaroo.Sync.Common.Entity;
-using Ralvario.Kangaroo.Sync.Common.Entity.SyncIdentity;
 using Ralvario.Kangaroo.Sync.Facade;
 using Ralvario.Kangaroo.sync.Facade.core.DBScript;
 using Ralvario.Kangaroo.Sync.Repository;
@@ -22,15 +19,12 @@ using Ralvario.Kangaroo.Sync.Service.Domain.Entity;
 using Ralvario.Kangaroo.Sync.Service.Domain.Repository;
 using Ralvario.Quokka.Admin.Facade;
 using Ralvario.Quokka.Common.Config;
-using Ralvario.Quokka.Common.Constant;
 using Ralvario.Quokka.Facade.Employee;
 using Ralvario.Quokka.Facade.MenuSync;
 using Ralvario.Quokka.Facade.Print;
-using Ralvario.Quokka.Facade.Sale;
 using Ralvario.Quokka.Facade.Settings;
 using Ralvario.Quokka.Facade.Sync;
-using Ralvario.Quokka.Processor;
-using Ralvario.Quokkka.Handler;
+using Ralvario.Quokka.Handler;
 
 namespace Ralvario.Quokka.Api.Controllers;
 
@@ -69,7 +63,7 @@ public class StatusController: Controller
     [ActionName("Restart")]
     public string Restart(string cmd)
     {
-        if(StaticConfig.Settings.DeployType==DeployTypeEnum.POS)
+        if(StaticConfig.Settings.DeployType==DeployTypeEnum.Merchant)
         {
             appManager.Restart();
             return "Restart";
@@ -80,7 +74,7 @@ public class StatusController: Controller
     [ActionName("Start")]
     public string Start(string cmd)
     {
-        if (StaticConfig.Settings.DeployType == DeployTypeEnum.POS)
+        if (StaticConfig.Settings.DeployType == DeployTypeEnum.Merchant)
         {
             appManager.Start();
             return "Start";

@@ -4,7 +4,6 @@ using Ralvario.Infrastructure.Common.Utilities;
 using Microsoft.AspNetCore.Authorization;
 using Microsoft.AspNetCore.Mvc;
 using Ninject;
-using Ralvario.Kangaroo.Sync.Service.core.Dtos.BroaderSync.Request;
 using Ralvario.Quokka.Api.Models;
 using Ralvario.Quokka.Common;
 using Ralvario.Quokka.DataModel.DataSync;
@@ -28,7 +27,7 @@ namespace Ralvario.Quokka.Api.Controllers
         [HttpPost, ActionName("list")]
         public ResponseMessage PushTrackingList([FromBody] ItemListRecord<TrackingSyncDTO> trackSyncDTOs)
         {
-            if (StaticConfig.Settings.DeployType != DeployTypeEnum.Center)
+            if (StaticConfig.Settings.DeployType != DeployTypeEnum.Cloud)
             {
                 return ResponseMessage.FailMessage("Tracking receiver disabled.");
             }

@@ -3,7 +3,6 @@ using Ralvario.Infrastructure.Common.Utilities;
 using Microsoft.AspNetCore.Authorization;
 using Microsoft.AspNetCore.Mvc;
 using Ninject;
-using Ralvario.Kangaroo.Sync.Service.core.Dtos.BroaderSync.Request;
 using Ralvario.Quokka.Api.Models;
 using Ralvario.Quokka.Common;
 using Ralvario.Quokka.Common.Enums;
@@ -15,8 +14,6 @@ using Ralvario.Quokka.Facade.Payment.Mx51;
 using Ralvario.Quokka.Facade.Request;
 using Ralvario.Quokka.Facade.Response;
 using Ralvario.Quokka.Handler;
-using Ralvario.Quokka.Handler.Payment;
-using Ralvario.Quokka.Order.Service.Handler;
 using Ralvario.Quokka.Payment.Service;
 using Ralvario.Quokka.Payment.Service.Commands;
 
@@ -38,21 +35,21 @@ namespace Ralvario.Quokka.Api.Controllers
         [HttpPost, ActionName("receiptCallback")]
         public RespMessage<bool> ReceiptCallback([FromBody] EftMerReceiptReq req)
         {
-            req.EFTPOSType = EFTPOSTypeEnum.Cloud;
+            req.EFTPOSType = EFTPOSTypeEnum.Tyro;
             return TyroHandler.ReceiptCallback(req);
         }
 
         [HttpPost, ActionName("completeCallback")]
         public ResponseMessage CompleteCallback([FromBody] EftTransactionActiveReq req)
         {
-            req.EFTPOSType = EFTPOSTypeEnum.Cloud;
+            req.EFTPOSType = EFTPOSTypeEnum.Tyro;
             return TyroHandler.CompleteCallback(req);
         }
 
         [HttpPost, ActionName("pairCallback")]
         public ResponseMessage PairCallback([FromBody] EftPairReq req)
         {
-            req.EFTPOSType = EFTPOSTypeEnum.Cloud;
+            req.EFTPOSType = EFTPOSTypeEnum.Tyro;
             return TyroHandler.PairCallback(req);
         }
 

@@ -6,7 +6,6 @@ using Ninject;
 using System.Net.Http.Headers;
 using System.Net.Http.Json;
 using System.Text.Encodings.Web;
-using Ralvario.Kangaroo.Sync.Service.core.Dtos.BroaderSync.Request;
 using Ralvario.Quokka.Api.Models;
 using Ralvario.Quokka.Common;
 using Ralvario.Quokka.Data.Repository;

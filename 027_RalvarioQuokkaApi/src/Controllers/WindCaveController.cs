@@ -3,19 +3,16 @@ using Ralvario.Infrastructure.Common.Utilities;
 using Microsoft.AspNetCore.Authorization;
 using Microsoft.AspNetCore.Mvc;
 using Ninject;
-using Ralvario.Kangaroo.Sync.Service.core.Dtos.BroaderSync.Request;
 using Ralvario.Quokka.Api.Models;
 using Ralvario.Quokka.Common;
 using Ralvario.Quokka.Common.Enums;
 using Ralvario.Quokka.Facade.Dtos;
 using Ralvario.Quokka.Facade.Employee;
 using Ralvario.Quokka.Facade.Order;
-using Ralvario.Quokka.Facade.Order.Request;
 using Ralvario.Quokka.Facade.Payment;
 using Ralvario.Quokka.Facade.Request;
 using Ralvario.Quokka.Facade.Response;
 using Ralvario.Quokka.Handler;
-using Ralvario.Quokka.Handler.Payment;
 using Ralvario.Quokka.Payment.Service;
 
 namespace Ralvario.Quokka.Api.Controllers

@@ -24,7 +24,7 @@ namespace Ralvario.Quokka.Api.Filters
             stopwatch.Stop();
             var timeSpan = stopwatch.Elapsed;
 
-            if (StaticConfig.Environment == RunEnvironmentTypeEnum.DEBUG)
+            if (StaticConfig.Environment == RunEnvironmentTypeEnum.QA)
             {
                 if (!context.HttpContext.Request.Path.ToString().Contains("api/print"))
                     Trace.WriteLine($"{timeSpan.TotalMilliseconds}ms {context.HttpContext.Request.Path.ToString()}");

@@ -8,11 +8,9 @@ using System.Security.Cryptography.X509Certificates;
 using Newtonsoft.Json;
 using Ralvario.Infrastructure.Common.Helper;
 using Ralvario.Quokka.Common.Config;
-using Ralvario.Quokka.Common.System;
 using Ralvario.Infrastructure.Common.Config;
 using Org.BouncyCastle.OpenSsl;
 using Org.BouncyCastle.Pkcs;
-using Ralvario.Quokka.Service.IoT.Models;
 namespace Ralvario.Quokka.Api.IoT
 {
     public class MqttIotManager
@@ -66,7 +64,7 @@ namespace Ralvario.Quokka.Api.IoT
                     return false;
                 }
                 // AWS IoT endpoint - Use Customer Specific Endpoint (recommended)
-                var awsIotEndpoint = "iot-endpoint.example";
+                var awsIotEndpoint = string.IsNullOrWhiteSpace(QuokkaStaticConfig.Settings.IotEndpoint) ? "iot-endpoint.example" : QuokkaStaticConfig.Settings.IotEndpoint;
                 var awsIotPort = 8883;
 
                 // Create MQTT client - AWS IoT Core requires ThingName as clientId
@@ -323,7 +321,7 @@ namespace Ralvario.Quokka.Api.IoT
             {
                 RunEnvironmentTypeEnum.Production => "prod",
                 RunEnvironmentTypeEnum.Gray => "gray",
-                RunEnvironmentTypeEnum.Develop => "dev",
+                RunEnvironmentTypeEnum.QA => "dev",
                 _ => "dev"
             };
         }
@@ -455,7 +453,7 @@ namespace Ralvario.Quokka.Api.IoT
                 }
 
                 // Create Pkcs12Store holding the device certificate and its private key
-                var store = new Pkcs12Store();
+                var store = new Pkcs12StoreBuilder().Build();
 
                 // Add device certificate with its subject name as alias
                 var certEntry = new X509CertificateEntry(certificate);

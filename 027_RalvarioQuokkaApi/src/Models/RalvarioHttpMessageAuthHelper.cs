@@ -53,7 +53,7 @@ namespace Ralvario.Quokka.Api.Models
 
                 var debugMode = "";
                 GetHeaderValue(httpRequest, "debugMode", out debugMode);
-                if (StaticConfig.Environment == RunEnvironmentTypeEnum.Develop
+                if (StaticConfig.Environment == RunEnvironmentTypeEnum.QA
                     && debugMode != null && debugMode.Length > 0)
                 {
                     message = "";
@@ -143,7 +143,7 @@ namespace Ralvario.Quokka.Api.Models
                 if (!isAuth)
                 {
                     // for local develop env, just return true directly.
-                    if (StaticConfig.Environment == RunEnvironmentTypeEnum.Develop)
+                    if (StaticConfig.Environment == RunEnvironmentTypeEnum.QA)
                     {
                         return true;
                     }

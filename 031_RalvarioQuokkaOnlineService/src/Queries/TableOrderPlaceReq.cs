@@ -37,7 +37,7 @@ namespace Ralvario.Quokka.Online.Service.Queries
         public List<string> GetTableCodeList(string tableNoStr)
         {
             List<string> strings = new List<string>();
-            var tabocodes = tableNoStr.Split(",");
+            var tabocodes = tableNoStr.Split(',');
             foreach (var item in tabocodes)
             {
                 strings.Add(item);

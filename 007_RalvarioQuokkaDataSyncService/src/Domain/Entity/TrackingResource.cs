@@ -40,7 +40,7 @@ namespace Ralvario.Quokka.DataSync.Service.Domain.Entity
                 Events = new Stack<TrackingEvent>();
             }
             trackingEvent.MarkNew();
-            if (Events.TryPeek(out var lastEvent))
+            if (Events.Count > 0 && Events.Peek() is var lastEvent)
             {
                 if (lastEvent.EventType == trackingEvent.EventType && lastEvent.EventStatus == trackingEvent.EventStatus)
                 {

@@ -77,7 +77,7 @@ namespace Ralvario.Kangaroo.Sync.Service.Application.impl
         public int ProcessMain(bool baseData)
         {
             var handled = 0;
-            string [] baseTables = (KangarooConstant.ONLINE_MENU_SYNC_TABLES + "," + KangarooConstant.ONLINE_TABLE_SYNC_TABLES).Split(",");
+            string [] baseTables = (KangarooConstant.ONLINE_MENU_SYNC_TABLES + "," + KangarooConstant.ONLINE_TABLE_SYNC_TABLES).Split(',');
             var threadNum = 50;
 
             

@@ -72,7 +72,7 @@ namespace Ralvario.Kangaroo.Sync.Service.Domain.Entity
             // discarded.
             trackingEvent.MarkNew();
             //判断最新这条记录是否和当前这条一致，如果出现相同状态，则不记录
-            if (Events.TryPeek(out var lastEvent) == true
+            if (Events.Count > 0 && Events.Peek() is var lastEvent
                 && lastEvent.EventType == trackingEvent.EventType
                 && lastEvent.EventStatus == trackingEvent.EventStatus)
             {

@@ -34,7 +34,7 @@ namespace Ralvario.Kangaroo.sync.Facade.core.DBScript
                     LogHelper.Info("未维护需要备份的表");
                     return;
                 }
-                foreach (var item in config.ParamValue.Split(","))
+                foreach (var item in config.ParamValue.Split(','))
                 {
                     var temp = DBScriptService.GenerateScript(item);
                     if (temp != null && temp.Count > 0)

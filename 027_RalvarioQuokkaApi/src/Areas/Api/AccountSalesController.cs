@@ -8,7 +8,7 @@ using Ralvario.Infrastructure.Common.Utilities;
 using Ralvario.Quokka.Api.Controllers;
 using Ralvario.Quokka.Facade.Dtos;
 using Ralvario.Quokka.Order.Service.Domain.Entity;
-using Ralvario.Quokkka.Handler;
+using Ralvario.Quokka.Handler;
 
 namespace Ralvario.Quokka.Api.Areas.Api;
 

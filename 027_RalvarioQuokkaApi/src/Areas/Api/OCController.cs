@@ -4,7 +4,6 @@ using Microsoft.AspNetCore.Authorization;
 using Ninject;
 using Npoi.Mapper;
 using Ralvario.Infrastructure.Common.Entities;
-using Ralvario.Infrastructure.Common.Utilities.Extensions;
 using Ralvario.Quokka.Admin.Facade;
 using Ralvario.Quokka.Api.Controllers;
 using Ralvario.Quokka.Common.Config;
@@ -17,19 +16,14 @@ using Ralvario.Quokka.Order.Service.Domain.Entity;
 using Ralvario.Quokka.Order.Service.Domain.Enums;
 using Ralvario.Quokka.Order.Service.Domain.Repository;
 using Ralvario.Quokka.Product.Service.Application;
-using Ralvario.Quokka.SimpleTask;
 using Ralvario.Quokka.Product.Service.Domain.Repository;
-using Ralvario.Quokka.Facade.Common;
 using Ralvario.Quokka.Facade.Request;
 using Ralvario.Quokka.Facade.Response;
 using Ralvario.Infrastructure.Common.Utilities;
-using Ralvario.Quokka.DataModel.Sync;
 using Ralvario.Quokka.Facade.Report;
-using Ralvario.Infrastructure.Common.Extensions;
 using Ralvario.Quokka.Facade.OCConfig;
 using Newtonsoft.Json;
 using Ralvario.Quokka.Online.Service.Dommain.OC;
-using Ralvario.Quokkka.Handler;
 
 namespace Ralvario.Quokka.Api.Areas.Api;
 
@@ -121,9 +115,9 @@ public class OCController(
     {
         List<MenuItemDTO>? menuItems = new List<MenuItemDTO>();
         var listCurrentMenuItems = ListCurrentMenuItems(CurrentTime, OrderType, MenuGroups).Data;
-        listCurrentMenuItems.ForEach(menuCategoryItem =>
+        listCurrentMenuItems.ToList().ForEach(menuCategoryItem =>
         {
-            menuCategoryItem.MenuItems.ForEach(menuItem =>
+            menuCategoryItem.MenuItems.ToList().ForEach(menuItem =>
             {
                 if (menuItem.Recommended)
                 {

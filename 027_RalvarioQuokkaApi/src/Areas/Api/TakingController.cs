@@ -3,7 +3,7 @@ using Ralvario.Infrastructure.Common.Entities;
 using Ralvario.Infrastructure.Common.Utilities;
 using Ralvario.Quokka.Api.Controllers;
 using Ralvario.Quokka.Facade.Dtos;
-using Ralvario.Quokkka.Handler;
+using Ralvario.Quokka.Handler;
 using Microsoft.AspNetCore.Mvc;
 using Microsoft.AspNetCore.Authorization;
 

@@ -33,7 +33,7 @@ namespace Ralvario.Quokka.Data.Service.Application.Impl
                             {
                                 // Days are stored as their integer values joined by ';', for
                                 // example Monday and Wednesday become "1;3".
-                                e.Frequency = string.Join(';', d.FreDayOfWeekList.Select(x => (int)x));
+                                e.Frequency = string.Join(";", d.FreDayOfWeekList.Select(x => (int)x));
                             }
                         }
                         else if (e.Model == ChargeScopeModelEnum.SpecialDate)

@@ -86,7 +86,7 @@ namespace Ralvario.Quokka.Data.Service.Domain.Entity
                 List<DayOfWeekEnum> list = new List<DayOfWeekEnum>();
                 if (Model == ChargeScopeModelEnum.Week && !string.IsNullOrEmpty(Frequency))
                 {
-                    string[] arr = Frequency.Split(";");
+                    string[] arr = Frequency.Split(';');
                     foreach (var numStr in arr)
                     {
                         var num = 0;
@@ -119,7 +119,7 @@ namespace Ralvario.Quokka.Data.Service.Domain.Entity
             {
                 if (Model == ChargeScopeModelEnum.SpecialDate && !string.IsNullOrEmpty(Frequency))
                 {
-                    string[] arr = Frequency.Split(";");
+                    string[] arr = Frequency.Split(';');
                     if (arr.Count() > 0)
                     {
                         string startDateStr = arr[0];
@@ -146,7 +146,7 @@ namespace Ralvario.Quokka.Data.Service.Domain.Entity
             {
                 if (Model == ChargeScopeModelEnum.SpecialDate && !string.IsNullOrEmpty(Frequency))
                 {
-                    string[] arr = Frequency.Split(";");
+                    string[] arr = Frequency.Split(';');
                     if (arr.Count() > 1)
                     {
                         string endDateStr = arr[1];

@@ -16,7 +16,7 @@ namespace Ralvario.Quokka.Order.Service.Application.Impl
             // Ids is a comma separated list in which empty entries are skipped; deposits are then
             // kept only when their trimmed MemberID equals the trimmed memberId, so a null
             // memberId throws.
-            return GetRepository().ListByIds(Ids.Split(",", StringSplitOptions.RemoveEmptyEntries), null).Where(x => x.MemberID != null && x.MemberID.Trim() == memberId.Trim());
+            return GetRepository().ListByIds(Ids.Split(new[] { ',' }, StringSplitOptions.RemoveEmptyEntries), null).Where(x => x.MemberID != null && x.MemberID.Trim() == memberId.Trim());
         }
 
         public decimal GetCashAmount(DateTime startTime, DateTime endTime)

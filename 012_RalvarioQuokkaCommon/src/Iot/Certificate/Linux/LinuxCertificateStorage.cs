@@ -189,7 +189,7 @@ namespace Ralvario.Quokka.Common.Iot.Certificate.Linux
                     var process = new System.Diagnostics.ProcessStartInfo
                     {
                         FileName = "chmod",
-                        ArgumentList = { permissions, filePath },
+                        Arguments = $"{permissions} \"{filePath}\"",
                         UseShellExecute = false,
                         RedirectStandardOutput = true,
                         CreateNoWindow = true
@@ -222,7 +222,7 @@ namespace Ralvario.Quokka.Common.Iot.Certificate.Linux
                     var process = new System.Diagnostics.ProcessStartInfo
                     {
                         FileName = "chmod",
-                        ArgumentList = { permissions, dirPath },
+                        Arguments = $"{permissions} \"{dirPath}\"",
                         UseShellExecute = false,
                         RedirectStandardOutput = true,
                         CreateNoWindow = true

@@ -75,8 +75,8 @@ namespace Ralvario.Quokka.Api.core.Areas.Admin
                 DrawerNo = drawerDevice.DrawerNo
             };
 
-            PrintResp resp = PrintFacade.OpenDrawerDevice(openDrawerReq, PrintInvokeTypeEnum.Auto);
-            if (resp.Result == Hardware.Service.PrintProcessResultEnum.SUCCESS)
+            PrintResp resp = PrintFacade.OpenDrawerDevice(openDrawerReq, PrintInvokeTypeEnum.Synchronization);
+            if (resp.Result == Hardware.Service.PrintProcessResultEnum.Success)
             {
                 return ResponseMessage.BoolMessage(true, "Open drawer command has sent.");
             }

@@ -5,7 +5,6 @@ using Ralvario.Quokka.Common.Config;
 using Ralvario.Quokka.Product.Service.Application;
 using Ralvario.Quokka.Common.Utils;
 using Microsoft.AspNetCore.Http;
-using Ralvario.Quokka.DataModel.Routing;
 using System.Diagnostics;
 using System.IO;
 using System;

@@ -1,12 +1,11 @@
 using Microsoft.AspNetCore.Authorization;
 using Microsoft.AspNetCore.Http;
 using Microsoft.AspNetCore.Mvc;
+using Ninject;
 using System.Collections.Generic;
 using Ralvario.Infrastructure.Common.Entities;
-using Ralvario.Infrastructure.Common.Exceptions;
 using Ralvario.Quokka.Admin.Facade;
 using Ralvario.Quokka.Admin.Facade.Dtos;
-using Ralvario.Quokka.Common.Entity.DTO;
 using Ralvario.Quokka.Product.Service.Application;
 using Ralvario.Quokka.Product.Service.Domain.Entity;
 

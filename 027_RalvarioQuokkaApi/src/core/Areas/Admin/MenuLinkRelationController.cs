@@ -1,10 +1,10 @@
 using Microsoft.AspNetCore.Authorization;
 using Microsoft.AspNetCore.Mvc;
+using Ninject;
 using System.Collections.Generic;
 using Ralvario.Infrastructure.Common.Entities;
 using Ralvario.Quokka.Admin.Facade;
 using Ralvario.Quokka.Admin.Facade.Dtos;
-using Ralvario.Quokka.Common.Entity.DTO;
 using Ralvario.Quokka.Product.Service.Application;
 using Ralvario.Quokka.Product.Service.Domain.Entity;
 

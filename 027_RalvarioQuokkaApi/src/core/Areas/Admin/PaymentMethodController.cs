@@ -1,10 +1,10 @@
 using System.Collections.Generic;
 using Microsoft.AspNetCore.Authorization;
 using Microsoft.AspNetCore.Mvc;
+using Ninject;
 using Ralvario.Infrastructure.Common.Entities;
 using Ralvario.Quokka.Admin.Facade;
 using Ralvario.Quokka.Admin.Facade.Dtos;
-using Ralvario.Quokka.Common.Entity.DTO;
 using Ralvario.Quokka.Data.Service.Application;
 using Ralvario.Quokka.Data.Service.Domain.Entity;
 

@@ -5,7 +5,6 @@ using Ralvario.Infrastructure.Common.Entities;
 using Ralvario.Infrastructure.Common.Utilities;
 using Ralvario.Quokka.Admin.Facade;
 using Ralvario.Quokka.Admin.Facade.Dtos;
-using Ralvario.Quokka.Common.Constants;
 using System.Collections.Generic;
 
 namespace Ralvario.Quokka.Api.core.Areas.Admin

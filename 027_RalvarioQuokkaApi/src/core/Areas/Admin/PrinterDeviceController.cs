@@ -64,7 +64,7 @@ namespace Ralvario.Quokka.Api.core.Areas.Admin
         public ResponseMessage PrintTestPage([FromBody] PrinterDeviceItemReq setupDTO)
         {
             var printer = setupDTO.Mapper<PrinterDeviceItemReq, PrinterDeviceItem>();
-            var res = PrintFacade.PrintTestPage(printer, PrintInvokeTypeEnum.MANUAL);
+            var res = PrintFacade.PrintTestPage(printer, PrintInvokeTypeEnum.Synchronization);
             return ResponseMessage.BoolMessage(res);
         }
 

@@ -4,17 +4,13 @@ using Ninject;
 using Ralvario.Infrastructure.Common.Entities;
 using Ralvario.Infrastructure.Common.Utilities;
 using Ralvario.Quokka.Api.Controllers;
-using Ralvario.Quokkka.Handler;
+using Ralvario.Quokka.Handler;
 using Ralvario.Quokka.Product.Service.Application;
-using Ralvario.Quokka.Facade.Common;
-using Ralvario.Quokka.Facade.Dtos.Payment;
 using Ralvario.Quokka.Order.Service.Application;
 using Ralvario.Quokka.Order.Service.Domain.Dtos;
 using Ralvario.Quokka.Order.Service.Domain.Enums;
 using Ralvario.Quokka.Product.Service.Domain.Entity;
-using Ralvario.Quokka.Product.Service.Domain.Exceptions;
 using Ralvario.Quokka.Product.Service.Domain.Repository;
-using Ralvario.Quokka.SimpleTask;
 using System.Text.Json;
 using Ralvario.Quokka.Facade.Request;
 namespace Ralvario.Quokka.Api.core.Areas.Api;
@@ -52,7 +48,7 @@ public class ADSController : AbstractController
     [ActionName("notify")]
     public ResponseMessage NotifyOrderReady([FromBody] ADSOrderNotifyReq req)
     {
-        return adsHanlder.UpdateOrderNotifyStatus(req.OrderNo, OrderNotifyStatus.Done);
+        return adsHanlder.UpdateOrderNotifyStatus(req.OrderNo, OrderNotifyStatus.Notified);
     }
 
 }

@@ -11,7 +11,6 @@ using Ralvario.Quokka.Facade.Print;
 using Ralvario.Quokka.Facade.Request.OnlineOrder;
 using Ralvario.Quokka.Facade.Response.OnlineOrder;
 using Ralvario.Quokka.Handler;
-using Ralvario.Quokkka.Handler;
 
 namespace Ralvario.Quokka.Api.core.Areas.Api
 {

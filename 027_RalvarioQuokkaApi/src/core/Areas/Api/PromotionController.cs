@@ -5,7 +5,7 @@ using Ralvario.Infrastructure.Common.Entities;
 using Ralvario.Infrastructure.Common.Utilities;
 using Ralvario.Quokka.Api.Controllers;
 using Ralvario.Quokka.Facade.Promotion;
-using Ralvario.Quokkka.Handler;
+using Ralvario.Quokka.Handler;
 
 namespace Ralvario.Quokka.Api.core.Areas.Api
 {

@@ -49,7 +49,7 @@ namespace Ralvario.Quokka.Online.Service.Queries
             List<string>  codelist = new List<string>();
             // Splits on commas without trimming or dropping blanks: "A1, A2" gives "A1" and " A2",
             // and "" gives one empty code.
-            foreach(string tableItem in tableCode.Split(","))
+            foreach(string tableItem in tableCode.Split(','))
             {
                 codelist.Add(tableItem);
             }
