@@ -98,7 +98,7 @@ namespace Ralvario.Kangaroo.Sync.Repository
         }
         
     }
-    public class SyncInitialDataRepository : AbstractRepository, ISyncInitialDataRepository
+    public class SyncInitialDataRepository : AbstractRepository, ISyncInitialDataRepository, IInitialDataRepository
     {
       
         public void ExcuteSql(string sql)

@@ -5,7 +5,7 @@ using Ralvario.Infrastructure.Common.Config;
 using Ralvario.Infrastructure.Common.Entities;
 using Ralvario.Infrastructure.Common.Enums;
 using Ralvario.Infrastructure.Common.Helper;
-using Ralvario.Kangaroo.Sync.Common.core.Config;
+using Ralvario.Quokka.Common.Config;
 using Ralvario.Kangaroo.Sync.Common.Config;
 using Ralvario.Infrastructure.Platform;
 
@@ -40,8 +40,11 @@ namespace Ralvario.Kangaroo.Sync.Desktop
                 // earlier Settings object held.
                 StaticConfig.Settings.SystemCode = "<SYSTEM_CODE>";
                 StaticConfig.Settings.SystemKey = "<SYSTEM_KEY>";
+                // The tool works on one merchant's own database, whose tables carry no tenant columns.
+                StaticConfig.Settings.DeployType = DeployTypeEnum.Merchant;
                 StaticConfig.Settings.ServiceUrl = GetServerUrl();
                 StaticConfig.Settings.MonitorUrl = GetMonitorUrl();
+                InitSettingFromXmlConfig(QuokkaProfileSetting.Load()?.ProfileSetting);
 
             }
             catch (Exception ex)
@@ -68,7 +71,7 @@ namespace Ralvario.Kangaroo.Sync.Desktop
 
             if (ProfileSetting != null)
             {
-                StaticConfig.Settings.SystemToken = ProfileSetting.SystemToken;
+                BranchContext.AddOrUpdateBranch(new BranchContext { MerId = ProfileSetting.MerchantId, BranId = ProfileSetting.BranchId, SystemToken = ProfileSetting.SystemToken });
                 StaticConfig.Settings.DatabaseType = ProfileSetting.DatabaseType;
                 StaticConfig.Settings.ConnectionString = ProfileSetting.BuildConnectionString();
                 StaticConfig.Settings.EncryptFields();
@@ -91,9 +94,9 @@ namespace Ralvario.Kangaroo.Sync.Desktop
         {
             switch (StaticConfig.Environment)
             {
-                case RunEnvironmentTypeEnum.UAT:
+                case RunEnvironmentTypeEnum.QA:
                     return "https://api-qa.example";
-                case RunEnvironmentTypeEnum.PRD:
+                case RunEnvironmentTypeEnum.Production:
                     // Only PRD routes by tenant: a merchant id equal to "okami" in any letter case
                     // gets its own server, and an empty id takes the shared one.
                     if (!string.IsNullOrEmpty(merchantId) && merchantId.ToLower().Equals("okami"))
@@ -105,7 +108,7 @@ namespace Ralvario.Kangaroo.Sync.Desktop
                         return "https://api.example";
                     }
                 // Dev and any unlisted environment have no address, so Initialize fails for them.
-                case RunEnvironmentTypeEnum.Dev:
+                case RunEnvironmentTypeEnum.None:
                 default:
                     throw new NotSupportedException();
             }
@@ -115,9 +118,9 @@ namespace Ralvario.Kangaroo.Sync.Desktop
         {
             switch (StaticConfig.Environment)
             {
-                case RunEnvironmentTypeEnum.UAT:
+                case RunEnvironmentTypeEnum.QA:
                     return "https://monitor-qa.example";
-                case RunEnvironmentTypeEnum.PRD:
+                case RunEnvironmentTypeEnum.Production:
                     return "https://api.example";
                 default:
                     throw new NotSupportedException();
@@ -128,11 +131,11 @@ namespace Ralvario.Kangaroo.Sync.Desktop
         {
             switch (StaticConfig.Environment)
             {
-                case RunEnvironmentTypeEnum.UAT:
+                case RunEnvironmentTypeEnum.QA:
                     return "https://wombat-api-qa.example";
-                case RunEnvironmentTypeEnum.PRD:
+                case RunEnvironmentTypeEnum.Production:
                     return "https://wombat-api.example";
-                case RunEnvironmentTypeEnum.Dev:
+                case RunEnvironmentTypeEnum.None:
                 default:
                     throw new NotSupportedException();
             }

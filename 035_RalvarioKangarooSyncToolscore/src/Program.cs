@@ -105,7 +105,7 @@ namespace Ralvario.Kangaroo.SyncTools.core
         /// </summary>
         public static bool Start()
         {
-            var manager = new DesktopManager(Infrastructure.Common.Config.RunEnvironmentTypeEnum.Default);
+            var manager = new DesktopManager(Infrastructure.Common.Config.RunEnvironmentTypeEnum.Production);
             var flagIni = manager.Initialize(System.Windows.Forms.Application.ExecutablePath);
             if (flagIni)
             {

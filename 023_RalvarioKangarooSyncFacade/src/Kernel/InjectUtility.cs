@@ -26,7 +26,8 @@ namespace Ralvario.Kangaroo.Sync.Facade.Kernel
             // When the server has already built its kernel, these bindings join it.
             var kernel = StaticUtility.Kernel ?? new StandardKernel();
 
-            kernel.Bind<IInitialDataRepository>().To<InitialDataRepository>();
+            kernel.Bind<IInitialDataRepository>().To<SyncInitialDataRepository>();
+            kernel.Bind<ISyncInitialDataRepository>().To<SyncInitialDataRepository>();
             kernel.Bind<ISyncDataTableRepository>().To<SyncDataTableRepository>();
             kernel.Bind<ISyncDataTableService>().To<SyncDataTableService>();
             kernel.Bind<ISyncTableLogRepository>().To<SyncTableLogRepository>();
