@@ -1,4 +1,5 @@
 using System;
+using System.Configuration;
 using System.Diagnostics;
 using System.IO;
 using Ralvario.Infrastructure.Common.Config;
@@ -42,8 +43,10 @@ namespace Ralvario.Kangaroo.Sync.Desktop
                 StaticConfig.Settings.SystemKey = "<SYSTEM_KEY>";
                 // The tool works on one merchant's own database, whose tables carry no tenant columns.
                 StaticConfig.Settings.DeployType = DeployTypeEnum.Merchant;
-                StaticConfig.Settings.ServiceUrl = GetServerUrl();
-                StaticConfig.Settings.MonitorUrl = GetMonitorUrl();
+                // The exe.config's appSettings (App.config) name the addresses; the environment's
+                // own addresses apply only where a key is missing.
+                StaticConfig.Settings.ServiceUrl = ConfigurationManager.AppSettings["ServiceUrl"] ?? GetServerUrl();
+                StaticConfig.Settings.MonitorUrl = ConfigurationManager.AppSettings["MonitorUrl"] ?? GetMonitorUrl();
                 InitSettingFromXmlConfig(QuokkaProfileSetting.Load()?.ProfileSetting);
 
             }
@@ -82,7 +85,7 @@ namespace Ralvario.Kangaroo.Sync.Desktop
             // ProfileSetting is dereferenced here even though the block above checks it for null,
             // so a null profile throws NullReferenceException at this point.
             KangarooConfig.BranchId = ProfileSetting.BranchId;
-            KangarooConfig.WombatUrl = GetWombatUrl();
+            KangarooConfig.WombatUrl = ConfigurationManager.AppSettings["WombatUrl"] ?? GetWombatUrl();
             // A stored refresh of 0 is treated as unset and becomes 30 seconds; any other value,
             // including a negative one, is used as is.
             KangarooConfig.ViewRefreshSeconds = ProfileSetting.ViewRefreshSeconds == 0 ? 30 : ProfileSetting.ViewRefreshSeconds;

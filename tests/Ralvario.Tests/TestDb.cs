@@ -1,5 +1,7 @@
 using System.IO;
 using Ninject;
+using Ralvario.Infrastructure.Common.Bus;
+using Ralvario.Infrastructure.Common.Caching;
 using Ralvario.Infrastructure.Common.Config;
 using Ralvario.Infrastructure.Common.Entities;
 using Ralvario.Infrastructure.Common.Enums;
@@ -56,7 +58,13 @@ namespace Ralvario.Tests
                 RequestContext.SetValue("m1", "b1");
                 if (!programReady)
                 {
+                    // As the server's Startup does: the facade kernel, joined by the sync facade's bindings.
                     InjectUtility.CreateKernel();
+                    Ralvario.Kangaroo.Sync.Facade.Kernel.InjectUtility.CreateKernel();
+                    // As the server's start: GBK for printer and terminal text, and (UseEventBus) a
+                    // data change clears the cached lists.
+                    System.Text.Encoding.RegisterProvider(System.Text.CodePagesEncodingProvider.Instance);
+                    EventBus.Instance.Subscribe<CacheRelateDataChangedEvent>(StaticUtility.Kernel.Get<CleanCacheHandler>());
                     var upgrade = StaticUtility.Kernel.Get<UpgradeFacade>();
                     upgrade.UpgradeStructure();
                     upgrade.CheckInitialData();

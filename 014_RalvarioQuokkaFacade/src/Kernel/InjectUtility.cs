@@ -95,6 +95,8 @@ namespace Ralvario.Quokka.Facade.Kernel
             kernel.Bind<ISequenceRepository>().To<SequenceRepository>().InSingletonScope();
             kernel.Bind<IMenuItemService>().To<MenuItemService>().InSingletonScope();
             kernel.Bind<IMenuItemRepository>().To<MenuItemRepository>().InSingletonScope();
+            kernel.Bind<IMenuItemPromotionRepository>().To<MenuItemPromotionRepository>().InSingletonScope();
+            kernel.Bind<IPromotionApplicationRecordRepository>().To<PromotionApplicationRecordRepository>().InSingletonScope();
             kernel.Bind<IMenuGroupService>().To<MenuGroupService>().InSingletonScope();
             kernel.Bind<IMenuGroupRepository>().To<MenuGroupRepository>().InSingletonScope();
             kernel.Bind<IMenuGroupLinkCategoryService>().To<MenuGroupLinkCategoryService>().InSingletonScope();
