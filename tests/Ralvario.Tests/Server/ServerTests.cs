@@ -12,7 +12,7 @@ namespace Ralvario.Tests.Server
     public class ServerTests
     {
         [Fact]
-        public void ServerStartsOnItsProfileAddressAndAnswersItsStatusRoute()
+        public void ServerStartsOnAFreshDatabaseAndAnswersFromIt()
         {
             // The built server, started with a profile on a free port and its database in a folder of its own.
             string built = Path.GetFullPath(Path.Combine(AppContext.BaseDirectory, "../../../../../027_RalvarioQuokkaApi/bin/Debug/net10.0"));
@@ -37,7 +37,8 @@ namespace Ralvario.Tests.Server
                     catch (AggregateException) { Thread.Sleep(500); }
                 }
                 Assert.StartsWith("Server is running,", answer);
-                Assert.True(File.Exists(Path.Combine(dir, "quokka.db")));
+                // The staff list is read from the fresh database, where the start seeded its supervisor.
+                Assert.Contains("\"UserName\":\"SUPERVISOR\"", http.GetStringAsync($"http://127.0.0.1:{port}/api/auth/usernames").Result);
             }
             finally
             {
