@@ -55,7 +55,7 @@ namespace Ralvario.Quokka.Admin.Facade
 
         public MenuGroupTimesDTO GetOne(string buzId)
         {
-            var  entity = this.MenuGroupTimesService.GetById(buzId, null);
+            var  entity = this.MenuGroupTimesService.GetById(buzId);
 
             // If GetById returns null, this call or the next line will throw.
             var menuData = entity.Mapper<MenuGroupTimes, MenuGroupTimesDTO>();

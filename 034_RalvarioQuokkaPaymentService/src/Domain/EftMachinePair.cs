@@ -8,6 +8,7 @@ namespace Ralvario.Quokka.Payment.Service.Domain
     [TableName("eftmachinepair")]
     public class EftMachinePair : AbstractBaseEntity
     {
+        [IdField]
         public string MachineID { get; set; }
 
         public EftEnvironmentEnum EftEnvironment { get; set; }

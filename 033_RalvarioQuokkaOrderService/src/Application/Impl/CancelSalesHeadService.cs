@@ -39,7 +39,7 @@ namespace Ralvario.Quokka.Order.Service.Application.Impl
         public CancelSalesHead GetOrderByOrderNo(string orderNo)
         {
             // Looks up the cancelled order by its order number as the key.
-            return this.CancelSalesHeadRepository.GetById(orderNo, null);
+            return this.CancelSalesHeadRepository.GetById(orderNo);
         }
     }
 }

@@ -1,0 +1,135 @@
+using System;
+using System.Collections.Generic;
+using System.IO;
+using System.Linq;
+using System.Net;
+using System.Net.Sockets;
+using System.Text;
+using System.Threading.Tasks;
+using Ninject;
+using Ralvario.Infrastructure.Common.Config;
+using Ralvario.Quokka.Common.Config;
+using Ralvario.Quokka.Crm.Service.Application;
+using Ralvario.Quokka.Facade.Sync;
+using Ralvario.Quokka.Online.Service.Application;
+using Ralvario.Quokka.Online.Service.Dommain.PriceTable;
+using Ralvario.Quokka.Product.Service.Domain.Entity;
+using Ralvario.Quokka.Product.Service.Domain.Enums;
+using Ralvario.Quokka.Product.Service.Domain.Respository;
+using Xunit;
+
+namespace Ralvario.Tests.Online
+{
+    public class OnlineTests
+    {
+        /// <summary>Stands in for a cloud server on 127.0.0.1: records each request and answers with reply's status and JSON.</summary>
+        private sealed class CloudStandIn : IDisposable
+        {
+            private readonly HttpListener listener = new HttpListener();
+            public readonly List<string> Requests = new List<string>();
+            public string Url { get; }
+
+            public CloudStandIn(Func<string, (int Status, string Json)> reply)
+            {
+                var probe = new TcpListener(IPAddress.Loopback, 0);
+                probe.Start();
+                Url = $"http://127.0.0.1:{((IPEndPoint)probe.LocalEndpoint).Port}";
+                probe.Stop();
+                listener.Prefixes.Add(Url + "/");
+                listener.Start();
+                Task.Run(async () =>
+                {
+                    while (true)
+                    {
+                        HttpListenerContext c;
+                        try { c = await listener.GetContextAsync(); } catch { return; }
+                        var request = c.Request.HttpMethod + " " + c.Request.Url.PathAndQuery + " " + new StreamReader(c.Request.InputStream).ReadToEnd();
+                        lock (Requests) Requests.Add(request);
+                        var (status, json) = reply(request);
+                        c.Response.StatusCode = status;
+                        var bytes = Encoding.UTF8.GetBytes(json);
+                        c.Response.OutputStream.Write(bytes, 0, bytes.Length);
+                        c.Response.Close();
+                    }
+                });
+            }
+
+            public void Dispose() => listener.Close();
+        }
+
+        private static PriceTableConfigDTO Rule(PriceTypeEnum type, decimal amount, RoundingTypeEnum rounding = RoundingTypeEnum.NONE, int centOff = 0, decimal rate = 0, int channel = 1) => new PriceTableConfigDTO
+        {
+            PriceType = type, Amount = amount, Rate = rate, RoundingType = rounding, CentOff = centOff,
+            ItemCodes = new List<string> { "OL1" }, ItemTypes = new List<int> { 1 }, Channels = new List<int> { channel }
+        };
+
+        [Fact]
+        public void CloudPriceTablesAreSyncedAndPriceTheItem()
+        {
+            var kernel = TestDb.Program();
+            kernel.Get<IPriceTableConfigRepository>().Add(new PriceTableConfig { PriceTableCode = "OLT0", PriceTableName = "Gone", ItemCodes = "OL1" });
+            var failing = false;
+            using var cloud = new CloudStandIn(_ => failing ? (500, "{}") : (200,
+                "{\"Code\":\"1000\",\"Data\":[{\"PriceTableCode\":\"OLT1\",\"PriceType\":1,\"Amount\":1.5,\"ItemCodes\":[\"OL1\"],\"Channels\":[1],\"ItemTypes\":[1],\"Version\":1}," +
+                "{\"PriceTableCode\":\"OLT2\",\"StopFlag\":true,\"PriceType\":1,\"Amount\":5,\"ItemCodes\":[\"OL1\"],\"Channels\":[1],\"ItemTypes\":[1],\"Version\":1}]}"));
+            QuokkaStaticConfig.Settings.EagleServiceUrl = cloud.Url;
+            var sync = kernel.Get<SyncPriceTableConfigFacade>();
+            var prices = kernel.Get<IPriceTableConfigService>();
+
+            sync.SyncOnlinePriceTableConfig();
+            Assert.StartsWith("GET /api/vs/priceTable/branch-priceTableConfigs/m1/b1", cloud.Requests.Single());
+            // The live table is added, the stopped one is not, and a local table the cloud no longer lists is stopped.
+            var rules = prices.ListPriceTableConfigDTOs().Where(x => x.PriceTableCode.StartsWith("OLT")).ToList();
+            Assert.Equal("OLT1", Assert.Single(rules).PriceTableCode);
+            Assert.Equal(10.5m, prices.GetPrice("OL1", rules, PriceTableConfigItemTypeEnum.ITEM, prices.GetPriceTableChannel("ralvario-pos"), 12m, 12m));
+
+            // A cloud failure changes nothing locally.
+            failing = true;
+            sync.SyncOnlinePriceTableConfig();
+            Assert.Throws<Exception>(() => prices.ListPriceTableConfig());
+            Assert.Contains(prices.ListPriceTableConfigDTOs(), x => x.PriceTableCode == "OLT1");
+        }
+
+        [Fact]
+        public void PriceRulesRoundTakeCentsOffAndAMarkupWinsOverDiscounts()
+        {
+            var prices = TestDb.Program().Get<IPriceTableConfigService>();
+            decimal Price(decimal price, PriceTableChannelEnum channel, params PriceTableConfigDTO[] rules) =>
+                prices.GetPrice("OL1", rules.ToList(), PriceTableConfigItemTypeEnum.ITEM, channel, price, 11.5m);
+            var pos = PriceTableChannelEnum.RalvarioPOS;
+            var less = Rule(PriceTypeEnum.Single_Discount, 2.26m, RoundingTypeEnum.FIFTY_CENT, centOff: 10);   // 9.74 -> 9.5 -> 9.40
+            var tenth = Rule(PriceTypeEnum.Proportional_Discount, 0, RoundingTypeEnum.FIVE_CENT, rate: 10);    // 10.80
+            var fixedPrice = Rule(PriceTypeEnum.Fixed_Price, 15m, RoundingTypeEnum.ONE_DOLLAR);                // 15 + 0.5 -> 16
+
+            Assert.Equal(9.40m, Price(12m, pos, less, tenth));
+            Assert.Equal(16m, Price(12m, pos, less, tenth, fixedPrice));
+            Assert.Equal(12m, Price(12m, PriceTableChannelEnum.RalvarioKiosk, less));
+            Assert.Equal(0m, Price(12m, pos, Rule(PriceTypeEnum.Single_Discount, 20m)));
+            Assert.Equal(PriceTableChannelEnum.RalvarioKiosk, prices.GetPriceTableChannel("ralvario-pos_pad"));
+            Assert.Equal(PriceTableChannelEnum.None, prices.GetPriceTableChannel("other"));
+        }
+
+        [Fact]
+        public void AGiftCardPaymentIsCheckedWithTheCrm()
+        {
+            var cards = TestDb.Program().Get<IGiftCardService>();
+            using var crm = new CloudStandIn(r => r.Contains("\"paymentAmount\":2000")
+                ? (200, "{\"Code\":\"1000\"}")
+                : (200, "{\"Code\":\"1001\",\"Message\":\"Insufficient balance\"}"));
+            StaticConfig.Settings.ServiceUrl = crm.Url;
+
+            Assert.True(cards.GiftCardBalanceVerification("GC-1", 2000).isSuccess());
+            var refused = cards.GiftCardBalanceVerification("GC-1", 8000);
+            Assert.False(refused.isSuccess());
+            Assert.Equal("Insufficient balance", refused.Message);
+            var sent = crm.Requests.First();
+            Assert.StartsWith("POST /api/vs/merchant-card/gift-card/balance-verification", sent);
+            Assert.Contains("\"merchantId\":\"m1\"", sent);
+            Assert.Contains("\"cardCode\":\"GC-1\"", sent);
+
+            // An unreachable CRM is a failure, not an exception.
+            crm.Dispose();
+            Assert.False(cards.GiftCardBalanceVerification("GC-1", 2000).isSuccess());
+        }
+    }
+}

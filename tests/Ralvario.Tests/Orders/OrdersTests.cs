@@ -1,0 +1,85 @@
+using System.Collections.Generic;
+using System.Linq;
+using Ninject;
+using Ralvario.Quokka.Common;
+using Ralvario.Quokka.Facade.Dtos.Order;
+using Ralvario.Quokka.Facade.Order;
+using Ralvario.Quokka.Facade.Request;
+using Ralvario.Quokka.Order.Service.Application;
+using Ralvario.Quokka.Order.Service.Commands;
+using Ralvario.Quokka.Order.Service.Domain.Entity;
+using Ralvario.Quokka.Order.Service.Domain.Enums;
+using Xunit;
+
+namespace Ralvario.Tests.Orders
+{
+    public class OrdersTests
+    {
+        /// <summary>A dine-in order on the table with two lines, as the POS sends it to Balance; new lines carry IDNo 0.</summary>
+        private static BalanceReq Order(string tableNo, string orderNo = null, string version = null, int id1 = 0, int id2 = 0) => new BalanceReq
+        {
+            OrderNo = orderNo, OrderVersion = version, TableNo = tableNo, Persons = 2, OpName = "Ann", MachineID = "RalvarioPos1",
+            SourceKind = SourceKindEnum.POS, OpFrom = SourceKindEnum.POS, OrderType = OrderTypeEnum.TableServiceDineIn,
+            PayAfterDinner = true, Amount = 25m,
+            Items = new List<BalanceItem>
+            {
+                new BalanceItem { IDNo = id1, ItemCode = "O1", Qty = 2, Price = 7.5m },
+                new BalanceItem { IDNo = id2, ItemCode = "O2", Qty = 1, Price = 10m }
+            }
+        };
+
+        [Fact]
+        public void APosOrderIsSavedAndReadBackAndAStaleVersionIsRefused()
+        {
+            var kernel = TestDb.Program();
+            var balance = kernel.Get<BalanceFacade>();
+            var saved = balance.Balance(Order("3"));
+            Assert.False(string.IsNullOrEmpty(saved.OrderNo));
+
+            var read = kernel.Get<OrderQueryFacade>().GetOrder(saved.OrderNo);
+            Assert.Equal("3", read.TableNo);
+            Assert.Equal(25m, read.Amount);
+            Assert.Equal(OrderPaymentStatusEnum.Unpaid, read.PaymentStatus);
+            Assert.Equal(new[] { "O1", "O2" }, kernel.Get<IOrderService>().GetOrderByOrderNo(saved.OrderNo).OrderItems.Select(x => x.ItemCode).OrderBy(x => x));
+
+            // Adding a line on the current version is taken; a second edit on the old version is a conflict.
+            var more = Order("3", saved.OrderNo, read.OrderVersion, 1, 2);
+            more.Items.Add(new BalanceItem { ItemCode = "O3", Qty = 1, Price = 4m });
+            more.Amount = 29m;
+            balance.Balance(more);
+            Assert.Equal(3, kernel.Get<IOrderService>().GetOrderByOrderNo(saved.OrderNo).OrderItems.Count);
+            Assert.Throws<ConflictException>(() => balance.Balance(Order("3", saved.OrderNo, read.OrderVersion, 1, 2)));
+            // A total that does not match its lines is refused.
+            var wrong = Order("6");
+            wrong.Amount = 99m;
+            Assert.Throws<MessageException>(() => balance.Balance(wrong));
+        }
+
+        [Fact]
+        public void APaidOrderCannotBePaidAgainOrCancelledButAnUnpaidOneIsCancelled()
+        {
+            var kernel = TestDb.Program();
+            var balance = kernel.Get<BalanceFacade>();
+            var query = kernel.Get<OrderQueryFacade>();
+            var orderNo = balance.Balance(Order("4")).OrderNo;
+            var version = query.GetOrder(orderNo).OrderVersion;
+
+            PayCommand Pay(string v) => new PayCommand
+            {
+                OrderNo = orderNo, TableNo = "4", OpName = "Ann", MachineID = "RalvarioPos1", OrderVersion = v, OpFrom = SourceKindEnum.POS,
+                PaymentItems = new List<PayAcctItem> { new PayAcctItem { PayBy = "CASH", PaidAmount = 25m } }
+            };
+            kernel.Get<CheckOutFacade>().CheckOut(Pay(version));
+            var paid = query.GetOrder(orderNo);
+            Assert.Equal(OrderPaymentStatusEnum.Paid, paid.PaymentStatus);
+            Assert.Equal(25m, Assert.Single(kernel.Get<IRecvAcctService>().ListOrderRecvAcct(orderNo)).PaidAmount);
+            Assert.Throws<MessageException>(() => kernel.Get<CheckOutFacade>().CheckOut(Pay(paid.OrderVersion)));
+            Assert.Throws<MessageException>(() => balance.CancelOrder(orderNo, new CancelOrderReq { CreateBy = "Ann", Reason = "test" }));
+
+            var open = balance.Balance(Order("5")).OrderNo;
+            Assert.True(balance.CancelOrder(open, new CancelOrderReq { CreateBy = "Ann", Reason = "left" }));
+            Assert.Null(query.GetOrder(open));
+            Assert.NotNull(kernel.Get<ICancelSalesHeadService>().GetOrderByOrderNo(open));
+        }
+    }
+}
