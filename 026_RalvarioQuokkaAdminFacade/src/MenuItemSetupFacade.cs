@@ -480,7 +480,7 @@ namespace Ralvario.Quokka.Admin.Facade
             // The sold-out state is compared against the stored row, so the sync fields below are
             // only stamped when the value actually changes.
             var oldItem = GetService().GetById(entityKey, parentId);
-            var isSoldOutChanged = oldItem.SoldOut != setupDTO.SoldOut;
+            var isSoldOutChanged = oldItem != null && oldItem.SoldOut != setupDTO.SoldOut;
             // The time is captured once so that the stored SoldOutUpdateTime and the time sent to
             // online ordering are the same instant.
             var now = DateTime.Now;

@@ -1,3 +1,5 @@
+using System.ComponentModel;
+
 namespace Ralvario.Quokka.Common.Enums
 {
     /// <summary>
@@ -7,7 +9,10 @@ namespace Ralvario.Quokka.Common.Enums
     /// </summary>
     public enum ItemConditionEnum
     {
+        // A sales line prints with no condition mark before its description.
+        [Description("")]
         Normal = 0,
+        [Description("")]
         PRICED_ITEM = 0,
         Instruction = 1,
         Cancel = 4,

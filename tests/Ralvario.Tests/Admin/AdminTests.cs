@@ -1,0 +1,54 @@
+using System.Collections.Generic;
+using Ninject;
+using Ralvario.Quokka.Admin.Facade;
+using Ralvario.Quokka.Admin.Facade.Dtos;
+using Ralvario.Quokka.Common;
+using Ralvario.Quokka.Common.Config;
+using Xunit;
+
+namespace Ralvario.Tests.Admin
+{
+    public class AdminTests
+    {
+        private static string Refusal(System.Action act) => Assert.Throws<MessageException>(act).Message;
+
+        [Fact]
+        public void AMenuItemWithAnEmptyBadOrTakenFieldIsRefusedWithTheFacadesMessage()
+        {
+            var kernel = TestDb.Program();
+            var items = kernel.Get<MenuItemSetupFacade>();
+            kernel.Get<MenuCategorySetupFacade>().SaveCategory(new MenuCategoryDTO { Code = "DR", Category = "Drinks" });
+            Assert.Equal("Parameter ItemCode cannot be empty", Refusal(() => items.Add(new MenuItemDTO { ItemCode = " " })));
+            // Codes led by ^ ~ _ $ carry a number after the mark.
+            Assert.Equal("Parameter ItemCode is invalid", Refusal(() => items.Add(new MenuItemDTO { ItemCode = "^A1" })));
+            Assert.Equal("Barcode 900 is entered more than once", Refusal(() => items.Add(new MenuItemDTO { ItemCode = "A1", BarCode = "900", BarCode2 = "900" })));
+
+            Assert.True(items.Add(new MenuItemDTO { ItemCode = "A1", Description1 = "Tea", BarCode = "900", Active = true,
+                CategoryList = new List<CategorySimpleDTO> { new CategorySimpleDTO { Category = "Drinks" } } }).Result);
+            Assert.Equal("Barcode 900 is already used by another item", Refusal(() => items.Add(new MenuItemDTO { ItemCode = "A2", BarCode1 = "900" })));
+            var again = items.Add(new MenuItemDTO { ItemCode = "A1", Description1 = "Tea" });
+            Assert.Equal((false, QuokkaMessage.GetMessage(QuokkaMessageType.EntityExist)), (again.Result, again.Message));
+            var missing = items.Update(new MenuItemDTO { ItemCode = "A3" }, "A3");
+            Assert.Equal((false, QuokkaMessage.GetMessage(QuokkaMessageType.EntityNotExist)), (missing.Result, missing.Message));
+        }
+
+        [Fact]
+        public void CategoriesAndGroupsKeepTheirCodesAndNamesUniqueAndLinkedGroupsStay()
+        {
+            var kernel = TestDb.Program();
+            var categories = kernel.Get<MenuCategorySetupFacade>();
+            var groups = kernel.Get<MenuGroupSetupFacade>();
+            Assert.True(groups.Add(new MenuGroupDTO { Code = "MG7", Description = "Dinner" }).Result);
+            categories.SaveCategory(new MenuCategoryDTO { Code = "CT70", Category = "Noodles", MenuGroupList = new List<MenuGroupDTO> { new MenuGroupDTO { Code = "MG7" } } });
+            Assert.Equal("Category code:CT70 is exist", Refusal(() => categories.SaveCategory(new MenuCategoryDTO { Code = "CT70", Category = "Rice" })));
+            Assert.Equal("Category:Noodles is exist", Refusal(() => categories.SaveCategory(new MenuCategoryDTO { Code = "CT71", Category = "Noodles" })));
+            Assert.Null(categories.Get("CT71"));
+
+            Assert.Equal("This item can not be delete that is used for category database.", Refusal(() => groups.Delete("MG7")));
+            Assert.NotNull(groups.Get("MG7"));
+            // The printer device has slots 1 to 14.
+            var printer = kernel.Get<PrinterDeviceSetupFacade>().UpdateReq(new PrinterDeviceItemReq { PrinterNo = 15, ModelType = "Thermal", PortType = "NET", PortSetting = "127.0.0.1" }, 15);
+            Assert.Equal((false, "Parameter PrinterNo is invalid"), (printer.Result, printer.Message));
+        }
+    }
+}
