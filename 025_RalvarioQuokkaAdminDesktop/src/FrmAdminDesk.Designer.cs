@@ -55,18 +55,7 @@ namespace Ralvario.Quokka.Admin.Desktop
             // imageList1
             // 
             this.imageList1.ColorDepth = System.Windows.Forms.ColorDepth.Depth8Bit;
-            this.imageList1.ImageStream = ((System.Windows.Forms.ImageListStreamer)(resources.GetObject("imageList1.ImageStream")));
             this.imageList1.TransparentColor = System.Drawing.Color.Transparent;
-            this.imageList1.Images.SetKeyName(0, "menu.png");
-            this.imageList1.Images.SetKeyName(1, "profile.png");
-            this.imageList1.Images.SetKeyName(2, "text.png");
-            this.imageList1.Images.SetKeyName(3, "description.png");
-            this.imageList1.Images.SetKeyName(4, "printer.png");
-            this.imageList1.Images.SetKeyName(5, "category.png");
-            this.imageList1.Images.SetKeyName(6, "Discount.png");
-            this.imageList1.Images.SetKeyName(7, "payment.png");
-            this.imageList1.Images.SetKeyName(8, "Security close.png");
-            this.imageList1.Images.SetKeyName(9, "usb-backup.png");
             // 
             // btnMenuGroupSetup
             // 

@@ -3,7 +3,6 @@ using Ninject.Syntax;
 using System;
 using System.Windows.Forms;
 using Ralvario.Infrastructure.Common.Entities;
-using Ralvario.Infrastructure.Common.Extensions;
 using Ralvario.Infrastructure.Common.Utilities;
 using Ralvario.Quokka.Admin.Desktop.Maintain;
 using Ralvario.Quokka.Admin.Facade;
@@ -32,14 +31,14 @@ namespace Ralvario.Quokka.Admin.Desktop
             // Opens the profile item form directly in insert mode rather than a list form as most
             // buttons do; the print condition button does the same.
             var profileItemForm = StaticUtility.Kernel.Get<FrmProfileItem>();
-            profileItemForm.OpState = OpState.INSERT;
+            profileItemForm.OpState = OpState.NEW;
             profileItemForm.ShowDialog();
         }
 
         private void btnPrintConditionSetup_Click(object sender, EventArgs e)
         {
             var profileItemForm = StaticUtility.Kernel.Get<FrmPrintConditionItem>();
-            profileItemForm.OpState = OpState.INSERT;
+            profileItemForm.OpState = OpState.NEW;
             profileItemForm.ShowDialog();
         }
 

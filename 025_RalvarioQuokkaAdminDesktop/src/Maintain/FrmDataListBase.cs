@@ -96,7 +96,7 @@ namespace Ralvario.Quokka.Admin.Desktop.Maintain
             foreach (var columnDef in columnDefs)
             {
                 DataGridViewColumn column = null;
-                if (columnDef.ColumnType == GridColumnDef.ColumnTypeEnum.TEXT)
+                if (columnDef.ColumnType == GridColumnDef.ColumnTypeEnum.TextBox)
                 {
                     column = new DataGridViewTextBoxColumn();
                 }
@@ -121,10 +121,12 @@ namespace Ralvario.Quokka.Admin.Desktop.Maintain
                 dataGridView1.Columns.Add(column);
                 colCount++;
 
-                // A column bound to "ForeColor" is kept in the grid but shrunk to one pixel wide.
+                // A column bound to "ForeColor" is kept in the grid but shrunk to two pixels, the
+                // narrowest a grid column may be.
                 if (columnDef.FieldName == "ForeColor")
                 {
-                    column.Width = 1;
+                    column.MinimumWidth = 2;
+                    column.Width = 2;
                     Validate4RowColor(column);
                 }
 
@@ -193,7 +195,7 @@ namespace Ralvario.Quokka.Admin.Desktop.Maintain
         public virtual void NewOperation()
         {
            var f = GetDetailForm();
-            f.OpState = OpState.Create;
+            f.OpState = OpState.NEW;
 
             // The list is reloaded only when the detail dialog returns OK; cancelling leaves the
             // grid as it was.
@@ -214,7 +216,7 @@ namespace Ralvario.Quokka.Admin.Desktop.Maintain
               var f = GetDetailForm();
 
                 f.Entity = GetFocusedEntity();
-                f.OpState = OpState.Edit;
+                f.OpState = OpState.UPDATE;
 
                 if (DialogResult.OK == f.ShowDialog())
                 {
@@ -233,7 +235,7 @@ namespace Ralvario.Quokka.Admin.Desktop.Maintain
                 var f = GetDetailForm();
 
                 f.Entity = GetFocusedEntity();
-                f.OpState = OpState.Brower;
+                f.OpState = OpState.BROWSER;
 
                 // Browsing never reloads the list, whatever the dialog returns.
                 f.ShowDialog();

@@ -183,14 +183,14 @@ namespace Ralvario.Quokka.Admin.Desktop.Maintain
         public override void SetUIState()
         {
             base.SetUIState();
-            if (OpState == OpState.EDIT)
+            if (OpState == OpState.UPDATE)
             {
                 // The key is kept before the code box is made read-only, so an edit can't change
                 // the item code.
                 this.OldEntityKey = Entity.ItemCode;
                 this.txtCode.ReadOnly = true;
             }
-            else if (OpState == OpState.ADD)
+            else if (OpState == OpState.NEW)
             {
                 // The tax rate only comes from the first profile's DefaultGSTRate when a profile
                 // exists. That entry must be a ProfileSystemDTO or the cast throws.
@@ -418,6 +418,10 @@ namespace Ralvario.Quokka.Admin.Desktop.Maintain
 
         public override bool SaveEntity()
         {
+            // The facade links the item to the categories of CategoryList, which this form fills
+            // from the category names it edits ("Drinks;Hot").
+            var names = (Entity.Category ?? "").Split(';');
+            Entity.CategoryList = MenuCategoryList.Where(x => names.Contains(x.Category)).Select(x => new CategorySimpleDTO { Code = x.Code, Category = x.Category }).ToList();
             if (base.SaveEntity())
             {
                 return true;

@@ -92,7 +92,7 @@ namespace Ralvario.Quokka.Admin.Desktop.Maintain
 		public override void NewOperation()
 		{
 			var form = GetDetailForm() as FrmMenuItemItem;
-			form.OpState = OpState.Add;
+			form.OpState = OpState.NEW;
 			form.Category = cmbCategory.Text;
 			// The group is found by matching its description to the combo text, so a duplicate
 			// description picks the first group.

@@ -110,7 +110,7 @@ namespace Ralvario.Quokka.Admin.Desktop.Maintain
             base.RefreshOperation();
             // Loaded after the base refresh, which calls ListDataFromStore and refills the printer
             // combos, so the bindings below land on the current item lists.
-            this._printerDeviceDTO = GetSetupFacade().GetPrinterDevice();
+            this._printerDeviceDTO = ((PrinterDeviceSetupFacade)GetSetupFacade()).GetPrinterDevice();
             if (_printerDeviceDTO == null)
             {
                 // With no stored record, defaults are business 1, printer 1, and 5 feed lines for
@@ -147,7 +147,7 @@ namespace Ralvario.Quokka.Admin.Desktop.Maintain
             // Binds the remaining panel controls, such as the feed-line boxes and checkboxes, to
             // the same DTO; those controls also name their properties in Tag.
             controlBindingHelper = new ControlBindingHelper<PrinterDeviceDTO>(dxErrorProvider1);
-            controlBindingHelper.ControlDataBindings(panelControl2, _printerDeviceDTO, OpState.Edit);
+            controlBindingHelper.ControlDataBindings(panelControl2, _printerDeviceDTO, OpState.UPDATE);
 
         }
 
@@ -226,7 +226,7 @@ namespace Ralvario.Quokka.Admin.Desktop.Maintain
             // error.
             if (CheckInput())
             {
-                GetSetupFacade().SavePrinterDevice(_printerDeviceDTO);
+                ((PrinterDeviceSetupFacade)GetSetupFacade()).SavePrinterDevice(_printerDeviceDTO);
                 MessageBox.Show("Save Success");
                 Close();
             }

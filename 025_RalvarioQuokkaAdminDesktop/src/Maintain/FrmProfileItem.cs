@@ -16,6 +16,63 @@ namespace Ralvario.Quokka.Admin.Desktop.Maintain
 {
     public partial class FrmProfileItem : FrmDataBase<ProfileDTO, ProfileSetupFacade>
     {
+        private List<ComboBoxData> listPrinterFormats;
+
+        private List<ComboBoxData> listPrintCategoryFormats;
+
+        [Inject]
+        public UpgradeFacade UpgradeFacade { get; set; }
+
+        public FrmProfileItem()
+        {
+            InitializeComponent();
+        }
+
+        /// <summary>
+        /// The profile is one record: opened in NEW state from the desk, the form edits the stored
+        /// profile when there is one. Lists, list positions and times are bound here, before the
+        /// Tag bindings of the base, which skip controls already bound.
+        /// </summary>
+        public override void FormOnLoad()
+        {
+            var stored = GetSetupFacade().List().FirstOrDefault();
+            if (OpState == OpState.NEW && stored != null)
+            {
+                Entity = stored;
+                OpState = OpState.UPDATE;
+            }
+            BindPrinterFormats();
+            BindPrintCategoryFormats();
+            foreach (var box in new[] { cmbMinimumChargeKind, cmbWeekendPriceStartDay, cmbWeekendPriceEndDay, cmbJobListRelateFormat, cmbBackupTime })
+            {
+                // These fields store the position in the list.
+                box.DataBindings.Add("SelectedIndex", Entity, box.Tag.ToString());
+            }
+            foreach (var box in new[] { txtSurchargeStartTime, txtSurchargeEndTime, txtHappyHourStartTime, txtHappyHourEndTime, timeBackup })
+            {
+                // Only the time of day counts.
+                box.DataBindings.Add("Text", Entity, box.Tag.ToString(), true, DataSourceUpdateMode.OnValidation, null, "HH:mm");
+            }
+            base.FormOnLoad();
+            LoadLogoImage();
+        }
+
+        public override void SetUIState()
+        {
+            base.SetUIState();
+            OldEntityKey = Entity.BuzId.ToString();
+            // The handlers run on a change only, so the loaded values set the fields' state here.
+            chkAutoServiceCharge_CheckedChanged(this, EventArgs.Empty);
+            chkOtherCharge_CheckedChanged(this, EventArgs.Empty);
+            chkEnableWeekend_CheckedChanged(this, EventArgs.Empty);
+            chkHappyHour_CheckedChanged(this, EventArgs.Empty);
+            chkAutoBackup_CheckedChanged(this, EventArgs.Empty);
+            chkAutoPrintJobList_CheckedChanged(this, EventArgs.Empty);
+            cmbMinimumChargeKind_SelectedIndexChanged(this, EventArgs.Empty);
+            cmbJobListRelateFormat_SelectedIndexChanged(this, EventArgs.Empty);
+            cmbBackupTime_SelectedIndexChanged(this, EventArgs.Empty);
+        }
+
         private void chkAutoServiceCharge_CheckedChanged(object sender, EventArgs e)
         {
             // While unchecked, the fields stay visible and keep their values but cannot be edited.

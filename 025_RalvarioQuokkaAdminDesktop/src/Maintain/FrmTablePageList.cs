@@ -5,7 +5,6 @@ using System.Windows.Forms;
 using Ralvario.Quokka.Admin.Facade;
 using Ralvario.Quokka.Admin.Facade.Dtos;
 
-using Ralvario.Infrastructure.Ninject;
 
 namespace Ralvario.Quokka.Admin.Desktop.Maintain
 {

@@ -48,7 +48,7 @@ namespace Ralvario.Infrastructure.Platform.Winform
                         // leaves the control.
                         AddTextEditValidate(ctr, ctr.Tag.ToString());
                         ctr.DataBindings.Add("Text", Entity, ctr.Tag.ToString());
-                        if (OpState == OpState.View)
+                        if (OpState == OpState.BROWSER)
                         {
                             ((TextBox)ctr).ReadOnly = true;
                         }
@@ -58,7 +58,7 @@ namespace Ralvario.Infrastructure.Platform.Winform
                     {
                         AddTextEditValidate(ctr, ctr.Tag.ToString());
                         ctr.DataBindings.Add("Text", Entity, ctr.Tag.ToString());
-                        if (OpState == OpState.View)
+                        if (OpState == OpState.BROWSER)
                         {
                             ((RichTextBox)ctr).ReadOnly = true;
                         }
@@ -69,7 +69,7 @@ namespace Ralvario.Infrastructure.Platform.Winform
                         // text, so no rule ever fails for it.
                         AddTextEditValidate(ctr, ctr.Tag.ToString());
                         ctr.DataBindings.Add("Checked", Entity, ctr.Tag.ToString());
-                        if (OpState == OpState.View)
+                        if (OpState == OpState.BROWSER)
                         {
                             ((CheckBox)ctr).Enabled = false;
                         }
@@ -79,7 +79,7 @@ namespace Ralvario.Infrastructure.Platform.Winform
                         // NumericUpDown is bound without AddTextEditValidate, so the NumericUpDown
                         // branch in TextEdit_Validating never runs for controls bound here.
                         ctr.DataBindings.Add("Value", Entity, ctr.Tag.ToString());
-                        if (OpState == OpState.View)
+                        if (OpState == OpState.BROWSER)
                         {
                             ((NumericUpDown)ctr).ReadOnly = true;
                         }
@@ -92,13 +92,18 @@ namespace Ralvario.Infrastructure.Platform.Winform
                         // styles bind the typed text.
                         if (cb.DropDownStyle == ComboBoxStyle.DropDownList)
                         {
-                            ctr.DataBindings.Add("SelectedValue", Entity, ctr.Tag.ToString());
+                            // No choice is written to a text field as "", as .NET does; Mono
+                            // would write DBNull, which a string property refuses.
+                            ctr.DataBindings.Add("SelectedValue", Entity, ctr.Tag.ToString()).Parse += (s, e) =>
+                            {
+                                if ((e.Value == null || e.Value is DBNull) && e.DesiredType == typeof(string)) e.Value = "";
+                            };
                         }
                         else
                         {
                             ctr.DataBindings.Add("Text", Entity, ctr.Tag.ToString());
                         }
-                        if (OpState == OpState.View)
+                        if (OpState == OpState.BROWSER)
                         {
                             cb.Enabled = false;
                         }
