@@ -42,7 +42,7 @@ namespace Ralvario.Infrastructure.Platform.Winform
         private static bool IsValid(object eventSource)
         {
             // The private key field that Control uses to store Validating handlers in its Events
-            // list.
+            // list; Mono names it ValidatingEvent (there a Binding's own handler resets Cancel).
             const string eventName = "EventValidating";
             Type type = eventSource.GetType();
             // Walks up the base types, because the key field is declared on Control, not on the
@@ -52,7 +52,7 @@ namespace Ralvario.Infrastructure.Platform.Winform
                 var ff = type.GetFields(BindingFlags.Instance | BindingFlags.Static | BindingFlags.NonPublic);
                 foreach (var field in ff)
                 {
-                    if (field.Name == eventName)
+                    if (field.Name == eventName || field.Name == "ValidatingEvent")
                     {
                         EventHandlerList handlerList = (EventHandlerList)eventSource.GetType().GetProperty("Events", BindingFlags.Instance | BindingFlags.NonPublic | BindingFlags.FlattenHierarchy).GetValue(eventSource, null);
                         Delegate eventDel = handlerList[field.GetValue(eventSource)];

@@ -1,0 +1,170 @@
+using System;
+using System.Collections.Generic;
+using System.IO;
+using System.Linq;
+using System.Reflection;
+using System.Windows.Forms;
+using Ninject;
+using Ralvario.Infrastructure.Common.Config;
+using Ralvario.Infrastructure.Common.Entities;
+using Ralvario.Infrastructure.Common.Enums;
+using Ralvario.Infrastructure.Common.Utilities;
+using Ralvario.Quokka.Admin.Desktop;
+using Ralvario.Quokka.Admin.Desktop.Maintain;
+using Ralvario.Quokka.Admin.Facade;
+using Ralvario.Quokka.Admin.Facade.Dtos;
+using Ralvario.Quokka.Common.Config;
+using Ralvario.Quokka.Facade.General;
+using Ralvario.Quokka.Facade.Kernel;
+using Xunit;
+
+// The screens share one message loop and the program's static settings.
+[assembly: CollectionBehavior(DisableTestParallelization = true)]
+
+namespace Ralvario.Desktop.Tests
+{
+    /// <summary>
+    /// The admin desk's set-up screens, used as a user does, on a database made as the program makes it.
+    /// </summary>
+    public class AdminDeskTests
+    {
+        private static readonly string Db = Path.Combine(Path.GetTempPath(), "ralvario-desk-" + Guid.NewGuid().ToString("N") + ".db");
+        private static bool ready;
+
+        /// <summary>
+        /// As Program.Main: the site's database (brought up to date and seeded once), its merchant
+        /// and branch, the kernel, and the supervisor signed in.
+        /// </summary>
+        private static IKernel Desk()
+        {
+            QuokkaStaticConfig.DeployType = DeployTypeEnum.Merchant;
+            StaticConfig.Settings = new AppSetting { DatabaseType = DatabaseTypeEnum.Sqlite, ConnectionString = "Data Source=" + Db, DeployType = DeployTypeEnum.Merchant };
+            RequestContext.SetValue("m1", "b1");
+            if (!ready)
+            {
+                InjectUtility.CreateKernel();
+                StaticUtility.Kernel.Get<UpgradeFacade>().UpgradeStructure();
+                StaticUtility.Kernel.Get<UpgradeFacade>().CheckInitialData();
+                ready = true;
+            }
+            Assert.True(StaticUtility.Kernel.Get<AdminAuthFacade>().Login("SUPERVISOR", "0000"));
+            DeskUtility.LoginUserName = "SUPERVISOR";
+            return StaticUtility.Kernel;
+        }
+
+        private static T Find<T>(Control form, string name) where T : Control => (T)form.Controls.Find(name, true).Single();
+
+        /// <summary>
+        /// Runs start, which opens modal screens; each screen that comes to the top gets the next step.
+        /// </summary>
+        private static void Drive(Action start, params Action<Form>[] steps)
+        {
+            var queue = new Queue<Action<Form>>(steps);
+            Form last = null;
+            using (var timer = new System.Windows.Forms.Timer { Interval = 50 })
+            {
+                timer.Tick += (s, e) =>
+                {
+                    var top = Application.OpenForms.Cast<Form>().LastOrDefault();
+                    if (top == null || top == last || queue.Count == 0) return;
+                    last = top;
+                    var step = queue.Dequeue();
+                    top.BeginInvoke((Action)(() => step(top)));
+                };
+                timer.Start();
+                start();
+            }
+            Assert.Empty(queue);
+        }
+
+        [Fact]
+        public void ACategoryAddedOnItsScreenIsReadBackFromTheDatabase()
+        {
+            var kernel = Desk();
+            Assert.True(kernel.Get<MenuGroupSetupFacade>().Add(new MenuGroupDTO { Code = "MGD", Description = "Desk lunch" }).Result);
+            var desk = kernel.Get<FrmAdminDesk>();
+            desk.Show();
+            var setup = Find<Button>(desk, "btnCategorySetup");
+            Assert.True(setup.Enabled);
+            string[] listed = null;
+            Drive(setup.PerformClick,
+                list => Find<Button>(list, "btnAdd").PerformClick(),
+                item =>
+                {
+                    Find<TextBox>(item, "txtCode").Text = "CTD";
+                    Find<TextBox>(item, "txtCategory").Text = "Desserts";
+                    Find<CheckBox>(item, "chkEnable").Checked = true;
+                    var groups = Find<CheckedListBox>(item, "clbGroups");
+                    groups.SetItemChecked(groups.Items.Cast<MenuGroupDTO>().ToList().FindIndex(g => g.Code == "MGD"), true);
+                    Find<Button>(item, "btnSave").PerformClick();
+                },
+                list =>
+                {
+                    // The list reloads when the dialog returns OK.
+                    listed = ((IEnumerable<MenuCategoryDTO>)Find<DataGridView>(list, "dataGridView1").DataSource).Select(x => x.Code).ToArray();
+                    list.Close();
+                });
+            desk.Dispose();
+
+            Assert.Contains("CTD", listed);
+            var saved = kernel.Get<MenuCategorySetupFacade>().List().Single(x => x.Code == "CTD");
+            Assert.Equal(("Desserts", true, "MGD"), (saved.Category, saved.Enable, saved.MenuGroupCode));
+        }
+
+        [Fact]
+        public void ARequiredOrTooLongFieldIsMarkedWithTheRulesMessageAndNothingIsSaved()
+        {
+            var payments = Desk().Get<PaymentMethodSetupFacade>();
+            var form = StaticUtility.Kernel.Get<FrmPaymentMethodItem>();
+            form.OpState = OpState.NEW;
+            form.Show();
+            var code = Find<TextBox>(form, "txtCode");
+            var errors = (ErrorProvider)typeof(FrmDataBase<PaymentMethodDTO, PaymentMethodSetupFacade>)
+                .GetField("errorProvider1", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(form);
+            Find<TextBox>(form, "txtPayment").Text = "Cheque";
+            // PaymentMethodDTO.Code is [Required, MaxLength(3)]; spaces alone count as empty.
+            foreach (var (text, message) in new[] { ("  ", "Required"), ("CHQX", "Max Length:3") })
+            {
+                code.Text = text;
+                Find<Button>(form, "btnSave").PerformClick();
+                Assert.Equal(message, errors.GetError(code));
+                Assert.NotEqual(DialogResult.OK, form.DialogResult);
+            }
+            Assert.DoesNotContain(payments.List(), x => x.Payment == "Cheque");
+
+            code.Text = "CHQ";
+            Find<Button>(form, "btnSave").PerformClick();
+            Assert.Equal("", errors.GetError(code));
+            Assert.Equal(DialogResult.OK, form.DialogResult);
+            form.Dispose();
+            Assert.Equal("Cheque", payments.List().Single(x => x.Code == "CHQ").Payment);
+        }
+
+        [Fact]
+        public void TheMenuItemListShowsTheChosenGroupsCategoriesAndHidesInactiveAndInstructionItemsUntilTicked()
+        {
+            var kernel = Desk();
+            kernel.Get<MenuGroupSetupFacade>().Add(new MenuGroupDTO { Code = "MGF", Description = "Desk fruit" });
+            kernel.Get<MenuCategorySetupFacade>().SaveCategory(new MenuCategoryDTO { Code = "CTF", Category = "Fruit", Enable = true,
+                MenuGroupList = new List<MenuGroupDTO> { new MenuGroupDTO { Code = "MGF" } } });
+            var items = kernel.Get<MenuItemSetupFacade>();
+            foreach (var (code, active, instruction) in new[] { ("F1", true, false), ("F2", false, false), ("F3", true, true) })
+            {
+                Assert.True(items.Add(new MenuItemDTO { ItemCode = code, Description1 = code, Active = active, Instruction = instruction,
+                    CategoryList = new List<CategorySimpleDTO> { new CategorySimpleDTO { Category = "Fruit" } } }).Result);
+            }
+            var list = kernel.Get<FrmMenuItemList>();
+            list.Show();
+            var group = Find<ComboBox>(list, "cmbGroup");
+            group.SelectedItem = group.Items.Cast<MenuGroupDTO>().Single(g => g.Code == "MGF");
+            Assert.Equal(new[] { "Fruit" }, Find<ComboBox>(list, "cmbCategory").Items.Cast<MenuCategoryDTO>().Select(x => x.Category));
+            Func<string[]> shown = () => ((IEnumerable<MenuItemDTO>)Find<DataGridView>(list, "dataGridView1").DataSource).Select(x => x.ItemCode).OrderBy(x => x).ToArray();
+            Assert.Equal(new[] { "F1" }, shown());
+            Find<CheckBox>(list, "chkIncludeInactive").Checked = true;
+            Assert.Equal(new[] { "F1", "F2" }, shown());
+            Find<CheckBox>(list, "chkIncludeInstruction").Checked = true;
+            Assert.Equal(new[] { "F1", "F2", "F3" }, shown());
+            list.Dispose();
+        }
+    }
+}
