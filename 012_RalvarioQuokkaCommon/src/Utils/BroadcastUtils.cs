@@ -26,7 +26,10 @@ namespace Ralvario.Quokka.Common.Utils
         {
             if (_receiver != null)
                 return;
-            var receiver = new UdpClient(new IPEndPoint(IPAddress.Any, BroadcastPort)) { EnableBroadcast = true };
+            // Shared with other servers on the same machine (a branch and its tracking centre).
+            var receiver = new UdpClient { EnableBroadcast = true };
+            receiver.Client.SetSocketOption(SocketOptionLevel.Socket, SocketOptionName.ReuseAddress, true);
+            receiver.Client.Bind(new IPEndPoint(IPAddress.Any, BroadcastPort));
             _receiver = receiver;
             Task.Run(async () =>
             {
