@@ -31,11 +31,13 @@ namespace Ralvario.Quokka.Data.Repository
         }
 
         /// <summary>
-        /// The numeric id is turned into a string because the base partial update takes string ids.
+        /// The numeric id is turned into a string because the base partial update takes string ids;
+        /// the note is updated under the group it is stored in.
         /// </summary>
         public void UpdateOrderIndex(long buzId, int orderIndex)
         {
-            this.UpdatePartialById(buzId+"", new string[] { "OrderIndex" },new { OrderIndex = orderIndex },null);
+            var groupCode = ListAll().FirstOrDefault(x => x.BuzId == buzId)?.NoteGroupCode ?? "";
+            this.UpdatePartialById(buzId+"", new string[] { "OrderIndex" },new { OrderIndex = orderIndex },groupCode);
         }
     }
 }

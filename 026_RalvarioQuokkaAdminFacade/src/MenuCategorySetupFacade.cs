@@ -63,7 +63,7 @@ namespace Ralvario.Quokka.Admin.Facade
 
         public IEnumerable<MenuCategoryReferDTO> ListRefer()
         {
-            return EntityUtils.MapperList<MenuCategory, MenuCategoryReferDTO>(GetService().ListAll(false));
+            return GetService().ListAll(false).Select(x => new MenuCategoryReferDTO { CategoryCode = x.Code, CategoryName1 = x.Category, CategoryName2 = x.Category1, CultureCategory = x.CultureCategory }).ToList();
         }
 
         public BooleanResult SaveCategory(MenuCategoryDTO setupDTO)
@@ -178,9 +178,9 @@ namespace Ralvario.Quokka.Admin.Facade
             {
                 throw new Common.MessageException("This item can not be delete that is used for menu item database.");
             }
-            base.DeleteEntity(menuCategory);
-            // The links' removal result is returned, not the result of deleting the category.
-            return MenuGroupLinkCategoryService.RemoveByParentId(menuCategory.Code);
+            var result = base.DeleteEntity(menuCategory);
+            MenuGroupLinkCategoryService.RemoveByParentId(menuCategory.Code);
+            return result;
         }
 
         public bool CheckCategoryExist(MenuCategoryDTO setupDTO)

@@ -611,9 +611,10 @@ namespace Ralvario.Quokka.Admin.Facade
                         EntityUtils.CopySimplePropeties(req.FieldInfo, entity, true);
                         GetService().UpdateById(entity, entity.ItemCode, null);
                     }
-                    // Tags are removed for every code in the request, including codes with no
-                    // matching item. An empty ItemTagCodes clears the tags of every listed item.
-                    MenuItemTagService.RemoveByParentId(itemCode);
+                    // A null ItemTagCodes leaves the tags unchanged; an empty one clears the tags of
+                    // every listed item, including codes with no matching item.
+                    if (req.FieldInfo.ItemTagCodes != null)
+                        MenuItemTagService.RemoveByParentId(itemCode);
 
                     if (!String.IsNullOrEmpty(req.FieldInfo.ItemTagCodes))
                     {
@@ -649,7 +650,7 @@ namespace Ralvario.Quokka.Admin.Facade
         {
             IEnumerable<MenuItem> list = GetService().ListCategoryMenuItems(category);
 
-            MenuCategory categoryEntity = MenuCategoryService.GetById(category);
+            MenuCategory categoryEntity = MenuCategoryService.GetMenuCategoryByName(category);
 
             IList<MenuItemDTO> menuItemList = new List<MenuItemDTO>();
 

@@ -403,7 +403,7 @@ namespace Ralvario.Quokka.Facade.Product
             return categories.Select(x =>
             {
                 var dto = MenuCategoryItemDTO.Map(x);
-                dto.MenuItems = ListCategoryCodeMenuItems(x.Code);
+                dto.MenuItems = ListCategoryCodeMenuItems(x.Category);
                 return dto;
             }).ToList();
         }

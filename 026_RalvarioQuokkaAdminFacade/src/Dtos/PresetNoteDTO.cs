@@ -65,6 +65,11 @@ namespace Ralvario.Quokka.Admin.Facade.Dtos
 		[MaxLength(50)]
 		public string Notes4 { get; set; }
 
+		/// <summary>
+		/// Notes are active unless a caller turns them off.
+		/// </summary>
+		public bool Active { get; set; } = true;
+
 		public string CultureNotes { get; set; }
 	}
 }

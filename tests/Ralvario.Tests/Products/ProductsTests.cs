@@ -49,6 +49,55 @@ namespace Ralvario.Tests.Products
         }
 
         [Fact]
+        public void TheTillsMenuListsTheItemsSetUpInTheAdminUnderTheirCategories()
+        {
+            var kernel = Program();
+            kernel.Get<MenuGroupSetupFacade>().Add(new MenuGroupDTO { Code = "PMG4", Description = "Lunch" });
+            var categories = kernel.Get<MenuCategorySetupFacade>();
+            categories.SaveCategory(new MenuCategoryDTO { Code = "PNDL", Category = "P-Noodles", Enable = true, MenuGroupList = new List<MenuGroupDTO> { new MenuGroupDTO { Code = "PMG4" } } });
+            kernel.Get<ItemTagSetupFacade>().Add(new ItemTagDTO { Code = "PHOT", Description1 = "Hot" });
+            var admin = kernel.Get<MenuItemSetupFacade>();
+            var item = Item("P400");
+            item.CategoryList = new List<CategorySimpleDTO> { new CategorySimpleDTO { Code = "PNDL", Category = "P-Noodles" } };
+            item.ItemTagCodes = "PHOT";
+            Assert.True(admin.Add(item).Result);
+
+            var menu = Assert.Single(kernel.Get<MenuQueryFacade>().ListGroupCategoryMenuItems("PMG4", 0));
+            Assert.Equal("P400", Assert.Single(menu.MenuItems).ItemCode);
+            // A batch edit that leaves ItemTagCodes out keeps the tags.
+            admin.BatchUpdate(new MenuItemBatchEditReq { ItemCodes = new[] { "P400" }, FieldInfo = new MenuItemBatchEditFieldReq { Active = true } });
+            Assert.Equal("PHOT", admin.Get("P400").ItemTagCodes);
+            Assert.Equal("P-Noodles", Assert.Single(admin.ListCategoryMenuItems("P-Noodles")).CultureCategory);
+            Assert.Contains(categories.ListRefer(), x => x.CategoryCode == "PNDL" && x.CultureCategory == "P-Noodles");
+            categories.SaveCategory(new MenuCategoryDTO { Code = "PDEL", Category = "P-Gone" });
+            Assert.True(categories.Delete("PDEL").Result);
+        }
+
+        [Fact]
+        public void NotesOfAGroupReachTheTillActiveAndASingleNoteIsKeptByItsBuzId()
+        {
+            var kernel = Program();
+            Assert.True(kernel.Get<PresetNoteGroupSetupFacade>().AddApi(new PresetNoteGroupDTO { NoteGroupCode = "PNG5", NoteGroupName1 = "Spice",
+                Items = new List<PresetNoteDTO> { new PresetNoteDTO { Notes1 = "Mild" }, new PresetNoteDTO { Notes1 = "Hot" } } }).Result);
+            var item = Item("P500");
+            item.NoteGroupCode = "PNG5";
+            kernel.Get<MenuItemSetupFacade>().Add(item);
+            var till = kernel.Get<MenuQueryFacade>().GetMenuItemRelateInfo("P500").MenuNoteList;
+            Assert.Equal(new[] { "Mild", "Hot" }, till.Select(x => x.Notes1));
+            Assert.All(till, x => Assert.True(x.Active));
+
+            // As the note routes and the admin desk call it: by BuzId, without the group.
+            var notes = kernel.Get<PresetNotesSetupFacade>();
+            var key = notes.ListByGroup("PNG5").Single(x => x.Notes1 == "Hot").BuzId.ToString();
+            Assert.Equal("Hot", notes.Get(key).Notes1);
+            Assert.True(notes.Update(new PresetNotesDTO { NoteGroupCode = "PNG5", Notes1 = "Very hot" }, key).Result);
+            notes.RefreshArrange(new[] { new ArrangeItemDTO { KeyCode = key, OrderIndex = 7 } });
+            Assert.Equal(("Very hot", 7), (notes.Get(key).Notes1, notes.Get(key).OrderIndex));
+            Assert.True(notes.Delete(key).Result);
+            Assert.Null(notes.Get(key));
+        }
+
+        [Fact]
         public void ItemCodesAndBarcodesAreChecked()
         {
             var admin = Program().Get<MenuItemSetupFacade>();

@@ -60,9 +60,9 @@ public class SubmenuLinkController : AdminControllerBase
     public ResponseMessage UpdateOne(string itemCode, [FromBody] SubmenuLinkHeadDTO setupDTO)
     {
         setupDTO.ItemCode =itemCode;
-        SubmenuLinkSetupFacade.UpdateSubmenuLink(setupDTO);
+        var result = SubmenuLinkSetupFacade.UpdateSubmenuLink(setupDTO);
 
-        return ResponseMessage.BoolMessage(true);
+        return ResponseMessage.BoolMessage(result);
     }
 
     //所有选单及子分类链接 列表
