@@ -85,7 +85,7 @@ public class DrawerDeviceSetupFacade : BaseSetupFacade<IDrawerDeviceService, Dra
         // The base update and the cascading drawer number changes run in one unit of work.
         using (var unitOfWork = new UnitOfWork())
         {
-            rsl = base.Update(setupDTO, entityKey, parentId);
+            rsl = base.Update(setupDTO, entityKey, true, parentId);
             if (rsl.Result)
             {
                 // Compared case-insensitively, so changing only the case of a drawer number, e.g.

@@ -118,10 +118,11 @@ namespace Ralvario.Quokka.Admin.Facade
             {
                 // Copy the simple properties onto the loaded entity rather than mapping a new one.
                 // Fields the DTO does not carry keep their stored values.
+                var buzId = entity.BuzId;
                 var pd = printerDevice.CopySimplePropeties<PrinterDeviceDTO, PrinterDevice>(entity);
                 // Keep the stored key so the update goes to the existing row, even if the DTO
                 // carries a different BuzId.
-                pd.BuzId = entity.BuzId;
+                pd.BuzId = buzId;
                 PrinterDeviceService.UpdateById(pd, pd.BuzId.ToString());
             }
             else

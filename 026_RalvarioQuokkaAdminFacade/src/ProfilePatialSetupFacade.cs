@@ -90,6 +90,9 @@ namespace Ralvario.Quokka.Admin.Facade
             {
                 var paramList = SysParameterSetupFacade.ListByParamType(ret.GetParamType());
                 ret.SetSysParamList(paramList);
+                // The branch's weight unit is kept under the measure-unit type.
+                if (ret is ProfileBranchDTO)
+                    ret.SetSysParamList(SysParameterSetupFacade.ListByParamType(SysParamTypeEnum.MeasureUnit));
 
                 // 因跨模块，单独添加：特定功能配置
                 if (ret is ProfilePaymentDTO)

@@ -28,7 +28,7 @@ namespace Ralvario.Quokka.Admin.Facade
         {
             using (var unitOfWork = new UnitOfWork())
             {
-                var result = base.Update(setupDTO, entityKey, parentId);
+                var result = base.Update(setupDTO, entityKey, true, parentId);
                 if (result.Result)
                 {
 

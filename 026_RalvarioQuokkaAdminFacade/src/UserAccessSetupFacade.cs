@@ -74,7 +74,7 @@ namespace Ralvario.Quokka.Admin.Facade
             // rights as they were.
             ReflectToSetRightValue(ref originalAccess, req.Rights);
 
-            return AccessMenuService.UpdateById(originalAccess, oldStaffName);
+            return AccessMenuService.UpdateById(originalAccess, oldStaffName, true);
         }
 
         public BooleanResult DeleteUserAccess(string staffName)

@@ -6,7 +6,7 @@ namespace Ralvario.Quokka.Admin.Facade.Dtos;
 
 /// <summary>
 /// Branch settings DTO: the inherited entity fields plus branch options that are stored as
-/// Other-type parameter records rather than entity columns.
+/// Other-type parameter records (the weight unit MeasureUnit-type) rather than entity columns.
 /// </summary>
 public class ProfileBranchDTO : ProfileBranch, IProfilePartialDTO
 {
@@ -88,10 +88,11 @@ public class ProfileBranchDTO : ProfileBranch, IProfilePartialDTO
             ParamCode = "BALANCE_TIME_ENABLED",
             ParamValue = BalanceTimeEnabled.ToString().ToLower()
         });
-        // WeightUnit is stored as is and may be null when never set.
+        // WeightUnit is stored as is, under the measure-unit type that printing reads, and may be
+        // null when never set.
         list.Add(new SysParameterDTO
         {
-            ParamType = SysParamTypeEnum.Other,
+            ParamType = SysParamTypeEnum.MeasureUnit,
             ParamCode = "WEIGHT_UNIT",
             ParamValue = WeightUnit
         });

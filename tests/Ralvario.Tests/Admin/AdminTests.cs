@@ -1,4 +1,5 @@
 using System.Collections.Generic;
+using System.Linq;
 using Ninject;
 using Ralvario.Quokka.Admin.Facade;
 using Ralvario.Quokka.Admin.Facade.Dtos;
@@ -50,5 +51,33 @@ namespace Ralvario.Tests.Admin
             var printer = kernel.Get<PrinterDeviceSetupFacade>().UpdateReq(new PrinterDeviceItemReq { PrinterNo = 15, ModelType = "Thermal", PortType = "NET", PortSetting = "127.0.0.1" }, 15);
             Assert.Equal((false, "Parameter PrinterNo is invalid"), (printer.Result, printer.Message));
         }
+
+        [Fact]
+        public void AStaffMemberATablePageAndADrawerAreRenamedWithWhatPointsAtThem()
+        {
+            var kernel = TestDb.Program();
+            var staff = kernel.Get<UserAccessSetupFacade>();
+            Assert.True(staff.AddUserAccess(new UserAccessReq { StaffName = "ANNA", FirstName = "Anna", SecureCode = "1234" }).Result);
+            Assert.True(staff.UpdateUserAccess("ANNA", new UserAccessReq { StaffName = "ANNE", FirstName = "Anne", SecureCode = "1234" }).Result);
+            Assert.Null(staff.GetUserAccess("ANNA"));
+            Assert.Equal("Anne", staff.GetUserAccess("ANNE").FirstName);
+
+            var pages = kernel.Get<TablePageSetupFacade>();
+            var tables = kernel.Get<TableSetSetupFacade>();
+            Assert.True(pages.Add(new TablePageDTO { PageNo = 71, Description = "Patio" }).Result);
+            Assert.True(tables.Add(new TableSetDTO { TableNo = "T71", PageFlag = 71 }).Result);
+            Assert.True(pages.Update(new TablePageDTO { PageNo = 72, Description = "Patio" }, "71").Result);
+            Assert.Null(pages.Get("71"));
+            Assert.Equal(("Patio", 72), (pages.Get("72").Description, tables.GetTableSetDTO("T71").PageFlag));
+
+            var drawers = kernel.Get<DrawerDeviceSetupFacade>();
+            Assert.True(drawers.Add(new DrawerDeviceDTO { DrawerNo = "D7", Enabled = true }).Result);
+            drawers.SaveDrawerSetting(new DrawerSettingDTO { DefaultDrawerNo = "D7" });
+            Assert.True(drawers.Update(new DrawerDeviceDTO { DrawerNo = "D8", Enabled = true }, "D7").Result);
+            var setting = drawers.GetDrawerSetting();
+            Assert.Equal("D8", setting.DefaultDrawerNo);
+            Assert.Equal(new[] { "D8" }, setting.Items.Select(x => x.DrawerNo).Where(x => x.StartsWith("D")));
+        }
+
     }
 }
