@@ -48,6 +48,7 @@ namespace Ralvario.Quokka.Admin.Desktop
             }
             DeskUtility.LoginUserName = args[0];
             Application.Run(StaticUtility.Kernel.Get<FrmAdminDesk>());
+            HostSqliteConnectPool.StopPool();
         }
     }
 }

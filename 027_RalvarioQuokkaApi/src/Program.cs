@@ -1,4 +1,5 @@
 using System.Threading;
+using Ralvario.Infrastructure.Common.Config;
 using Ralvario.Infrastructure.Common.Helper;
 
 namespace Ralvario.Quokka.Api
@@ -14,6 +15,7 @@ namespace Ralvario.Quokka.Api
                 {
                     applicationManager.Start();
                 } while (applicationManager.Restarting);
+                HostSqliteConnectPool.StopPool();
             }
             catch
             {
@@ -36,6 +38,7 @@ namespace Ralvario.Quokka.Api
                     applicationManager.Start(url);
                 } while (applicationManager.Restarting && !cancellationToken.IsCancellationRequested);
             }
+            HostSqliteConnectPool.StopPool();
         }
 
         public static void Stop()

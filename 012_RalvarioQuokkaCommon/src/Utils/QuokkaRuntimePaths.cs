@@ -45,7 +45,8 @@ namespace Ralvario.Quokka.Common.Utils
             string connectionPath = TryExtractSqlitePathFromConnectionString(connectionString);
             if (!string.IsNullOrWhiteSpace(connectionPath))
             {
-                return NormalizePath(connectionPath);
+                // SQLite opens a relative data source against the working folder.
+                return NormalizePath(Path.GetFullPath(connectionPath));
             }
 
             var profile = QuokkaProfileSetting.Load();

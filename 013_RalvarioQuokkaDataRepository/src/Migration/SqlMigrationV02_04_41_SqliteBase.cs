@@ -14,7 +14,7 @@ namespace Ralvario.Quokka.Data.Repository.Migration
         // CREATE TABLE "name" is the form their table copies (pre_, back_) look for.
         private static readonly string[][] Tables =
         {
-            new[] { "DBVersion", "DVersion REAL" },
+            new[] { "DBVersion", "DVersion REAL, PId INTEGER PRIMARY KEY AUTOINCREMENT" },
             new[] { "SequenceID", "SequenceId TEXT, ItemCode TEXT, NowNumber INTEGER, PId INTEGER PRIMARY KEY AUTOINCREMENT" },
             new[] { "sysparameter", "ParamCode TEXT, ParamValue TEXT, ParamValueEx TEXT, ParamType INTEGER, Notes TEXT, OrderIndex INTEGER, PId INTEGER PRIMARY KEY AUTOINCREMENT" },
             new[] { "SyncTableLog", "id INTEGER PRIMARY KEY AUTOINCREMENT, TableName TEXT, TriggerName TEXT, KeyName TEXT, SyncStatus INTEGER NOT NULL DEFAULT 0, TableKeyInfo TEXT, OperateType TEXT, OperateAt DATETIME, SyncAt DATETIME, FailCount INTEGER, Msg TEXT, IsInitialData INTEGER NOT NULL DEFAULT 0" },

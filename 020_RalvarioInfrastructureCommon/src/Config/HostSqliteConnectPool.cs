@@ -151,7 +151,7 @@ namespace Ralvario.Infrastructure.Common.Config
             // let its loop end.
             if (refreshThread == null)
             {
-                refreshThread = new System.Threading.Thread(RefreshProcess);
+                refreshThread = new System.Threading.Thread(RefreshProcess) { IsBackground = true };
                 refreshThread.Start();
             }
             for (int i = 0; i < size; i++)

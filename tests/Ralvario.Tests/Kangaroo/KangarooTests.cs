@@ -5,6 +5,7 @@ using Ninject;
 using Ralvario.Kangaroo.Sync.Common.Config;
 using Ralvario.Kangaroo.Sync.Facade;
 using Ralvario.Kangaroo.Sync.Service.Domain.Repository;
+using Ralvario.Quokka.Facade.General;
 using Ralvario.Quokka.Facade.Sync;
 using Ralvario.Quokka.Product.Service.Application;
 using Ralvario.Quokka.Product.Service.Domain.Entity;
@@ -54,6 +55,16 @@ namespace Ralvario.Tests.Kangaroo
             Assert.Equal(pending.Skip(2).Select(x => x.Id), logs.listToSyncTableLog(DateTime.Now.Date, true, Table, 100).Select(x => x.Id));
             logs.ClearSyncTableLog(DateTime.Now.AddMinutes(1));
             Assert.Equal(3, logs.CountLogsByTableNames(Table));
+        }
+
+        [Fact]
+        public void TheServerStartsAgainAfterEveryTableGotItsSyncTrigger()
+        {
+            // As /Status/InitSync does for every registered table, DBVersion among them; the next
+            // start then writes the version.
+            var kernel = Program();
+            kernel.Get<SyncInitFacade>().CreateTriggerAndPId("DBVersion");
+            kernel.Get<UpgradeFacade>().UpgradeStructure();
         }
 
         [Fact]
