@@ -39,6 +39,8 @@ namespace Ralvario.Tests.Server
                 Assert.StartsWith("Server is running,", answer);
                 // The staff list is read from the fresh database, where the start seeded its supervisor.
                 Assert.Contains("\"UserName\":\"SUPERVISOR\"", http.GetStringAsync($"http://127.0.0.1:{port}/api/auth/usernames").Result);
+                // A page: the sign-in view, compiled into the program.
+                Assert.Contains("<input name=\"UserName\"", http.GetStringAsync($"http://127.0.0.1:{port}/Account/Login").Result);
             }
             finally
             {
