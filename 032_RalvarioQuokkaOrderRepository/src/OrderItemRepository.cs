@@ -216,7 +216,7 @@ namespace Ralvario.Quokka.Order.Repository
                 // The enum's integer value is written directly into the statement. Rows are
                 // limited to the given order and ids.
                 var flag = (int)value;
-                conn.Execute("UPDATE " + GetTableName() + " SET PendingFlag = " + flag + " WHERE  OrderNo=@OrderNo and  IDNo IN @idNos", new { orderNo, idNos });
+                conn.Execute("UPDATE " + GetTableName() + " SET PendingFlag = " + flag + " WHERE  OrderNo=@OrderNo and  IDNo IN @idNos", new { OrderNo = orderNo, idNos });
             }
         }
 
@@ -227,7 +227,7 @@ namespace Ralvario.Quokka.Order.Repository
         {
             using (var conn = GetDbConnection())
             {
-                conn.Execute("UPDATE " + GetTableName() + " SET CourseSendFlag = " + value + " WHERE  OrderNo=@OrderNo and  IDNo IN @idNos", new { orderNo, idNos });
+                conn.Execute("UPDATE " + GetTableName() + " SET CourseSendFlag = " + value + " WHERE  OrderNo=@OrderNo and  IDNo IN @idNos", new { OrderNo = orderNo, idNos });
             }
         }
 
@@ -246,7 +246,7 @@ namespace Ralvario.Quokka.Order.Repository
         {
             using (var conn = GetDbConnection())
             {
-                return conn.Query<OrderItemWithPIdDTO>($"SELECT * FROM {GetTableName()} WHERE OrderNo=@OrderNo and  IDNo IN @idNos", new { orderNo,idNos });
+                return conn.Query<OrderItemWithPIdDTO>($"SELECT * FROM {GetTableName()} WHERE OrderNo=@OrderNo and  IDNo IN @idNos", new { OrderNo = orderNo, idNos });
             }
         }
 

@@ -60,6 +60,9 @@ namespace Ralvario.Quokka.Facade.Order
         public IPushProcessRepository PushProcessRepository { get; set; }
 
         [Inject]
+        public IKitchenScreenService KitchenScreenService { get; set; }
+
+        [Inject]
         public OrderQueryFacade OrderQueryFacade { get; set; }
 
         [Inject]
@@ -282,7 +285,7 @@ namespace Ralvario.Quokka.Facade.Order
 
         /// <summary>
         /// Moves an unpaid order to the cancelled sales with the operator and reason, deletes it
-        /// and frees its table. An order with any payment must be refunded, not cancelled.
+        /// with its kitchen-screen rows and frees its table. An order with any payment must be refunded, not cancelled.
         /// </summary>
         public bool CancelOrder(string orderNo, CancelOrderReq req)
         {
@@ -330,6 +333,7 @@ namespace Ralvario.Quokka.Facade.Order
                 OrderItemRepository.RemoveByParentId(orderHead.OrderNo);
                 OrderHeadRepository.RemoveById(orderHead);
                 PushProcessRepository.RemoveById(orderHead.OrderNo);
+                KitchenScreenService.RemoveByOrderNo(orderHead.OrderNo);
                 if (!string.IsNullOrEmpty(orderHead.TableNo) && string.IsNullOrEmpty(orderHead.TeamNo))
                 {
                     TableSetService.UpdateTableStatus(orderHead.TableNo, TableStatusEnum.Ready, false);

@@ -432,10 +432,11 @@ namespace Ralvario.Quokka.Facade.Order
                         continue;
                     }
 
+                    orderHead.OrderItems = OrderItemRepository.ListByParentId(orderHead.OrderNo).ToList();
                     OrderSimpleHeadDTO dto = EntityUtils.Mapper<OrderHead, OrderSimpleHeadDTO>(orderHead);
                     // PaymentStatus here reflects the credit flag alone. The stored payment status
                     // is kept separately in ActPaymentStatus.
-                    dto.PaymentStatus = orderHead.Credit ? (int)OrderPaymentStatusEnum.Unpaid : (int)OrderPaymentStatusEnum.Paid;
+                    dto.PaymentStatus = orderHead.Credit ? (int)OrderPaymentStatusEnum.Paid : (int)OrderPaymentStatusEnum.Unpaid;
                     dto.ActPaymentStatus = orderHead.PaymentStatus;
                     newList.Add(dto);
                 }
@@ -893,8 +894,9 @@ namespace Ralvario.Quokka.Facade.Order
             IList<OrderSimpleHeadDTO> newList = new List<OrderSimpleHeadDTO>();
             foreach (var orderHead in orderHeadList)
             {
+                orderHead.OrderItems = OrderItemRepository.ListByParentId(orderHead.OrderNo).ToList();
                 OrderSimpleHeadDTO dto = EntityUtils.Mapper<OrderHead, OrderSimpleHeadDTO>(orderHead);
-                dto.PaymentStatus = orderHead.Credit ? (int)OrderPaymentStatusEnum.Unpaid : (int)OrderPaymentStatusEnum.Paid;
+                dto.PaymentStatus = orderHead.Credit ? (int)OrderPaymentStatusEnum.Paid : (int)OrderPaymentStatusEnum.Unpaid;
                 dto.ActPaymentStatus = orderHead.PaymentStatus;
                 newList.Add(dto);
             }

@@ -1,7 +1,11 @@
+using System;
 using System.Collections.Generic;
 using System.Linq;
 using Ninject;
+using Ralvario.Quokka.Admin.Facade;
+using Ralvario.Quokka.Admin.Facade.Dtos;
 using Ralvario.Quokka.Common;
+using Ralvario.Quokka.Facade.Dtos.Kds;
 using Ralvario.Quokka.Facade.Dtos.Order;
 using Ralvario.Quokka.Facade.Order;
 using Ralvario.Quokka.Facade.Request;
@@ -80,6 +84,79 @@ namespace Ralvario.Tests.Orders
             Assert.True(balance.CancelOrder(open, new CancelOrderReq { CreateBy = "Ann", Reason = "left" }));
             Assert.Null(query.GetOrder(open));
             Assert.NotNull(kernel.Get<ICancelSalesHeadService>().GetOrderByOrderNo(open));
+        }
+
+        /// <summary>An order on the table with one line routed to kitchen screen 1; saving it sends the line to the screen.</summary>
+        private static string KitchenOrder(IKernel kernel, string tableNo)
+        {
+            if (kernel.Get<Ralvario.Quokka.Product.Service.Domain.Repository.IMenuItemRepository>().GetById("K25") == null)
+            {
+                kernel.Get<MenuCategorySetupFacade>().SaveCategory(new MenuCategoryDTO { Code = "K25", Category = "K-Mains" });
+                Assert.True(kernel.Get<MenuItemSetupFacade>().Add(new MenuItemDTO { ItemCode = "K25", Description1 = "Soup", Price = 6m, Active = true, KitchenScreen1 = 1,
+                    CategoryList = new List<CategorySimpleDTO> { new CategorySimpleDTO { Category = "K-Mains" } } }).Result);
+            }
+            var req = Order(tableNo);
+            req.Items = new List<BalanceItem> { new BalanceItem { ItemCode = "K25", Qty = 1, Price = 6m } };
+            req.Amount = 6m;
+            return kernel.Get<BalanceFacade>().Balance(req).OrderNo;
+        }
+
+        [Fact]
+        public void PlainDiscountedAndHeldOrdersAreListedAsUnpaid()
+        {
+            var kernel = TestDb.Program();
+            var balance = kernel.Get<BalanceFacade>();
+            var plain = balance.Balance(Order("L1")).OrderNo;
+            var discounted = Order("L2");
+            discounted.Items[0].Discount = 10;
+            discounted.Amount = 23.5m;
+            var cut = balance.Balance(discounted).OrderNo;
+            var held = Order("L3");
+            held.HoldTime = DateTime.Now.AddHours(1);
+            var hold = balance.Balance(held).OrderNo;
+
+            var query = kernel.Get<OrderQueryFacade>();
+            var list = query.SearchOrders(new OrderSearchField { PaymentStatus = (int)OrderPaymentStatusEnum.Unpaid, StartTime = DateTime.Today });
+            Assert.Equal(25m, list.Single(x => x.OrderNo == plain).SaleAmount);
+            Assert.Equal(25m, list.Single(x => x.OrderNo == cut).SaleAmount);
+            Assert.All(list, x => Assert.Equal((int)OrderPaymentStatusEnum.Unpaid, x.PaymentStatus));
+            Assert.Equal((int)OrderPaymentStatusEnum.Unpaid, query.GetHoldOrders().Single(x => x.OrderNo == hold).PaymentStatus);
+        }
+
+        [Fact]
+        public void MovingALineTakesAnItemDiscountOffOnce()
+        {
+            var kernel = TestDb.Program();
+            kernel.Get<TableSetSetupFacade>().Add(new TableSetDTO { TableNo = "M2", Description = "M2", Seats = 2 });
+            var req = Order("M1");
+            req.DiscountKind = DiscountKindEnum.ItemDiscount;
+            req.Items[0].Discount = 10;
+            req.Amount = 23.5m;
+            var orderNo = kernel.Get<BalanceFacade>().Balance(req).OrderNo;
+
+            Assert.True(kernel.Get<OrderMergeFacade>().MergeOrder(new MergeOrderCommand { OrderNo = orderNo, OpName = "Ann", MachineID = "RalvarioPos1", TargetTableNo = "M2",
+                Items = new List<MergeOrderItem> { new MergeOrderItem { IDNo = 2, ItemCode = "O2", Qty = 1 } } }).Result);
+            Assert.Equal(13.5m, kernel.Get<OrderQueryFacade>().GetOrder(orderNo).Amount);
+        }
+
+        [Fact]
+        public void TheKitchenScreenListsStillWorkAfterAnOrderOnItIsCancelled()
+        {
+            var kernel = TestDb.Program();
+            var orderNo = KitchenOrder(kernel, "C1");
+            var screen = kernel.Get<KitchenScreenFacade>();
+            Assert.Contains(screen.GetKitchenOrders(null, false, false), x => x.OrderNo == orderNo);
+
+            Assert.True(kernel.Get<BalanceFacade>().CancelOrder(orderNo, new CancelOrderReq { CreateBy = "Ann", Reason = "left" }));
+            Assert.DoesNotContain(screen.GetKitchenOrders(null, false, false) ?? new List<KDSOrderDTO>(), x => x.OrderNo == orderNo);
+        }
+
+        [Fact]
+        public void TheKitchenScreenShowsAnOrdersDetail()
+        {
+            var kernel = TestDb.Program();
+            var orderNo = KitchenOrder(kernel, "D1");
+            Assert.Equal("K25", Assert.Single(kernel.Get<KitchenScreenFacade>().GetKitchenOrdersDetail(1, orderNo).Items).ItemCode);
         }
     }
 }

@@ -544,7 +544,7 @@ namespace Ralvario.Quokka.Order.Service.Domain.Entity
                     gst += GSTCalculator.calcGST(amount * item.Qty, item.TaxRate, PriceIncludesGST);
                 }
             }
-            if (DiscountKind == DiscountKindEnum.AllDiscount)
+            if (DiscountKind == DiscountKindEnum.AllDiscount || DiscountKind == DiscountKindEnum.ItemDiscount)
             {
                 VoucherDiscount = 0;
             }
