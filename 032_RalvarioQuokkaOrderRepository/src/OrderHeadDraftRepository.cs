@@ -111,7 +111,7 @@ namespace Ralvario.Quokka.Order.Repository
                 { "@SelfOrderMenuGroup", orderHD.SelfOrderMenuGroup },
                 { "@Notes", orderHD.Notes },
                 { "@DeliveryFee", orderHD.DeliveryFee },
-                { "@PayAfterDinner", orderHD.PayAfterDinner },
+                { "@PayAfterDinner", orderHD.PayAfterDinner ?? false },
                 { "@BuzUpdateAt", orderHD.BuzUpdateAt },
                 { "@EndDueTime", orderHD.EndDueTime},
                 {"@HoldTime",orderHD.HoldTime},

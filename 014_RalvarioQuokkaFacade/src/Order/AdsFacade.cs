@@ -81,6 +81,8 @@ namespace Ralvario.Quokka.Facade.Order
                     continue;
                 }
                 var dto = EntityUtils.Mapper<OrderHead, ADSOrdersDTO>(item);
+                dto.PaymentStatus = item.Credit ? (int)OrderPaymentStatusEnum.Paid : (int)OrderPaymentStatusEnum.Unpaid;
+                dto.ActPaymentStatus = item.PaymentStatus;
                 dtos.Add(dto);
             }
 

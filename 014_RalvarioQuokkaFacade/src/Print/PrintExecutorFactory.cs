@@ -71,9 +71,9 @@ namespace Ralvario.Quokka.Facade.Print
                     Init();
                 }
             }
-            // A kind with no entry in Init throws KeyNotFoundException here, so every kind that
-            // can be printed needs a line in Init.
-            return executorMap[printType];
+            // A kind with no entry in Init has no executor: null, which callers take as nothing to print.
+            executorMap.TryGetValue(printType, out var executor);
+            return executor;
         }
     }
 }

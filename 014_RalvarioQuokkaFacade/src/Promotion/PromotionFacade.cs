@@ -80,6 +80,7 @@ namespace Ralvario.Quokka.Facade.Promotion
 
             var record = new PromotionApplicationRecord
             {
+                Id = IdUtil.GetNextSnowflakeID(),
                 OrderId = req.OrderId,
                 EvaluatedAt = ParseEvaluatedAt(req.EvaluatedAt, now),
                 EngineVersion = req.EngineVersion,
@@ -101,7 +102,6 @@ namespace Ralvario.Quokka.Facade.Promotion
             };
 
             PromotionApplicationRecordRepository.Add(record);
-            // Relies on Add filling record.Id.
             return record.Id;
         }
 
