@@ -1,14 +1,23 @@
-// A small local stand-in for the Kangaroo cloud sync server, written for this project from the
-// sync tool's calls (011 RemoteSyncService.SyncLog to MonitorUrl, ClientVersionService.CheckVersion
-// to WombatUrl). It keeps the rows each merchant's branch pushes in memory, answers with what it
-// holds, and tells a client whether a newer version is published (ClientVersions:<name>:VersionValue,
-// VersionName, UpgradeUrl in its configuration). Default address http://127.0.0.1:9020 (--urls to change).
+// A small local stand-in for the maker's cloud (the Kangaroo server), written for this project from
+// its callers. It listens on the ports of 027_RalvarioQuokkaApi/appsettings.json (ServiceUrl 9001,
+// MonitorUrl 9002, GatewayServerUrl 9006, WebPortalUrl 9013) and on 9020 for the sync tool, the
+// same routes on each (Urls in appsettings.json, or --urls). It keeps in memory what the local
+// server and the sync tool post (guests, members, stored value, points, gift cards, settled orders,
+// mails, the rows a branch pushes) and answers from it; what the cloud holds from elsewhere
+// (merchants, branches and their system tokens, sign-ins, loyalty rules, published client versions)
+// comes from its settings. The licence endpoints always refuse: it licenses no machine.
 using System.Collections.Concurrent;
 using System.Text.Json;
 using System.Text.Json.Nodes;
 
-var builder = WebApplication.CreateBuilder(args);
+var builder = WebApplication.CreateBuilder(new WebApplicationOptions { Args = args, ContentRootPath = AppContext.BaseDirectory });
 var app = builder.Build();
+var cloud = new Cloud(app.Configuration);
+MemberRoutes.Map(app, cloud);
+GuestRoutes.Map(app, cloud);
+GiftCardRoutes.Map(app, cloud);
+OrderRoutes.Map(app, cloud);
+MerchantRoutes.Map(app, cloud);
 
 // merchant/branch -> table -> key value -> row, as last pushed.
 var store = new ConcurrentDictionary<string, ConcurrentDictionary<string, ConcurrentDictionary<string, JsonNode>>>();
@@ -52,7 +61,8 @@ app.MapGet("/api/vr/sync/syncLog", (string merchantId, string branchId) =>
         : Reply("1000", null, new Dictionary<string, object>()));
 
 // ClientVersionService.CheckVersion: a newer published version of the client means an upgrade.
-app.MapGet("/api/vs/client-version/version", (string clientName, int version, bool? forceUpgrade) =>
+// A depend client (the local server's own app) newer than the dependVersion sent asks for its upgrade too.
+app.MapGet("/api/vs/client-version/version", (string clientName, int version, bool? forceUpgrade, string dependClient, int? dependVersion) =>
 {
     if (string.IsNullOrWhiteSpace(clientName)) return Reply("1001", "clientName is required.", null);
     var published = app.Configuration.GetSection("ClientVersions:" + clientName);
@@ -65,10 +75,12 @@ app.MapGet("/api/vs/client-version/version", (string clientName, int version, bo
         VersionName = upgrade ? published["VersionName"] : null,
         UpgradeUrl = upgrade ? published["UpgradeUrl"] : null,
         UpgradeFlag = upgrade,
-        ForceUpgradeFlag = upgrade && forceUpgrade == true
+        ForceUpgradeFlag = upgrade && forceUpgrade == true,
+        DependUpgradeFlag = !string.IsNullOrWhiteSpace(dependClient)
+            && app.Configuration.GetValue("ClientVersions:" + dependClient + ":VersionValue", 0) > (dependVersion ?? 0)
     });
 });
 
-app.Run(app.Configuration["urls"] ?? "http://127.0.0.1:9020");
+app.Run();
 
 record SyncEnvelope(string SystemCode, string MerchantId, string BranchId, long TimeStamp, string Token, string Body, string Sign);

@@ -40,7 +40,7 @@ namespace Ralvario.Tests.Sync
             return StaticUtility.Kernel = (StandardKernel)toolKernel;
         }
 
-        private static Process StandIn(out string url, params string[] args)
+        internal static Process StandIn(out string url, params string[] args)
         {
             var listener = new TcpListener(IPAddress.Loopback, 0);
             listener.Start();
