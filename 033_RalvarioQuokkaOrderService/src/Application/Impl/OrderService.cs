@@ -357,6 +357,10 @@ namespace Ralvario.Quokka.Order.Service.Application.Impl
 
                     this.SyncChangeDataTableService.addBookingSyncChangeData(booking.BookingNo);
                 }
+                if (!string.IsNullOrEmpty(balanceHead.OnlineOrderId))
+                {
+                    this.OnlineOrderReceiverService.SaveOnlineOrderReceiver(balanceHead.OnlineOrderId, orderHead.OrderNo);
+                }
                 this.SyncBusDataTableService.addOrderSyncBusData(orderHead);
                 unitOfWork.Complete();
             }
