@@ -96,6 +96,11 @@ namespace Ralvario.Quokka.Common.Config
         public bool Image2AmazonS3Enabled { get; set; }
 
         /// <summary>
+        /// Address of the S3 storage that pictures are uploaded to, addressed path-style.
+        /// </summary>
+        public string S3ServiceUrl { get; set; }
+
+        /// <summary>
         /// Process name of this server in the setup config, whose installed version the upgrade
         /// job checks; unset, no upgrade check runs.
         /// </summary>

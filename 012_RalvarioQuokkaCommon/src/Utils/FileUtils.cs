@@ -80,8 +80,9 @@ public class FileUtils
     EnsureUnderFolder(baseFolder, targerFolder);
     EnsureUnderFolder(targerFolder, targerFilePath);
 
-    if (!Directory.Exists(targerFolder))
-      Directory.CreateDirectory(targerFolder);
+    // The file's folder, lowercased with it, is the one created.
+    if (!Directory.Exists(Path.GetDirectoryName(targerFilePath)))
+      Directory.CreateDirectory(Path.GetDirectoryName(targerFilePath));
 
     //create file 
     using (var client = new WebClient())
@@ -157,8 +158,9 @@ public class FileUtils
     EnsureUnderFolder(baseFolder, targerFolder);
     EnsureUnderFolder(targerFolder, targerFilePath);
 
-    if (!Directory.Exists(targerFolder))
-      Directory.CreateDirectory(targerFolder);
+    // The file's folder, lowercased with it, is the one created.
+    if (!Directory.Exists(Path.GetDirectoryName(targerFilePath)))
+      Directory.CreateDirectory(Path.GetDirectoryName(targerFilePath));
 
     //create file 
     using (var client = new HttpClient())

@@ -4,12 +4,13 @@ using Amazon.Runtime;
 using Amazon.S3;
 using Amazon.S3.Transfer;
 using Ralvario.Infrastructure.Common.Helper;
+using Ralvario.Quokka.Common.Config;
 
 namespace Ralvario.Quokka.Product.Service.Application
 {
     /// <summary>
-    /// Uploads local files to a single S3 bucket in the Asia Pacific (Sydney) region, using the
-    /// static credentials below.
+    /// Uploads local files to a single S3 bucket at the storage address of the settings
+    /// (S3ServiceUrl, path-style), using the static credentials below.
     /// </summary>
     public class AmazonFileUploader
     {
@@ -23,7 +24,7 @@ namespace Ralvario.Quokka.Product.Service.Application
             {
                 // create an instance of TransferUtility
                 TransferUtility transferUtil =
-                    new TransferUtility(new AmazonS3Client(awsCreds, RegionEndpoint.APSoutheast2));
+                    new TransferUtility(new AmazonS3Client(awsCreds, new AmazonS3Config { ServiceURL = QuokkaStaticConfig.Settings.S3ServiceUrl, ForcePathStyle = true }));
 
                 // create a TransferUtilityUploadRequest instance
                 TransferUtilityUploadRequest transferUtilityUploadRequest = new TransferUtilityUploadRequest();

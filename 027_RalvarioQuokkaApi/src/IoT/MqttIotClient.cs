@@ -9,7 +9,8 @@ using Ralvario.Quokka.Common.Iot;
 namespace Ralvario.Quokka.Api.IoT
 {
     /// <summary>
-    /// MQTT over TLS to the broker, signed in with the device certificate (MQTTnet).
+    /// MQTT over TLS to the broker, signed in with the device certificate (MQTTnet); the broker is
+    /// trusted through the CA certificate the device was given at registration, when there is one.
     /// </summary>
     public class MqttIotClient : IMqttIotClient
     {
@@ -20,13 +21,20 @@ namespace Ralvario.Quokka.Api.IoT
 
         public event EventHandler<MqttConnectionStateChangedEventArgs> ConnectionStateChanged;
 
-        public MqttIotClient(string host, int port, string clientId, X509Certificate2 certificate)
+        public MqttIotClient(string host, int port, string clientId, X509Certificate2 certificate, string caCertificatePem = null)
         {
             _client = new MqttClientFactory().CreateMqttClient();
             _options = new MqttClientOptionsBuilder()
                 .WithTcpServer(host, port)
                 .WithClientId(clientId)
-                .WithTlsOptions(o => o.UseTls().WithClientCertificates(new[] { certificate }))
+                .WithTlsOptions(o =>
+                {
+                    o.UseTls().WithClientCertificates(new[] { certificate });
+                    if (!string.IsNullOrWhiteSpace(caCertificatePem))
+                    {
+                        o.WithTrustChain(new X509Certificate2Collection(X509Certificate2.CreateFromPem(caCertificatePem)));
+                    }
+                })
                 .Build();
             _client.ApplicationMessageReceivedAsync += e =>
             {

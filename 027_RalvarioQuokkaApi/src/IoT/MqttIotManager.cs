@@ -74,7 +74,8 @@ namespace Ralvario.Quokka.Api.IoT
                     awsIotEndpoint,
                     awsIotPort,
                     clientId,
-                    certificate);
+                    certificate,
+                    deviceIdentity.CaCertificatePem);
 
                 _mqttClient.MessageReceived += OnMessageReceived;
                 _mqttClient.ConnectionStateChanged += OnConnectionStateChanged;

@@ -363,15 +363,15 @@ namespace Ralvario.Quokka.Data.Service.Application.Impl
                 }
                 else if (dbType == "SQLite")
                 {
-                    // The SQLite path is fixed and does not come from the connection string.
-                    var sqliteDbPath = "/storage/internal/quokka/db/";
-                    var sqliteDbFileName = "quokka.db";
+                    // The database file is the one the connection string names.
+                    var sqliteDbPath = ExtractSqliteDbPath(connectionString);
+                    var sqliteDbFileName = Path.GetFileName(sqliteDbPath);
                     // Copy raw file to backup folder
                     backupFilePath = Path.Combine(tempBackupDir, $"{DateTime.Now:yyyyMMdd_HHmmss}_{sqliteDbFileName}"); 
                     
                     // Copy the actual database file
                     
-                    bool backupSuccess = await _databaseBackupService.BackupSqliteAsync(Path.Combine(sqliteDbPath, sqliteDbFileName), backupFilePath);
+                    bool backupSuccess = await _databaseBackupService.BackupSqliteAsync(sqliteDbPath, backupFilePath);
                     
                     if (backupSuccess)
                     {
