@@ -1,9 +1,15 @@
-// Small stand-in for the PC-EFTPOS TCP/IP client SDK, written for this project: card terminals are devices, so
-// this client simulates one in memory. Connecting needs only an address and a port; every transaction is approved
-// ("00") after a display prompt and a receipt, and the last transaction and its receipt can be read back.
-using System.Collections.Concurrent;
-using System.Globalization;
+// Small stand-in for the PC-EFTPOS TCP/IP client SDK, written for this project: it connects over TCP to
+// the configured address (the terminal, e.g. stubs/PCEFTPOSTerminal) and exchanges messages in a small
+// format of its own: one JSON object a line, UTF-8, whose "Type" is the message's class name
+// (EFTTransactionRequest, EFTDisplayResponse, ...) beside that class's properties; enums go by name.
+// The SSL flag of ConnectAsync is not used: the terminal stand-in speaks plain TCP. With nothing
+// listening there, ConnectAsync answers false; a lost connection ends the read that waits on it.
+using System.Net.Sockets;
+using System.Text;
 using System.Threading.Channels;
+using Newtonsoft.Json;
+using Newtonsoft.Json.Converters;
+using Newtonsoft.Json.Linq;
 using Ralvario.Quokka.Common.PCEFTPOS.Model;
 
 namespace Ralvario.Quokka.Common.PCEFTPOS
@@ -12,8 +18,12 @@ namespace Ralvario.Quokka.Common.PCEFTPOS
     {
         private static readonly EFTClientIPAsync instance = new EFTClientIPAsync();
 
-        private readonly Channel<EFTResponse> responses = Channel.CreateUnbounded<EFTResponse>();
-        private readonly ConcurrentDictionary<string, EFTTransactionResponse> transactions = new ConcurrentDictionary<string, EFTTransactionResponse>();
+        private static readonly JsonSerializer serializer = JsonSerializer.Create(new JsonSerializerSettings { Converters = { new StringEnumConverter() } });
+
+        private readonly object lockObj = new object();
+        private TcpClient client;
+        private StreamWriter writer;
+        private Channel<EFTResponse> responses = Channel.CreateUnbounded<EFTResponse>();
 
         /// <summary>
         /// One client for the process, as there is one terminal connection.
@@ -25,76 +35,126 @@ namespace Ralvario.Quokka.Common.PCEFTPOS
 
         public bool IsConnected { get; private set; }
 
-        public Task<bool> ConnectAsync(string hostName, int hostPort, bool useSSL)
+        public async Task<bool> ConnectAsync(string hostName, int hostPort, bool useSSL)
         {
-            IsConnected = !string.IsNullOrWhiteSpace(hostName) && hostPort > 0;
-            return Task.FromResult(IsConnected);
+            Disconnect(null);
+            var tcp = new TcpClient();
+            try
+            {
+                await tcp.ConnectAsync(hostName, hostPort);
+            }
+            catch (SocketException)
+            {
+                tcp.Dispose();
+                return false;
+            }
+            var stream = tcp.GetStream();
+            var channel = Channel.CreateUnbounded<EFTResponse>();
+            lock (lockObj)
+            {
+                client = tcp;
+                writer = new StreamWriter(stream, new UTF8Encoding(false)) { AutoFlush = true, NewLine = "\n" };
+                responses = channel;
+                IsConnected = true;
+            }
+            _ = Task.Run(() => ReadLoop(tcp, new StreamReader(stream, Encoding.UTF8), channel));
+            return true;
         }
 
-        public Task<bool> WriteRequestAsync(EFTRequest request)
+        public async Task<bool> WriteRequestAsync(EFTRequest request)
         {
-            if (!IsConnected || request == null)
+            StreamWriter current;
+            lock (lockObj)
             {
-                return Task.FromResult(false);
+                current = IsConnected ? writer : null;
             }
-            foreach (var response in Answer(request))
+            if (current == null || request == null)
             {
-                responses.Writer.TryWrite(response);
+                return false;
             }
-            return Task.FromResult(true);
+            var message = JObject.FromObject(request, serializer);
+            message.AddFirst(new JProperty("Type", request.GetType().Name));
+            try
+            {
+                await current.WriteLineAsync(message.ToString(Formatting.None));
+                return true;
+            }
+            catch (Exception e) when (e is IOException || e is ObjectDisposedException)
+            {
+                Disconnect(e);
+                return false;
+            }
         }
 
         public async Task<EFTResponse> ReadResponseAsync(CancellationToken cancellationToken)
         {
-            return await responses.Reader.ReadAsync(cancellationToken);
+            Channel<EFTResponse> channel;
+            lock (lockObj)
+            {
+                channel = responses;
+            }
+            try
+            {
+                return await channel.Reader.ReadAsync(cancellationToken);
+            }
+            catch (ChannelClosedException e) when (e.InnerException != null)
+            {
+                throw new IOException(e.InnerException.Message, e.InnerException);
+            }
         }
 
-        private IEnumerable<EFTResponse> Answer(EFTRequest request)
+        private async Task ReadLoop(TcpClient tcp, StreamReader reader, Channel<EFTResponse> channel)
         {
-            if (request is EFTTransactionRequest txn)
+            Exception ended = null;
+            try
             {
-                var kind = txn.TxnType == TransactionType.REFUND ? "REFUND" : "PURCHASE";
-                yield return new EFTDisplayResponse { DisplayText = new[] { "PROCESSING", "PLEASE WAIT" } };
-                var receipt = new[] { "SIMULATED TERMINAL", kind + " AUD " + txn.AmtPurchase.ToString("0.00", CultureInfo.InvariantCulture), "REF " + txn.TxnRef, "APPROVED 00", "" };
-                yield return new EFTReceiptResponse { ReceiptText = receipt };
-                var result = new EFTTransactionResponse
+                string line;
+                while ((line = await reader.ReadLineAsync()) != null)
                 {
-                    TxnType = txn.TxnType,
-                    TxnRef = txn.TxnRef,
-                    AmtPurchase = txn.AmtPurchase,
-                    CardType = "DEBIT",
-                    Success = true,
-                    ResponseCode = "00",
-                    ResponseText = "APPROVED",
-                    ReceiptText = receipt
-                };
-                transactions[txn.TxnRef ?? ""] = result;
-                yield return result;
-            }
-            else if (request is EFTGetLastTransactionRequest last)
-            {
-                transactions.TryGetValue(last.TxnRef ?? "", out var found);
-                yield return found == null
-                    ? new EFTGetLastTransactionResponse { TxnRef = last.TxnRef, ResponseCode = "N7", ResponseText = "NO TRANSACTION" }
-                    : new EFTGetLastTransactionResponse
+                    if (line.Trim().Length > 0)
                     {
-                        TxnType = found.TxnType, TxnRef = found.TxnRef, AmtPurchase = found.AmtPurchase, AmtTip = found.AmtTip,
-                        CardType = found.CardType, CardName = found.CardName, Success = found.Success,
-                        ResponseCode = found.ResponseCode, ResponseText = found.ResponseText
-                    };
+                        channel.Writer.TryWrite(Parse(line));
+                    }
+                }
             }
-            else if (request is EFTReprintReceiptRequest reprint)
+            catch (Exception e)
             {
-                transactions.TryGetValue(reprint.OriginalTxnRef ?? "", out var found);
-                yield return new EFTReprintReceiptResponse
-                {
-                    Success = found != null,
-                    ResponseCode = found != null ? "00" : "N7",
-                    ResponseText = found != null ? "APPROVED" : "NO RECEIPT",
-                    ReceiptText = found != null ? found.ReceiptText : new[] { "" }
-                };
+                ended = e;
             }
-            // A key press (EFTSendKeyRequest) needs no answer.
+            lock (lockObj)
+            {
+                if (client != tcp)
+                {
+                    return;
+                }
+            }
+            Disconnect(ended ?? new IOException("The terminal closed the connection."));
+        }
+
+        private static EFTResponse Parse(string line)
+        {
+            var message = JObject.Parse(line);
+            var type = typeof(EFTResponse).Assembly.GetType(typeof(EFTResponse).Namespace + "." + (string)message["Type"]);
+            if (type == null || !typeof(EFTResponse).IsAssignableFrom(type) || type.IsAbstract)
+            {
+                throw new InvalidDataException("Unknown message from the terminal: " + message["Type"]);
+            }
+            return (EFTResponse)message.ToObject(type, serializer);
+        }
+
+        /// <summary>
+        /// Closes the connection; a read waiting on it ends with the reason.
+        /// </summary>
+        private void Disconnect(Exception reason)
+        {
+            lock (lockObj)
+            {
+                IsConnected = false;
+                responses.Writer.TryComplete(reason ?? new IOException("The terminal connection was closed."));
+                client?.Dispose();
+                client = null;
+                writer = null;
+            }
         }
     }
 }
