@@ -728,6 +728,21 @@ namespace Ralvario.Quokka.Facade.Payment
         }
 
         /// <summary>
+        /// The Windcave pairing of a machine: its saved station, bound as WindcaveMachinePairResp
+        /// counts it.
+        /// </summary>
+        public LinklyRespDTO GetWindcavePaired(string machineId, int seq)
+        {
+            var stationId = this.EftMachinePairService.GetPairByMachineIDAndSeq(machineId, seq)?.StationId;
+            return new LinklyRespDTO
+            {
+                FlowStatus = SpiFlow.Idle,
+                PairingStatus = string.IsNullOrWhiteSpace(stationId) ? PairingStatus.Unpaired : PairingStatus.PairedConnected,
+                Message = new WindcaveMachinePairResp { StationId = stationId }.GetPairDescription()
+            };
+        }
+
+        /// <summary>
         /// 获取Linkly最近交易状态消息
         /// </summary>
         public void getLinklyLastTranscation(string sessionId, string machineId,int seq)

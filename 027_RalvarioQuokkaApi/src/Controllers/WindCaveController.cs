@@ -27,7 +27,7 @@ namespace Ralvario.Quokka.Api.Controllers
         [HttpGet, ActionName("paired-status")]
         public RespMessage<Facade.Payment.Mx51.LinklyRespDTO> PairedStatus(string machineID, int seq)
         {
-            return EftHandler.GetTempLinklyPairedStatus(machineID, seq);
+            return EftHandler.GetWindcavePairedStatus(machineID, seq);
         }
 
         [HttpGet, ActionName("purchase-status")]

@@ -82,7 +82,7 @@ namespace Ralvario.Quokka.Facade.Payment.Windcave
         /// A new request starts a purchase. Otherwise the existing reference is looked up first, so
         /// a retried request resumes the same transaction rather than charging twice.
         /// </summary>
-        public async void DoPurchase(string connectionId, EftPurchaseRequest purchaseRequest, EftMachinePair posClient)
+        public void DoPurchase(string connectionId, EftPurchaseRequest purchaseRequest, EftMachinePair posClient)
         {
             // Set before any response is handled, because HandResponse finds the payment record by
             // posClient.PosRefId.
@@ -116,7 +116,7 @@ namespace Ralvario.Quokka.Facade.Payment.Windcave
                         TxnType = "Status",
                         TxnRef = purchaseRequest.PosRefId,
                     };
-                    await QueryTransactionStatus(connectionId, statusRequest, merchantMeta, posClient);
+                    QueryTransactionStatus(connectionId, statusRequest, merchantMeta, posClient).Wait();
                 }
             }
             else
@@ -144,7 +144,7 @@ namespace Ralvario.Quokka.Facade.Payment.Windcave
                     if (!rsp.TransactionIsComplete())
                     {
                         //如果rsp不为complete，需要发起新的statusRequest查询
-                        await QueryTransactionStatus(connectionId, statusRequest, merchantMeta, posClient);
+                        QueryTransactionStatus(connectionId, statusRequest, merchantMeta, posClient).Wait();
                     }
                 }
             }
@@ -154,7 +154,7 @@ namespace Ralvario.Quokka.Facade.Payment.Windcave
         /// Same flow as DoPurchase, but sends an unmatched refund, with no original transaction
         /// reference.
         /// </summary>
-        public async void DoRefund(string connectionId, string posRefId, EftRefundReq req, EftMachinePair posClient)
+        public void DoRefund(string connectionId, string posRefId, EftRefundReq req, EftMachinePair posClient)
         {
             posClient.PosRefId = posRefId;
             MerchantMeta merchantMeta = GetMerchantMeta(posClient);
@@ -185,7 +185,7 @@ namespace Ralvario.Quokka.Facade.Payment.Windcave
                 };
                 if (!rsp.TransactionIsComplete())
                 {
-                    await QueryTransactionStatus(connectionId, statusRequest, merchantMeta, posClient);
+                    QueryTransactionStatus(connectionId, statusRequest, merchantMeta, posClient).Wait();
                 }
             }
             else
@@ -209,7 +209,7 @@ namespace Ralvario.Quokka.Facade.Payment.Windcave
                     if (!rsp.TransactionIsComplete())
                     {
                         //如果rsp不为complete，需要发起新的statusRequest查询
-                        await QueryTransactionStatus(connectionId, statusRequest, merchantMeta, posClient);
+                        QueryTransactionStatus(connectionId, statusRequest, merchantMeta, posClient).Wait();
                     }
                 }
             }

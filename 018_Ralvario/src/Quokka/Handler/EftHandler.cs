@@ -285,6 +285,11 @@ namespace Ralvario.Quokka.Handler
             return RespMessage<LinklyRespDTO>.Success(EftActivityFacade.GetTempLinklyPaired(machineID, seq));
         }
 
+        public RespMessage<LinklyRespDTO> GetWindcavePairedStatus(string machineID, int seq)
+        {
+            return RespMessage<LinklyRespDTO>.Success(EftActivityFacade.GetWindcavePaired(machineID, seq));
+        }
+
         public void getLinklyLastTranscation(string sessionId,string machineId,int seq) {
             EftActivityFacade.getLinklyLastTranscation(sessionId, machineId, seq);
 

@@ -182,7 +182,7 @@ namespace Ralvario.Quokka.Payment.Service.Domain.Service
             else if (eftposType == EFTPOSTypeEnum.EFTSimulator || eftposType == EFTPOSTypeEnum.IngenicoRbaMPE ||
                 eftposType == EFTPOSTypeEnum.Eftpos_Int || eftposType == EFTPOSTypeEnum.Verifone || 
                 eftposType == EFTPOSTypeEnum.IngenicoIWL || eftposType == EFTPOSTypeEnum.Eftpos_Simulator ||
-                eftposType == EFTPOSTypeEnum.Pax || eftposType == EFTPOSTypeEnum.Kore)
+                eftposType == EFTPOSTypeEnum.Pax || eftposType == EFTPOSTypeEnum.Kore || eftposType == EFTPOSTypeEnum.Windcave)
             {
                 if (channelReturnCode == "APPROVED")
                 {
