@@ -13,7 +13,6 @@ using Ralvario.Quokka.Facade.Payment.Mx51;
 using Ralvario.Quokka.Facade.Response;
 using Ralvario.Quokka.Order.Service.Application;
 using Ralvario.Quokka.Order.Service.Domain.Entity;
-using Ralvario.Quokka.Order.Service.Domain.Repository;
 using Ralvario.Quokka.Order.Service.Domain.Service;
 using Ralvario.Quokka.Payment.Service.Application;
 using Ralvario.Quokka.Payment.Service.Commands;
@@ -36,7 +35,6 @@ public class QRPaymentFacade
     [Inject] public IPaymentMethodService PaymentMethodService { get; set; }
     [Inject] public IRecvAcctService RecvAcctService { get; set; }
     [Inject] public IOrderService OrderService { get; set; }
-    [Inject] public IOrderHeadRepository OrderHeadRepository { get; set; }
 
     private readonly IQRPayService qrPayService = new RoyalPayService();
 
@@ -223,8 +221,12 @@ public class QRPaymentFacade
     {
         var device = req.Seq == 2 ? LinkToDeviceEnum.EFTPOSSubSidy : LinkToDeviceEnum.Linkly;
         var channel = PaymentMethodService.ListAll().Where(x => x.LinkToDevice == device).Select(x => x.Payment).FirstOrDefault() ?? "EFTPOS";
-        var order = OrderHeadRepository.GetById(req.OrderNo);
-        var refund = NewActivity(req.OrderNo, order != null ? OrderVersionResolver.GetUpdateVersion(order) : null, channel, device, req.OpName, req.MachineID);
+        var order = OrderService.GetOrderByOrderNo(req.OrderNo);
+        if (order == null)
+        {
+            throw new MessageException(QuokkaMessageType.OrderNotExist);
+        }
+        var refund = NewActivity(req.OrderNo, OrderVersionResolver.GetUpdateVersion(order), channel, device, req.OpName, req.MachineID);
         refund.Amount = -Math.Abs(req.Amount);
         refund.RefundGst = -Math.Abs(req.RefundGst);
         refund.LinkRecvIDNo = req.RefundIDNo;
