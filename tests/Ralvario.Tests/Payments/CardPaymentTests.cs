@@ -1,0 +1,278 @@
+using System;
+using System.Collections.Concurrent;
+using System.Collections.Generic;
+using System.IO;
+using System.Linq;
+using System.Net.Http;
+using System.Threading;
+using Newtonsoft.Json;
+using Ninject;
+using PCEFTPOSTerminal;
+using Ralvario.Quokka.Admin.Facade;
+using Ralvario.Quokka.Common;
+using Ralvario.Quokka.Common.Config;
+using Ralvario.Quokka.Common.Enums;
+using Ralvario.Quokka.Data.Service.Application;
+using Ralvario.Quokka.Data.Service.Domain.Entity;
+using Ralvario.Quokka.DataModel.Data;
+using Ralvario.Quokka.Facade.Order;
+using Ralvario.Quokka.Facade.Payment;
+using Ralvario.Quokka.Facade.Payment.Mx51;
+using Ralvario.Quokka.Facade.Request;
+using Ralvario.Quokka.Handler;
+using Ralvario.Quokka.Order.Service.Application;
+using Ralvario.Quokka.Order.Service.Commands;
+using Ralvario.Quokka.Order.Service.Domain.Entity;
+using Ralvario.Quokka.Order.Service.Domain.Enums;
+using Ralvario.Quokka.Payment.Service.Commands;
+using Ralvario.Quokka.Payment.Service.Domain;
+using Ralvario.Quokka.Payment.Service.Domain.Dtos;
+using Ralvario.Quokka.Payment.Service.Domain.Enums;
+using Xunit;
+
+namespace Ralvario.Tests.Payments
+{
+    /// <summary>
+    /// Card and QR payments through the program's kernel, behind the licence check (the hub's handler
+    /// and the facades), against the payment stand-ins: stubs/PaymentServices as a process on a free
+    /// port with the settings pointed at it, and the TCP/IP terminal of stubs/PCEFTPOSTerminal in-process.
+    /// Each test has its own till machine, so its terminal pairing is its own.
+    /// </summary>
+    public class CardPaymentTests : IClassFixture<PaymentStandIn>
+    {
+        private readonly string url;
+
+        public CardPaymentTests(PaymentStandIn standIn)
+        {
+            url = standIn.Url;
+        }
+
+        /// <summary>
+        /// The program with the till machine, a payment method for the terminal and the terminal type
+        /// linked in the profile, and the outside addresses at the stand-in.
+        /// </summary>
+        private IKernel Program(string machineId, string channel, LinkToDeviceEnum device, EFTPOSTypeEnum eftType)
+        {
+            var kernel = TestDb.Program();
+            var settings = QuokkaStaticConfig.Settings;
+            settings.LinklyAuthUrl = settings.LinklyPosUrl = settings.KiwiServiceUrl = settings.WindcaveAPIUrl = settings.RoyalPayServiceUrl = url;
+            kernel.Get<IMachineService>().Add(new Machine { MachineID = machineId, MachineType = MachineTypeEnum.POS });
+            kernel.Get<IPaymentMethodService>().Add(new PaymentMethod { Payment = channel, LinkToDevice = device });
+            var profiles = kernel.Get<IProfileService>();
+            var profile = profiles.ListAll().First();
+            profile.LinkEFTPOSType = eftType;
+            profiles.UpdateById(profile, profile.BuzId.ToString());
+            return kernel;
+        }
+
+        /// <summary>
+        /// A command from the till's terminal page, as the hub hands it on.
+        /// </summary>
+        private static void Till(IKernel kernel, string machineId, string command, object message) =>
+            kernel.Get<SignalEftHandler>().HandleSingalRMessage(new EftCommandRequest
+            {
+                connectionId = "till", merchantId = "m1", branchId = "b1", machineId = machineId, Seq = 1,
+                commandCode = command, message = JsonConvert.SerializeObject(message)
+            }).Wait();
+
+        /// <summary>
+        /// A new table order of 25.00; returns its number and version.
+        /// </summary>
+        private static (string OrderNo, string Version) Order(IKernel kernel, string machineId)
+        {
+            var orderNo = kernel.Get<BalanceFacade>().Balance(new BalanceReq
+            {
+                TableNo = "9", Persons = 2, OpName = "Ann", MachineID = machineId, SourceKind = SourceKindEnum.POS, OpFrom = SourceKindEnum.POS,
+                OrderType = OrderTypeEnum.TableServiceDineIn, PayAfterDinner = true, Amount = 25m,
+                Items = new List<BalanceItem> { new BalanceItem { ItemCode = "P1", Qty = 1, Price = 25m } }
+            }).OrderNo;
+            return (orderNo, kernel.Get<OrderQueryFacade>().GetOrder(orderNo).OrderVersion);
+        }
+
+        /// <summary>
+        /// A terminal purchase as the till makes it: the payment record, then the terminal page's
+        /// PURCHASE with the references the record gave. Returns the record's id.
+        /// </summary>
+        private static long Purchase(IKernel kernel, string machineId, string orderNo, string version, string channel, decimal amount)
+        {
+            var redirect = kernel.Get<ChannelPaymentFacade>().ChannelPay(new ChannelPayCommand
+            {
+                OrderNo = orderNo, OrderVersion = version, OpName = "Ann", MachineID = machineId, Amount = amount, Channel = channel
+            }).RedirectUrl;
+            var query = System.Web.HttpUtility.ParseQueryString(new Uri(new Uri("http://till"), redirect).Query);
+            Till(kernel, machineId, "PURCHASE", new EftPurchaseRequest
+            {
+                PosRefId = query["transactionId"], PosRefOrderNo = query["linklyTxnRef"], AmountCent = int.Parse(query["amountCent"]), IsNewRequest = true
+            });
+            return long.Parse(query["transactionId"]);
+        }
+
+        /// <summary>
+        /// The order paid at the till with the card payment the record holds.
+        /// </summary>
+        private static void CheckOut(IKernel kernel, string machineId, string orderNo, string channel, long buzId) =>
+            kernel.Get<CheckOutFacade>().CheckOut(new PayCommand
+            {
+                OrderNo = orderNo, TableNo = "9", OpName = "Ann", MachineID = machineId, OpFrom = SourceKindEnum.POS,
+                OrderVersion = kernel.Get<OrderQueryFacade>().GetOrder(orderNo).OrderVersion,
+                PaymentItems = new List<PayAcctItem> { new PayAcctItem { PayBy = channel, PaidAmount = 25m, Notes = buzId.ToString() } }
+            });
+
+        /// <summary>
+        /// The payment record once the terminal's result is stored (Success or Fail), or as it stands after ten seconds.
+        /// </summary>
+        private static ChannelPaymentActivity Settled(IKernel kernel, Func<ChannelPaymentActivity> record)
+        {
+            var activity = record();
+            for (int i = 0; i < 100 && activity.Status != PayActivityStatusEnum.Success && activity.Status != PayActivityStatusEnum.Fail; i++)
+            {
+                Thread.Sleep(100);
+                activity = record();
+            }
+            return activity;
+        }
+
+        private static ChannelPaymentActivity Record(IKernel kernel, long buzId) => kernel.Get<IChannelPaymentRecordRepository>().GetById(buzId);
+
+        private static ChannelPaymentActivity RefundRecord(IKernel kernel, string orderNo) =>
+            kernel.Get<IChannelPaymentRecordRepository>().ListOrderPaymentActivity(orderNo).Single(x => x.Amount < 0);
+
+        [Fact]
+        public void ALinklyCloudTerminalIsPairedAndTakesAPaymentAndARefund()
+        {
+            var kernel = Program("LC-POS", "LC-EFT", LinkToDeviceEnum.Linkly, EFTPOSTypeEnum.Linkly);
+            var eft = kernel.Get<EftHandler>();
+            Till(kernel, "LC-POS", "PAIR", new EftPairReq { MachineID = "LC-POS", Seq = 1, Username = "shop", Password = "pw", PairCode = "4821" });
+            Assert.Equal(PairingStatus.PairedConnected, eft.GetTempLinklyPairedStatus("LC-POS", 1).Data.PairingStatus);
+
+            var (orderNo, version) = Order(kernel, "LC-POS");
+            long buzId = Purchase(kernel, "LC-POS", orderNo, version, "LC-EFT", 25m);
+            var paid = Settled(kernel, () => Record(kernel, buzId));
+            Assert.Equal(PayActivityStatusEnum.Success, paid.Status);
+            Assert.Equal(25m, paid.RealAmount);
+            // The terminal's last display reaches the till through the callback relay.
+            Assert.Equal("APPROVED-00", eft.GetLastDisplay(paid.SessionId).Data.DisplayTextMsg);
+
+            CheckOut(kernel, "LC-POS", orderNo, "LC-EFT", buzId);
+            Till(kernel, "LC-POS", "REFUND", new EftRefundReq { OrderNo = orderNo, MachineID = "LC-POS", OpName = "Ann", Amount = 5m, Seq = 1 });
+            Assert.Equal(PayActivityStatusEnum.Success, Settled(kernel, () => RefundRecord(kernel, orderNo)).Status);
+            Assert.Contains(kernel.Get<IRecvAcctService>().ListOrderRecvAcct(orderNo), x => x.PaidAmount == -5m);
+        }
+
+        [Fact]
+        public void AWindcavePaymentIsStoredPaidOrFailedAndAnUnreachableWindcaveStopsNothing()
+        {
+            var kernel = Program("WC-POS", "WC-EFT", LinkToDeviceEnum.Linkly, EFTPOSTypeEnum.Windcave);
+            Till(kernel, "WC-POS", "SAVE", new EftPairReq { MachineID = "WC-POS", Seq = 1, StationId = "ST1", Username = "shop", Password = "key" });
+            var paired = kernel.Get<EftHandler>().GetWindcavePairedStatus("WC-POS", 1).Data;
+            Assert.Equal(PairingStatus.PairedConnected, paired.PairingStatus);
+            Assert.Equal("Windcave[Bind station:ST1]", paired.Message);
+
+            var (orderNo, version) = Order(kernel, "WC-POS");
+            Assert.Equal(PayActivityStatusEnum.Success, Record(kernel, Purchase(kernel, "WC-POS", orderNo, version, "WC-EFT", 20m)).Status);
+            // The stand-in declines cents 51.
+            Assert.Equal(PayActivityStatusEnum.Fail, Record(kernel, Purchase(kernel, "WC-POS", orderNo, version, "WC-EFT", 10.51m)).Status);
+
+            // Nothing listening: the purchase is not paid, and the process goes on.
+            QuokkaStaticConfig.Settings.WindcaveAPIUrl = "http://127.0.0.1:" + PaymentStandIn.FreePort();
+            Assert.Equal(PayActivityStatusEnum.Init, Record(kernel, Purchase(kernel, "WC-POS", orderNo, version, "WC-EFT", 5m)).Status);
+        }
+
+        [Fact]
+        public void ARoyalPayQrPaymentIsCreatedPaidQueriedAndRefunded()
+        {
+            var kernel = Program("QR-POS", "QR-PAY", LinkToDeviceEnum.QRPOS, EFTPOSTypeEnum.None);
+            kernel.Get<SysParameterSetupFacade>().UpdateParams(new SysParameterTypeDTO
+            {
+                ParamType = SysParamTypeEnum.RoyalPay,
+                Parameters = new List<SysParameterDTO>
+                {
+                    new SysParameterDTO { ParamCode = "RoyalPayPartnerCode", ParamValue = "PARTNER1" },
+                    new SysParameterDTO { ParamCode = "RoyalPayCredentialCode", ParamValue = "credential" }
+                }
+            });
+            var payments = kernel.Get<ChannelPaymentFacade>();
+            var (orderNo, version) = Order(kernel, "QR-POS");
+            var code = payments.ChannelPay(new ChannelPayCommand { OrderNo = orderNo, OrderVersion = version, OpName = "Ann", MachineID = "QR-POS", Amount = 25m, Channel = "QR-PAY" }).CodeUrl;
+            Assert.Equal(PayActivityStatusEnum.Paying, payments.CheckOutQuery(orderNo, version, "QR-PAY").status);
+
+            // The customer scans the code and pays.
+            using (var http = new HttpClient()) http.PostAsync(code, null).Result.EnsureSuccessStatusCode();
+            var status = payments.CheckOutQuery(orderNo, version, "QR-PAY");
+            Assert.Equal(PayActivityStatusEnum.Success, status.status);
+            Assert.Equal(25m, Record(kernel, long.Parse(status.ChannelOrderId)).RealAmount);
+
+            CheckOut(kernel, "QR-POS", orderNo, "QR-PAY", long.Parse(status.ChannelOrderId));
+            var receipt = kernel.Get<IRecvAcctService>().ListOrderRecvAcct(orderNo).Single();
+            var refunded = kernel.Get<QRPaymentFacade>().RoyalPayRefund(receipt, LinkToDeviceEnum.QRPOS, version, "Ann", "QR-POS", 5m, 0m, receipt.IDNo, "refund");
+            Assert.Equal(Tuple.Create(true, true), refunded);
+            // The gateway's answer comes by the refund's status query, which books it on the order.
+            payments.RoyalRefundQuery(RefundRecord(kernel, orderNo));
+            Assert.Equal(PayActivityStatusEnum.Success, RefundRecord(kernel, orderNo).Status);
+            Assert.Contains(kernel.Get<IRecvAcctService>().ListOrderRecvAcct(orderNo), x => x.PaidAmount == -5m);
+        }
+
+        [Fact]
+        public void ALinklyTcpIpPaymentGoesToTheTerminalAndIsStoredPaidAndFailsWithNoTerminal()
+        {
+            var kernel = Program("LT-POS", "LT-EFT", LinkToDeviceEnum.Linkly, EFTPOSTypeEnum.LinklyTCPIP);
+            var prompts = new ConcurrentQueue<string>();
+            var terminal = new Terminal(0, prompt => { prompts.Enqueue(prompt); return 'y'; }, TextWriter.Null);
+            terminal.Start();
+            var (orderNo, version) = Order(kernel, "LT-POS");
+            try
+            {
+                Assert.True(kernel.Get<EftActivityFacade>().TryEFTConnectAsync(new EftConnectReq
+                {
+                    MachineID = "LT-POS", EFTClientAddress = "127.0.0.1", Port = terminal.Port, Seq = 1, EFTPOSType = EFTPOSTypeEnum.LinklyTCPIP
+                }));
+                long buzId = Purchase(kernel, "LT-POS", orderNo, version, "LT-EFT", 25m);
+                Assert.Equal(PayActivityStatusEnum.Success, Settled(kernel, () => Record(kernel, buzId)).Status);
+                Assert.StartsWith("PURCHASE AUD 25.00", Assert.Single(prompts));
+            }
+            finally
+            {
+                terminal.Stop();
+            }
+
+            // With the terminal gone the till is told and nothing is stored.
+            var messages = new BlockingCollection<string>();
+            SignalREftPosActivityFacade.PayNotifyResponse = (connection, type, message) => messages.Add(message);
+            try
+            {
+                long unpaid = Purchase(kernel, "LT-POS", orderNo, version, "LT-EFT", 25m);
+                Assert.True(messages.TryTake(out _, TimeSpan.FromSeconds(10)));
+                Assert.Equal(PayActivityStatusEnum.Init, Record(kernel, unpaid).Status);
+            }
+            finally
+            {
+                SignalREftPosActivityFacade.PayNotifyResponse = null;
+            }
+        }
+
+        [Fact]
+        public void ACardRefundOfAnOrderIsStoredAndOneOfAnUnknownOrderIsRefused()
+        {
+            var kernel = Program("LR-POS", "LR-EFT", LinkToDeviceEnum.Linkly, EFTPOSTypeEnum.LinklyTCPIP);
+            var terminal = new Terminal(0, prompt => 'y', TextWriter.Null);
+            terminal.Start();
+            try
+            {
+                kernel.Get<EftActivityFacade>().TryEFTConnectAsync(new EftConnectReq { MachineID = "LR-POS", EFTClientAddress = "127.0.0.1", Port = terminal.Port, Seq = 1 });
+                var (orderNo, version) = Order(kernel, "LR-POS");
+                long buzId = Purchase(kernel, "LR-POS", orderNo, version, "LR-EFT", 25m);
+                Settled(kernel, () => Record(kernel, buzId));
+                CheckOut(kernel, "LR-POS", orderNo, "LR-EFT", buzId);
+                Till(kernel, "LR-POS", "REFUND", new EftRefundReq { OrderNo = orderNo, MachineID = "LR-POS", OpName = "Ann", Amount = 5m, Seq = 1 });
+                Assert.Equal(PayActivityStatusEnum.Success, Settled(kernel, () => RefundRecord(kernel, orderNo)).Status);
+                Assert.Contains(kernel.Get<IRecvAcctService>().ListOrderRecvAcct(orderNo), x => x.PaidAmount == -5m);
+            }
+            finally
+            {
+                terminal.Stop();
+            }
+            var refused = Assert.Throws<MessageException>(() => kernel.Get<EftHandler>().TryRefund(new EftRefundReq { OrderNo = "NO-SUCH-ORDER", MachineID = "LR-POS", Amount = 5m }));
+            Assert.Equal("Order does not exist", refused.Message);
+        }
+    }
+}
