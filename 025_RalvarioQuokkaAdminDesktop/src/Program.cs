@@ -1,11 +1,14 @@
 using System;
 using System.Windows.Forms;
 using Ninject;
+using Ralvario.Infrastructure.Common.Bus;
+using Ralvario.Infrastructure.Common.Caching;
 using Ralvario.Infrastructure.Common.Config;
 using Ralvario.Infrastructure.Common.Entities;
 using Ralvario.Infrastructure.Common.Utilities;
 using Ralvario.Quokka.Admin.Facade;
 using Ralvario.Quokka.Common.Config;
+using Ralvario.Quokka.Common.Events;
 using Ralvario.Quokka.Facade.Kernel;
 
 namespace Ralvario.Quokka.Admin.Desktop
@@ -39,6 +42,8 @@ namespace Ralvario.Quokka.Admin.Desktop
             // The site's merchant and branch, which every repository reads on this (the UI) thread.
             RequestContext.SetValue(profile.MerchantId, profile.BranchId);
             InjectUtility.CreateKernel();
+            // As the server's UseEventBus: a data change clears the cached lists.
+            EventBus.Instance.Subscribe<CacheRelateDataChangedEvent>(StaticUtility.Kernel.Get<CleanCacheHandler>());
 
             // The desk shows the rights of the signed-in account, so it opens only for one.
             if (args.Length < 2 || !StaticUtility.Kernel.Get<AdminAuthFacade>().Login(args[0], args[1]))

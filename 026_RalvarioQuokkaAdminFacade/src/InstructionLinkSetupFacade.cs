@@ -155,7 +155,7 @@ namespace Ralvario.Quokka.Admin.Facade
         /// </summary>
         public InstructionLinkHeadDTO GetMenuInstructionLinks(string itemCode)
         {
-            InstructionLinkHeadDTO instructionLinkHead = new InstructionLinkHeadDTO();             
+            InstructionLinkHeadDTO instructionLinkHead = new InstructionLinkHeadDTO() { ItemCode = itemCode };
             IList<InstructionLinkGroupDTO> instructionGroups = EntityUtils.MapperList<InstructionLinkGroup, InstructionLinkGroupDTO>(InstructionLinkGroupService.ListByParentId(itemCode));
 
             InstructionLinkGroupDTO instructionGroup = instructionGroups.FirstOrDefault(x => x.Kind == InstructionKind.Normal);

@@ -5,6 +5,8 @@ using System.Linq;
 using System.Reflection;
 using System.Windows.Forms;
 using Ninject;
+using Ralvario.Infrastructure.Common.Bus;
+using Ralvario.Infrastructure.Common.Caching;
 using Ralvario.Infrastructure.Common.Config;
 using Ralvario.Infrastructure.Common.Entities;
 using Ralvario.Infrastructure.Common.Enums;
@@ -14,6 +16,7 @@ using Ralvario.Quokka.Admin.Desktop.Maintain;
 using Ralvario.Quokka.Admin.Facade;
 using Ralvario.Quokka.Admin.Facade.Dtos;
 using Ralvario.Quokka.Common.Config;
+using Ralvario.Quokka.Common.Events;
 using Ralvario.Quokka.Facade.General;
 using Ralvario.Quokka.Facade.Kernel;
 using Xunit;
@@ -33,7 +36,7 @@ namespace Ralvario.Desktop.Tests
 
         /// <summary>
         /// As Program.Main: the site's database (brought up to date and seeded once), its merchant
-        /// and branch, the kernel, and the supervisor signed in.
+        /// and branch, the kernel with the cache cleaning joined, and the supervisor signed in.
         /// </summary>
         private static IKernel Desk()
         {
@@ -43,6 +46,7 @@ namespace Ralvario.Desktop.Tests
             if (!ready)
             {
                 InjectUtility.CreateKernel();
+                EventBus.Instance.Subscribe<CacheRelateDataChangedEvent>(StaticUtility.Kernel.Get<CleanCacheHandler>());
                 StaticUtility.Kernel.Get<UpgradeFacade>().UpgradeStructure();
                 StaticUtility.Kernel.Get<UpgradeFacade>().CheckInitialData();
                 ready = true;
@@ -165,6 +169,72 @@ namespace Ralvario.Desktop.Tests
             Find<CheckBox>(list, "chkIncludeInstruction").Checked = true;
             Assert.Equal(new[] { "F1", "F2", "F3" }, shown());
             list.Dispose();
+        }
+
+        [Fact]
+        public void ATerminalAddedOnItsScreenShowsInTheListAtOnce()
+        {
+            var kernel = Desk();
+            var desk = kernel.Get<FrmAdminDesk>();
+            desk.Show();
+            string[] listed = null;
+            Drive(Find<Button>(desk, "btnMachineIDSetup").PerformClick,
+                list => Find<Button>(list, "btnAdd").PerformClick(),
+                item =>
+                {
+                    Find<TextBox>(item, "txtMachineID").Text = "T9";
+                    Find<TextBox>(item, "txtDescription").Text = "Bar till";
+                    Find<Button>(item, "btnSave").PerformClick();
+                },
+                list =>
+                {
+                    // The terminals are a cached list, cleaned when one is written.
+                    listed = ((IEnumerable<MachineDTO>)Find<DataGridView>(list, "dataGridView1").DataSource).Select(x => x.MachineID).ToArray();
+                    list.Close();
+                });
+            desk.Dispose();
+
+            Assert.Contains("T9", listed);
+            Assert.Equal("Bar till", kernel.Get<MachineSetupFacade>().List().Single(x => x.MachineID == "T9").Description);
+        }
+
+        [Fact]
+        public void AnInstructionLinkSavedOnAnItemIsThereWhenTheItemIsOpenedAgain()
+        {
+            var kernel = Desk();
+            kernel.Get<MenuGroupSetupFacade>().Add(new MenuGroupDTO { Code = "MGL", Description = "Desk grill" });
+            kernel.Get<MenuCategorySetupFacade>().SaveCategory(new MenuCategoryDTO { Code = "CTL", Category = "Steaks", Enable = true,
+                MenuGroupList = new List<MenuGroupDTO> { new MenuGroupDTO { Code = "MGL" } } });
+            foreach (var (code, instruction) in new[] { ("L1", false), ("L9", true) })
+            {
+                Assert.True(kernel.Get<MenuItemSetupFacade>().Add(new MenuItemDTO { ItemCode = code, Description1 = code, Active = true, Instruction = instruction,
+                    CategoryList = new List<CategorySimpleDTO> { new CategorySimpleDTO { Category = "Steaks" } } }).Result);
+            }
+            var list = kernel.Get<FrmMenuItemList>();
+            list.Show();
+            var group = Find<ComboBox>(list, "cmbGroup");
+            group.SelectedItem = group.Items.Cast<MenuGroupDTO>().Single(g => g.Code == "MGL");
+            var open = Find<Button>(list, "btnInstructionLink");
+            Drive(open.PerformClick,
+                link =>
+                {
+                    var pick = Find<ComboBox>(link, "cmbInstruction");
+                    pick.SelectedItem = pick.Items.Cast<InstructionMenuItemDTO>().Single(x => x.ItemCode == "L9");
+                    Find<Button>(link, "btnAdd").PerformClick();
+                    Find<Button>(link, "btnSave").PerformClick();
+                },
+                saved => saved.Close(),
+                link => link.Close());
+            string[] linked = null;
+            Drive(open.PerformClick, link =>
+            {
+                linked = ((IEnumerable<InstructionLinkDTO>)Find<DataGridView>(link, "dgvLinks").DataSource).Select(x => x.Code).ToArray();
+                link.Close();
+            });
+            list.Dispose();
+
+            Assert.Equal(new[] { "L9" }, linked);
+            Assert.Equal(3, kernel.Get<InstructionLinkSetupFacade>().ListMenuInstructionGroups("L1").Count());
         }
     }
 }

@@ -145,7 +145,7 @@ namespace Ralvario.Quokka.Admin.Desktop.Maintain
 			// 
 			// btnInstructionLink
 			// 
-			this.btnInstructionLink.Anchor = ((System.Windows.Forms.AnchorStyles)((System.Windows.Forms.AnchorStyles.Left | System.Windows.Forms.AnchorStyles.Right)));
+			this.btnInstructionLink.Anchor = ((System.Windows.Forms.AnchorStyles)((System.Windows.Forms.AnchorStyles.Bottom | System.Windows.Forms.AnchorStyles.Left)));
 			this.btnInstructionLink.Location = new System.Drawing.Point(359, 11);
 			this.btnInstructionLink.Margin = new System.Windows.Forms.Padding(10, 3, 3, 3);
 			this.btnInstructionLink.Name = "btnInstructionLink";
@@ -156,7 +156,7 @@ namespace Ralvario.Quokka.Admin.Desktop.Maintain
 			// 
 			// btnSubmenuLink
 			// 
-			this.btnSubmenuLink.Anchor = ((System.Windows.Forms.AnchorStyles)((System.Windows.Forms.AnchorStyles.Left | System.Windows.Forms.AnchorStyles.Right)));
+			this.btnSubmenuLink.Anchor = ((System.Windows.Forms.AnchorStyles)((System.Windows.Forms.AnchorStyles.Bottom | System.Windows.Forms.AnchorStyles.Left)));
 			this.btnSubmenuLink.Location = new System.Drawing.Point(492, 12);
 			this.btnSubmenuLink.Margin = new System.Windows.Forms.Padding(10, 3, 3, 3);
 			this.btnSubmenuLink.Name = "btnSubmenuLink";
@@ -167,7 +167,7 @@ namespace Ralvario.Quokka.Admin.Desktop.Maintain
 			// 
 			// btnRearrange
 			// 
-			this.btnRearrange.Anchor = ((System.Windows.Forms.AnchorStyles)((System.Windows.Forms.AnchorStyles.Left | System.Windows.Forms.AnchorStyles.Right)));
+			this.btnRearrange.Anchor = ((System.Windows.Forms.AnchorStyles)((System.Windows.Forms.AnchorStyles.Bottom | System.Windows.Forms.AnchorStyles.Left)));
 			this.btnRearrange.Location = new System.Drawing.Point(598, 12);
 			this.btnRearrange.Margin = new System.Windows.Forms.Padding(10, 3, 3, 3);
 			this.btnRearrange.Name = "btnRearrange";

@@ -141,11 +141,18 @@ namespace Ralvario.Quokka.Admin.Desktop.Maintain
             this.cmbDrawer.DataBindings.Clear();
             if (this.cmbDrawer.DataBindings.Count == 0)
             {
-                this.cmbDrawer.DataBindings.Add("SelectedValue", this._printerDeviceDTO, this.cmbDrawer.Tag.ToString());
+                // No drawer chosen is written as "", as .NET does; Mono would write DBNull, which the
+                // text field refuses, and Save would then do nothing.
+                this.cmbDrawer.DataBindings.Add("SelectedValue", this._printerDeviceDTO, this.cmbDrawer.Tag.ToString()).Parse += (s, e) =>
+                {
+                    if (e.Value == null || e.Value is DBNull) e.Value = "";
+                };
             }
 
             // Binds the remaining panel controls, such as the feed-line boxes and checkboxes, to
             // the same DTO; those controls also name their properties in Tag.
+            // The helper skips bound controls, so the boxes are unbound from the last refresh's DTO first.
+            foreach (Control box in new Control[] { textEdit1, textEdit2, checkEdit1, checkEdit2 }) box.DataBindings.Clear();
             controlBindingHelper = new ControlBindingHelper<PrinterDeviceDTO>(dxErrorProvider1);
             controlBindingHelper.ControlDataBindings(panelControl2, _printerDeviceDTO, OpState.UPDATE);
 
