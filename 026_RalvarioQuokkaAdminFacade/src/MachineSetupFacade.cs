@@ -85,7 +85,7 @@ namespace Ralvario.Quokka.Admin.Facade
             // leaves existing links intact.
             if (insertEntity != null && this.Exist(insertEntity))
             {
-                return BooleanResult.Value(false, Common.Config.QuokkaMessage.GetMessage(Common.QuokkaMessageType.EntityExist));
+                return BooleanResult.Value(false, Common.Config.QuokkaMessage.GetMessage(Common.QuokkaMessageType.QKM0056));
             }
 
             var linkItems = setupDTO.LinkTableGroupList;

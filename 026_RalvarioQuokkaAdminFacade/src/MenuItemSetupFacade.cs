@@ -189,7 +189,7 @@ namespace Ralvario.Quokka.Admin.Facade
         {
             if (string.IsNullOrWhiteSpace(setupDTO.ItemCode))
             {
-                throw new MessageException(QuokkaMessageType.FParameterIsNull, "ItemCode");
+                throw new MessageException(QuokkaMessageType.ENTITY_KEY_NOT_EXIST, "ItemCode");
             }
 
             #region "菜品编号"
@@ -202,7 +202,7 @@ namespace Ralvario.Quokka.Admin.Facade
                 int sub = 0;
                 if (!int.TryParse(setupDTO.ItemCode.Substring(1), out sub))
                 {
-                    throw new MessageException(QuokkaMessageType.FParameterIsInvalid, "ItemCode");
+                    throw new MessageException(QuokkaMessageType.ENTITY_KEY_INVALID, "ItemCode");
                 }
             }
 
@@ -344,7 +344,7 @@ namespace Ralvario.Quokka.Admin.Facade
                     int sub = 0;
                     if (!int.TryParse(setupDTO.ItemCode.Substring(1), out sub))
                     {
-                        throw new MessageException(QuokkaMessageType.FParameterIsInvalid, "ItemCode");
+                        throw new MessageException(QuokkaMessageType.ENTITY_KEY_INVALID, "ItemCode");
                     }
                     string itemcodeHeader = setupDTO.ItemCode.Substring(0, 1);
                     string itemcodeSeqId = string.Empty;

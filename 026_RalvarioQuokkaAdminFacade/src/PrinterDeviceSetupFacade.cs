@@ -434,7 +434,7 @@ namespace Ralvario.Quokka.Admin.Facade
 
                 default:
 
-                    return BooleanResult.Value(false, QuokkaMessage.GetMessage(Common.QuokkaMessageType.FParameterIsInvalid, "PrinterNo"));
+                    return BooleanResult.Value(false, QuokkaMessage.GetMessage(Common.QuokkaMessageType.ValueOutofRangeType, "PrinterNo"));
 
             }
 

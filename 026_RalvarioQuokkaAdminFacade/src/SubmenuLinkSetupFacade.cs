@@ -271,7 +271,7 @@ namespace Ralvario.Quokka.Admin.Facade
 
             if (existingItem != null)
             {
-                return BooleanResult.Value(false, QuokkaMessage.GetMessage(Common.QuokkaMessageType.EntityExist, submenuLinkHead.ItemCode));
+                return BooleanResult.Value(false, QuokkaMessage.GetMessage(Common.QuokkaMessageType.SubLinkHeadAlreadyExists, submenuLinkHead.ItemCode));
             }
 
             // The head's MenuItem is created active, non-instruction and without open price, with
@@ -345,7 +345,7 @@ namespace Ralvario.Quokka.Admin.Facade
             var existingItem = MenuItemService.GetById(submenuLinkHead.ItemCode);
             if (existingItem == null)
             {
-                return BooleanResult.Value(false, QuokkaMessage.GetMessage(Common.QuokkaMessageType.EntityNotExist, submenuLinkHead.ItemCode));
+                return BooleanResult.Value(false, QuokkaMessage.GetMessage(Common.QuokkaMessageType.SubLinkHeadNotExists, submenuLinkHead.ItemCode));
             }
 
             // Only non-blank description and ItemGroup values overwrite the stored ones, so blank

@@ -161,7 +161,7 @@ namespace Ralvario.Quokka.Admin.Facade
                 memberImageTypes = SysParamTypeEnum.MemberBackImage;
             }
             else
-                throw new MessageException(QuokkaMessageType.FParameterIsInvalid, "");
+                throw new MessageException(QuokkaMessageType.MemberImageUploadFailedParaCode, "");
 
             var sysPara = GetService().GetById(paramCode);
             var image = new SysParameterDTO()

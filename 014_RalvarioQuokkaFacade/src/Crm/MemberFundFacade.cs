@@ -71,7 +71,7 @@ public class MemberFundFacade
                 // Otherwise the top-up is refused before any balance change.
                 if (validPayments == null || validPayments.Count() == 0)
                 {
-                    throw new MessageException(QuokkaMessageType.FThirdPaymentNotSuccess, payMethod.Payment);
+                    throw new MessageException(QuokkaMessageType.DepositFailWithPaymentNotPaid, payMethod.Payment);
                 }
                 else
                 {
@@ -83,7 +83,7 @@ public class MemberFundFacade
                     // request, including items already checked.
                     if (amount != validAmount)
                     {
-                        throw new MessageException(QuokkaMessage.GetMessage(QuokkaMessageType.FThirdPaymentAmountNotCorrect, payMethod.Payment, validAmount));
+                        throw new MessageException(QuokkaMessage.GetMessage(QuokkaMessageType.DepositFailWithPaymentAmountNotEqual, payMethod.Payment, validAmount));
                     }
                 }
             }

@@ -397,7 +397,7 @@ namespace Ralvario.Quokka.Facade.Data
                         ShowOnList = true,
                         SurchargeRate = 0,
                         EFTPOSPayment = false,
-                        LinkToDevice = LinkToDeviceEnum.none,
+                        LinkToDevice = LinkToDeviceEnum.NONE,
                         CounterPayment = true
                     };
 
@@ -585,7 +585,7 @@ namespace Ralvario.Quokka.Facade.Data
                 if (machineMatched != null)
                 {
                     var paymentMethods = PaymentMethodService.ListAll(false);
-                    if (paymentMethods.Any(x => x.LinkToDevice == LinkToDeviceEnum.EFTPOSSubSidy))
+                    if (paymentMethods.Any(x => x.LinkToDevice == LinkToDeviceEnum.EFTPOS2))
                     {
                         var machinePairResp = EftActivityFacade.GetMachinePairResp(machineMatched.MachineID, 2);
                         if (machinePairResp != null)
@@ -628,18 +628,18 @@ namespace Ralvario.Quokka.Facade.Data
                 case EFTPOSTypeEnum.OldSPI:
                     //Old SPI
                     return "SPI (OLD)";
-                case EFTPOSTypeEnum.Linkly:
+                case EFTPOSTypeEnum.LinklyCloud:
                     //Linkly Cloud
                     return "Linkly Cloud";
-                case EFTPOSTypeEnum.LinklyTCPIP:
+                case EFTPOSTypeEnum.LinklyCloudUAT:
                     return "Linkly On-perm";
                 case EFTPOSTypeEnum.Windcave:
                     //Windcave
                     return "Windcave";
-                case EFTPOSTypeEnum.WorldlinePaySDK:
+                case EFTPOSTypeEnum.Worldline:
                     return "Worldline ANZ";
 
-                case EFTPOSTypeEnum.FiservCloudPOS:
+                case EFTPOSTypeEnum.Fiserv:
                     //Fiserv
                     return "Fiserv";
 

@@ -53,7 +53,7 @@ public class TableSetLockerFacade
             && tableSet.TableLockerName != tableLockerName)
         {
             return BooleanResult.Value(false,
-                QuokkaMessage.GetMessage(QuokkaMessageType.FTableIsUsedByOther, tableNo, tableSet.TableLockerName));
+                QuokkaMessage.GetMessage(QuokkaMessageType.TABLE_LOCK_EXIST, tableNo, tableSet.TableLockerName));
         }
 
         return BooleanResult.Value(TableSetService.LockTableSet(tableNo, tableLockerName));
@@ -72,7 +72,7 @@ public class TableSetLockerFacade
         // the service call decides a real release.
         if (tableSet.TableLockerName != tableLockerName && !forceRelease)
         {
-            return BooleanResult.Value(true,QuokkaMessage.GetMessage(QuokkaMessageType.FTableIsUsedByOther, tableNo, tableSet.TableLockerName));
+            return BooleanResult.Value(true,QuokkaMessage.GetMessage(QuokkaMessageType.TABLE_LOCK_EXIST, tableNo, tableSet.TableLockerName));
         }
 
         return BooleanResult.Value(TableSetService.ReleaseTableSet(tableNo, tableLockerName, forceRelease));
@@ -102,7 +102,7 @@ public class TableSetLockerFacade
                 var tableSet = TableSetService.GetById(tableInfo.TableNo);
                 if (tableSet == null)
                 {
-                    throw new MessageException(QuokkaMessageType.FTableNotExist, tableInfo.TableNo);
+                    throw new MessageException(QuokkaMessageType.TABLE_NOT_EXISTS, tableInfo.TableNo);
                 }
 
                 // A table that already has a ralvario-to lock is skipped silently, keeping the
@@ -123,7 +123,7 @@ public class TableSetLockerFacade
                 
                     if (!result.Result)
                     {
-                        throw new MessageException(QuokkaMessageType.OperateFail, "");
+                        throw new MessageException(QuokkaMessageType.LOCK_TABLE_FAIL, "");
                     }
                     
                     lockedTable.Add(tableInfo);
@@ -171,7 +171,7 @@ public class TableSetLockerFacade
             {
                 if (!TableSetService.ReleaseRalvarioTOTableSet(tableInfo.TableNo))
                 {
-                    throw new MessageException(QuokkaMessageType.OperateFail, "");
+                    throw new MessageException(QuokkaMessageType.RELEASE_TABLE_FAIL, "");
                 }
 
                 if (license.GetLicenseCount("online-order") > 0 || license.GetLicenseCount("qrcode-order") > 0)

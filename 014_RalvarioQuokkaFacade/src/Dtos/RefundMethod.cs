@@ -7,6 +7,10 @@ namespace Ralvario.Quokka.Facade.Dtos
     public enum RefundMethod
     {
         RefundPaymentAmout = 0,
+        /// <summary>
+        /// A checkout that refunds nothing: counted as by payment amount.
+        /// </summary>
+        Default = 0,
         MenuRefund = 1
     }
 }

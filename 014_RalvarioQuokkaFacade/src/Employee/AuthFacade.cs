@@ -81,12 +81,12 @@ namespace Ralvario.Quokka.Facade.Employee
             {
                 if (!notNeedPassword && string.IsNullOrWhiteSpace(loginReq.Signature))
                 {
-                    return QuokkaMessage.GetMessage(QuokkaMessageType.FParameterIsNull, "Signature");
+                    return QuokkaMessage.GetMessage(QuokkaMessageType.Common_Param_Empty_Msg, "Signature");
                 }
             }
             else if (string.IsNullOrWhiteSpace(loginReq.UserName))
             {
-                return QuokkaMessage.GetMessage(QuokkaMessageType.FParameterIsNull, "UserName");
+                return QuokkaMessage.GetMessage(QuokkaMessageType.Common_Param_Empty_Msg, "UserName");
             }
 
             MachineTypeEnum machineType = MachineTypeEnum.Unknown;
@@ -105,13 +105,13 @@ namespace Ralvario.Quokka.Facade.Employee
                 {
                     if (string.IsNullOrWhiteSpace(loginReq.MachineID))
                     {
-                        return QuokkaMessage.GetMessage(QuokkaMessageType.FParameterIsNull, "MachineID");
+                        return QuokkaMessage.GetMessage(QuokkaMessageType.Common_Param_Empty_Msg, "MachineID");
                     }
                 }
 
                 if (string.IsNullOrWhiteSpace(loginReq.ClientUniqueID))
                 {
-                    return QuokkaMessage.GetMessage(QuokkaMessageType.FParameterIsNull, "ClientUniqueID");
+                    return QuokkaMessage.GetMessage(QuokkaMessageType.Common_Param_Empty_Msg, "ClientUniqueID");
                 }
 
             }
@@ -142,7 +142,7 @@ namespace Ralvario.Quokka.Facade.Employee
                 accessMenu = AccessMenuService.GetById(loginReq.UserName);
                 if (accessMenu == null || !accessMenu.AccountEnabled || (!userLoginNotNeedPassword && accessMenu.SecureCode != loginReq.Password))
                 {
-                    return new LoginResp { LoginResult = false, LoginMsg = QuokkaMessage.GetMessage(Common.QuokkaMessageType.StaffNameOrPasswordError)};
+                    return new LoginResp { LoginResult = false, LoginMsg = QuokkaMessage.GetMessage(Common.QuokkaMessageType.Invoice_Transfer_VerifyOpName)};
                 }
             }
             else if (loginReq.LoginType == 1)
@@ -150,7 +150,7 @@ namespace Ralvario.Quokka.Facade.Employee
                 var orgSetting = organizationSettingService.GetById(RequestContext.BranchId, RequestContext.MerchantId);
                 if (orgSetting == null || orgSetting.EncryptSystemToken != loginReq.Password)
                 {
-                    return new LoginResp { LoginResult = false, LoginMsg = QuokkaMessage.GetMessage(Common.QuokkaMessageType.StaffNameOrPasswordError) };
+                    return new LoginResp { LoginResult = false, LoginMsg = QuokkaMessage.GetMessage(Common.QuokkaMessageType.Invoice_Transfer_VerifyOpName) };
                 }
             }
             else if (loginReq.LoginType == 2)
@@ -158,7 +158,7 @@ namespace Ralvario.Quokka.Facade.Employee
                 string tempSignature = TokenGenerator.GetSignature(loginReq.GetSignKeys());
                 if (tempSignature != loginReq.Signature)
                 {
-                    return new LoginResp { LoginResult = false, LoginMsg = QuokkaMessage.GetMessage(QuokkaMessageType.RequestSignFail) };
+                    return new LoginResp { LoginResult = false, LoginMsg = QuokkaMessage.GetMessage(QuokkaMessageType.Common_Signature_Validate_Msg) };
                 }
             }
             else
@@ -231,7 +231,7 @@ namespace Ralvario.Quokka.Facade.Employee
 
             if (string.IsNullOrWhiteSpace(username))
             {
-                return new LoginResp { LoginResult = false, LoginMsg = QuokkaMessage.GetMessage(QuokkaMessageType.FParameterIsNull,"UserName") };
+                return new LoginResp { LoginResult = false, LoginMsg = QuokkaMessage.GetMessage(QuokkaMessageType.Common_Param_Empty_Msg,"UserName") };
             }
 
 
@@ -250,7 +250,7 @@ namespace Ralvario.Quokka.Facade.Employee
             string token = JwtHelper.CreateUserJWT(username, expireTime, key);
 
             // 7. 响应
-            LoginResp loginResp = new LoginResp { LoginResult = true, LoginMsg = QuokkaMessage.GetMessage(QuokkaMessageType.OperateSuccess), Token = token, ExpireUtcTime = expireTime, UserName = username };
+            LoginResp loginResp = new LoginResp { LoginResult = true, LoginMsg = QuokkaMessage.GetMessage(QuokkaMessageType.Common_Operation_Success_Msg), Token = token, ExpireUtcTime = expireTime, UserName = username };
             if (machineType != MachineTypeEnum.Unknown)
             {
                 loginResp.Permissions = ListUserPermissions(accessMenu);
@@ -282,7 +282,7 @@ namespace Ralvario.Quokka.Facade.Employee
             {
                 var bindTerminalResp = new BindTerminalResp();
                 bindTerminalResp.BindResult = false;
-                bindTerminalResp.BindMsg = QuokkaMessage.GetMessage(QuokkaMessageType.FMachineNotExist, bindTeminalReq.MachineID);
+                bindTerminalResp.BindMsg = QuokkaMessage.GetMessage(QuokkaMessageType.Machine_Not_Exists, bindTeminalReq.MachineID);
                 return bindTerminalResp;
             }
 
@@ -340,7 +340,7 @@ namespace Ralvario.Quokka.Facade.Employee
             }
 
             // 7. 返回结果
-            return new BindTerminalResp { BindResult = true, BindMsg = QuokkaMessage.GetMessage(QuokkaMessageType.OperateSuccess), Token = token, UserName = username, LoyaltyEnable = loyaltyEnable };
+            return new BindTerminalResp { BindResult = true, BindMsg = QuokkaMessage.GetMessage(QuokkaMessageType.Common_Operation_Success_Msg), Token = token, UserName = username, LoyaltyEnable = loyaltyEnable };
 
         }
 
@@ -368,7 +368,7 @@ namespace Ralvario.Quokka.Facade.Employee
                     return Ralvario.Infrastructure.Common.Entities.BooleanResult.Value(true);
                 }
             }
-            return Ralvario.Infrastructure.Common.Entities.BooleanResult.Value(false, Common.Config.QuokkaMessage.GetMessage(Common.QuokkaMessageType.StaffNameOrPasswordError));
+            return Ralvario.Infrastructure.Common.Entities.BooleanResult.Value(false, Common.Config.QuokkaMessage.GetMessage(Common.QuokkaMessageType.Invoice_Transfer_VerifyOpName));
         }
 
         private BooleanResult ValidatePermission(AccessMenu accessMenu, string permission)
@@ -386,7 +386,7 @@ namespace Ralvario.Quokka.Facade.Employee
                     }
                 }
             }
-            return Ralvario.Infrastructure.Common.Entities.BooleanResult.Value(false, Common.Config.QuokkaMessage.GetMessage(Common.QuokkaMessageType.NotAuthorise));
+            return Ralvario.Infrastructure.Common.Entities.BooleanResult.Value(false, Common.Config.QuokkaMessage.GetMessage(Common.QuokkaMessageType.Login_User_Rights_Msg));
         }
 
 
@@ -523,9 +523,9 @@ namespace Ralvario.Quokka.Facade.Employee
                 string username = loginReq.UserName;
                 long expireTime = DateTimeOffset.UtcNow.AddDays(1).UtcTicks;
                 string token = JwtHelper.CreateUserJWT(username, expireTime, key);
-                return new LoginResp { LoginResult = true, LoginMsg = QuokkaMessage.GetMessage(QuokkaMessageType.OperateSuccess), Token = token, Permissions = ListUserPermissions(accessMenu),Subscriptions= ListSubscription(),ConfigType= configType };
+                return new LoginResp { LoginResult = true, LoginMsg = QuokkaMessage.GetMessage(QuokkaMessageType.Common_Operation_Success_Msg), Token = token, Permissions = ListUserPermissions(accessMenu),Subscriptions= ListSubscription(),ConfigType= configType };
             }
-            return new LoginResp { LoginResult = false, LoginMsg = QuokkaMessage.GetMessage(QuokkaMessageType.StaffNameOrPasswordError) , ConfigType = configType };
+            return new LoginResp { LoginResult = false, LoginMsg = QuokkaMessage.GetMessage(QuokkaMessageType.Invoice_Transfer_VerifyOpName) , ConfigType = configType };
         }
 
         public GatewayTokenResp GatewayToken()

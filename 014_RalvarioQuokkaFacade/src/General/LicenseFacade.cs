@@ -37,7 +37,7 @@ namespace Ralvario.Quokka.Facade.General
             var localLicense = OrganizationSettingService.GetLocalLicenseSetting();
             if (string.IsNullOrWhiteSpace(clientUniqueID))
             {
-                return BooleanResult.Value(false, QuokkaMessage.GetMessage(QuokkaMessageType.FParameterIsNull, "ClientUniqueID"));
+                return BooleanResult.Value(false, QuokkaMessage.GetMessage(QuokkaMessageType.F_IsRequired, "ClientUniqueID"));
             }
 
             if (string.IsNullOrWhiteSpace(localLicense.LicenseCode))
@@ -53,7 +53,7 @@ namespace Ralvario.Quokka.Facade.General
 
             if (machineList == null || machineList.Count() == 0)
             {
-                return BooleanResult.Value(false, QuokkaMessage.GetMessage(QuokkaMessageType.ClientNotBindMachine));
+                return BooleanResult.Value(false, QuokkaMessage.GetMessage(QuokkaMessageType.M_ClientUniqueIDIsRequired));
             }
 
             // A zero count may just be an out-of-date local copy, so the licence is refreshed once
@@ -66,7 +66,7 @@ namespace Ralvario.Quokka.Facade.General
                 if (localLicense.GetLicenseCount(productCode) <= 0)
                 {
                     LogHelper.Info($"product { productCode} check license <=0 ");
-                    throw new Quokka.Common.MessageException(QuokkaMessageType.LicenseIsOutOfAuth);
+                    throw new Quokka.Common.MessageException(QuokkaMessageType.SERVER_MAINTAINING);
                 }
             }
 
@@ -91,7 +91,7 @@ namespace Ralvario.Quokka.Facade.General
 
             if (localLicense.GetLicenseCount(productCode) <= 0)
             {
-                throw new Quokka.Common.MessageException(QuokkaMessageType.LicenseIsOutOfAuth);
+                throw new Quokka.Common.MessageException(QuokkaMessageType.SERVER_MAINTAINING);
             }
 
             if (machineList.Count() <= localLicense.GetLicenseCount(productCode))
@@ -101,7 +101,7 @@ namespace Ralvario.Quokka.Facade.General
 
 
             rtn = machineList.OrderBy(x => x.BindAt).Take(localLicense.GetLicenseCount(productCode)).Any(x => x.ClientUniqueID == clientUniqueID);
-            return rtn ? BooleanResult.Value(true) : BooleanResult.Value(false, QuokkaMessage.GetMessage(QuokkaMessageType.LicenseIsOutOfAuth));
+            return rtn ? BooleanResult.Value(true) : BooleanResult.Value(false, QuokkaMessage.GetMessage(QuokkaMessageType.M_LicenseCountExceed));
         }
 
         /// <summary>

@@ -150,15 +150,15 @@ namespace Ralvario.Quokka.Facade.OnlineOrder
             LogHelper.Info("begin place order:" + placeOrder?.OnlineOrderId);
             if (placeOrder == null)
             {
-                throw new MessageException(QuokkaMessageType.FParameterIsNull, "Request");
+                throw new MessageException(QuokkaMessageType.Core_DDA_ORDER_REQUEST_NOT_NULL, "Request");
             }
             if (string.IsNullOrEmpty(placeOrder.OnlineOrderId))
             {
-                throw new MessageException(QuokkaMessageType.OrderNotExist, "");
+                throw new MessageException(QuokkaMessageType.Core_DDA_ORDER_ONLINE_ORDERNO_NOTEXIST, "");
             }
             if (!SimpleSyncLocker.Lock(placeOrder.OnlineOrderId))
             {
-                throw new MessageException(QuokkaMessageType.OrderUpdateConflict, "");
+                throw new MessageException(QuokkaMessageType.Core_DDA_ORDER_DUPLICATE, "");
             }
             try
             {
@@ -168,7 +168,7 @@ namespace Ralvario.Quokka.Facade.OnlineOrder
                 if (!orderDtoResp.isSuccess() || orderDtoResp.Data == null)
                 {
                     LogHelper.Info("place order fail, query cloud order null:" + placeOrder.OnlineOrderId);
-                    throw new MessageException(QuokkaMessageType.OrderNotExist, "");
+                    throw new MessageException(QuokkaMessageType.Core_DDA_ORDER_EXIST, "");
                 }
                 var dto = orderDtoResp.Data;
 
@@ -258,7 +258,7 @@ namespace Ralvario.Quokka.Facade.OnlineOrder
 
                 if (!string.IsNullOrEmpty(dto.InvoiceNo) && order == null)
                 {
-                    throw new MessageException(QuokkaMessageType.OrderNotExist, "");
+                    throw new MessageException(QuokkaMessageType.Core_DDA_ORDER_INVOICE_NO_EXIST, "");
                 }
                 if (onlineOrderReceiver != null)
                 {
@@ -411,7 +411,7 @@ namespace Ralvario.Quokka.Facade.OnlineOrder
                         if (!orderDtoResp.isSuccess() || orderDtoResp.Data == null)
                         {
                             LogHelper.Info("place order fail, query cloud order null:" + req.OnlineOrderId);
-                            throw new MessageException(QuokkaMessageType.OrderNotExist, "");
+                            throw new MessageException(QuokkaMessageType.Core_DDA_ORDER_EXIST, "");
                         }
                         var dto = orderDtoResp.Data;
 
@@ -479,7 +479,7 @@ namespace Ralvario.Quokka.Facade.OnlineOrder
 
             if (!orderDtoResp.isSuccess() || orderDtoResp.Data == null)
             {
-                throw new MessageException(QuokkaMessageType.OrderNotExist, "");
+                throw new MessageException(QuokkaMessageType.Core_DDA_ORDER_EXIST, "");
             }
 
             var dto = orderDtoResp.Data;
@@ -512,7 +512,7 @@ namespace Ralvario.Quokka.Facade.OnlineOrder
 
             if (!orderDtoResp.isSuccess() || orderDtoResp.Data == null)
             {
-                throw new MessageException(QuokkaMessageType.OrderNotExist, "");
+                throw new MessageException(QuokkaMessageType.Core_DDA_ORDER_EXIST, "");
             }
 
             var dto = orderDtoResp.Data;
@@ -545,7 +545,7 @@ namespace Ralvario.Quokka.Facade.OnlineOrder
 
             if (!orderDtoResp.isSuccess() || orderDtoResp.Data == null)
             {
-                throw new MessageException(QuokkaMessageType.OrderNotExist, "");
+                throw new MessageException(QuokkaMessageType.Core_DDA_ORDER_EXIST, "");
             }
 
             var dto = orderDtoResp.Data;
@@ -1004,7 +1004,7 @@ namespace Ralvario.Quokka.Facade.OnlineOrder
                             if (!orderDtoResp.isSuccess() || orderDtoResp.Data == null)
                             {
                                 LogHelper.Info("place order fail, query cloud order null:" + orderItem.OrderSn);
-                                throw new MessageException(QuokkaMessageType.OrderNotExist, "");
+                                throw new MessageException(QuokkaMessageType.Core_DDA_ORDER_EXIST, "");
                             }
                             if (syncInfo != null && syncInfo.OrderVersion == orderDtoResp.Data.OrderVersion) // 版本相同说明已同步过
                             {

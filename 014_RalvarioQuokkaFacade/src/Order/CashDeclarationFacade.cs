@@ -130,7 +130,7 @@ namespace Ralvario.Quokka.Facade.Order
             {
                 if (lastCashDeclaration == null)
                 {
-                    throw new MessageException(Common.QuokkaMessageType.NotFound, "未营业不能执行交班操作");
+                    throw new MessageException(Common.QuokkaMessageType.DeclarationNotFound, "未营业不能执行交班操作");
                 }
 
                 if (!lastCashDeclaration.IsOpening)

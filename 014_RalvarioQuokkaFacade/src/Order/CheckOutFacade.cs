@@ -96,7 +96,7 @@ namespace Ralvario.Quokka.Facade.Order
             {
                 // Methods set to 不联动 or 付款将自动关闭 skip the device-record check; every other linked
                 // method needs a channel record before checkout.
-                if (paymentMethods.Any(x => x.Payment == paymentItem.PayBy && x.LinkToDevice != LinkToDeviceEnum.none))
+                if (paymentMethods.Any(x => x.Payment == paymentItem.PayBy && x.LinkToDevice != LinkToDeviceEnum.不联动 && x.LinkToDevice != LinkToDeviceEnum.付款将自动关闭))
                 {
                     // Only successful channel activities recorded for this exact order version
                     // count as proof of payment for a device-linked method.
@@ -108,7 +108,7 @@ namespace Ralvario.Quokka.Facade.Order
                         // it by BuzId.
                         if (string.IsNullOrEmpty(paymentItem.Notes) && string.IsNullOrEmpty(paymentItem.ChannelOrderId))
                         {
-                            throw new MessageException(QuokkaMessageType.FParameterIsNull, "");
+                            throw new MessageException(QuokkaMessageType.不使用session无备注信息, "");
                         }
                         // This search drops the version filter and looks at every successful
                         // activity for the order and payment method, so a payment made before the
@@ -119,7 +119,7 @@ namespace Ralvario.Quokka.Facade.Order
 
                         if (channelRecord == null)
                         {
-                           throw new MessageException(QuokkaMessageType.FThirdPaymentNotSuccess, paymentItem.PayBy);
+                           throw new MessageException(QuokkaMessageType.自助收款记录不存在, paymentItem.PayBy);
                         }
 
                         //如果自助记录已经结账，就阻止二次结账
@@ -131,7 +131,7 @@ namespace Ralvario.Quokka.Facade.Order
                         // settle the order twice.
                         if (recvAcctItem != null)
                         {
-                            throw new MessageException(QuokkaMessageType.OrderIsCheckOut, "");
+                            throw new MessageException(QuokkaMessageType.订单不能重复结账, "");
                         }
                       
                         // From here on the matched record stands in as the only channel activity,
@@ -144,7 +144,7 @@ namespace Ralvario.Quokka.Facade.Order
                     var totalChnActivitys = chnActivitys.Sum(x => x.Amount+ x.Tips+x.Surcharge +x.Specialcharge);
                     if (paymentItem.PaidAmount > totalChnActivitys)
                     {
-                        throw new MessageException(QuokkaMessage.GetMessage(QuokkaMessageType.FThirdPaymentAmountNotCorrect,paymentItem.PayBy,paymentItem.PaidAmount));
+                        throw new MessageException(QuokkaMessage.GetMessage(QuokkaMessageType.自助收款记录金额不一致,paymentItem.PayBy,paymentItem.PaidAmount));
                     }
                 }
                 else if (orderHead.SourceKind == SourceKindEnum.OfflineRetail && paymentItem.IsDeposit())
@@ -191,7 +191,7 @@ namespace Ralvario.Quokka.Facade.Order
                 // does not wait.
                 if (!SimpleSyncLocker.Lock(command.LockKey))
                 {
-                    throw new MessageException(QuokkaMessageType.OrderUpdateConflict,"");
+                    throw new MessageException(QuokkaMessageType.订单繁忙,"");
                 }
                 // orderHead is replaced by the settled order, so every step after this one works
                 // on the post-checkout state.

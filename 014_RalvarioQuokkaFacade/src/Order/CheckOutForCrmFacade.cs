@@ -259,7 +259,7 @@ namespace Ralvario.Quokka.Facade.Order
             var curRedeemAmount = payments.Where(x => !(x.PayBy.ToUpper().Equals("ROUNDING"))).Sum(x => x.PaidAmount) - orderHead.Tips;
             // Same sum, but a row counts only if it is positive or flagged NoSettlement, so refund
             // rows are left out.
-            var curRedeemAmount2 = payments.Where(x => !(x.PayBy.ToUpper().Equals("ROUNDING")) && (x.PaidAmount > 0 || x.PaymentFlag == RecvAcctPaymentFlagEnum.Change)).Sum(x => x.PaidAmount) - orderHead.Tips;
+            var curRedeemAmount2 = payments.Where(x => !(x.PayBy.ToUpper().Equals("ROUNDING")) && (x.PaidAmount > 0 || x.PaymentFlag == RecvAcctPaymentFlagEnum.NoSettlement)).Sum(x => x.PaidAmount) - orderHead.Tips;
             var pointMultiplierAmount = orderHead.PointMultiplierAmount;
             var refundMultiplierAmount = orderHead.RefundPointMultiplierAmount;
             decimal newRefundMultiplierAmount = 0;
@@ -322,7 +322,7 @@ namespace Ralvario.Quokka.Facade.Order
         /// </summary>
         public void CrmCheckOut(OrderHead orderHead)
         {
-            CrmCheckOut(orderHead, false, "", RefundMethod.RefundPaymentAmout, null);
+            CrmCheckOut(orderHead, false, "", RefundMethod.Default, null);
         }
 
         public void CrmTaskAsync(OrderHead orderHead)

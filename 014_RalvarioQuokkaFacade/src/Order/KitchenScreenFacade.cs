@@ -651,13 +651,13 @@ namespace Ralvario.Quokka.Facade.Order
         {
             if (req == null || req.Count() <= 0)
             {
-                throw new MessageException(QuokkaMessageType.ParamIsNull);
+                throw new MessageException(QuokkaMessageType.PRINT_NO_VOID_ITEM);
             }
             foreach (var item in req)
             {
                 if (item.Items == null || item.Items.Count() <= 0)
                 {
-                    throw new MessageException(QuokkaMessageType.ParamIsNull);
+                    throw new MessageException(QuokkaMessageType.PRINT_NO_VOID_ITEM);
                 }
                 IList<KitchenScreenDoneCommand> kitchenScreenDoneCommands = EntityUtils.MapperList<KitchenOrderItemDoneReq, KitchenScreenDoneCommand>(item.Items);
 
@@ -696,13 +696,13 @@ namespace Ralvario.Quokka.Facade.Order
         {
             if (req == null || req.Count() <= 0)
             {
-                throw new MessageException(QuokkaMessageType.ParamIsNull);
+                throw new MessageException(QuokkaMessageType.PRINT_NO_VOID_ITEM);
             }
             foreach (var item in req)
             {
                 if (item.Items == null || item.Items.Count() <= 0)
                 {
-                    throw new MessageException(QuokkaMessageType.ParamIsNull);
+                    throw new MessageException(QuokkaMessageType.PRINT_NO_VOID_ITEM);
                 }
                 IList<KitchenScreenRedoCommand> kitchenScreenRedoCommands = EntityUtils.MapperList<KitchenOrderItemRedoReq, KitchenScreenRedoCommand>(item.Items);
                 KitchenScreenService.KitchenRedoItems(item.OrderNo, kitchenScreenRedoCommands);
@@ -1250,12 +1250,12 @@ namespace Ralvario.Quokka.Facade.Order
             IEnumerable<string> ids = req.Items.Select(x => x.BuzId.ToString());
             if (ids == null || ids.Count() == 0)
             {
-                throw new MessageException(QuokkaMessageType.NotFound);
+                throw new MessageException(QuokkaMessageType.PRINT_KITCHEN_REDO_IS_NOT_FROM_DONE_SCREEN);
             }
             var items = KitchenDoneActivityService.ListByIds(ids);
             if (items.Count() == 0)
             {
-                throw new MessageException(QuokkaMessageType.NotFound);
+                throw new MessageException(QuokkaMessageType.PRINT_KITCHEN_REDO_IS_NOT_FROM_DONE_SCREEN);
             }
             return this.PrintFacade.OrderPrint(new OrderPrintReq()
             {

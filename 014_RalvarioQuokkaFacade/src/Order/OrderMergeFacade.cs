@@ -89,33 +89,33 @@ namespace Ralvario.Quokka.Facade.Order
         public BooleanResult MergeOrder(MergeOrderCommand command)
         {
             if (string.IsNullOrWhiteSpace(command.OrderNo)) {
-                throw new MessageException(QuokkaMessageType.FParameterIsNull, "Order no.");
+                throw new MessageException(QuokkaMessageType.QUOKKA_FIELD_NOTNULL, "Order no.");
             }
             if (string.IsNullOrWhiteSpace(command.MachineID)) {
-                throw new MessageException(QuokkaMessageType.FParameterIsNull, "Machine id");
+                throw new MessageException(QuokkaMessageType.QUOKKA_FIELD_NOTNULL, "Machine id");
             }
             if (string.IsNullOrWhiteSpace(command.OpName)) {
-                throw new MessageException(QuokkaMessageType.FParameterIsNull, "OpName");
+                throw new MessageException(QuokkaMessageType.QUOKKA_FIELD_NOTNULL, "OpName");
             }
             if (string.IsNullOrWhiteSpace(command.TargetTableNo)) {
-                throw new MessageException(QuokkaMessageType.FParameterIsNull, "Target table");
+                throw new MessageException(QuokkaMessageType.QUOKKA_FIELD_NOTNULL, "Target table");
             }
             if (command.Items == null || command.Items.Count == 0) {
-                throw new MessageException(QuokkaMessageType.FParameterIsNull, "Items");
+                throw new MessageException(QuokkaMessageType.QUOKKA_FIELD_NOTNULL, "Items");
             }
 
             // A target table holding more than one balanced unpaid order is rejected, because the
             // merge cannot tell which of them should receive the items.
             var orders = OrderQueryFacade.GetBalancedUnpaidOrdersByTableNo(command.TargetTableNo);
             if (orders != null && orders.Count() > 1) {
-                throw new MessageException(QuokkaMessageType.FParameterIsInvalid, "Multiple orders for one table cannot be merged");
+                throw new MessageException(QuokkaMessageType.QUOKKA_FIELD_UNKONW, "Multiple orders for one table cannot be merged");
             }
             var orderNo = OrderQueryFacade.GetTabletOrderNo(command.TargetTableNo);
             // The caller's TargetOrderNo must match the order currently on the target table. Null
             // is accepted only when the table has no order, so a request built on a stale view of
             // the table fails here.
             if ((command.TargetOrderNo == null && !string.IsNullOrEmpty(orderNo)) || (command.TargetOrderNo != null && command.TargetOrderNo != orderNo)) {
-                throw new MessageException(QuokkaMessageType.FParameterIsInvalid, "Target Order No.");
+                throw new MessageException(QuokkaMessageType.QUOKKA_FIELD_UNKONW, "Target Order No.");
             }
             var orderheadEntity = OrderService.GetOrderByOrderNo(command.OrderNo);
             string teamTables = "";

@@ -165,7 +165,7 @@ namespace Ralvario.Quokka.Facade.Order
 
                 if (tableSet == null)
                 {
-                    throw new MessageException(QuokkaMessageType.FTableNotExist, tableNo);
+                    throw new MessageException(QuokkaMessageType.TableNoNotValid, tableNo);
                 }
             }
 
@@ -253,7 +253,7 @@ namespace Ralvario.Quokka.Facade.Order
 
                 if (tableSet == null)
                 {
-                    throw new MessageException(QuokkaMessageType.FTableNotExist, tableNo);
+                    throw new MessageException(QuokkaMessageType.TableNoNotValid, tableNo);
                 }
             }
 
@@ -517,7 +517,7 @@ namespace Ralvario.Quokka.Facade.Order
                     if (booking != null)
                     {
                         orderDTO.ReserveNo = booking.BookingNo;
-                        var allPledgeRecvAccts = this.RecvAcctService.ListByParentId(orderNo).Where(x => x.PaymentFlag == RecvAcctPaymentFlagEnum.PledgeCharged || x.PaymentFlag == RecvAcctPaymentFlagEnum.PledgeUsed);
+                        var allPledgeRecvAccts = this.RecvAcctService.ListByParentId(orderNo).Where(x => x.PaymentFlag == RecvAcctPaymentFlagEnum.Pledge || x.PaymentFlag == RecvAcctPaymentFlagEnum.SwipePledge);
                         // With no pledge payments, the whole booking prepayment is still to be
                         // processed. Otherwise the amount still to process is the prepayment minus
                         // the pledges paid. For example, 100 prepaid with 30 paid leaves 70.
@@ -653,7 +653,7 @@ namespace Ralvario.Quokka.Facade.Order
 
                 // Surcharge counts as refundable only for the WindcaveV2 and Kounta EFTPOS links.
                 // For other links it is taken off the refundable amount.
-                bool surchargeRefundable = profile.GeneralInfo.LinkEFTPOSType == EFTPOSTypeEnum.Windcave || profile.GeneralInfo.LinkEFTPOSType == EFTPOSTypeEnum.Kounta;
+                bool surchargeRefundable = profile.GeneralInfo.LinkEFTPOSType == EFTPOSTypeEnum.WindcaveV2 || profile.GeneralInfo.LinkEFTPOSType == EFTPOSTypeEnum.Kounta;
                 var paymentMethods = this.PaymentMethodService.ListAll();
                 // Received accounts are grouped by method, flag, notes and activity id. The
                 // refundable amount is paid minus special charge and tips, minus surcharge where
@@ -676,7 +676,7 @@ namespace Ralvario.Quokka.Facade.Order
                         - x.Tips),
                         Tips = q.Sum(x => x.Tips),
                         IDNos = q.Select(x => x.IDNo).ToList(),
-                        LinkToDevice = paymentMethods.Where(x => q.Key.PayBy == x.Payment).FirstOrDefault()==null ? LinkToDeviceEnum.none : paymentMethods.Where(x => q.Key.PayBy == x.Payment).FirstOrDefault().LinkToDevice
+                        LinkToDevice = paymentMethods.Where(x => q.Key.PayBy == x.Payment).FirstOrDefault()==null ? LinkToDeviceEnum.Unknow : paymentMethods.Where(x => q.Key.PayBy == x.Payment).FirstOrDefault().LinkToDevice
                     };
 
                     return payDTO;

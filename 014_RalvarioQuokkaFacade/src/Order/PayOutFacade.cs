@@ -53,7 +53,7 @@ namespace Ralvario.Quokka.Facade.Order
                     MachineID = payOutDTO.MachineID,
                     Reason = "Cash Pay Out",
                 });
-                if (resp.Result != PrintProcessResultEnum.Success)
+                if (resp.Result != PrintProcessResultEnum.SUCCESS)
                 {
                     return BooleanResult.Value(false, resp.PrintMessage);
                 }
@@ -82,7 +82,7 @@ namespace Ralvario.Quokka.Facade.Order
                     MachineID = cashFloatDTO.MachineID,
                     Reason = "Cash Flow",
                 });
-                if (resp.Result != PrintProcessResultEnum.Success)
+                if (resp.Result != PrintProcessResultEnum.SUCCESS)
                 {
                     return BooleanResult.Value(false, resp.PrintMessage);
                 }

@@ -98,7 +98,7 @@ public class PaymentManageFacade
         var payments = RecvAcctService.ListByParentId(orderNo);
         var paymentMethods = PaymentMethodService.ListAll();
         var quickPayments = payments.Where(c =>
-            paymentMethods.Any(x => x.LinkToDevice == LinkToDeviceEnum.EFTPOS && c.PayBy == x.Payment));
+            paymentMethods.Any(x => x.LinkToDevice == LinkToDeviceEnum.SmallPayment && c.PayBy == x.Payment));
         // EFTPOS refunds are allowed only when the card payments add up to more than zero and none
         // of them is already a negative refund row.
         if (quickPayments.Sum(x => x.PaidAmount) <= 0 || quickPayments.Any(x => x.PaidAmount < 0))
@@ -241,7 +241,7 @@ public class PaymentManageFacade
         var recvAccts = RecvAcctService.ListByParentId(orderNo);
         // 以及退款 || 总支付金额为0不能退款 || Rounding不能退款  || 退款类型为Online不能退款 || 退款类型为GiftCard不能退款
         var filterRecvAccts = recvAccts.Where(x => (x.RelatedRecvID == 0 || x.IDNo == x.RelatedRecvID) && x.PaidAmount > 0 && x.PayBy.ToUpper() != "ROUNDING" && x.PayBy.ToUpper() != "ONLINE"
-       && x.PayBy.ToUpper() != "GIFTCARD" && x.PayBy.ToUpper() != "DEPOSIT" && x.PaymentFlag != RecvAcctPaymentFlagEnum.Refund);
+       && x.PayBy.ToUpper() != "GIFTCARD" && x.PayBy.ToUpper() != "DEPOSIT" && x.PaymentFlag != RecvAcctPaymentFlagEnum.Refunded);
         var refundablePayments = new List<OrderRefundableItemDTO>();
         OrderRefundableItemDTO refundableItem;
         var paymentMethods = PaymentMethodService.ListAll();
@@ -272,8 +272,8 @@ public class PaymentManageFacade
                 OrgrefundableAmount = recvItem.PaidAmount - (isSurSplit ? 0 : recvItem.Surcharge) - recvItem.SpecialCharge - recvItem.Tips
             };
 
-            if (method.LinkToDevice == LinkToDeviceEnum.EFTPOS ||
-               method.LinkToDevice == LinkToDeviceEnum.EFTPOSSubSidy)
+            if (method.LinkToDevice == LinkToDeviceEnum.SmallPayment ||
+               method.LinkToDevice == LinkToDeviceEnum.SecondPayment)
             {
                 if (!string.IsNullOrEmpty(recvItem.PaymentActivityBuzId))
                 {
@@ -312,7 +312,7 @@ public class PaymentManageFacade
         var recvAccts = RecvAcctService.ListByParentId(orderNo);
         // 以及退款 || 总支付金额为0不能退款 || Rounding不能退款  || 退款类型为Online不能退款 || 退款类型为GiftCard不能退款
         var filterRecvAccts = recvAccts.Where(x => (x.RelatedRecvID == 0 || x.IDNo == x.RelatedRecvID) && x.PaidAmount > 0 && x.PayBy.ToUpper() != "ROUNDING" && x.PayBy.ToUpper() != "ONLINE"
-        && x.PayBy.ToUpper() != "GIFTCARD" && x.PayBy.ToUpper() != "DEPOSIT" && x.PaymentFlag != RecvAcctPaymentFlagEnum.Refund);
+        && x.PayBy.ToUpper() != "GIFTCARD" && x.PayBy.ToUpper() != "DEPOSIT" && x.PaymentFlag != RecvAcctPaymentFlagEnum.Refunded);
         var refundablePayments = new List<OrderRefundableItemDTO>();
         var paymentMethods = PaymentMethodService.ListAll();
         foreach (var recvItem in filterRecvAccts)
@@ -358,7 +358,7 @@ public class PaymentManageFacade
         var filterRecvAccts = recvAccts.Where(x => (x.RelatedRecvID == 0 || x.IDNo == x.RelatedRecvID) && x.PaidAmount > 0 &&
         x.PayBy.ToUpper() != "ROUNDING" && x.PayBy.ToUpper() != "ONLINE"
        && x.PayBy.ToUpper() != "GIFTCARD"
-       && x.PaymentFlag != RecvAcctPaymentFlagEnum.Refund);
+       && x.PaymentFlag != RecvAcctPaymentFlagEnum.Refunded);
         var refundablePayments = new List<OrderRefundableItemDTO>();
         var paymentMethods = PaymentMethodService.ListAll();
         OrderRefundableItemDTO refundableItem;
@@ -390,8 +390,8 @@ public class PaymentManageFacade
                 OrgrefundableAmount = recvItem.PaidAmount - recvItem.Tips
             };
 
-            if (method.LinkToDevice == LinkToDeviceEnum.EFTPOS ||
-                method.LinkToDevice == LinkToDeviceEnum.EFTPOSSubSidy)
+            if (method.LinkToDevice == LinkToDeviceEnum.SmallPayment ||
+                method.LinkToDevice == LinkToDeviceEnum.SecondPayment)
             {
                 if (!string.IsNullOrEmpty(recvItem.PaymentActivityBuzId))
                 {
@@ -481,7 +481,7 @@ public class PaymentManageFacade
         var recvAccts = RecvAcctService.ListByParentId(orderNo);
         // 以及退款 || 总支付金额为0不能退款 || Rounding不能退款  || 退款类型为Online不能退款 || 退款类型为GiftCard不能退款
         var filterRecvAccts = recvAccts.Where(x => (x.RelatedRecvID == 0 || x.IDNo == x.RelatedRecvID) && x.PaidAmount > 0 && x.PayBy.ToUpper() != "ROUNDING" && x.PayBy.ToUpper() != "ONLINE"
-       && x.PayBy.ToUpper() != "GIFTCARD" && x.PayBy.ToUpper() != "DEPOSIT" && x.PaymentFlag != RecvAcctPaymentFlagEnum.Refund);
+       && x.PayBy.ToUpper() != "GIFTCARD" && x.PayBy.ToUpper() != "DEPOSIT" && x.PaymentFlag != RecvAcctPaymentFlagEnum.Refunded);
         var refundablePayments = new List<OrderRefundableItemDTO>();
         var paymentMethods = PaymentMethodService.ListAll();
         foreach (var recvItem in filterRecvAccts)
@@ -522,7 +522,7 @@ public class PaymentManageFacade
     {
         var profileRoot = ProfileService.GetProfileRootCache();
         var eftPOSType = profileRoot.GeneralInfo.LinkEFTPOSType;
-        if (linkToDevice == LinkToDeviceEnum.EFTPOSSubSidy)
+        if (linkToDevice == LinkToDeviceEnum.SecondPayment)
         {
             eftPOSType = profileRoot.GeneralInfo.LinkEFTPOSType2;
         }
@@ -545,7 +545,7 @@ public class PaymentManageFacade
     public OrderRefundResp OrderRefund(string orderNo, OrderRefundReq req)
     {
         var order = OrderService.GetOrderByOrderNo(orderNo);
-        if (order == null) throw new MessageException(QuokkaMessageType.NotFound);
+        if (order == null) throw new MessageException(QuokkaMessageType.ObjectNotExist);
 
         // The amount is rounded to 2 places before any limit check, so the checks compare cents.
         req.RefundAmount = Math.Round(req.RefundAmount, 2);
@@ -562,10 +562,10 @@ public class PaymentManageFacade
             // Online and deposit refunds may go ahead with no matching payment method or with a
             // zero amount. Any other pay type throws.
             if (req.PayBy.ToLower() != "online" && req.PayBy.ToLower() != "deposit")
-                throw new MessageException(QuokkaMessageType.NotFound);
+                throw new MessageException(QuokkaMessageType.ObjectNotExist);
         }
         var allReceAccts = this.RecvAcctService.ListByParentId(orderNo);
-        if (allReceAccts.Count() <= 0) throw new MessageException(QuokkaMessageType.NotFound);
+        if (allReceAccts.Count() <= 0) throw new MessageException(QuokkaMessageType.ObjectNotExist);
 
         //判断退款支付信息是否以及退款过了
         var paidReceAccts = new List<RecvAcct>();
@@ -581,7 +581,7 @@ public class PaymentManageFacade
         {
             paidReceAccts = allReceAccts.Where(x => x.PayBy == req.PayBy).ToList();
             // CASH may be refunded even when no cash was paid.
-            if (paidReceAccts.Count() <= 0 && req.PayBy != "CASH") throw new MessageException(QuokkaMessageType.NotFound);
+            if (paidReceAccts.Count() <= 0 && req.PayBy != "CASH") throw new MessageException(QuokkaMessageType.ObjectNotExist);
         }
 
         //判断退款方式的支付金额之和是否大于退款金额
@@ -592,7 +592,7 @@ public class PaymentManageFacade
         if (req.PayBy != "CASH" && req.IDNo > 0)
         {
             var allPaidRecvItem = allReceAccts.Where(x => x.IDNo == req.IDNo).FirstOrDefault();
-            if (allPaidRecvItem == null) throw new MessageException(QuokkaMessageType.NotFound);
+            if (allPaidRecvItem == null) throw new MessageException(QuokkaMessageType.ObjectNotExist);
             var allPaidRefundItem =
                 allReceAccts.Where(
                     x => x.PaidAmount < 0 && x.RelatedRecvID == req.IDNo);
@@ -622,8 +622,8 @@ public class PaymentManageFacade
         if (paymentMethod != null)
         {
             //处理小卡退款
-            if (paymentMethod.LinkToDevice == LinkToDeviceEnum.EFTPOS ||
-                paymentMethod.LinkToDevice == LinkToDeviceEnum.EFTPOSSubSidy)
+            if (paymentMethod.LinkToDevice == LinkToDeviceEnum.SmallPayment ||
+                paymentMethod.LinkToDevice == LinkToDeviceEnum.SecondPayment)
             {
                 // For the listed terminal types, the POS app runs the refund using the request as
                 // JSON. For other types it gets a URL to open, with amounts in cents and Seq set
@@ -631,8 +631,8 @@ public class PaymentManageFacade
                 var data = "";
 
                 var profileRoot = ProfileService.GetProfileRootCache();
-                var deviceId = paymentMethod.LinkToDevice == LinkToDeviceEnum.EFTPOSSubSidy ? 2 : 1;
-                var eftPOSType = paymentMethod.LinkToDevice == LinkToDeviceEnum.EFTPOSSubSidy ? profileRoot.GeneralInfo.LinkEFTPOSType2 : profileRoot.GeneralInfo.LinkEFTPOSType;
+                var deviceId = paymentMethod.LinkToDevice == LinkToDeviceEnum.SecondPayment ? 2 : 1;
+                var eftPOSType = paymentMethod.LinkToDevice == LinkToDeviceEnum.SecondPayment ? profileRoot.GeneralInfo.LinkEFTPOSType2 : profileRoot.GeneralInfo.LinkEFTPOSType;
                 if (eftPOSType == EFTPOSTypeEnum.P17 ||
                     eftPOSType == EFTPOSTypeEnum.P13 ||
                     eftPOSType == EFTPOSTypeEnum.D200_NEW ||
@@ -659,8 +659,9 @@ public class PaymentManageFacade
         //处理ALiPay,微信退款
         if (paymentMethod != null)
         {
-            if (paymentMethod.LinkToDevice == LinkToDeviceEnum.Alipayer ||
-                paymentMethod.LinkToDevice == LinkToDeviceEnum.WeChat)
+            if (paymentMethod.LinkToDevice == LinkToDeviceEnum.Alipay ||
+                paymentMethod.LinkToDevice == LinkToDeviceEnum.Wechat1 ||
+                paymentMethod.LinkToDevice == LinkToDeviceEnum.Wechat2)
             {
                 //通过 RoyalPay 退款
                 var lastActivity = this.ChannelPaymentRecordRepository.QueryLatestPaymentActivity(orderNo, req.PayBy);
@@ -900,11 +901,11 @@ public class PaymentManageFacade
 
         switch (method.LinkToDevice)
         {
-            case LinkToDeviceEnum.EFTPOS:
-            case LinkToDeviceEnum.EFTPOSSubSidy:
+            case LinkToDeviceEnum.SmallPayment:
+            case LinkToDeviceEnum.SecondPayment:
                 var profileRoot = this.ProfileService.GetProfileRootCache();
                 var eftPOSType = profileRoot.GeneralInfo.LinkEFTPOSType;
-                if (method.LinkToDevice == LinkToDeviceEnum.EFTPOSSubSidy)
+                if (method.LinkToDevice == LinkToDeviceEnum.SecondPayment)
                 {
                     eftPOSType = profileRoot.GeneralInfo.LinkEFTPOSType2;
                 }
@@ -913,7 +914,7 @@ public class PaymentManageFacade
                     string trxId = recvItem.PaymentActivityBuzId;
                     // Smartpay receipts are looked up by order number plus the channel record's
                     // IDNo, not by the activity ID.
-                    if (eftPOSType == EFTPOSTypeEnum.SmartPay)
+                    if (eftPOSType == EFTPOSTypeEnum.Smartpay)
                     {
                         var interaActivity = this.ChannelPaymentRecordRepository.GetById(recvItem.PaymentActivityBuzId);
                         trxId = recvItem.OrderNo + "_" + interaActivity.IDNo;

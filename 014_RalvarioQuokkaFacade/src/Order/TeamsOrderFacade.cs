@@ -42,7 +42,7 @@ namespace Ralvario.Quokka.Facade.Order
         {
             if (req.TableNoList == null || req.TableNoList.Count() == 0)
             {
-                throw new MessageException(QuokkaMessageType.FParameterIsNull, "TableNoList");
+                throw new MessageException(QuokkaMessageType.Base_LackOfArgument, "TableNoList");
             }
             // A single table needs no merge and returns true with no changes.
             if (req.TableNoList.Count() == 1) return true;
@@ -66,7 +66,7 @@ namespace Ralvario.Quokka.Facade.Order
             // with no order are ignored.
             if(orders.Select(x=>x.OrderNo).Distinct().Count()>1)
             {
-                throw new MessageException(QuokkaMessageType.FParameterIsInvalid, "TableNoList");
+                throw new MessageException(QuokkaMessageType.TableCombination_OrderNotTeam, "TableNoList");
             }
             // Reuses the first existing team number among the tables. Otherwise it creates a new
             // team keyed by a snowflake id.
@@ -108,7 +108,7 @@ namespace Ralvario.Quokka.Facade.Order
                     var rsp = OnlineSettingService.MergeTable(mTableReq);
                     if (!rsp.isSuccess())
                     {
-                        throw new MessageException(QuokkaMessageType.OperateFail, string.Empty);
+                        throw new MessageException(QuokkaMessageType.TeamsOrder_DataSyncfailed, string.Empty);
                     }
                 }        
                 
@@ -173,7 +173,7 @@ namespace Ralvario.Quokka.Facade.Order
                         var rsp = OnlineSettingService.SplitTable(mTableReq);
                         if (!rsp.isSuccess())
                         {
-                            throw new MessageException(QuokkaMessageType.OperateFail, string.Empty);
+                            throw new MessageException(QuokkaMessageType.TeamsOrder_DataSyncfailed, string.Empty);
                         }
                     }                   
                     

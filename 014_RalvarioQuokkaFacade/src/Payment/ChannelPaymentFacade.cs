@@ -51,7 +51,7 @@ public class ChannelPaymentFacade
     {
         // Only payment methods linked to STORECLOUD, KMC or SHOPBACK count as QR channels; any
         // other channel is rejected.
-        var paymentMethod = PaymentMethodService.ListAll().Where(x => x.Payment == channel && (LinkToDeviceEnum.QRPOS == x.LinkToDevice || LinkToDeviceEnum.Pax == x.LinkToDevice || LinkToDeviceEnum.ShopBack == x.LinkToDevice)).FirstOrDefault();
+        var paymentMethod = PaymentMethodService.ListAll().Where(x => x.Payment == channel && (LinkToDeviceEnum.STORECLOUD == x.LinkToDevice || LinkToDeviceEnum.KMC == x.LinkToDevice || LinkToDeviceEnum.SHOPBACK == x.LinkToDevice)).FirstOrDefault();
         if (paymentMethod == null)
         {
             throw new MessageException("Payment channel not support");
@@ -59,7 +59,7 @@ public class ChannelPaymentFacade
 
         // Only SHOPBACK can be set to scan mode, through a profile parameter; every other channel
         // always uses QR.
-        if (paymentMethod.LinkToDevice == LinkToDeviceEnum.ShopBack)
+        if (paymentMethod.LinkToDevice == LinkToDeviceEnum.SHOPBACK)
         {
             return (QRCodePayModeEnum)SysParameterService.GetFromCache(
                 "ShopbackMode",
@@ -76,7 +76,7 @@ public class ChannelPaymentFacade
         var paymentMethods = PaymentMethodService.ListAll();
 
         var paymentMethod = paymentMethods.Where(x => x.Payment == channelPayCommand.Channel
-            && (LinkToDeviceEnum.QRPOS == x.LinkToDevice || LinkToDeviceEnum.Pax == x.LinkToDevice || LinkToDeviceEnum.ShopBack == x.LinkToDevice))
+            && (LinkToDeviceEnum.STORECLOUD == x.LinkToDevice || LinkToDeviceEnum.KMC == x.LinkToDevice || LinkToDeviceEnum.SHOPBACK == x.LinkToDevice))
             .FirstOrDefault();
         if (paymentMethod != null)
         {
@@ -84,7 +84,7 @@ public class ChannelPaymentFacade
 
             var qrPayMode = QRCodePayModeEnum.QR;
 
-            if (paymentMethod.LinkToDevice == LinkToDeviceEnum.ShopBack)
+            if (paymentMethod.LinkToDevice == LinkToDeviceEnum.SHOPBACK)
             {
                 qrPayMode = (QRCodePayModeEnum)SysParameterService.GetFromCache(
                     "ShopbackMode",
@@ -106,7 +106,7 @@ public class ChannelPaymentFacade
             if (!result.RequestSuccess())
             {
                 LogHelper.Info("ChannelPay error,return code:" + result.return_code);
-                throw new MessageException(QuokkaMessageType.RALVARIO_QR_CODE_PAY_ERROR, "");
+                throw new MessageException(QuokkaMessageType.CANNOT_GENERATE_QR_CODE, "");
             }
 
             return ChannelPayResp.ValueOf(
@@ -119,13 +119,13 @@ public class ChannelPaymentFacade
         else
         {
             var redirectPaymentMethod = paymentMethods.Where(x => x.Payment == channelPayCommand.Channel
-            && LinkToDeviceEnum.Linkly == x.LinkToDevice).FirstOrDefault();
+            && LinkToDeviceEnum.LINKLY == x.LinkToDevice).FirstOrDefault();
 
             //eftpos terminal had expired need to try qr payment
             if (channelPayCommand.Seq == 2)
             {
                 redirectPaymentMethod = paymentMethods.Where(x => x.Payment == channelPayCommand.Channel
-                   && LinkToDeviceEnum.EFTPOSSubSidy == x.LinkToDevice).FirstOrDefault();
+                   && LinkToDeviceEnum.KMC_RETRY == x.LinkToDevice).FirstOrDefault();
             }
 
             if (redirectPaymentMethod != null)
@@ -248,7 +248,7 @@ public class ChannelPaymentFacade
                         OpName = paymentActivity.OpName,
                         MachineID = paymentActivity.MachineID,
                         Notes = paymentActivity.Notes,
-                        PaymentFlag = RecvAcctPaymentFlagEnum.Refund,
+                        PaymentFlag = RecvAcctPaymentFlagEnum.COMPLETED,
                         RelatedRecvID = paymentActivity.LinkRecvIDNo,
                         PaymentActivityBuzId = paymentActivity.BuzId.ToString(),
                         RefundGst = paymentActivity.RefundGst
@@ -314,7 +314,7 @@ public class ChannelPaymentFacade
                     paymentActivity.Surcharge = eftTransactionActive.Surcharge;
                 }
 
-                if (eftTransactionActive.EFTPOSType == EFTPOSTypeEnum.Linkly)
+                if (eftTransactionActive.EFTPOSType == EFTPOSTypeEnum.LINKLY)
                 {
                     paymentActivity.Tips = eftTransactionActive.Tips;
                     paymentActivity.RealAmount = eftTransactionActive.BaseAmount;
@@ -359,8 +359,8 @@ public class ChannelPaymentFacade
                     paymentActivity.RealAmount = -1 * Math.Abs(paymentActivity.RealAmount);
                 }
 
-                if (paymentActivity.LinkToDevice == LinkToDeviceEnum.Linkly
-                    || paymentActivity.LinkToDevice == LinkToDeviceEnum.EFTPOSSubSidy)
+                if (paymentActivity.LinkToDevice == LinkToDeviceEnum.LINKLY
+                    || paymentActivity.LinkToDevice == LinkToDeviceEnum.KMC_RETRY)
                 {
                     // For LINKLY and KMC_RETRY refunds the receipt and the order's paid total are
                     // written here, rather than left to a later step.
@@ -401,7 +401,7 @@ public class ChannelPaymentFacade
 
                         RecvAcctService.Append(new RecvAcct
                         {
-                            PaymentFlag = RecvAcctPaymentFlagEnum.Refund,
+                            PaymentFlag = RecvAcctPaymentFlagEnum.COMPLETED,
                             AccountDate = paymentActivity.PaymentTime,
                             MachineID = paymentActivity.MachineID,
                             OpName = paymentActivity.OpName,

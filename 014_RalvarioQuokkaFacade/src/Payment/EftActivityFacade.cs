@@ -113,7 +113,7 @@ namespace Ralvario.Quokka.Facade.Payment
                 return new EftMachineRespAssembler<TyroMachinePairResp>()
                     .Convert(machineID, isRealEftOpt, eftposType, pair, machine.MachineType);
             }
-            if (eftposType == EFTPOSTypeEnum.Linkly)
+            if (eftposType == EFTPOSTypeEnum.Mx51)
             {
                 return new EftMachineRespAssembler<LinklyMachinePairResp>()
                     .Convert(machineID, isRealEftOpt, eftposType, pair, machine.MachineType);
@@ -355,7 +355,7 @@ namespace Ralvario.Quokka.Facade.Payment
 
                 if (isPrintCustomerCopy && !string.IsNullOrWhiteSpace(eftTransactionActive.CustomerReceipt))
                 {
-                    if (channelPaymentActivity.LinkToDevice == LinkToDeviceEnum.Linkly && eftTransactionActive.IsNeedPrint())
+                    if (channelPaymentActivity.LinkToDevice == LinkToDeviceEnum.Terminal && eftTransactionActive.IsNeedPrint())
                     {
                         // Only refunds (negative amount) and unsuccessful results print a customer
                         // slip here, so a successful purchase never does, whatever the settings
@@ -486,7 +486,7 @@ namespace Ralvario.Quokka.Facade.Payment
                 }
                 //Kiosk 不打印 
                 var machine = this.MachineService.GetById(eftMerReceipt.MachineID);
-                if (machine != null && machine.MachineType == MachineTypeEnum.KIOSK)
+                if (machine != null && machine.MachineType == MachineTypeEnum.Kiosk)
                 {
                     isPrint = false;
                 }
@@ -694,7 +694,7 @@ namespace Ralvario.Quokka.Facade.Payment
             signReq = new EftSignReq();
             signReq.SessionId = sessionId;
             signReq.MachineID = machineId;
-            signReq.EFTPOSType = EFTPOSTypeEnum.Linkly;
+            signReq.EFTPOSType = EFTPOSTypeEnum.Mx51;
             signReq.SignatureMessage = LinklyEftPosService.getTranscationMsg(receipt.receiptText);
             return signReq;
         }

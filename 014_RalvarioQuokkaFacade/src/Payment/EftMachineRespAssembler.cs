@@ -44,7 +44,7 @@ namespace Ralvario.Quokka.Facade.Payment
                         MachineType = machineType,
                     };
 
-                    if (eftposType == EFTPOSTypeEnum.Pax)
+                    if (eftposType == EFTPOSTypeEnum.PAX)
                     {
                         currentPair.EftEnvironment = EftEnvironmentEnum.Pax;
                     }

@@ -37,17 +37,17 @@ namespace Ralvario.Quokka.Facade.Payment
             }
             switch (eftPosType)
             {
-                case EFTPOSTypeEnum.Linkly:
+                case EFTPOSTypeEnum.MX51:
                     LinklyEftPosService linklyService = Ralvario.Infrastructure.Common.Utilities.StaticUtility.Kernel.Get<LinklyEftPosService>();
                     linklyService.AddObserver(this);
                     return linklyService;
 
-                case EFTPOSTypeEnum.LinklyTCPIP:
+                case EFTPOSTypeEnum.MX51_TCPIP:
                     EftPosLinklyTCPIPService linklyTCPPIPService = Ralvario.Infrastructure.Common.Utilities.StaticUtility.Kernel.Get<EftPosLinklyTCPIPService>();
                     linklyTCPPIPService.AddObserver(this);
                     return linklyTCPPIPService;
 
-                case EFTPOSTypeEnum.Windcave:
+                case EFTPOSTypeEnum.WINDCAVE:
                     EftPosWindcaveService windcaveService = Ralvario.Infrastructure.Common.Utilities.StaticUtility.Kernel.Get<EftPosWindcaveService>();
                     windcaveService.AddObserver(this);
                     return windcaveService;
@@ -235,21 +235,21 @@ namespace Ralvario.Quokka.Facade.Payment
             ProfileRoot profileRoot = ProfileService.GetProfileRootCache();
             Ralvario.Quokka.Data.Service.Domain.Entity.Machine machine = MachineService.GetById(machineID);
             EFTPOSTypeEnum eftPOSTypeEnum = profileRoot.GeneralInfo.LinkEFTPOSType;
-            if (eftPOSTypeEnum == EFTPOSTypeEnum.Linkly)
+            if (eftPOSTypeEnum == EFTPOSTypeEnum.LINKLY)
             {
                 return new EftMachineRespAssembler<LinklyMachinePairResp>().Convert(machineID, needShowSaveButton, eftPOSTypeEnum, pairInfo, machine.MachineType);
             }
-            else if (eftPOSTypeEnum== EFTPOSTypeEnum.Linkly)
+            else if (eftPOSTypeEnum== EFTPOSTypeEnum.MX51)
             {
                 return new EftMachineRespAssembler<LinklyMachinePairResp>().Convert(machineID,needShowSaveButton, eftPOSTypeEnum, pairInfo, machine.MachineType);
                
             }
-            else if (eftPOSTypeEnum == EFTPOSTypeEnum.LinklyTCPIP)
+            else if (eftPOSTypeEnum == EFTPOSTypeEnum.MX51_TCPIP)
             {
                 return new EftMachineRespAssembler<LinklyTCPIPMachinePairResp>().Convert(machineID, needShowSaveButton, eftPOSTypeEnum,pairInfo, machine.MachineType);
                 
             }
-            else if (eftPOSTypeEnum == EFTPOSTypeEnum.Windcave)
+            else if (eftPOSTypeEnum == EFTPOSTypeEnum.WINDCAVE)
             {
                 return new EftMachineRespAssembler<WindcaveMachinePairResp>().Convert(machineID, needShowSaveButton, eftPOSTypeEnum, pairInfo, machine.MachineType);
             }

@@ -44,7 +44,7 @@ namespace Ralvario.Quokka.Facade.Print
 
         public static PrintBuildResult FailPrintResult(string msg)
         {
-            return new PrintBuildResult { Result = PrintProcessResultEnum.Failed, PrintMessage = msg };
+            return new PrintBuildResult { Result = PrintProcessResultEnum.Fail, PrintMessage = msg };
         }
 
         public static PrintBuildResult SuccessResult() { 

@@ -257,7 +257,7 @@ namespace Ralvario.Quokka.Facade.Print
             var printResult = new PrintResp();
             printResult.Result = PrintProcessResultEnum.NotNeed;
             var machine = MachineService.GetById(openDrawerReq.MachineID);
-            if (machine != null && machine.MachineType != MachineTypeEnum.POS)
+            if (machine != null && machine.MachineType != MachineTypeEnum.Own)
             {
                 return printResult;
             }
@@ -411,7 +411,7 @@ namespace Ralvario.Quokka.Facade.Print
             printContext = GetPrintContext();
             if (printContext == null)
             {
-                return BooleanResult.Value(false, QuokkaMessage.GetMessage(QuokkaMessageType.PrinterNoConfig));
+                return BooleanResult.Value(false, QuokkaMessage.GetMessage(QuokkaMessageType.Printer_NotSetting));
             }
             IPrintExecutor printExecutor = PrintExecutorFactory.Factory(jobKind);
             if (printExecutor == null)

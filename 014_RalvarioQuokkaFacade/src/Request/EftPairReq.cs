@@ -83,7 +83,7 @@ namespace Ralvario.Quokka.Facade.Request
             machinePair.MachineID = MachineID;
             machinePair.EftEnvironment = EftEnvironment;
             // UST always turns on integrated receipt and surcharge, whatever the request says.
-            if(machinePair.EFTPOSType== EFTPOSTypeEnum.Omise)
+            if(machinePair.EFTPOSType== EFTPOSTypeEnum.UST)
             {
                 machinePair.AutoAddress = AutoAddress;
                 machinePair.EftPosAddress = EftPosAddress;
@@ -93,13 +93,13 @@ namespace Ralvario.Quokka.Facade.Request
                 machinePair.SecretsEncKey = SecretsEncKey;
                 machinePair.SecretsHmacKey = SecretsHmacKey;
             }
-            else if (machinePair.EFTPOSType == EFTPOSTypeEnum.Yinlian)
+            else if (machinePair.EFTPOSType == EFTPOSTypeEnum.TYRO)
             {
                 machinePair.MerID = MerID;
                 machinePair.TerminalID = TerminalID;
                 machinePair.IntegrationKey = IntegrationKey;
             }
-            else if (machinePair.EFTPOSType == EFTPOSTypeEnum.Linkly)
+            else if (machinePair.EFTPOSType == EFTPOSTypeEnum.SMARTRO)
             {
                 machinePair.StationId = StationId;
                 machinePair.Username = Username;

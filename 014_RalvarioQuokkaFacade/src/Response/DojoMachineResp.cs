@@ -24,7 +24,7 @@ namespace Ralvario.Quokka.Facade.Response
         public override void InitConfig(bool enableEftposProduce)
         {
             PosProductVendor = "ZIITECH";
-            PosProductName = MachineType == MachineTypeEnum.KIOSK ? "RalvarioKiosk" : "RalvarioPOS";
+            PosProductName = MachineType == MachineTypeEnum.DigitalMenu ? "RalvarioKiosk" : "RalvarioPOS";
             PosProductVersion = VersionUtils.GetVersion();
         }
     }

@@ -280,7 +280,7 @@ namespace Ralvario.Quokka.Facade.Settings
             // invalid_branch; blank input instead returns null without any lookup.
             if (retVal == null || retVal.SystemToken != systemToken)
             {
-                throw new MessageException(QuokkaMessageType.NotAuthorise);
+                throw new MessageException(QuokkaMessageType.invalid_branch);
             }
             return retVal;
         }

@@ -169,7 +169,7 @@ namespace Ralvario.Quokka.Hardware.Service
                     {
                         client.Close();
                         message = "Connection fail";
-                        return PrintProcessResultEnum.Failed;
+                        return PrintProcessResultEnum.Fail;
                     }
                 }
 
@@ -179,13 +179,13 @@ namespace Ralvario.Quokka.Hardware.Service
             {
                 message = "Connection fail.";
                 LogHelper.Error(ex.Message, ex);
-                return PrintProcessResultEnum.Failed;
+                return PrintProcessResultEnum.Fail;
             }
             catch (Exception ex)
             {
                 message = ex.Message;
                 LogHelper.Error(ex.Message, ex);
-                return PrintProcessResultEnum.Failed;
+                return PrintProcessResultEnum.Fail;
             }
             finally
             {

@@ -63,13 +63,13 @@ namespace Ralvario.Quokka.Hardware.Service
                     {
                         return PrintProcessResultEnum.Success;
                     }
-                    return PrintProcessResultEnum.Failed;
+                    return PrintProcessResultEnum.Fail;
                 }
                 else
                 {
                     message = "Connection fail";
                     client.Close();
-                    return PrintProcessResultEnum.Failed;
+                    return PrintProcessResultEnum.Fail;
                 }
 
             }
@@ -77,13 +77,13 @@ namespace Ralvario.Quokka.Hardware.Service
             {
                 message = "Connection fail.";
                 LogHelper.Error(ex.Message, ex);
-                return PrintProcessResultEnum.Failed;
+                return PrintProcessResultEnum.Fail;
             }
             catch (Exception ex)
             {
                 message = ex.Message;
                 LogHelper.Error(ex.Message, ex);
-                return PrintProcessResultEnum.Failed;
+                return PrintProcessResultEnum.Fail;
             }
         }
     }

@@ -7,8 +7,11 @@ namespace Ralvario.Quokka.Hardware.Service
     public enum PrintProcessResultEnum
     {
         Success = 0,
+        SUCCESS = 0,
         EMPTY_CMD = 1,
         Failed = 2,
+        Fail = 2,
+        FAILED = 2,
         /// <summary>
         /// No printer is set up for the job.
         /// </summary>

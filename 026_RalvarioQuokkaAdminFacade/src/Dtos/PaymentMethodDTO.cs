@@ -57,7 +57,7 @@ namespace Ralvario.Quokka.Admin.Facade.Dtos
 			{
 				// Matches through dynamic because the list holds anonymous objects; DoNotLink is
 				// excluded so it shows as an empty string rather than its label.
-				dynamic obj = Enumerable.FirstOrDefault<object>(LinkToDeviceList(), (dynamic x) => x.Value == LinkToDevice && x.Value != LinkToDeviceEnum.none);
+				dynamic obj = Enumerable.FirstOrDefault<object>(LinkToDeviceList(), (dynamic x) => x.Value == LinkToDevice && x.Value != LinkToDeviceEnum.DoNotLink);
 				return (obj != null) ? ((string)obj.Text) : "";
 			}
 		}
@@ -81,13 +81,13 @@ namespace Ralvario.Quokka.Admin.Facade.Dtos
 				// anonymous object has the same member names and types in the same order.
 				var anon = new
 				{
-					Value = LinkToDeviceEnum.none,
+					Value = LinkToDeviceEnum.DoNotLink,
 					Text = "Do not link to any"
 				};
 				linkToDeviceList.Add(anon);
 				anon = new
 				{
-					Value = LinkToDeviceEnum.EFTPOS,
+					Value = LinkToDeviceEnum.Eftpos,
 					Text = "EFTPOS"
 				};
 				linkToDeviceList.Add(anon);
@@ -99,19 +99,19 @@ namespace Ralvario.Quokka.Admin.Facade.Dtos
 				linkToDeviceList.Add(anon);
 				anon = new
 				{
-					Value = LinkToDeviceEnum.WeChat,
+					Value = LinkToDeviceEnum.WechatPay,
 					Text = "WechatPay"
 				};
 				linkToDeviceList.Add(anon);
 				anon = new
 				{
-					Value = LinkToDeviceEnum.Alipayer,
+					Value = LinkToDeviceEnum.Alipay,
 					Text = "Alipay"
 				};
 				linkToDeviceList.Add(anon);
 				anon = new
 				{
-					Value = LinkToDeviceEnum.ShopBack,
+					Value = LinkToDeviceEnum.Shopback,
 					Text = "Shopback"
 				};
 				linkToDeviceList.Add(anon);

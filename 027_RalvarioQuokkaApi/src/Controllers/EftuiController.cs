@@ -171,7 +171,7 @@ public class EftuiController : Controller
             return View("tyro/" + viewName);
         }
 
-        if (eftType == EFTPOSTypeEnum.WestpacQuickWire)
+        if (eftType == EFTPOSTypeEnum.Westpac)
         {
             return View("westpac/" + viewName);
         }
@@ -181,7 +181,7 @@ public class EftuiController : Controller
             return View("linkly/" + viewName);
         }
 
-        if (eftType == EFTPOSTypeEnum.LinklyTCPIP)
+        if (eftType == EFTPOSTypeEnum.LinklyDesk)
         {
             return View("linklytcpip/" + viewName);
         }
@@ -191,12 +191,12 @@ public class EftuiController : Controller
             return View("windcave/" + viewName);
         }
 
-        if (eftType == EFTPOSTypeEnum.WorldlinePaySDK)
+        if (eftType == EFTPOSTypeEnum.Worldline)
         {
             return View("worldline/" + viewName);
         }
 
-        if (eftType == EFTPOSTypeEnum.SPI)
+        if (eftType == EFTPOSTypeEnum.Spi)
         {
             return View("spi/" + viewName);
         }

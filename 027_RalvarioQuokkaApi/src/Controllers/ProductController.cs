@@ -115,7 +115,7 @@ namespace Ralvario.Quokka.Api.Controllers
         {
             if (string.IsNullOrEmpty(barcode))
             {
-                throw new MessageException(QuokkaMessageType.FParameterIsNull, barcode);
+                throw new MessageException(QuokkaMessageType.BarcodeIsEmpty, barcode);
             }
             LogHelper.Info("menu-item/barcode:" + barcode);
 

@@ -35,21 +35,21 @@ namespace Ralvario.Quokka.Api.Controllers
         [HttpPost, ActionName("receiptCallback")]
         public RespMessage<bool> ReceiptCallback([FromBody] EftMerReceiptReq req)
         {
-            req.EFTPOSType = EFTPOSTypeEnum.Tyro;
+            req.EFTPOSType = EFTPOSTypeEnum.Cloud;
             return TyroHandler.ReceiptCallback(req);
         }
 
         [HttpPost, ActionName("completeCallback")]
         public ResponseMessage CompleteCallback([FromBody] EftTransactionActiveReq req)
         {
-            req.EFTPOSType = EFTPOSTypeEnum.Tyro;
+            req.EFTPOSType = EFTPOSTypeEnum.Cloud;
             return TyroHandler.CompleteCallback(req);
         }
 
         [HttpPost, ActionName("pairCallback")]
         public ResponseMessage PairCallback([FromBody] EftPairReq req)
         {
-            req.EFTPOSType = EFTPOSTypeEnum.Tyro;
+            req.EFTPOSType = EFTPOSTypeEnum.Cloud;
             return TyroHandler.PairCallback(req);
         }
 

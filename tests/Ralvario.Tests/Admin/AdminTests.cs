@@ -18,9 +18,9 @@ namespace Ralvario.Tests.Admin
             var kernel = TestDb.Program();
             var items = kernel.Get<MenuItemSetupFacade>();
             kernel.Get<MenuCategorySetupFacade>().SaveCategory(new MenuCategoryDTO { Code = "DR", Category = "Drinks" });
-            Assert.Equal("Parameter ItemCode cannot be empty", Refusal(() => items.Add(new MenuItemDTO { ItemCode = " " })));
+            Assert.Equal("ItemCode is required", Refusal(() => items.Add(new MenuItemDTO { ItemCode = " " })));
             // Codes led by ^ ~ _ $ carry a number after the mark.
-            Assert.Equal("Parameter ItemCode is invalid", Refusal(() => items.Add(new MenuItemDTO { ItemCode = "^A1" })));
+            Assert.Equal("ItemCode is invalid", Refusal(() => items.Add(new MenuItemDTO { ItemCode = "^A1" })));
             Assert.Equal("Barcode 900 is entered more than once", Refusal(() => items.Add(new MenuItemDTO { ItemCode = "A1", BarCode = "900", BarCode2 = "900" })));
 
             Assert.True(items.Add(new MenuItemDTO { ItemCode = "A1", Description1 = "Tea", BarCode = "900", Active = true,
@@ -48,7 +48,7 @@ namespace Ralvario.Tests.Admin
             Assert.NotNull(groups.Get("MG7"));
             // The printer device has slots 1 to 14.
             var printer = kernel.Get<PrinterDeviceSetupFacade>().UpdateReq(new PrinterDeviceItemReq { PrinterNo = 15, ModelType = "Thermal", PortType = "NET", PortSetting = "127.0.0.1" }, 15);
-            Assert.Equal((false, "Parameter PrinterNo is invalid"), (printer.Result, printer.Message));
+            Assert.Equal((false, "PrinterNo is out of range"), (printer.Result, printer.Message));
         }
     }
 }

@@ -857,7 +857,7 @@ namespace Ralvario.Quokka.DataSync.Service.Application.Impl
                                         && "CASH".Equals(recv.PayBy)).Sum(acct => acct.PaidAmount);
                                     if (cash > decimal.Zero)
                                     {
-                                        exportRecvs.Add(new RecvAcct() { PaymentFlag = RecvAcctPaymentFlagEnum.News, PaidAmount = cash, PayBy = "CASH" });
+                                        exportRecvs.Add(new RecvAcct() { PaymentFlag = RecvAcctPaymentFlagEnum.Sale, PaidAmount = cash, PayBy = "CASH" });
                                     }
                                     var rounding = recvAccts.Where(recv => "ROUNDING".Equals(recv.PayBy))
                                         .Sum(acct => acct.PaidAmount);

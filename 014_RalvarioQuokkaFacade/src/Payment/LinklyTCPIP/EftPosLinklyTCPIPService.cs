@@ -97,7 +97,7 @@ namespace Ralvario.Quokka.Facade.Payment.LinklyTCPIP
                         // for signing at the counter unless the machine is MPOS.
                         if ((response as EFTDisplayResponse).DisplayText[0].Contains("SIGNATURE"))
                         {
-                            if (posClient.MachineType != Common.Enums.MachineTypeEnum.POS)
+                            if (posClient.MachineType != Common.Enums.MachineTypeEnum.MPOS)
                             {
                                 ConsoleWriteLine(connectionId, (response as EFTDisplayResponse).DisplayText[0], EftMSGConst.MSG_SIGN_AT_COUNTER);
                             }

@@ -80,7 +80,7 @@ namespace Ralvario.Quokka.Facade.Payment.Windcave
 
             PosProductVendor = "CALVOLOR";
             // Kiosk machines identify themselves with a different product name from the POS.
-            PosProductName = MachineType == MachineTypeEnum.KIOSK ? "RalvarioKiosk" : "RalvarioPOS";
+            PosProductName = MachineType == MachineTypeEnum.Kiosk ? "RalvarioKiosk" : "RalvarioPOS";
             PosProductVersion = VersionUtils.GetVersion();
         }
     }

@@ -73,7 +73,7 @@ namespace Ralvario.Quokka.Facade.Print.Bill
             var defaultPrinter = printContext.GetDefaultPrinter(printContext.PrintJob.MachineID);
             if (defaultPrinter == null)
             {
-                return PrintBuildResult.NoPrintResult(QuokkaMessage.GetMessage(QuokkaMessageType.PrinterNoConfig));
+                return PrintBuildResult.NoPrintResult(QuokkaMessage.GetMessage(QuokkaMessageType.PrinterNoneDefault));
             }
 
             var sourceData = new BillPrintSourceData();
@@ -209,7 +209,7 @@ namespace Ralvario.Quokka.Facade.Print.Bill
             if (sourceData.OrderHead.SourceKind == SourceKindEnum.Online && !sourceData.OrderHead.Credit)
             {
                 var machine = printContext.getMachine(printContext.PrintJob.MachineID);
-                if (machine != null && machine.MachineType == MachineTypeEnum.KDS)
+                if (machine != null && machine.MachineType == MachineTypeEnum.KITCHEN)
                 {
                     escCommand.SetBlackFontC();
                     str = "Unpaid";
@@ -976,7 +976,7 @@ namespace Ralvario.Quokka.Facade.Print.Bill
                         decimal Balance = recvAcc.GiftCardBalance - recvAcc.PaidAmount;
                         DateTime? ExpireDate = recvAcc.GiftCardExpireDate;
                     }
-                    else if (paymentMethod != null && paymentMethod.LinkToDevice == LinkToDeviceEnum.WeChat)
+                    else if (paymentMethod != null && paymentMethod.LinkToDevice == LinkToDeviceEnum.WECHAT)
                     {
                         strReceipt = string.IsNullOrEmpty(recvAcc.PaymentActivityBuzId) ? recvAcc.Notes : recvAcc.PaymentActivityBuzId;
                     }

@@ -57,14 +57,14 @@ namespace Ralvario.Quokka.Facade.Print.CashOut
             var cashFloat = CashFloatService.GetById(businessId);
             if (cashFloat == null)
             {
-                throw new MessageException(QuokkaMessageType.NotFound);
+                throw new MessageException(QuokkaMessageType.ValidatePayBillNeedStaffPassword);
             }
             // The printer is chosen by the machine that recorded the float, not by the machine
             // running the job.
             var defaultPrinter = printContext.GetDefaultPrinter(cashFloat.MachineID);
             if (defaultPrinter == null)
             {
-                return PrintBuildResult.NoPrintResult(QuokkaMessage.GetMessage(QuokkaMessageType.PrinterNoConfig));
+                return PrintBuildResult.NoPrintResult(QuokkaMessage.GetMessage(QuokkaMessageType.NotConfigPrinter));
             }
             
             EscCommand escCommand = new EscCommand(printContext.PrinterDevice.SupportChinese, defaultPrinter.Thermal, printContext.PrinterDevice.FeedLinesBeforePringJob, printContext.PrinterDevice.FeedLinesBeforeCut);

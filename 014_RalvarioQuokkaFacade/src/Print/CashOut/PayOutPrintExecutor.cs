@@ -38,13 +38,13 @@ public class PayOutPrintExecutor: IPrintExecutor
         var payOut = PayOutService.GetById(printContext.PrintJob.BusinessNo);
         if (payOut == null)
         {
-            throw new MessageException(QuokkaMessageType.NotFound, "");
+            throw new MessageException(QuokkaMessageType.税控设备打印失败, "");
         }
         // The printer is chosen by the payout's machine, not by the job's machine.
         var printerDeviceItem = printContext.GetDefaultPrinter(payOut.MachineID);
         if (printerDeviceItem == null)
         {
-            return PrintBuildResult.NoPrintResult(QuokkaMessage.GetMessage(QuokkaMessageType.PrinterNoConfig));
+            return PrintBuildResult.NoPrintResult(QuokkaMessage.GetMessage(QuokkaMessageType.未设定打印机));
         }
         // Paper-feed and Chinese-support settings come from the context's printer device, while
         // thermal mode comes from the chosen printer item.

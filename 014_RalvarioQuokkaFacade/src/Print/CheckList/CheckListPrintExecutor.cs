@@ -54,7 +54,7 @@ namespace Ralvario.Quokka.Facade.Print.CheckList
             var defaultPrinter = printContext.GetDefaultCheckListPrinter();
             if (defaultPrinter == null)
             {
-                return PrintBuildResult.NoPrintResult(QuokkaMessage.GetMessage(QuokkaMessageType.PrinterNoConfig));
+                return PrintBuildResult.NoPrintResult(QuokkaMessage.GetMessage(QuokkaMessageType.NotConfigPrinter));
             }
             EscCommand escCommand = new EscCommand(printContext.PrinterDevice.SupportChinese, defaultPrinter.Thermal, printContext.PrinterDevice.FeedLinesBeforePringJob, printContext.PrinterDevice.FeedLinesBeforeCut);
             // Returns false when the order is missing or no items survive filtering, and Print
@@ -71,7 +71,7 @@ namespace Ralvario.Quokka.Facade.Print.CheckList
             }
             else
             {
-                return PrintBuildResult.NoPrintResult(QuokkaMessage.GetMessage(QuokkaMessageType.OrderNotExist));
+                return PrintBuildResult.NoPrintResult(QuokkaMessage.GetMessage(QuokkaMessageType.NotFoundOrderToPrint));
             }
         }
 

@@ -28,7 +28,7 @@ namespace Ralvario.Quokka.Facade.Print.CrmDeposit
 
             if (printerDevice == null)
             {
-                return PrintBuildResult.NoPrintResult(QuokkaMessage.GetMessage(QuokkaMessageType.PrinterNoConfig)); // No printer is assigned to a current POS 
+                return PrintBuildResult.NoPrintResult(QuokkaMessage.GetMessage(QuokkaMessageType.PrintOutDeviceNotExist)); // No printer is assigned to a current POS 
             }
 
             //Find Deposit by memberId & Ref 
@@ -37,7 +37,7 @@ namespace Ralvario.Quokka.Facade.Print.CrmDeposit
              // receipt build would throw.
              if (deposits == null || deposits.Count() == 0)
             {
-                return PrintBuildResult.NoPrintResult(QuokkaMessage.GetMessage(QuokkaMessageType.NotFound));
+                return PrintBuildResult.NoPrintResult(QuokkaMessage.GetMessage(QuokkaMessageType.RecordNotExist));
             }	                
 
             DepositPrintOutData orderPrintOutData = new DepositPrintOutData()

@@ -91,7 +91,7 @@ namespace Ralvario.Quokka.Facade.Print.DailyReport
 
             if (printerDeviceItem == null)
             {
-                return PrintBuildResult.NoPrintResult(QuokkaMessage.GetMessage(QuokkaMessageType.PrinterNoConfig));
+                return PrintBuildResult.NoPrintResult(QuokkaMessage.GetMessage(QuokkaMessageType.NoMachineOrPrinterForReport));
             }
 
             // Thermal mode comes from the chosen printer item. Chinese support and the feed lines
@@ -119,7 +119,7 @@ namespace Ralvario.Quokka.Facade.Print.DailyReport
 
             if (printerDeviceItem == null)
             {
-                return PrintBuildResult.NoPrintResult(QuokkaMessage.GetMessage(QuokkaMessageType.PrinterNoConfig));
+                return PrintBuildResult.NoPrintResult(QuokkaMessage.GetMessage(QuokkaMessageType.NoMachineOrPrinterForReport));
             }
 
             EscCommand escCommand = new EscCommand(printContext.PrinterDevice.SupportChinese,
@@ -142,7 +142,7 @@ namespace Ralvario.Quokka.Facade.Print.DailyReport
 
             if (printerDeviceItem == null)
             {
-                return PrintBuildResult.NoPrintResult(QuokkaMessage.GetMessage(QuokkaMessageType.PrinterNoConfig));
+                return PrintBuildResult.NoPrintResult(QuokkaMessage.GetMessage(QuokkaMessageType.NoMachineOrPrinterForReport));
             }
             EscCommand escCommand = new EscCommand(printContext.PrinterDevice.SupportChinese,
                           printerDeviceItem.Thermal, printContext.PrinterDevice.FeedLinesBeforePringJob,
@@ -719,7 +719,7 @@ namespace Ralvario.Quokka.Facade.Print.DailyReport
             //外送费
             if (Math.Abs(dailyReport.TotalDeliveryFee) >= 0.01m)
             {
-                title = QuokkaMessage.GetMessage(QuokkaMessageType.DeliveryChargeName) + ":";
+                title = QuokkaMessage.GetMessage(QuokkaMessageType.DeliveryFeeName) + ":";
                 content = FormatHelper.FormatCurrency(dailyReport.TotalDeliveryFee);
                 content = FormatHelper.PaddingStringFormat("{0,-" + (printWidth - title.Length - content.Length).ToString() + "}{1}", "", content);
                 itemline = FormatHelper.PaddingStringFormat("{0}{1}", title, content);

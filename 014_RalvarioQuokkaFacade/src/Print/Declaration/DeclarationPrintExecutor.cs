@@ -43,13 +43,13 @@ namespace Ralvario.Quokka.Facade.Print.Declaration
             PrinterDeviceItem printer = printContext.GetDefaultPrinter(printContext.PrintJob.MachineID);
             // Without a default printer for the job's machine, nothing is built and the job ends
             // with a no-print result.
-            if (printer == null) { return PrintBuildResult.NoPrintResult(QuokkaMessage.GetMessage(QuokkaMessageType.PrinterNoConfig)); }
+            if (printer == null) { return PrintBuildResult.NoPrintResult(QuokkaMessage.GetMessage(QuokkaMessageType.Exception_PrintAccountPrinterError)); }
 
             // BusinessNo carries the declaration id as text. A non-numeric value makes int.Parse
             // throw instead of returning a no-print result.
             CashDeclaration cashDeclaration = CashDeclarationService.GetById(int.Parse(printContext.PrintJob.BusinessNo));
             // An unknown declaration id also produces a no-print result, not an exception.
-            if (cashDeclaration == null) { return PrintBuildResult.NoPrintResult(QuokkaMessage.GetMessage(QuokkaMessageType.NotFound)); }
+            if (cashDeclaration == null) { return PrintBuildResult.NoPrintResult(QuokkaMessage.GetMessage(QuokkaMessageType.Exception_ProductNotExist)); }
 
             //创建打印单
             EscCommand printEscCommand = new EscCommand(printContext.PrinterDevice.SupportChinese, printer.Thermal, printContext.PrinterDevice.FeedLinesBeforePringJob, printContext.PrinterDevice.FeedLinesBeforeCut);
@@ -62,7 +62,7 @@ namespace Ralvario.Quokka.Facade.Print.Declaration
                 .AddItem(printer, printEscCommand, 1);
             }
 
-            return PrintBuildResult.NoPrintResult(QuokkaMessage.GetMessage(QuokkaMessageType.NotFound));
+            return PrintBuildResult.NoPrintResult(QuokkaMessage.GetMessage(QuokkaMessageType.Exception_ProductNotExist));
         }
 
         /// <summary>

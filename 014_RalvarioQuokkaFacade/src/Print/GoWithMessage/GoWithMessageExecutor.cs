@@ -39,7 +39,7 @@ namespace Ralvario.Quokka.Facade.Print.GoWithMessage
       OrderHead orderHead = OrderService.GetOrderByOrderNo(printContext.PrintJob.BusinessNo);
       if (orderHead == null)
       {
-        return PrintBuildResult.NoPrintResult(QuokkaMessage.GetMessage(QuokkaMessageType.NotFound));
+        return PrintBuildResult.NoPrintResult(QuokkaMessage.GetMessage(QuokkaMessageType.NoItemsToPrint));
       }
       // An order with a blank OrderNo prints nothing and falls through to the NoItemsToPrint
       // result.
@@ -51,7 +51,7 @@ namespace Ralvario.Quokka.Facade.Print.GoWithMessage
         var printers = menuItems.Select(x=>x.PrinterPort).Concat(menuItems.Select(x=>x.PrinterPort1)).Concat(menuItems.Select(x=>x.PrinterPort2)).Concat(menuItems.Select(x=>x.PrinterPort3)).Distinct().ToList();
         if(printers.Count()==0)
         {
-          return PrintBuildResult.NoPrintResult(QuokkaMessage.GetMessage(QuokkaMessageType.NotFound));
+          return PrintBuildResult.NoPrintResult(QuokkaMessage.GetMessage(QuokkaMessageType.NoItemsToPrint));
         }
         string lineStr="";
         // Separator of 20 '=' characters.
@@ -108,9 +108,9 @@ namespace Ralvario.Quokka.Facade.Print.GoWithMessage
             }.AddItem(printer, command);
           }
         }
-        return PrintBuildResult.NoPrintResult(QuokkaMessage.GetMessage(QuokkaMessageType.NotFound));
+        return PrintBuildResult.NoPrintResult(QuokkaMessage.GetMessage(QuokkaMessageType.NoItemsConfigToPrint));
       }
-      return PrintBuildResult.NoPrintResult(QuokkaMessage.GetMessage(QuokkaMessageType.NotFound));
+      return PrintBuildResult.NoPrintResult(QuokkaMessage.GetMessage(QuokkaMessageType.NoItemsToPrint));
       
     }
 

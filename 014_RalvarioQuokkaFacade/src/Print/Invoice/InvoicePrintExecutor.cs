@@ -81,14 +81,14 @@ namespace Ralvario.Quokka.Facade.Print.Invoice
             // With no default printer for the job's machine, nothing is loaded and nothing prints.
             if (defaultPrinter == null)
             {
-                return PrintBuildResult.NoPrintResult(QuokkaMessage.GetMessage(QuokkaMessageType.PrinterNoConfig));
+                return PrintBuildResult.NoPrintResult(QuokkaMessage.GetMessage(QuokkaMessageType.Printer_No_Found));
             }
 
             var inv_source_data = new InvoicePrintSourceData();
             inv_source_data.OrderHead = OrderService.GetOrderByOrderNo(printContext.PrintJob.BusinessNo);
             if (inv_source_data.OrderHead == null)
             {
-                return PrintBuildResult.NoPrintResult(QuokkaMessage.GetMessage(QuokkaMessageType.OrderNotExist));
+                return PrintBuildResult.NoPrintResult(QuokkaMessage.GetMessage(QuokkaMessageType.Order_No_Found));
             }
 
             // Categories are looked up from the loaded menu items, so menu items must be loaded
@@ -105,7 +105,7 @@ namespace Ralvario.Quokka.Facade.Print.Invoice
                 var orderInvoiceNo = OrderService.InitOrderInvoiceCode(inv_source_data.OrderHead.OrderNo, printContext.ProfileBranch.Initial);
                 if (string.IsNullOrWhiteSpace(orderInvoiceNo))
                 {
-                    return PrintBuildResult.NoPrintResult(QuokkaMessage.GetMessage(QuokkaMessageType.OrderNotExist));
+                    return PrintBuildResult.NoPrintResult(QuokkaMessage.GetMessage(QuokkaMessageType.Order_No_Found));
                 }
 
                 inv_source_data.OrderHead.InvoiceNo = orderInvoiceNo;
@@ -1336,7 +1336,7 @@ namespace Ralvario.Quokka.Facade.Print.Invoice
 
                         // The payment's PaymentActivityBuzId is used, falling back to its Notes.
                         // The last matching receipt wins.
-                        if (paymentMethod != null && paymentMethod.LinkToDevice == LinkToDeviceEnum.WeChat
+                        if (paymentMethod != null && paymentMethod.LinkToDevice == LinkToDeviceEnum.WECHATPAY
                             && !(recvAcc.Notes != null && recvAcc.PayBy.ToUpper().Equals("GIFTCARD")))
                         {
                             //加入tansactionId

@@ -31,12 +31,12 @@ namespace Ralvario.Quokka.Facade.Print.JobList
       // With no default printer for the job's machine, nothing is printed.
       var printerDevice = printContext.GetDefaultPrinter(printContext.PrintJob.MachineID);
       if (printerDevice == null)
-        return PrintBuildResult.NoPrintResult(QuokkaMessage.GetMessage(QuokkaMessageType.PrinterNoConfig));
+        return PrintBuildResult.NoPrintResult(QuokkaMessage.GetMessage(QuokkaMessageType.NoPrinterIsconfigured));
 
       var outData = BuildGiftCardPaymentData(printContext);
       if (outData == null)
       {
-        return PrintBuildResult.NoPrintResult(QuokkaMessage.GetMessage(QuokkaMessageType.NotFound));
+        return PrintBuildResult.NoPrintResult(QuokkaMessage.GetMessage(QuokkaMessageType.NoItemsToPrint));
       }
 
       // Font and feed settings come from the context's PrinterDevice, while the thermal flag comes
@@ -52,7 +52,7 @@ namespace Ralvario.Quokka.Facade.Print.JobList
         }.AddItem(printerDevice, escCommand);
       }
 
-      return PrintBuildResult.NoPrintResult(QuokkaMessage.GetMessage(QuokkaMessageType.NotFound));
+      return PrintBuildResult.NoPrintResult(QuokkaMessage.GetMessage(QuokkaMessageType.NoItemsToPrint));
     }
 
     public void AfterPrinted(PrintJob printJob)

@@ -110,7 +110,7 @@ namespace Ralvario.Quokka.Facade.Print.JobList
             JobListHeadData jobListHeadData = BuildJobListMainData(printContext, ref printOrderRoot);
             if (jobListHeadData == null)
             {
-                return PrintBuildResult.NoPrintResult(QuokkaMessage.GetMessage(QuokkaMessageType.NotFound));
+                return PrintBuildResult.NoPrintResult(QuokkaMessage.GetMessage(QuokkaMessageType.Data_11));
             }
 
             IList<JobListItemData> allJobListItemDatas = null;
@@ -142,7 +142,7 @@ namespace Ralvario.Quokka.Facade.Print.JobList
                     // whole job stops at the first complete printer, and any tickets already built
                     // are dropped.
                     if (machineFixedJobListPrinter == null)
-                        return PrintBuildResult.NoPrintResult(QuokkaMessage.GetMessage(QuokkaMessageType.PrinterNoConfig));
+                        return PrintBuildResult.NoPrintResult(QuokkaMessage.GetMessage(QuokkaMessageType.Print_45));
 
                     JobListFormat = 13; //厨房召回类型的工单（样式和打单一样，只是打印机不同、而且只打印指定机台的商品数据）
                 }
@@ -306,7 +306,7 @@ namespace Ralvario.Quokka.Facade.Print.JobList
             // Building no ticket for any printer reports the job as having nothing to print.
             if (printBuildResultItems.Count() == 0)
             {
-                return PrintBuildResult.NoPrintResult(QuokkaMessage.GetMessage(QuokkaMessageType.NotFound));
+                return PrintBuildResult.NoPrintResult(QuokkaMessage.GetMessage(QuokkaMessageType.Data_11));
             }
 
             return new PrintBuildResult

@@ -67,23 +67,23 @@ namespace Ralvario.Quokka.Facade.Print.KdsDone
             var headData = BuildJobListMainData(printContext, ref printData);
             if (headData == null)
             {
-                return PrintBuildResult.NoPrintResult(QuokkaMessage.GetMessage(QuokkaMessageType.NotFound));
+                return PrintBuildResult.NoPrintResult(QuokkaMessage.GetMessage(QuokkaMessageType.IsNull));
             }
             var printerSetting = printContext.GetMachineFixedJobListPrinter(printContext.PrintJob.MachineID);
             if (printerSetting == null || !printerSetting.IsConfigCompelete())
             {
-                return PrintBuildResult.NoPrintResult(QuokkaMessage.GetMessage(QuokkaMessageType.PrinterNoConfig));
+                return PrintBuildResult.NoPrintResult(QuokkaMessage.GetMessage(QuokkaMessageType.HardWareNotSetted));
             }
             var itemDatas = BuildJobListItemData(printContext, ref printData);
             if (itemDatas == null)
             {
-                return PrintBuildResult.NoPrintResult(QuokkaMessage.GetMessage(QuokkaMessageType.NotFound));
+                return PrintBuildResult.NoPrintResult(QuokkaMessage.GetMessage(QuokkaMessageType.IsNull));
             }
             var escCommand = new EscCommand(printContext.PrinterDevice.SupportChinese, printerSetting.Thermal, printContext.PrinterDevice.FeedLinesBeforePringJob, printContext.PrinterDevice.FeedLinesBeforeCut);
             var toPrint = this.PrintOutPro(printContext, escCommand, printerSetting, headData, itemDatas);
             if (toPrint == false)
             {
-                return PrintBuildResult.NoPrintResult(QuokkaMessage.GetMessage(QuokkaMessageType.NotFound));
+                return PrintBuildResult.NoPrintResult(QuokkaMessage.GetMessage(QuokkaMessageType.IsNull));
             }
             return new PrintBuildResult
             {

@@ -31,7 +31,7 @@ namespace Ralvario.Quokka.Facade.Print.ParkingVoucher
             PrinterDeviceItem printer = printContext.GetDefaultPrinter(printContext.PrintJob.MachineID);
             if (printer == null)
             {
-                return PrintBuildResult.NoPrintResult(QuokkaMessage.GetMessage(QuokkaMessageType.PrinterNoConfig));
+                return PrintBuildResult.NoPrintResult(QuokkaMessage.GetMessage(QuokkaMessageType.NoFoundPrimaryPrinter));
             }
 
 
@@ -42,7 +42,7 @@ namespace Ralvario.Quokka.Facade.Print.ParkingVoucher
 
             if (id == "" || machineid == "" || workstationid == "")
             {
-                return PrintBuildResult.NoPrintResult(QuokkaMessage.GetMessage(QuokkaMessageType.OperateFail));
+                return PrintBuildResult.NoPrintResult(QuokkaMessage.GetMessage(QuokkaMessageType.PrintJobProcessFailed));
             }
 
 
@@ -52,7 +52,7 @@ namespace Ralvario.Quokka.Facade.Print.ParkingVoucher
             OrderHead takingTicket = this.OrderService.GetOrderByOrderNo(printContext.PrintJob.BusinessNo);
             if (takingTicket == null)
             {
-                return PrintBuildResult.NoPrintResult(QuokkaMessage.GetMessage(QuokkaMessageType.OrderNotExist));
+                return PrintBuildResult.NoPrintResult(QuokkaMessage.GetMessage(QuokkaMessageType.NoOrderNotFind));
             }
 
 
@@ -66,7 +66,7 @@ namespace Ralvario.Quokka.Facade.Print.ParkingVoucher
             // the order.
             if (create_date_time < DateTime.Today)
             {
-                return PrintBuildResult.NoPrintResult(QuokkaMessage.GetMessage(QuokkaMessageType.OperateFail));
+                return PrintBuildResult.NoPrintResult(QuokkaMessage.GetMessage(QuokkaMessageType.PrintJobProcessFailed));
             }
 
             escCommand.SetBlackFontA();

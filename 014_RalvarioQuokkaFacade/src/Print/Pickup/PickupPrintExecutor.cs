@@ -32,7 +32,7 @@ namespace Ralvario.Quokka.Facade.Print.Pickup
             PrinterDeviceItem printer = printContext.GetDefaultPrinter(printContext.PrintJob.MachineID);
             if (printer == null)
             {
-                return PrintBuildResult.NoPrintResult(QuokkaMessage.GetMessage(QuokkaMessageType.PrinterNoConfig));
+                return PrintBuildResult.NoPrintResult(QuokkaMessage.GetMessage(QuokkaMessageType.NoFoundPrimaryPrinter));
             }
             EscCommand escCommand = new EscCommand(printContext.PrinterDevice.SupportChinese, printer.Thermal, printContext.PrinterDevice.FeedLinesBeforePringJob, printContext.PrinterDevice.FeedLinesBeforeCut);
 
@@ -46,7 +46,7 @@ namespace Ralvario.Quokka.Facade.Print.Pickup
                 }.AddItem(printer, escCommand);
             }
 
-            return PrintBuildResult.NoPrintResult(QuokkaMessage.GetMessage(QuokkaMessageType.OperateFail));
+            return PrintBuildResult.NoPrintResult(QuokkaMessage.GetMessage(QuokkaMessageType.PrintJobProcessFailed));
         }
 
         public void AfterPrinted(PrintJob printJob)

@@ -34,13 +34,13 @@ namespace Ralvario.Quokka.Facade.Print.Taking
             PrinterDeviceItem printer = printContext.GetDefaultPrinter(printContext.PrintJob.MachineID);
             if (printer == null)
             {
-                return PrintBuildResult.NoPrintResult(QuokkaMessage.GetMessage(QuokkaMessageType.PrinterNoConfig));
+                return PrintBuildResult.NoPrintResult(QuokkaMessage.GetMessage(QuokkaMessageType.NoFoundPrimaryPrinter));
             }
             TakingRecord takingRecord = printContext.PrintJob.BusinessAttach.DeserializeJsonToObject<TakingRecord>();
             // A missing or unparseable record fails the job rather than printing an empty summary.
             if (takingRecord == null)
             {
-                return PrintBuildResult.NoPrintResult(QuokkaMessage.GetMessage(QuokkaMessageType.OperateFail));
+                return PrintBuildResult.NoPrintResult(QuokkaMessage.GetMessage(QuokkaMessageType.PrintJobProcessFailed));
             }
 
             EscCommand escCommand = new EscCommand(printContext.PrinterDevice.SupportChinese, printer.Thermal, printContext.PrinterDevice.FeedLinesBeforePringJob, printContext.PrinterDevice.FeedLinesBeforeCut);
@@ -55,7 +55,7 @@ namespace Ralvario.Quokka.Facade.Print.Taking
                 }.AddItem(printer, escCommand);
             }
 
-            return PrintBuildResult.NoPrintResult(QuokkaMessage.GetMessage(QuokkaMessageType.OperateFail));
+            return PrintBuildResult.NoPrintResult(QuokkaMessage.GetMessage(QuokkaMessageType.PrintJobProcessFailed));
         }
 
 

@@ -39,7 +39,7 @@ namespace Ralvario.Quokka.Facade.Print.Test
 
             if (printer == null)
             {
-                return PrintBuildResult.NoPrintResult(QuokkaMessage.GetMessage(QuokkaMessageType.PrinterNoConfig));
+                return PrintBuildResult.NoPrintResult(QuokkaMessage.GetMessage(QuokkaMessageType.NoFoundPrimaryPrinter));
             }
             // Font support and feed settings come from the context's device, while thermal mode
             // comes from the printer in the payload.
@@ -55,7 +55,7 @@ namespace Ralvario.Quokka.Facade.Print.Test
                 }.AddItem(printer, escCommand);
             }
 
-            return PrintBuildResult.NoPrintResult(QuokkaMessage.GetMessage(QuokkaMessageType.OperateFail));
+            return PrintBuildResult.NoPrintResult(QuokkaMessage.GetMessage(QuokkaMessageType.PrintJobProcessFailed));
         }
 
         public void AfterPrinted(PrintJob printJob)

@@ -51,7 +51,7 @@ public class OpenDrawerPrintExecutor : IPrintExecutor
               return new PrintBuildResult()
               {
                   Result = PrintProcessResultEnum.Failed,
-                  PrintMessage = QuokkaMessage.GetMessage(QuokkaMessageType.FMachineNotConfigDrawer, printContext.PrintJob.MachineID)
+                  PrintMessage = QuokkaMessage.GetMessage(QuokkaMessageType.机台不存在钱箱设备, printContext.PrintJob.MachineID)
               };
           }
         
@@ -63,7 +63,7 @@ public class OpenDrawerPrintExecutor : IPrintExecutor
               return new PrintBuildResult()
               {
                   Result = PrintProcessResultEnum.Failed,
-                  PrintMessage = QuokkaMessage.GetMessage(QuokkaMessageType.FDrawerIsDisabled, drawerDevice.DrawerNo)
+                  PrintMessage = QuokkaMessage.GetMessage(QuokkaMessageType.钱箱设备禁用, drawerDevice.DrawerNo)
               };
           }
         }
@@ -76,7 +76,7 @@ public class OpenDrawerPrintExecutor : IPrintExecutor
             return new PrintBuildResult()
             {
                 Result = PrintProcessResultEnum.Failed,
-                PrintMessage = QuokkaMessage.GetMessage(QuokkaMessageType.DrawerIsNotConfig)
+                PrintMessage = QuokkaMessage.GetMessage(QuokkaMessageType.钱箱设备没有配置打印机)
             };
         }
 
@@ -97,7 +97,7 @@ public class OpenDrawerPrintExecutor : IPrintExecutor
              if (drawerDevice ==null)
              {
                  return PrintBuildResult.NoPrintResult(
-                     QuokkaMessage.GetMessage(QuokkaMessageType.DrawerIsNotConfig));
+                     QuokkaMessage.GetMessage(QuokkaMessageType.钱箱设备没有配置打印机));
              }
          }
          //drawer printer config
@@ -106,7 +106,7 @@ public class OpenDrawerPrintExecutor : IPrintExecutor
          
         if (drawerprinter == null)
         {
-            return PrintBuildResult.NoPrintResult(QuokkaMessage.GetMessage(QuokkaMessageType.PrinterNoConfig));
+            return PrintBuildResult.NoPrintResult(QuokkaMessage.GetMessage(QuokkaMessageType.未设定打印机));
         }
         var escCommand = new EscCommand(printContext.PrinterDevice.SupportChinese,(drawerprinter.Thermal),printContext.PrinterDevice.FeedLinesBeforePringJob,printContext.PrinterDevice.FeedLinesBeforeCut);
         // Pin and mode come from the drawer record, so the same printer can drive drawers wired

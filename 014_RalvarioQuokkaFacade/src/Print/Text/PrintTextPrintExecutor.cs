@@ -27,7 +27,7 @@ public class PrintTextPrintExecutor: IPrintExecutor
 
         if (printerDeviceItem == null)
         {
-            return PrintBuildResult.NoPrintResult(QuokkaMessage.GetMessage(QuokkaMessageType.PrinterNoConfig));
+            return PrintBuildResult.NoPrintResult(QuokkaMessage.GetMessage(QuokkaMessageType.未找到打印机));
         }
         var escCommand =
             new EscCommand(printContext.PrinterDevice.SupportChinese, (printerDeviceItem.Thermal),
@@ -40,7 +40,7 @@ public class PrintTextPrintExecutor: IPrintExecutor
         }
         else
         {
-            return PrintBuildResult.NoPrintResult(QuokkaMessage.GetMessage(QuokkaMessageType.PrinterNoConfig));
+            return PrintBuildResult.NoPrintResult(QuokkaMessage.GetMessage(QuokkaMessageType.未找到打印机));
 
         }
 

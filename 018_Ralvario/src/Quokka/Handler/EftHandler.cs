@@ -236,7 +236,7 @@ namespace Ralvario.Quokka.Handler
                 //立即把签字发送给打印机
                 //如果机器不是自助机型则弹出打印
 
-                if (MachineService.GetById(machineId).MachineType== MachineTypeEnum.KIOSK)
+                if (MachineService.GetById(machineId).MachineType== MachineTypeEnum.SelfOrdering)
                 {
                     // Self-ordering machines get the dialog flag and NotSupportDeduct but no
                     // print. MachineService.GetById must return a machine here, or the member

@@ -20,7 +20,7 @@ namespace Ralvario.Quokka.Handler
         {
             if (string.IsNullOrEmpty(path))
             {
-                return new RespMessage<string>() { Code = "1404", Message = Common.Config.QuokkaMessage.GetMessage(Common.QuokkaMessageType.NotFound) };
+                return new RespMessage<string>() { Code = "1404", Message = Common.Config.QuokkaMessage.GetMessage(Common.QuokkaMessageType.Mi001) };
             }
             string deBase64 = Base64Helper.Base64DecodeNoEqual(path);
             if (PathIsImageFile(deBase64))
@@ -52,7 +52,7 @@ namespace Ralvario.Quokka.Handler
         {
             if (string.IsNullOrEmpty(metaId))
             {
-                return new RespMessage<string>() { Code = "1404", Message = Common.Config.QuokkaMessage.GetMessage(Common.QuokkaMessageType.NotFound) };
+                return new RespMessage<string>() { Code = "1404", Message = Common.Config.QuokkaMessage.GetMessage(Common.QuokkaMessageType.Mi001) };
             }
             
             string typeIdPath = DataQueryFacade.GetPictureMetaLocalPath(metaId);

@@ -72,14 +72,14 @@ namespace Ralvario.Quokka.Handler
         {
             MachineTypeEnum machineType = MachineProductConvert.ToMachineType(RequestContext.ProductCode);
 
-            if (machineType is MachineTypeEnum.TO)
+            if (machineType is MachineTypeEnum.tablet)
             {
                 balanceReq = BalanceFacade.UpdatePeopleNum(balanceReq);
             }
 
             BalanceResp balanceResp = BalanceFacade.Balance(balanceReq);
 
-            if (machineType is MachineTypeEnum.TO)
+            if (machineType is MachineTypeEnum.tablet)
             {
                 BalanceFacade.UpdateExFlagStatus(balanceReq.OrderNo);
             }

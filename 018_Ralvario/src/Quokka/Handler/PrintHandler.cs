@@ -138,8 +138,8 @@ public class PrintHandler : IRequestHandler
         result.AddRange(users.Select(x => x.UserName));
         result.Add("ralvario");
         var allMachines = DataQueryFacade.ListAllMatchines();
-        result.AddRange(allMachines.Where(x => x.MachineType == MachineTypeEnum.TO).Select(x => "s-" + x.MachineID));
-        result.AddRange(allMachines.Where(x => x.MachineType == MachineTypeEnum.KIOSK).Select(x => "s-" + x.MachineID));
+        result.AddRange(allMachines.Where(x => x.MachineType == MachineTypeEnum.Mobile).Select(x => "s-" + x.MachineID));
+        result.AddRange(allMachines.Where(x => x.MachineType == MachineTypeEnum.CashDrawerAndBillPrinter).Select(x => "s-" + x.MachineID));
         return result;
     }
     
@@ -152,12 +152,12 @@ public class PrintHandler : IRequestHandler
     {
         List<string> result = new List<string>();
         var allMachines = DataQueryFacade.ListAllMatchines();
-        result.AddRange(allMachines.Where(x => x.MachineType == MachineTypeEnum.POS).Select(x => x.MachineID));
+        result.AddRange(allMachines.Where(x => x.MachineType == MachineTypeEnum.EFT).Select(x => x.MachineID));
         result.Add("ONLINE");
-        result.AddRange(allMachines.Where(x => x.MachineType == MachineTypeEnum.TO).Select(x => x.MachineID));
-        result.AddRange(allMachines.Where(x => x.MachineType == MachineTypeEnum.KIOSK).Select(x => x.MachineID));
-        result.AddRange(allMachines.Where(x => x.MachineType == MachineTypeEnum.KDS).Select(x => x.MachineID));
-        result.AddRange(allMachines.Where(x => x.MachineType == MachineTypeEnum.WebappPixel8Pro).Select(x => x.MachineID));
+        result.AddRange(allMachines.Where(x => x.MachineType == MachineTypeEnum.Mobile).Select(x => x.MachineID));
+        result.AddRange(allMachines.Where(x => x.MachineType == MachineTypeEnum.CashDrawerAndBillPrinter).Select(x => x.MachineID));
+        result.AddRange(allMachines.Where(x => x.MachineType == MachineTypeEnum.Controller).Select(x => x.MachineID));
+        result.AddRange(allMachines.Where(x => x.MachineType == MachineTypeEnum.Compact).Select(x => x.MachineID));
         return result;
     }
 }

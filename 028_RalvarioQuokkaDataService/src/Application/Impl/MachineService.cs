@@ -50,23 +50,23 @@ namespace Ralvario.Quokka.Data.Service.Application.Impl
         {
             if (string.IsNullOrWhiteSpace(machineID))
             {
-                return BooleanResult.Value(false, QuokkaMessage.GetMessage(QuokkaMessageType.FParameterIsNull, "MachineID"));
+                return BooleanResult.Value(false, QuokkaMessage.GetMessage(QuokkaMessageType.Required, "MachineID"));
             }
             if (string.IsNullOrWhiteSpace(clientUniqueID))
             {
-                return BooleanResult.Value(false, QuokkaMessage.GetMessage(QuokkaMessageType.FParameterIsNull, "ClientUniqueID"));
+                return BooleanResult.Value(false, QuokkaMessage.GetMessage(QuokkaMessageType.Required, "ClientUniqueID"));
             }
             var repository = GetRepository();
             var value = repository.GetById(machineID);
             if (value == null)
             {
-                return BooleanResult.Value(false, QuokkaMessage.GetMessage(QuokkaMessageType.FMachineNotExist, machineID));
+                return BooleanResult.Value(false, QuokkaMessage.GetMessage(QuokkaMessageType.MachineRegister));
             }
             if (value.Disabled == false)
             {
                 if (value.MachineType != machineType)
                 {
-                    return BooleanResult.Value(false, QuokkaMessage.GetMessage(QuokkaMessageType.FMachineNotExist, machineID));
+                    return BooleanResult.Value(false, QuokkaMessage.GetMessage(QuokkaMessageType.MachineRegister));
                 }
                 // Reads from the cache and removes the other machine outright rather than just
                 // unbinding it.
@@ -92,7 +92,7 @@ namespace Ralvario.Quokka.Data.Service.Application.Impl
                     // must catch it.
                     if (value.ClientUniqueID != clientUniqueID)
                     {
-                        throw new MessageException(QuokkaMessageType.FMachineBindOtherClient, machineID);
+                        throw new MessageException(QuokkaMessageType.MachineClientRepeat, machineID);
                     }
                     else if (!string.IsNullOrWhiteSpace(ipAddress) && value.IpAddress != ipAddress)
                     {
@@ -104,7 +104,7 @@ namespace Ralvario.Quokka.Data.Service.Application.Impl
             }
             else if (value.Disabled)
             {
-                return BooleanResult.Value(false, QuokkaMessage.GetMessage(QuokkaMessageType.FMachineIsDisabled, machineID));
+                return BooleanResult.Value(false, QuokkaMessage.GetMessage(QuokkaMessageType.MachineRegister));
             }
             return BooleanResult.Value(true);
         }
@@ -117,12 +117,12 @@ namespace Ralvario.Quokka.Data.Service.Application.Impl
         {
             if (string.IsNullOrWhiteSpace(clientUniqueID))
             {
-                throw new MessageException(QuokkaMessageType.FParameterIsNull, "ClientUniqueID");
+                throw new MessageException(QuokkaMessageType.Required, "ClientUniqueID");
             }
             var list = ListAll(true).Where(x => x.ClientUniqueID == clientUniqueID && x.MachineType == machineType && x.Disabled == false);
             if(list == null || list.Count() == 0)
             {
-                throw new MessageException(QuokkaMessageType.NotFound,"");
+                throw new MessageException(QuokkaMessageType.DataNotFound,"");
             }
             return list.FirstOrDefault();
         }

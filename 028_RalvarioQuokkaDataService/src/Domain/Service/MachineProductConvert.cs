@@ -14,7 +14,7 @@ namespace Ralvario.Quokka.Data.Service.Domain.Service
         /// </summary>
         public static MachineTypeEnum ToMachineType(string productCode)
         {
-            var machineType = MachineTypeEnum.Unknown;
+            var machineType = MachineTypeEnum.UnKnown;
             if (!string.IsNullOrEmpty(productCode))
             {
                 switch (productCode)
@@ -36,7 +36,7 @@ namespace Ralvario.Quokka.Data.Service.Domain.Service
                         machineType = MachineTypeEnum.TV;
                         break;
                     default:
-                        machineType = MachineTypeEnum.Unknown;
+                        machineType = MachineTypeEnum.UnKnown;
                         break;
                 }
             }

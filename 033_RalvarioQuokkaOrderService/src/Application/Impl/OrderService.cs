@@ -291,7 +291,7 @@ namespace Ralvario.Quokka.Order.Service.Application.Impl
                 }
                 else if(!this.CheckOrderStatus(balanceHead.OrderNo, balanceHead.OrderVersion, balanceHead.OpFrom, out orderHead))
                 {
-                    throw new ConflictException(QuokkaMessageType.OrderUpdateConflict);
+                    throw new ConflictException(QuokkaMessageType.OrderConflict);
                 }
 
                 // BuzUpdateAt advances only when business data actually changed, so a rebalance
@@ -373,12 +373,12 @@ namespace Ralvario.Quokka.Order.Service.Application.Impl
 
             if (souceOrder.TableNo == command.TargetTableNo)
             {
-                throw new MessageException(QuokkaMessageType.TransferToSameTable);
+                throw new MessageException(QuokkaMessageType.PleaseChangeTable);
             }
 
             if (souceOrder.PaymentStatus == OrderPaymentStatusEnum.Paid)
             {
-                throw new MessageException(QuokkaMessageType.OrderIsCheckOut);
+                throw new MessageException(QuokkaMessageType.OrderAlreadyPaid);
             }
 
 
@@ -467,7 +467,7 @@ namespace Ralvario.Quokka.Order.Service.Application.Impl
                 // quantity; otherwise the whole merge fails.
                 if (reItem == null || reItem.VoidFlag || reItem.Qty - reItem.PaidQty <= 0)
                 {
-                    throw new MessageException(QuokkaMessageType.FParameterIsInvalid, "Items");
+                    throw new MessageException(QuokkaMessageType.InvalidObject, "Items");
                 }
                 reItem.VoidFlag = true;
                 reItem.SIDNo = reItem.IDNo;
@@ -1004,7 +1004,7 @@ namespace Ralvario.Quokka.Order.Service.Application.Impl
                 }
                 else
                 {
-                    throw new ConflictException(QuokkaMessageType.OrderUpdateConflict);
+                    throw new ConflictException(QuokkaMessageType.OrderConflict);
                 }
             }
             // The version check above runs before this null check, so a missing order is only
@@ -1016,14 +1016,14 @@ namespace Ralvario.Quokka.Order.Service.Application.Impl
 
             if (oldOrderHead.PaymentStatus == OrderPaymentStatusEnum.Paid)
             {
-                throw new MessageException(QuokkaMessageType.OrderIsCheckOut);
+                throw new MessageException(QuokkaMessageType.OrderAlreadyPaid);
             }
 
             if (oldOrderHead.BillKind == BillKindEnum.TableService)
             {
                 if (payCommand.TableNo != null && oldOrderHead.TableNo != payCommand.TableNo)
                 {
-                    throw new MessageException(QuokkaMessageType.FParameterIsInvalid, "TableNo");
+                    throw new MessageException(QuokkaMessageType.InvalidObject, "TableNo");
                 }
             }
 
@@ -1121,7 +1121,7 @@ namespace Ralvario.Quokka.Order.Service.Application.Impl
                     // rejected and reported in the message.
                     if (oldOrderHead.PaidAmount - oldOrderHead.FullTotalAmount != pointsAmount)
                     {
-                        throw new MessageException(QuokkaMessageType.FOverpayment, (oldOrderHead.PaidAmount - oldOrderHead.FullTotalAmount).ToString());
+                        throw new MessageException(QuokkaMessageType.PleaseAddPaymentTransaction, (oldOrderHead.PaidAmount - oldOrderHead.FullTotalAmount).ToString());
                     }
                 }
             }
@@ -1220,14 +1220,14 @@ namespace Ralvario.Quokka.Order.Service.Application.Impl
                         // above Qty is rejected rather than rounded down.
                         if (item.PaidQty > item.Qty)
                         {
-                            throw new MessageException(QuokkaMessageType.FParameterIsInvalid, "Paid Qty");
+                            throw new MessageException(QuokkaMessageType.InvalidObject, "Paid Qty");
                         }
                         item.PaidQty = Math.Round(item.PaidQty, 6);
                         item.MarkDirty();
                     }
                     else if (!cmdItem.ItemCode.Equals("----"))
                     {
-                        throw new MessageException(QuokkaMessageType.FParameterIsInvalid, string.Format("IDNo:{0},ItemCode:{1}", cmdItem.IDNo, cmdItem.ItemCode));
+                        throw new MessageException(QuokkaMessageType.InvalidObject, string.Format("IDNo:{0},ItemCode:{1}", cmdItem.IDNo, cmdItem.ItemCode));
                     }
 
                 }

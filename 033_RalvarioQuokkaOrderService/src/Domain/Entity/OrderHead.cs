@@ -499,7 +499,7 @@ namespace Ralvario.Quokka.Order.Service.Domain.Entity
             message = "";
             if (string.IsNullOrEmpty(TableNo) && (BillKind == BillKindEnum.QuickSale))
             {
-                throw new MessageException(Quokka.Common.QuokkaMessageType.FParameterIsInvalid, "Table No.");
+                throw new MessageException(Quokka.Common.QuokkaMessageType.InvalidData, "Table No.");
             }
             // The item total counts non-removed, non-gift lines; Amount must match it less
             // discounts and points within 0.01, or else within 0.01 after ActualPointsAmount is
@@ -517,7 +517,7 @@ namespace Ralvario.Quokka.Order.Service.Domain.Entity
                     && SourceKind != SourceKindEnum.AppOrder && SourceKind != SourceKindEnum.WeChatOrdr)
                 {
 
-                    throw new MessageException(Quokka.Common.QuokkaMessageType.FOrderAmountError, $"Amount:{Amount},itemAmount:{iAmount},TotalDiscount:{TotalDiscount},RedeemPoints:{RedeemPoints}");
+                    throw new MessageException(Quokka.Common.QuokkaMessageType.OrderItemAmountNotMatch, $"Amount:{Amount},itemAmount:{iAmount},TotalDiscount:{TotalDiscount},RedeemPoints:{RedeemPoints}");
                 }
             }
 

@@ -29,7 +29,7 @@ namespace Ralvario.Quokka.Order.Service.Domain.Service
         {
             if (string.IsNullOrEmpty(otherVersion))
             {
-                throw new MessageException(QuokkaMessageType.FParameterIsInvalid, "Order Version");
+                throw new MessageException(QuokkaMessageType.RequestArgError, "Order Version");
             }
             if (orderHead == null)
             {
@@ -66,7 +66,7 @@ namespace Ralvario.Quokka.Order.Service.Domain.Service
         {
             if (string.IsNullOrEmpty(otherVersion))
             {
-                throw new MessageException(QuokkaMessageType.FParameterIsInvalid, "Order Version");
+                throw new MessageException(QuokkaMessageType.RequestArgError, "Order Version");
             }
             if (orderHead == null)
             {

@@ -76,7 +76,7 @@ namespace Ralvario.Quokka.Api.core.Areas.Admin
             };
 
             PrintResp resp = PrintFacade.OpenDrawerDevice(openDrawerReq, PrintInvokeTypeEnum.Synchronization);
-            if (resp.Result == Hardware.Service.PrintProcessResultEnum.Success)
+            if (resp.Result == Hardware.Service.PrintProcessResultEnum.SUCCESS)
             {
                 return ResponseMessage.BoolMessage(true, "Open drawer command has sent.");
             }

@@ -88,7 +88,7 @@ namespace Ralvario.Quokka.Admin.Facade
 
             if(response.Data == null)
             {
-                throw new MessageException(QuokkaMessage.GetMessage(QuokkaMessageType.MemberNotExist));
+                throw new MessageException(QuokkaMessage.GetMessage(QuokkaMessageType.CM0027));
             }
 
             MemberInformationDTO memberInfo = Ralvario.Infrastructure.Common.Utilities.EntityUtils.Mapper<MemberInformationResp, MemberInformationDTO>(response.Data);
@@ -204,7 +204,7 @@ namespace Ralvario.Quokka.Admin.Facade
 
             if (response.Data == null)
             {
-                throw new MessageException(QuokkaMessage.GetMessage(QuokkaMessageType.MemberNotExist));
+                throw new MessageException(QuokkaMessage.GetMessage(QuokkaMessageType.CM0027));
             }
 
             MemberInformationDTO memberInfo = Ralvario.Infrastructure.Common.Utilities.EntityUtils.Mapper<MemberInformationResp, MemberInformationDTO>(response.Data);
@@ -461,13 +461,13 @@ namespace Ralvario.Quokka.Admin.Facade
             OrderHead OrderData = OrderService.GetOrderByOrderNo(command.OrderNo);
             if (OrderData == null)
             {
-                throw new MessageException(QuokkaMessageType.OrderNotExist);
+                throw new MessageException(QuokkaMessageType.CM0033);
             }
 
             // 不是掛帳的話 不允許發送
             if (OrderData.Credit == false)
             {
-                throw new MessageException(QuokkaMessageType.OrderIsCheckOut);
+                throw new MessageException(QuokkaMessageType.CM0090);
             }
 
             ProfileRoot MallInfo = ProfileService.GetProfileRootCache();
@@ -547,7 +547,7 @@ namespace Ralvario.Quokka.Admin.Facade
                 // Adjust rows represent the change handed back and are labelled "Change". Refund
                 // rows keep their payment name with a "(Refund)" suffix. PaidAmount is passed
                 // through as recorded, whatever its sign.
-                if (recvAcct.PaymentFlag == RecvAcctPaymentFlagEnum.Change)
+                if (recvAcct.PaymentFlag == RecvAcctPaymentFlagEnum.Adjust)
                 {
                     itemCommand.payBy = "Change";
                 }
@@ -679,11 +679,11 @@ namespace Ralvario.Quokka.Admin.Facade
                 // Internal-terminal transactions contribute only one receipt: the newest one whose
                 // trimmed Result is "APPROVED". Declined or retried attempts are never printed.
                 // Every other terminal type appends each of its receipts in list order.
-                if(item.EFTPOSType == EFTPOSTypeEnum.Eftpos_Int)
+                if(item.EFTPOSType == EFTPOSTypeEnum.EFTPOSInternal)
                 {
                     if(!hasCheckInternal)
                     {
-                        EftTransactionActive verifyInternal = eftTransactions.Where(x => x.EFTPOSType == EFTPOSTypeEnum.Eftpos_Int && x.Result.Trim() == "APPROVED")
+                        EftTransactionActive verifyInternal = eftTransactions.Where(x => x.EFTPOSType == EFTPOSTypeEnum.EFTPOSInternal && x.Result.Trim() == "APPROVED")
                                                                .OrderByDescending(x => x.CreateAt)
                                                                .FirstOrDefault();
                         if(verifyInternal != null)

@@ -49,10 +49,10 @@ namespace Ralvario.Quokka.Hardware.Service
                 // Local, Zebra, Bluetooth and built-in printers have no server driver: their jobs
                 // are printed by the POS device that owns them.
                 message = "Printer type " + printerType + " is not printed by the server.";
-                return PrintProcessResultEnum.Failed;
+                return PrintProcessResultEnum.FAILED;
             }
             // Reached only when printer is null.
-            return PrintProcessResultEnum.Failed;
+            return PrintProcessResultEnum.FAILED;
         }
     }
 }
