@@ -56,11 +56,11 @@ namespace Ralvario.Quokka.Data.Repository
                     tables.Add("instructionlink");
                     tables.Add("InstructionLinkGroup");
                     break;
-                case DataTypeEnum.Log:
+                case DataTypeEnum.Table:
                     tables.Add("SyncTableLog");
                     break;
                 // All clears only the pre_ and back_ copies, not the live menu tables.
-                case DataTypeEnum.PreAndBack:
+                case DataTypeEnum.All:
                     tables.Add("pre_menugrouptable");
                     tables.Add("pre_MenuGroupLinkCategory");
                     tables.Add("pre_ItemGroupTable");

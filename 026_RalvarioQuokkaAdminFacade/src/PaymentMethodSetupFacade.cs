@@ -77,7 +77,7 @@ namespace Ralvario.Quokka.Admin.Facade
                 {
                     ParamCode = "SpecialChargeName",
                     ParamValue = specialChargeName,
-                    ParamType = Quokka.DataModel.Data.SysParamTypeEnum.CheckOut,
+                    ParamType = Quokka.DataModel.Data.SysParamTypeEnum.System,
                     OrderIndex = 49,
                 };
                 sysParameterService.Add(specialChargeNameEntity);

@@ -95,12 +95,12 @@ namespace Ralvario.Quokka.Admin.Facade
                 if (ret is ProfilePaymentDTO)
                 {
                     // NOTE: 加载特定功能配置
-                    var paramList_Pay = SysParameterSetupFacade.ListByParamType(SysParamTypeEnum.Report);
+                    var paramList_Pay = SysParameterSetupFacade.ListByParamType(SysParamTypeEnum.Payment);
                     // The payment section also shows the Payment and PaymentUpsell parameters,
                     // which are added on top of the section's own list.
                     ret.SetSysParamList(paramList_Pay);
 
-                    var paramList_Upsell = SysParameterSetupFacade.ListByParamType(SysParamTypeEnum.Shopback);
+                    var paramList_Upsell = SysParameterSetupFacade.ListByParamType(SysParamTypeEnum.PaymentUpsell);
                     ret.SetSysParamList(paramList_Upsell);
                 }
             }

@@ -45,7 +45,7 @@ namespace Ralvario.Quokka.Admin.Facade
                 {
                     ParamCode = "PRINT_JOB_LIST_ESC_POS_UPSIDE_DOWN",
                     ParamValue = strVal,
-                    ParamType = DataModel.Data.SysParamTypeEnum.PrintFormat,
+                    ParamType = DataModel.Data.SysParamTypeEnum.Printer,
                     OrderIndex = 57
                 });
             }

@@ -66,16 +66,16 @@ namespace Ralvario.Quokka.Admin.Facade
         /// </summary>
         public BooleanResult MemberImageUpload(int type, MemberImageUploadDTO memberImages)
         {
-            var memberImageTypes = SysParamTypeEnum.MemberBackImage;
-            if(type == (int)SysParamTypeEnum.JoinMemberBackImage)
-                memberImageTypes = SysParamTypeEnum.JoinMemberBackImage;
+            var memberImageTypes = SysParamTypeEnum.MemberImage;
+            if(type == (int)SysParamTypeEnum.MemberImageOnJoin)
+                memberImageTypes = SysParamTypeEnum.MemberImageOnJoin;
             var sysParas = GetService().ListByParamType(memberImageTypes);
 
             // A fresh DTO per slot keeps values from the previous slot from carrying over. Empty
             // image or cloud paths leave that field unset on the DTO, so what the update stores
             // for it depends on the base facade.
             var image = new SysParameterDTO();
-            if (memberImageTypes == SysParamTypeEnum.MemberBackImage)
+            if (memberImageTypes == SysParamTypeEnum.MemberImage)
                 image.ParamCode = "CRM_MEMBER_IMAGE1_CODE";
             else
                 image.ParamCode = "CRM_JOIN_MEMBER_IMAGE1_CODE";
@@ -94,7 +94,7 @@ namespace Ralvario.Quokka.Admin.Facade
                 base.Update(image, image.ParamCode, null);
 
             image = new SysParameterDTO();
-            if (memberImageTypes == SysParamTypeEnum.MemberBackImage)
+            if (memberImageTypes == SysParamTypeEnum.MemberImage)
                 image.ParamCode = "CRM_MEMBER_IMAGE2_CODE";
             else
                 image.ParamCode = "CRM_JOIN_MEMBER_IMAGE2_CODE";
@@ -109,7 +109,7 @@ namespace Ralvario.Quokka.Admin.Facade
                 base.Update(image, image.ParamCode, null);
 
             image = new SysParameterDTO();
-            if (memberImageTypes == SysParamTypeEnum.MemberBackImage)
+            if (memberImageTypes == SysParamTypeEnum.MemberImage)
                 image.ParamCode = "CRM_MEMBER_IMAGE3_CODE";
             else
                 image.ParamCode = "CRM_JOIN_MEMBER_IMAGE3_CODE";
@@ -124,7 +124,7 @@ namespace Ralvario.Quokka.Admin.Facade
                 base.Update(image, image.ParamCode, null);
 
             image = new SysParameterDTO();
-            if (memberImageTypes == SysParamTypeEnum.MemberBackImage)
+            if (memberImageTypes == SysParamTypeEnum.MemberImage)
                 image.ParamCode = "CRM_MEMBER_IMAGE4_CODE";
             else
                 image.ParamCode = "CRM_JOIN_MEMBER_IMAGE4_CODE";
@@ -147,18 +147,18 @@ namespace Ralvario.Quokka.Admin.Facade
         /// </summary>
         public BooleanResult MemberImageUpload(string paramCode, string localPath, string cloudPath)
         {
-            var memberImageTypes = SysParamTypeEnum.MemberBackImage;
+            var memberImageTypes = SysParamTypeEnum.MemberImage;
             if (paramCode == "CRM_JOIN_MEMBER_IMAGE1_CODE"
                 || paramCode == "CRM_JOIN_MEMBER_IMAGE2_CODE"
                 || paramCode == "CRM_JOIN_MEMBER_IMAGE3_CODE"
                 || paramCode == "CRM_JOIN_MEMBER_IMAGE4_CODE")
-                memberImageTypes = SysParamTypeEnum.JoinMemberBackImage;
+                memberImageTypes = SysParamTypeEnum.MemberImageOnJoin;
             else if(paramCode == "CRM_MEMBER_IMAGE1_CODE"
                     || paramCode == "CRM_MEMBER_IMAGE2_CODE"
                     || paramCode == "CRM_MEMBER_IMAGE3_CODE"
                     || paramCode == "CRM_MEMBER_IMAGE4_CODE")
             {
-                memberImageTypes = SysParamTypeEnum.MemberBackImage;
+                memberImageTypes = SysParamTypeEnum.MemberImage;
             }
             else
                 throw new MessageException(QuokkaMessageType.MemberImageUploadFailedParaCode, "");

@@ -52,7 +52,7 @@ public class MerchantFacade
     {
         try
         {
-            var sysParameters = sysParameterService.ListByParamType(Ralvario.Quokka.DataModel.Data.SysParamTypeEnum.BranchUniqueId);
+            var sysParameters = sysParameterService.ListByParamType(Ralvario.Quokka.DataModel.Data.SysParamTypeEnum.BranchBasicInfo);
             // Only the first BranchBasicInfo parameter is looked at, both here and on update.
             if (sysParameters.Count() > 0 && !string.IsNullOrEmpty(sysParameters.ToList().First().ParamValue) &&
                 !forceRefresh)
@@ -74,7 +74,7 @@ public class MerchantFacade
                 {
                     ParamCode = ("BRANCH_UNIQUE_ID"),
                     ParamValue = (branchUniqueId.ToString()),
-                    ParamType = Ralvario.Quokka.DataModel.Data.SysParamTypeEnum.BranchUniqueId
+                    ParamType = Ralvario.Quokka.DataModel.Data.SysParamTypeEnum.BranchBasicInfo
                 });
             }
             else

@@ -295,7 +295,7 @@ namespace Ralvario.Quokka.Facade.OnlineOrder
                     dto.TableNo = dto.TableNo + "#";
                 }
 
-                var sysParams = SysParameterRepository.ListByParamType(SysParamTypeEnum.Hold);
+                var sysParams = SysParameterRepository.ListByParamType(SysParamTypeEnum.POS);
                 var isHoldOrderAllowed = false;
                 if (sysParams.Any(x => x.ParamCode == "HOLD_ENABLED" && x.ParamValue == "true"))
                 {

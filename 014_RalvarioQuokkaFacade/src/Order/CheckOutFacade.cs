@@ -211,12 +211,12 @@ namespace Ralvario.Quokka.Facade.Order
             }
             // Tables are freed only when the order is fully paid, its bill kind is NoProcess and
             // it has a table number.
-            if (orderHead.PaymentStatus == OrderPaymentStatusEnum.Paid && orderHead.BillKind == BillKindEnum.TableService&&!string.IsNullOrEmpty(orderHead.TableNo))
+            if (orderHead.PaymentStatus == OrderPaymentStatusEnum.Paid && orderHead.BillKind == BillKindEnum.NoProcess&&!string.IsNullOrEmpty(orderHead.TableNo))
             {
                 if (orderHead.SourceKind != SourceKindEnum.OfflineRetail)
                 {
                     // Offline retail orders hold no physical table, so they never mark one dirty.
-                    TableSetService.UpdateTableStatus(orderHead.TableNo,TableStatusEnum.UnAvailable, false);
+                    TableSetService.UpdateTableStatus(orderHead.TableNo,TableStatusEnum.DIRTY, false);
                     if (orderHead.SourceKind == SourceKindEnum.RalvarioTO)
                     {
                         var timelist = new List<RalvarioTOReleaseTableReq>();
@@ -246,7 +246,7 @@ namespace Ralvario.Quokka.Facade.Order
                         var tb = i.TableNo;
                         if (tb != orderHead.TableNo)
                         {
-                            TableSetService.UpdateTableStatus(tb, TableStatusEnum.UnAvailable, false);
+                            TableSetService.UpdateTableStatus(tb, TableStatusEnum.DIRTY, false);
                             // An external lock is released only for tables flagged
                             // RalvarioTOTableLocked.
                             if (i.RalvarioTOTableLocked)
@@ -356,7 +356,7 @@ namespace Ralvario.Quokka.Facade.Order
                     // Offline retail orders always print a bill, whatever the per-type options
                     // say.
                     if ((profileRoot.PrintOptionInfo.AutoPrintBill
-                         && (orderHead.OrderType == OrderTypeEnum.None
+                         && (orderHead.OrderType == OrderTypeEnum.FreeCheckIn
                              || orderHead.OrderType == OrderTypeEnum.TableServiceDineIn))
                         || (profileRoot.PrintOptionInfo.AutoPrintDeliveryBill && orderHead.OrderType == OrderTypeEnum.PhoneOrderDelivery)
                         || (profileRoot.PrintOptionInfo.AutoPrintTakeAwayBill && orderHead.OrderType == OrderTypeEnum.PhoneOrderTakeaway)
@@ -373,7 +373,7 @@ namespace Ralvario.Quokka.Facade.Order
                 if (!splitCheckOut || (splitCheckOut && orderHead.Credit))
                 {
                     if ((profileRoot.PrintOptionInfo.AutoPrintInvoice
-                         && (orderHead.OrderType == OrderTypeEnum.None
+                         && (orderHead.OrderType == OrderTypeEnum.FreeCheckIn
                              || orderHead.OrderType == OrderTypeEnum.TableServiceDineIn))
                         || (profileRoot.PrintOptionInfo.POSInvoice && orderHead.OrderType == OrderTypeEnum.QuickSaleTakeaway)
                         || (profileRoot.PrintOptionInfo.AutoPrintDeliveryInvoice && orderHead.OrderType == OrderTypeEnum.PhoneOrderDelivery)

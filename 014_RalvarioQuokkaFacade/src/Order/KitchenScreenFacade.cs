@@ -244,7 +244,7 @@ namespace Ralvario.Quokka.Facade.Order
 
             //获取套菜是否允许点菜
             bool courseOn = false;
-            IEnumerable<SysParameter> sysParamters = sysParameterRepository.ListByParamType(SysParamTypeEnum.Course);
+            IEnumerable<SysParameter> sysParamters = sysParameterRepository.ListByParamType(SysParamTypeEnum.COMMON);
             // When no COURSE_ENABLED parameter is found, courseOn stays false.
             if (sysParamters != null && sysParamters.Count() > 0)
             {

@@ -125,8 +125,8 @@ namespace Ralvario.Quokka.Facade.Order
             // empty when passed to MergeOrder.
             if (string.IsNullOrEmpty(command.TargetOrderNo))
             {
-                if (orderheadEntity != null && orderheadEntity.BillKind == BillKindEnum.TableService && !string.IsNullOrEmpty(command.TargetTableNo)
-                    && orderheadEntity.OrderType == OrderTypeEnum.TableServiceDineIn)
+                if (orderheadEntity != null && orderheadEntity.BillKind == BillKindEnum.Standard && !string.IsNullOrEmpty(command.TargetTableNo)
+                    && orderheadEntity.OrderType == OrderTypeEnum.Tablet)
                 {
                     // This assumes GetTableSetByTableNo returns a table set for TargetTableNo; a
                     // null result would throw here.
@@ -140,7 +140,7 @@ namespace Ralvario.Quokka.Facade.Order
             // The source order's team tables are captured before the merge, so they can still be
             // released after MergeOrder changes the order's team fields.
             IEnumerable<TableSet> tables = new List<TableSet>();
-            if (orderheadEntity != null && orderheadEntity.BillKind == BillKindEnum.TableService && !string.IsNullOrEmpty(orderheadEntity.TeamNo)) {
+            if (orderheadEntity != null && orderheadEntity.BillKind == BillKindEnum.Standard && !string.IsNullOrEmpty(orderheadEntity.TeamNo)) {
                 tables = TableSetService.ListTableSetByTeamNo(orderheadEntity.TeamNo);
             }
             var chargePolicy = new FeeChargeCalculatePolicy();
@@ -159,7 +159,7 @@ namespace Ralvario.Quokka.Facade.Order
             chargePolicy.SurchargeStartTime = StartTime;
             chargePolicy.SurchargeEndTime = EndTime;
             chargePolicy.ChargeScopes = ChargeScopeService.ListAll(false);
-            var data = this.SysParameterService.ListByParamType(SysParamTypeEnum.Course);
+            var data = this.SysParameterService.ListByParamType(SysParamTypeEnum.Print);
             bool courseEnabled = false;
             if (data != null && data.Count() > 0)
             {
@@ -275,7 +275,7 @@ namespace Ralvario.Quokka.Facade.Order
 
                 // A paid standard bill frees its table. It also clears the team and locker fields
                 // on every table in the source's original team.
-                if (merged.Item1.PaymentStatus == OrderPaymentStatusEnum.Paid && merged.Item1.BillKind == BillKindEnum.TableService) {
+                if (merged.Item1.PaymentStatus == OrderPaymentStatusEnum.Paid && merged.Item1.BillKind == BillKindEnum.Standard) {
                     if (!string.IsNullOrEmpty(merged.Item1.TableNo)) {
                         if (tables.Count() > 0) {
                             foreach (var pad in tables) {
@@ -318,7 +318,7 @@ namespace Ralvario.Quokka.Facade.Order
                 // This handles the case where the merge went into a table with no order and the
                 // source tablet order has no table number. That table status is then set to Vacant
                 // with the third argument true.
-                if (string.IsNullOrEmpty(command.TargetOrderNo) && merged.Item2.OrderType == OrderTypeEnum.TableServiceDineIn && string.IsNullOrWhiteSpace(merged.Item2.TableNo)) {
+                if (string.IsNullOrEmpty(command.TargetOrderNo) && merged.Item2.OrderType == OrderTypeEnum.Tablet && string.IsNullOrWhiteSpace(merged.Item2.TableNo)) {
                     TableSetService.UpdateTableStatus(merged.Item2.TableNo, TableStatusEnum.Ready, true);
                 }
                 // Nothing done inside the unit of work is completed unless execution reaches this

@@ -61,7 +61,7 @@ namespace Ralvario.Quokka.Facade.Order
             // reads below would throw.
             var profile = ProfileService.ListAll()
                 .FirstOrDefault();
-            var sysParams = SysParameterService.ListByParamType(SysParamTypeEnum.PrintOptions)
+            var sysParams = SysParameterService.ListByParamType(SysParamTypeEnum.PROFILE_PRINT)
                 ;
             var orderHead = OrderService.GetOrderByOrderNo(OrderNo);
             // Nothing is printed or sent unless at least one ID list is non-empty. For
@@ -71,7 +71,7 @@ namespace Ralvario.Quokka.Facade.Order
             {
                 if (!IsPayAsYouGo || profile.PrintJobListAfterEachPayment)
                 {
-                    var mainParameters = SysParameterService.ListByParamType(SysParamTypeEnum.Course);
+                    var mainParameters = SysParameterService.ListByParamType(SysParamTypeEnum.MAIN);
                     var courseEnabledValue = false;
                     if (mainParameters != null && mainParameters.Count() > 0)
                     {
@@ -102,7 +102,7 @@ namespace Ralvario.Quokka.Facade.Order
                             checklistSysParameter = sysParams.ToList()
                                 .Where(n => n.ParamCode == "AutoPrintTakeAwayChecklist").FirstOrDefault();
                             break;
-                        case OrderTypeEnum.QuickSaleTakeaway:
+                        case OrderTypeEnum.Quick:
                             printJobList = profile.POSJobList;
                             checklistSysParameter = sysParams.ToList()
                                 .Where(n => n.ParamCode == "AutoPrintQuickChecklist").FirstOrDefault();
@@ -301,7 +301,7 @@ namespace Ralvario.Quokka.Facade.Order
 
             bool courseEnabledValue = false;
 
-            var mainParameters = SysParameterService.ListByParamType(SysParamTypeEnum.Course);
+            var mainParameters = SysParameterService.ListByParamType(SysParamTypeEnum.MAIN);
             if (mainParameters != null && mainParameters.Count() > 0)
             {
                 var courseEnabled = mainParameters.ToList().Where(n => n.ParamCode == "COURSE_ENABLED").FirstOrDefault();
@@ -416,7 +416,7 @@ namespace Ralvario.Quokka.Facade.Order
 
             bool courseEnabledValue = false;
 
-            var mainParameters = SysParameterService.ListByParamType(SysParamTypeEnum.Course);
+            var mainParameters = SysParameterService.ListByParamType(SysParamTypeEnum.MAIN);
             if (mainParameters != null && mainParameters.Count() > 0)
             {
                 var courseEnabled = mainParameters.ToList().Where(n => n.ParamCode == "COURSE_ENABLED").FirstOrDefault();

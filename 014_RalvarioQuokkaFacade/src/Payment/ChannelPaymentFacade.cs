@@ -63,7 +63,7 @@ public class ChannelPaymentFacade
         {
             return (QRCodePayModeEnum)SysParameterService.GetFromCache(
                 "ShopbackMode",
-                SysParamTypeEnum.Shopback)
+                SysParamTypeEnum.Profile)
                 .GetIntValue();
         }
 
@@ -88,7 +88,7 @@ public class ChannelPaymentFacade
             {
                 qrPayMode = (QRCodePayModeEnum)SysParameterService.GetFromCache(
                     "ShopbackMode",
-                    SysParamTypeEnum.Shopback)
+                    SysParamTypeEnum.Profile)
                     .GetIntValue();
             }
 

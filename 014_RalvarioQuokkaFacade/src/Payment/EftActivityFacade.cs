@@ -368,7 +368,7 @@ namespace Ralvario.Quokka.Facade.Payment
                             {
                                 this.PrintFacade.OrderPrint(new OrderPrintReq
                                 {
-                                    JobKind = PrintJobKindEnum.PrintJobList,
+                                    JobKind = PrintJobKindEnum.Initial,
                                     OrderNo = channelPaymentActivity.OrderNo,
                                     MachineID = channelPaymentActivity.MachineID,
                                     PrintAll = true

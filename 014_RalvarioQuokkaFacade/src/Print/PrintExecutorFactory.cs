@@ -59,6 +59,8 @@ namespace Ralvario.Quokka.Facade.Print
             executorMap.Add(PrintJobKindEnum.DailyReport, StaticUtility.Kernel.Get<DailyReportExecutor>());
             executorMap.Add(PrintJobKindEnum.CourseJobList, StaticUtility.Kernel.Get<JobListPrintExecutor>());
             executorMap.Add(PrintJobKindEnum.TakingDetail, StaticUtility.Kernel.Get<TakingDetailPrintExecutor>());
+            executorMap.Add(PrintJobKindEnum.BackPrintText, StaticUtility.Kernel.Get<PrintTextPrintExecutor>());
+            executorMap.Add(PrintJobKindEnum.Initial, StaticUtility.Kernel.Get<JobListPrintExecutor>());
         }
 
         public static IPrintExecutor Factory(PrintJobKindEnum printType)

@@ -60,11 +60,11 @@ namespace Ralvario.Quokka.Facade.Print
         {
             if (openDrawerReq.DeviceBuiltInPrint)
             {
-                return OpenDrawerDevice(openDrawerReq, PrintInvokeTypeEnum.Asynchronous);
+                return OpenDrawerDevice(openDrawerReq, PrintInvokeTypeEnum.BackEnd);
             }
             else
             {
-                return OpenDrawerDevice(openDrawerReq, PrintInvokeTypeEnum.Synchronization);
+                return OpenDrawerDevice(openDrawerReq, PrintInvokeTypeEnum.Normal);
             }
         }
         /// <summary>
@@ -86,11 +86,11 @@ namespace Ralvario.Quokka.Facade.Print
             }
             if (QuokkaStaticConfig.Settings.ClientPrint || openDrawerReq.DeviceBuiltInPrint)
             {
-                return OpenDrawerDevice(openDrawerReq, PrintInvokeTypeEnum.Asynchronous);
+                return OpenDrawerDevice(openDrawerReq, PrintInvokeTypeEnum.BackEnd);
             }
             else
             {
-                return OpenDrawerDevice(openDrawerReq, PrintInvokeTypeEnum.Synchronization);
+                return OpenDrawerDevice(openDrawerReq, PrintInvokeTypeEnum.Normal);
             }
         }
 
@@ -107,11 +107,11 @@ namespace Ralvario.Quokka.Facade.Print
             }
             if (QuokkaStaticConfig.Settings.ClientPrint || openDrawerReq.DeviceBuiltInPrint)
             {
-                OpenDrawerDeviceInBackEnd(openDrawerReq, PrintInvokeTypeEnum.Asynchronous);
+                OpenDrawerDeviceInBackEnd(openDrawerReq, PrintInvokeTypeEnum.BackEnd);
             }
             else
             {
-                OpenDrawerDeviceInBackEnd(openDrawerReq, PrintInvokeTypeEnum.Synchronization);
+                OpenDrawerDeviceInBackEnd(openDrawerReq, PrintInvokeTypeEnum.Normal);
             }
         }
 
@@ -223,7 +223,7 @@ namespace Ralvario.Quokka.Facade.Print
         /// Drawer opening runs on a new thread so that the caller does not wait. Errors are only
         /// logged, and no result is returned.
         /// </summary>
-        public void OpenDrawerDeviceInBackEnd(OpenDrawerReq openDrawerReq, PrintInvokeTypeEnum invokeType = PrintInvokeTypeEnum.Synchronization)
+        public void OpenDrawerDeviceInBackEnd(OpenDrawerReq openDrawerReq, PrintInvokeTypeEnum invokeType = PrintInvokeTypeEnum.Normal)
         {
             openDrawerReq.printInvokeType = invokeType;
             Thread t = new Thread(new ParameterizedThreadStart(OpenDrawerDeviceProcess));
@@ -252,7 +252,7 @@ namespace Ralvario.Quokka.Facade.Print
         /// machine type gets NotNeed. For the Normal invoke type with client printing, the built
         /// commands are returned to the caller straight away, while BackEnd only reports Success.
         /// </summary>
-        public PrintResp OpenDrawerDevice(OpenDrawerReq openDrawerReq, PrintInvokeTypeEnum invokeType = PrintInvokeTypeEnum.Synchronization)
+        public PrintResp OpenDrawerDevice(OpenDrawerReq openDrawerReq, PrintInvokeTypeEnum invokeType = PrintInvokeTypeEnum.Normal)
         {
             var printResult = new PrintResp();
             printResult.Result = PrintProcessResultEnum.NotNeed;
@@ -273,12 +273,12 @@ namespace Ralvario.Quokka.Facade.Print
             {
                 // The job is saved before the response is built. BuildPrintResp marks it Fetched,
                 // and that status change needs the stored job.
-                if (invokeType == PrintInvokeTypeEnum.Asynchronous || QuokkaStaticConfig.Settings.ClientPrint)
+                if (invokeType == PrintInvokeTypeEnum.BackEnd || QuokkaStaticConfig.Settings.ClientPrint)
                 {
-                    printContext.PrintJob.PrintResult = PrintExecuteResult.Init;
+                    printContext.PrintJob.PrintResult = PrintExecuteResult.UnFetch;
                     PrintJobService.Add(printContext.PrintJob);
 
-                    if (invokeType == PrintInvokeTypeEnum.Synchronization)
+                    if (invokeType == PrintInvokeTypeEnum.Normal)
                     {
                         return BuildPrintResp(printContext.PrintJob, false);
                     }
@@ -292,7 +292,7 @@ namespace Ralvario.Quokka.Facade.Print
             PrintBuildResult dataResult = printContext.PrintExecutor.Print(printContext);
             if (dataResult.Result == PrintProcessResultEnum.Success)
             {
-                printContext.PrintJob.PrintResult = PrintExecuteResult.Init;
+                printContext.PrintJob.PrintResult = PrintExecuteResult.UnFetch;
                 PrintJobService.Add(printContext.PrintJob);
                 PrinterQueueManager.DoExcutePrintOnServer(printContext, printContext.PrintJob, dataResult);
                 printResult.Result = PrintProcessResultEnum.Success;
@@ -306,24 +306,24 @@ namespace Ralvario.Quokka.Facade.Print
 
         public BooleanResult CommonPrint(PrintReq printReq)
         {
-            return AddPrintJob(printReq.JobKind, printReq.BusinessNo, printReq.BusinessAttach, printReq.PrintAll, printReq.MachineID, PrintInvokeTypeEnum.Synchronization, printReq.IsReprint, null, printReq.OpName); ;
+            return AddPrintJob(printReq.JobKind, printReq.BusinessNo, printReq.BusinessAttach, printReq.PrintAll, printReq.MachineID, PrintInvokeTypeEnum.Normal, printReq.IsReprint, null, printReq.OpName); ;
         }
 
         /// <summary>
         /// Settle receipts are always queued as BackEnd, as are jobs for built-in device printers.
         /// Other jobs use the invoke type that was passed in.
         /// </summary>
-        public BooleanResult OrderPrint(OrderPrintReq orderPrintReq, PrintInvokeTypeEnum printInvokeType = PrintInvokeTypeEnum.Synchronization, bool isReprint = true)
+        public BooleanResult OrderPrint(OrderPrintReq orderPrintReq, PrintInvokeTypeEnum printInvokeType = PrintInvokeTypeEnum.Normal, bool isReprint = true)
         {
 
-            if (orderPrintReq.JobKind == PrintJobKindEnum.PrintInvoice)
+            if (orderPrintReq.JobKind == PrintJobKindEnum.Settle)
             {
-                return AddPrintJob(orderPrintReq.JobKind, orderPrintReq.OrderNo, orderPrintReq.ItemIDStr, orderPrintReq.PrintAll, orderPrintReq.MachineID, PrintInvokeTypeEnum.Asynchronous, isReprint, orderPrintReq.PayCommand, orderPrintReq.OpName); ;
+                return AddPrintJob(orderPrintReq.JobKind, orderPrintReq.OrderNo, orderPrintReq.ItemIDStr, orderPrintReq.PrintAll, orderPrintReq.MachineID, PrintInvokeTypeEnum.BackEnd, isReprint, orderPrintReq.PayCommand, orderPrintReq.OpName); ;
             }
             else
             {
                 if (orderPrintReq.DeviceBuiltInPrint) {
-                    return AddPrintJob(orderPrintReq.JobKind, orderPrintReq.OrderNo, orderPrintReq.ItemIDStr, orderPrintReq.PrintAll, orderPrintReq.MachineID, PrintInvokeTypeEnum.Asynchronous, isReprint, orderPrintReq.PayCommand, orderPrintReq.OpName);
+                    return AddPrintJob(orderPrintReq.JobKind, orderPrintReq.OrderNo, orderPrintReq.ItemIDStr, orderPrintReq.PrintAll, orderPrintReq.MachineID, PrintInvokeTypeEnum.BackEnd, isReprint, orderPrintReq.PayCommand, orderPrintReq.OpName);
                 } 
                 else
                 {
@@ -338,16 +338,16 @@ namespace Ralvario.Quokka.Facade.Print
             if (reportReq.DeviceBuiltInPrint) { 
                 // The report type is used as the business number, and the whole request is stored
                 // as the job's attachment.
-                return AddPrintJob(PrintJobKindEnum.DailyReport, reportReq.PrintType.ToString(), JsonHelper.SerializeObject(reportReq), printAll: true, reportReq.MachineID, PrintInvokeTypeEnum.Asynchronous); 
+                return AddPrintJob(PrintJobKindEnum.DailyReport, reportReq.PrintType.ToString(), JsonHelper.SerializeObject(reportReq), printAll: true, reportReq.MachineID, PrintInvokeTypeEnum.BackEnd); 
             }
-            return AddPrintJob(PrintJobKindEnum.DailyReport, reportReq.PrintType.ToString(), JsonHelper.SerializeObject(reportReq), printAll: true, reportReq.MachineID, PrintInvokeTypeEnum.Synchronization);
+            return AddPrintJob(PrintJobKindEnum.DailyReport, reportReq.PrintType.ToString(), JsonHelper.SerializeObject(reportReq), printAll: true, reportReq.MachineID, PrintInvokeTypeEnum.Normal);
         }
 
 
         public BooleanResult PrintTakingRecord(TakingRecord entity, String machineID)
         {
            
-            return AddPrintJob(PrintJobKindEnum.TakingDetail, entity.BatchID.ToString(), JsonHelper.SerializeObject(entity), true, machineID, PrintInvokeTypeEnum.Synchronization);
+            return AddPrintJob(PrintJobKindEnum.TakingDetail, entity.BatchID.ToString(), JsonHelper.SerializeObject(entity), true, machineID, PrintInvokeTypeEnum.Normal);
         }
 
         public BooleanResult AddPrintJob(PrintJobKindEnum jobKind, string businessNo, string itemIDStr, bool printAll, string machineID, PrintInvokeTypeEnum invokeType, string opName)
@@ -370,9 +370,9 @@ namespace Ralvario.Quokka.Facade.Print
             }
             if (invokeType != PrintInvokeTypeEnum.ServerSynchronization)  //本地离线打印
             {
-                if (invokeType == PrintInvokeTypeEnum.Asynchronous || QuokkaStaticConfig.Settings.ClientPrint)
+                if (invokeType == PrintInvokeTypeEnum.BackEnd || QuokkaStaticConfig.Settings.ClientPrint)
                 {
-                    printContext.PrintJob.PrintResult = PrintExecuteResult.Init;
+                    printContext.PrintJob.PrintResult = PrintExecuteResult.UnFetch;
                     PrintJobService.Add(printContext.PrintJob);
                     return BooleanResult.Value(true, "Sent");
                 }
@@ -380,19 +380,19 @@ namespace Ralvario.Quokka.Facade.Print
             PrintBuildResult dataResult = printContext.PrintExecutor.Print(printContext);
             if (dataResult.Result == PrintProcessResultEnum.Success)
             {
-                printContext.PrintJob.PrintResult = PrintExecuteResult.Init;
+                printContext.PrintJob.PrintResult = PrintExecuteResult.UnFetch;
                 PrintJobService.Add(printContext.PrintJob);
 
                 // If a docking-picking job could not be printed on the server, a copy with a new
                 // id and BackEnd invoke type is saved, so a queue client can still print it. The
                 // original job record stays as it was.
                 bool doExecuteResult = PrinterQueueManager.DoExcutePrintOnServer(printContext, printContext.PrintJob, dataResult);
-                if (!doExecuteResult && jobKind == PrintJobKindEnum.PrintJobList)
+                if (!doExecuteResult && jobKind == PrintJobKindEnum.ItemDockingPicking)
                 {
                     printContext.PrintJob.JobId = Guid.NewGuid().ToString();  //复制一份给Queue角色打印
                     printContext.PrintJob.CreateAt = DateUtils.UtcTime;
                     printContext.PrintJob.UpdateAt = DateUtils.UtcTime;
-                    printContext.PrintJob.InvokeType = PrintInvokeTypeEnum.Asynchronous;
+                    printContext.PrintJob.InvokeType = PrintInvokeTypeEnum.BackEnd;
                     PrintJobService.Add(printContext.PrintJob);
                 }
 
@@ -432,13 +432,13 @@ namespace Ralvario.Quokka.Facade.Print
             // that clients fetch it. A drawer job keeps the invoke type it was given.
             if (jobKind != PrintJobKindEnum.OpenCashDraw && QuokkaStaticConfig.Settings.ClientPrint)
             {
-                printJob.InvokeType = PrintInvokeTypeEnum.Asynchronous;
+                printJob.InvokeType = PrintInvokeTypeEnum.BackEnd;
             }
             else
             {
                 printJob.InvokeType = invokeType;
             }
-            printJob.PrintResult = PrintExecuteResult.Init;
+            printJob.PrintResult = PrintExecuteResult.UnFetch;
             printContext.PrintJob = printJob;
             printContext.PrintExecutor = printExecutor;
             // Validation runs after the context is filled in, because the executor checks the job
@@ -550,7 +550,7 @@ namespace Ralvario.Quokka.Facade.Print
                         // The job is returned only if it can be marked Fetched. When the update
                         // fails, which can happen if another client already took the job, NotNeed
                         // is returned so the job is not printed twice.
-                        if (UpdatePrintJobStatus(printJob, PrintExecuteResult.SentCmdSuccess, "pull"))
+                        if (UpdatePrintJobStatus(printJob, PrintExecuteResult.Fetched, "pull"))
                         {
                             printResult.Result = PrintProcessResultEnum.Success;
                             printResult.AddItem(dataResult.PrintJobId, dataResult.JobKind, items);
@@ -559,13 +559,13 @@ namespace Ralvario.Quokka.Facade.Print
                     }
                     else
                     {
-                        UpdatePrintJobStatus(printJob, PrintExecuteResult.NoPrint, "no print content");
+                        UpdatePrintJobStatus(printJob, PrintExecuteResult.Cancel, "no print content");
                     }
                 }
             }
             else
             {
-                UpdatePrintJobStatus(printJob, PrintExecuteResult.NoPrint, "cannot be printed");
+                UpdatePrintJobStatus(printJob, PrintExecuteResult.Cancel, "cannot be printed");
             }
             return printResult;
         }
@@ -627,7 +627,7 @@ namespace Ralvario.Quokka.Facade.Print
             return printContext;
         }
 
-        public BooleanResult PrintTestPage(PrinterDeviceItem printerDeviceItem, PrintInvokeTypeEnum printInvokeType = PrintInvokeTypeEnum.Synchronization)
+        public BooleanResult PrintTestPage(PrinterDeviceItem printerDeviceItem, PrintInvokeTypeEnum printInvokeType = PrintInvokeTypeEnum.Normal)
         {
             // The text "PrintTest" is used in place of a machine id.
             return AddPrintJob(PrintJobKindEnum.PrintTestPage, printerDeviceItem.PrinterNo.ToString(), JsonHelper.SerializeObject(printerDeviceItem), true, "PrintTest", printInvokeType);
@@ -645,7 +645,7 @@ namespace Ralvario.Quokka.Facade.Print
             {
                 return BooleanResult.Value(true, "No Need Print");
             }
-            return AddPrintJob(PrintJobKindEnum.EftReceipt, "", text, true,machineId, PrintInvokeTypeEnum.Asynchronous);
+            return AddPrintJob(PrintJobKindEnum.EftReceipt, "", text, true,machineId, PrintInvokeTypeEnum.BackEnd);
         }
         public BooleanResult PrintEftReceiptWithOpInfo(string machineId, int Seq, string text, string OrderNo, string opName,bool reprint = false)
         {
@@ -656,12 +656,12 @@ namespace Ralvario.Quokka.Facade.Print
             }
             // This receipt is always stored with IsReprint set to true, whatever value is passed
             // in reprint.
-            return AddPrintJob(PrintJobKindEnum.EftReceipt, OrderNo, text, true, machineId, PrintInvokeTypeEnum.Asynchronous,true, null, opName);
+            return AddPrintJob(PrintJobKindEnum.EftReceipt, OrderNo, text, true, machineId, PrintInvokeTypeEnum.BackEnd,true, null, opName);
         }
 
         public BooleanResult PrintText(string machineId, string text)
         {
-            return AddPrintJob(PrintJobKindEnum.EftSignature, "", text, true, machineId, PrintInvokeTypeEnum.Asynchronous);
+            return AddPrintJob(PrintJobKindEnum.BackPrintText, "", text, true, machineId, PrintInvokeTypeEnum.BackEnd);
         }
 
         public void ClearOldPrinterTask(DateTime endDate)

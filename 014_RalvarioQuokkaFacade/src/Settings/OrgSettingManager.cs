@@ -65,7 +65,7 @@ namespace Ralvario.Quokka.Facade.Settings
         public static void InitializeAllRelateBranchInfo()
         {
             var merchantFacade = StaticUtility.Kernel.Get<MerchantFacade>();
-            if (StaticConfig.Settings.DeployType == DeployTypeEnum.Cloud)
+            if (StaticConfig.Settings.DeployType == DeployTypeEnum.ChainSide)
             {
                 IList<BranchInfoDTO> list = merchantFacade.ListBranchInfo();
                 if (list != null)
@@ -190,7 +190,7 @@ namespace Ralvario.Quokka.Facade.Settings
                 OrganizationSettingService.InitBranchContexts();
             }
             //组织设置本地服务发生改变, 要看下是否要更新初始数据
-            if (changeOrgSettings.Any() && StaticConfig.Settings.DeployType == DeployTypeEnum.Cloud)
+            if (changeOrgSettings.Any() && StaticConfig.Settings.DeployType == DeployTypeEnum.ChainSide)
             {
                 foreach (var orgSetting in changeOrgSettings)
                 {
@@ -294,7 +294,7 @@ namespace Ralvario.Quokka.Facade.Settings
             // Only non-chain deployments with an initialized config and both ids set get a default
             // context; chain-side deployments always return false and rely on per-branch contexts
             // instead.
-            if (QuokkaStaticConfig.DeployType != DeployTypeEnum.Cloud
+            if (QuokkaStaticConfig.DeployType != DeployTypeEnum.ChainSide
                 && QuokkaStaticConfig.ConfigIsInitialized()
                 && !string.IsNullOrWhiteSpace(QuokkaStaticConfig.MerchantId) && !string.IsNullOrWhiteSpace(QuokkaStaticConfig.BranchId))
             {

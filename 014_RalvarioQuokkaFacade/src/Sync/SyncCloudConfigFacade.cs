@@ -710,7 +710,7 @@ namespace Ralvario.Quokka.Facade.Sync
                 foreach (var cloudItemToClean in restDownloadItems)
                 {
                     cloudItemToClean.LocalAddr = "";
-                    cloudItemToClean.DownloadStatus = CloudFileDownloadStatus.Success;
+                    cloudItemToClean.DownloadStatus = CloudFileDownloadStatus.NOT_AVAILABLE;
                     cloudItemToClean.UpdatedAt = DateUtils.NowTime;
                     cloudItemToClean.DownloadAt = DateUtils.NowTime;//更新时间
                     ConfigPictureDownloadRepository.UpdateById(cloudItemToClean, cloudItemToClean.PId.ToString());
@@ -755,7 +755,7 @@ namespace Ralvario.Quokka.Facade.Sync
                     newestDownload.LocalAddr = savePath;
                     // A finished download is set to NOT_AVAILABLE, the same status as retired
                     // records, so it leaves the not-downloaded list and is not fetched again.
-                    newestDownload.DownloadStatus = CloudFileDownloadStatus.Success;
+                    newestDownload.DownloadStatus = CloudFileDownloadStatus.NOT_AVAILABLE;
                     newestDownload.UpdatedAt = DateUtils.NowTime;
                     newestDownload.DownloadAt = DateUtils.NowTime;//更新时间
                     ConfigPictureDownloadRepository.UpdateById(newestDownload, newestDownload.PId.ToString());
@@ -793,7 +793,7 @@ namespace Ralvario.Quokka.Facade.Sync
                     // are saved each time so the 6-hour wait can apply.
                     if (newestDownload.RetryTimes > 100)
                     {
-                        newestDownload.DownloadStatus = CloudFileDownloadStatus.Success;
+                        newestDownload.DownloadStatus = CloudFileDownloadStatus.NOT_AVAILABLE;
 
                     }
                     else

@@ -37,5 +37,9 @@ namespace Ralvario.Infrastructure.Common.Config
         Cloud = 2,
         AllOnline = 3,
         Client = 4,
+        /// <summary>
+        /// A chain's head office, serving the branches of a merchant.
+        /// </summary>
+        ChainSide = 5,
     }
 }

@@ -73,19 +73,19 @@ public class ProfilePaymentDTO : IProfilePartialDTO
     {
         if (this.QRCodePayType == QRCodePayTypeEnum.PayLinx)
         {
-            return SysParamTypeEnum.PayLinx;
+            return SysParamTypeEnum.PayLinxAuth;
         }
         else if (this.QRCodePayType == QRCodePayTypeEnum.OmiPay)
         {
-            return SysParamTypeEnum.OmiPay;
+            return SysParamTypeEnum.OmiPayAuth;
         }
         else if (this.QRCodePayType == QRCodePayTypeEnum.Huepay)
         {
-            return SysParamTypeEnum.Huepay;
+            return SysParamTypeEnum.HuepayAuth;
         }
         else
         {
-            return SysParamTypeEnum.RoyalPay;
+            return SysParamTypeEnum.EFTPOS;
         }
     }
 
@@ -101,19 +101,19 @@ public class ProfilePaymentDTO : IProfilePartialDTO
         {
             list.Add(new SysParameterDTO
             {
-                ParamType = SysParamTypeEnum.PayLinx,
+                ParamType = SysParamTypeEnum.PayLinxAuth,
                 ParamCode = "PayLinxMerchantID",
                 ParamValue = PayLinxMerchantID
             });
             list.Add(new SysParameterDTO
             {
-                ParamType = SysParamTypeEnum.PayLinx,
+                ParamType = SysParamTypeEnum.PayLinxAuth,
                 ParamCode = "PayLinxStoreID",
                 ParamValue = PayLinxStoreID
             });
             list.Add(new SysParameterDTO
             {
-                ParamType = SysParamTypeEnum.PayLinx,
+                ParamType = SysParamTypeEnum.PayLinxAuth,
                 ParamCode = "PayLinxKey",
                 ParamValue = PayLinxKey
             });
@@ -122,19 +122,19 @@ public class ProfilePaymentDTO : IProfilePartialDTO
         {
             list.Add(new SysParameterDTO
             {
-                ParamType = SysParamTypeEnum.OmiPay,
+                ParamType = SysParamTypeEnum.OmiPayAuth,
                 ParamCode = "OmiPayMNumber",
                 ParamValue = OmiPayMNumber
             });
             list.Add(new SysParameterDTO
             {
-                ParamType = SysParamTypeEnum.OmiPay,
+                ParamType = SysParamTypeEnum.OmiPayAuth,
                 ParamCode = "OmiPayONumber",
                 ParamValue = OmiPayONumber
             });
             list.Add(new SysParameterDTO
             {
-                ParamType = SysParamTypeEnum.OmiPay,
+                ParamType = SysParamTypeEnum.OmiPayAuth,
                 ParamCode = "OmiPaySecretKey",
                 ParamValue = OmiPaySecretKey
             });
@@ -143,7 +143,7 @@ public class ProfilePaymentDTO : IProfilePartialDTO
         {
             list.Add(new SysParameterDTO
             {
-                ParamType = SysParamTypeEnum.Huepay,
+                ParamType = SysParamTypeEnum.HuepayAuth,
                 ParamCode = "HuepayClientId",
                 ParamValue = HuepayClientId
             });
@@ -152,13 +152,13 @@ public class ProfilePaymentDTO : IProfilePartialDTO
         {
             list.Add(new SysParameterDTO
             {
-                ParamType = SysParamTypeEnum.RoyalPay,
+                ParamType = SysParamTypeEnum.EFTPOS,
                 ParamCode = "RoyalPayPartnerCode",
                 ParamValue = RoyalPayPartnerCode
             });
             list.Add(new SysParameterDTO
             {
-                ParamType = SysParamTypeEnum.RoyalPay,
+                ParamType = SysParamTypeEnum.EFTPOS,
                 ParamCode = "RoyalPayCredentialCode",
                 ParamValue = RoyalPayCredentialCode
             });
@@ -166,7 +166,7 @@ public class ProfilePaymentDTO : IProfilePartialDTO
 
         list.Add(new SysParameterDTO
         {
-            ParamType = SysParamTypeEnum.Shopback,
+            ParamType = SysParamTypeEnum.ShopbackConfig,
             ParamCode = "ShopbackTerminalId",
             ParamValue = ShopbackTerminalId
         });
@@ -175,7 +175,7 @@ public class ProfilePaymentDTO : IProfilePartialDTO
         // renumbering QRCodePayModeEnum changes how existing records read.
         list.Add(new SysParameterDTO
         {
-            ParamType = SysParamTypeEnum.Shopback,
+            ParamType = SysParamTypeEnum.ShopbackConfig,
             ParamCode = "ShopbackMode",
             ParamValue = ((int)ShopbackMode).ToString()
         });
@@ -184,19 +184,19 @@ public class ProfilePaymentDTO : IProfilePartialDTO
         // ("True"/"False"). bool.Parse accepts either casing.
         list.Add(new SysParameterDTO
         {
-            ParamType = SysParamTypeEnum.Report,
+            ParamType = SysParamTypeEnum.EFTPOSPrintReceipt,
             ParamCode = "PrintMerchantCopy",
             ParamValue = PrintMerchantCopy.ToString()
         });
         list.Add(new SysParameterDTO
         {
-            ParamType = SysParamTypeEnum.Report,
+            ParamType = SysParamTypeEnum.EFTPOSPrintReceipt,
             ParamCode = "NotPrintCustomerCopy",
             ParamValue = NotPrintCustomerCopy.ToString()
         });
         list.Add(new SysParameterDTO
         {
-            ParamType = SysParamTypeEnum.Report,
+            ParamType = SysParamTypeEnum.EFTPOSPrintReceipt,
             ParamCode = "PrintDeclinedCopy",
             ParamValue = PrintDeclinedCopy.ToString()
         });
@@ -204,31 +204,31 @@ public class ProfilePaymentDTO : IProfilePartialDTO
         // receipt-copy flags.
         list.Add(new SysParameterDTO
         {
-            ParamType = SysParamTypeEnum.Report,
+            ParamType = SysParamTypeEnum.EFTPOSPrintReceipt,
             ParamCode = "ACC_SALSE_ENABLE",
             ParamValue = ACC_SALSE_ENABLE.ToString()
         });
         list.Add(new SysParameterDTO
         {
-            ParamType = SysParamTypeEnum.Report,
+            ParamType = SysParamTypeEnum.EFTPOSPrintReceipt,
             ParamCode = "ACC_SALE_EMAIL_FREQUENCY",
             ParamValue = ACC_SALE_EMAIL_FREQUENCY.ToString()
         });
         list.Add(new SysParameterDTO
         {
-            ParamType = SysParamTypeEnum.Report,
+            ParamType = SysParamTypeEnum.EFTPOSPrintReceipt,
             ParamCode = "ACC_PAYMENT_DETAIL",
             ParamValue = ACC_PAYMENT_DETAIL
         });
         list.Add(new SysParameterDTO
         {
-            ParamType = SysParamTypeEnum.Report,
+            ParamType = SysParamTypeEnum.EFTPOSPrintReceipt,
             ParamCode = "ACC_PAYMENT_TERMS",
             ParamValue = ACC_PAYMENT_TERMS
         });
         list.Add(new SysParameterDTO
         {
-            ParamType = SysParamTypeEnum.Report,
+            ParamType = SysParamTypeEnum.EFTPOSPrintReceipt,
             ParamCode = "DropTheFraction",
             ParamValue = DropTheFraction.ToString()
         });

@@ -23,7 +23,7 @@ public class ProfilePrintFormatDTO : ProfilePrintFormat, IProfilePartialDTO
 
     public SysParamTypeEnum GetParamType()
     {
-        return SysParamTypeEnum.PrintFormat;
+        return SysParamTypeEnum.ProfilePrintFormat;
     }
 
     public IEnumerable<SysParameterDTO> GetSysParamList()
@@ -33,19 +33,19 @@ public class ProfilePrintFormatDTO : ProfilePrintFormat, IProfilePartialDTO
         // contract, so keep it unchanged when renaming.
         list.Add(new SysParameterDTO
         {
-            ParamType = SysParamTypeEnum.PrintFormat,
+            ParamType = SysParamTypeEnum.ProfilePrintFormat,
             ParamCode = "PRINT_LABEL_DIRECTION_FORWARD",
             ParamValue = PrintLabelDirectForward.ToString().ToLower()
         });
         list.Add(new SysParameterDTO
         {
-            ParamType = SysParamTypeEnum.PrintFormat,
+            ParamType = SysParamTypeEnum.ProfilePrintFormat,
             ParamCode = "PRINT_LABEL_FONT_SIZE",
             ParamValue = PrintLabelFontSize.ToString().ToLower()
         });
         list.Add(new SysParameterDTO
         {
-            ParamType = SysParamTypeEnum.PrintFormat,
+            ParamType = SysParamTypeEnum.ProfilePrintFormat,
             ParamCode = "PRINT_JOB_LIST_ESC_POS_UPSIDE_DOWN",
             ParamValue = PrintJobListEscPosUpsideDown.ToString().ToLower()
         });

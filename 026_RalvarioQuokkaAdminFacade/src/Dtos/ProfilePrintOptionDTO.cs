@@ -22,7 +22,7 @@ namespace Ralvario.Quokka.Admin.Facade.Dtos
         /// </summary>
         public SysParamTypeEnum GetParamType()
         {
-            return SysParamTypeEnum.PrintOptions;
+            return SysParamTypeEnum.BusinessComponent;
         }
 
         /// <summary>
@@ -35,43 +35,43 @@ namespace Ralvario.Quokka.Admin.Facade.Dtos
             var list = new List<SysParameterDTO>();
             list.Add(new SysParameterDTO()
             {
-                ParamType = SysParamTypeEnum.PrintOptions,
+                ParamType = SysParamTypeEnum.BusinessComponent,
                 ParamCode = nameof(NotPrintVoidItemOnBill),
                 ParamValue = this.NotPrintVoidItemOnBill.ToString().ToLower()
             });
             list.Add(new SysParameterDTO()
             {
-                ParamType = SysParamTypeEnum.PrintOptions,
+                ParamType = SysParamTypeEnum.BusinessComponent,
                 ParamCode = nameof(AutoPrintDeliveryChecklist),
                 ParamValue = this.AutoPrintDeliveryChecklist.ToString().ToLower()
             });
             list.Add(new SysParameterDTO()
             {
-                ParamType = SysParamTypeEnum.PrintOptions,
+                ParamType = SysParamTypeEnum.BusinessComponent,
                 ParamCode = nameof(AutoPrintTableChecklist),
                 ParamValue = this.AutoPrintTableChecklist.ToString().ToLower()
             });
             list.Add(new SysParameterDTO()
             {
-                ParamType = SysParamTypeEnum.PrintOptions,
+                ParamType = SysParamTypeEnum.BusinessComponent,
                 ParamCode = nameof(AutoPrintPickUpChecklist),
                 ParamValue = this.AutoPrintPickUpChecklist.ToString().ToLower()
             });
             list.Add(new SysParameterDTO()
             {
-                ParamType = SysParamTypeEnum.PrintOptions,
+                ParamType = SysParamTypeEnum.BusinessComponent,
                 ParamCode = nameof(AutoPrintQuickChecklist),
                 ParamValue = this.AutoPrintQuickChecklist.ToString().ToLower()
             });
             list.Add(new SysParameterDTO()
             {
-                ParamType = SysParamTypeEnum.PrintOptions,
+                ParamType = SysParamTypeEnum.BusinessComponent,
                 ParamCode = nameof(AutoPrintTakeAwayChecklist),
                 ParamValue = this.AutoPrintTakeAwayChecklist.ToString().ToLower()
             });
             list.Add(new SysParameterDTO()
             {
-                ParamType = SysParamTypeEnum.PrintOptions,
+                ParamType = SysParamTypeEnum.BusinessComponent,
                 ParamCode = nameof(PrintNoteOnBill),
                 ParamValue = this.PrintNoteOnBill.ToString().ToLower()
             });
@@ -80,7 +80,7 @@ namespace Ralvario.Quokka.Admin.Facade.Dtos
             // literal or the value will no longer load.
             list.Add(new SysParameterDTO()
             {
-                ParamType = SysParamTypeEnum.PrintOptions,
+                ParamType = SysParamTypeEnum.BusinessComponent,
                 ParamCode = "PRINT_CUSTOMER_NAME_ON_JOB_LIST_TOP",
                 ParamValue = this.PrintCustomerNameOnJoblistTOP.ToString().ToLower()
             });

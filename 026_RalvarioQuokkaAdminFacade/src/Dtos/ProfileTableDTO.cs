@@ -19,7 +19,7 @@ namespace Ralvario.Quokka.Admin.Facade.Dtos
         /// </summary>
         public SysParamTypeEnum GetParamType()
         {
-            return SysParamTypeEnum.ProfileBranch;
+            return SysParamTypeEnum.Profile;
         }
 
         /// <summary>

@@ -241,7 +241,7 @@ namespace Ralvario.Quokka.DataSync.Service.Application.Impl
             using (var unitOfWork = new UnitOfWork())
             {
                 var payTypeExports = new List<XeroAccountReq>();
-                var sysParameter = SysParameterService.ListByParamType(SysParamTypeEnum.Xero);
+                var sysParameter = SysParameterService.ListByParamType(SysParamTypeEnum.XERO_CONFIG);
                 foreach (var payment in payments)
                 {
                     var payExport = new XeroAccountReq();
@@ -366,7 +366,7 @@ namespace Ralvario.Quokka.DataSync.Service.Application.Impl
                 allMenuItems.AddRange(pushItem);
             }
             var accountExports = new List<XeroAccountReq>();
-            var sysParameter = SysParameterService.ListByParamType(SysParamTypeEnum.Xero);
+            var sysParameter = SysParameterService.ListByParamType(SysParamTypeEnum.XERO_CONFIG);
             foreach (var itemAccount in allMenuItems)
             {
                 var accountExport = new XeroAccountReq();
@@ -439,7 +439,7 @@ namespace Ralvario.Quokka.DataSync.Service.Application.Impl
                 allMenuCategories.AddRange(pushItem);
             }
             var accountExports = new List<XeroAccountReq>();
-            var sysParameter = SysParameterService.ListByParamType(SysParamTypeEnum.Xero);
+            var sysParameter = SysParameterService.ListByParamType(SysParamTypeEnum.XERO_CONFIG);
             foreach (var itemAccount in allMenuCategories)
             {
                 var accountExport = new XeroAccountReq();
@@ -642,7 +642,7 @@ namespace Ralvario.Quokka.DataSync.Service.Application.Impl
                     var itemTotalDiscount = 0M;
                     var isNotfit = false;
                     var discountItems = new Dictionary<string, decimal>();
-                    var sysParameter = SysParameterService.ListByParamType(SysParamTypeEnum.Xero);
+                    var sysParameter = SysParameterService.ListByParamType(SysParamTypeEnum.XERO_CONFIG);
                     foreach (var item in order.OrderItems)
                     {
                         var itemMake = MenuItemRepository.GetById(item.ItemCode);

@@ -622,7 +622,7 @@ namespace Ralvario.Quokka.Facade.Print.Bill
                             nPrice = 0;
 
                         nAmt = nAmt + nPrice * nQty;
-                        if (nDiscountKind == (int)DiscountKindEnum.AllDiscount ||
+                        if (nDiscountKind == (int)DiscountKindEnum.ITEMLIST ||
                             nDiscountKind == (int)DiscountKindEnum.ItemDiscount)
                         {
                             if (orderItem.Discount >= 0.01M)
@@ -691,7 +691,7 @@ namespace Ralvario.Quokka.Facade.Print.Bill
                         // −4.00.
                         if (printContext.ProfilePrintOption.PrintDiscountRateOnBill)
                         {
-                            if (nDiscountKind == (int)DiscountKindEnum.AllDiscount ||
+                            if (nDiscountKind == (int)DiscountKindEnum.ITEMLIST ||
                                 nDiscountKind == (int)DiscountKindEnum.ItemDiscount)
                             {
                                 if (orderItem.Discount >= 0.01M)
@@ -711,7 +711,7 @@ namespace Ralvario.Quokka.Facade.Print.Bill
             }
             #endregion
 
-            if (nDiscountKind == (int)DiscountKindEnum.DollarDiscount || nDiscountKind == (int)DiscountKindEnum.VoucherDiscount || nDiscountKind == (int)DiscountKindEnum.MemberDiscount)
+            if (nDiscountKind == (int)DiscountKindEnum.ORDER || nDiscountKind == (int)DiscountKindEnum.VoucherDiscount || nDiscountKind == (int)DiscountKindEnum.REDEEM)
             {
                 nDiscountAmt = nDiscountValue + nVoucherDiscount;
                 if (nPriceIncludesGST)
@@ -760,7 +760,7 @@ namespace Ralvario.Quokka.Facade.Print.Bill
 
                 if (Math.Abs(nDiscountAmt) >= 0.01M)
                 {
-                    if (nDiscountKind == (int)DiscountKindEnum.AllDiscount)
+                    if (nDiscountKind == (int)DiscountKindEnum.ITEMLIST)
                         strDescription = $"Discount({nDiscountRate * 100:0.##}%):";
                     else if (nDiscountKind == (int)DiscountKindEnum.VoucherDiscount)
                         strDescription = "Voucher Discount:";
@@ -1584,7 +1584,7 @@ namespace Ralvario.Quokka.Facade.Print.Bill
                             nGSTRate = orderItem.TaxRate;
                             nPrice = orderItem.Price;
                             nAmt = nAmt + nPrice * nQty;
-                            if (nDiscountKind == (int)DiscountKindEnum.AllDiscount || nDiscountKind == (int)DiscountKindEnum.ItemDiscount)
+                            if (nDiscountKind == (int)DiscountKindEnum.ITEMLIST || nDiscountKind == (int)DiscountKindEnum.ItemDiscount)
                             {
                                 if (orderItem.Discount >= 0.01M)
                                 {

@@ -608,7 +608,7 @@ namespace Ralvario.Quokka.Facade.Print.Invoice
             {
                 // Order types not listed here keep the "Due Time: " label.
                 str1 = "Due Time: ";
-                if (head.OrderType == OrderTypeEnum.PhoneOrderDelivery)
+                if (head.OrderType == OrderTypeEnum.TakeOut)
                 {
                     str1 = "Delivery Time: ";
                 }
@@ -616,7 +616,7 @@ namespace Ralvario.Quokka.Facade.Print.Invoice
                 {
                     str1 = "Pick Up Time: ";
                 }
-                else if (head.OrderType == OrderTypeEnum.PhoneOrderTakeaway)
+                else if (head.OrderType == OrderTypeEnum.Quick)
                 {
                     str1 = "Take Away Time: ";
                 }
@@ -624,7 +624,7 @@ namespace Ralvario.Quokka.Facade.Print.Invoice
                 {
                     str1 = "Dine-In Time: ";
                 }
-                else if (head.OrderType == OrderTypeEnum.QuickSaleTakeaway)
+                else if (head.OrderType == OrderTypeEnum.Express)
                 {
                     str1 = "Quick Sale Time: ";
                 }
@@ -872,7 +872,7 @@ namespace Ralvario.Quokka.Facade.Print.Invoice
                         // tax: price 20, qty 2, discount 10 gives a net unit price of 18 and a
                         // discount of 4. The tax is 36 × (1 − 1/1.1) ≈ 3.27 when inclusive, or 36
                         // × 0.1 = 3.60 when exclusive.
-                        if (discountKind == DiscountKindEnum.AllDiscount || discountKind == DiscountKindEnum.ItemDiscount)
+                        if (discountKind == DiscountKindEnum.Percent || discountKind == DiscountKindEnum.ItemDiscount)
                         {
                             //当导入的订单明细项目没有扣率也没有折扣的时候，不用再除以100（会导致没有扣减的item折扣显示错误）
                             if (orderItem.Discount >= (decimal)0.01)
@@ -952,8 +952,8 @@ namespace Ralvario.Quokka.Facade.Print.Invoice
 
                         if (printContext.ProfilePrintOption.PrintDiscountRateOnBill)
                         {
-                            if (discountKind == DiscountKindEnum.ItemDiscount || discountKind == DiscountKindEnum.AllDiscount ||
-                                discountKind == DiscountKindEnum.MemberDiscount)
+                            if (discountKind == DiscountKindEnum.ItemDiscount || discountKind == DiscountKindEnum.Percent ||
+                                discountKind == DiscountKindEnum.NoSVCIncludeTax)
                             {
                                 if (orderItem.Discount >= (decimal)0.01)
                                 {
@@ -987,7 +987,7 @@ namespace Ralvario.Quokka.Facade.Print.Invoice
 
             //$折扣 
             if (discountKind == DiscountKindEnum.DollarDiscount || discountKind == DiscountKindEnum.VoucherDiscount ||
-                discountKind == DiscountKindEnum.MemberDiscount)
+                discountKind == DiscountKindEnum.NoSVCIncludeTax)
             {
                 // For these kinds the order-level dollar and voucher amounts replace any per-item
                 // discount total. Tax is then reduced at the order's CurrentGSTRate, not the item
@@ -1060,7 +1060,7 @@ namespace Ralvario.Quokka.Facade.Print.Invoice
                 //輸出折扣
                 if (Math.Abs(itemDiscountTotal) >= (decimal)0.01)
                 {
-                    if (discountKind == DiscountKindEnum.AllDiscount)
+                    if (discountKind == DiscountKindEnum.Percent)
                     {
                         // Example: a last discounted rate of 0.125 prints "Discount(12.5%):".
                         sub_total_text = "Discount(" + (discountRate * 100).ToString("0.##") + "%):";
@@ -1929,7 +1929,7 @@ namespace Ralvario.Quokka.Facade.Print.Invoice
                         dec_je = decimal.Zero;
                         itemTotalPrice += (dec_price * dj);
 
-                        if (head.DiscountKind == DiscountKindEnum.AllDiscount || head.DiscountKind == DiscountKindEnum.ItemDiscount)
+                        if (head.DiscountKind == DiscountKindEnum.Percent || head.DiscountKind == DiscountKindEnum.ItemDiscount)
                         {
                             if (orderItem.Discount >= (decimal)0.01)//当导入的订单明细项目没有扣率也没有折扣的时候，不用再除以100（会导致没有扣减的item折扣显示错误）
                             {

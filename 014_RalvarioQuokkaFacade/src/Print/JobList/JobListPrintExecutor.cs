@@ -326,7 +326,7 @@ namespace Ralvario.Quokka.Facade.Print.JobList
             var orderHead = OrderService.GetOrderByOrderNo(printContext.PrintJob.BusinessNo);
             AbstractOrderHead orderHeadData = orderHead;
             // Bar bills also load their table set for the header builder.
-            if (orderHead.BillKind == BillKindEnum.TableService)
+            if (orderHead.BillKind == BillKindEnum.Bill_Bar)
             {
                 printOrderRoot.TableSet = TableSetService.GetTableSetByTableNo(orderHead.TableNo);
             }

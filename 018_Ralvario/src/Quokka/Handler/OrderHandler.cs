@@ -88,7 +88,7 @@ namespace Ralvario.Quokka.Handler
 
         public void ApprovePending(OCApproveReq approveReq)
         {
-           BalanceFacade.ApprovePending(approveReq, ItemPendingStatus.AutoPass);
+           BalanceFacade.ApprovePending(approveReq, ItemPendingStatus.Waiting);
         }
 
         public void SaveDraft(OCApproveReq req)

@@ -79,7 +79,7 @@ namespace Ralvario.Quokka.Handler
         {
             // Queues a gift card payment print job directly, with the card code as the job key and
             // the source fixed to "Online".
-            bool isOk = PrintFacade.AddPrintJob(PrintJobKindEnum.PrintGiftCardPayment, giftCardCode, "", false, "Online", PrintInvokeTypeEnum.Asynchronous, false).Result;
+            bool isOk = PrintFacade.AddPrintJob(PrintJobKindEnum.PrintGiftCardPayment, giftCardCode, "", false, "Online", PrintInvokeTypeEnum.Normal, false).Result;
             return ResponseMessage.BoolMessage(isOk);
         }
 

@@ -39,27 +39,27 @@ public class ProfileService : BaseService<Profile, IProfileRepository>, IProfile
         
         // Print option, business function and security parameters all merge into the same
         // SysPrintOption object. If keys overlap, later calls override earlier ones.
-        var syslst = sysParameterRepository.ListByParamType(SysParamTypeEnum.PrintOptions);
+        var syslst = sysParameterRepository.ListByParamType(SysParamTypeEnum.EXTPRINTOPTIONEXTPARAMS);
         FillExtProperties(root, syslst);
 
         // FillPrintFormatExtProperties always makes a new SysPrintFormat, so calling it twice
         // drops the first call's values.
-        var syslstPrintFormat = sysParameterRepository.ListByParamType(SysParamTypeEnum.PrintFormat);
+        var syslstPrintFormat = sysParameterRepository.ListByParamType(SysParamTypeEnum.EXTPRINTFORMATEXTPARAMS);
         FillPrintFormatExtProperties(root, syslstPrintFormat);
 
-        var syslst1 = sysParameterRepository.ListByParamType(SysParamTypeEnum.MeasureUnit);
+        var syslst1 = sysParameterRepository.ListByParamType(SysParamTypeEnum.EXTBUSINESSFUNCTIONPARAMS);
         FillExtProperties(root, syslst1);
 
-        var syslstSecurity = sysParameterRepository.ListByParamType(SysParamTypeEnum.RalvarioPos);
+        var syslstSecurity = sysParameterRepository.ListByParamType(SysParamTypeEnum.EXTSECURITYPARAMS);
         FillExtProperties(root, syslstSecurity);
 
         // Mobile payment and ADV mobile payment parameters accumulate in one SysPaymentOption, and
         // the ADV ones apply last.
-        var syslstMoblePayment = sysParameterRepository.ListByParamType(SysParamTypeEnum.CheckOut);
+        var syslstMoblePayment = sysParameterRepository.ListByParamType(SysParamTypeEnum.EXTMobilePAYMENT);
         FillPaymentExtProperties(root, syslstMoblePayment);
 
         //adv payment
-        var sysADVMoblePayment = sysParameterRepository.ListByParamType(SysParamTypeEnum.Report);
+        var sysADVMoblePayment = sysParameterRepository.ListByParamType(SysParamTypeEnum.ADVMobilePAYMENTPARAMS);
         FillPaymentExtProperties(root, sysADVMoblePayment);
 
         // Runs after ProfileRootBuilder, so BranchInfo must already be set on both the mapped root

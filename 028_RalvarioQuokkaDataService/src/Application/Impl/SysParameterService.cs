@@ -224,9 +224,9 @@ namespace Ralvario.Quokka.Data.Service.Application.Impl
             // The refresh runs after the unit of work is disposed. A rebuild that fails therefore
             // cannot undo the save that has already been committed.
             if (sysParameterType.ParamType == SysParamTypeEnum.MultiLanguageCond
-                || sysParameterType.ParamType == SysParamTypeEnum.Hold
-                || sysParameterType.ParamType == SysParamTypeEnum.TableTimeLimit
-                || sysParameterType.ParamType == SysParamTypeEnum.People
+                || sysParameterType.ParamType == SysParamTypeEnum.TimingSetting
+                || sysParameterType.ParamType == SysParamTypeEnum.TableTrackingSetting
+                || sysParameterType.ParamType == SysParamTypeEnum.CustomerSetting
                 )
             {
                 // Saving any of these four groups forces the language conditions to be rebuilt
@@ -336,7 +336,7 @@ namespace Ralvario.Quokka.Data.Service.Application.Impl
             {
                 ParamCode = "HOLD_ENABLED",
                 ParamValue = "false",
-                ParamType = SysParamTypeEnum.Hold,
+                ParamType = SysParamTypeEnum.TimingSetting,
                 OrderIndex = 2
             };
             list.Add(item);
@@ -345,7 +345,7 @@ namespace Ralvario.Quokka.Data.Service.Application.Impl
             {
                 ParamCode = "DINE_IN_HOLD_ENABLED",
                 ParamValue = "false",
-                ParamType = SysParamTypeEnum.Hold,
+                ParamType = SysParamTypeEnum.TimingSetting,
                 OrderIndex = 3
             };
             list.Add(item);
@@ -354,7 +354,7 @@ namespace Ralvario.Quokka.Data.Service.Application.Impl
             {
                 ParamCode = "TAKE_AWAY_HOLD_ENABLED",
                 ParamValue = "false",
-                ParamType = SysParamTypeEnum.Hold,
+                ParamType = SysParamTypeEnum.TimingSetting,
                 OrderIndex = 4
             };
             list.Add(item);
@@ -363,7 +363,7 @@ namespace Ralvario.Quokka.Data.Service.Application.Impl
             {
                 ParamCode = "QUICK_SALE_HOLD_ENABLED",
                 ParamValue = "false",
-                ParamType = SysParamTypeEnum.Hold,
+                ParamType = SysParamTypeEnum.TimingSetting,
                 OrderIndex = 5
             };
             list.Add(item);
@@ -372,7 +372,7 @@ namespace Ralvario.Quokka.Data.Service.Application.Impl
             {
                 ParamCode = "DELIVERY_HOLD_ENABLED",
                 ParamValue = "false",
-                ParamType = SysParamTypeEnum.Hold,
+                ParamType = SysParamTypeEnum.TimingSetting,
                 OrderIndex = 6
             };
             list.Add(item);
@@ -381,7 +381,7 @@ namespace Ralvario.Quokka.Data.Service.Application.Impl
             {
                 ParamCode = "PICK_UP_HOLD_ENABLED",
                 ParamValue = "false",
-                ParamType = SysParamTypeEnum.Hold,
+                ParamType = SysParamTypeEnum.TimingSetting,
                 OrderIndex = 7
             };
             list.Add(item);
@@ -390,7 +390,7 @@ namespace Ralvario.Quokka.Data.Service.Application.Impl
             {
                 ParamCode = "DISHES_PREPARE_TIMES",
                 ParamValue = "0",
-                ParamType = SysParamTypeEnum.Hold,
+                ParamType = SysParamTypeEnum.TimingSetting,
                 OrderIndex = 8
             };
             list.Add(item);
@@ -399,7 +399,7 @@ namespace Ralvario.Quokka.Data.Service.Application.Impl
             {
                 ParamCode = "TABLE_TIME_LIMIT_ENABLED",
                 ParamValue = "false",
-                ParamType = SysParamTypeEnum.TableTimeLimit,
+                ParamType = SysParamTypeEnum.TableTrackingSetting,
                 OrderIndex = 10
             };
             list.Add(item);
@@ -408,7 +408,7 @@ namespace Ralvario.Quokka.Data.Service.Application.Impl
             {
                 ParamCode = "TABLE_TIME_LIMIT",
                 ParamValue = "0",
-                ParamType = SysParamTypeEnum.TableTimeLimit,
+                ParamType = SysParamTypeEnum.TableTrackingSetting,
                 OrderIndex = 11
             };
             list.Add(item);
@@ -417,7 +417,7 @@ namespace Ralvario.Quokka.Data.Service.Application.Impl
             {
                 ParamCode = "PERSON_NECESSARY_ENABLED",
                 ParamValue = "false",
-                ParamType = SysParamTypeEnum.People,
+                ParamType = SysParamTypeEnum.CustomerSetting,
                 OrderIndex = 14
             };
             list.Add(item);
@@ -426,7 +426,7 @@ namespace Ralvario.Quokka.Data.Service.Application.Impl
             {
                 ParamCode = "KDS_DISCOLOR_ENABLED",
                 ParamValue = "false",
-                ParamType = SysParamTypeEnum.KDS,
+                ParamType = SysParamTypeEnum.KDSSetting,
                 OrderIndex = 15
             };
             list.Add(item);
@@ -435,7 +435,7 @@ namespace Ralvario.Quokka.Data.Service.Application.Impl
             {
                 ParamCode = "FIRST_ALERT_START_PHASES",
                 ParamValue = "",
-                ParamType = SysParamTypeEnum.KDS,
+                ParamType = SysParamTypeEnum.KDSSetting,
                 OrderIndex = 16
             };
             list.Add(item);
@@ -444,7 +444,7 @@ namespace Ralvario.Quokka.Data.Service.Application.Impl
             {
                 ParamCode = "SECOND_ALERT_START_PHASES",
                 ParamValue = "",
-                ParamType = SysParamTypeEnum.KDS,
+                ParamType = SysParamTypeEnum.KDSSetting,
                 OrderIndex = 17
             };
             list.Add(item);
@@ -453,7 +453,7 @@ namespace Ralvario.Quokka.Data.Service.Application.Impl
             {
                 ParamCode = "THIRD_ALERT_START_PHASES",
                 ParamValue = "",
-                ParamType = SysParamTypeEnum.KDS,
+                ParamType = SysParamTypeEnum.KDSSetting,
                 OrderIndex = 18
             };
             list.Add(item);
@@ -462,7 +462,7 @@ namespace Ralvario.Quokka.Data.Service.Application.Impl
             {
                 ParamCode = "KDS_ORDER_TIME_SORT_ENABLED",
                 ParamValue = "false",
-                ParamType = SysParamTypeEnum.KDS,
+                ParamType = SysParamTypeEnum.KDSSetting,
                 OrderIndex = 18
             };
             list.Add(item);
@@ -471,7 +471,7 @@ namespace Ralvario.Quokka.Data.Service.Application.Impl
             {
                 ParamCode = "KDS_DININ_TIME",
                 ParamValue = "0",
-                ParamType = SysParamTypeEnum.KDS,
+                ParamType = SysParamTypeEnum.KDSSetting,
                 OrderIndex = 18
             };
             list.Add(item);
@@ -480,7 +480,7 @@ namespace Ralvario.Quokka.Data.Service.Application.Impl
             {
                 ParamCode = "KDS_TAKEAWAY_TIME",
                 ParamValue = "0",
-                ParamType = SysParamTypeEnum.KDS,
+                ParamType = SysParamTypeEnum.KDSSetting,
                 OrderIndex = 18
             };
             list.Add(item);
@@ -489,7 +489,7 @@ namespace Ralvario.Quokka.Data.Service.Application.Impl
             {
                 ParamCode = "KDS_QUICK_SALE_TIME",
                 ParamValue = "0",
-                ParamType = SysParamTypeEnum.KDS,
+                ParamType = SysParamTypeEnum.KDSSetting,
                 OrderIndex = 18
             };
             list.Add(item);
@@ -498,7 +498,7 @@ namespace Ralvario.Quokka.Data.Service.Application.Impl
             {
                 ParamCode = "ZIITO_EACH_ITEM_BALANCE_ENABLED",
                 ParamValue = "false",
-                ParamType = SysParamTypeEnum.RalvarioTOBalance,
+                ParamType = SysParamTypeEnum.ZiitoSetting,
                 OrderIndex = 20
             };
             list.Add(item);
@@ -507,7 +507,7 @@ namespace Ralvario.Quokka.Data.Service.Application.Impl
             {
                 ParamCode = "ASSIGN_DINING_TIME_ENABLED",
                 ParamValue = "false",
-                ParamType = SysParamTypeEnum.AssignDineTime,
+                ParamType = SysParamTypeEnum.AssignTimeSetting,
                 OrderIndex = 21
             };
             list.Add(item);
@@ -516,7 +516,7 @@ namespace Ralvario.Quokka.Data.Service.Application.Impl
             {
                 ParamCode = "ASSIGN_DINE_IN_TIME_ENABLED",
                 ParamValue = "false",
-                ParamType = SysParamTypeEnum.AssignDineTime,
+                ParamType = SysParamTypeEnum.AssignTimeSetting,
                 OrderIndex = 22
             };
             list.Add(item);
@@ -525,7 +525,7 @@ namespace Ralvario.Quokka.Data.Service.Application.Impl
             {
                 ParamCode = "ASSIGN_TAKE_AWAY_TIME_ENABLED",
                 ParamValue = "false",
-                ParamType = SysParamTypeEnum.AssignDineTime,
+                ParamType = SysParamTypeEnum.AssignTimeSetting,
                 OrderIndex = 23
             };
             list.Add(item);
@@ -534,7 +534,7 @@ namespace Ralvario.Quokka.Data.Service.Application.Impl
             {
                 ParamCode = "ASSIGN_QUICK_SALE_TIME_ENABLED",
                 ParamValue = "false",
-                ParamType = SysParamTypeEnum.AssignDineTime,
+                ParamType = SysParamTypeEnum.AssignTimeSetting,
                 OrderIndex = 24
             };
             list.Add(item);
@@ -543,7 +543,7 @@ namespace Ralvario.Quokka.Data.Service.Application.Impl
             {
                 ParamCode = "ASSIGN_DELIVERY_TIME_ENABLED",
                 ParamValue = "false",
-                ParamType = SysParamTypeEnum.AssignDineTime,
+                ParamType = SysParamTypeEnum.AssignTimeSetting,
                 OrderIndex = 25
             };
             list.Add(item);
@@ -552,7 +552,7 @@ namespace Ralvario.Quokka.Data.Service.Application.Impl
             {
                 ParamCode = "ASSIGN_PICK_UP_TIME_ENABLED",
                 ParamValue = "false",
-                ParamType = SysParamTypeEnum.AssignDineTime,
+                ParamType = SysParamTypeEnum.AssignTimeSetting,
                 OrderIndex = 26
             };
             list.Add(item);
@@ -561,7 +561,7 @@ namespace Ralvario.Quokka.Data.Service.Application.Impl
             {
                 ParamCode = "AUTO_TO_CHECKOUT_ENABLED",
                 ParamValue = "false",
-                ParamType = SysParamTypeEnum.CheckOut,
+                ParamType = SysParamTypeEnum.CheckoutSetting,
                 OrderIndex = 27
             };
             list.Add(item);
@@ -570,7 +570,7 @@ namespace Ralvario.Quokka.Data.Service.Application.Impl
             {
                 ParamCode = "DUETIME_POP_POSITION",
                 ParamValue = "0",
-                ParamType = SysParamTypeEnum.AssignDineTime,
+                ParamType = SysParamTypeEnum.AssignTimeSetting,
                 OrderIndex = 28
             };
             list.Add(item);
@@ -579,7 +579,7 @@ namespace Ralvario.Quokka.Data.Service.Application.Impl
             {
                 ParamCode = "CHECKOUT_PATTERN_01",
                 ParamValue = "true",
-                ParamType = SysParamTypeEnum.CheckOut,
+                ParamType = SysParamTypeEnum.CheckoutSetting,
                 OrderIndex = 29
             };
             list.Add(item);
@@ -588,7 +588,7 @@ namespace Ralvario.Quokka.Data.Service.Application.Impl
             {
                 ParamCode = "CHECKOUT_PATTERN_02",
                 ParamValue = "false",
-                ParamType = SysParamTypeEnum.CheckOut,
+                ParamType = SysParamTypeEnum.CheckoutSetting,
                 OrderIndex = 30
             };
             list.Add(item);
@@ -597,7 +597,7 @@ namespace Ralvario.Quokka.Data.Service.Application.Impl
             {
                 ParamCode = "LOCK_SCREEN_TIME",
                 ParamValue = "5",
-                ParamType = SysParamTypeEnum.RalvarioPos,
+                ParamType = SysParamTypeEnum.SystemSetting,
                 OrderIndex = 31
             };
             list.Add(item);
@@ -606,7 +606,7 @@ namespace Ralvario.Quokka.Data.Service.Application.Impl
             {
                 ParamCode = "LOCK_SCREEN_TIME_ENABLE",
                 ParamValue = "true",
-                ParamType = SysParamTypeEnum.RalvarioPos,
+                ParamType = SysParamTypeEnum.SystemSetting,
                 OrderIndex = 32
             };
             list.Add(item);
@@ -614,7 +614,7 @@ namespace Ralvario.Quokka.Data.Service.Application.Impl
             {
                 ParamCode = "ORDER_CACHED_WHEN_LOCK_SCREEN",
                 ParamValue = "false",
-                ParamType = SysParamTypeEnum.RalvarioPos,
+                ParamType = SysParamTypeEnum.SystemSetting,
                 OrderIndex = 32
             };
             list.Add(item);
@@ -622,7 +622,7 @@ namespace Ralvario.Quokka.Data.Service.Application.Impl
             {
                 ParamCode = "SEND_TO_KITCHEN_TIPS_ENABLED",
                 ParamValue = "false",
-                ParamType = SysParamTypeEnum.RalvarioPos,
+                ParamType = SysParamTypeEnum.SystemSetting,
                 OrderIndex = 32
             };
             list.Add(item);
@@ -631,7 +631,7 @@ namespace Ralvario.Quokka.Data.Service.Application.Impl
             {
                 ParamCode = "DISCOUNT_ENABLED",
                 ParamValue = "false",
-                ParamType = SysParamTypeEnum.RalvarioPos,
+                ParamType = SysParamTypeEnum.SystemSetting,
                 OrderIndex = 32
             };
             list.Add(item);
@@ -640,7 +640,7 @@ namespace Ralvario.Quokka.Data.Service.Application.Impl
             {
                 ParamCode = "INPUT_TABLE_NO_ENABLED",
                 ParamValue = "false",
-                ParamType = SysParamTypeEnum.Kiosk,
+                ParamType = SysParamTypeEnum.TableSetting,
                 OrderIndex = 33
             };
             list.Add(item);
@@ -649,7 +649,7 @@ namespace Ralvario.Quokka.Data.Service.Application.Impl
             {
                 ParamCode = "COUNTER_PAYMENT_ENABLED",
                 ParamValue = "false",
-                ParamType = SysParamTypeEnum.Kiosk,
+                ParamType = SysParamTypeEnum.TableSetting,
                 OrderIndex = 33
             };
             list.Add(item);
@@ -658,7 +658,7 @@ namespace Ralvario.Quokka.Data.Service.Application.Impl
             {
                 ParamCode = "ATTENDANCE_ENABLED",
                 ParamValue = "false",
-                ParamType = SysParamTypeEnum.Attendance,
+                ParamType = SysParamTypeEnum.UserSetting,
                 OrderIndex = 34
             };
             list.Add(item);
@@ -667,7 +667,7 @@ namespace Ralvario.Quokka.Data.Service.Application.Impl
             {
                 ParamCode = "RELATE_DEPUTY_ENABLED",
                 ParamValue = "false",
-                ParamType = SysParamTypeEnum.Attendance,
+                ParamType = SysParamTypeEnum.UserSetting,
                 OrderIndex = 35
             };
             list.Add(item);
@@ -678,7 +678,7 @@ namespace Ralvario.Quokka.Data.Service.Application.Impl
             {
                 ParamCode = "CRM_MEMBER_IMAGE1_CODE",
                 ParamValue = "",
-                ParamType = SysParamTypeEnum.MemberBackImage,
+                ParamType = SysParamTypeEnum.CRMSetting,
                 OrderIndex = 36
             };
             list.Add(item);
@@ -687,7 +687,7 @@ namespace Ralvario.Quokka.Data.Service.Application.Impl
             {
                 ParamCode = "CRM_MEMBER_IMAGE2_CODE",
                 ParamValue = "",
-                ParamType = SysParamTypeEnum.MemberBackImage,
+                ParamType = SysParamTypeEnum.CRMSetting,
                 OrderIndex = 37
             };
             list.Add(item);
@@ -695,7 +695,7 @@ namespace Ralvario.Quokka.Data.Service.Application.Impl
             {
                 ParamCode = "CRM_MEMBER_IMAGE3_CODE",
                 ParamValue = "",
-                ParamType = SysParamTypeEnum.MemberBackImage,
+                ParamType = SysParamTypeEnum.CRMSetting,
                 OrderIndex = 38
             };
             list.Add(item);
@@ -703,7 +703,7 @@ namespace Ralvario.Quokka.Data.Service.Application.Impl
             {
                 ParamCode = "CRM_MEMBER_IMAGE4_CODE",
                 ParamValue = "",
-                ParamType = SysParamTypeEnum.MemberBackImage,
+                ParamType = SysParamTypeEnum.CRMSetting,
                 OrderIndex = 39
             };
             list.Add(item);
@@ -712,7 +712,7 @@ namespace Ralvario.Quokka.Data.Service.Application.Impl
             {
                 ParamCode = "CRM_JOIN_MEMBER_IMAGE1_CODE",
                 ParamValue = "",
-                ParamType = SysParamTypeEnum.JoinMemberBackImage,
+                ParamType = SysParamTypeEnum.CRMJoinMemberSetting,
                 OrderIndex = 40
             };
             list.Add(item);
@@ -721,7 +721,7 @@ namespace Ralvario.Quokka.Data.Service.Application.Impl
             {
                 ParamCode = "CRM_JOIN_MEMBER_IMAGE2_CODE",
                 ParamValue = "",
-                ParamType = SysParamTypeEnum.JoinMemberBackImage,
+                ParamType = SysParamTypeEnum.CRMJoinMemberSetting,
                 OrderIndex = 41
             };
             list.Add(item);
@@ -730,7 +730,7 @@ namespace Ralvario.Quokka.Data.Service.Application.Impl
             {
                 ParamCode = "CRM_JOIN_MEMBER_IMAGE3_CODE",
                 ParamValue = "",
-                ParamType = SysParamTypeEnum.JoinMemberBackImage,
+                ParamType = SysParamTypeEnum.CRMJoinMemberSetting,
                 OrderIndex = 42
             };
             list.Add(item);
@@ -739,7 +739,7 @@ namespace Ralvario.Quokka.Data.Service.Application.Impl
             {
                 ParamCode = "CRM_JOIN_MEMBER_IMAGE4_CODE",
                 ParamValue = "",
-                ParamType = SysParamTypeEnum.JoinMemberBackImage,
+                ParamType = SysParamTypeEnum.CRMJoinMemberSetting,
                 OrderIndex = 43
             };
             list.Add(item);
@@ -748,7 +748,7 @@ namespace Ralvario.Quokka.Data.Service.Application.Impl
             {
                 ParamCode = "AutoPrintDeliveryChecklist",
                 ParamValue = "false",
-                ParamType = SysParamTypeEnum.PrintOptions,
+                ParamType = SysParamTypeEnum.PrintSetting,
                 OrderIndex = 44
             };
             list.Add(item);
@@ -757,7 +757,7 @@ namespace Ralvario.Quokka.Data.Service.Application.Impl
             {
                 ParamCode = "AutoPrintPickUpChecklist",
                 ParamValue = "false",
-                ParamType = SysParamTypeEnum.PrintOptions,
+                ParamType = SysParamTypeEnum.PrintSetting,
                 OrderIndex = 45
             };
             list.Add(item);
@@ -765,7 +765,7 @@ namespace Ralvario.Quokka.Data.Service.Application.Impl
             {
                 ParamCode = "AutoPrintQuickChecklist",
                 ParamValue = "false",
-                ParamType = SysParamTypeEnum.PrintOptions,
+                ParamType = SysParamTypeEnum.PrintSetting,
                 OrderIndex = 46
             };
             list.Add(item);
@@ -774,7 +774,7 @@ namespace Ralvario.Quokka.Data.Service.Application.Impl
             {
                 ParamCode = "AutoPrintTableChecklist",
                 ParamValue = "false",
-                ParamType = SysParamTypeEnum.PrintOptions,
+                ParamType = SysParamTypeEnum.PrintSetting,
                 OrderIndex = 47
             };
             list.Add(item);
@@ -782,7 +782,7 @@ namespace Ralvario.Quokka.Data.Service.Application.Impl
             {
                 ParamCode = "AutoPrintTakeAwayChecklist",
                 ParamValue = "false",
-                ParamType = SysParamTypeEnum.PrintOptions,
+                ParamType = SysParamTypeEnum.PrintSetting,
                 OrderIndex = 48
             };
             list.Add(item);
@@ -791,7 +791,7 @@ namespace Ralvario.Quokka.Data.Service.Application.Impl
             {
                 ParamCode = "SpecialChargeName",
                 ParamValue = "Special Charge",
-                ParamType = SysParamTypeEnum.CheckOut,
+                ParamType = SysParamTypeEnum.CheckoutSetting,
                 OrderIndex = 49
             };
             list.Add(item);
@@ -809,7 +809,7 @@ namespace Ralvario.Quokka.Data.Service.Application.Impl
             {
                 ParamCode = "PrintMerchantCopy",
                 ParamValue = "true",
-                ParamType = SysParamTypeEnum.Report,
+                ParamType = SysParamTypeEnum.ReportSetting,
                 OrderIndex = 51
             };
             list.Add(item);
@@ -818,7 +818,7 @@ namespace Ralvario.Quokka.Data.Service.Application.Impl
             {
                 ParamCode = "NotPrintCustomerCopy",
                 ParamValue = "false",
-                ParamType = SysParamTypeEnum.Report,
+                ParamType = SysParamTypeEnum.ReportSetting,
                 OrderIndex = 52
             };
             list.Add(item);
@@ -827,7 +827,7 @@ namespace Ralvario.Quokka.Data.Service.Application.Impl
             {
                 ParamCode = "PrintDeclinedCopy",
                 ParamValue = "true",
-                ParamType = SysParamTypeEnum.Report,
+                ParamType = SysParamTypeEnum.ReportSetting,
                 OrderIndex = 53
             };
             list.Add(item);
@@ -836,7 +836,7 @@ namespace Ralvario.Quokka.Data.Service.Application.Impl
             {
                 ParamCode = "DropTheFraction",
                 ParamValue = "false",
-                ParamType = SysParamTypeEnum.Report,
+                ParamType = SysParamTypeEnum.ReportSetting,
                 OrderIndex = 65
             };
             list.Add(item);
@@ -845,7 +845,7 @@ namespace Ralvario.Quokka.Data.Service.Application.Impl
             {
                 ParamCode = "PRINT_CUSTOMER_NAME_ON_JOB_LIST_TOP",
                 ParamValue = "false",
-                ParamType = SysParamTypeEnum.PrintOptions,
+                ParamType = SysParamTypeEnum.PrintSetting,
                 OrderIndex = 54
             };
             list.Add(item);
@@ -854,7 +854,7 @@ namespace Ralvario.Quokka.Data.Service.Application.Impl
             {
                 ParamCode = "PRINT_LABEL_DIRECTION_FORWARD",
                 ParamValue = "true",
-                ParamType = SysParamTypeEnum.PrintFormat,
+                ParamType = SysParamTypeEnum.PrintLabelSetting,
                 OrderIndex = 55
             };
             list.Add(item);
@@ -863,7 +863,7 @@ namespace Ralvario.Quokka.Data.Service.Application.Impl
             {
                 ParamCode = "PRINT_LABEL_FONT_SIZE",
                 ParamValue = "1",
-                ParamType = SysParamTypeEnum.PrintFormat,
+                ParamType = SysParamTypeEnum.PrintLabelSetting,
                 OrderIndex = 56
             };
             list.Add(item);
@@ -872,7 +872,7 @@ namespace Ralvario.Quokka.Data.Service.Application.Impl
             {
                 ParamCode = "PRINT_JOB_LIST_ESC_POS_UPSIDE_DOWN",
                 ParamValue = "false",
-                ParamType = SysParamTypeEnum.PrintFormat,
+                ParamType = SysParamTypeEnum.PrintLabelSetting,
                 OrderIndex = 57
             };
             list.Add(item);
@@ -881,7 +881,7 @@ namespace Ralvario.Quokka.Data.Service.Application.Impl
             {
                 ParamCode = "CHANGE_USER_LOGIN_NO_NEED_PASSWORD",
                 ParamValue = "false",
-                ParamType = SysParamTypeEnum.RalvarioPos,
+                ParamType = SysParamTypeEnum.SystemSetting,
                 OrderIndex = 58
             };
             list.Add(item);
@@ -890,7 +890,7 @@ namespace Ralvario.Quokka.Data.Service.Application.Impl
             {
                 ParamCode = "GST_NAME",
                 ParamValue = "G.S.T",
-                ParamType = SysParamTypeEnum.RalvarioPos,
+                ParamType = SysParamTypeEnum.SystemSetting,
                 OrderIndex = 59
             };
             list.Add(item);
@@ -899,7 +899,7 @@ namespace Ralvario.Quokka.Data.Service.Application.Impl
             {
                 ParamCode = "DEFAULT_MEAL_TYPE",
                 ParamValue = "-1",
-                ParamType = SysParamTypeEnum.RalvarioPos,
+                ParamType = SysParamTypeEnum.SystemSetting,
                 OrderIndex = 60
             };
             list.Add(item);
@@ -908,7 +908,7 @@ namespace Ralvario.Quokka.Data.Service.Application.Impl
             {
                 ParamCode = "ACC_SALSE_ENABLE",
                 ParamValue = "false",
-                ParamType = SysParamTypeEnum.Report,
+                ParamType = SysParamTypeEnum.ReportSetting,
                 OrderIndex = 61
             };
             list.Add(item);
@@ -917,7 +917,7 @@ namespace Ralvario.Quokka.Data.Service.Application.Impl
             {
                 ParamCode = "ACC_SALE_EMAIL_FREQUENCY",
                 ParamValue = "0",
-                ParamType = SysParamTypeEnum.Report,
+                ParamType = SysParamTypeEnum.ReportSetting,
                 OrderIndex = 62
             };
             list.Add(item);
@@ -926,7 +926,7 @@ namespace Ralvario.Quokka.Data.Service.Application.Impl
             {
                 ParamCode = "ACC_PAYMENT_DETAIL",
                 ParamValue = "",
-                ParamType = SysParamTypeEnum.Report,
+                ParamType = SysParamTypeEnum.ReportSetting,
                 OrderIndex = 63
             };
             list.Add(item);
@@ -935,7 +935,7 @@ namespace Ralvario.Quokka.Data.Service.Application.Impl
             {
                 ParamCode = "ACC_PAYMENT_TERMS",
                 ParamValue = "",
-                ParamType = SysParamTypeEnum.Report,
+                ParamType = SysParamTypeEnum.ReportSetting,
                 OrderIndex = 64
             };
             list.Add(item);
@@ -944,7 +944,7 @@ namespace Ralvario.Quokka.Data.Service.Application.Impl
             {
                 ParamCode = "XERO_PUSH_ENABLE",
                 ParamValue = "false",
-                ParamType = SysParamTypeEnum.Xero,
+                ParamType = SysParamTypeEnum.XeroSetting,
                 OrderIndex = 66
             };
             list.Add(item);
@@ -953,7 +953,7 @@ namespace Ralvario.Quokka.Data.Service.Application.Impl
             {
                 ParamCode = "SYNC_TABLE_LOG_RECOVER",
                 ParamValue = "true",
-                ParamType = SysParamTypeEnum.SyncTableLogRecover,
+                ParamType = SysParamTypeEnum.AutoSyncSetting,
                 OrderIndex = 67
             };
             list.Add(item);
@@ -981,20 +981,20 @@ namespace Ralvario.Quokka.Data.Service.Application.Impl
             LanguageIndexEnum currentLang = RequestThread.CurrentLangIndex;
             SysParameter r = null;
             if (currentLang == LanguageIndexEnum.language2) {
-                if (type == SysParamTypeEnum.MemberBackImage) {
+                if (type == SysParamTypeEnum.CRMSetting) {
                     r = list.Where(x => x.ParamCode == "CRM_MEMBER_IMAGE2_CODE").FirstOrDefault();
                 } else {
                     r = list.Where(x => x.ParamCode == "CRM_JOIN_MEMBER_IMAGE2_CODE").FirstOrDefault();
                 }
             } else if (currentLang == LanguageIndexEnum.language3) {
-                if (type == SysParamTypeEnum.MemberBackImage) {
+                if (type == SysParamTypeEnum.CRMSetting) {
                     r = list.Where(x => x.ParamCode == "CRM_MEMBER_IMAGE3_CODE").FirstOrDefault();
                 } else {
                     r = list.Where(x => x.ParamCode == "CRM_JOIN_MEMBER_IMAGE3_CODE").FirstOrDefault();
                 }
 
             } else if (currentLang == LanguageIndexEnum.language4) {
-                if (type == SysParamTypeEnum.MemberBackImage) {
+                if (type == SysParamTypeEnum.CRMSetting) {
                     r = list.Where(x => x.ParamCode == "CRM_MEMBER_IMAGE4_CODE").FirstOrDefault();
                 } else {
                     r = list.Where(x => x.ParamCode == "CRM_JOIN_MEMBER_IMAGE4_CODE").FirstOrDefault();

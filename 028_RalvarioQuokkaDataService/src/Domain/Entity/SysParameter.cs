@@ -32,7 +32,7 @@ namespace Ralvario.Quokka.Data.Service.Domain.Entity
         {
             get
             {
-                if (this.ParamType == SysParamTypeEnum.MemberBackImage || this.ParamType == SysParamTypeEnum.JoinMemberBackImage)
+                if (this.ParamType == SysParamTypeEnum.R || this.ParamType == SysParamTypeEnum.S)
                 {
                     // The literal text "NULL" counts as no value, like null or empty.
                     if (!string.IsNullOrEmpty(this.ParamValueEx) && this.ParamValueEx != "NULL")

@@ -12,6 +12,10 @@ public enum TableStatusEnum {
     Ready = 1,
     PayAsYouGo = 2,
     Occupied = 3,
+    /// <summary>
+    /// Paid and left; to be cleared before it is ready again.
+    /// </summary>
+    DIRTY = 4,
 }
 
 /// <summary>

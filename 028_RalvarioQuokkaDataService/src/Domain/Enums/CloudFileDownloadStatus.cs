@@ -23,5 +23,10 @@ public enum CloudFileDownloadStatus
     /// <summary>
     /// 最终失败
     /// </summary>
-    Failed = 3
+    Failed = 3,
+
+    /// <summary>
+    /// Retired, or downloaded and kept: out of the not-downloaded list (DownloadStatus in (0,1,3)).
+    /// </summary>
+    NOT_AVAILABLE = 4
 }

@@ -51,5 +51,15 @@ public enum DataTypeEnum
     /// </summary>
     Log = 9,
 
-    PreAndBack = 10
+    /// <summary>
+    /// The sync table log, cleared as Log.
+    /// </summary>
+    Table = Log,
+
+    PreAndBack = 10,
+
+    /// <summary>
+    /// All the pre_ and back_ copies, cleared as PreAndBack.
+    /// </summary>
+    All = PreAndBack
 }

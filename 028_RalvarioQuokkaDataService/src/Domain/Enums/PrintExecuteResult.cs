@@ -34,5 +34,21 @@ public enum PrintExecuteResult
     /// <summary>
     /// 打印机报文不需要发送
     /// </summary>
-    NoPrint = 5
+    NoPrint = 5,
+
+    /// <summary>
+    /// Waiting for a print client to fetch it: the queue reads it as Init.
+    /// </summary>
+    UnFetch = Init,
+
+    /// <summary>
+    /// Fetched by a print client: saved as sent (the queue's PrintCompleted takes it from Init or
+    /// PrintFail).
+    /// </summary>
+    Fetched = SentCmdSuccess,
+
+    /// <summary>
+    /// Dropped, with nothing to print or unable to print: saved as needing no print.
+    /// </summary>
+    Cancel = NoPrint
 }

@@ -19,5 +19,15 @@ public enum PrintInvokeTypeEnum
     /// <summary>
     /// 由服务器端进行同步
     /// </summary>
-    ServerSynchronization = 2
+    ServerSynchronization = 2,
+
+    /// <summary>
+    /// Queued for a print client, which fetches it (the queue reads Asynchronous jobs).
+    /// </summary>
+    BackEnd = Asynchronous,
+
+    /// <summary>
+    /// Built for the caller, which prints the commands itself.
+    /// </summary>
+    Normal = 3
 }

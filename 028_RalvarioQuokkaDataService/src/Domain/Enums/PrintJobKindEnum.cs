@@ -99,5 +99,10 @@ public enum PrintJobKindEnum
     /// </summary>
     CashFloat = 19,
     CourseJobList = 20,
-    TakingDetail=21
+    TakingDetail=21,
+    // Kinds the first commit's print and payment facades name besides the above.
+    Settle = 22,
+    ItemDockingPicking = 23,
+    BackPrintText = 24,
+    Initial = 25
 }

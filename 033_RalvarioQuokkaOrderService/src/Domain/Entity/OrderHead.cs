@@ -497,7 +497,7 @@ namespace Ralvario.Quokka.Order.Service.Domain.Entity
         public bool Validate(out string message)
         {
             message = "";
-            if (string.IsNullOrEmpty(TableNo) && (BillKind == BillKindEnum.QuickSale))
+            if (string.IsNullOrEmpty(TableNo) && (BillKind == BillKindEnum.TakeOut))
             {
                 throw new MessageException(Quokka.Common.QuokkaMessageType.InvalidData, "Table No.");
             }

@@ -12,6 +12,12 @@ namespace Ralvario.Quokka.Order.Service.Domain.Enums
         ItemDiscount = 1,
         DollarDiscount = 2,
         VoucherDiscount = 3,
-        MemberDiscount = 4
+        MemberDiscount = 4,
+        // Kinds the bill and invoice printers name besides the five above.
+        Percent = 5,
+        NoSVCIncludeTax = 6,
+        ITEMLIST = 7,
+        ORDER = 8,
+        REDEEM = 9
     }
 }

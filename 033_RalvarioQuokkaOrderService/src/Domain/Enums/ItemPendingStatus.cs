@@ -33,6 +33,11 @@ namespace Ralvario.Quokka.Order.Service.Domain.Enums
         /// <summary>
         /// 移菜
         /// </summary>
-        Move = 5
+        Move = 5,
+
+        /// <summary>
+        /// Approved from the POS order screen.
+        /// </summary>
+        Waiting = 6
     }
 }

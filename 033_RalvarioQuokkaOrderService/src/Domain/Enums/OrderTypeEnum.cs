@@ -28,6 +28,15 @@ namespace Ralvario.Quokka.Order.Service.Domain.Enums
         /// <summary>
         /// 快餐自取
         /// </summary>
-        QuickSaleTakeaway = 5
+        QuickSaleTakeaway = 5,
+        /// <summary>
+        /// Quick sale, as the job list settings name it (POSJobList, AutoPrintQuickChecklist).
+        /// </summary>
+        Quick = QuickSaleTakeaway,
+        // Types the first commit's checkout, merge and invoice screens name besides the above.
+        TakeOut = 6,
+        Express = 7,
+        Tablet = 8,
+        FreeCheckIn = 9
     }
 }

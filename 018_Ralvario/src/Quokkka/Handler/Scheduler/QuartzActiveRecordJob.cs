@@ -31,7 +31,7 @@ namespace Ralvario.Quokka.Handler.Scheduler
                 var newParam = new SysParameter
                 {
                     ParamCode = "QUARTZ_ACTIVE_RECORD",
-                    ParamType = SysParamTypeEnum.Quartz,
+                    ParamType = SysParamTypeEnum.SysCommon,
                     ParamValue = nowTimeStr,
                 };
 
