@@ -222,8 +222,11 @@ public class QRPaymentFacade
     public EftRefundResp TryRefund(EftRefundReq req)
     {
         var device = req.Seq == 2 ? LinkToDeviceEnum.EFTPOSSubSidy : LinkToDeviceEnum.Linkly;
-        var channel = PaymentMethodService.ListAll().Where(x => x.LinkToDevice == device).Select(x => x.Payment).FirstOrDefault() ?? "EFTPOS";
-        var order = OrderHeadRepository.GetById(req.OrderNo);
+        // The refund goes back on the refunded receipt's payment method; without one, on the first
+        // method linked to the terminal.
+        var channel = RecvAcctService.ListByParentId(req.OrderNo).Where(x => x.IDNo == req.RefundIDNo).Select(x => x.PayBy).FirstOrDefault()
+            ?? PaymentMethodService.ListAll().Where(x => x.LinkToDevice == device).Select(x => x.Payment).FirstOrDefault() ?? "EFTPOS";
+        var order = OrderService.GetOrderByOrderNo(req.OrderNo);
         var refund = NewActivity(req.OrderNo, order != null ? OrderVersionResolver.GetUpdateVersion(order) : null, channel, device, req.OpName, req.MachineID);
         refund.Amount = -Math.Abs(req.Amount);
         refund.RefundGst = -Math.Abs(req.RefundGst);

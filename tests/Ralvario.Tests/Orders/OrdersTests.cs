@@ -81,5 +81,18 @@ namespace Ralvario.Tests.Orders
             Assert.Null(query.GetOrder(open));
             Assert.NotNull(kernel.Get<ICancelSalesHeadService>().GetOrderByOrderNo(open));
         }
+
+        [Fact]
+        public void AnOrderMovedToATableThatIsNotSetUpIsRefusedWithItsOwnMessage()
+        {
+            var kernel = TestDb.Program();
+            var orderNo = kernel.Get<BalanceFacade>().Balance(Order("7")).OrderNo;
+            var refusal = Assert.Throws<MessageException>(() => kernel.Get<OrderMergeFacade>().MergeOrder(new MergeOrderCommand
+            {
+                OrderNo = orderNo, OpName = "Ann", MachineID = "RalvarioPos1", TargetTableNo = "T99",
+                Items = new List<MergeOrderItem> { new MergeOrderItem { IDNo = 1, ItemCode = "O1", Qty = 1 } }
+            }));
+            Assert.Equal("Table T99 is not valid", refusal.Message);
+        }
     }
 }

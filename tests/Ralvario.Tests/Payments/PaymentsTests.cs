@@ -1,12 +1,22 @@
 using System;
+using System.Collections.Generic;
+using System.Linq;
 using System.Text;
 using System.Text.RegularExpressions;
 using Ninject;
 using Ralvario.Quokka.Common.Enums;
 using Ralvario.Quokka.Data.Service.Application;
 using Ralvario.Quokka.Data.Service.Domain.Entity;
+using Ralvario.Quokka.Common;
+using Ralvario.Quokka.Facade.Dtos.Order;
+using Ralvario.Quokka.Facade.Order;
 using Ralvario.Quokka.Facade.Payment;
+using Ralvario.Quokka.Facade.Payment.Mx51;
 using Ralvario.Quokka.Facade.Request;
+using Ralvario.Quokka.Handler;
+using Ralvario.Quokka.Order.Service.Application;
+using Ralvario.Quokka.Order.Service.Commands;
+using Ralvario.Quokka.Order.Service.Domain.Enums;
 using Ralvario.Quokka.Payment.Service.Application;
 using Ralvario.Quokka.Payment.Service.Commands;
 using Ralvario.Quokka.Payment.Service.Domain.Enums;
@@ -46,6 +56,75 @@ namespace Ralvario.Tests.Payments
             eft.TransactionComplete(Result(Pay(), "FAIL"));
             Assert.Equal(PayActivityStatusEnum.Init, channel.CheckOutQuery("PAY1", "1", "T-EFT").status);
             Assert.Throws<NotSupportedException>(() => ChannelPayResponseConverter.GetEftPayStatus(EFTPOSTypeEnum.CashInDrawer, "APPROVED"));
+        }
+
+        private static EftTransactionActiveReq Approved(string transactionId, EFTPOSTypeEnum type, string result, decimal amount) => new EftTransactionActiveReq
+        {
+            TransactionId = transactionId, EFTPOSType = type, Result = result, BaseAmount = amount, TransactionAmount = amount,
+            MachineID = "RalvarioPos1", CustomerReceipt = "APPROVED"
+        };
+
+        /// <summary>A paid dine-in order of one line, paid on the card method through the first terminal.</summary>
+        private static (string OrderNo, string TransactionId) PaidByCard(IKernel kernel, string method, string tableNo, decimal amount, EFTPOSTypeEnum type, string result)
+        {
+            var orderNo = kernel.Get<BalanceFacade>().Balance(new BalanceReq { TableNo = tableNo, Persons = 1, OpName = "Ann", MachineID = "RalvarioPos1",
+                SourceKind = SourceKindEnum.POS, OpFrom = SourceKindEnum.POS, OrderType = OrderTypeEnum.TableServiceDineIn, PayAfterDinner = true, Amount = amount,
+                Items = new List<Ralvario.Quokka.Order.Service.Domain.Entity.BalanceItem> { new Ralvario.Quokka.Order.Service.Domain.Entity.BalanceItem { ItemCode = "C1", Qty = 1, Price = amount } } }).OrderNo;
+            var version = kernel.Get<OrderQueryFacade>().GetOrder(orderNo).OrderVersion;
+            var purchase = kernel.Get<ChannelPaymentFacade>().ChannelPay(new ChannelPayCommand
+            {
+                OrderNo = orderNo, OrderVersion = version, OpName = "Ann", MachineID = "RalvarioPos1", Amount = amount, Channel = method
+            }).RedirectUrl;
+            Assert.Contains("Seq=1", purchase);
+            var transactionId = Regex.Match(purchase, "transactionId=(\\d+)").Groups[1].Value;
+            kernel.Get<EftActivityFacade>().TransactionComplete(Approved(transactionId, type, result, amount));
+            kernel.Get<CheckOutFacade>().CheckOut(new PayCommand
+            {
+                OrderNo = orderNo, TableNo = tableNo, OpName = "Ann", MachineID = "RalvarioPos1", OrderVersion = version, OpFrom = SourceKindEnum.POS,
+                PaymentItems = new List<PayAcctItem> { new PayAcctItem { PayBy = method, PaidAmount = amount } }
+            });
+            return (orderNo, transactionId);
+        }
+
+        [Fact]
+        public void ACardMethodOfTheFirstTerminalReprintsAndRefundsThroughIt()
+        {
+            var kernel = TestDb.Program();
+            kernel.Get<IPaymentMethodService>().Add(new PaymentMethod { Payment = "T-CARD", LinkToDevice = LinkToDeviceEnum.SmallPayment });
+            var (orderNo, _) = PaidByCard(kernel, "T-CARD", "31", 20m, EFTPOSTypeEnum.Linkly, "APPROVED");
+            var payments = kernel.Get<PaymentManageFacade>();
+            var recvAccts = kernel.Get<IRecvAcctService>();
+            var paid = Assert.Single(recvAccts.ListOrderRecvAcct(orderNo));
+
+            Assert.True(payments.ManualPrintReceipt(new ManualPrintReceiptCommand { OrderNo = orderNo, Type = 1, IDNos = new List<int> { paid.IDNo }, OpName = "Ann" }));
+            // The refund is handed to the first terminal, which records it and reports it approved.
+            var refund = payments.OrderRefund(orderNo, new OrderRefundReq { PayBy = "T-CARD", RefundAmount = 20m, IDNo = paid.IDNo, OpName = "Ann", MachineID = "RalvarioPos1" });
+            Assert.StartsWith("/eftui/refund?", refund.RedirectUrl);
+            Assert.EndsWith("Seq=1", refund.RedirectUrl);
+            var terminal = kernel.Get<TyroHandler>().TryRefund(new EftRefundReq { OrderNo = orderNo, Amount = 20m, RefundIDNo = paid.IDNo, Seq = 1, OpName = "Ann", MachineID = "RalvarioPos1" }).Data;
+            kernel.Get<EftActivityFacade>().TransactionComplete(Approved(terminal.TransactionId, EFTPOSTypeEnum.Linkly, "APPROVED", 20m));
+
+            var back = Assert.Single(recvAccts.ListOrderRecvAcct(orderNo), x => x.PaidAmount < 0);
+            Assert.Equal(("T-CARD", -20m, paid.IDNo), (back.PayBy, back.PaidAmount, back.RelatedRecvID));
+        }
+
+        [Fact]
+        public void TyroReconciliationMatchesTheFirstTerminalsPayments()
+        {
+            var kernel = TestDb.Program();
+            kernel.Get<IPaymentMethodService>().Add(new PaymentMethod { Payment = "T-TYRO", LinkToDevice = LinkToDeviceEnum.SmallPayment });
+            var (_, transactionId) = PaidByCard(kernel, "T-TYRO", "32", 15m, EFTPOSTypeEnum.Tyro, "00");
+            var day = DateTime.Now;
+            var tyro = kernel.Get<TyroHandler>();
+            tyro.ReportCallback(new TyroReportReq
+            {
+                Result = "success", Type = "detail", Format = "xml", MerID = 7, TerminalID = 8,
+                Data = $"<reconciliation-detail terminal-business-day=\"{day:yyyy-MM-dd}\" total=\"15.00\"><transaction type=\"purchase\" card-type=\"visa\" amount=\"15.00\" " +
+                    $"tyro-reference=\"T1\" merchant-reference=\"{transactionId}\" transaction-local-date-time=\"{day:yyyy-MM-dd HH:mm:ss}\"/></reconciliation-detail>"
+            });
+
+            var matched = Assert.Single(tyro.ListTyroReconcilReport(day.ToString("yyyyMMdd"), 7, 8).Data);
+            Assert.Equal(nameof(ReconcilResultEnum.OK), matched.ReconcilResultDesc);
         }
 
         [Fact]
