@@ -497,9 +497,9 @@ namespace Ralvario.Quokka.Order.Service.Domain.Entity
         public bool Validate(out string message)
         {
             message = "";
-            if (string.IsNullOrEmpty(TableNo) && (BillKind == BillKindEnum.QuickSale))
+            if (string.IsNullOrEmpty(TableNo) && (BillKind == BillKindEnum.TakeOut))
             {
-                throw new MessageException(Quokka.Common.QuokkaMessageType.FParameterIsInvalid, "Table No.");
+                throw new MessageException(Quokka.Common.QuokkaMessageType.InvalidData, "Table No.");
             }
             // The item total counts non-removed, non-gift lines; Amount must match it less
             // discounts and points within 0.01, or else within 0.01 after ActualPointsAmount is
@@ -517,7 +517,7 @@ namespace Ralvario.Quokka.Order.Service.Domain.Entity
                     && SourceKind != SourceKindEnum.AppOrder && SourceKind != SourceKindEnum.WeChatOrdr)
                 {
 
-                    throw new MessageException(Quokka.Common.QuokkaMessageType.FOrderAmountError, $"Amount:{Amount},itemAmount:{iAmount},TotalDiscount:{TotalDiscount},RedeemPoints:{RedeemPoints}");
+                    throw new MessageException(Quokka.Common.QuokkaMessageType.OrderItemAmountNotMatch, $"Amount:{Amount},itemAmount:{iAmount},TotalDiscount:{TotalDiscount},RedeemPoints:{RedeemPoints}");
                 }
             }
 
@@ -544,7 +544,7 @@ namespace Ralvario.Quokka.Order.Service.Domain.Entity
                     gst += GSTCalculator.calcGST(amount * item.Qty, item.TaxRate, PriceIncludesGST);
                 }
             }
-            if (DiscountKind == DiscountKindEnum.AllDiscount || DiscountKind == DiscountKindEnum.ItemDiscount)
+            if (DiscountKind == DiscountKindEnum.None || DiscountKind == DiscountKindEnum.ItemDiscount)
             {
                 VoucherDiscount = 0;
             }
@@ -807,7 +807,7 @@ namespace Ralvario.Quokka.Order.Service.Domain.Entity
                     return 0;
                 }
 
-                if (DiscountKind == DiscountKindEnum.AllDiscount || DiscountKind == DiscountKindEnum.MemberDiscount)
+                if (DiscountKind == DiscountKindEnum.None || DiscountKind == DiscountKindEnum.MemberDiscount)
                 {
                     // Shows the largest item discount percent; other discount kinds give 0.
                     return OrderItems.Max(x => x.Discount);
