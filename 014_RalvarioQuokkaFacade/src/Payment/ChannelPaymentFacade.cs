@@ -62,7 +62,7 @@ public class ChannelPaymentFacade
         if (paymentMethod.LinkToDevice == LinkToDeviceEnum.SHOPBACK)
         {
             return (QRCodePayModeEnum)SysParameterService.GetFromCache(
-                "ShopbackMode",
+                SysParamKeyEnum.ShopbackMode.ToString(),
                 SysParamTypeEnum.Profile)
                 .GetIntValue();
         }
@@ -87,7 +87,7 @@ public class ChannelPaymentFacade
             if (paymentMethod.LinkToDevice == LinkToDeviceEnum.SHOPBACK)
             {
                 qrPayMode = (QRCodePayModeEnum)SysParameterService.GetFromCache(
-                    "ShopbackMode",
+                    SysParamKeyEnum.ShopbackMode.ToString(),
                     SysParamTypeEnum.Profile)
                     .GetIntValue();
             }
