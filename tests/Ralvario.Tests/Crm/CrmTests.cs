@@ -43,7 +43,7 @@ namespace Ralvario.Tests.Crm
         [Fact]
         public void AGuestSavedAsMemberIsFoundGetsPointsAndATopUpAndPaysPartOfAnOrderByStoredValue()
         {
-            using var cloud = SyncToolTests.StandIn(out string url);
+            using var cloud = SyncToolTests.Cloud(out string url);
             var kernel = TestDb.Program();
             StaticConfig.Settings.ServiceUrl = url;
             try
@@ -69,14 +69,14 @@ namespace Ralvario.Tests.Crm
             }
             finally
             {
-                cloud.Kill(true);
+                cloud.Dispose();
             }
         }
 
         [Fact]
         public void AGiftCardIsActivatedReadAndPaidWithUpToItsBalance()
         {
-            using var cloud = SyncToolTests.StandIn(out string url);
+            using var cloud = SyncToolTests.Cloud(out string url);
             var kernel = TestDb.Program();
             StaticConfig.Settings.ServiceUrl = url;
             try
@@ -95,7 +95,7 @@ namespace Ralvario.Tests.Crm
             }
             finally
             {
-                cloud.Kill(true);
+                cloud.Dispose();
             }
         }
     }

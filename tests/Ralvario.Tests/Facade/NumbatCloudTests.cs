@@ -1,13 +1,8 @@
 using System;
 using System.Collections.Generic;
-using System.Diagnostics;
-using System.IO;
 using System.Linq;
-using System.Net;
 using System.Net.Http;
-using System.Net.Sockets;
 using System.Text;
-using System.Threading;
 using Newtonsoft.Json;
 using Newtonsoft.Json.Linq;
 using Ninject;
@@ -32,32 +27,15 @@ namespace Ralvario.Tests.Facade
     {
         private static readonly HttpClient Http = new HttpClient();
 
-        private static int FreePort()
+        private static StandIn Cloud(out string url)
         {
-            var listener = new TcpListener(IPAddress.Loopback, 0);
-            listener.Start();
-            int port = ((IPEndPoint)listener.LocalEndpoint).Port;
-            listener.Stop();
-            return port;
-        }
-
-        private static Process StandIn(out string url)
-        {
-            url = "http://127.0.0.1:" + FreePort();
-            var start = new ProcessStartInfo("dotnet");
-            start.ArgumentList.Add(Path.GetFullPath(Path.Combine(AppContext.BaseDirectory, "../../../../../stubs/NumbatServer/bin/Debug/net10.0/NumbatServer.dll")));
-            foreach (var arg in new[] { "--urls", url, "--Broker:Port=" + FreePort(), "--Logging:LogLevel:Default=Warning" }) start.ArgumentList.Add(arg);
-            var process = Process.Start(start);
-            for (int i = 0; i < 120; i++)
-            {
-                try { Http.GetStringAsync(url + "/headoffice/storage").Wait(); break; }
-                catch (AggregateException) { Thread.Sleep(250); }
-            }
+            var cloud = new StandIn("NumbatServer", "/headoffice/storage", "--Broker:Port=" + StandIn.FreePort());
+            url = cloud.Url;
             // The settings as the server's profile and appsettings give them.
             QuokkaStaticConfig.Settings.NumbatServiceUrl = url;
             QuokkaStaticConfig.MerchantId = "m1";
             QuokkaStaticConfig.BranchId = "b1";
-            return process;
+            return cloud;
         }
 
         private static string Send(HttpMethod method, string url, object body)
@@ -72,7 +50,7 @@ namespace Ralvario.Tests.Facade
         public void PushedConfigComesBackByTheSyncWithTheHeadOfficeChange()
         {
             var kernel = TestDb.Program();
-            using var cloud = StandIn(out string url);
+            using var cloud = Cloud(out string url);
             try
             {
                 // As the server's start: the branch's organization setting.
@@ -93,7 +71,7 @@ namespace Ralvario.Tests.Facade
             }
             finally
             {
-                cloud.Kill(true);
+                cloud.Dispose();
             }
         }
 
@@ -101,7 +79,7 @@ namespace Ralvario.Tests.Facade
         public void AMenuVersionPublishedByTheHeadOfficeIsFoundStagedAndConfirmed()
         {
             var kernel = TestDb.Program();
-            using var cloud = StandIn(out string url);
+            using var cloud = Cloud(out string url);
             try
             {
                 // Due in an hour, so the job stages it and the confirm is left to the admin.
@@ -128,7 +106,7 @@ namespace Ralvario.Tests.Facade
             }
             finally
             {
-                cloud.Kill(true);
+                cloud.Dispose();
             }
         }
     }

@@ -1,12 +1,7 @@
 using System;
-using System.Diagnostics;
-using System.IO;
 using System.Linq;
-using System.Net;
 using System.Net.Http;
-using System.Net.Sockets;
 using System.Text;
-using System.Threading;
 using Newtonsoft.Json.Linq;
 using Ninject;
 using Ralvario.Quokka.Common.Config;
@@ -24,27 +19,12 @@ namespace Ralvario.Tests.Online
     /// </summary>
     public class OnlinePlatformTests
     {
-        private sealed class Platform : IDisposable
+        private sealed class Platform : StandIn
         {
-            private readonly Process process;
             private readonly HttpClient http = new HttpClient();
-            public readonly string Url;
 
-            public Platform()
+            public Platform() : base("EagleServer", "/api/vs/reservations/tags")
             {
-                var listener = new TcpListener(IPAddress.Loopback, 0);
-                listener.Start();
-                Url = "http://127.0.0.1:" + ((IPEndPoint)listener.LocalEndpoint).Port;
-                listener.Stop();
-                var start = new ProcessStartInfo("dotnet");
-                start.ArgumentList.Add(Path.GetFullPath(Path.Combine(AppContext.BaseDirectory, "../../../../../stubs/EagleServer/bin/Debug/net10.0/EagleServer.dll")));
-                foreach (var arg in new[] { "--urls", Url, "--Logging:LogLevel:Default=Warning" }) start.ArgumentList.Add(arg);
-                process = Process.Start(start);
-                for (int i = 0; i < 120; i++)
-                {
-                    try { http.GetStringAsync(Url + "/api/vs/reservations/tags").Wait(); break; }
-                    catch (AggregateException) { Thread.Sleep(250); }
-                }
                 QuokkaStaticConfig.Settings.EagleServiceUrl = Url;
             }
 
@@ -56,8 +36,6 @@ namespace Ralvario.Tests.Online
                 Assert.True((string)reply["Code"] == "1000", (string)reply["Message"]);
                 return reply["Data"];
             }
-
-            public void Dispose() => process.Kill(true);
         }
 
         [Fact]

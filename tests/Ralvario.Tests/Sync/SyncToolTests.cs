@@ -1,10 +1,5 @@
 using System;
-using System.Diagnostics;
-using System.IO;
-using System.Net;
 using System.Net.Http;
-using System.Net.Sockets;
-using System.Threading;
 using Dapper;
 using Newtonsoft.Json.Linq;
 using Ninject;
@@ -40,25 +35,11 @@ namespace Ralvario.Tests.Sync
             return StaticUtility.Kernel = (StandardKernel)toolKernel;
         }
 
-        internal static Process StandIn(out string url, params string[] args)
+        internal static StandIn Cloud(out string url, params string[] args)
         {
-            var listener = new TcpListener(IPAddress.Loopback, 0);
-            listener.Start();
-            url = "http://127.0.0.1:" + ((IPEndPoint)listener.LocalEndpoint).Port;
-            listener.Stop();
-            var start = new ProcessStartInfo("dotnet");
-            start.ArgumentList.Add(Path.GetFullPath(Path.Combine(AppContext.BaseDirectory, "../../../../../stubs/KangarooServer/bin/Debug/net10.0/KangarooServer.dll")));
-            foreach (var arg in new[] { "--urls", url, "--Logging:LogLevel:Default=Warning" }) start.ArgumentList.Add(arg);
-            foreach (var arg in args) start.ArgumentList.Add(arg);
-            var process = Process.Start(start);
-            using var http = new HttpClient();
-            for (int i = 0; i < 120; i++)
-            {
-                try { http.GetStringAsync(url + "/api/vr/sync/syncLog?merchantId=m1&branchId=b1").Wait(); return process; }
-                catch (AggregateException) { Thread.Sleep(250); }
-            }
-            process.Kill(true);
-            throw new TimeoutException("The Kangaroo stand-in did not start.");
+            var cloud = new StandIn("KangarooServer", "/api/vr/sync/syncLog?merchantId=m1&branchId=b1", args);
+            url = cloud.Url;
+            return cloud;
         }
 
         private static long PId(string sql)
@@ -70,7 +51,7 @@ namespace Ralvario.Tests.Sync
         [Fact]
         public void SyncNowSendsTheChangedRowsOfBaseAndBusinessTablesAndMarksTheirLogsSynced()
         {
-            using var server = StandIn(out string url);
+            using var server = Cloud(out string url);
             var kernel = Tool(out var program);
             try
             {
@@ -112,7 +93,7 @@ namespace Ralvario.Tests.Sync
             }
             finally
             {
-                server.Kill(true);
+                server.Dispose();
                 StaticUtility.Kernel = (StandardKernel)program;
             }
         }
@@ -120,7 +101,7 @@ namespace Ralvario.Tests.Sync
         [Fact]
         public void VersionCheckAsksTheWombatServerAndCarriesItsUpgradeOffer()
         {
-            using var server = StandIn(out string url, "--ClientVersions:Ralvario.Sync:VersionValue=5",
+            using var server = Cloud(out string url, "--ClientVersions:Ralvario.Sync:VersionValue=5",
                 "--ClientVersions:Ralvario.Sync:VersionName=1.5", "--ClientVersions:Ralvario.Sync:UpgradeUrl=http://127.0.0.1/sync-1.5.zip");
             var kernel = Tool(out var program);
             try
@@ -135,7 +116,7 @@ namespace Ralvario.Tests.Sync
             }
             finally
             {
-                server.Kill(true);
+                server.Dispose();
                 StaticUtility.Kernel = (StandardKernel)program;
             }
         }
