@@ -136,9 +136,11 @@ namespace Ralvario.Quokka.Data.Repository
 
         public void UpgradeStructure()
         {
-            // No schema upgrade without settings or in multi-merchant mode. SQL Server and MySql
-            // share one runner, which picks each step's scripts for the database type.
-            if (StaticConfig.Settings == null || StaticConfig.Settings.SupportMultiMerchant)
+            // No schema upgrade without settings or in multi-merchant mode, where the cloud's
+            // database is kept elsewhere; a SQLite one has no other keeper, so it is upgraded here.
+            // SQL Server and MySql share one runner, which picks each step's scripts for the
+            // database type.
+            if (StaticConfig.Settings == null || StaticConfig.Settings.SupportMultiMerchant && StaticConfig.Settings.DatabaseType != DatabaseTypeEnum.Sqlite)
                 return;
 
             if (StaticConfig.Settings.DatabaseType != DatabaseTypeEnum.Sqlite)

@@ -223,12 +223,8 @@ public class RalvarioStartupTask
 
             if (StaticConfig.Settings != null)
             {
-                if (!StaticConfig.Settings.SupportMultiMerchant)
-                {
-                    // Schema upgrade runs only in single-merchant mode; multi-merchant setups skip
-                    // it here.
-                    UpgradeFacade.UpgradeStructure();
-                }
+                // In multi-merchant mode only a SQLite database is upgraded (UpgradeRepository).
+                UpgradeFacade.UpgradeStructure();
             }
 
             OrgSettingManager.InitBranchContexts();

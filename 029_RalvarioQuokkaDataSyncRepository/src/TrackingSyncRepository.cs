@@ -127,6 +127,23 @@ namespace Ralvario.Quokka.DataSync.Repository
                     work.Complete();
                 }
             }
+            else if (StaticConfig.Settings.DatabaseType == DatabaseTypeEnum.Sqlite)
+            {
+                // SQLite knows neither INSERT IGNORE nor IF ... BEGIN: a BuzId already there is
+                // skipped by NOT EXISTS.
+                string[] columns = { nameof(TrackingSync.BuzId), nameof(TrackingSync.TableName), nameof(TrackingSync.TableId), nameof(TrackingSync.TableParentId), nameof(TrackingSync.DataId), nameof(TrackingSync.DataParentId), nameof(TrackingSync.OperateType), nameof(TrackingSync.OperateAt), nameof(TrackingSync.RowsData), nameof(TrackingSync.CreateAt), nameof(TrackingSync.CommitStatus) };
+                strSql = $"INSERT INTO {GetTableName()}({GetInsertColumns(columns)}) SELECT {GetInsertColumnParams(columns)} WHERE NOT EXISTS(SELECT 1 FROM {GetTableName()} WHERE BuzId=@BuzId)";
+                foreach (var item in trackingSyncs)
+                {
+                    item.TMerchantId = merId;
+                    item.TBranchId = branchId;
+                    item.CreateAt = DateUtils.UtcTime;
+                }
+                using (var conn = GetDbConnection())
+                {
+                    conn.Execute(strSql, trackingSyncs);
+                }
+            }
             else
             {
                 StringBuilder sb = new StringBuilder();
@@ -227,6 +244,12 @@ namespace Ralvario.Quokka.DataSync.Repository
                         cmd = $"IF NOT EXISTS (select top 1 1 from {trackingSync.GetTableName()} where {trackingSync.TableId} =@{trackingSync.TableId} AND {trackingSync.TableParentId}=@{trackingSync.TableParentId} " + GetMerSqlCon() +
                             $") BEGIN {string.Format("INSERT INTO {0}({1}) VALUES({2})", tableName, GetInsertColumns(columnNames, false), GetInsertColumnParams(columnNames, false))} END";
                     }
+                    if (StaticConfig.Settings.DatabaseType == DatabaseTypeEnum.Sqlite)
+                    {
+                        // SQLite has no IF ... BEGIN: the row goes in where no row has its key.
+                        string parentCon = string.IsNullOrWhiteSpace(trackingSync.DataParentId) ? "" : $" AND {trackingSync.TableParentId}=@{trackingSync.TableParentId}";
+                        cmd = $"INSERT INTO {tableName}({GetInsertColumns(columnNames, false)}) SELECT {GetInsertColumnParams(columnNames, false)} WHERE NOT EXISTS (SELECT 1 FROM {tableName} WHERE {trackingSync.TableId}=@{trackingSync.TableId}{parentCon} {GetMerSqlCon()})";
+                    }
 
                     using (var conn = GetDbConnection())
                     {
@@ -288,6 +311,10 @@ namespace Ralvario.Quokka.DataSync.Repository
                     {
                         //获取表信息
                         strSql = "select column_name from information_schema.columns where table_name = @TableName AND TABLE_CATALOG=@Database";
+                    }
+                    else if (StaticConfig.Settings.DatabaseType == DatabaseTypeEnum.Sqlite)
+                    {
+                        strSql = "select name from pragma_table_info(@TableName)";
                     }
                     else
                     {

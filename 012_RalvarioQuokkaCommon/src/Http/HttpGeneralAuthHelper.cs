@@ -24,12 +24,12 @@ namespace Ralvario.Quokka.Common.Http
         };
 
         /// <summary>
-        /// Called with a token but by no licensed machine: the admin portal and the licence
-        /// payment notice.
+        /// Called with a token but by no licensed machine: the admin portal, the licence payment
+        /// notice, and the branch servers at the tracking centre (their rows and commands).
         /// </summary>
         private static readonly string[] LicenseWhitePaths =
         {
-            "/admin/api/", "/api/auth/", "/api/data/license-pay-fail-notify"
+            "/admin/api/", "/api/auth/", "/api/data/license-pay-fail-notify", "/api/tracking/", "/api/data/commands"
         };
 
         /// <summary>

@@ -8,6 +8,7 @@ using Ralvario.Quokka.Data.Repository;
 using Ralvario.Quokka.Data.Repository.Migration.V02_00;
 using Ralvario.Quokka.DataModel;
 using Ralvario.Quokka.Data.Repository.Migration;
+using Ralvario.Infrastructure.Common.Config;
 
 namespace Ralvario.Quokka.Data.Repository.dbStructrue
 {
@@ -128,11 +129,36 @@ namespace Ralvario.Quokka.Data.Repository.dbStructrue
             // The index migration runs on every start, whatever the version. Its statements are
             // only applied when the checks below show they are needed.
             MigrationExcutor(new SqlMigration_DB_INDEX());
+
+            // In multi-merchant mode (the cloud) all branches share the tables, their rows told
+            // apart by TMerchantId and TBranchId, which the repositories add to every statement.
+            if (StaticConfig.Settings.SupportMultiMerchant)
+            {
+                AddTenantColumns();
+            }
             
             // The version is saved only after every migration has succeeded. If an exception is
             // thrown partway through, the old version is kept and the finished steps are checked
             // again on the next start.
             UpdateDBVersion(currentVersion);
+        }
+
+        /// <summary>
+        /// Gives every table that lacks them the TMerchantId and TBranchId columns.
+        /// </summary>
+        private static void AddTenantColumns()
+        {
+            using (IDbConnection cn = GetDbConnection())
+            {
+                foreach (var table in cn.Query<string>("select name from sqlite_master where type = 'table' and name not like 'sqlite_%'").ToList())
+                {
+                    var columns = cn.Query<string>("select name from pragma_table_info(@table)", new { table }).ToList();
+                    foreach (var column in new[] { "TMerchantId", "TBranchId" }.Where(c => !columns.Contains(c, StringComparer.OrdinalIgnoreCase)))
+                    {
+                        cn.Execute($"ALTER TABLE \"{table.Replace("\"", "\"\"")}\" ADD COLUMN {column} TEXT");
+                    }
+                }
+            }
         }
 
         /// <summary>

@@ -206,7 +206,7 @@ namespace Ralvario.Quokka.Facade.Sync
         {
             var typesWithMyAttribute =
                 from a in AppDomain.CurrentDomain.GetAssemblies()
-                from t in a.GetTypes()
+                from t in LoadableTypes(a)
                 let attributes = t.GetCustomAttributes(typeof(TableNameAttribute), true)
                 where attributes != null && attributes.Length > 0
                 select new { Type = t, Attributes = attributes.Cast<TableNameAttribute>() };
@@ -218,6 +218,22 @@ namespace Ralvario.Quokka.Facade.Sync
                 {
                     DomainEntityDicionary.Add(attr.TableName.ToLower(), type.Type);
                 }
+            }
+        }
+
+        /// <summary>
+        /// The types of an assembly that load here; a library with a type this runtime refuses
+        /// (System.Data.SqlClient's) still gives the rest.
+        /// </summary>
+        private static IEnumerable<Type> LoadableTypes(Assembly assembly)
+        {
+            try
+            {
+                return assembly.GetTypes();
+            }
+            catch (ReflectionTypeLoadException ex)
+            {
+                return ex.Types.Where(t => t != null);
             }
         }
 

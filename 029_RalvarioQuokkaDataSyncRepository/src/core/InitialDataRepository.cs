@@ -27,6 +27,10 @@ namespace Ralvario.Quokka.DataSync.Repository.core
                 {
                     sql = "SELECT OBJECT_NAME (id) FROM sysobjects WHERE xtype = 'U' AND OBJECTPROPERTY (id, 'IsMSShipped') = 0";
                 }
+                else if (StaticConfig.Settings.DatabaseType == DatabaseTypeEnum.Sqlite)
+                {
+                    sql = "select name from sqlite_master where type = 'table' and name not like 'sqlite_%'";
+                }
                 else
                 {
                     sql = "select table_name from information_schema.tables where table_schema=@TableSchema";
