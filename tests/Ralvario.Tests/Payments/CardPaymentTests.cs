@@ -213,7 +213,7 @@ namespace Ralvario.Tests.Payments
         }
 
         [Fact]
-        public void ALinklyTcpIpPaymentGoesToTheTerminalAndIsStoredPaidAndFailsWithNoTerminal()
+        public void ALinklyTcpIpPaymentGoesToTheTerminalIsStoredPaidAndRefundedAndFailsWithNoTerminal()
         {
             var kernel = Program("LT-POS", "LT-EFT", LinkToDeviceEnum.Linkly, EFTPOSTypeEnum.LinklyTCPIP);
             var prompts = new ConcurrentQueue<string>();
@@ -229,6 +229,11 @@ namespace Ralvario.Tests.Payments
                 long buzId = Purchase(kernel, "LT-POS", orderNo, version, "LT-EFT", 25m);
                 Assert.Equal(PayActivityStatusEnum.Success, Settled(kernel, () => Record(kernel, buzId)).Status);
                 Assert.StartsWith("PURCHASE AUD 25.00", Assert.Single(prompts));
+                // The order paid by the card is refunded in part through the terminal.
+                CheckOut(kernel, "LT-POS", orderNo, "LT-EFT", buzId);
+                Till(kernel, "LT-POS", "REFUND", new EftRefundReq { OrderNo = orderNo, MachineID = "LT-POS", OpName = "Ann", Amount = 5m, Seq = 1 });
+                Assert.Equal(PayActivityStatusEnum.Success, Settled(kernel, () => RefundRecord(kernel, orderNo)).Status);
+                Assert.Contains(kernel.Get<IRecvAcctService>().ListOrderRecvAcct(orderNo), x => x.PaidAmount == -5m);
             }
             finally
             {
@@ -240,7 +245,8 @@ namespace Ralvario.Tests.Payments
             SignalREftPosActivityFacade.PayNotifyResponse = (connection, type, message) => messages.Add(message);
             try
             {
-                long unpaid = Purchase(kernel, "LT-POS", orderNo, version, "LT-EFT", 25m);
+                var (other, otherVersion) = Order(kernel, "LT-POS");
+                long unpaid = Purchase(kernel, "LT-POS", other, otherVersion, "LT-EFT", 25m);
                 Assert.True(messages.TryTake(out _, TimeSpan.FromSeconds(10)));
                 Assert.Equal(PayActivityStatusEnum.Init, Record(kernel, unpaid).Status);
             }
@@ -248,30 +254,7 @@ namespace Ralvario.Tests.Payments
             {
                 SignalREftPosActivityFacade.PayNotifyResponse = null;
             }
-        }
-
-        [Fact]
-        public void ACardRefundOfAnOrderIsStoredAndOneOfAnUnknownOrderIsRefused()
-        {
-            var kernel = Program("LR-POS", "LR-EFT", LinkToDeviceEnum.Linkly, EFTPOSTypeEnum.LinklyTCPIP);
-            var terminal = new Terminal(0, prompt => 'y', TextWriter.Null);
-            terminal.Start();
-            try
-            {
-                kernel.Get<EftActivityFacade>().TryEFTConnectAsync(new EftConnectReq { MachineID = "LR-POS", EFTClientAddress = "127.0.0.1", Port = terminal.Port, Seq = 1 });
-                var (orderNo, version) = Order(kernel, "LR-POS");
-                long buzId = Purchase(kernel, "LR-POS", orderNo, version, "LR-EFT", 25m);
-                Settled(kernel, () => Record(kernel, buzId));
-                CheckOut(kernel, "LR-POS", orderNo, "LR-EFT", buzId);
-                Till(kernel, "LR-POS", "REFUND", new EftRefundReq { OrderNo = orderNo, MachineID = "LR-POS", OpName = "Ann", Amount = 5m, Seq = 1 });
-                Assert.Equal(PayActivityStatusEnum.Success, Settled(kernel, () => RefundRecord(kernel, orderNo)).Status);
-                Assert.Contains(kernel.Get<IRecvAcctService>().ListOrderRecvAcct(orderNo), x => x.PaidAmount == -5m);
-            }
-            finally
-            {
-                terminal.Stop();
-            }
-            var refused = Assert.Throws<MessageException>(() => kernel.Get<EftHandler>().TryRefund(new EftRefundReq { OrderNo = "NO-SUCH-ORDER", MachineID = "LR-POS", Amount = 5m }));
+            var refused = Assert.Throws<MessageException>(() => kernel.Get<EftHandler>().TryRefund(new EftRefundReq { OrderNo = "NO-SUCH-ORDER", MachineID = "LT-POS", Amount = 5m }));
             Assert.Equal("Order does not exist", refused.Message);
         }
     }
