@@ -5,14 +5,22 @@ using Ninject;
 using Ralvario.Quokka.Admin.Facade;
 using Ralvario.Quokka.Admin.Facade.Dtos;
 using Ralvario.Quokka.Common;
+using Ralvario.Quokka.Common.Enums;
+using Ralvario.Quokka.Data.Service.Application;
+using Ralvario.Quokka.Data.Service.Domain.Entity;
+using Ralvario.Quokka.Data.Service.Domain.Enums;
+using Ralvario.Quokka.DataModel.Data;
 using Ralvario.Quokka.Facade.Dtos.Kds;
 using Ralvario.Quokka.Facade.Dtos.Order;
 using Ralvario.Quokka.Facade.Order;
+using Ralvario.Quokka.Facade.Print;
 using Ralvario.Quokka.Facade.Request;
+using Ralvario.Quokka.Handler;
 using Ralvario.Quokka.Order.Service.Application;
 using Ralvario.Quokka.Order.Service.Commands;
 using Ralvario.Quokka.Order.Service.Domain.Entity;
 using Ralvario.Quokka.Order.Service.Domain.Enums;
+using Ralvario.Tests.Facade;
 using Xunit;
 
 namespace Ralvario.Tests.Orders
@@ -86,17 +94,18 @@ namespace Ralvario.Tests.Orders
             Assert.NotNull(kernel.Get<ICancelSalesHeadService>().GetOrderByOrderNo(open));
         }
 
-        /// <summary>An order on the table with one line routed to kitchen screen 1; saving it sends the line to the screen.</summary>
-        private static string KitchenOrder(IKernel kernel, string tableNo)
+        /// <summary>An order on the table with one line routed to kitchen screen 1 and printer 1; saving it sends the line to the screen unless it waits for approval.</summary>
+        private static string KitchenOrder(IKernel kernel, string tableNo, bool? payAfterDinner = true, ItemPendingStatus pending = ItemPendingStatus.NotPending)
         {
             if (kernel.Get<Ralvario.Quokka.Product.Service.Domain.Repository.IMenuItemRepository>().GetById("K25") == null)
             {
                 kernel.Get<MenuCategorySetupFacade>().SaveCategory(new MenuCategoryDTO { Code = "K25", Category = "K-Mains" });
-                Assert.True(kernel.Get<MenuItemSetupFacade>().Add(new MenuItemDTO { ItemCode = "K25", Description1 = "Soup", Price = 6m, Active = true, KitchenScreen1 = 1,
+                Assert.True(kernel.Get<MenuItemSetupFacade>().Add(new MenuItemDTO { ItemCode = "K25", Description1 = "Soup", Price = 6m, Active = true, KitchenScreen1 = 1, PrinterPort = 1,
                     CategoryList = new List<CategorySimpleDTO> { new CategorySimpleDTO { Category = "K-Mains" } } }).Result);
             }
             var req = Order(tableNo);
-            req.Items = new List<BalanceItem> { new BalanceItem { ItemCode = "K25", Qty = 1, Price = 6m } };
+            req.PayAfterDinner = payAfterDinner;
+            req.Items = new List<BalanceItem> { new BalanceItem { ItemCode = "K25", Qty = 1, Price = 6m, PendingFlag = pending } };
             req.Amount = 6m;
             return kernel.Get<BalanceFacade>().Balance(req).OrderNo;
         }
@@ -123,20 +132,49 @@ namespace Ralvario.Tests.Orders
             Assert.Equal((int)OrderPaymentStatusEnum.Unpaid, query.GetHoldOrders().Single(x => x.OrderNo == hold).PaymentStatus);
         }
 
-        [Fact]
-        public void MovingALineTakesAnItemDiscountOffOnce()
+        [Theory]
+        [InlineData(DiscountKindEnum.ItemDiscount, 0)]
+        [InlineData(DiscountKindEnum.DollarDiscount, 2)]
+        [InlineData(DiscountKindEnum.MemberDiscount, 0)]
+        public void MovingALineTakesItsLineDiscountOffOnce(DiscountKindEnum kind, decimal dollarDiscount)
         {
             var kernel = TestDb.Program();
-            kernel.Get<TableSetSetupFacade>().Add(new TableSetDTO { TableNo = "M2", Description = "M2", Seats = 2 });
-            var req = Order("M1");
-            req.DiscountKind = DiscountKindEnum.ItemDiscount;
+            kernel.Get<TableSetSetupFacade>().Add(new TableSetDTO { TableNo = $"M2{kind}", Description = "M2", Seats = 2 });
+            var req = Order($"M1{kind}");
+            req.DiscountKind = kind;
+            req.DollarDiscount = dollarDiscount;
             req.Items[0].Discount = 10;
-            req.Amount = 23.5m;
+            req.Amount = 23.5m - dollarDiscount;
             var orderNo = kernel.Get<BalanceFacade>().Balance(req).OrderNo;
 
-            Assert.True(kernel.Get<OrderMergeFacade>().MergeOrder(new MergeOrderCommand { OrderNo = orderNo, OpName = "Ann", MachineID = "RalvarioPos1", TargetTableNo = "M2",
+            Assert.True(kernel.Get<OrderMergeFacade>().MergeOrder(new MergeOrderCommand { OrderNo = orderNo, OpName = "Ann", MachineID = "RalvarioPos1", TargetTableNo = $"M2{kind}",
                 Items = new List<MergeOrderItem> { new MergeOrderItem { IDNo = 2, ItemCode = "O2", Qty = 1 } } }).Result);
-            Assert.Equal(13.5m, kernel.Get<OrderQueryFacade>().GetOrder(orderNo).Amount);
+            Assert.Equal(13.5m - dollarDiscount, kernel.Get<OrderQueryFacade>().GetOrder(orderNo).Amount);
+        }
+
+        [Fact]
+        public void ATabletOrderSentWithoutPayAfterDinnerIsApprovedToTheKitchenAndItsDoneSlipPrints()
+        {
+            var kernel = TestDb.Program();
+            FacadeTests.SetUpNetworkPrinter(kernel);
+            try
+            {
+                var orderNo = KitchenOrder(kernel, "P1", null, ItemPendingStatus.Pending);
+                kernel.Get<OrderHandler>().ApprovePending(new OCApproveReq { OrderNo = orderNo, Amount = 6m,
+                    OrderItems = new List<OCApproveItem> { new OCApproveItem { IDNo = 1, ItemCode = "K25", Qty = 1 } } });
+                var screen = kernel.Get<KitchenScreenFacade>();
+                var line = Assert.Single(screen.GetKitchenOrders(null, false, false).Single(x => x.OrderNo == orderNo).Items);
+
+                kernel.Get<IMachineService>().Add(new Machine { MachineID = "KDS-P1", MachineType = MachineTypeEnum.KDS, FixedJobListPrinter = 1 });
+                Assert.True(screen.KitchenOrderDone("KDS-P1", new List<KitchenOrderDoneReq> { new KitchenOrderDoneReq { OrderNo = orderNo,
+                    Items = new List<KitchenOrderItemDoneReq> { new KitchenOrderItemDoneReq { IDNo = line.IDNo, DoneQty = 1 } } } }));
+                Assert.Equal(new[] { PrintJobKindEnum.PrintJobList, PrintJobKindEnum.KdsDonePrintJobList },
+                    kernel.Get<PrintFacade>().ListJobs(new PrintJobQuery { BusinessNo = orderNo, Take = 10 }).Select(x => x.JobKind).OrderBy(x => x == PrintJobKindEnum.KdsDonePrintJobList));
+            }
+            finally
+            {
+                kernel.Get<PrinterDeviceSetupFacade>().Delete("1");
+            }
         }
 
         [Fact]

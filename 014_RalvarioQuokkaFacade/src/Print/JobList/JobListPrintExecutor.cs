@@ -471,7 +471,7 @@ namespace Ralvario.Quokka.Facade.Print.JobList
             printOrderRoot.Courses = CourseService.ListAll(false);
             #endregion
 
-            IList<JobListItemData> jobListItemDatas = JobListDataBuilder.BuildItemData(printContext, printOrderRoot, orderType, (bool)orderHead.PayAfterDinner);
+            IList<JobListItemData> jobListItemDatas = JobListDataBuilder.BuildItemData(printContext, printOrderRoot, orderType, orderHead.PayAfterDinner == true);
 
             if (printContext.ProfilePrintOption.SeparatePrintForMergedItems)
             {

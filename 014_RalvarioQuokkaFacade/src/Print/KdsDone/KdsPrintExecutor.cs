@@ -179,9 +179,7 @@ namespace Ralvario.Quokka.Facade.Print.KdsDone
             printOrderRoot.Categories = MenuCategoryService.ListByCategoryCodes(printOrderRoot.OrderItems.Select(x => x.CategoryCode).Distinct().ToList());
             printOrderRoot.Ingredients = IngredientsInfoService.ListAll(false);
             printOrderRoot.Courses = CourseService.ListAll(false);
-            // PayAfterDinner is read with .Value, so a null value here throws instead of returning
-            // null.
-            return JobListDataBuilder.BuildItemData(printContext, printOrderRoot, orderType, orderhead.PayAfterDinner.Value);
+            return JobListDataBuilder.BuildItemData(printContext, printOrderRoot, orderType, orderhead.PayAfterDinner == true);
         }
 
         /// <summary>

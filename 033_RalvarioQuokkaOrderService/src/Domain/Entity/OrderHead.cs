@@ -544,7 +544,7 @@ namespace Ralvario.Quokka.Order.Service.Domain.Entity
                     gst += GSTCalculator.calcGST(amount * item.Qty, item.TaxRate, PriceIncludesGST);
                 }
             }
-            if (DiscountKind == DiscountKindEnum.None || DiscountKind == DiscountKindEnum.ItemDiscount)
+            if (DiscountKind != DiscountKindEnum.VoucherDiscount)
             {
                 VoucherDiscount = 0;
             }
