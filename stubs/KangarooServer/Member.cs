@@ -4,6 +4,8 @@ class Member
 {
     public long CustomerId, JoinTime;
     public string MerchantId, BranchId, MemberCode, HardwareCode, Notes;
+    /// <summary>The payment code the member app shows now; a new one replaces it.</summary>
+    public string PaymentToken;
     public bool IsActive = true;
     public decimal Points;
     /// <summary>Stored value, in cents.</summary>

@@ -1,5 +1,6 @@
-// Members, their stored value and points, and verification codes: the routes 008's MemberService,
-// MemberCardService, PointService and AuthService call on ServiceUrl.
+// Members, their stored value and points, verification codes and payment tokens: the routes 008's
+// MemberService, MemberCardService, PointService and AuthService call on ServiceUrl, and the member
+// app's own route for a payment token.
 using System.Text.Json.Nodes;
 
 static class MemberRoutes
@@ -135,7 +136,24 @@ static class MemberRoutes
                 return member.Balance < (int)command["amount"] ? Cloud.Refuse("Not enough stored value.") : Cloud.Reply(null);
             }
         });
-        // Sent without a token, so there is nothing to verify.
-        app.MapGet("/api/vs/pos-auth/payment-token-verify-info", () => Cloud.Refuse("No payment token was sent."));
+        // A member pays by the payment code the member app shows: the token the member was issued last.
+        app.MapGet("/api/vs/pos-auth/payment-token-verify-info", (HttpRequest request, long customerId, string paymentToken) =>
+        {
+            lock (cloud)
+            {
+                if (cloud.MemberById(request.Headers["MerchantId"], customerId) is not { } member) return Cloud.Refuse("No such member.");
+                return string.IsNullOrEmpty(paymentToken) || member.PaymentToken != paymentToken ? Cloud.Refuse("The payment token is wrong.") : Cloud.Reply(null);
+            }
+        });
+        // The member app asks for a payment code (the customers' own route).
+        app.MapPost("/customer/{merchantId}/{customerId:long}/payment-token", (string merchantId, long customerId) =>
+        {
+            lock (cloud)
+            {
+                if (cloud.MemberById(merchantId, customerId) is not { } member) return Cloud.Refuse("No such member.");
+                member.PaymentToken = Guid.NewGuid().ToString("N");
+                return Cloud.Reply(new { member.PaymentToken });
+            }
+        });
     }
 }

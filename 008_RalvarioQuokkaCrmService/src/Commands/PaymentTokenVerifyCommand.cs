@@ -5,7 +5,7 @@ namespace Ralvario.Quokka.Crm.Service.Commands
     /// </summary>
     public class PaymentTokenVerifyCommand
     {
-        private long customerId { get; set; }
-        private string paymentToken { get; set; }
+        public long customerId { get; set; }
+        public string paymentToken { get; set; }
     }
 }

@@ -1,5 +1,7 @@
 using System;
 using System.Collections.Generic;
+using System.Net.Http;
+using System.Text.Json.Nodes;
 using Ninject;
 using Ralvario.Infrastructure.Common.Config;
 using Ralvario.Quokka.Admin.Facade;
@@ -71,6 +73,30 @@ namespace Ralvario.Tests.Crm
             {
                 cloud.Dispose();
             }
+        }
+
+        [Fact]
+        public void OnlyTheMembersCurrentPaymentTokenPassesTheCheck()
+        {
+            using var cloud = SyncToolTests.Cloud(out string url);
+            var kernel = TestDb.Program();
+            StaticConfig.Settings.ServiceUrl = url;
+            using var http = new HttpClient();
+            long Member(string phone)
+            {
+                kernel.Get<GuestFacade>().SaveGuestV2(new CreateGuestCommand { userName = "Guest " + phone, phoneRegion = "61", phone = phone, joinMembers = true });
+                return long.Parse(kernel.Get<MemberFacade>().SearchMember(phone, "Mobile").CustomerId);
+            }
+            // As the member app: the cloud issues the member a payment token.
+            string Token(long customerId) =>
+                (string)JsonNode.Parse(http.PostAsync($"{url}/customer/m1/{customerId}/payment-token", null).Result.Content.ReadAsStringAsync().Result)["data"]["paymentToken"];
+            long bo = Member("0412000222"), cy = Member("0412000333");
+            string former = Token(bo), current = Token(bo), others = Token(cy);
+
+            var auth = kernel.Get<MemberAuthFacade>();
+            Assert.True(auth.PaymentTokenVerify(new PaymentTokenVerifyReq { CustomerId = bo, PaymentToken = current }).Result);
+            Assert.Throws<MessageException>(() => auth.PaymentTokenVerify(new PaymentTokenVerifyReq { CustomerId = bo, PaymentToken = former }));
+            Assert.Throws<MessageException>(() => auth.PaymentTokenVerify(new PaymentTokenVerifyReq { CustomerId = bo, PaymentToken = others }));
         }
 
         [Fact]

@@ -9,12 +9,12 @@ namespace Ralvario.Quokka.Crm.Service.Application.Impl
     public class AuthService : IAuthService
     {
         /// <summary>
-        /// The command is not sent; only the fixed URL is requested.
+        /// The customer id and payment token go to the cloud as query parameters.
         /// </summary>
         public RespMessage<string> PaymentTokenVerify(PaymentTokenVerifyCommand command) 
         {
             string url = $"{StaticConfig.Settings.ServiceUrl}/api/vs/pos-auth/payment-token-verify-info";
-            return new HttpHelper<string>().HTTPGet(url);
+            return new HttpHelper<string>().HTTPGet(url, command);
         }
 
         /// <summary>
