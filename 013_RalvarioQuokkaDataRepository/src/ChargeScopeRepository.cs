@@ -40,6 +40,7 @@ namespace Ralvario.Quokka.Data.Repository
             using (var trans = new UnitOfWork())
             {
                 this.clearItems();
+                chargeScopes.ForEach(x => x.AutoSetupID());
 
                 using (IDbConnection db = base.GetDbConnection())
                 {

@@ -60,6 +60,7 @@ namespace Ralvario.Quokka.Data.Repository
             {
 
                 this.clearItems();
+                defaultMenuDeals.ForEach(x => x.AutoSetupID());
 
                 using (IDbConnection db = base.GetDbConnection())
                 {

@@ -33,6 +33,7 @@ namespace Ralvario.Quokka.Data.Repository
             {
 
                 this.clearItems();
+                discountSchemas.ForEach(x => x.AutoSetupID());
 
                 using (var db = base.GetDbConnection())
                 {

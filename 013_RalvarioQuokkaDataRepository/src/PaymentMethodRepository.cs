@@ -68,6 +68,7 @@ namespace Ralvario.Quokka.Data.Repository
             using (var unitOfWork = new UnitOfWork())
             {
                 this.clearItems();
+                paymentMethods.ForEach(x => x.AutoSetupID());
                 using (var conn = this.GetDbConnection())
                 {
                     var insertSql = $"INSERT INTO {this.GetTableName()}({this.GetInsertColumns()}) VALUES({this.GetInsertColumnParams()})";

@@ -42,6 +42,7 @@ namespace Ralvario.Quokka.Data.Repository
             using (var unitOfWork = new UnitOfWork())
             {
                 this.clearItems();
+                pictureMetas.ForEach(x => x.AutoSetupID());
                 using (var conn = this.GetDbConnection())
                 {
                     var insertSql = $"INSERT INTO {this.GetTableName()}({this.GetInsertColumns()}) VALUES({this.GetInsertColumnParams()})";

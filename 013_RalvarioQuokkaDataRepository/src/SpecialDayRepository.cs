@@ -28,6 +28,7 @@ namespace Ralvario.Quokka.Data.Repository
             using (var uow = new UnitOfWork())
             {
                 base.clearItems();
+                specialDays.ForEach(x => x.AutoSetupID());
                 using (IDbConnection conn = base.GetDbConnection())
                 {
                     StringBuilder sb = new StringBuilder();

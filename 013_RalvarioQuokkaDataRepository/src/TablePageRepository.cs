@@ -26,6 +26,7 @@ namespace Ralvario.Quokka.Data.Repository
             using (var uow = new UnitOfWork())
             {
                 base.clearItems();
+                tablePages.ForEach(x => x.AutoSetupID());
                 using (IDbConnection conn = base.GetDbConnection())
                 {
                     StringBuilder sb = new StringBuilder();

@@ -174,6 +174,7 @@ namespace Ralvario.Quokka.Data.Repository
             using (UnitOfWork t = new UnitOfWork())
             {
                 clearItems();
+                tableSets.ForEach(x => x.AutoSetupID());
 
                 using (var db = GetDbConnection())
                 {

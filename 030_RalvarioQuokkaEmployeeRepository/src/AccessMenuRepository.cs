@@ -133,6 +133,7 @@ namespace Ralvario.Quokka.Employee.Repository
                 // The clear comes first so that the inserted rows are the only ones left, and it
                 // sits inside the unit of work together with the insert.
                 this.clearItems();
+                accessMenus.ForEach(x => x.AutoSetupID());
                 using (IDbConnection DbConnection = this.GetDbConnection())
                 {
                     // One parameterised INSERT statement. Dapper runs it once for each element of

@@ -132,6 +132,7 @@ namespace Ralvario.Quokka.Employee.Repository
             using (var unitOfWork = new UnitOfWork())
             {
                 this.clearItems();
+                userGroups.ForEach(x => x.AutoSetupID());
                 using (IDbConnection DbConnection = this.GetDbConnection())
                 {
                     string sql = string.Format("INSERT INTO {0}({1}) VALUES({2})", GetTableName(), GetInsertColumns(), GetInsertColumnParams());

@@ -114,7 +114,7 @@ app.MapPost("/headoffice/{merchantId}/{branchId}/menus", (string merchantId, str
         var version = (published.Count + 1).ToString();
         menu["Version"] = version;
         menu["VersionName"] ??= "Version " + version;
-        menu["MenuId"] ??= 1;
+        menu["MenuId"] ??= 1L;
         var given = menu["EffectiveTime"] as JsonValue;
         menu["EffectiveTime"] = given != null && given.TryGetValue(out long ms) ? ms
             : given != null && given.TryGetValue(out DateTime at) && at.Year > 1 ? new DateTimeOffset(at).ToUnixTimeMilliseconds() : Now();

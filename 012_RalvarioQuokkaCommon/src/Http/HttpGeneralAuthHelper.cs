@@ -1,5 +1,6 @@
 using System;
 using System.Linq;
+using Ralvario.Infrastructure.Common.Config;
 using Ralvario.Infrastructure.Common.Helper;
 using Ralvario.Quokka.Common.Config;
 using Ralvario.Quokka.Common.Enums;
@@ -14,22 +15,31 @@ namespace Ralvario.Quokka.Common.Http
     public static class HttpGeneralAuthHelper
     {
         /// <summary>
-        /// Called before a terminal has a token: sign-in, the version check and the callbacks of
-        /// the card terminal clouds.
+        /// Called before a terminal has a token: sign-in, the version check, the callbacks of
+        /// the card terminal clouds and the pictures (ImageController allows anonymous calls).
         /// </summary>
         private static readonly string[] AllValidateWhitePaths =
         {
             "/api/auth/login", "/api/auth/bind", "/api/auth/usernames", "/api/version/",
-            "/api/tyro/", "/api/windcave/", "/api/linkly/"
+            "/api/tyro/", "/api/windcave/", "/api/linkly/", "/api/image/"
         };
 
         /// <summary>
-        /// Called with a token but by no licensed machine: the admin portal, the licence payment
-        /// notice, and the branch servers at the tracking centre (their rows and commands).
+        /// Called with a token but by no licensed machine: the admin portal and the licence
+        /// payment notice.
         /// </summary>
         private static readonly string[] LicenseWhitePaths =
         {
-            "/admin/api/", "/api/auth/", "/api/data/license-pay-fail-notify", "/api/tracking/", "/api/data/commands"
+            "/admin/api/", "/api/auth/", "/api/data/license-pay-fail-notify"
+        };
+
+        /// <summary>
+        /// Called with a token but by no licensed machine only at the tracking centre (DeployType
+        /// Cloud): the branch servers' rows and commands.
+        /// </summary>
+        private static readonly string[] CentreLicenseWhitePaths =
+        {
+            "/api/tracking/", "/api/data/commands"
         };
 
         /// <summary>
@@ -52,7 +62,8 @@ namespace Ralvario.Quokka.Common.Http
 
         public static bool IsInLicenseWhite(string url, string method)
         {
-            return StartsWithAny(url, LicenseWhitePaths);
+            return StartsWithAny(url, LicenseWhitePaths)
+                || StaticConfig.Settings.DeployType == DeployTypeEnum.Cloud && StartsWithAny(url, CentreLicenseWhitePaths);
         }
 
         public static bool MachinePathLicenseAlow(string url, MachineTypeEnum machineType)

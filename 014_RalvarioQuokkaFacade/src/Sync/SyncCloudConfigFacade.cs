@@ -668,9 +668,13 @@ namespace Ralvario.Quokka.Facade.Sync
 
         public void SelfServiceChangeMonitor(SelfSetting self)
         {
-            // The request context is set from the static merchant and branch ids before the ids
-            // are copied into the request.
-            RequestContext.SetValue(QuokkaStaticConfig.MerchantId, QuokkaStaticConfig.BranchId);
+            // On a single-merchant server the request context is set from the static merchant and
+            // branch ids before the ids are copied into the request; on a multi-merchant one it
+            // stays that of the branch whose config is applied.
+            if (!StaticConfig.Settings.SupportMultiMerchant)
+            {
+                RequestContext.SetValue(QuokkaStaticConfig.MerchantId, QuokkaStaticConfig.BranchId);
+            }
             var MerchantId = RequestContext.MerchantId;
             var BranchId = RequestContext.BranchId;
             var selfReq = self.Mapper<SelfSettingCloudReq>();

@@ -1372,14 +1372,18 @@ namespace Ralvario.Infrastructure.Common.DDD
 
         public void clearItems()
         {
-            // Removes every row in the live table with no merchant or branch filter, so all
-            // merchants and branches sharing the table are affected.
+            // Removes the live table's rows; on a multi-merchant server only those of the
+            // request's merchant and branch, as the other deletes do.
             string sql = "DELETE FROM " + GetTableName();
+            if (IsBranchData() && StaticConfig.Settings.SupportMultiMerchant)
+            {
+                sql += " WHERE TMerchantId=@TMerchantId AND TBranchId=@TBranchId";
+            }
             using (var ut = new UnitOfWork())
             {
                 using (var cn = GetDbConnection())
                 {
-                    cn.Execute(sql);
+                    cn.Execute(sql, new { TMerchantId = Tools.MerchantCodeConvert.ConvertToCode(Entities.RequestContext.MerchantId), TBranchId = Tools.MerchantCodeConvert.ConvertToCode(Entities.RequestContext.BranchId) });
                 }
 
                 ut.Complete();

@@ -61,10 +61,13 @@ namespace Ralvario.Tests.Kangaroo
         public void TheServerStartsAgainAfterEveryTableGotItsSyncTrigger()
         {
             // As /Status/InitSync does for every registered table, DBVersion among them; the next
-            // start then writes the version.
+            // start then writes the version, which the table's trigger logs.
             var kernel = Program();
             kernel.Get<SyncInitFacade>().CreateTriggerAndPId("DBVersion");
+            var logs = kernel.Get<ISyncTableLogRepository>();
+            int logged = logs.CountLogsByTableNames(new[] { "DBVersion" });
             kernel.Get<UpgradeFacade>().UpgradeStructure();
+            Assert.Equal(logged + 1, logs.CountLogsByTableNames(new[] { "DBVersion" }));
         }
 
         [Fact]

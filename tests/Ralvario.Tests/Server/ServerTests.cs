@@ -4,7 +4,9 @@ using System.IO;
 using System.Net;
 using System.Net.Http;
 using System.Net.Sockets;
+using System.Text;
 using System.Threading;
+using Newtonsoft.Json.Linq;
 using Xunit;
 
 namespace Ralvario.Tests.Server
@@ -41,6 +43,17 @@ namespace Ralvario.Tests.Server
                 Assert.Contains("\"UserName\":\"SUPERVISOR\"", http.GetStringAsync($"http://127.0.0.1:{port}/api/auth/usernames").Result);
                 // A page: the sign-in view, compiled into the program.
                 Assert.Contains("<input name=\"UserName\"", http.GetStringAsync($"http://127.0.0.1:{port}/Account/Login").Result);
+                // Pictures answer without a token; a staff token from no licensed machine does not reach
+                // the tracking centre's routes on a branch server.
+                Assert.Contains("\"Code\":\"1000\"", http.GetStringAsync($"http://127.0.0.1:{port}/api/image/picture-metas/1").Result);
+                var login = http.PostAsync($"http://127.0.0.1:{port}/api/auth/login", new StringContent("{\"LoginType\":0,\"UserName\":\"SUPERVISOR\",\"Password\":\"0000\",\"MachineType\":-1}", Encoding.UTF8, "application/json")).Result;
+                string token = (string)JObject.Parse(login.Content.ReadAsStringAsync().Result)["Data"]["Token"];
+                foreach (var path in new[] { "/api/tracking/list", "/api/data/commands" })
+                {
+                    var request = new HttpRequestMessage(HttpMethod.Get, $"http://127.0.0.1:{port}{path}");
+                    request.Headers.Add("Token", token);
+                    Assert.Contains("\"Code\":\"1401\"", http.Send(request).Content.ReadAsStringAsync().Result);
+                }
             }
             finally
             {
