@@ -58,7 +58,7 @@ namespace Ralvario.Quokka.Api
         {
             try
             {
-                HuContextManager.HubContext.Clients.All.SendAsync("addMessage", "server", commandCode, message);
+                HuContextManager.HubContext.Clients.Client(connectionId).SendAsync("addMessage", "server", commandCode, message);
 
             }
             catch (Exception ex)

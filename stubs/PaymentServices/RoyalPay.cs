@@ -1,10 +1,11 @@
 // Stand-in for the RoyalPay QR gateway (RoyalPayServiceUrl), written for this project from 034
 // Application/RoyalPayService: under /api/v1.0/gateway/partners/{partner}/orders/{orderId} a PUT
-// creates the QR order (idempotent by the POS's order id), GET tells its state (CREATE, PAY_SUCCESS,
-// PAY_FAIL, CLOSED), DELETE closes it while unpaid, and .../refunds/{refundId} refunds part of a paid
-// order (PUT, at most what it has left) and tells that refund's state (GET). The signature in the
-// query string is not checked. The customer pays by POSTing the order's code_url, a route of this
-// stand-in: approved for the order's price unless its cents decline it (Approval.cs).
+// creates the QR order of a wallet (channel Alipay or Wechat; idempotent by the POS's order id), GET
+// tells its state (CREATE, PAY_SUCCESS, PAY_FAIL, CLOSED), DELETE closes it while unpaid, and
+// .../refunds/{refundId} refunds part of a paid order (PUT, at most what it has left) and tells that
+// refund's state (GET). The signature in the query string is not checked. The customer pays by
+// POSTing the order's code_url, a route of this stand-in: approved for the order's price unless its
+// cents decline it (Approval.cs).
 using System.Collections.Concurrent;
 using System.Text.Json.Nodes;
 
@@ -24,6 +25,7 @@ namespace PaymentServices
             {
                 long price = (long?)body["price"] ?? 0;
                 if (price <= 0) return Results.Json(new { return_code = "PARAM_ERROR", return_msg = "price must be positive" });
+                if ((string)body["channel"] is not ("Alipay" or "Wechat")) return Results.Json(new { return_code = "PARAM_ERROR", return_msg = "channel must be Alipay or Wechat" });
                 var codeUrl = $"{request.Scheme}://{request.Host}/customer/pay/{Uri.EscapeDataString(partner)}/{Uri.EscapeDataString(orderId)}";
                 var order = orders.GetOrAdd(partner + "/" + orderId, _ => new JsonObject
                 {

@@ -5,7 +5,8 @@ namespace Ralvario.Quokka.Common.Enums
     /// payment.LinkToDevice, where 0 means none. Names that share a value are one link under the
     /// names different screens use: 1 is the first card terminal, whose channel payments the Tyro
     /// reconciliation reads (LinkToDevice in (1)), 8 the second; 3 and 4 are the RoyalPay wallets
-    /// (LinkToDevice in (3, 4)).
+    /// (LinkToDevice in (3, 4)), and the QR channel names share them, so a method linked to a wallet
+    /// starts its QR payment, is repaired and is refunded through RoyalPay.
     /// </summary>
     public enum LinkToDeviceEnum
     {
@@ -26,15 +27,15 @@ namespace Ralvario.Quokka.Common.Enums
         WECHAT = 3,
         WECHATPAY = 3,
         Wechat1 = 3,
+        QRPOS = 3,
+        STORECLOUD = 3,
         Alipayer = 4,
         Alipay = 4,
+        Pax = 4,
+        KMC = 4,
         ShopBack = 5,
         Shopback = 5,
         SHOPBACK = 5,
-        QRPOS = 6,
-        STORECLOUD = 6,
-        Pax = 7,
-        KMC = 7,
         EFTPOSSubSidy = 8,
         SecondPayment = 8,
         EFTPOS2 = 8,

@@ -748,6 +748,9 @@ namespace Ralvario.Quokka.Facade.Payment
         public void getLinklyLastTranscation(string sessionId, string machineId,int seq)
         {
             var eftPair = this.EftMachinePairService.GetPairByMachineIDAndSeq(machineId, seq);
+            // The stored pairing has no merchant or branch; the result is stored under the request's.
+            eftPair.MerchantId = RequestContext.MerchantId;
+            eftPair.BranchId = RequestContext.BranchId;
             this.LinklyEftPosService.forEachTransStatus(sessionId, eftPair);
         }
 

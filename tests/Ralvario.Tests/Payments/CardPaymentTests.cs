@@ -20,6 +20,7 @@ using Ralvario.Quokka.Facade.Payment;
 using Ralvario.Quokka.Facade.Payment.Mx51;
 using Ralvario.Quokka.Facade.Request;
 using Ralvario.Quokka.Handler;
+using Ralvario.Quokka.Handler.Scheduler;
 using Ralvario.Quokka.Order.Service.Application;
 using Ralvario.Quokka.Order.Service.Commands;
 using Ralvario.Quokka.Order.Service.Domain.Entity;
@@ -138,7 +139,7 @@ namespace Ralvario.Tests.Payments
             kernel.Get<IChannelPaymentRecordRepository>().ListOrderPaymentActivity(orderNo).Single(x => x.Amount < 0);
 
         [Fact]
-        public void ALinklyCloudTerminalIsPairedAndTakesAPaymentAndARefund()
+        public void ALinklyCloudTerminalIsPairedTakesAPaymentAnswersItsLastTransactionAndTakesARefund()
         {
             var kernel = Program("LC-POS", "LC-EFT", LinkToDeviceEnum.Linkly, EFTPOSTypeEnum.Linkly);
             var eft = kernel.Get<EftHandler>();
@@ -152,6 +153,12 @@ namespace Ralvario.Tests.Payments
             Assert.Equal(25m, paid.RealAmount);
             // The terminal's last display reaches the till through the callback relay.
             Assert.Equal("APPROVED-00", eft.GetLastDisplay(paid.SessionId).Data.DisplayTextMsg);
+            // With the result lost (as by a restart during the payment), the terminal page opened
+            // again with the session asks for the last transaction, which stores it.
+            paid.Status = PayActivityStatusEnum.Init;
+            kernel.Get<IChannelPaymentRecordRepository>().UpdateById(paid, paid.BuzId.ToString());
+            eft.getLinklyLastTranscation(paid.SessionId, "LC-POS", 1);
+            Assert.Equal(PayActivityStatusEnum.Success, Record(kernel, buzId).Status);
 
             CheckOut(kernel, "LC-POS", orderNo, "LC-EFT", buzId);
             Till(kernel, "LC-POS", "REFUND", new EftRefundReq { OrderNo = orderNo, MachineID = "LC-POS", OpName = "Ann", Amount = 5m, Seq = 1 });
@@ -179,9 +186,10 @@ namespace Ralvario.Tests.Payments
         }
 
         [Fact]
-        public void ARoyalPayQrPaymentIsCreatedPaidQueriedAndRefunded()
+        public void AQrPaymentOfAWalletIsCreatedPaidRepairedAndRefundedThroughRoyalPay()
         {
-            var kernel = Program("QR-POS", "QR-PAY", LinkToDeviceEnum.QRPOS, EFTPOSTypeEnum.None);
+            // The method linked to a RoyalPay wallet, as the admin set-up offers it.
+            var kernel = Program("QR-POS", "QR-PAY", LinkToDeviceEnum.WechatPay, EFTPOSTypeEnum.None);
             kernel.Get<SysParameterSetupFacade>().UpdateParams(new SysParameterTypeDTO
             {
                 ParamType = SysParamTypeEnum.RoyalPay,
@@ -196,16 +204,22 @@ namespace Ralvario.Tests.Payments
             var code = payments.ChannelPay(new ChannelPayCommand { OrderNo = orderNo, OrderVersion = version, OpName = "Ann", MachineID = "QR-POS", Amount = 25m, Channel = "QR-PAY" }).CodeUrl;
             Assert.Equal(PayActivityStatusEnum.Paying, payments.CheckOutQuery(orderNo, version, "QR-PAY").status);
 
-            // The customer scans the code and pays.
+            // The customer scans the code and pays; the till asks no more, and two minutes on the
+            // repair job finds the payment at the gateway.
             using (var http = new HttpClient()) http.PostAsync(code, null).Result.EnsureSuccessStatusCode();
-            var status = payments.CheckOutQuery(orderNo, version, "QR-PAY");
-            Assert.Equal(PayActivityStatusEnum.Success, status.status);
-            Assert.Equal(25m, Record(kernel, long.Parse(status.ChannelOrderId)).RealAmount);
+            var records = kernel.Get<IChannelPaymentRecordRepository>();
+            var payment = records.ListOrderPaymentActivity(orderNo).Single();
+            payment.PaymentTime = payment.PaymentTime.AddMinutes(-3);
+            records.UpdateById(payment, payment.BuzId.ToString());
+            kernel.Get<RoyalPayRepairJob>().Execute(Jobs.JobsTests.Firing.With()).Wait();
+            Assert.Equal(PayActivityStatusEnum.Success, Record(kernel, payment.BuzId).Status);
+            Assert.Equal(25m, Record(kernel, payment.BuzId).RealAmount);
 
-            CheckOut(kernel, "QR-POS", orderNo, "QR-PAY", long.Parse(status.ChannelOrderId));
+            CheckOut(kernel, "QR-POS", orderNo, "QR-PAY", payment.BuzId);
             var receipt = kernel.Get<IRecvAcctService>().ListOrderRecvAcct(orderNo).Single();
-            var refunded = kernel.Get<QRPaymentFacade>().RoyalPayRefund(receipt, LinkToDeviceEnum.QRPOS, version, "Ann", "QR-POS", 5m, 0m, receipt.IDNo, "refund");
-            Assert.Equal(Tuple.Create(true, true), refunded);
+            // The till's refund of the receipt goes to the gateway.
+            var refunded = kernel.Get<PaymentManageFacade>().OrderRefund(orderNo, new OrderRefundReq { PayBy = "QR-PAY", RefundAmount = 5m, IDNo = receipt.IDNo, OpName = "Ann", MachineID = "QR-POS" });
+            Assert.Equal((true, true), (refunded.RefundResult, refunded.AsyncRefund));
             // The gateway's answer comes by the refund's status query, which books it on the order.
             payments.RoyalRefundQuery(RefundRecord(kernel, orderNo));
             Assert.Equal(PayActivityStatusEnum.Success, RefundRecord(kernel, orderNo).Status);

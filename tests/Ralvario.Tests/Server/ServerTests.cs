@@ -1,20 +1,26 @@
 using System;
+using System.Collections.Generic;
 using System.Diagnostics;
 using System.IO;
+using System.Linq;
 using System.Net;
 using System.Net.Http;
 using System.Net.Sockets;
 using System.Threading;
+using Newtonsoft.Json;
+using Newtonsoft.Json.Linq;
 using Xunit;
 
 namespace Ralvario.Tests.Server
 {
     public class ServerTests
     {
-        [Fact]
-        public void ServerStartsOnAFreshDatabaseAndAnswersFromIt()
+        /// <summary>
+        /// The built server, started with a profile on a free port and its database in a folder of its own;
+        /// once it answers, check gets its address and the server ends.
+        /// </summary>
+        private static void WithServer(Action<string> check)
         {
-            // The built server, started with a profile on a free port and its database in a folder of its own.
             string built = Path.GetFullPath(Path.Combine(AppContext.BaseDirectory, "../../../../../027_RalvarioQuokkaApi/bin/Debug/net10.0"));
             string profile = Path.Combine(built, "profilesettings.json");
             string shipped = File.ReadAllText(profile);
@@ -30,22 +36,87 @@ namespace Ralvario.Tests.Server
             try
             {
                 using var http = new HttpClient();
-                string answer = null;
-                for (int i = 0; i < 120 && answer == null; i++)
+                for (int i = 0; i < 120; i++)
                 {
-                    try { answer = http.GetStringAsync($"http://127.0.0.1:{port}/Status/Version").Result; }
+                    try { http.GetStringAsync($"http://127.0.0.1:{port}/Status/Version").Wait(); break; }
                     catch (AggregateException) { Thread.Sleep(500); }
                 }
-                Assert.StartsWith("Server is running,", answer);
-                // The staff list is read from the fresh database, where the start seeded its supervisor.
-                Assert.Contains("\"UserName\":\"SUPERVISOR\"", http.GetStringAsync($"http://127.0.0.1:{port}/api/auth/usernames").Result);
-                // A page: the sign-in view, compiled into the program.
-                Assert.Contains("<input name=\"UserName\"", http.GetStringAsync($"http://127.0.0.1:{port}/Account/Login").Result);
+                check($"http://127.0.0.1:{port}");
             }
             finally
             {
                 server.Kill(true);
                 File.WriteAllText(profile, shipped);
+            }
+        }
+
+        [Fact]
+        public void ServerStartsOnAFreshDatabaseAndAnswersFromIt()
+        {
+            WithServer(url =>
+            {
+                using var http = new HttpClient();
+                Assert.StartsWith("Server is running,", http.GetStringAsync(url + "/Status/Version").Result);
+                // The staff list is read from the fresh database, where the start seeded its supervisor.
+                Assert.Contains("\"UserName\":\"SUPERVISOR\"", http.GetStringAsync(url + "/api/auth/usernames").Result);
+                // A page: the sign-in view, compiled into the program.
+                Assert.Contains("<input name=\"UserName\"", http.GetStringAsync(url + "/Account/Login").Result);
+            });
+        }
+
+        [Fact]
+        public void TheTerminalHubAnswersOnlyTheTillThatAsked()
+        {
+            WithServer(url =>
+            {
+                // Two tills on the hub, as the terminal pages open it (SignalR's JSON protocol over long polling).
+                using var http = new HttpClient();
+                var first = new HubTill(http, url, "POS1");
+                var second = new HubTill(http, url, "POS2");
+                first.Send("ASK-1");
+                Assert.Contains("commandCode:ASK-1", Assert.Single(first.Receive()));
+                second.Send("ASK-2");
+                Assert.Contains("commandCode:ASK-2", Assert.Single(second.Receive()));
+            });
+        }
+
+        /// <summary>
+        /// A till's connection to the /efthub hub, as _EftScript.cshtml opens it.
+        /// </summary>
+        private class HubTill
+        {
+            private readonly HttpClient http;
+            private readonly string url;
+            private readonly string machineId;
+
+            public HubTill(HttpClient http, string server, string machineId)
+            {
+                this.http = http;
+                this.machineId = machineId;
+                var negotiated = JObject.Parse(http.PostAsync(server + "/efthub/negotiate?MachineId=" + machineId, null).Result.Content.ReadAsStringAsync().Result);
+                url = server + "/efthub?MachineId=" + machineId + "&id=" + Uri.EscapeDataString((string)negotiated["connectionId"]);
+                http.GetAsync(url).Result.EnsureSuccessStatusCode();
+                Post(new { protocol = "json", version = 1 });
+            }
+
+            private void Post(object message) =>
+                http.PostAsync(url, new StringContent(JsonConvert.SerializeObject(message) + "\u001e")).Result.EnsureSuccessStatusCode();
+
+            /// <summary>A command of the terminal page, to which the server answers.</summary>
+            public void Send(string commandCode) =>
+                Post(new { type = 1, target = "SendMessage", arguments = new object[] { "", "", machineId, commandCode, "{}", 1 } });
+
+            /// <summary>The messages of the first poll that brings any.</summary>
+            public List<string> Receive()
+            {
+                for (int i = 0; i < 10; i++)
+                {
+                    var messages = http.GetStringAsync(url).Result.Split('\u001e', StringSplitOptions.RemoveEmptyEntries)
+                        .Select(JObject.Parse).Where(m => (int?)m["type"] == 1 && (string)m["target"] == "addMessage")
+                        .Select(m => (string)m["arguments"][2]).ToList();
+                    if (messages.Count > 0) return messages;
+                }
+                return new List<string>();
             }
         }
     }
