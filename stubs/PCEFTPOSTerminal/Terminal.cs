@@ -6,7 +6,9 @@
 //   n  declined: not Success, response code 05 (the POS shows it as an error and leaves the payment open);
 //   s  approved subject to signature: it shows "SIGNATURE OK?" and waits for the POS's key, then
 //      SignAccepted approves (08) and SignDeclined declines (not Success, 08: the POS records it failed).
-// Each transaction and its receipt are kept by TxnRef for GetLastTransaction and ReprintReceipt.
+// The POS's OkCancel key while it waits for the card cancels: not Success, response code CN.
+// Each transaction and its receipt are kept by TxnRef for GetLastTransaction and ReprintReceipt;
+// a ReprintReceipt without OriginalTxnRef reprints the last receipt it gave.
 using System.Collections.Concurrent;
 using System.Globalization;
 using System.Net;
@@ -19,14 +21,15 @@ namespace PCEFTPOSTerminal
     public class Terminal
     {
         private readonly TcpListener listener;
-        private readonly Func<string, char> operatorAnswer;
+        private readonly Func<string, CancellationToken, char> operatorAnswer;
         private readonly TextWriter screen;
         private readonly ConcurrentDictionary<string, JsonObject> transactions = new ConcurrentDictionary<string, JsonObject>();
         private readonly ConcurrentDictionary<TcpClient, bool> clients = new ConcurrentDictionary<TcpClient, bool>();
+        private string lastTxnRef = "";
 
         /// <param name="port">0 takes a free port (see Port).</param>
-        /// <param name="operatorAnswer">Given the prompt, answers 'y', 'n' or 's'.</param>
-        public Terminal(int port, Func<string, char> operatorAnswer, TextWriter screen)
+        /// <param name="operatorAnswer">Given the prompt, answers 'y', 'n' or 's'; the token is cancelled when the POS cancels.</param>
+        public Terminal(int port, Func<string, CancellationToken, char> operatorAnswer, TextWriter screen)
         {
             listener = new TcpListener(IPAddress.Loopback, port);
             this.operatorAnswer = operatorAnswer;
@@ -63,18 +66,30 @@ namespace PCEFTPOSTerminal
         private void Serve(TcpClient client)
         {
             screen.WriteLine("POS connected");
+            // The POS's messages are read as they come, so a key reaches a transaction that waits.
+            var messages = new BlockingCollection<JsonObject>();
+            Task.Run(() =>
+            {
+                try
+                {
+                    string line;
+                    using var reader = new StreamReader(client.GetStream(), Encoding.UTF8);
+                    while ((line = reader.ReadLine()) != null)
+                    {
+                        if (line.Trim().Length > 0) messages.Add(JsonNode.Parse(line).AsObject());
+                    }
+                }
+                catch (Exception e) when (e is IOException || e is ObjectDisposedException) { }
+                messages.CompleteAdding();
+            });
             try
             {
-                using var reader = new StreamReader(client.GetStream(), Encoding.UTF8);
                 using var writer = new StreamWriter(client.GetStream(), new UTF8Encoding(false)) { AutoFlush = true, NewLine = "\n" };
-                string line;
-                while ((line = reader.ReadLine()) != null)
+                foreach (var request in messages.GetConsumingEnumerable())
                 {
-                    if (line.Trim().Length == 0) continue;
-                    var request = JsonNode.Parse(line).AsObject();
                     switch ((string)request["Type"])
                     {
-                        case "EFTTransactionRequest": Transact(request, reader, writer); break;
+                        case "EFTTransactionRequest": Transact(request, messages, writer); break;
                         case "EFTGetLastTransactionRequest": LastTransaction(request, writer); break;
                         case "EFTReprintReceiptRequest": Reprint(request, writer); break;
                         case "EFTSendKeyRequest": screen.WriteLine("Key " + request["Key"]); break;
@@ -88,21 +103,21 @@ namespace PCEFTPOSTerminal
             screen.WriteLine("POS disconnected");
         }
 
-        private void Transact(JsonObject request, StreamReader reader, StreamWriter writer)
+        private void Transact(JsonObject request, BlockingCollection<JsonObject> messages, StreamWriter writer)
         {
             string txnType = (string)request["TxnType"] ?? "PURCHASE";
             string txnRef = ((string)request["TxnRef"] ?? "").Trim();
             decimal amount = (decimal)request["AmtPurchase"];
             string asked = $"{txnType} AUD {amount.ToString("0.00", CultureInfo.InvariantCulture)}";
             Display(writer, "PRESENT CARD", asked);
-            char answer = operatorAnswer($"{asked} REF {txnRef}: approve (y), decline (n) or ask for a signature (s)?");
+            char answer = Answer($"{asked} REF {txnRef}: approve (y), decline (n) or ask for a signature (s)?", messages);
 
             bool success = answer == 'y';
-            string code = success ? "00" : "05", text = success ? "APPROVED" : "DECLINED";
+            string code = success ? "00" : answer == 'c' ? "CN" : "05", text = success ? "APPROVED" : answer == 'c' ? "CANCELLED" : "DECLINED";
             if (answer == 's')
             {
                 Display(writer, "SIGNATURE OK?", asked);
-                string key = WaitForKey(reader);
+                string key = WaitForKey(messages, CancellationToken.None);
                 success = key == "SignAccepted";
                 code = "08";
                 text = success ? "APPROVED" : "SIGNATURE DECLINED";
@@ -116,25 +131,48 @@ namespace PCEFTPOSTerminal
                 ["Success"] = success, ["ResponseCode"] = code, ["ResponseText"] = text, ["ReceiptText"] = receipt
             };
             transactions[txnRef] = result;
+            lastTxnRef = txnRef;
             Send(writer, "EFTTransactionResponse", (JsonObject)result.DeepClone());
         }
 
         /// <summary>
-        /// Reads the POS's messages until its key press; a key-less end of the connection declines.
+        /// The operator's answer, or 'c' when the POS's OkCancel key comes first.
         /// </summary>
-        private string WaitForKey(StreamReader reader)
+        private char Answer(string prompt, BlockingCollection<JsonObject> messages)
         {
-            string line;
-            while ((line = reader.ReadLine()) != null)
+            var cancelled = new CancellationTokenSource();
+            var answered = new CancellationTokenSource();
+            var answer = Task.Run(() => { try { return operatorAnswer(prompt, cancelled.Token); } finally { answered.Cancel(); } });
+            string key;
+            while ((key = WaitForKey(messages, answered.Token)) != null)
             {
-                var message = JsonNode.Parse(line).AsObject();
-                if ((string)message["Type"] == "EFTSendKeyRequest")
+                if (key == "OkCancel")
                 {
-                    screen.WriteLine("Key " + message["Key"]);
-                    return (string)message["Key"];
+                    cancelled.Cancel();
+                    return 'c';
                 }
-                screen.WriteLine("Busy, ignored " + message["Type"]);
             }
+            return answer.Result;
+        }
+
+        /// <summary>
+        /// Reads the POS's messages until its key press; a key-less end of the connection (or of the wait) gives null.
+        /// </summary>
+        private string WaitForKey(BlockingCollection<JsonObject> messages, CancellationToken until)
+        {
+            try
+            {
+                foreach (var message in messages.GetConsumingEnumerable(until))
+                {
+                    if ((string)message["Type"] == "EFTSendKeyRequest")
+                    {
+                        screen.WriteLine("Key " + message["Key"]);
+                        return (string)message["Key"];
+                    }
+                    screen.WriteLine("Busy, ignored " + message["Type"]);
+                }
+            }
+            catch (OperationCanceledException) { }
             return null;
         }
 
@@ -156,11 +194,12 @@ namespace PCEFTPOSTerminal
         private void Reprint(JsonObject request, StreamWriter writer)
         {
             string txnRef = ((string)request["OriginalTxnRef"] ?? "").Trim();
+            if (txnRef.Length == 0) txnRef = lastTxnRef;
             bool found = transactions.TryGetValue(txnRef, out var transaction);
             screen.WriteLine(found ? "Reprint " + txnRef : "No receipt for " + txnRef);
             Send(writer, "EFTReprintReceiptResponse", new JsonObject
             {
-                ["Success"] = found, ["ResponseCode"] = found ? "00" : "NF", ["ResponseText"] = found ? "REPRINT" : "NO RECEIPT",
+                ["Success"] = found, ["ResponseCode"] = found ? "00" : "NF", ["ResponseText"] = found ? "REPRINT" : "NO RECEIPT", ["TxnRef"] = txnRef,
                 ["ReceiptText"] = found ? transaction["ReceiptText"].DeepClone() : new JsonArray("")
             });
         }

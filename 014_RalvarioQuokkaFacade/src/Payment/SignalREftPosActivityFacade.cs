@@ -203,6 +203,8 @@ namespace Ralvario.Quokka.Facade.Payment
                     else if (command.commandCode == "REPRINT")
                     {
                         EftMachinePair eftMachinePair = EftMachinePairService.GetPairByMachineIDAndSeq(command.machineId,command.Seq);
+                        eftMachinePair.MerchantId = merchantId;
+                        eftMachinePair.BranchId = branchId;
                         Ralvario.Quokka.Payment.Service.Domain.EftReprintReceiptRequest eftReprintReceiptRequest = JsonHelper.DeserializeJsonToObject<Ralvario.Quokka.Payment.Service.Domain.EftReprintReceiptRequest>(message);
                         GetEftPosService(Seq).DoReprintReceipt(command.connectionId, eftReprintReceiptRequest, eftMachinePair);
                     }

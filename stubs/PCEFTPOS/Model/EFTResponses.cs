@@ -27,6 +27,11 @@ namespace Ralvario.Quokka.Common.PCEFTPOS.Model
 
     public class EFTReprintReceiptResponse : EFTResponse
     {
+        /// <summary>
+        /// The transaction whose receipt this is.
+        /// </summary>
+        public string TxnRef { get; set; } = "";
+
         public string[] ReceiptText { get; set; } = new[] { "" };
     }
 

@@ -1,11 +1,16 @@
 using System;
 using System.Collections.Concurrent;
 using System.Collections.Generic;
+using System.Data.SQLite;
+using System.Diagnostics;
 using System.IO;
 using System.Linq;
 using System.Net.Http;
+using System.Text.RegularExpressions;
 using System.Threading;
+using Dapper;
 using Newtonsoft.Json;
+using Newtonsoft.Json.Linq;
 using Ninject;
 using PCEFTPOSTerminal;
 using Ralvario.Quokka.Admin.Facade;
@@ -17,6 +22,7 @@ using Ralvario.Quokka.Data.Service.Domain.Entity;
 using Ralvario.Quokka.DataModel.Data;
 using Ralvario.Quokka.Facade.Order;
 using Ralvario.Quokka.Facade.Payment;
+using Ralvario.Quokka.Facade.Payment.EftSignalr;
 using Ralvario.Quokka.Facade.Payment.Mx51;
 using Ralvario.Quokka.Facade.Request;
 using Ralvario.Quokka.Handler;
@@ -24,6 +30,7 @@ using Ralvario.Quokka.Order.Service.Application;
 using Ralvario.Quokka.Order.Service.Commands;
 using Ralvario.Quokka.Order.Service.Domain.Entity;
 using Ralvario.Quokka.Order.Service.Domain.Enums;
+using Ralvario.Quokka.Payment.Service.Application;
 using Ralvario.Quokka.Payment.Service.Commands;
 using Ralvario.Quokka.Payment.Service.Domain;
 using Ralvario.Quokka.Payment.Service.Domain.Dtos;
@@ -91,20 +98,66 @@ namespace Ralvario.Tests.Payments
 
         /// <summary>
         /// A terminal purchase as the till makes it: the payment record, then the terminal page's
-        /// PURCHASE with the references the record gave. Returns the record's id.
+        /// PURCHASE with the references the record gave; with the address of a server (Pages), the
+        /// page it renders for the record and the command its script sends to the hub, handed on as
+        /// the hub does. Returns the record's id.
         /// </summary>
-        private static long Purchase(IKernel kernel, string machineId, string orderNo, string version, string channel, decimal amount)
+        private static long Purchase(IKernel kernel, string machineId, string orderNo, string version, string channel, decimal amount, string pages = null)
         {
             var redirect = kernel.Get<ChannelPaymentFacade>().ChannelPay(new ChannelPayCommand
             {
                 OrderNo = orderNo, OrderVersion = version, OpName = "Ann", MachineID = machineId, Amount = amount, Channel = channel
             }).RedirectUrl;
             var query = System.Web.HttpUtility.ParseQueryString(new Uri(new Uri("http://till"), redirect).Query);
-            Till(kernel, machineId, "PURCHASE", new EftPurchaseRequest
+            if (pages == null)
             {
-                PosRefId = query["transactionId"], PosRefOrderNo = query["linklyTxnRef"], AmountCent = int.Parse(query["amountCent"]), IsNewRequest = true
-            });
+                Till(kernel, machineId, "PURCHASE", new EftPurchaseRequest
+                {
+                    PosRefId = query["transactionId"], PosRefOrderNo = query["linklyTxnRef"], AmountCent = int.Parse(query["amountCent"]), IsNewRequest = true
+                });
+                return long.Parse(query["transactionId"]);
+            }
+            string page;
+            using (var http = new HttpClient()) page = http.GetStringAsync(pages + redirect).Result;
+            // The page's scripts, with what a browser gives them; fetch keeps what is posted to the hub.
+            var browser = new Jint.Engine();
+            browser.Execute(@"var posted = [], document = { getElementById: function () { return {}; } };
+                function WebSocket() {} function setTimeout() {}
+                function fetch(url, init) {
+                    if (init && init.body) posted.push(init.body);
+                    return Promise.resolve({ status: 204, json: function () { return Promise.resolve({ connectionId: 'page' }); } });
+                }");
+            foreach (Match script in Regex.Matches(page, "<script>(.*?)</script>", RegexOptions.Singleline)) browser.Execute(script.Groups[1].Value);
+            var call = JObject.Parse(browser.Evaluate("posted.filter(function (m) { return m.indexOf('SendMessage') >= 0; })[0]").ToString().TrimEnd('\u001e'))["arguments"];
+            kernel.Get<SignalEftHandler>().HandleSingalRMessage(new EftCommandRequest
+            {
+                connectionId = "page", merchantId = (string)call[0], branchId = (string)call[1], machineId = (string)call[2], commandCode = (string)call[3], message = (string)call[4], Seq = (int)call[5]
+            }).Wait();
             return long.Parse(query["transactionId"]);
+        }
+
+        /// <summary>
+        /// The built server as its own process, on a free port with a database of its own whose
+        /// profile links the terminal type; it renders the till's terminal pages at the address given.
+        /// </summary>
+        private static Process Pages(EFTPOSTypeEnum eftType, out string url)
+        {
+            string built = Path.GetFullPath(Path.Combine(AppContext.BaseDirectory, "../../../../../027_RalvarioQuokkaApi/bin/Debug/net10.0"));
+            string profile = Path.Combine(built, "profilesettings.json"), shipped = File.ReadAllText(profile);
+            string dir = Directory.CreateTempSubdirectory("ralvario-pages-").FullName;
+            url = "http://127.0.0.1:" + StandIn.FreePort();
+            File.WriteAllText(profile, $"{{\"ProfileSetting\":{{\"MerchantId\":\"m1\",\"BranchId\":\"b1\",\"DBType\":\"2\",\"DataSource\":\"{dir}\",\"InitialCatalog\":\"quokka.db\",\"HttplistenPrefixes\":\"{url}/\"}}}}");
+            var server = Process.Start(new ProcessStartInfo("dotnet", Path.Combine(built, "Ralvario.Quokka.Api.dll")) { WorkingDirectory = dir });
+            using var http = new HttpClient();
+            for (int i = 0; i < 120; i++)
+            {
+                try { http.GetStringAsync(url + "/Status/Version").Wait(); break; }
+                catch (AggregateException) { Thread.Sleep(500); }
+            }
+            File.WriteAllText(profile, shipped);
+            using (var db = new SQLiteConnection($"Data Source={Path.Combine(dir, "quokka.db")}")) db.Execute("UPDATE profile SET LinkEFTPOSType=@Type", new { Type = (int)eftType });
+            http.GetStringAsync(url + "/Assistant/CleanCache").Wait();
+            return server;
         }
 
         /// <summary>
@@ -213,22 +266,31 @@ namespace Ralvario.Tests.Payments
         }
 
         [Fact]
-        public void ALinklyTcpIpPaymentGoesToTheTerminalIsStoredPaidAndRefundedAndFailsWithNoTerminal()
+        public void ALinklyTcpIpPaymentFromItsPageGoesToTheTerminalIsStoredPaidReprintedAndRefundedAndFailsWithNoTerminal()
         {
             var kernel = Program("LT-POS", "LT-EFT", LinkToDeviceEnum.Linkly, EFTPOSTypeEnum.LinklyTCPIP);
             var prompts = new ConcurrentQueue<string>();
-            var terminal = new Terminal(0, prompt => { prompts.Enqueue(prompt); return 'y'; }, TextWriter.Null);
+            var terminal = new Terminal(0, (prompt, _) => { prompts.Enqueue(prompt); return 'y'; }, TextWriter.Null);
             terminal.Start();
             var (orderNo, version) = Order(kernel, "LT-POS");
+            using var pages = Pages(EFTPOSTypeEnum.LinklyTCPIP, out string server);
             try
             {
                 Assert.True(kernel.Get<EftActivityFacade>().TryEFTConnectAsync(new EftConnectReq
                 {
                     MachineID = "LT-POS", EFTClientAddress = "127.0.0.1", Port = terminal.Port, Seq = 1, EFTPOSType = EFTPOSTypeEnum.LinklyTCPIP
                 }));
-                long buzId = Purchase(kernel, "LT-POS", orderNo, version, "LT-EFT", 25m);
+                long buzId = Purchase(kernel, "LT-POS", orderNo, version, "LT-EFT", 25m, server);
                 Assert.Equal(PayActivityStatusEnum.Success, Settled(kernel, () => Record(kernel, buzId)).Status);
                 Assert.StartsWith("PURCHASE AUD 25.00", Assert.Single(prompts));
+                // The till asks for the terminal's last receipt again: it is saved as the purchase's
+                // was, and the till is told.
+                var told = new ConcurrentQueue<string>();
+                SignalREftPosActivityFacade.PayNotifyResponse = (connection, type, message) => told.Enqueue(type + " " + message);
+                Till(kernel, "LT-POS", "REPRINT", new EftReprintReceiptRequest { MachineID = "LT-POS", Seq = 1 });
+                SignalREftPosActivityFacade.PayNotifyResponse = null;
+                Assert.Contains(told, m => m.StartsWith(EftMSGConst.MSG_REPRINT_FINISHED) && m.Contains("Reprinted"));
+                Assert.Equal(2, kernel.Get<IEftMerReceiptService>().ListEftMerReceiptByTransIds(new[] { Record(kernel, buzId).GetLinklyTxnRef() }).Count());
                 // The order paid by the card is refunded in part through the terminal.
                 CheckOut(kernel, "LT-POS", orderNo, "LT-EFT", buzId);
                 Till(kernel, "LT-POS", "REFUND", new EftRefundReq { OrderNo = orderNo, MachineID = "LT-POS", OpName = "Ann", Amount = 5m, Seq = 1 });
@@ -237,7 +299,9 @@ namespace Ralvario.Tests.Payments
             }
             finally
             {
+                SignalREftPosActivityFacade.PayNotifyResponse = null;
                 terminal.Stop();
+                pages.Kill(true);
             }
 
             // With the terminal gone the till is told and nothing is stored.
@@ -256,6 +320,39 @@ namespace Ralvario.Tests.Payments
             }
             var refused = Assert.Throws<MessageException>(() => kernel.Get<EftHandler>().TryRefund(new EftRefundReq { OrderNo = "NO-SUCH-ORDER", MachineID = "LT-POS", Amount = 5m }));
             Assert.Equal("Order does not exist", refused.Message);
+        }
+
+        [Fact]
+        public void ALinklyTcpIpPurchaseIsCancelledFromTheTill()
+        {
+            var kernel = Program("LX-POS", "LX-EFT", LinkToDeviceEnum.Linkly, EFTPOSTypeEnum.LinklyTCPIP);
+            // No card is presented: the operator waits until the terminal cancels (at most ten seconds, then approves).
+            var shown = new SemaphoreSlim(0);
+            var terminal = new Terminal(0, (prompt, cancelled) => { shown.Release(); cancelled.WaitHandle.WaitOne(TimeSpan.FromSeconds(10)); return 'y'; }, TextWriter.Null);
+            terminal.Start();
+            var told = new BlockingCollection<(string Type, string Message)>();
+            SignalREftPosActivityFacade.PayNotifyResponse = (connection, type, message) => told.Add((type, message));
+            try
+            {
+                Assert.True(kernel.Get<EftActivityFacade>().TryEFTConnectAsync(new EftConnectReq
+                {
+                    MachineID = "LX-POS", EFTClientAddress = "127.0.0.1", Port = terminal.Port, Seq = 1, EFTPOSType = EFTPOSTypeEnum.LinklyTCPIP
+                }));
+                var (orderNo, version) = Order(kernel, "LX-POS");
+                long buzId = Purchase(kernel, "LX-POS", orderNo, version, "LX-EFT", 25m);
+                Assert.True(shown.Wait(TimeSpan.FromSeconds(10)));
+                Till(kernel, "LX-POS", "CANCEL_TRANSACTION", new { });
+                // The terminal ends the transaction: the till is told, and the payment stays open.
+                var result = told.GetConsumingEnumerable(new CancellationTokenSource(TimeSpan.FromSeconds(15)).Token).First(m => m.Type != EftMSGConst.MSG_COMMON_INFO);
+                Assert.Equal(EftMSGConst.MSG_ERROR_RESULT, result.Type);
+                Assert.Contains("CANCELLED", result.Message);
+                Assert.Equal(PayActivityStatusEnum.Init, Record(kernel, buzId).Status);
+            }
+            finally
+            {
+                SignalREftPosActivityFacade.PayNotifyResponse = null;
+                terminal.Stop();
+            }
         }
     }
 }

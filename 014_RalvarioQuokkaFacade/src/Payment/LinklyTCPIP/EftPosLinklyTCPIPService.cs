@@ -378,12 +378,21 @@ namespace Ralvario.Quokka.Facade.Payment.LinklyTCPIP
 
         public void CancelTransaction(string connectionId, EftMachinePair posClient)
         {
-            throw new NotImplementedException();
+            // The terminal ends the transaction in progress; its result comes to DoTransaction's loop.
+            SendKey(EFTPOSKey.OkCancel).Wait();
         }
 
         public void DoReprintReceipt(string connectionId, EftReprintReceiptRequest reprintReceiptReq, EftMachinePair posClient)
         {
-            throw new NotImplementedException();
+            // Without OriginalTxnRef the terminal reprints the last receipt it gave; the copy is
+            // saved and printed as a purchase's receipt is.
+            var response = SendRequest<EFTReprintReceiptResponse>(new EFTReprintReceiptRequest { CutReceipt = ReceiptCutModeType.CUT, ReceiptAutoPrint = ReceiptPrintModeType.PRINT, OriginalTxnRef = reprintReceiptReq.OriginalTxnRef }, posClient).Result as EFTReprintReceiptResponse;
+            var printed = response != null && response.Success;
+            if (printed)
+            {
+                SaveMerchantReceipt(string.Join(Environment.NewLine, response.ReceiptText.Where(m => m.Length > 0)) + Environment.NewLine, response.TxnRef, posClient);
+            }
+            resultObserver.SendMessageToClient(connectionId, EftMSGConst.MSG_REPRINT_FINISHED, JsonHelper.SerializeObject(ResponseMessage.BoolMessage(printed, printed ? "Reprinted" : "No receipt")));
         }
 
         public LinklyTcpIpTransactionDTO GetLastTransactionAsync(string PosRefOrderNo, EftMachinePair posClient)
