@@ -1,10 +1,6 @@
 using System;
 using System.Data.SQLite;
-using System.Diagnostics;
 using System.IO;
-using System.Net;
-using System.Net.Http;
-using System.Net.Sockets;
 using System.Threading;
 using Dapper;
 using Ninject;
@@ -26,33 +22,17 @@ namespace Ralvario.Tests.DataSync
         {
             // The centre: the built server started as a process with DeployType Cloud, on a free port
             // and a database of its own.
-            string built = Path.GetFullPath(Path.Combine(AppContext.BaseDirectory, "../../../../../027_RalvarioQuokkaApi/bin/Debug/net10.0"));
-            string profile = Path.Combine(built, "profilesettings.json"), appsettings = Path.Combine(built, "appsettings.json");
-            string shippedProfile = File.ReadAllText(profile), shippedSettings = File.ReadAllText(appsettings);
-            string dir = Directory.CreateTempSubdirectory("ralvario-centre-").FullName;
-            var listener = new TcpListener(IPAddress.Loopback, 0);
-            listener.Start();
-            int port = ((IPEndPoint)listener.LocalEndpoint).Port;
-            listener.Stop();
-            File.WriteAllText(profile, $"{{\"ProfileSetting\":{{\"DBType\":\"2\",\"DataSource\":\"{dir}\",\"InitialCatalog\":\"quokka.db\",\"HttplistenPrefixes\":\"http://127.0.0.1:{port}/\"}}}}");
-            File.WriteAllText(appsettings, shippedSettings.Replace("\"DeployType\": \"Merchant\"", "\"DeployType\": \"Cloud\""));
-            using var centre = Process.Start(new ProcessStartInfo("dotnet", Path.Combine(built, "Ralvario.Quokka.Api.dll")) { WorkingDirectory = dir });
-            using var db = new SQLiteConnection($"Data Source={Path.Combine(dir, "quokka.db")}");
+            using var centre = new BuiltServer(settings: shipped => shipped.Replace("\"DeployType\": \"Merchant\"", "\"DeployType\": \"Cloud\""));
+            using var db = new SQLiteConnection($"Data Source={Path.Combine(centre.Dir, "quokka.db")}");
 
             // The branch: this process, its organisation setting holding the system token.
             var kernel = TestDb.Program();
             OrgSettingManager.AddOrgSetting("m1", "b1", "token-b1", SysDeployModelEnum.LocalServerNormal);
             OrgSettingManager.InitBranchContexts();
             var (merchant, branch, url) = (QuokkaStaticConfig.MerchantId, QuokkaStaticConfig.BranchId, QuokkaStaticConfig.Settings.TrackingServerUrl);
-            (QuokkaStaticConfig.MerchantId, QuokkaStaticConfig.BranchId, QuokkaStaticConfig.Settings.TrackingServerUrl) = ("m1", "b1", $"http://127.0.0.1:{port}");
+            (QuokkaStaticConfig.MerchantId, QuokkaStaticConfig.BranchId, QuokkaStaticConfig.Settings.TrackingServerUrl) = ("m1", "b1", centre.Url);
             try
             {
-                using var http = new HttpClient();
-                for (int i = 0; i < 120; i++)
-                {
-                    try { http.GetStringAsync($"http://127.0.0.1:{port}/Status/Version").Wait(); break; }
-                    catch (AggregateException) { Thread.Sleep(500); }
-                }
                 // On the centre: the branch's setting with its token, and a command to send its table sets.
                 db.Execute("INSERT INTO organizationsetting(MerId,BranId,EncryptSystemToken,Live,SysDeployModel,EnableServer) VALUES('m1','b1',@Token,1,0,1)", new { Token = DesHelper.DesEncrypt("token-b1") });
                 db.Execute("INSERT INTO commandcontrol(BuzId,CommandType,Command,Version,Status,StopFlag,TMerchantId,TBranchId) VALUES(31,1,'tableset','1',0,0,'m1','b1')");
@@ -80,9 +60,6 @@ namespace Ralvario.Tests.DataSync
             finally
             {
                 (QuokkaStaticConfig.MerchantId, QuokkaStaticConfig.BranchId, QuokkaStaticConfig.Settings.TrackingServerUrl) = (merchant, branch, url);
-                centre.Kill(true);
-                File.WriteAllText(profile, shippedProfile);
-                File.WriteAllText(appsettings, shippedSettings);
             }
         }
     }

@@ -1,7 +1,6 @@
 using System;
 using System.Collections.Generic;
 using System.Data.SQLite;
-using System.Diagnostics;
 using System.IO;
 using System.Linq;
 using System.Net.Http;
@@ -91,46 +90,18 @@ namespace Ralvario.Tests.Facade
 
             // The centre: the built server with DeployType Cloud and its scheduler on, on a free
             // port and a database of its own, its management cloud the stand-in.
-            string built = Path.GetFullPath(Path.Combine(AppContext.BaseDirectory, "../../../../../027_RalvarioQuokkaApi/bin/Debug/net10.0"));
-            string profile = Path.Combine(built, "profilesettings.json"), appsettings = Path.Combine(built, "appsettings.json");
-            string shippedProfile = File.ReadAllText(profile), shippedSettings = File.ReadAllText(appsettings);
-            string dir = Directory.CreateTempSubdirectory("ralvario-centre-").FullName;
-            int port = StandIn.FreePort();
-            File.WriteAllText(profile, $"{{\"ProfileSetting\":{{\"DBType\":\"2\",\"DataSource\":\"{dir}\",\"InitialCatalog\":\"quokka.db\",\"HttplistenPrefixes\":\"http://127.0.0.1:{port}/\"}}}}");
-            File.WriteAllText(appsettings, shippedSettings.Replace("\"DeployType\": \"Merchant\"", "\"DeployType\": \"Cloud\"").Replace("\"EnableScheduler\": false", "\"EnableScheduler\": true").Replace("http://127.0.0.1:9004", cloud.Url));
-            Process Start()
-            {
-                var process = Process.Start(new ProcessStartInfo("dotnet", Path.Combine(built, "Ralvario.Quokka.Api.dll")) { WorkingDirectory = dir });
-                for (int i = 0; i < 120; i++)
-                {
-                    try { Http.GetStringAsync($"http://127.0.0.1:{port}/Status/Version").Wait(); break; }
-                    catch (AggregateException) { Thread.Sleep(500); }
-                }
-                return process;
-            }
-            var centre = Start();
-            using var db = new SQLiteConnection($"Data Source={Path.Combine(dir, "quokka.db")}");
-            try
-            {
-                // The branch's setting, and rows the centre received from it and from branch m2/b2.
-                db.Execute("INSERT INTO organizationsetting(MerId,BranId,EncryptSystemToken,Live,SysDeployModel,EnableServer) VALUES('m1','b1',@Token,1,0,1)", new { Token = DesHelper.DesEncrypt("token-b1") });
-                db.Execute("INSERT INTO tableset(TableNo,Description,PageFlag,TMerchantId,TBranchId) VALUES('R1','Received',1,'m1','b1'),('O1','Other branch',1,'m2','b2')");
-                db.Execute("INSERT INTO payment(Code,Payment,TMerchantId,TBranchId) VALUES('OP1','Other pay','m2','b2')");
-                // Started again, the centre knows the branch and runs SyncCloudConfigJob at once.
-                centre.Kill(true);
-                centre.WaitForExit();
-                centre = Start();
-                for (int i = 0; i < 120 && db.QueryFirst<int>("SELECT count(*) FROM DefaultMenuDeal") == 0; i++) Thread.Sleep(500);
-                Assert.Equal(new[] { "C1 m1 b1", "O1 m2 b2" }, db.Query<string>("SELECT TableNo||' '||TMerchantId||' '||TBranchId FROM tableset ORDER BY TableNo"));
-                Assert.Equal(new[] { "CP1 m1 b1", "OP1 m2 b2" }, db.Query<string>("SELECT Code||' '||TMerchantId||' '||TBranchId FROM payment ORDER BY Code"));
-                Assert.Equal(new[] { "D1 m1 b1" }, db.Query<string>("SELECT MenuItemCode||' '||TMerchantId||' '||TBranchId FROM DefaultMenuDeal"));
-            }
-            finally
-            {
-                centre.Kill(true);
-                File.WriteAllText(profile, shippedProfile);
-                File.WriteAllText(appsettings, shippedSettings);
-            }
+            using var centre = new BuiltServer(settings: shipped => shipped.Replace("\"DeployType\": \"Merchant\"", "\"DeployType\": \"Cloud\"").Replace("\"EnableScheduler\": false", "\"EnableScheduler\": true").Replace("http://127.0.0.1:9004", cloud.Url));
+            using var db = new SQLiteConnection($"Data Source={Path.Combine(centre.Dir, "quokka.db")}");
+            // The branch's setting, and rows the centre received from it and from branch m2/b2.
+            db.Execute("INSERT INTO organizationsetting(MerId,BranId,EncryptSystemToken,Live,SysDeployModel,EnableServer) VALUES('m1','b1',@Token,1,0,1)", new { Token = DesHelper.DesEncrypt("token-b1") });
+            db.Execute("INSERT INTO tableset(TableNo,Description,PageFlag,TMerchantId,TBranchId) VALUES('R1','Received',1,'m1','b1'),('O1','Other branch',1,'m2','b2')");
+            db.Execute("INSERT INTO payment(Code,Payment,TMerchantId,TBranchId) VALUES('OP1','Other pay','m2','b2')");
+            // Started again, the centre knows the branch and runs SyncCloudConfigJob at once.
+            centre.Restart();
+            for (int i = 0; i < 120 && db.QueryFirst<int>("SELECT count(*) FROM DefaultMenuDeal") == 0; i++) Thread.Sleep(500);
+            Assert.Equal(new[] { "C1 m1 b1", "O1 m2 b2" }, db.Query<string>("SELECT TableNo||' '||TMerchantId||' '||TBranchId FROM tableset ORDER BY TableNo"));
+            Assert.Equal(new[] { "CP1 m1 b1", "OP1 m2 b2" }, db.Query<string>("SELECT Code||' '||TMerchantId||' '||TBranchId FROM payment ORDER BY Code"));
+            Assert.Equal(new[] { "D1 m1 b1" }, db.Query<string>("SELECT MenuItemCode||' '||TMerchantId||' '||TBranchId FROM DefaultMenuDeal"));
         }
 
         [Fact]

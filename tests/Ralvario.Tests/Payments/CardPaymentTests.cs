@@ -2,7 +2,6 @@ using System;
 using System.Collections.Concurrent;
 using System.Collections.Generic;
 using System.Data.SQLite;
-using System.Diagnostics;
 using System.IO;
 using System.Linq;
 using System.Net.Http;
@@ -138,26 +137,14 @@ namespace Ralvario.Tests.Payments
         }
 
         /// <summary>
-        /// The built server as its own process, on a free port with a database of its own whose
-        /// profile links the terminal type; it renders the till's terminal pages at the address given.
+        /// The built server with a database of its own whose profile links the terminal type; it
+        /// renders the till's terminal pages.
         /// </summary>
-        private static Process Pages(EFTPOSTypeEnum eftType, out string url)
+        private static BuiltServer Pages(EFTPOSTypeEnum eftType)
         {
-            string built = Path.GetFullPath(Path.Combine(AppContext.BaseDirectory, "../../../../../027_RalvarioQuokkaApi/bin/Debug/net10.0"));
-            string profile = Path.Combine(built, "profilesettings.json"), shipped = File.ReadAllText(profile);
-            string dir = Directory.CreateTempSubdirectory("ralvario-pages-").FullName;
-            url = "http://127.0.0.1:" + StandIn.FreePort();
-            File.WriteAllText(profile, $"{{\"ProfileSetting\":{{\"MerchantId\":\"m1\",\"BranchId\":\"b1\",\"DBType\":\"2\",\"DataSource\":\"{dir}\",\"InitialCatalog\":\"quokka.db\",\"HttplistenPrefixes\":\"{url}/\"}}}}");
-            var server = Process.Start(new ProcessStartInfo("dotnet", Path.Combine(built, "Ralvario.Quokka.Api.dll")) { WorkingDirectory = dir });
-            using var http = new HttpClient();
-            for (int i = 0; i < 120; i++)
-            {
-                try { http.GetStringAsync(url + "/Status/Version").Wait(); break; }
-                catch (AggregateException) { Thread.Sleep(500); }
-            }
-            File.WriteAllText(profile, shipped);
-            using (var db = new SQLiteConnection($"Data Source={Path.Combine(dir, "quokka.db")}")) db.Execute("UPDATE profile SET LinkEFTPOSType=@Type", new { Type = (int)eftType });
-            http.GetStringAsync(url + "/Assistant/CleanCache").Wait();
+            var server = new BuiltServer("m1", "b1");
+            using (var db = new SQLiteConnection($"Data Source={Path.Combine(server.Dir, "quokka.db")}")) db.Execute("UPDATE profile SET LinkEFTPOSType=@Type", new { Type = (int)eftType });
+            using (var http = new HttpClient()) http.GetStringAsync(server.Url + "/Assistant/CleanCache").Wait();
             return server;
         }
 
@@ -287,14 +274,14 @@ namespace Ralvario.Tests.Payments
             var terminal = new Terminal(0, (prompt, _) => { prompts.Enqueue(prompt); return 'y'; }, TextWriter.Null);
             terminal.Start();
             var (orderNo, version) = Order(kernel, "LT-POS");
-            using var pages = Pages(EFTPOSTypeEnum.LinklyTCPIP, out string server);
+            using var pages = Pages(EFTPOSTypeEnum.LinklyTCPIP);
             try
             {
                 Assert.True(kernel.Get<EftActivityFacade>().TryEFTConnectAsync(new EftConnectReq
                 {
                     MachineID = "LT-POS", EFTClientAddress = "127.0.0.1", Port = terminal.Port, Seq = 1, EFTPOSType = EFTPOSTypeEnum.LinklyTCPIP
                 }));
-                long buzId = Purchase(kernel, "LT-POS", orderNo, version, "LT-EFT", 25m, server);
+                long buzId = Purchase(kernel, "LT-POS", orderNo, version, "LT-EFT", 25m, pages.Url);
                 Assert.Equal(PayActivityStatusEnum.Success, Settled(kernel, () => Record(kernel, buzId)).Status);
                 Assert.StartsWith("PURCHASE AUD 25.00", Assert.Single(prompts));
                 // The till asks for the terminal's last receipt again: it is saved as the purchase's
@@ -315,7 +302,6 @@ namespace Ralvario.Tests.Payments
             {
                 SignalREftPosActivityFacade.PayNotifyResponse = null;
                 terminal.Stop();
-                pages.Kill(true);
             }
 
             // With the terminal gone the till is told and nothing is stored.

@@ -1,13 +1,8 @@
 using System;
 using System.Collections.Generic;
-using System.Diagnostics;
-using System.IO;
 using System.Linq;
-using System.Net;
 using System.Net.Http;
-using System.Net.Sockets;
 using System.Text;
-using System.Threading;
 using Newtonsoft.Json;
 using Newtonsoft.Json.Linq;
 using Xunit;
@@ -17,38 +12,12 @@ namespace Ralvario.Tests.Server
     public class ServerTests
     {
         /// <summary>
-        /// The built server, started with a profile on a free port and its database in a folder of its own;
-        /// once it answers, check gets its address and the server ends.
+        /// The built server on a fresh database; once it answers, check gets its address and the server ends.
         /// </summary>
         private static void WithServer(Action<string> check)
         {
-            string built = Path.GetFullPath(Path.Combine(AppContext.BaseDirectory, "../../../../../027_RalvarioQuokkaApi/bin/Debug/net10.0"));
-            string profile = Path.Combine(built, "profilesettings.json");
-            string shipped = File.ReadAllText(profile);
-            string dir = Directory.CreateTempSubdirectory("ralvario-server-").FullName;
-            var listener = new TcpListener(IPAddress.Loopback, 0);
-            listener.Start();
-            int port = ((IPEndPoint)listener.LocalEndpoint).Port;
-            listener.Stop();
-            File.WriteAllText(profile,
-                $"{{\"ProfileSetting\":{{\"MerchantId\":\"M0001\",\"BranchId\":\"B0001\",\"DBType\":\"2\",\"DataSource\":\"{dir}\",\"InitialCatalog\":\"quokka.db\",\"HttplistenPrefixes\":\"http://127.0.0.1:{port}/\"}}}}");
-
-            using var server = Process.Start(new ProcessStartInfo("dotnet", Path.Combine(built, "Ralvario.Quokka.Api.dll")) { WorkingDirectory = dir });
-            try
-            {
-                using var http = new HttpClient();
-                for (int i = 0; i < 120; i++)
-                {
-                    try { http.GetStringAsync($"http://127.0.0.1:{port}/Status/Version").Wait(); break; }
-                    catch (AggregateException) { Thread.Sleep(500); }
-                }
-                check($"http://127.0.0.1:{port}");
-            }
-            finally
-            {
-                server.Kill(true);
-                File.WriteAllText(profile, shipped);
-            }
+            using var server = new BuiltServer("M0001", "B0001");
+            check(server.Url);
         }
 
         [Fact]
