@@ -201,7 +201,7 @@ public class EftuiController : Controller
             return View("spi/" + viewName);
         }
 
-        return RedirectToAction("Home", "Error");
+        return RedirectToAction("Error", "Home");
     }
 
     public FileContentResult Logfile(string merchantId, string branchId, string logKey, string machineId, int Seq)

@@ -4,6 +4,7 @@ using System.Collections.Generic;
 using System.Data.SQLite;
 using System.IO;
 using System.Linq;
+using System.Net;
 using System.Net.Http;
 using System.Text.RegularExpressions;
 using System.Threading;
@@ -284,6 +285,12 @@ namespace Ralvario.Tests.Payments
                 long buzId = Purchase(kernel, "LT-POS", orderNo, version, "LT-EFT", 25m, pages.Url);
                 Assert.Equal(PayActivityStatusEnum.Success, Settled(kernel, () => Record(kernel, buzId)).Status);
                 Assert.StartsWith("PURCHASE AUD 25.00", Assert.Single(prompts));
+                // The second terminal is linked to no type, which has no pages: its page is the site's error page.
+                using (var http = new HttpClient())
+                {
+                    var error = http.GetAsync(pages.Url + "/eftui/index?machineId=LT-POS&Seq=2").Result;
+                    Assert.Equal((HttpStatusCode.OK, "/Home/Error"), (error.StatusCode, error.RequestMessage.RequestUri.AbsolutePath));
+                }
                 // The till asks for the terminal's last receipt again: it is saved as the purchase's
                 // was, and the till is told.
                 var told = new ConcurrentQueue<string>();

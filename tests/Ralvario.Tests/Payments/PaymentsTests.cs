@@ -97,6 +97,9 @@ namespace Ralvario.Tests.Payments
             var paid = Assert.Single(recvAccts.ListOrderRecvAcct(orderNo));
 
             Assert.True(payments.ManualPrintReceipt(new ManualPrintReceiptCommand { OrderNo = orderNo, Type = 1, IDNos = new List<int> { paid.IDNo }, OpName = "Ann" }));
+            // A refund of more than the order took is refused with its text.
+            var over = Assert.Throws<MessageException>(() => payments.OrderRefund(orderNo, new OrderRefundReq { PayBy = "T-CARD", RefundAmount = 500m, IDNo = paid.IDNo, OpName = "Ann", MachineID = "RalvarioPos1" }));
+            Assert.Equal("The refund amount exceeds the order total", over.Message);
             // The refund is handed to the first terminal, which records it and reports it approved.
             var refund = payments.OrderRefund(orderNo, new OrderRefundReq { PayBy = "T-CARD", RefundAmount = 20m, IDNo = paid.IDNo, OpName = "Ann", MachineID = "RalvarioPos1" });
             Assert.StartsWith("/eftui/refund?", refund.RedirectUrl);
