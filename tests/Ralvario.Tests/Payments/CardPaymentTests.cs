@@ -284,14 +284,14 @@ namespace Ralvario.Tests.Payments
                 long buzId = Purchase(kernel, "LT-POS", orderNo, version, "LT-EFT", 25m, pages.Url);
                 Assert.Equal(PayActivityStatusEnum.Success, Settled(kernel, () => Record(kernel, buzId)).Status);
                 Assert.StartsWith("PURCHASE AUD 25.00", Assert.Single(prompts));
-                // The till asks for the terminal's last receipt again: it is saved as the purchase's
-                // was, and the till is told.
+                // The till asks for the terminal's last receipt again: the copy is not stored
+                // beside the purchase's, and the till is told.
                 var told = new ConcurrentQueue<string>();
                 SignalREftPosActivityFacade.PayNotifyResponse = (connection, type, message) => told.Enqueue(type + " " + message);
                 Till(kernel, "LT-POS", "REPRINT", new EftReprintReceiptRequest { MachineID = "LT-POS", Seq = 1 });
                 SignalREftPosActivityFacade.PayNotifyResponse = null;
                 Assert.Contains(told, m => m.StartsWith(EftMSGConst.MSG_REPRINT_FINISHED) && m.Contains("Reprinted"));
-                Assert.Equal(2, kernel.Get<IEftMerReceiptService>().ListEftMerReceiptByTransIds(new[] { Record(kernel, buzId).GetLinklyTxnRef() }).Count());
+                Assert.Single(kernel.Get<IEftMerReceiptService>().ListEftMerReceiptByTransIds(new[] { Record(kernel, buzId).GetLinklyTxnRef() }));
                 // The order paid by the card is refunded in part through the terminal.
                 CheckOut(kernel, "LT-POS", orderNo, "LT-EFT", buzId);
                 Till(kernel, "LT-POS", "REFUND", new EftRefundReq { OrderNo = orderNo, MachineID = "LT-POS", OpName = "Ann", Amount = 5m, Seq = 1 });

@@ -23,6 +23,7 @@ using Ralvario.Quokka.Facade.Request;
 using Ralvario.Quokka.Payment.Service.Application;
 using Ralvario.Quokka.Facade.Payment.EftSignalr;
 using Ralvario.Quokka.Facade.Payment.Mx51;
+using Ralvario.Quokka.Facade.Print;
 
 namespace Ralvario.Quokka.Facade.Payment.LinklyTCPIP
 {
@@ -39,6 +40,9 @@ namespace Ralvario.Quokka.Facade.Payment.LinklyTCPIP
 
         [Inject]
         public IChannelPaymentRecordRepository ChannelPaymentRecordRepository { set; get; }
+
+        [Inject]
+        public PrintFacade PrintFacade { set; get; }
 
         public void AddObserver(IResultObserver resultObserver)
         {
@@ -385,12 +389,12 @@ namespace Ralvario.Quokka.Facade.Payment.LinklyTCPIP
         public void DoReprintReceipt(string connectionId, EftReprintReceiptRequest reprintReceiptReq, EftMachinePair posClient)
         {
             // Without OriginalTxnRef the terminal reprints the last receipt it gave; the copy is
-            // saved and printed as a purchase's receipt is.
+            // printed as a reprint and not stored.
             var response = SendRequest<EFTReprintReceiptResponse>(new EFTReprintReceiptRequest { CutReceipt = ReceiptCutModeType.CUT, ReceiptAutoPrint = ReceiptPrintModeType.PRINT, OriginalTxnRef = reprintReceiptReq.OriginalTxnRef }, posClient).Result as EFTReprintReceiptResponse;
             var printed = response != null && response.Success;
             if (printed)
             {
-                SaveMerchantReceipt(string.Join(Environment.NewLine, response.ReceiptText.Where(m => m.Length > 0)) + Environment.NewLine, response.TxnRef, posClient);
+                PrintFacade.PrintEftReceipt(posClient.MachineID, posClient.Seq, string.Join(Environment.NewLine, response.ReceiptText.Where(m => m.Length > 0)).TrimEnd('\r', '\n', ' '), true);
             }
             resultObserver.SendMessageToClient(connectionId, EftMSGConst.MSG_REPRINT_FINISHED, JsonHelper.SerializeObject(ResponseMessage.BoolMessage(printed, printed ? "Reprinted" : "No receipt")));
         }
