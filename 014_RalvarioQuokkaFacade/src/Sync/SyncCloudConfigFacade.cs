@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Concurrent;
 using System.Collections.Generic;
 using System.Linq;
 using Newtonsoft.Json;
@@ -71,15 +72,20 @@ namespace Ralvario.Quokka.Facade.Sync
 
 
         public static long LastExcuteTime = 0;
+        public static ConcurrentDictionary<string, long> BranchLastExcuteTimes = new ConcurrentDictionary<string, long>();
         public static long LOW_FREQ_WINDOW = 10 * 60; //s
 
         public void SyncCloudData()
         {
             try
             {
-                var orgSetting = OrganizationSettingRepository.GetDefaultOrgSetting();
+                // On a multi-merchant server each branch run reads its own setting row and keeps
+                // its own throttle time.
+                var multiMerchant = StaticConfig.Settings.SupportMultiMerchant;
+                var branchKey = RequestContext.MerchantId + "#" + RequestContext.BranchId;
+                var orgSetting = multiMerchant ? OrganizationSettingRepository.GetById(RequestContext.BranchId, RequestContext.MerchantId) : OrganizationSettingRepository.GetDefaultOrgSetting();
                 long now = DateTimeOffset.UtcNow.ToUnixTimeSeconds();
-                long diff = now - LastExcuteTime;
+                long diff = now - (multiMerchant ? BranchLastExcuteTimes.GetOrAdd(branchKey, 0) : LastExcuteTime);
                 // When the branch config type is 0, a sync runs at most once per LOW_FREQ_WINDOW
                 // (600 s); e.g. a call at 1000 s after one at 500 s returns early because 500 <
                 // 600. Any other config type syncs on every call.
@@ -88,8 +94,8 @@ namespace Ralvario.Quokka.Facade.Sync
                 }
                 // The throttle timestamp is moved only after the check passes, so callers inside
                 // the window return without touching it; it is static, so all instances of this
-                // facade share one window.
-                LastExcuteTime = now;
+                // facade share one window (on a multi-merchant server, one per branch).
+                if (multiMerchant) BranchLastExcuteTimes[branchKey] = now; else LastExcuteTime = now;
                 var localConfigLastUpdateTimes = ConfigSyncLogRepository.ListAll();
                 var localConfigLastUpdateTimesMap = localConfigLastUpdateTimes.GroupBy(
                     x => x.ConfigType).

@@ -34,7 +34,7 @@ namespace Ralvario.Tests.DataSync
             try
             {
                 // On the centre: the branch's setting with its token, and a command to send its table sets.
-                db.Execute("INSERT INTO organizationsetting(MerId,BranId,EncryptSystemToken,Live,SysDeployModel,EnableServer) VALUES('m1','b1',@Token,1,0,1)", new { Token = DesHelper.DesEncrypt("token-b1") });
+                db.Execute("INSERT INTO organizationsetting(MerId,BranId,EncryptSystemToken,Live,SysDeployModel,EnableServer) VALUES('m1','b1',@Token,1,1,1)", new { Token = DesHelper.DesEncrypt("token-b1") });
                 db.Execute("INSERT INTO commandcontrol(BuzId,CommandType,Command,Version,Status,StopFlag,TMerchantId,TBranchId) VALUES(31,1,'tableset','1',0,0,'m1','b1')");
 
                 var tables = kernel.Get<TableSetSetupFacade>();

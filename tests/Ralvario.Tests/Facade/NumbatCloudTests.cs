@@ -92,8 +92,9 @@ namespace Ralvario.Tests.Facade
             // port and a database of its own, its management cloud the stand-in.
             using var centre = new BuiltServer(settings: shipped => shipped.Replace("\"DeployType\": \"Merchant\"", "\"DeployType\": \"Cloud\"").Replace("\"EnableScheduler\": false", "\"EnableScheduler\": true").Replace("http://127.0.0.1:9004", cloud.Url));
             using var db = new SQLiteConnection($"Data Source={Path.Combine(centre.Dir, "quokka.db")}");
-            // The branch's setting, and rows the centre received from it and from branch m2/b2.
-            db.Execute("INSERT INTO organizationsetting(MerId,BranId,EncryptSystemToken,Live,SysDeployModel,EnableServer) VALUES('m1','b1',@Token,1,0,1)", new { Token = DesHelper.DesEncrypt("token-b1") });
+            // The branch's setting, with no local server, and rows the centre received from it and
+            // from branch m2/b2.
+            db.Execute("INSERT INTO organizationsetting(MerId,BranId,EncryptSystemToken,Live,SysDeployModel,EnableServer) VALUES('m1','b1',@Token,1,2,1)", new { Token = DesHelper.DesEncrypt("token-b1") });
             db.Execute("INSERT INTO tableset(TableNo,Description,PageFlag,TMerchantId,TBranchId) VALUES('R1','Received',1,'m1','b1'),('O1','Other branch',1,'m2','b2')");
             db.Execute("INSERT INTO payment(Code,Payment,TMerchantId,TBranchId) VALUES('OP1','Other pay','m2','b2')");
             // Started again, the centre knows the branch and runs SyncCloudConfigJob at once.
@@ -102,6 +103,23 @@ namespace Ralvario.Tests.Facade
             Assert.Equal(new[] { "C1 m1 b1", "O1 m2 b2" }, db.Query<string>("SELECT TableNo||' '||TMerchantId||' '||TBranchId FROM tableset ORDER BY TableNo"));
             Assert.Equal(new[] { "CP1 m1 b1", "OP1 m2 b2" }, db.Query<string>("SELECT Code||' '||TMerchantId||' '||TBranchId FROM payment ORDER BY Code"));
             Assert.Equal(new[] { "D1 m1 b1" }, db.Query<string>("SELECT MenuItemCode||' '||TMerchantId||' '||TBranchId FROM DefaultMenuDeal"));
+        }
+
+        [Fact]
+        public void EachBranchWithoutALocalServerTakesItsOwnConfigTypeOnTheCentre()
+        {
+            // The head office holds branch m1/b1's config; m2/b2, which took the cloud's config
+            // before, has none held now.
+            using var cloud = new StandIn("NumbatServer", "/headoffice/storage", "--Broker:Port=" + StandIn.FreePort());
+            Send(HttpMethod.Patch, cloud.Url + "/headoffice/m1/b1/config", new { BranchConfigType = 1, TableSets = new[] { new { TableNo = "C1", Description = "Cloud", PageFlag = 1 } } });
+            using var centre = new BuiltServer(settings: shipped => shipped.Replace("\"DeployType\": \"Merchant\"", "\"DeployType\": \"Cloud\"").Replace("\"EnableScheduler\": false", "\"EnableScheduler\": true").Replace("http://127.0.0.1:9004", cloud.Url));
+            using var db = new SQLiteConnection($"Data Source={Path.Combine(centre.Dir, "quokka.db")}");
+            db.Execute("INSERT INTO organizationsetting(MerId,BranId,EncryptSystemToken,Live,SysDeployModel,EnableServer,ConfigType) VALUES('m1','b1',@Token,1,2,1,0),('m2','b2',@Token,1,2,1,1)", new { Token = DesHelper.DesEncrypt("token") });
+            // Started again, the centre runs SyncCloudConfigJob for both branches at once.
+            centre.Restart();
+            string Seen() => string.Join(", ", db.Query<string>("SELECT BranId||' '||ConfigType FROM organizationsetting ORDER BY BranId").Concat(db.Query<string>("SELECT TableNo||' '||TBranchId FROM tableset")));
+            for (int i = 0; i < 120 && Seen() != "b1 1, b2 0, C1 b1"; i++) Thread.Sleep(500);
+            Assert.Equal("b1 1, b2 0, C1 b1", Seen());
         }
 
         [Fact]
