@@ -90,7 +90,7 @@ namespace Ralvario.Tests.Facade
 
             // The centre: the built server with DeployType Cloud and its scheduler on, on a free
             // port and a database of its own, its management cloud the stand-in.
-            using var centre = new BuiltServer(settings: shipped => shipped.Replace("\"DeployType\": \"Merchant\"", "\"DeployType\": \"Cloud\"").Replace("\"EnableScheduler\": false", "\"EnableScheduler\": true").Replace("http://127.0.0.1:9004", cloud.Url));
+            using var centre = Centre(cloud);
             using var db = new SQLiteConnection($"Data Source={Path.Combine(centre.Dir, "quokka.db")}");
             // The branch's setting, with no local server, and rows the centre received from it and
             // from branch m2/b2.
@@ -105,6 +105,9 @@ namespace Ralvario.Tests.Facade
             Assert.Equal(new[] { "D1 m1 b1" }, db.Query<string>("SELECT MenuItemCode||' '||TMerchantId||' '||TBranchId FROM DefaultMenuDeal"));
         }
 
+        // A tracking centre (DeployType Cloud) with its scheduler on, its management cloud the stand-in.
+        static BuiltServer Centre(StandIn cloud) => new BuiltServer(settings: shipped => shipped.Replace("\"DeployType\": \"Merchant\"", "\"DeployType\": \"Cloud\"").Replace("\"EnableScheduler\": false", "\"EnableScheduler\": true").Replace("http://127.0.0.1:9004", cloud.Url));
+
         [Fact]
         public void EachBranchWithoutALocalServerTakesItsOwnConfigTypeOnTheCentre()
         {
@@ -112,7 +115,7 @@ namespace Ralvario.Tests.Facade
             // before, has none held now.
             using var cloud = new StandIn("NumbatServer", "/headoffice/storage", "--Broker:Port=" + StandIn.FreePort());
             Send(HttpMethod.Patch, cloud.Url + "/headoffice/m1/b1/config", new { BranchConfigType = 1, TableSets = new[] { new { TableNo = "C1", Description = "Cloud", PageFlag = 1 } } });
-            using var centre = new BuiltServer(settings: shipped => shipped.Replace("\"DeployType\": \"Merchant\"", "\"DeployType\": \"Cloud\"").Replace("\"EnableScheduler\": false", "\"EnableScheduler\": true").Replace("http://127.0.0.1:9004", cloud.Url));
+            using var centre = Centre(cloud);
             using var db = new SQLiteConnection($"Data Source={Path.Combine(centre.Dir, "quokka.db")}");
             db.Execute("INSERT INTO organizationsetting(MerId,BranId,EncryptSystemToken,Live,SysDeployModel,EnableServer,ConfigType) VALUES('m1','b1',@Token,1,2,1,0),('m2','b2',@Token,1,2,1,1)", new { Token = DesHelper.DesEncrypt("token") });
             // Started again, the centre runs SyncCloudConfigJob for both branches at once.
