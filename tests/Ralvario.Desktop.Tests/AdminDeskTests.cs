@@ -81,6 +81,18 @@ namespace Ralvario.Desktop.Tests
             Assert.Empty(queue);
         }
 
+        /// <summary>
+        /// Clicks the list's Add, which returns once the dialog has closed and the list has reloaded
+        /// (it reloads when the dialog returns OK); the rows the grid is then bound to are handed to
+        /// read, and the list closes.
+        /// </summary>
+        private static void AddAndReadBack(Form list, Action<System.Collections.IEnumerable> read)
+        {
+            Find<Button>(list, "btnAdd").PerformClick();
+            read((System.Collections.IEnumerable)Find<DataGridView>(list, "dataGridView1").DataSource);
+            list.Close();
+        }
+
         [Fact]
         public void ACategoryAddedOnItsScreenIsReadBackFromTheDatabase()
         {
@@ -92,7 +104,7 @@ namespace Ralvario.Desktop.Tests
             Assert.True(setup.Enabled);
             string[] listed = null;
             Drive(setup.PerformClick,
-                list => Find<Button>(list, "btnAdd").PerformClick(),
+                list => AddAndReadBack(list, codes => listed = codes.Cast<MenuCategoryDTO>().Select(x => x.Code).ToArray()),
                 item =>
                 {
                     Find<TextBox>(item, "txtCode").Text = "CTD";
@@ -101,12 +113,6 @@ namespace Ralvario.Desktop.Tests
                     var groups = Find<CheckedListBox>(item, "clbGroups");
                     groups.SetItemChecked(groups.Items.Cast<MenuGroupDTO>().ToList().FindIndex(g => g.Code == "MGD"), true);
                     Find<Button>(item, "btnSave").PerformClick();
-                },
-                list =>
-                {
-                    // The list reloads when the dialog returns OK.
-                    listed = ((IEnumerable<MenuCategoryDTO>)Find<DataGridView>(list, "dataGridView1").DataSource).Select(x => x.Code).ToArray();
-                    list.Close();
                 });
             desk.Dispose();
 
@@ -179,18 +185,13 @@ namespace Ralvario.Desktop.Tests
             desk.Show();
             string[] listed = null;
             Drive(Find<Button>(desk, "btnMachineIDSetup").PerformClick,
-                list => Find<Button>(list, "btnAdd").PerformClick(),
+                list => AddAndReadBack(list, rows => listed = rows.Cast<MachineDTO>().Select(x => x.MachineID).ToArray()),
                 item =>
                 {
                     Find<TextBox>(item, "txtMachineID").Text = "T9";
                     Find<TextBox>(item, "txtDescription").Text = "Bar till";
-                    Find<Button>(item, "btnSave").PerformClick();
-                },
-                list =>
-                {
                     // The terminals are a cached list, cleaned when one is written.
-                    listed = ((IEnumerable<MachineDTO>)Find<DataGridView>(list, "dataGridView1").DataSource).Select(x => x.MachineID).ToArray();
-                    list.Close();
+                    Find<Button>(item, "btnSave").PerformClick();
                 });
             desk.Dispose();
 
