@@ -22,7 +22,7 @@ namespace Ralvario.Quokka.Employee.Service.Domain.Entity
 
         /// <summary>
         /// Derives the last event of this period: an open period reports its start event, a closed
-        /// one of any kind reports ClockOut.
+        /// one reports its end event.
         /// </summary>
         public AttendanceDetailTypeEnum GetAttendanceDetailType()
         {
@@ -34,8 +34,11 @@ namespace Ralvario.Quokka.Employee.Service.Domain.Entity
                 return AttendanceDetailTypeEnum.StartMealBreak;
             if (AttendanceTypeEnum.RestBreak == Type && LoginTime != null && !LogoutTime.HasValue)
                 return AttendanceDetailTypeEnum.StartRestBreak;
-            // Closed meal and rest breaks also land here, so the result never is EndMealBreak or
-            // EndRestBreak.
+            if (AttendanceTypeEnum.MealBreak == Type && LogoutTime.HasValue)
+                return AttendanceDetailTypeEnum.EndMealBreak;
+            if (AttendanceTypeEnum.RestBreak == Type && LogoutTime.HasValue)
+                return AttendanceDetailTypeEnum.EndRestBreak;
+            // Closed clock-in/out periods land here.
             return AttendanceDetailTypeEnum.ClockOut;
         }
     }
