@@ -112,10 +112,10 @@ namespace Ralvario.Quokka.DataAssistant.Importer
             if (!string.IsNullOrWhiteSpace(entityDTO.MenuGroupCode))
             {
                 var str = entityDTO.MenuGroupCode.Split(new[] { ';' }, System.StringSplitOptions.RemoveEmptyEntries);
-                // Only a null result counts as missing here, so a list that omits some of the
-                // codes still passes this check.
+                // A null result, or one with fewer groups than distinct codes listed, counts as
+                // missing here.
                 var result = MenuGroupService.ListByIds(str);
-                if (result == null)
+                if (result == null || result.Count() < str.Distinct().Count())
                 {
                     // iRow is zero-based over the data rows, so adding 2 points at the spreadsheet
                     // row after the header line.

@@ -87,6 +87,7 @@ namespace Ralvario.Tests.Import
             string file = Workbook(
                 ("Category", new[] { new object[] { "Code", "Category", "CourseCode" }, new object[] { "CT6", "Salads" }, new object[] { "CT7", "Grill", "NOPE" }, new object[] { "CT8", "Sweets" } }),
                 ("Taken", new[] { new object[] { "Code", "Category" }, new object[] { "CT9", "Broths" } }),
+                ("Grouped", new[] { new object[] { "Code", "Category", "MenuGroupCode" }, new object[] { "CT10", "Noodles", "NOPE" } }),
                 ("Unknown", new[] { new object[] { "ItemCode", "Description1", "ItemGroup" }, new object[] { "I9", "Tea", "NOPE" } }),
                 ("Unnamed", new[] { new object[] { "SubGroupCode", "SubGroupName1" }, new object[] { "SG1" } }),
                 ("Empty", new[] { new object[] { "Code", "Description" } }));
@@ -95,6 +96,8 @@ namespace Ralvario.Tests.Import
                 var result = Import<MenuCategoryImporter>(file, "Category");
                 Assert.Equal("Import fail. Row:3,CourseCode [NOPE] is not exist", result.ToMessage());
                 Assert.Null(setup.Get("CT8"));
+                Assert.Equal("Import fail. Row:2,MenuGroupCode [NOPE] is not exist", Import<MenuCategoryImporter>(file, "Grouped").ToMessage());
+                Assert.Null(setup.Get("CT10"));
                 // A category name in use is refused by the admin facade the importer saves through.
                 Assert.Equal("Category:Broths is exist", Assert.Throws<MessageException>(() => Import<MenuCategoryImporter>(file, "Taken")).Message);
                 Assert.Equal("Row:2,ItemGroup [NOPE] is not exist", Import<MenuItemImporter>(file, "Unknown").FailMessage);
