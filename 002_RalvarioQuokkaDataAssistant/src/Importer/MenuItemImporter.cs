@@ -123,11 +123,11 @@ public class MenuItemImporter : AbstractImporter<MenuItemDTO>
             var cs = entityDTO.Category.Split(new[] { ';' },StringSplitOptions.RemoveEmptyEntries);
             foreach (var categoryItem in cs)
             {
-                // Without sort data each category code doubles as its own Code and no OrderIndex
+                // Without sort data each category is linked to the item code and no OrderIndex
                 // is set.
                 var categorySimpleDto = new CategorySimpleDTO()
                 {
-                    Code = categoryItem,
+                    Code = entityDTO.ItemCode,
                     Category = categoryItem,
                 };
                 categoryList.Add(categorySimpleDto);
