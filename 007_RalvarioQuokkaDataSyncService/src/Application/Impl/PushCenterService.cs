@@ -610,8 +610,8 @@ namespace Ralvario.Quokka.DataSync.Service.Application.Impl
                     var idItems = MenuItemRepository.ListByItemCodesWithNoCategory(itemCodes);
                     var items = new List<MenuItem>();
                     // items keeps the order of the order lines, not the order of the repository
-                    // result. A code with no menu item adds a null entry, and the AllowDiscount
-                    // filter below reads that entry.
+                    // result. A code with no menu item adds a null entry, which the AllowDiscount
+                    // filter below skips.
                     foreach (var code in itemCodes)
                     {
                         items.Add(idItems.Where(mi => code.Equals(mi.ItemCode)).FirstOrDefault());
@@ -629,13 +629,13 @@ namespace Ralvario.Quokka.DataSync.Service.Application.Impl
                     }
                     else
                     {
-                        var newItems = items.Where(im => im.AllowDiscount);
+                        var newItems = items.Where(im => im != null && im.AllowDiscount);
                         lastTaxMenuItem = newItems.Any() ? newItems.LastOrDefault() : items.LastOrDefault();
                     }
                     // The item that absorbs the rounding remainder of the discount is the last
                     // order line whose code matches lastTaxMenuItem. If items has no match for a
-                    // code, lastTaxMenuItem is null and this line throws.
-                    var lastTaxOrderItem = order.OrderItems.Where(im => im.ItemCode.Equals(lastTaxMenuItem.ItemCode)).LastOrDefault();
+                    // code, lastTaxMenuItem may be null and then no order line matches.
+                    var lastTaxOrderItem = order.OrderItems.Where(im => im.ItemCode.Equals(lastTaxMenuItem?.ItemCode)).LastOrDefault();
                     // The pre-discount base is rebuilt by adding every deduction back onto Amount.
                     // The per-item discount rate divides by this figure, so it must not be zero.
                     var total = order.Amount + order.DollarDiscount + order.RedeemPoints + order.VoucherDiscount + order.VoucherAmount + order.DropFraction;
@@ -646,6 +646,14 @@ namespace Ralvario.Quokka.DataSync.Service.Application.Impl
                     foreach (var item in order.OrderItems)
                     {
                         var itemMake = MenuItemRepository.GetById(item.ItemCode);
+                        if (itemMake == null)
+                        {
+                            isNotfit = true;
+                            var ss = PushProcessRepository.GetById(order.OrderNo);
+                            ss.Msg = "The menu item no longer exists.";
+                            PushProcessRepository.UpdateById(ss, ss.OrderNo);
+                            continue;
+                        }
                         var catid = MenuCategoryRepository.GetById(item.CategoryCode);
                         // An item with an account code but no account id yet blocks the whole
                         // invoice. The message stays on the order's push record until a later run
@@ -1187,8 +1195,8 @@ namespace Ralvario.Quokka.DataSync.Service.Application.Impl
                             continue;
                         }
                         // PushedRecvAcctIDNos is a comma-separated list of refund row ids.
-                        // Contains is a substring test, so id 1 also matches inside 12.
-                        if (processRecv.PushedRecvAcctIDNos != null && processRecv.PushedRecvAcctIDNos.Contains(ra.IDNo.ToString()))
+                        // Each listed id is compared whole.
+                        if (processRecv.PushedRecvAcctIDNos != null && processRecv.PushedRecvAcctIDNos.Split(',').Select(s => s.Trim()).Contains(ra.IDNo.ToString()))
                         {
                             continue;
                         }
@@ -1223,14 +1231,14 @@ namespace Ralvario.Quokka.DataSync.Service.Application.Impl
                             {
                                 continue;
                             }
-                            if (processRecv.PushedRecvAcctIDNos != null && processRecv.PushedRecvAcctIDNos.Contains(ra.IDNo.ToString()))
+                            if (processRecv.PushedRecvAcctIDNos != null && processRecv.PushedRecvAcctIDNos.Split(',').Select(s => s.Trim()).Contains(ra.IDNo.ToString()))
                             {
                                 continue;
                             }
                             CreditNoteDTO creditNoteDTO = new CreditNoteDTO();
                             creditNoteDTO.ReferenceSn = item.OrderNo;
                             creditNoteDTO.BuzDate = ra.AccountDate.ToString("yyyy-MM-dd");
-                            creditNoteDTO.CustomerCode = item.CustomerName;
+                            creditNoteDTO.CustomerCode = string.IsNullOrEmpty(item.CustomerName) ? "CUSTOMER" : item.CustomerName;
                             creditNoteDTO.Amount = Math.Abs(ra.PaidAmount);
                             creditNoteDTO.OperateBy = "system";
                             if (string.Equals("ONLINE", ra.PayBy, StringComparison.CurrentCultureIgnoreCase) || string.Equals("DEPOSIT", ra.PayBy, StringComparison.CurrentCultureIgnoreCase) || string.Equals("GIFTCARD", ra.PayBy, StringComparison.CurrentCultureIgnoreCase))
