@@ -15,13 +15,18 @@ namespace Ralvario.Infrastructure.Platform.Service.Sequence
         //当前缓存步长
         public int CurrentSetp { get; set; }
 
+        private readonly object _stepLock = new object();
+
 
         public long GetNextId()
         {
-            if (CurrentSetp >= CacheStep)
-                return 0;
-            CurrentSetp++;
-            return NowNumber + CurrentSetp;
+            lock (_stepLock)
+            {
+                if (CurrentSetp >= CacheStep)
+                    return 0;
+                CurrentSetp++;
+                return NowNumber + CurrentSetp;
+            }
         }
     }
 }
