@@ -64,8 +64,9 @@ namespace Ralvario.Infrastructure.Platform.Winform
                         if (eventDelegate != null)
                         {
                             Delegate[] delegates = eventDelegate.GetInvocationList();
-                            // Only the first handler decides the result, since both branches
-                            // return.
+                            // Every handler runs; any handler that sets Cancel makes the
+                            // control invalid.
+                            bool valid = true;
                             foreach (Delegate del in delegates)
                             {
                                 //delegates
@@ -73,10 +74,9 @@ namespace Ralvario.Infrastructure.Platform.Winform
                                 del.DynamicInvoke(args);
 
                                 if (((CancelEventArgs)args[1]).Cancel)
-                                    return false;
-                                else
-                                    return true;
+                                    valid = false;
                             }
+                            return valid;
                         }
                     }
                 }

@@ -68,8 +68,8 @@ namespace Ralvario.Quokka.Admin.Desktop.Maintain
                 {
                   return false;
                 }
-                return true;
               }
+              return true;
             }
           }
         }
