@@ -285,8 +285,8 @@ END";
 	                    set @trigger_name='tr_sync_trigger_{0}'
 	                    set @key_name='{2}'
 	                    
-	                    SELECT @insertId=pid FROM inserted
-	                    SELECT @deletedId=pid from deleted
+	                    SELECT @insertId=[{2}] FROM inserted
+	                    SELECT @deletedId=[{2}] from deleted
 	                    
 	                    print (@insertId)
 	                    print (@deletedId)
@@ -311,12 +311,12 @@ END";
 			if @OperateType='delete' 
 			begin
 			INSERT INTO dbo.SyncTableLog(TableName,TriggerName,KeyName,OperateType,OperateAt,TableKeyInfo,FailCount)    
-			SELECT @table_name,@trigger_name,@key_name,@OperateType,GETDATE(),PID,0 FROM deleted
+			SELECT @table_name,@trigger_name,@key_name,@OperateType,GETDATE(),[{2}],0 FROM deleted
 			end
 			if @OperateType='insert' or @OperateType='update'
 			begin
 			INSERT INTO dbo.SyncTableLog(TableName,TriggerName,KeyName,OperateType,OperateAt,TableKeyInfo,FailCount)    
-			SELECT @table_name,@trigger_name,@key_name,@OperateType,GETDATE(),PID,0 FROM inserted
+			SELECT @table_name,@trigger_name,@key_name,@OperateType,GETDATE(),[{2}],0 FROM inserted
 			end
 		END",tableName.ToLower(), tableName, key);
 
@@ -382,14 +382,15 @@ END";
                 {
                     try
                     {
-                        
+                        dbCon.Open();
+                        using IDbTransaction tran = dbCon.BeginTransaction();
 
                         // Previously seeded rows for this table are deleted first, so running
                         // InitData twice does not duplicate the initial log rows. Rows written by
                         // triggers keep IsInitialData=0 and are left alone.
                         string deleteSql = @"
                     DELETE FROM SyncTableLog WHERE IsInitialData=1 and TableName =@TableName;";
-                        dbCon.Execute(deleteSql, new { TableName = tableName });
+                        dbCon.Execute(deleteSql, new { TableName = tableName }, tran);
 
 
                         // The key column name is placed unquoted in the SELECT list, so
@@ -399,13 +400,15 @@ END";
                         string initDataSql = String.Format(@"
                     INSERT INTO SyncTableLog(TableName,KeyName,TriggerName,SyncStatus,OperateType,OperateAt, TableKeyInfo , IsInitialData, FailCount)
                    SELECT '{0}','{1}','InitData',0,'Insert',{2},{1},1,0 FROM {0};", tableName, key, nowFun);
-                        dbCon.Execute(initDataSql);
+                        dbCon.Execute(initDataSql, null, tran);
+                        tran.Commit();
                     }
                     catch (Exception ex)
                     {
-                        // A failure is only traced; the caller is not told that seeding failed,
-                        // and the delete above may already have run.
+                        // A failure is traced and rethrown; the uncommitted delete above is
+                        // rolled back when the transaction is disposed.
                         Trace.WriteLine(string.Format("{0} init data error, {1}", tableName, ex.Message));
+                        throw;
                     }
                     
                 }
@@ -552,6 +555,10 @@ END";
                 return;
             }
             string strSql = string.Format("truncate table {0}", tableName);
+            if (Ralvario.Infrastructure.Common.Config.StaticConfig.Settings.DatabaseType == Infrastructure.Common.Enums.DatabaseTypeEnum.Sqlite)
+            {
+                strSql = string.Format("delete from {0}", tableName);
+            }
             using (IDbConnection dbCon = GetDbConnection())
             {
                 // The fourth argument is a 480-second command timeout. A missing table is skipped
