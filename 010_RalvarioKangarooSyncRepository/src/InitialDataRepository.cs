@@ -203,8 +203,8 @@ END";
 	                    set @trigger_name='tr_sync_trigger_{EscapeLiteral(tableName.ToLower())}'
 	                    set @key_name='{EscapeLiteral(ky)}'
 	                    
-	                    SELECT @insertId=pid FROM inserted
-	                    SELECT @deletedId=pid from deleted
+	                    SELECT @insertId=[{EscapeName(ky)}] FROM inserted
+	                    SELECT @deletedId=[{EscapeName(ky)}] from deleted
 	                    
 	                    print (@insertId)
 	                    print (@deletedId)
@@ -229,12 +229,12 @@ END";
 			if @OperateType='delete' 
 			begin
 			INSERT INTO dbo.SyncTableLog(TableName,TriggerName,KeyName,OperateType,OperateAt,TableKeyInfo,FailCount)    
-			SELECT @table_name,@trigger_name,@key_name,@OperateType,GETDATE(),PID,0 FROM deleted
+			SELECT @table_name,@trigger_name,@key_name,@OperateType,GETDATE(),[{EscapeName(ky)}],0 FROM deleted
 			end
 			if @OperateType='insert' or @OperateType='update'
 			begin
 			INSERT INTO dbo.SyncTableLog(TableName,TriggerName,KeyName,OperateType,OperateAt,TableKeyInfo,FailCount)    
-			SELECT @table_name,@trigger_name,@key_name,@OperateType,GETDATE(),PID,0 FROM inserted
+			SELECT @table_name,@trigger_name,@key_name,@OperateType,GETDATE(),[{EscapeName(ky)}],0 FROM inserted
 			end
 		END";
                 using (var connection = GetDbConnection())
