@@ -221,8 +221,12 @@ namespace Ralvario.Kangaroo.Sync.Repository
 
             if (!Regex.IsMatch(normalized, @"Pooling\s*=", RegexOptions.IgnoreCase))
             {
-                // Appended without a separator check, so the input is expected to end in a
-                // semicolon or be empty after stripping.
+                // A separator is added first when the remaining input does not end in a semicolon.
+                if (normalized.Trim().Length > 0 && !normalized.TrimEnd().EndsWith(";"))
+                {
+                    normalized += ";";
+                }
+
                 normalized += "Pooling=False;";
             }
 
@@ -252,6 +256,10 @@ namespace Ralvario.Kangaroo.Sync.Repository
                 @"Default Timeout\s*=\s*\d+\s*;?",
                 string.Empty,
                 RegexOptions.IgnoreCase);
+            if (normalized.Trim().Length > 0 && !normalized.TrimEnd().EndsWith(";"))
+            {
+                normalized += ";";
+            }
 
             // An existing Pooling value, even Pooling=False, is kept; Pooling=True is only added
             // when none is present.

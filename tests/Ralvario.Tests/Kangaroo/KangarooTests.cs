@@ -1,7 +1,9 @@
 using System;
+using System.Data.SQLite;
 using System.Linq;
 using Newtonsoft.Json.Linq;
 using Ninject;
+using Ralvario.Infrastructure.Common.Config;
 using Ralvario.Kangaroo.Sync.Common.Config;
 using Ralvario.Kangaroo.Sync.Facade;
 using Ralvario.Kangaroo.Sync.Service.Domain.Repository;
@@ -68,6 +70,15 @@ namespace Ralvario.Tests.Kangaroo
             int logged = logs.CountLogsByTableNames(new[] { "DBVersion" });
             kernel.Get<UpgradeFacade>().UpgradeStructure();
             Assert.Equal(logged + 1, logs.CountLogsByTableNames(new[] { "DBVersion" }));
+        }
+
+        [Fact]
+        public void AnInitRunLeavesTheProgramOnItsDatabaseFile()
+        {
+            // As a forced init run makes the triggers in its scope; the connection string has no trailing ';'.
+            var kernel = Program();
+            kernel.Get<ISyncInitialDataRepository>().RunUnderSqliteInitSync(() => kernel.Get<SyncInitFacade>().CreateTriggerAndPId(Table[0], true));
+            Assert.Equal(TestDb.File, new SQLiteConnectionStringBuilder(StaticConfig.Settings.ConnectionString).DataSource);
         }
 
         [Fact]
