@@ -63,7 +63,7 @@ IF EXISTS (SELECT SC.*
 	WHERE SO.xtype = 'U' 
 	and SO.name='sysparameter' and SC.name='ParamValue' and SC.prec<512)
 	begin
-		ALTER TABLE[dbo].[sysparameter] ALTER COLUMN ParamValue VARCHAR(512)
+		ALTER TABLE[dbo].[sysparameter] ALTER COLUMN ParamValue NVARCHAR(512) NULL
 end
 
 if not exists (select * from dbo.sysobjects where id = object_id(N'[dbo].[trackingresource]') and OBJECTPROPERTY(id, N'IsUserTable') = 1)
