@@ -59,7 +59,7 @@ namespace Ralvario.Kangaroo.Sync.Service.Application.impl
 
                 // Any exception is logged and reported as an empty string, so callers must check
                 // for "" rather than catch.
-                return subDirectoryInBucket.ToLower() + "/" + fileNameInS3.ToLower();
+                return (subDirectoryInBucket ?? "").ToLower() + "/" + fileNameInS3.ToLower();
             }
             catch (Exception e)
             {
