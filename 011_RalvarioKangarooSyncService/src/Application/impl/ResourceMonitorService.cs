@@ -60,6 +60,11 @@ namespace Ralvario.Kangaroo.Sync.Service.Application.impl
                 var matchedResource = resources.FirstOrDefault(x => x.IsSameResource(resource));
                 if (matchedResource != null)
                 {
+                    if (matchedResource.IsDeleted)
+                    {
+                        matchedResource.IsDeleted = false;
+                        matchedResource.MarkDirty();
+                    }
                     // Only a stored row whose AutoCreate is false gets the flag copied from the
                     // configured entry, which is always true. The condition as written is equal to
                     // checking just the stored flag.
@@ -313,7 +318,7 @@ namespace Ralvario.Kangaroo.Sync.Service.Application.impl
 
         private void MonitorServerResource(IList<TrackingResource> resources,  TrackingResourceTypeEnum resourceType,TrackingEventTypeEnum eventType,string resourceName,string resourceLabel,decimal trackingResult)
         {
-            var resource =  resources.FirstOrDefault(x => x.ResourceName == resourceName && x.ResourceType == resourceType);
+            var resource =  resources.FirstOrDefault(x => x.ResourceName == resourceName && x.ResourceType == resourceType && x.ResourceLabel == resourceLabel);
             if (resource == null)
             {
                 resource = new TrackingResource()
@@ -396,12 +401,12 @@ namespace Ralvario.Kangaroo.Sync.Service.Application.impl
             ManagementObjectSearcher searcher = new ManagementObjectSearcher("root\\WMI", "select * from MSAcpi_ThermalZoneTemperature");
             foreach (ManagementObject mo in searcher.Get())
             {
-                temperature += mo.Properties["CurrentTemperature"].Value.ToString();
+                temperature = mo.Properties["CurrentTemperature"].Value.ToString();
+                break;
             }
             // MSAcpi_ThermalZoneTemperature reports tenths of a kelvin, so subtracting 2732 and
             // dividing by 10 gives Celsius; for example 3132 becomes (3132 - 2732) / 10 = 40.0.
-            // The readings of every zone are joined into one string, so this parse only yields a
-            // valid temperature when exactly one zone is returned, and an empty result makes
+            // Only the reading of the first zone is used, and an empty result makes
             // float.Parse throw, which the caller catches and logs.
             return (float.Parse(temperature) - 2732) / 10;
         }
