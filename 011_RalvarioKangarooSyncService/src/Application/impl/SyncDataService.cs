@@ -180,12 +180,21 @@ namespace Ralvario.Kangaroo.Sync.Service.Application.impl
                     item.TableName.Equals("TestSyncData")) continue;
 
 
+                 try
+                 {
                      var keyIdList = new List<string>(){ item.TableKeyInfo };
                      // Each change log costs one query against its business table, using only
                      // TableKeyInfo as the key value.
                      var dtTable = businessDataRepository.listSyncDataTable(item.TableName, keyName, keyIdList);
 
                      syncData.RecordInfo = JsonHelper.SerializeObjectDateFormat(dtTable,true);
+                 }
+                 catch (Exception ex)
+                 {
+                     LogHelper.Error("同步数据异常", ex);
+                     syncTableLogRepository.FailSyncTableLog(logList.Select(x => x.Id).ToList(), string.IsNullOrEmpty(ex.Message)? "request fial":ex.Message.Length >100? ex.Message.Substring(0,99):ex.Message );
+                     return;
+                 }
 
             }
 
