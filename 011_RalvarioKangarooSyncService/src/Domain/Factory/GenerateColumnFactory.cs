@@ -42,7 +42,7 @@ namespace Ralvario.Kangaroo.Sync.Service.Domain.Factory
 
                         // Non-numeric columns are quoted with embedded single quotes doubled, so
                         // O'Brien becomes 'O''Brien'; numeric columns are emitted bare.
-                        string val = !kvp.Value ?
+                        string val = sr.IsNull(kvp.Key) ? "" : !kvp.Value ?
                             "'" + sr[kvp.Key]?.ToString()?.Replace("'", "''") + "'" : sr[kvp.Key]?.ToString() ?? "";
 
                         // Boolean values render as "True"/"False" through ToString, so numeric
@@ -88,7 +88,7 @@ namespace Ralvario.Kangaroo.Sync.Service.Domain.Factory
 
                         // Same quoting rule as the Sqlite path: text quoted with doubled quotes,
                         // numeric types written unquoted.
-                        string val = !kvp.Value ?
+                        string val = sr.IsNull(kvp.Key) ? "" : !kvp.Value ?
                             "'" + sr[kvp.Key]?.ToString()?.Replace("'", "''") + "'" : sr[kvp.Key]?.ToString() ?? "";
 
                         val = (kvp.Value && val == "False") ? "0" :
