@@ -57,9 +57,10 @@ namespace Ralvario.Quokka.Common.Iot.Certificate.Linux
                 SetFilePermissions(certPath, "600"); // 仅所有者可读写
 
                 // 保存私钥文件 (最高安全级别)
+                File.Delete(keyPath);
                 File.WriteAllText(keyPath, privateKeyPem);
-                // Mode 400 leaves the key read-only for its owner, so saving the same name again
-                // can fail to overwrite it and return false.
+                // Mode 400 leaves the key read-only for its owner, so an existing key file is
+                // deleted before it is written again.
                 SetFilePermissions(keyPath, "400"); // 仅所有者只读
 
                 return true;
