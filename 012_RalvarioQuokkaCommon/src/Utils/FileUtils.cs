@@ -73,6 +73,7 @@ public class FileUtils
 
     // The whole path, file name included, is lowercased, so names differing only in case land on
     // the same file.
+    targerFolder = targerFolder.ToLower();
     var targerFilePath = Path.Combine(targerFolder, fileName).ToLower();
 
     // Rejects env, merId, bId or a file name containing ".." or rooted segments that would escape
@@ -233,6 +234,7 @@ public class FileUtils
 
     targerFolder = Path.Combine(targerFolder, "videos", env, merId, bId);
 
+    targerFolder = targerFolder.ToLower();
     var targerFilePath = Path.Combine(targerFolder, fileName).ToLower();
 
     EnsureUnderFolder(baseFolder, targerFolder);
@@ -328,7 +330,12 @@ public class FileUtils
     if (File.Exists(path))
     {
       //凡是文件存在的情况下，再缩略，否则返回空
-      var image = ImageHelper.GetThumbnailImageKeepRatio(Image.FromFile(path), 1400, 600);
+      var source = Image.FromFile(path);
+      var image = ImageHelper.GetThumbnailImageKeepRatio(source, 1400, 600);
+      if (!ReferenceEquals(source, image))
+      {
+        source.Dispose();
+      }
       if (null != image)
       {
         //转到缩略图文件夹
@@ -371,6 +378,7 @@ public class FileUtils
 
         //保存缩略图
         ImageHelper.SaveImage(image, targetPathFile, format);
+        image.Dispose();
         Trace.WriteLine("thumb image save to " + targetPathFile);
         return targetPathFile;
       }
