@@ -49,9 +49,9 @@ public class QuokkaDateUtils
     var localTime = TimeZoneInfo.ConvertTimeFromUtc(DateTime.UtcNow, tz);
     var utcNow = DateTime.UtcNow;
     var offset = localTime - utcNow;
-    // The two clock reads differ slightly, so the offset comes out just below the whole minute;
-    // adding 0.01 keeps 479.9999 from truncating to 479. An unknown id throws.
-    return (int)(offset.TotalMinutes+0.01);
+    // The two clock reads differ slightly, so the offset comes out just off the whole minute;
+    // rounding to the nearest minute keeps 479.9999 from truncating to 479. An unknown id throws.
+    return (int)Math.Round(offset.TotalMinutes);
   }
 
   public static DateTime TransferUtcTime(string timeZoneId, DateTime utcTime)

@@ -162,7 +162,7 @@ public class StatusController: Controller
         var currentDatetime = DateTime.Now;
         var pcGMT = DateTime.UtcNow;
         var hoursdiff = currentDatetime - pcGMT;
-        int ret = (int)(hoursdiff.TotalMinutes + 0.01);
+        int ret = (int)Math.Round(hoursdiff.TotalMinutes);
         return "ok:" + ret.ToString();
     }
     [HttpGet]
