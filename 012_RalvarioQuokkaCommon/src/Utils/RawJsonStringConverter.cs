@@ -31,6 +31,11 @@ namespace Ralvario.Quokka.Common.Utils
                     // Objects and arrays are kept as compact JSON text, e.g. {"a": 1} becomes
                     // {"a":1}.
                     return JToken.Load(reader).ToString(Formatting.None);
+                case JsonToken.Date:
+                    // Dates parsed by the reader are rendered back as invariant ISO 8601 text.
+                    return reader.Value is DateTimeOffset
+                        ? JsonConvert.ToString((DateTimeOffset)reader.Value).Trim('"')
+                        : JsonConvert.ToString((DateTime)reader.Value).Trim('"');
                 default:
                     // Numbers and booleans become their invariant .NET text, e.g. true becomes
                     // "True".
