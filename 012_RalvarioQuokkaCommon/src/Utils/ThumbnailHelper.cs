@@ -16,7 +16,8 @@ public class ThumbnailHelper
     {
         if (File.Exists(path))
         {
-            var image = ImageHelper.GetThumbnailImageKeepRatio(System.Drawing.Image.FromFile(path), 1400, 600);
+            using var source = System.Drawing.Image.FromFile(path);
+            using var image = ImageHelper.GetThumbnailImageKeepRatio(source, 1400, 600);
             if (image != null)
             {
                 var dir = Path.GetDirectoryName(path);
