@@ -29,8 +29,8 @@ namespace Ralvario.Quokka.Data.Repository.Migration
         }
 
         /// <summary>
-        /// The OrderH trigger reads one OrderNo from inserted, so a multi-row insert or update
-        /// queues only one of the affected orders. Only orders with a non-empty OnlineOrderId in
+        /// The OrderH trigger queues every affected OrderNo from inserted, so a multi-row insert or
+        /// update queues all of the affected orders. Only orders with a non-empty OnlineOrderId in
         /// OnlineOrderReceiver are queued, always with UPDATE and BusType 2. The OrderI trigger
         /// calls an insert one that has inserted rows but no deleted rows. The trigger bodies go
         /// through EXEC because CREATE TRIGGER must be the first statement in its batch, and inside
@@ -73,10 +73,13 @@ ON [dbo].[OrderH]
 	                    SELECT @insertId=OrderNo FROM inserted
 	                    SELECT @InsertOnlineOrderId=OnlineOrderId from OnlineOrderReceiver where orderno=@insertId
 	                    
-		IF @insertId is not null and @insertId != '''' and @InsertOnlineOrderId is not null and @InsertOnlineOrderId != ''''
+		IF EXISTS (SELECT 1 FROM inserted)
 		BEGIN
 			INSERT INTO dbo.SyncChangeDataTable(TableName, TableBusNo, BusType, Status, OptionType, ExtensionJson, CreateAt) 
-			SELECT @table_name, @insertId,2,0,''UPDATE'', '''', GETDATE()
+			SELECT @table_name, i.OrderNo,2,0,''UPDATE'', '''', GETDATE()
+			FROM inserted i
+			WHERE i.OrderNo is not null and i.OrderNo != ''''
+			and exists (SELECT 1 FROM OnlineOrderReceiver r where r.orderno=i.OrderNo and r.OnlineOrderId is not null and r.OnlineOrderId != '''')
 		END
 ')
 end
@@ -109,30 +112,36 @@ CREATE TRIGGER [dbo].[tr_orderi_online_data_trigger]
 	                    print (@insertId)
 	                    print (@deletedId)
 	                    
-	                    IF @insertId is not null AND @deletedId is null
+	                    IF NOT EXISTS (SELECT 1 FROM deleted)
 	                    BEGIN
 	                    set @KeyIndex=@insertId
 	                    set @OperateType=''insert''
 	                    SELECT @InsertOnlineOrderId=OnlineOrderId from OnlineOrderReceiver where orderno=@insertId
 	                    END
-	                    if @insertId is not null AND @deletedId is not null
+	                    if EXISTS (SELECT 1 FROM deleted)
 	                    BEGIN
 	                    set @KeyIndex=@insertId
 	                    set @OperateType=''update''
 	                    SELECT @InsertOnlineOrderId=OnlineOrderId from OnlineOrderReceiver where orderno=@insertId
 	                    END
 	                  
-		IF @KeyIndex is not null and @KeyIndex != '''' and @InsertOnlineOrderId is not null and @InsertOnlineOrderId !=''''
+		IF @OperateType is not null
 		BEGIN
 			if @OperateType=''insert'' 
 			begin
 			INSERT INTO dbo.SyncChangeDataTable(TableName, TableBusNo, BusType, Status, OptionType, ExtensionJson, CreateAt) 
-			SELECT @table_name, @KeyIndex,2,0,''INSERT'', '''', GETDATE()  
+			SELECT DISTINCT @table_name, i.OrderNo,2,0,''INSERT'', '''', GETDATE()
+			FROM inserted i
+			WHERE i.OrderNo is not null and i.OrderNo != ''''
+			and exists (SELECT 1 FROM OnlineOrderReceiver r where r.orderno=i.OrderNo and r.OnlineOrderId is not null and r.OnlineOrderId != '''')
 			end
 			if @OperateType=''update''
 			begin
 			INSERT INTO dbo.SyncChangeDataTable(TableName, TableBusNo, BusType, Status, OptionType, ExtensionJson, CreateAt) 
-			SELECT @table_name, @KeyIndex,2,0,''UPDATE'', '''', GETDATE() 
+			SELECT DISTINCT @table_name, i.OrderNo,2,0,''UPDATE'', '''', GETDATE()
+			FROM inserted i
+			WHERE i.OrderNo is not null and i.OrderNo != ''''
+			and exists (SELECT 1 FROM OnlineOrderReceiver r where r.orderno=i.OrderNo and r.OnlineOrderId is not null and r.OnlineOrderId != '''')
 			end
 		END')
 end
