@@ -25,8 +25,8 @@ namespace Ralvario.Quokka.Data.Repository.Migration
 
         /// <summary>
         /// The drawer-number ALTERs have no guard and run every time, so they can fail if existing
-        /// values are longer than 4 characters. MerID is added before MerchantID is dropped, and no
-        /// values are copied across, so old merchant ids are lost.
+        /// values are longer than 4 characters. MerID is added and filled from MerchantID before
+        /// MerchantID is dropped.
         /// </summary>
         private string Initial1011SQL()
         {
@@ -58,6 +58,7 @@ END
 IF EXISTS(SELECT TOP 1 1 FROM INFORMATION_SCHEMA.COLUMNS
 				WHERE[TABLE_NAME] = 'TyroReconcilTransaction' AND[COLUMN_NAME] = 'MerchantID')
 BEGIN
+	EXEC('UPDATE TyroReconcilTransaction SET MerID = MerchantID WHERE MerID IS NULL')
 	Alter table TyroReconcilTransaction drop column MerchantID
 END
 
@@ -71,6 +72,7 @@ END
 IF EXISTS(SELECT TOP 1 1 FROM INFORMATION_SCHEMA.COLUMNS
 				WHERE[TABLE_NAME] = 'TyroReport' AND[COLUMN_NAME] = 'MerchantID')
 BEGIN
+	EXEC('UPDATE TyroReport SET MerID = MerchantID WHERE MerID IS NULL')
 	Alter table TyroReport drop column MerchantID
 END
 
@@ -83,6 +85,7 @@ END
 IF EXISTS(SELECT TOP 1 1 FROM INFORMATION_SCHEMA.COLUMNS
 				WHERE[TABLE_NAME] = 'EftMachinePair' AND[COLUMN_NAME] = 'MerchantID')
 BEGIN
+	EXEC('UPDATE EftMachinePair SET MerID = MerchantID WHERE MerID IS NULL')
 	Alter table EftMachinePair drop column MerchantID
 END
 
@@ -96,6 +99,7 @@ END
 IF EXISTS(SELECT TOP 1 1 FROM INFORMATION_SCHEMA.COLUMNS
 				WHERE[TABLE_NAME] = 'TyroReconciliation' AND[COLUMN_NAME] = 'MerchantID')
 BEGIN
+	EXEC('UPDATE TyroReconciliation SET MerID = MerchantID WHERE MerID IS NULL')
 	Alter table TyroReconciliation drop column MerchantID
 END
 ";
