@@ -802,9 +802,9 @@ ADD COLUMN `CategoryCode` varchar(32) not null default '';
 update `profile` set TableTimeLimit = (select IFNULL(ParamValue, '0') from sysparameter where ParamCode='TABLE_TIME_LIMIT');
 END IF;
 
-IF not EXISTS (SELECT column_name FROM information_schema.columns WHERE table_name = 'orderh' and column_name = 'TeamNo')
+IF not EXISTS (SELECT column_name FROM information_schema.columns WHERE table_name = 'tableset' and column_name = 'TeamNo')
 THEN
-ALTER TABLE `orderh` 
+ALTER TABLE `tableset` 
 ADD COLUMN `TeamNo` VARCHAR(32);
 END IF;
 
