@@ -24,8 +24,8 @@ public class SqlMigrationV01_00_16_Reservation : ISqlMigration
     private string  InitialSql()
     {
         // ALTER TRIGGER must be the first statement in its batch, so it runs through EXEC; quotes
-        // inside are doubled for that string. The trigger reads one row from inserted, so a
-        // multi-row insert or update queues only one order.
+        // inside are doubled for that string. The trigger reads every row from inserted, so a
+        // multi-row insert or update queues each order.
         return @"
 IF NOT EXISTS ( SELECT TOP 1 1 FROM sysparameter WHERE ParamCode='tr_orderh_online_data_trigger_modify' and ParamType=0 ) 
 	BEGIN 
@@ -51,16 +51,16 @@ ON [dbo].[OrderH]
 	                    SELECT @insertId=OrderNo,@bookNo=BookingNo FROM inserted
 	                    SELECT @InsertOnlineOrderId=OnlineOrderId from OnlineOrderReceiver where orderno=@insertId
 	                    
-		IF @insertId is not null and @insertId != '''' and @InsertOnlineOrderId is not null and @InsertOnlineOrderId != ''''
 		BEGIN
 			INSERT INTO dbo.SyncChangeDataTable(TableName, TableBusNo, BusType, Status, OptionType, ExtensionJson, CreateAt) 
-			SELECT @table_name, @insertId,2,0,''UPDATE'', '''', GETDATE()
+			SELECT @table_name, i.OrderNo,2,0,''UPDATE'', '''', GETDATE() FROM inserted i
+			WHERE i.OrderNo is not null and i.OrderNo != '''' and EXISTS (SELECT 1 FROM OnlineOrderReceiver r WHERE r.orderno=i.OrderNo and r.OnlineOrderId is not null and r.OnlineOrderId != '''')
 		END
-		IF @insertId is not null and @insertId != '''' and @bookNo is not null and @bookNo != '''' and @bookNo != ''NULL''
 
 		BEGIN
 			INSERT INTO dbo.SyncChangeDataTable(TableName, TableBusNo, BusType, Status, OptionType, ExtensionJson, CreateAt) 
-			SELECT @table_name, @insertId,1,0,''UPDATE'', '''', GETDATE()
+			SELECT @table_name, i.OrderNo,1,0,''UPDATE'', '''', GETDATE() FROM inserted i
+			WHERE i.OrderNo is not null and i.OrderNo != '''' and i.BookingNo is not null and i.BookingNo != '''' and i.BookingNo != ''NULL''
 		END')
 END;
 ";
