@@ -639,188 +639,188 @@ end;
 
 CREATE PROCEDURE `add_col_homework`()
 BEGIN
-IF not EXISTS (SELECT column_name FROM information_schema.columns WHERE table_name = 'category' and column_name = 'MinimumChoiceQty')
+IF not EXISTS (SELECT column_name FROM information_schema.columns WHERE table_schema = DATABASE() and table_name = 'category' and column_name = 'MinimumChoiceQty')
 THEN
 ALTER TABLE `category` 
 ADD COLUMN `MinimumChoiceQty` int NOT NULL DEFAULT 0;
 END IF;
 
-IF not EXISTS (SELECT column_name FROM information_schema.columns WHERE table_name = 'category' and column_name = 'MaximumChoiceQty')
+IF not EXISTS (SELECT column_name FROM information_schema.columns WHERE table_schema = DATABASE() and table_name = 'category' and column_name = 'MaximumChoiceQty')
 THEN
 ALTER TABLE `category` 
 ADD COLUMN `MaximumChoiceQty` int NOT NULL DEFAULT 0;
 END IF;
 
-IF not EXISTS (SELECT column_name FROM information_schema.columns WHERE table_name = 'category' and column_name = 'OnlineStatus')
+IF not EXISTS (SELECT column_name FROM information_schema.columns WHERE table_schema = DATABASE() and table_name = 'category' and column_name = 'OnlineStatus')
 THEN
 ALTER TABLE `category` 
 ADD COLUMN `OnlineStatus` tinyint(1) NOT NULL DEFAULT 0;
 END IF;
 
-IF not EXISTS (SELECT column_name FROM information_schema.columns WHERE table_name = 'category' and column_name = 'QRCodeStatus')
+IF not EXISTS (SELECT column_name FROM information_schema.columns WHERE table_schema = DATABASE() and table_name = 'category' and column_name = 'QRCodeStatus')
 THEN
 ALTER TABLE `category` 
 ADD COLUMN `QRCodeStatus` tinyint(1) NOT NULL DEFAULT 0;
 END IF;
 
-IF not EXISTS (SELECT column_name FROM information_schema.columns WHERE table_name = 'category' and column_name = 'BorderColor')
+IF not EXISTS (SELECT column_name FROM information_schema.columns WHERE table_schema = DATABASE() and table_name = 'category' and column_name = 'BorderColor')
 THEN
 ALTER TABLE `category` 
 ADD COLUMN `BorderColor` varchar(32) NOT NULL DEFAULT 0;
 END IF;
 
-IF not EXISTS (SELECT column_name FROM information_schema.columns WHERE table_name = 'category' and column_name = 'OnlineDisplayName1')
+IF not EXISTS (SELECT column_name FROM information_schema.columns WHERE table_schema = DATABASE() and table_name = 'category' and column_name = 'OnlineDisplayName1')
 THEN
 ALTER TABLE `category` 
 ADD COLUMN `OnlineDisplayName1` varchar(100);
 END IF;
 
-IF not EXISTS (SELECT column_name FROM information_schema.columns WHERE table_name = 'category' and column_name = 'OnlineDisplayName2')
+IF not EXISTS (SELECT column_name FROM information_schema.columns WHERE table_schema = DATABASE() and table_name = 'category' and column_name = 'OnlineDisplayName2')
 THEN
 ALTER TABLE `category` 
 ADD COLUMN `OnlineDisplayName2` varchar(100);
 END IF;
 
-IF not EXISTS (SELECT column_name FROM information_schema.columns WHERE table_name = 'menuitem' and column_name = 'OnlineStatus')
+IF not EXISTS (SELECT column_name FROM information_schema.columns WHERE table_schema = DATABASE() and table_name = 'menuitem' and column_name = 'OnlineStatus')
 THEN
 ALTER TABLE `menuitem` 
 ADD COLUMN `OnlineStatus` tinyint(1) NOT NULL DEFAULT 0;
 END IF;
 
-IF not EXISTS (SELECT column_name FROM information_schema.columns WHERE table_name = 'menuitem' and column_name = 'QRCodeStatus')
+IF not EXISTS (SELECT column_name FROM information_schema.columns WHERE table_schema = DATABASE() and table_name = 'menuitem' and column_name = 'QRCodeStatus')
 THEN
 ALTER TABLE `menuitem` 
 ADD COLUMN `QRCodeStatus` tinyint(1) NOT NULL DEFAULT 0;
 END IF;
 
-IF not EXISTS (SELECT column_name FROM information_schema.columns WHERE table_name = 'menuitem' and column_name = 'OnlinePrice1')
+IF not EXISTS (SELECT column_name FROM information_schema.columns WHERE table_schema = DATABASE() and table_name = 'menuitem' and column_name = 'OnlinePrice1')
 THEN
 ALTER TABLE `menuitem` 
 ADD COLUMN `OnlinePrice1` decimal(20,2) not null DEFAULT 0;
 END IF;
 
-IF not EXISTS (SELECT column_name FROM information_schema.columns WHERE table_name = 'menuitem' and column_name = 'OnlinePrice2')
+IF not EXISTS (SELECT column_name FROM information_schema.columns WHERE table_schema = DATABASE() and table_name = 'menuitem' and column_name = 'OnlinePrice2')
 THEN
 ALTER TABLE `menuitem` 
 ADD COLUMN `OnlinePrice2` decimal(20,2) not null DEFAULT 0;
 END IF;
 
-IF not EXISTS (SELECT column_name FROM information_schema.columns WHERE table_name = 'menuitem' and column_name = 'OnlinePrice3')
+IF not EXISTS (SELECT column_name FROM information_schema.columns WHERE table_schema = DATABASE() and table_name = 'menuitem' and column_name = 'OnlinePrice3')
 THEN
 ALTER TABLE `menuitem` 
 ADD COLUMN `OnlinePrice3` decimal(20,2) not null DEFAULT 0;
 END IF;
 
-IF not EXISTS (SELECT column_name FROM information_schema.columns WHERE table_name = 'menuitem' and column_name = 'OnlinePrice4')
+IF not EXISTS (SELECT column_name FROM information_schema.columns WHERE table_schema = DATABASE() and table_name = 'menuitem' and column_name = 'OnlinePrice4')
 THEN
 ALTER TABLE `menuitem` 
 ADD COLUMN `OnlinePrice4` decimal(20,2) not null DEFAULT 0;
 END IF;
 
-IF not EXISTS (SELECT column_name FROM information_schema.columns WHERE table_name = 'menuitem' and column_name = 'OnlinePicturePath')
+IF not EXISTS (SELECT column_name FROM information_schema.columns WHERE table_schema = DATABASE() and table_name = 'menuitem' and column_name = 'OnlinePicturePath')
 THEN
 ALTER TABLE `menuitem` 
 ADD COLUMN `OnlinePicturePath` varchar(1000);
 END IF;
 
-IF not EXISTS (SELECT column_name FROM information_schema.columns WHERE table_name = 'menuitem' and column_name = 'OnlinePictureCloudAddr')
+IF not EXISTS (SELECT column_name FROM information_schema.columns WHERE table_schema = DATABASE() and table_name = 'menuitem' and column_name = 'OnlinePictureCloudAddr')
 THEN
 ALTER TABLE `menuitem` 
 ADD COLUMN `OnlinePictureCloudAddr` varchar(1000);
 END IF;
 
-IF not EXISTS (SELECT column_name FROM information_schema.columns WHERE table_name = 'menuitem' and column_name = 'OnlineDisplayName1')
+IF not EXISTS (SELECT column_name FROM information_schema.columns WHERE table_schema = DATABASE() and table_name = 'menuitem' and column_name = 'OnlineDisplayName1')
 THEN
 ALTER TABLE `menuitem` 
 ADD COLUMN `OnlineDisplayName1` varchar(100);
 END IF;
 
-IF not EXISTS (SELECT column_name FROM information_schema.columns WHERE table_name = 'menuitem' and column_name = 'OnlineDisplayName2')
+IF not EXISTS (SELECT column_name FROM information_schema.columns WHERE table_schema = DATABASE() and table_name = 'menuitem' and column_name = 'OnlineDisplayName2')
 THEN
 ALTER TABLE `menuitem` 
 ADD COLUMN `OnlineDisplayName2` varchar(100);
 END IF;
 
-IF not EXISTS (SELECT column_name FROM information_schema.columns WHERE table_name = 'menuitem' and column_name = 'SoldOutUpdateTime')
+IF not EXISTS (SELECT column_name FROM information_schema.columns WHERE table_schema = DATABASE() and table_name = 'menuitem' and column_name = 'SoldOutUpdateTime')
 THEN
 ALTER TABLE `menuitem` 
 ADD COLUMN `SoldOutUpdateTime` datetime;
 END IF;
 
-IF not EXISTS (SELECT column_name FROM information_schema.columns WHERE table_name = 'menugrouptable' and column_name = 'ApplyToOnline')
+IF not EXISTS (SELECT column_name FROM information_schema.columns WHERE table_schema = DATABASE() and table_name = 'menugrouptable' and column_name = 'ApplyToOnline')
 THEN
 ALTER TABLE `menugrouptable` 
 ADD COLUMN `ApplyToOnline` tinyint(1) not null default 1;
 END IF;
 
-IF not EXISTS (SELECT column_name FROM information_schema.columns WHERE table_name = 'menugrouptable' and column_name = 'ApplyToQRCode')
+IF not EXISTS (SELECT column_name FROM information_schema.columns WHERE table_schema = DATABASE() and table_name = 'menugrouptable' and column_name = 'ApplyToQRCode')
 THEN
 ALTER TABLE `menugrouptable` 
 ADD COLUMN `ApplyToQRCode` tinyint(1) not null default 1;
 END IF;
 
-IF not EXISTS (SELECT column_name FROM information_schema.columns WHERE table_name = 'menugrouptable' and column_name = 'ApplyToRalvarioTO')
+IF not EXISTS (SELECT column_name FROM information_schema.columns WHERE table_schema = DATABASE() and table_name = 'menugrouptable' and column_name = 'ApplyToRalvarioTO')
 THEN
 ALTER TABLE `menugrouptable` 
 ADD COLUMN `ApplyToRalvarioTO` tinyint(1) not null default 1;
 END IF;
 
-IF not EXISTS (SELECT column_name FROM information_schema.columns WHERE table_name = 'menugrouptable' and column_name = 'ApplyToKiosk')
+IF not EXISTS (SELECT column_name FROM information_schema.columns WHERE table_schema = DATABASE() and table_name = 'menugrouptable' and column_name = 'ApplyToKiosk')
 THEN
 ALTER TABLE `menugrouptable` 
 ADD COLUMN `ApplyToKiosk` tinyint(1) not null default 1;
 END IF;
 
-IF not EXISTS (SELECT column_name FROM information_schema.columns WHERE table_name = 'cancelsalesitem' and column_name = 'CategoryCode')
+IF not EXISTS (SELECT column_name FROM information_schema.columns WHERE table_schema = DATABASE() and table_name = 'cancelsalesitem' and column_name = 'CategoryCode')
 THEN
 ALTER TABLE `cancelsalesitem` 
 ADD COLUMN `CategoryCode` varchar(32) not null default '';
 END IF;
 
-IF not EXISTS (SELECT column_name FROM information_schema.columns WHERE table_name = 'profile' and column_name = 'TableTimeLimit')
+IF not EXISTS (SELECT column_name FROM information_schema.columns WHERE table_schema = DATABASE() and table_name = 'profile' and column_name = 'TableTimeLimit')
 THEN
 ALTER TABLE `profile` 
 ADD COLUMN `TableTimeLimit` int(11) not null default 0;
 END IF;
 
-IF not EXISTS (SELECT column_name FROM information_schema.columns WHERE table_name = 'orderh' and column_name = 'TeamNo')
+IF not EXISTS (SELECT column_name FROM information_schema.columns WHERE table_schema = DATABASE() and table_name = 'orderh' and column_name = 'TeamNo')
 THEN
 ALTER TABLE `orderh` 
 ADD COLUMN `TeamNo` varchar(32);
 END IF;
 
-IF not EXISTS (SELECT column_name FROM information_schema.columns WHERE table_name = 'orderh' and column_name = 'TeamTables')
+IF not EXISTS (SELECT column_name FROM information_schema.columns WHERE table_schema = DATABASE() and table_name = 'orderh' and column_name = 'TeamTables')
 THEN
 ALTER TABLE `orderh` 
 ADD COLUMN `TeamTables` varchar(32);
 END IF;
 
-IF not EXISTS (SELECT column_name FROM information_schema.columns WHERE table_name = 'orderi' and column_name = 'CategoryCode')
+IF not EXISTS (SELECT column_name FROM information_schema.columns WHERE table_schema = DATABASE() and table_name = 'orderi' and column_name = 'CategoryCode')
 THEN
 ALTER TABLE `orderi` 
 ADD COLUMN `CategoryCode` varchar(32) not null default '';
 update `profile` set TableTimeLimit = (select IFNULL(ParamValue, '0') from sysparameter where ParamCode='TABLE_TIME_LIMIT');
 END IF;
 
-IF not EXISTS (SELECT column_name FROM information_schema.columns WHERE table_name = 'tableset' and column_name = 'TeamNo')
+IF not EXISTS (SELECT column_name FROM information_schema.columns WHERE table_schema = DATABASE() and table_name = 'tableset' and column_name = 'TeamNo')
 THEN
 ALTER TABLE `tableset` 
 ADD COLUMN `TeamNo` VARCHAR(32);
 END IF;
 
-IF not EXISTS (SELECT column_name FROM information_schema.columns WHERE table_name = 'tableset' and column_name = 'LockUpdateTime')
+IF not EXISTS (SELECT column_name FROM information_schema.columns WHERE table_schema = DATABASE() and table_name = 'tableset' and column_name = 'LockUpdateTime')
 THEN
 ALTER TABLE `tableset` 
 ADD COLUMN `LockUpdateTime` datetime;
 END IF;
 
-IF not EXISTS (SELECT column_name FROM information_schema.columns WHERE table_name = 'tableset' and column_name = 'TeamLocalTime')
+IF not EXISTS (SELECT column_name FROM information_schema.columns WHERE table_schema = DATABASE() and table_name = 'tableset' and column_name = 'TeamLocalTime')
 THEN
 ALTER TABLE `tableset` 
 ADD COLUMN `TeamLocalTime` datetime;
 END IF;
 
-IF not EXISTS (SELECT column_name FROM information_schema.columns WHERE table_name = 'printjob' and column_name = 'RetryTimes')
+IF not EXISTS (SELECT column_name FROM information_schema.columns WHERE table_schema = DATABASE() and table_name = 'printjob' and column_name = 'RetryTimes')
 THEN
 ALTER TABLE `printjob` 
 ADD COLUMN `RetryTimes` int NOT NULL DEFAULT 0;

@@ -220,8 +220,8 @@ end;
         /// MySQL allows IF only inside stored programs, so the column checks run from a temporary
         /// procedure that is created, called and dropped. If a run fails between create and drop,
         /// the procedure is left behind and the next CREATE PROCEDURE fails until it is dropped by
-        /// hand. The information_schema checks do not filter on table_schema, so a same-named table
-        /// in another schema on the server can make a column look present. MODIFY COLUMN restates
+        /// hand. The information_schema checks filter on the current schema, so a same-named table
+        /// in another schema on the server is not taken into account. MODIFY COLUMN restates
         /// the defaults of 0, unlike the SQL Server script; the kitchen changes run only with
         /// PrintPickNoOnCheckList. The parameter inserts sit outside the procedure and use INSERT
         /// ... SELECT ... WHERE NOT EXISTS to stay idempotent without IF.
@@ -232,79 +232,79 @@ end;
 CREATE PROCEDURE `add_col_homework`()
 BEGIN
 
-IF not EXISTS (SELECT column_name FROM information_schema.columns WHERE table_name = 'menuitem' and column_name = 'StockControl')
+IF not EXISTS (SELECT column_name FROM information_schema.columns WHERE table_schema = DATABASE() and table_name = 'menuitem' and column_name = 'StockControl')
 THEN
 ALTER TABLE `menuitem` 
 ADD COLUMN `StockControl` tinyint(1) not null default 0;
 END IF;
 
-IF not EXISTS (SELECT column_name FROM information_schema.columns WHERE table_name = 'menuitem' and column_name = 'StockQty')
+IF not EXISTS (SELECT column_name FROM information_schema.columns WHERE table_schema = DATABASE() and table_name = 'menuitem' and column_name = 'StockQty')
 THEN
 ALTER TABLE `menuitem` 
 ADD COLUMN `StockQty` decimal(20,4) not null default 0;
 END IF;
 
-IF not EXISTS (SELECT column_name FROM information_schema.columns WHERE table_name = 'menuitem' and column_name = 'DVersion')
+IF not EXISTS (SELECT column_name FROM information_schema.columns WHERE table_schema = DATABASE() and table_name = 'menuitem' and column_name = 'DVersion')
 THEN
 ALTER TABLE `menuitem` 
 ADD COLUMN `DVersion` decimal(20,2) not null default 0;
 END IF;
 
-		IF not EXISTS (SELECT column_name FROM information_schema.columns WHERE table_name = 'profile' and column_name = 'PrintMembershipQrcodeOnBill')
+		IF not EXISTS (SELECT column_name FROM information_schema.columns WHERE table_schema = DATABASE() and table_name = 'profile' and column_name = 'PrintMembershipQrcodeOnBill')
 THEN
 ALTER TABLE `profile` 
 ADD COLUMN `PrintMembershipQrcodeOnBill` tinyint(1) not null default 0;
 END IF;
 
-IF not EXISTS (SELECT column_name FROM information_schema.columns WHERE table_name = 'profile' and column_name = 'PrintMembershipDescriptionOnBill')
+IF not EXISTS (SELECT column_name FROM information_schema.columns WHERE table_schema = DATABASE() and table_name = 'profile' and column_name = 'PrintMembershipDescriptionOnBill')
 THEN
 ALTER TABLE `profile` 
 ADD COLUMN `PrintMembershipDescriptionOnBill` varchar(100);
 END IF;
 
-IF not EXISTS (SELECT column_name FROM information_schema.columns WHERE table_name = 'channelpaymentactivity' and column_name = 'LinkRecvIDNo')
+IF not EXISTS (SELECT column_name FROM information_schema.columns WHERE table_schema = DATABASE() and table_name = 'channelpaymentactivity' and column_name = 'LinkRecvIDNo')
 THEN
 ALTER TABLE `channelpaymentactivity` 
 ADD COLUMN `LinkRecvIDNo` int not null default 0;
 END IF;
 
-IF not EXISTS (SELECT column_name FROM information_schema.columns WHERE table_name = 'channelpaymentactivity' and column_name = 'Notes')
+IF not EXISTS (SELECT column_name FROM information_schema.columns WHERE table_schema = DATABASE() and table_name = 'channelpaymentactivity' and column_name = 'Notes')
 THEN
 ALTER TABLE `channelpaymentactivity` 
 ADD COLUMN `Notes` varchar(100);
 END IF;
 
-IF not EXISTS (SELECT column_name FROM information_schema.columns WHERE table_name = 'channelpaymentactivity' and column_name = 'LinkBuzId')
+IF not EXISTS (SELECT column_name FROM information_schema.columns WHERE table_schema = DATABASE() and table_name = 'channelpaymentactivity' and column_name = 'LinkBuzId')
 THEN
 ALTER TABLE `channelpaymentactivity` 
 ADD COLUMN `LinkBuzId` bigint not null default 0;
 END IF;
 
-IF not EXISTS (SELECT column_name FROM information_schema.columns WHERE table_name = 'recvacct' and column_name = 'RelatedRecvID')
+IF not EXISTS (SELECT column_name FROM information_schema.columns WHERE table_schema = DATABASE() and table_name = 'recvacct' and column_name = 'RelatedRecvID')
 THEN
 ALTER TABLE `recvacct` 
 ADD COLUMN `RelatedRecvID` int not null default 0;
 END IF;
 
-IF not EXISTS (SELECT column_name FROM information_schema.columns WHERE table_name = 'recvacct' and column_name = 'PaymentActivityBuzId')
+IF not EXISTS (SELECT column_name FROM information_schema.columns WHERE table_schema = DATABASE() and table_name = 'recvacct' and column_name = 'PaymentActivityBuzId')
 THEN
 ALTER TABLE `recvacct` 
 ADD COLUMN `PaymentActivityBuzId` VARCHAR(30);
 END IF;
 
-IF not EXISTS (SELECT column_name FROM information_schema.columns WHERE table_name = 'profile' and column_name = 'OrderItemNoteEnabled')
+IF not EXISTS (SELECT column_name FROM information_schema.columns WHERE table_schema = DATABASE() and table_name = 'profile' and column_name = 'OrderItemNoteEnabled')
 THEN
 ALTER TABLE `profile` 
 ADD COLUMN `OrderItemNoteEnabled` tinyint(1) not null default 0;
 END IF;
 
-IF not EXISTS (SELECT column_name FROM information_schema.columns WHERE table_name = 'profile' and column_name = 'OrderNoteEnabled')
+IF not EXISTS (SELECT column_name FROM information_schema.columns WHERE table_schema = DATABASE() and table_name = 'profile' and column_name = 'OrderNoteEnabled')
 THEN
 ALTER TABLE `profile` 
 ADD COLUMN `OrderNoteEnabled` tinyint(1) not null default 0;
 END IF;
 
-IF not EXISTS (SELECT column_name FROM information_schema.columns WHERE table_name = 'profile' and column_name = 'PrintPickNoOnCheckList')
+IF not EXISTS (SELECT column_name FROM information_schema.columns WHERE table_schema = DATABASE() and table_name = 'profile' and column_name = 'PrintPickNoOnCheckList')
 THEN
 ALTER TABLE `profile` 
 ADD COLUMN `PrintPickNoOnCheckList` tinyint(1) not null default 0;
@@ -317,25 +317,25 @@ MODIFY COLUMN `DoneQty`  decimal(18,4) NOT NULL DEFAULT 0 ,
 MODIFY COLUMN `DonePrintedQty`  decimal(18,4) NOT NULL DEFAULT 0 ;
 END IF;
 
-IF not EXISTS (SELECT column_name FROM information_schema.columns WHERE table_name = 'profile' and column_name = 'PrintOnlineNoOnJobList')
+IF not EXISTS (SELECT column_name FROM information_schema.columns WHERE table_schema = DATABASE() and table_name = 'profile' and column_name = 'PrintOnlineNoOnJobList')
 THEN
 ALTER TABLE `profile` 
 ADD COLUMN `PrintOnlineNoOnJobList` tinyint(1) not null default 1;
 END IF;
 
-IF not EXISTS (SELECT column_name FROM information_schema.columns WHERE table_name = 'profile' and column_name = 'PrintOrderNoOnLableJobList')
+IF not EXISTS (SELECT column_name FROM information_schema.columns WHERE table_schema = DATABASE() and table_name = 'profile' and column_name = 'PrintOrderNoOnLableJobList')
 THEN
 ALTER TABLE `profile` 
 ADD COLUMN `PrintOrderNoOnLableJobList` tinyint(1) not null default 0;
 END IF;
 
-IF not EXISTS (SELECT column_name FROM information_schema.columns WHERE table_name = 'profile' and column_name = 'PrintOnlineNoOnInvoiceBill')
+IF not EXISTS (SELECT column_name FROM information_schema.columns WHERE table_schema = DATABASE() and table_name = 'profile' and column_name = 'PrintOnlineNoOnInvoiceBill')
 THEN
 ALTER TABLE `profile` 
 ADD COLUMN `PrintOnlineNoOnInvoiceBill` tinyint(1) not null default 1;
 END IF;
 
-IF not EXISTS (SELECT column_name FROM information_schema.columns WHERE table_name = 'AccessMenu' and column_name = 'RalvarioOnlineOrderCancel')
+IF not EXISTS (SELECT column_name FROM information_schema.columns WHERE table_schema = DATABASE() and table_name = 'AccessMenu' and column_name = 'RalvarioOnlineOrderCancel')
 THEN
 ALTER TABLE `AccessMenu` 
 ADD COLUMN `RalvarioOnlineOrderCancel` tinyint(1) not null default 0;

@@ -72,31 +72,31 @@ END;
 CREATE PROCEDURE `add_col_homework`()
 BEGIN
 
-IF not EXISTS (SELECT column_name FROM information_schema.columns WHERE table_name = 'profile' and column_name = 'PrintConsolidatedInstructionsOnJobList')
+IF not EXISTS (SELECT column_name FROM information_schema.columns WHERE table_schema = DATABASE() and table_name = 'profile' and column_name = 'PrintConsolidatedInstructionsOnJobList')
 THEN
 ALTER TABLE `profile` 
 ADD COLUMN `PrintConsolidatedInstructionsOnJobList` tinyint(1) not null default 0;
 END IF;
 
-IF not EXISTS (SELECT column_name FROM information_schema.columns WHERE table_name = 'profile' and column_name = 'PrintConsolidatedInstructionsOnInvoiceBill')
+IF not EXISTS (SELECT column_name FROM information_schema.columns WHERE table_schema = DATABASE() and table_name = 'profile' and column_name = 'PrintConsolidatedInstructionsOnInvoiceBill')
 THEN
 ALTER TABLE `profile` 
 ADD COLUMN `PrintConsolidatedInstructionsOnInvoiceBill` tinyint(1) not null default 0;
 END IF;
 
-IF not EXISTS (SELECT column_name FROM information_schema.columns WHERE table_name = 'profile' and column_name = 'NotConsolidateForEachInsOnDifferentDockect')
+IF not EXISTS (SELECT column_name FROM information_schema.columns WHERE table_schema = DATABASE() and table_name = 'profile' and column_name = 'NotConsolidateForEachInsOnDifferentDockect')
 THEN
 ALTER TABLE `profile` 
 ADD COLUMN `NotConsolidateForEachInsOnDifferentDockect` tinyint(1) not null default 0;
 END IF;
 
-IF not EXISTS (SELECT column_name FROM information_schema.columns WHERE table_name = 'ChannelPaymentActivity' and column_name = 'RefundGst')
+IF not EXISTS (SELECT column_name FROM information_schema.columns WHERE table_schema = DATABASE() and table_name = 'ChannelPaymentActivity' and column_name = 'RefundGst')
 THEN
 ALTER TABLE `ChannelPaymentActivity` 
 ADD COLUMN `RefundGst` decimal(20,2) not null default 0;
 END IF;
 
-IF not EXISTS (SELECT column_name FROM information_schema.columns WHERE table_name = 'orderh' and column_name = 'PayMode')
+IF not EXISTS (SELECT column_name FROM information_schema.columns WHERE table_schema = DATABASE() and table_name = 'orderh' and column_name = 'PayMode')
 THEN
 ALTER TABLE `orderh` 
 ADD COLUMN `PayMode` smallint(1) not null default 0;

@@ -53,12 +53,12 @@ END;
 CREATE PROCEDURE `add_col_homework`()
 BEGIN 
  IF NOT EXISTS ( SELECT column_name FROM information_schema.columns 
-				WHERE   table_name = 'OrderH' AND column_name = 'ChannelOrderDisplayId' ) 
+				WHERE   table_schema = DATABASE() AND table_name = 'OrderH' AND column_name = 'ChannelOrderDisplayId' ) 
 THEN
 	ALTER TABLE `OrderH` add COLUMN `ChannelOrderDisplayId` varchar(96);
 END IF;
  IF NOT EXISTS ( SELECT column_name FROM information_schema.columns 
-				WHERE   table_name = 'OrderH' AND column_name = 'Channel' ) 
+				WHERE   table_schema = DATABASE() AND table_name = 'OrderH' AND column_name = 'Channel' ) 
 THEN
 	ALTER TABLE `OrderH` add COLUMN `Channel` varchar(96);
 END IF;

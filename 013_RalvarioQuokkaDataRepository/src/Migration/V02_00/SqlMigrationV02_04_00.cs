@@ -93,7 +93,7 @@ IF NOT EXISTS ( SELECT TOP 1 1 FROM sysparameter WHERE ParamCode='BALANCE_TIME_E
 CREATE PROCEDURE `add_col_homework`()
 BEGIN
 
-IF not EXISTS (SELECT column_name FROM information_schema.columns WHERE table_name = 'accessmenu' and column_name = 'OverrideSalesPrice')
+IF not EXISTS (SELECT column_name FROM information_schema.columns WHERE table_schema = DATABASE() and table_name = 'accessmenu' and column_name = 'OverrideSalesPrice')
 THEN
 ALTER TABLE `accessmenu` 
 ADD COLUMN `OverrideSalesPrice` tinyint(1) not null default 1;

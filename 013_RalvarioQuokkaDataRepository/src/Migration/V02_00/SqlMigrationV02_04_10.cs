@@ -126,21 +126,21 @@ END;
 CREATE PROCEDURE `add_col_homework`()
 BEGIN
 
-IF not EXISTS (SELECT column_name FROM information_schema.columns WHERE table_name = 'profile' and column_name = 'AutoPrintTakeAwayJobList')
+IF not EXISTS (SELECT column_name FROM information_schema.columns WHERE table_schema = DATABASE() and table_name = 'profile' and column_name = 'AutoPrintTakeAwayJobList')
 THEN
 ALTER TABLE `profile` 
 ADD COLUMN `AutoPrintTakeAwayJobList` tinyint(1) not null default 0;
 UPDATE profile SET AutoPrintTakeAwayJobList = AutoPrintJobList;
 END IF;
 
-IF not EXISTS (SELECT column_name FROM information_schema.columns WHERE table_name = 'profile' and column_name = 'AutoPrintTakeAwayBill')
+IF not EXISTS (SELECT column_name FROM information_schema.columns WHERE table_schema = DATABASE() and table_name = 'profile' and column_name = 'AutoPrintTakeAwayBill')
 THEN
 ALTER TABLE `profile` 
 ADD COLUMN `AutoPrintTakeAwayBill` tinyint(1) not null default 0;
 UPDATE profile SET AutoPrintTakeAwayBill = AutoPrintBill;
 END IF;
 
-IF not EXISTS (SELECT column_name FROM information_schema.columns WHERE table_name = 'profile' and column_name = 'AutoPrintTakeAwayInvoice')
+IF not EXISTS (SELECT column_name FROM information_schema.columns WHERE table_schema = DATABASE() and table_name = 'profile' and column_name = 'AutoPrintTakeAwayInvoice')
 THEN
 ALTER TABLE `profile` 
 ADD COLUMN `AutoPrintTakeAwayInvoice` tinyint(1) not null default 0;
@@ -148,21 +148,21 @@ UPDATE profile SET AutoPrintTakeAwayInvoice = AutoPrintInvoice;
 END IF;
 
 
-IF not EXISTS (SELECT column_name FROM information_schema.columns WHERE table_name = 'profile' and column_name = 'AutoPrintPickUpJobList')
+IF not EXISTS (SELECT column_name FROM information_schema.columns WHERE table_schema = DATABASE() and table_name = 'profile' and column_name = 'AutoPrintPickUpJobList')
 THEN
 ALTER TABLE `profile` 
 ADD COLUMN `AutoPrintPickUpJobList` tinyint(1) not null default 0;
 UPDATE profile SET AutoPrintPickUpJobList = AutoPrintPhoneOrderJobList;
 END IF;
 
-IF not EXISTS (SELECT column_name FROM information_schema.columns WHERE table_name = 'profile' and column_name = 'AutoPrintPickUpBill')
+IF not EXISTS (SELECT column_name FROM information_schema.columns WHERE table_schema = DATABASE() and table_name = 'profile' and column_name = 'AutoPrintPickUpBill')
 THEN
 ALTER TABLE `profile` 
 ADD COLUMN `AutoPrintPickUpBill` tinyint(1) not null default 0;
 UPDATE profile SET AutoPrintPickUpBill = AutoPrintBill;
 END IF;
 
-IF not EXISTS (SELECT column_name FROM information_schema.columns WHERE table_name = 'profile' and column_name = 'AutoPrintPickUpInvoice')
+IF not EXISTS (SELECT column_name FROM information_schema.columns WHERE table_schema = DATABASE() and table_name = 'profile' and column_name = 'AutoPrintPickUpInvoice')
 THEN
 ALTER TABLE `profile` 
 ADD COLUMN `AutoPrintPickUpInvoice` tinyint(1) not null default 0;
@@ -170,28 +170,28 @@ UPDATE profile SET AutoPrintPickUpInvoice = AutoPrintInvoice;
 END IF;
 
 
-IF not EXISTS (SELECT column_name FROM information_schema.columns WHERE table_name = 'profile' and column_name = 'AutoPrintDeliveryJobList')
+IF not EXISTS (SELECT column_name FROM information_schema.columns WHERE table_schema = DATABASE() and table_name = 'profile' and column_name = 'AutoPrintDeliveryJobList')
 THEN
 ALTER TABLE `profile` 
 ADD COLUMN `AutoPrintDeliveryJobList` tinyint(1) not null default 0;
 UPDATE profile SET AutoPrintDeliveryJobList = AutoPrintPhoneOrderJobList;
 END IF;
 
-IF not EXISTS (SELECT column_name FROM information_schema.columns WHERE table_name = 'profile' and column_name = 'AutoPrintDeliveryBill')
+IF not EXISTS (SELECT column_name FROM information_schema.columns WHERE table_schema = DATABASE() and table_name = 'profile' and column_name = 'AutoPrintDeliveryBill')
 THEN
 ALTER TABLE `profile` 
 ADD COLUMN `AutoPrintDeliveryBill` tinyint(1) not null default 0;
 UPDATE profile SET AutoPrintDeliveryBill = AutoPrintBill;
 END IF;
 
-IF not EXISTS (SELECT column_name FROM information_schema.columns WHERE table_name = 'profile' and column_name = 'AutoPrintDeliveryInvoice')
+IF not EXISTS (SELECT column_name FROM information_schema.columns WHERE table_schema = DATABASE() and table_name = 'profile' and column_name = 'AutoPrintDeliveryInvoice')
 THEN
 ALTER TABLE `profile` 
 ADD COLUMN `AutoPrintDeliveryInvoice` tinyint(1) not null default 0;
 UPDATE profile SET AutoPrintDeliveryInvoice = AutoPrintInvoice;
 END IF;
 
-IF not EXISTS (SELECT column_name FROM information_schema.columns WHERE table_name = 'profile' and column_name = 'PrintCopiesQtyOnJobList')
+IF not EXISTS (SELECT column_name FROM information_schema.columns WHERE table_schema = DATABASE() and table_name = 'profile' and column_name = 'PrintCopiesQtyOnJobList')
 THEN
 ALTER TABLE `profile` 
 ADD COLUMN `PrintCopiesQtyOnJobList` tinyint(1) not null default 0;

@@ -68,7 +68,7 @@ END;
 CREATE PROCEDURE `add_col_homework`()
 BEGIN
 
-IF not EXISTS (SELECT column_name FROM information_schema.columns WHERE table_name = 'profile' and column_name = 'QRCodePayType')
+IF not EXISTS (SELECT column_name FROM information_schema.columns WHERE table_schema = DATABASE() and table_name = 'profile' and column_name = 'QRCodePayType')
 THEN
 ALTER TABLE `profile` 
 ADD COLUMN `QRCodePayType` tinyint(1) not null default 0;
