@@ -112,9 +112,10 @@ CREATE TABLE IF NOT EXISTS `discountschema` (
   `SchemaName` varchar(50) NOT NULL DEFAULT '' COMMENT '折扣名称',
   `Rate` decimal(10,2) NOT NULL DEFAULT 0 COMMENT '折扣率',
   `Kind` smallint(4) NOT NULL DEFAULT 0 COMMENT '折扣方式',
-  `Active` tinyint(1) NOT NULL DEFAULT '' COMMENT '无效（0-无效，1-有效）',
+  `Active` tinyint(1) NOT NULL DEFAULT 0 COMMENT '无效（0-无效，1-有效）',
   `CreateBy` varchar(20) COMMENT '创建人',
   `CreateAt` datetime NOT NULL DEFAULT CURRENT_TIMESTAMP COMMENT '修改时间',
+  `BuzId` int NOT NULL AUTO_INCREMENT,
   primary key (`BuzId`),
   KEY `idx_o` (`SchemaCode`)
 ) ENGINE=InnoDB DEFAULT CHARSET=utf8mb4;
@@ -135,7 +136,7 @@ insert into sysparameter(ParamCode,ParamValue,ParamValueEx,ParamType,Notes)
         }
 
         /// <summary>
-        /// The text matches the MySQL script word for word, including the procedure, DUAL and
+        /// The text follows the MySQL script closely, including the procedure, DUAL and
         /// ENGINE clauses.
         /// </summary>
         string InitialSqlite240()
