@@ -75,7 +75,7 @@ ADD COLUMN `QRCodePayType` tinyint(1) not null default 0;
 UPDATE profile SET QRCodePayType = 2;
 END IF;
 
-ALTER TABLE ChannelPaymentActivity ALTER COLUMN ChannelReturnCode nvarchar(32);
+ALTER TABLE ChannelPaymentActivity MODIFY COLUMN ChannelReturnCode nvarchar(32);
 
 END;
 call add_col_homework();
