@@ -62,10 +62,10 @@ ON [dbo].[OrderH]
 	                    SELECT @insertId=OrderNo FROM inserted
 	                    SELECT @InsertOnlineOrderId=OnlineOrderId from OnlineOrderReceiver where orderno=@insertId
 	                    
-		IF @insertId is not null and @insertId != '''' and @InsertOnlineOrderId is not null and @InsertOnlineOrderId != ''''
+		IF EXISTS (SELECT 1 FROM inserted)
 		BEGIN
 			INSERT INTO dbo.SyncChangeDataTable(TableName, TableBusNo, BusType, Status, OptionType, ExtensionJson, CreateAt) 
-			SELECT @table_name, @insertId,2,0,''UPDATE'', '''', GETDATE()
+			SELECT DISTINCT @table_name, i.OrderNo,2,0,''UPDATE'', '''', GETDATE() FROM inserted i WHERE i.OrderNo != '''' AND EXISTS (SELECT 1 FROM OnlineOrderReceiver r WHERE r.orderno=i.OrderNo AND r.OnlineOrderId != '''')
 		END
 ')
 end
@@ -98,30 +98,30 @@ CREATE TRIGGER [dbo].[tr_orderi_online_data_trigger]
 	                    print (@insertId)
 	                    print (@deletedId)
 	                    
-	                    IF @insertId is not null AND @deletedId is null
+	                    IF NOT EXISTS (SELECT 1 FROM deleted)
 	                    BEGIN
 	                    set @KeyIndex=@insertId
 	                    set @OperateType=''insert''
 	                    SELECT @InsertOnlineOrderId=OnlineOrderId from OnlineOrderReceiver where orderno=@insertId
 	                    END
-	                    if @insertId is not null AND @deletedId is not null
+	                    if EXISTS (SELECT 1 FROM deleted)
 	                    BEGIN
 	                    set @KeyIndex=@insertId
 	                    set @OperateType=''update''
 	                    SELECT @InsertOnlineOrderId=OnlineOrderId from OnlineOrderReceiver where orderno=@insertId
 	                    END
 	                  
-		IF @KeyIndex is not null and @KeyIndex != '''' and @InsertOnlineOrderId is not null and @InsertOnlineOrderId !=''''
+		IF @OperateType is not null
 		BEGIN
 			if @OperateType=''insert'' 
 			begin
 			INSERT INTO dbo.SyncChangeDataTable(TableName, TableBusNo, BusType, Status, OptionType, ExtensionJson, CreateAt) 
-			SELECT @table_name, @KeyIndex,2,0,''INSERT'', '''', GETDATE()  
+			SELECT DISTINCT @table_name, i.OrderNo,2,0,''INSERT'', '''', GETDATE() FROM inserted i WHERE i.OrderNo != '''' AND EXISTS (SELECT 1 FROM OnlineOrderReceiver r WHERE r.orderno=i.OrderNo AND r.OnlineOrderId != '''')
 			end
 			if @OperateType=''update''
 			begin
 			INSERT INTO dbo.SyncChangeDataTable(TableName, TableBusNo, BusType, Status, OptionType, ExtensionJson, CreateAt) 
-			SELECT @table_name, @KeyIndex,2,0,''UPDATE'', '''', GETDATE() 
+			SELECT DISTINCT @table_name, i.OrderNo,2,0,''UPDATE'', '''', GETDATE() FROM inserted i WHERE i.OrderNo != '''' AND EXISTS (SELECT 1 FROM OnlineOrderReceiver r WHERE r.orderno=i.OrderNo AND r.OnlineOrderId != '''')
 			end
 		END')
 end
