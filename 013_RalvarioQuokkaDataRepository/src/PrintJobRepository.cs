@@ -64,14 +64,16 @@ namespace Ralvario.Quokka.Data.Repository
 
 
 			string sql = "";
+			var param = new DynamicParameters(query);
 
 			if (StaticConfig.Settings.DatabaseType == DatabaseTypeEnum.SqlServer)
 			{
-				// This changes the caller's query object: Take becomes the inclusive end row for
-				// BETWEEN; for example Skip 1 with Take 20 becomes rows 1 to 21.
-				query.Take = query.Skip + query.Take;
+				// ROW_NUMBER starts at 1 and BETWEEN is inclusive; Skip stays the zero-based offset
+				// that SQLite takes, so Skip 0 with Take 20 becomes rows 1 to 20.
+				param.Add("StartRow", query.Skip + 1);
+				param.Add("EndRow", query.Skip + query.Take);
 				sql = $"SELECT * FROM (SELECT *,ROW_NUMBER() OVER(Order by CreateAt ) AS RowId FROM {GetTableName()} WHERE {where} {GetMerSqlCon(null)}) AS AA " +
-					  "WHERE RowId BETWEEN @Skip AND @Take";
+					  "WHERE RowId BETWEEN @StartRow AND @EndRow";
 			}
 			else
 			{
@@ -82,7 +84,7 @@ namespace Ralvario.Quokka.Data.Repository
 
             using (var con = this.GetDbConnection())
             {
-                return con.Query<PrintJob>(sql, query, null, true, null, CommandType.Text);
+                return con.Query<PrintJob>(sql, param, null, true, null, CommandType.Text);
 
             }
 		}
