@@ -93,7 +93,7 @@ namespace Ralvario.Quokka.Data.Repository
             string sql = "SELECT TOP 1 t.* FROM printertask  t inner join printjob j on t.JobId = j.JobId  WHERE t.PrinterNo = @printerNo and j.JobKind  not in ( 7,18,19) AND t.CreateAt>= @startTime   ORDER BY t.CreateAt DESC";
             if (StaticConfig.Settings.DatabaseType == DatabaseTypeEnum.Sqlite)
             {
-                sql = "SELECT t.* FROM printertask t inner join printjob j on t.JobId = j.JobId   WHERE t.PrinterNo = @printerNo  and j.JobKind  not in ( 7,18,19) AND t.CreateAt>= @startTime  ORDER BY CreateAt DESC LIMIT 1;";
+                sql = "SELECT t.* FROM printertask t inner join printjob j on t.JobId = j.JobId   WHERE t.PrinterNo = @printerNo  and j.JobKind  not in ( 7,18,19) AND t.CreateAt>= @startTime  ORDER BY t.CreateAt DESC LIMIT 1;";
             }
             using (var cnn = this.GetDbConnection())
             {
