@@ -29,7 +29,7 @@ namespace Ralvario.Quokka.Data.Repository
         {
             using (IDbConnection conn = base.GetDbConnection())
             {
-                var sql = "DELETE FROM SyncTableLog WHERE TableName IN ( @TableNames ) AND OperateAt >= @startTime AND OperateAt <= @endTime";
+                var sql = "DELETE FROM SyncTableLog WHERE TableName IN @TableNames AND OperateAt >= @startTime AND OperateAt <= @endTime";
                 // Dapper expands the enumerable into a list of parameters for the IN clause.
                 conn.Execute(sql, new { TableNames = tableNames, startTime = startTime, endTime = endTime });
             }
