@@ -220,11 +220,10 @@ namespace Ralvario.Quokka.Data.Repository.dbStructrue
             }
             foreach (var item in sqlserverUpdateScripts)
             {
-                // This returns rather than continues, so entries after one without conditional
-                // scripts are not run.
+                // An entry without conditional scripts is skipped; later entries still run.
                 if(item.conditionUpdateScripts == null)
                 {
-                    return;
+                    continue;
                 }
 
                 using (var connection = GetDbConnection())
