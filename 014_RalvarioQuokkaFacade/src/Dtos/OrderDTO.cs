@@ -382,9 +382,9 @@ namespace Ralvario.Quokka.Facade.Dtos
             {
                 foreach (var courseCode in Items.Select(x => x.CourseCode).Distinct())
                 {
-                    // SendCompleted is computed over all items, not just this course. Every course
-                    // gets true if any item in the order still has CourseSendFlag false.
-                    newOrderCourse.Add(new OrderCourseDTO { CourseCode = courseCode, SendCompleted = Items.Any(x => !x.CourseSendFlag) });
+                    // SendCompleted is computed over this course's items only. A course gets true
+                    // only when every one of its items has CourseSendFlag true.
+                    newOrderCourse.Add(new OrderCourseDTO { CourseCode = courseCode, SendCompleted = Items.Where(x => Equals(x.CourseCode, courseCode)).All(x => x.CourseSendFlag) });
                 }
             }
 
