@@ -26,7 +26,7 @@ namespace Ralvario.Quokka.Facade.General
         public static bool Lock(string key)
         {
             // LockObj makes the read-then-set within this process a single step. The cache write
-            // is asynchronous, so it may not be visible when Lock returns.
+            // completes before Lock returns, so it is visible to the next caller.
             lock (LockObj)
             {
                 var cacheKey = new CacheKey(CacheKeyGenerator.GetEntityCacheKey(key));
@@ -34,7 +34,7 @@ namespace Ralvario.Quokka.Facade.General
                 var cval = GeneralCacheManager.Get<string>(cacheKey);
                 if (string.IsNullOrEmpty(cval))
                 {
-                    GeneralCacheManager.SetAsync(cacheKey, cacheKey.Key);
+                    GeneralCacheManager.SetAsync(cacheKey, cacheKey.Key).GetAwaiter().GetResult();
                     return true;
                 }
                 return false;
