@@ -42,10 +42,9 @@ namespace Ralvario.Quokka.Facade.MenuSync
             long result;
             if (value is DateTime dtValue)
             {
-                // The epoch carries no kind, so the value is subtracted as-is with no time-zone
-                // shift.
-                DateTime dt1970 = new DateTime(1970, 1, 1);
-                TimeSpan ts = dtValue - dt1970;
+                // Local values are converted to UTC before the UTC epoch is subtracted.
+                DateTime dt1970 = new DateTime(1970, 1, 1, 0, 0, 0, DateTimeKind.Utc);
+                TimeSpan ts = (dtValue.Kind == DateTimeKind.Local ? dtValue.ToUniversalTime() : dtValue) - dt1970;
                 // Times before the epoch are clamped to 0.
                 if (ts.TotalSeconds < 0)
                 {
