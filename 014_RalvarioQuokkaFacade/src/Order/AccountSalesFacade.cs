@@ -138,11 +138,11 @@ namespace Ralvario.Quokka.Facade.Order
                 // time from the oldest unpaid sale up to now.
                 if (emailFrequency == AccountSalesEmailFrequency.Disable)
                 {
-                    IFormatProvider format = new System.Globalization.DateTimeFormatInfo() { ShortDatePattern = "yyyy-MM-dd" };
-                    // startTimeStr is parsed back into a date using a yyyy-MM-dd pattern. It is
+                    IFormatProvider format = System.Globalization.CultureInfo.CurrentCulture;
+                    // startTimeStr is parsed back into a date using the format it was written with. It is
                     // only filled in when there was at least one unpaid sale, and the empty-list
                     // case has already returned.
-                    DateTime dt = Convert.ToDateTime(startTimeStr, format);
+                    DateTime dt = DateTime.ParseExact(startTimeStr, QuokkaConstants.DATE_FORMAT_YYDDMM_DOT, format);
                     var plist = AccountPayOrderService.getGuestSuccessPayOrders(guestId, dt, DateUtils.NowTime);
                     var payItems = plist.Select(order => new AccountSalesStatementItem
                     {
