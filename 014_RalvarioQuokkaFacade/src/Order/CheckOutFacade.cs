@@ -184,6 +184,7 @@ namespace Ralvario.Quokka.Facade.Order
                 }
             }
 
+            var locked = false;
             try
             {
                 // The lock is taken per order through command.LockKey, so two checkouts of the
@@ -193,6 +194,7 @@ namespace Ralvario.Quokka.Facade.Order
                 {
                     throw new MessageException(QuokkaMessageType.订单繁忙,"");
                 }
+                locked = true;
                 // orderHead is replaced by the settled order, so every step after this one works
                 // on the post-checkout state.
                 orderHead = OrderService.CheckOut(command,splitCheckOut, profileRoot.PrintOptionInfo.AutoPrintInvoice,profileRoot.BranchInfo.Initial);
@@ -205,9 +207,12 @@ namespace Ralvario.Quokka.Facade.Order
             }
             finally
             {
-                // Release runs even when Lock returned false or the checkout threw, so every path
-                // out of the try block passes through it.
-                SimpleSyncLocker.Release(command.LockKey);
+                // Release runs only when this caller took the lock, whether or not the checkout
+                // threw.
+                if (locked)
+                {
+                    SimpleSyncLocker.Release(command.LockKey);
+                }
             }
             // Tables are freed only when the order is fully paid, its bill kind is NoProcess and
             // it has a table number.

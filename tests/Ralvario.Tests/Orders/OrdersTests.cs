@@ -12,6 +12,7 @@ using Ralvario.Quokka.Data.Service.Domain.Enums;
 using Ralvario.Quokka.DataModel.Data;
 using Ralvario.Quokka.Facade.Dtos.Kds;
 using Ralvario.Quokka.Facade.Dtos.Order;
+using Ralvario.Quokka.Facade.General;
 using Ralvario.Quokka.Facade.Order;
 using Ralvario.Quokka.Facade.Print;
 using Ralvario.Quokka.Facade.Request;
@@ -92,6 +93,31 @@ namespace Ralvario.Tests.Orders
             Assert.True(balance.CancelOrder(open, new CancelOrderReq { CreateBy = "Ann", Reason = "left" }));
             Assert.Null(query.GetOrder(open));
             Assert.NotNull(kernel.Get<ICancelSalesHeadService>().GetOrderByOrderNo(open));
+        }
+
+        [Fact]
+        public void ACheckoutRefusedAsBusyLeavesTheRunningCheckoutsLockHeld()
+        {
+            var kernel = TestDb.Program();
+            var orderNo = kernel.Get<BalanceFacade>().Balance(Order("8")).OrderNo;
+            var pay = new PayCommand
+            {
+                OrderNo = orderNo, TableNo = "8", OpName = "Bea", MachineID = "RalvarioPos1", OrderVersion = kernel.Get<OrderQueryFacade>().GetOrder(orderNo).OrderVersion,
+                OpFrom = SourceKindEnum.POS, PaymentItems = new List<PayAcctItem> { new PayAcctItem { PayBy = "CASH", PaidAmount = 25m } }
+            };
+            // A first checkout on this till holds the lock; the next two are refused while it runs.
+            Assert.True(SimpleSyncLocker.Lock(pay.LockKey));
+            try
+            {
+                Assert.Throws<MessageException>(() => kernel.Get<CheckOutFacade>().CheckOut(pay));
+                Assert.Throws<MessageException>(() => kernel.Get<CheckOutFacade>().CheckOut(pay));
+            }
+            finally
+            {
+                SimpleSyncLocker.Release(pay.LockKey);
+            }
+            kernel.Get<CheckOutFacade>().CheckOut(pay);
+            Assert.Equal(OrderPaymentStatusEnum.Paid, kernel.Get<OrderQueryFacade>().GetOrder(orderNo).PaymentStatus);
         }
 
         /// <summary>An order on the table with one line routed to kitchen screen 1 and printer 1; saving it sends the line to the screen unless it waits for approval.</summary>
