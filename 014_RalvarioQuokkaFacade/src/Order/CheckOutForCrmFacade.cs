@@ -294,9 +294,8 @@ namespace Ralvario.Quokka.Facade.Order
                 // Without a menu refund, the remaining base shrinks by the ratio of net payments
                 // (after tips) to the non-negative or unsettled payments. Example: base 80, net
                 // paid 30 after a 20 refund, positive payments 50, so the new base is 48. If
-                // curRedeemAmount2 is zero, the decimal division throws and the whole upload is
-                // dropped in the caller's catch.
-                newRefundMultiplierAmount = pointMultiplierAmount * curRedeemAmount / curRedeemAmount2;
+                // curRedeemAmount2 is zero, no bonus base remains.
+                newRefundMultiplierAmount = curRedeemAmount2 == 0 ? 0 : pointMultiplierAmount * curRedeemAmount / curRedeemAmount2;
                 // The new base plus what was already refunded may not exceed the original base, so
                 // the total can never go above the amount first recorded.
                 if ((newRefundMultiplierAmount + refundMultiplierAmount) > pointMultiplierAmount)
