@@ -217,7 +217,7 @@ namespace Ralvario.Quokka.Facade.Order
             kitchenScreen.ID = screenOrderItemVO.IDNo;
             kitchenScreen.SentDateTime = QuokkaDateUtils.removeMilliseconds(DateUtils.LocalTime);
             // 1970/01/01 is stored as the done time of a row that is not done yet.
-            DateTime tmpDate = DateTime.ParseExact("1970/01/01", "yyyy/MM/dd", CultureInfo.CurrentCulture);
+            DateTime tmpDate = DateTime.ParseExact("1970/01/01", "yyyy/MM/dd", CultureInfo.InvariantCulture);
             kitchenScreen.DoneDateTime = tmpDate;
 
             kitchenScreen.OnCall = screenOrderItemVO.CourseSendFlag;
@@ -451,7 +451,7 @@ namespace Ralvario.Quokka.Facade.Order
                     if (orderHead.HoldTime != null)
                     {
                         DateTimeFormatInfo dtFormat = new System.Globalization.DateTimeFormatInfo();
-                        dtFormat.ShortDatePattern = "yyyy-MM-dd HH:mm:ss";
+                        dtFormat.ShortDatePattern = "yyyy-MM-dd";
                         kDSOrderDTO.HoldTime = Convert.ToString(orderHead.HoldTime, dtFormat);
                     }
                     // Every element of the projection holds the same order-wide minimum and
