@@ -152,10 +152,9 @@ namespace Ralvario.Quokka.Facade.Order
             DateTime StartTime = profile.BranchInfo.SurchargeStartTime;
             DateTime EndTime = profile.BranchInfo.SurchargeEndTime;
             // The start time comes from the business-time rule, while the end time is rebuilt from
-            // today's date. For example, an end time of 22:30:15 gives today at 22:45, because the
-            // seconds value is added as minutes.
+            // today's date. For example, an end time of 22:30:15 gives today at 22:30:15.
             StartTime = BusinessTimeRule.GetTodayOrderBeiginTime(StartTime, EndTime);
-            EndTime = DateTime.Today.AddHours(profile.BranchInfo.SurchargeEndTime.Hour).AddMinutes(profile.BranchInfo.SurchargeEndTime.Minute).AddMinutes(profile.BranchInfo.SurchargeEndTime.Second);
+            EndTime = DateTime.Today.AddHours(profile.BranchInfo.SurchargeEndTime.Hour).AddMinutes(profile.BranchInfo.SurchargeEndTime.Minute).AddSeconds(profile.BranchInfo.SurchargeEndTime.Second);
             chargePolicy.SurchargeStartTime = StartTime;
             chargePolicy.SurchargeEndTime = EndTime;
             chargePolicy.ChargeScopes = ChargeScopeService.ListAll(false);
@@ -173,9 +172,9 @@ namespace Ralvario.Quokka.Facade.Order
             // The merge returns (target, source) as Item1 and Item2. finishedHelpMap and
             // doneHelpMap map source kitchen-screen IDs to target IDs so progress made before the
             // merge can be copied.
-            var merged = OrderService.MergeOrder(command, chargePolicy, teamNo, teamTables, out finishedHelpMap, out doneHelpMap);
             using (var uow = new UnitOfWork())
             {
+                var merged = OrderService.MergeOrder(command, chargePolicy, teamNo, teamTables, out finishedHelpMap, out doneHelpMap);
                 var targetOrderEntity = merged.Item1;
 
                 var sourceOrderEntity = merged.Item2;
@@ -322,8 +321,8 @@ namespace Ralvario.Quokka.Facade.Order
                     TableSetService.UpdateTableStatus(merged.Item2.TableNo, TableStatusEnum.Ready, true);
                 }
                 // Nothing done inside the unit of work is completed unless execution reaches this
-                // line. An exception in any sync or table update leaves it uncompleted, but
-                // MergeOrder itself ran before the unit of work was opened.
+                // line. An exception in the merge or in any sync or table update leaves it
+                // uncompleted.
                 uow.Complete();
             }
             return BooleanResult.Value(true);
