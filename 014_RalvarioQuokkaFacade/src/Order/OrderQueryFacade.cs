@@ -587,10 +587,10 @@ namespace Ralvario.Quokka.Facade.Order
                         var categoryCode = !string.IsNullOrEmpty(item.CategoryCode) ? item.CategoryCode : menuItem.CategoryCode;
                         if (!string.IsNullOrEmpty(categoryCode))
                         {
-                            // The dictionary indexer throws KeyNotFoundException when the code is
-                            // absent from the category list. The null check below only covers a
-                            // key that maps to a null value.
-                            var menuCategory = menuCategoryDict[categoryCode];
+                            // A code absent from the category list leaves menuCategory null, and
+                            // the null check below skips it.
+                            MenuCategory menuCategory;
+                            menuCategoryDict.TryGetValue(categoryCode, out menuCategory);
                             if (menuCategory != null)
                             {
                                 orderItemDTO.CategoryCode = menuCategory.Code;
@@ -643,9 +643,9 @@ namespace Ralvario.Quokka.Facade.Order
                         orderItemDTO.Finished = panelKitchenScreen.Finished;
                     }
 
-                    orderDTO.ResetCourseInfo();
-
                     orderDTO.AddItem(orderItemDTO);
+
+                    orderDTO.ResetCourseInfo();
                 }
 
                 IEnumerable<RecvAcct> recvAccts = this.RecvAcctService.ListByParentId(orderNo);
@@ -836,9 +836,10 @@ namespace Ralvario.Quokka.Facade.Order
                         var categoryCode = !string.IsNullOrEmpty(item.CategoryCode) ? item.CategoryCode : menuItem.CategoryCode;
                         if (!string.IsNullOrEmpty(categoryCode))
                         {
-                            // Same indexer as in the order panel: an item or menu category code
-                            // missing from the category list throws instead of being skipped.
-                            var menuCategory = menuCategoryDict[categoryCode];
+                            // Same lookup as in the order panel: an item or menu category code
+                            // missing from the category list is skipped.
+                            MenuCategory menuCategory;
+                            menuCategoryDict.TryGetValue(categoryCode, out menuCategory);
                             if (menuCategory != null)
                             {
                                 orderItemDTO.CategoryCode = menuCategory.Code;
@@ -970,10 +971,9 @@ namespace Ralvario.Quokka.Facade.Order
                 panelDTOs.Add(orderPanelDTO);
             }
 
-            // Ordered by the smallest BatchNumber among each panel's Pending items. Min throws on
-            // an empty sequence, so every listed order must still hold at least one Pending item,
-            // and Items must not be null.
-            panelDTOs = panelDTOs.OrderBy(n => n.Items.Where(x => x.PendingFlag == ItemPendingStatus.Pending).Min(x => x.BatchNumber)).ToList();
+            // Ordered by the smallest BatchNumber among each panel's Pending items. An order with
+            // no Pending items sorts by the default value, and Items must not be null.
+            panelDTOs = panelDTOs.OrderBy(n => n.Items.Where(x => x.PendingFlag == ItemPendingStatus.Pending).Select(x => x.BatchNumber).DefaultIfEmpty().Min()).ToList();
 
             return panelDTOs;
         }

@@ -120,6 +120,19 @@ namespace Ralvario.Tests.Orders
             Assert.Equal(OrderPaymentStatusEnum.Paid, kernel.Get<OrderQueryFacade>().GetOrder(orderNo).PaymentStatus);
         }
 
+        [Fact]
+        public void TheOrderPanelListsEachCourseWithItsOwnSendState()
+        {
+            var kernel = TestDb.Program();
+            var req = Order("9");
+            req.Items[0].CourseCode = "Entree";
+            req.Items[0].CourseSendFlag = true;
+            req.Items[1].CourseCode = "Main";
+            var orderNo = kernel.Get<BalanceFacade>().Balance(req).OrderNo;
+            var courses = kernel.Get<OrderQueryFacade>().GetOrderPanel(orderNo).CourseItems;
+            Assert.Equal(new[] { ("Entree", true), ("Main", false) }, courses.Select(x => (x.CourseCode, x.SendCompleted)).OrderBy(x => x.CourseCode));
+        }
+
         /// <summary>An order on the table with one line routed to kitchen screen 1 and printer 1; saving it sends the line to the screen unless it waits for approval.</summary>
         private static string KitchenOrder(IKernel kernel, string tableNo, bool? payAfterDinner = true, ItemPendingStatus pending = ItemPendingStatus.NotPending)
         {
