@@ -708,7 +708,7 @@ public class PaymentManageFacade
         var orderModifiedTime = DateUtils.LocalTime;
         var recvAcct = new RecvAcct
         {
-            IDNo = allReceAccts.Count() + 1,
+            IDNo = allReceAccts.Max(x => x.IDNo) + 1,
             OrderNo = orderNo,
             AccountDate = orderModifiedTime,
             PayBy = req.PayBy,
@@ -779,6 +779,7 @@ public class PaymentManageFacade
             // Each returned discount row gets the next ID after the current highest one.
             var discountMaxIdNo = OrderDiscountsService.GetMaxIDNo(orders.OrderNo);
             var discounts = OrderDiscountsService.ListOrderDiscountsByOrderNo(orders.OrderNo);
+            var orderAmount = orders.Amount;
             //退优惠券
             if (!string.IsNullOrEmpty(req.VoucherID))
             {
@@ -808,8 +809,8 @@ public class PaymentManageFacade
                 SettlementService.RefundCoupon(RequestContext.MerchantId, cmdCoupon);
                 // Clears the order's voucher so it cannot be returned a second time.
                 this.OrderService.UpdateOrderVoucher(orders.OrderNo, "", 0M, 0M);
-                var amount = orders.Amount + refundVoucher.Amount;
-                this.OrderService.UpdateAmount(orders.OrderNo, amount);
+                orderAmount += refundVoucher.Amount;
+                this.OrderService.UpdateAmount(orders.OrderNo, orderAmount);
             }
 
             if (req.RefundPoints > 0)
@@ -841,8 +842,8 @@ public class PaymentManageFacade
                 };
                 OrderDiscountsRepository.Add(pointDis);
                 SettlementService.RefundPoints(RequestContext.MerchantId, qyPoints);
-                var pointsAmount = orders.Amount + req.RefundPointsAmount;
-                this.OrderService.UpdateAmount(orders.OrderNo, pointsAmount);
+                orderAmount += req.RefundPointsAmount;
+                this.OrderService.UpdateAmount(orders.OrderNo, orderAmount);
             }
 
             // 退储值
@@ -860,7 +861,7 @@ public class PaymentManageFacade
 
                 var depositAmt = new RecvAcct
                 {
-                    IDNo = allRecvAccts.Count() + 1,
+                    IDNo = allRecvAccts.Select(x => x.IDNo).DefaultIfEmpty(0).Max() + 1,
                     OrderNo = orderNo,
                     AccountDate = DateUtils.LocalTime,
                     PayBy = "DEPOSIT",
@@ -880,6 +881,7 @@ public class PaymentManageFacade
         catch (Exception ex)
         {
             LogHelper.Error(ex);
+            return OrderRefundResp.ValueOf(false, orderNo, newVersion, false);
         }
         return OrderRefundResp.ValueOf(true, orderNo, newVersion, true);
     }

@@ -239,7 +239,7 @@ public class ChannelPaymentFacade
                     var currentTime = DateUtils.LocalTime;
                     var recvAcct = new RecvAcct
                     {
-                        IDNo = recvAccts.Count() + 1,
+                        IDNo = recvAccts.Select(x => x.IDNo).DefaultIfEmpty(0).Max() + 1,
                         OrderNo = orderNo,
                         AccountDate = currentTime,
                         PayBy = paymentActivity.Channel,

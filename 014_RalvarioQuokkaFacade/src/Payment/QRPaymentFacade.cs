@@ -111,7 +111,7 @@ public class QRPaymentFacade
         }
         var recvAcct = new RecvAcct
         {
-            IDNo = recvAccts.Count + 1,
+            IDNo = recvAccts.Select(x => x.IDNo).DefaultIfEmpty(0).Max() + 1,
             OrderNo = refundActivity.OrderNo,
             AccountDate = DateUtils.LocalTime,
             PayBy = refundActivity.Channel,

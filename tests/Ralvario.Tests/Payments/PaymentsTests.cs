@@ -112,6 +112,30 @@ namespace Ralvario.Tests.Payments
         }
 
         [Fact]
+        public void ARefundAfterARemovedPaymentTakesANewPaymentNumber()
+        {
+            var kernel = TestDb.Program();
+            // The seeded cash method, by its code: another test renames it.
+            var cash = kernel.Get<IPaymentMethodService>().GetById("001").Payment;
+            var orderNo = kernel.Get<BalanceFacade>().Balance(new BalanceReq { TableNo = "33", Persons = 1, OpName = "Ann", MachineID = "RalvarioPos1",
+                SourceKind = SourceKindEnum.POS, OpFrom = SourceKindEnum.POS, OrderType = OrderTypeEnum.TableServiceDineIn, PayAfterDinner = true, Amount = 25m,
+                Items = new List<Ralvario.Quokka.Order.Service.Domain.Entity.BalanceItem> { new Ralvario.Quokka.Order.Service.Domain.Entity.BalanceItem { ItemCode = "C1", Qty = 1, Price = 25m } } }).OrderNo;
+            kernel.Get<CheckOutFacade>().CheckOut(new PayCommand
+            {
+                OrderNo = orderNo, TableNo = "33", OpName = "Ann", MachineID = "RalvarioPos1", OrderVersion = kernel.Get<OrderQueryFacade>().GetOrder(orderNo).OrderVersion, OpFrom = SourceKindEnum.POS,
+                PaymentItems = new List<PayAcctItem> { new PayAcctItem { PayBy = cash, PaidAmount = 10m }, new PayAcctItem { PayBy = cash, PaidAmount = 15m } }
+            });
+            var payments = kernel.Get<PaymentManageFacade>();
+            var recvAccts = kernel.Get<IRecvAcctService>();
+            Assert.True(payments.RemoveOrderPayment(orderNo, recvAccts.ListOrderRecvAcct(orderNo).Min(x => x.IDNo)).Result);
+
+            payments.OrderRefund(orderNo, new OrderRefundReq { PayBy = cash, RefundAmount = 5m, OpName = "Ann", MachineID = "RalvarioPos1" });
+            var ids = recvAccts.ListOrderRecvAcct(orderNo).Select(x => x.IDNo).ToList();
+            Assert.Equal(2, ids.Count);
+            Assert.Equal(ids.Distinct(), ids);
+        }
+
+        [Fact]
         public void TyroReconciliationMatchesTheFirstTerminalsPayments()
         {
             var kernel = TestDb.Program();
