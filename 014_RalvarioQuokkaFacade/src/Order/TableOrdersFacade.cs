@@ -155,10 +155,20 @@ namespace Ralvario.Quokka.Facade.Order
                 reservationCreateReq.Deposit = 0;
                 string bookNo = CreateBookTable(reservationCreateReq);
                 // The local record is created before the cloud accept call because the accept
-                // sends the new local booking number. If the accept returns false, the local row
-                // found by the reservation id is removed so the branch keeps no booking the cloud
-                // does not know. An exception thrown inside BookingAccept skips this removal.
-                if (!BookTableService.BookingAccept(RequestContext.MerchantId , RequestContext.BranchId, long.Parse(data.reservationId), bookNo, command.operateBy)) {
+                // sends the new local booking number. If the accept returns false or throws, the
+                // local row found by the reservation id is removed so the branch keeps no booking
+                // the cloud does not know.
+                bool accepted;
+                try
+                {
+                    accepted = BookTableService.BookingAccept(RequestContext.MerchantId , RequestContext.BranchId, long.Parse(data.reservationId), bookNo, command.operateBy);
+                }
+                catch
+                {
+                    RemoveById(BookingService.GetBookingTableByThirdId(data.reservationId.ToString()));
+                    throw;
+                }
+                if (!accepted) {
                     Booking updatebookingTable = BookingService.GetBookingTableByThirdId(data.reservationId.ToString());
                     RemoveById(updatebookingTable);
                     throw new MessageException(" Offline booking failed");
@@ -312,11 +322,9 @@ namespace Ralvario.Quokka.Facade.Order
             foreach (Booking tableBooking in BookingService.ListBookingByTime(startTimeDate, endTimeDate).Where((x) => { return x.BookingNo != bookingNo; }).ToList()) {
                 foreach (var code in tableCode.Split(','))
                 {
-                    // This is a substring test on the stored table list, not an exact code match.
-                    // Table "A1" is reported busy when a booking holds "A10". An empty code from a
-                    // trailing comma makes IndexOf return 0, so any overlapping booking counts as
-                    // a clash.
-                    if (tableBooking.TableNo.IndexOf(code) > -1)
+                    // Each code is matched exactly against the stored comma-separated table list.
+                    // Empty codes, such as from a trailing comma, are ignored.
+                    if (code.Length > 0 && tableBooking.TableNo.Split(',').Contains(code))
                     {
                         isOccupy = true;
                         break;
