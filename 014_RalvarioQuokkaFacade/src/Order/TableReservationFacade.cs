@@ -136,7 +136,7 @@ namespace Ralvario.Quokka.Facade.Order
                                 {
                                     onlineStatus = 5;//结账
                                 }
-                                var updateCommand = this.assmbleOrderStatusCommand(merchatId, branchId, onlineStatus, dda.BookingNo, dda.ThirdBusId, 0L,dda.TableNo);
+                                var updateCommand = this.assmbleOrderStatusCommand(RequestContext.MerchantId, RequestContext.BranchId, onlineStatus, dda.BookingNo, dda.ThirdBusId, 0L,dda.TableNo);
                                 // A failed online update stores status 0 on the row.
                                 status = BookTableService.UpdateTableOrderStatus(updateCommand).isSuccess() ? 1 : 0;
                             }
