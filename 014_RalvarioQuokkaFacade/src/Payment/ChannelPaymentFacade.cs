@@ -235,6 +235,8 @@ public class ChannelPaymentFacade
                     ChannelPaymentRecordRepository.UpdateById(paymentActivity, paymentActivity.BuzId.ToString());
 
                     //After the refund is completed, change the offset receipt
+                    if (paymentActivity.Status == PayActivityStatusEnum.Success)
+                    {
                     var recvAccts = RecvAcctService.ListByParentId(orderNo);
                     var currentTime = DateUtils.LocalTime;
                     var recvAcct = new RecvAcct
@@ -267,6 +269,7 @@ public class ChannelPaymentFacade
                         recvAcct.Surcharge = (surcharge - paid) * -1;
                     }
                     OrderService.OrderRefund(recvAcct);
+                    }
                 }
             }
         }
