@@ -92,7 +92,7 @@ namespace Ralvario.Quokka.Facade.Payment
                     }
                     else if (command.commandCode == "SAVE")
                     {
-                        EFTPOSTypeEnum eftPosType = ProfileService.GetProfileRootCache().GeneralInfo.LinkEFTPOSType;
+                        EFTPOSTypeEnum eftPosType = Seq == (int)SeqEnum.POS2 ? ProfileService.GetProfileRootCache().GeneralInfo.LinkEFTPOSType2 : ProfileService.GetProfileRootCache().GeneralInfo.LinkEFTPOSType;
                         EftPairReq eftPosPair = JsonHelper.DeserializeJsonToObject<Ralvario.Quokka.Facade.Request.EftPairReq>(message);
                         EftMachinePair eftMachinePair = EftMachinePairService.GetPairByMachineIDAndSeq(command.machineId,command.Seq);
                         if (eftMachinePair == null)
@@ -108,7 +108,7 @@ namespace Ralvario.Quokka.Facade.Payment
                     }
                     else if (command.commandCode == "PAIR")
                     {
-                        EFTPOSTypeEnum eftPosType = ProfileService.GetProfileRootCache().GeneralInfo.LinkEFTPOSType;
+                        EFTPOSTypeEnum eftPosType = Seq == (int)SeqEnum.POS2 ? ProfileService.GetProfileRootCache().GeneralInfo.LinkEFTPOSType2 : ProfileService.GetProfileRootCache().GeneralInfo.LinkEFTPOSType;
                         EftPairReq eftPosPair = JsonHelper.DeserializeJsonToObject<EftPairReq>(message);
                         EftMachinePair eftMachinePair = EftMachinePairService.GetPairByMachineIDAndSeq(command.machineId,command.Seq);
                         if (eftMachinePair == null)
