@@ -441,9 +441,12 @@ namespace Ralvario.Quokka.Facade.Payment.Windcave
                 {
                     Thread.Sleep(1000);
                     rsp = WindcaveRemoteService.QueryStatus(statusRequest, merchantMeta);
-                    HandResponse(connectionId, rsp, posClient);
+                    if (rsp != null)
+                    {
+                        HandResponse(connectionId, rsp, posClient);
+                    }
                 }
-                while (!rsp.TransactionIsComplete());
+                while (rsp == null || !rsp.TransactionIsComplete());
             });
         }
         #endregion
