@@ -106,7 +106,7 @@ public class PayOutPrintExecutor: IPrintExecutor
             
             // Description is not trimmed or wrapped; when it is longer than 40 characters it
             // prints unpadded rather than building a negative width.
-            str = payOut.Description;
+            str = payOut.Description ?? string.Empty;
             paddingLeft = (chars - str.Length) / 2;
             if (paddingLeft < 0)
             {
