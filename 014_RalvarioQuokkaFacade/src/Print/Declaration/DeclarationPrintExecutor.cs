@@ -375,11 +375,10 @@ namespace Ralvario.Quokka.Facade.Print.Declaration
          
 
                 _name = "Diff.:";
-                // Math.Abs drops the sign, so the slip cannot show whether the drawer is over or
-                // short. With total 1250, opening 200, received 900, in 50 and out 0, the result
-                // is 100. With total 1050 the result is also 100, once as a surplus and once as a
-                // shortfall.
-                _value = FormatHelper.FormatCurrency(Math.Abs(
+                // The sign is kept, so the slip shows whether the drawer is over or short. With
+                // total 1250, opening 200, received 900, in 50 and out 0, the result is 100, a
+                // surplus. With total 1050 the result is -100, a shortfall.
+                _value = FormatHelper.FormatCurrency((
                     total - cashDeclaration.Opening - incrementValue.CashReceived - incrementValue.CashIn + incrementValue.CashOut
                     ));
                 _space = _rowCount - _name.Length;
