@@ -110,12 +110,15 @@ namespace Ralvario.Quokka.Facade.Print.JobList
 
           if (!string.IsNullOrEmpty(abItem.CourseCode))
           {
-            // A CourseCode with no matching course throws here.
+            // A CourseCode with no matching course leaves the course description and index unset.
             var course = printOrderRoot.Courses.FirstOrDefault(x => x.CourseCode == abItem.CourseCode);
-            printItem.CourseDescription1 = course.Description1;
-            printItem.CourseDescription2 = course.Description2;
-            // Course index is 1-based for printing, e.g. OrderIndex 0 prints as course 1.
-            printItem.CourseIndex = course.OrderIndex + 1;
+            if (course != null)
+            {
+              printItem.CourseDescription1 = course.Description1;
+              printItem.CourseDescription2 = course.Description2;
+              // Course index is 1-based for printing, e.g. OrderIndex 0 prints as course 1.
+              printItem.CourseIndex = course.OrderIndex + 1;
+            }
             printItem.CourseCode = abItem.CourseCode;
           }
           
