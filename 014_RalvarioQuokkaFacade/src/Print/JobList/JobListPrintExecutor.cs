@@ -1285,6 +1285,10 @@ namespace Ralvario.Quokka.Facade.Print.JobList
                                     break;
                                 }
                             }
+                            else
+                            {
+                                break;
+                            }
                         }
 
                     }
