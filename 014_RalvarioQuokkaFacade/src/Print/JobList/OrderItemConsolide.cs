@@ -93,13 +93,17 @@ public class OrderItemConsolide
 
                         if (isSame)
                         {
+                            var unpairedSubItems = otherSubItems.ToList();
                             foreach (var curSubItem in currSubItem)
                             {
-                                if (!otherSubItems.Any(x => IsSameItemForJobList(x, curSubItem, comparePrice)))
+                                var pairedSubItem = unpairedSubItems
+                                    .FirstOrDefault(x => IsSameItemForJobList(x, curSubItem, comparePrice));
+                                if (pairedSubItem == null)
                                 {
                                     isSame = false;
                                     break;
-                                }                            
+                                }
+                                unpairedSubItems.Remove(pairedSubItem);
                             }
                         }
                         
