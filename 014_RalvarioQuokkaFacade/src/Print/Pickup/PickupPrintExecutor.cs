@@ -130,11 +130,11 @@ namespace Ralvario.Quokka.Facade.Print.Pickup
             {
                 if (takingTicket.SourceKind == SourceKindEnum.Pos)
                 {
-                    // The condition only checks that the chosen value is not null, yet TableNo is
-                    // printed even when TeamTables was the non-empty one.
+                    // The condition only checks that the chosen value is not null, and that
+                    // chosen value (TeamTables when non-empty, else TableNo) is printed.
                     if ((string.IsNullOrEmpty(takingTicket.TeamTables) ? takingTicket.TableNo : takingTicket.TeamTables) != null)
                     {
-                        strLine = takingTicket.TableNo;
+                        strLine = string.IsNullOrEmpty(takingTicket.TeamTables) ? takingTicket.TableNo : takingTicket.TeamTables;
                     }
                     else
                     {
