@@ -324,6 +324,7 @@ namespace Ralvario.Quokka.Facade.Print
                     if (printExecutor != null)
                     {
                         bool bAllPrinterItemOK = true;
+                        bool bAnyTaskQueued = false;
                         PrintCompeleteReq printCompeleteReq = new PrintCompeleteReq { PrintResult = PrintExecuteResult.Init};                       
 
                         // A prebuilt result is reused on the second attempt too, so it is built
@@ -338,8 +339,8 @@ namespace Ralvario.Quokka.Facade.Print
                             string printerMsg = null;
                             foreach (var item in printBuildResult.Items)
                             {
-                                // A printer outside its print scope is skipped, and the job's
-                                // completion is then not recorded by this pass.
+                                // A printer outside its print scope is skipped; if every printer
+                                // is skipped, the job's completion is not recorded by this pass.
                                 if (!item.Printer.ValidatePrintScope(false))
                                 {
                                     bAllPrinterItemOK = false;
@@ -363,6 +364,7 @@ namespace Ralvario.Quokka.Facade.Print
 
                                 PrinterTaskQueueService.AddTask(task);
                                 printerTaskConsumerQueue.Push(task.PortSetting, task);
+                                bAnyTaskQueued = true;
                             }
                            
                             // Set even if every printer was skipped; in that case the flag below
@@ -380,7 +382,7 @@ namespace Ralvario.Quokka.Facade.Print
                             printCompeleteReq.PrintMessage = printBuildResult.PrintMessage;
                         }
 
-                        if (bAllPrinterItemOK) 
+                        if (bAllPrinterItemOK || bAnyTaskQueued) 
                         {
                             PrintCompleteCallBack(pJobListRecord, printCompeleteReq);
                             return printCompeleteReq.PrintResult;
@@ -388,7 +390,7 @@ namespace Ralvario.Quokka.Facade.Print
                     }
                 }
 
-                // Returned when the job is not printable now, has no executor, or had a printer
+                // Returned when the job is not printable now, has no executor, or had every printer
                 // skipped; the retry loop treats it as done.
                 return PrintExecuteResult.NoPrint;
             }
