@@ -281,6 +281,14 @@ namespace Ralvario.Quokka.Admin.Facade.Dtos
             {
                 bf.MenuVersion = this.Version;
             }
+            if (IngredientsList == null)
+            {
+                IngredientsList = new List<IngredientsInfo>();
+            }
+            foreach (var bk in IngredientsList)
+            {
+                bk.MenuVersion = this.Version;
+            }
         }
     }
 }
