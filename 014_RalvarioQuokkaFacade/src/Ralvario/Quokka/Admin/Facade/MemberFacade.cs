@@ -707,8 +707,8 @@ namespace Ralvario.Quokka.Admin.Facade
 
         /// <summary>
         /// Sends a points adjustment for the current merchant and branch. The related business id
-        /// is "POS" followed by the current UTC Unix seconds, and the outcome of the service call
-        /// is not inspected here.
+        /// is "POS" followed by the current UTC Unix seconds, and the outcome is the success flag
+        /// and message the service returns.
         /// </summary>
         public BooleanResult PointsAdjustment(PointsAdjustmentCommand command)
         {
@@ -725,8 +725,8 @@ namespace Ralvario.Quokka.Admin.Facade
             adjustmentCommand.relateBusinessId = "POS" + DateTimeOffset.UtcNow.ToUnixTimeSeconds().ToString();
             adjustmentCommand.reason = command.Reason;
             adjustmentCommand.operateBy = command.Operator;
-            SettlementService.PointsAdjustment(Ralvario.Infrastructure.Common.Entities.RequestContext.MerchantId, command.CustomerId, adjustmentCommand);
-            return BooleanResult.Value(true);
+            var response = SettlementService.PointsAdjustment(Ralvario.Infrastructure.Common.Entities.RequestContext.MerchantId, command.CustomerId, adjustmentCommand);
+            return BooleanResult.Value(response.isSuccess(), response.Message);
         }
         #endregion
     }
