@@ -265,8 +265,9 @@ namespace Ralvario.Quokka.Facade.Settings
                 return null;
             }
             // The branch context is registered with the caller's token before the token is checked
-            // against the merchant service, so a rejected token still leaves its entry in the
-            // branch dictionary.
+            // against the merchant service; a rejected token restores the previous entry of a known
+            // branch, while an unknown branch still keeps its new entry.
+            var previous = BranchContext.GetBranchContext(merId, branId);
             BranchContext.AddOrUpdateBranch(new BranchContext
             {
                 MerId = merId,
@@ -275,7 +276,18 @@ namespace Ralvario.Quokka.Facade.Settings
                 SysDeployModel = sysDeployModel
             });
             RequestContext.SetValue(merId, branId);
-            var retVal = MerchantFacade.GetBranchInfo(merId, branId);
+            BranchInfoDTO retVal = null;
+            try
+            {
+                retVal = MerchantFacade.GetBranchInfo(merId, branId);
+            }
+            finally
+            {
+                if (previous != null && (retVal == null || retVal.SystemToken != systemToken))
+                {
+                    BranchContext.AddOrUpdateBranch(previous);
+                }
+            }
             // A branch unknown to the merchant service and a token mismatch both raise
             // invalid_branch; blank input instead returns null without any lookup.
             if (retVal == null || retVal.SystemToken != systemToken)

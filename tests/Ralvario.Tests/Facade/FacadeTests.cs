@@ -120,6 +120,10 @@ namespace Ralvario.Tests.Facade
             Assert.Equal("t2", BranchContext.GetSystemToken("m9", "b9"));
             Assert.Equal(before + 1, orgs.ListAll(false).Count());
             Assert.Null(OrgSettingManager.ValidateOrgSetting("m9", "b9", " ", SysDeployModelEnum.CloudOnly));
+            // A token the merchant service does not confirm leaves the branch on the token it had.
+            StaticConfig.Settings.ServiceUrl = "http://127.0.0.1:" + StandIn.FreePort();
+            Assert.Throws<MessageException>(() => OrgSettingManager.ValidateOrgSetting("m9", "b9", "t3", SysDeployModelEnum.CloudOnly));
+            Assert.Equal("t2", BranchContext.GetSystemToken("m9", "b9"));
 
             var (merchant, branch) = (QuokkaStaticConfig.MerchantId, QuokkaStaticConfig.BranchId);
             try
