@@ -355,14 +355,13 @@ namespace Ralvario.Quokka.Facade.Sync
                     }
 
                     var profileSetting = cloudConfigData.Profile;
-                    if(profileSetting != null)
+                    if(profileSetting != null && ProfileRepository.ListAll().Any())
                         {
                         // 云端无法知道本地有哪些字段被微调过，直接更新
                         var profile = ProfileRepository.ListAll().FirstOrDefault();
                         // Every non-null DTO property with a matching name overwrites the profile;
-                        // the time fields are then set separately from their strings. This
-                        // dereferences profile without a null check, so a profile row must already
-                        // exist.
+                        // the time fields are then set separately from their strings. The cloud
+                        // profile is only applied when a local profile row already exists.
                         UpdateProfileFromDTO(profile, profileSetting);
 
                         // 特殊处理时间
