@@ -32,11 +32,11 @@ namespace Ralvario.Quokka.Facade.Sync
                 // configs are stopped in the else branch.
                 if (priceTableConfigDTOs != null && priceTableConfigDTOs.Count > 0)
                 {
-                    // With no local configs every cloud entry is added, including ones already
-                    // stopped, unlike the per-item path below which skips stopped new entries.
+                    // With no local configs every cloud entry that is not stopped is added, like
+                    // the per-item path below which skips stopped new entries.
                     if (priceTableConfigs == null || priceTableConfigs.Count() == 0)
                     {
-                        var configs = assemblePriceTableConfigs(priceTableConfigDTOs);
+                        var configs = assemblePriceTableConfigs(priceTableConfigDTOs.Where(dto => !dto.StopFlag).ToList());
                         PriceTableConfigRepository.BatchAdd(configs);
                     }
                     else

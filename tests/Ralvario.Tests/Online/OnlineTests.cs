@@ -88,6 +88,17 @@ namespace Ralvario.Tests.Online
             sync.SyncOnlinePriceTableConfig();
             Assert.Throws<Exception>(() => prices.ListPriceTableConfig());
             Assert.Contains(prices.ListPriceTableConfigDTOs(), x => x.PriceTableCode == "OLT1");
+
+            // Once no local table is live, a stopped cloud table is still not added.
+            int calls = 0;
+            using var later = new CloudStandIn(_ => (200, calls++ == 0 ? "{\"Code\":\"1000\",\"Data\":[]}" :
+                "{\"Code\":\"1000\",\"Data\":[{\"PriceTableCode\":\"OLT3\",\"PriceType\":1,\"Amount\":1,\"ItemCodes\":[\"OL1\"],\"Channels\":[1],\"ItemTypes\":[1],\"Version\":1}," +
+                "{\"PriceTableCode\":\"OLT4\",\"StopFlag\":true,\"PriceType\":1,\"Amount\":5,\"ItemCodes\":[\"OL1\"],\"Channels\":[1],\"ItemTypes\":[1],\"Version\":1}]}"));
+            QuokkaStaticConfig.Settings.EagleServiceUrl = later.Url;
+            sync.SyncOnlinePriceTableConfig();
+            Assert.Empty(prices.ListPriceTableConfigDTOs().Where(x => x.PriceTableCode.StartsWith("OLT")));
+            sync.SyncOnlinePriceTableConfig();
+            Assert.Equal("OLT3", Assert.Single(prices.ListPriceTableConfigDTOs().Where(x => x.PriceTableCode.StartsWith("OLT"))).PriceTableCode);
         }
 
         [Fact]
