@@ -76,7 +76,7 @@ namespace Ralvario.Quokka.Hardware.Printer.UnicodeToZPL
                 // Longer runs are split into chunks, each with its own copy of the character. Each
                 // chunk takes the biggest step that still fits, from z (400) down to g (20), until
                 // fewer than 20 remain; that rest goes out as one cast code.
-                for (int k = 0; ; k++)
+                for (int k = 0; ; )
                 {
                     if (item.Count - k <= 0)
                     {
