@@ -248,9 +248,9 @@ namespace Ralvario.Quokka.Hardware.Service
                 }
                 else
                 {
-                    // Text is put between quotes unchanged, so a quote inside it ends the TEXT
-                    // argument early.
-                    sb.Append("TEXT 10," + currentPos.ToString() + ",\"" + fontCode + "\",0,1,1,\"" + subText + "\"\n");
+                    // Text is put between quotes, with any double quote inside it written as
+                    // the TSPL sequence \["].
+                    sb.Append("TEXT 10," + currentPos.ToString() + ",\"" + fontCode + "\",0,1,1,\"" + subText.Replace("\"", "\\[\"]") + "\"\n");
                     currentPos += lineWidth;
                 }
             }
