@@ -30,12 +30,13 @@ namespace Ralvario.Quokka.Hardware.Service
         private static Boolean AsyncConnect(this Socket socket, Func<Socket, AsyncCallback, object, IAsyncResult> connect, TimeSpan timeout)
         {
             var ar = connect(socket, null, null);
-            // On timeout, EndConnect is called and every exception it raises is swallowed, so the
-            // caller only sees false.
+            // On timeout, the socket is closed, EndConnect is called and every exception it raises
+            // is swallowed, so the caller only sees false.
             if (!ar.AsyncWaitHandle.WaitOne(timeout))
             {
                 try
                 {
+                    socket.Close();
                     socket.EndConnect(ar);
                 }
                 catch (ArgumentNullException)
