@@ -41,10 +41,9 @@ namespace Ralvario.Quokka.Product.Service.Application
                                                               subDirectoryInBucket.ToLower();
                 }
 
-                // The key and the local path are both lowercased. On a case-sensitive file system,
-                // a path that contains capitals will not be found.
+                // The key is lowercased. The local path is used exactly as given.
                 transferUtilityUploadRequest.Key = fileNameInS3.ToLower();
-                transferUtilityUploadRequest.FilePath = localFilePath.ToLower();
+                transferUtilityUploadRequest.FilePath = localFilePath;
 
                 // calling Upload method that takes TransferUtilityUploadRequest
                 // as a parameter.

@@ -52,9 +52,8 @@ namespace Ralvario.Kangaroo.Sync.Service.Application.impl
                     fileTransferUtilityRequest.BucketName = KangarooConstant.BUCKET_NAME.ToLower() + "/" + subDirectoryInBucket.ToLower();
                 }
                 fileTransferUtilityRequest.Key = fileNameInS3.ToLower(); //filename used to store the file in the bucket
-                // The local path is lowercased too, which only finds the file where the file
-                // system ignores case.
-                fileTransferUtilityRequest.FilePath = localFilePath.ToLower(); //file that you want to upload
+                // The local path is used exactly as given.
+                fileTransferUtilityRequest.FilePath = localFilePath; //file that you want to upload
                 fileTransferUtility.Upload(fileTransferUtilityRequest);
 
                 // Any exception is logged and reported as an empty string, so callers must check
