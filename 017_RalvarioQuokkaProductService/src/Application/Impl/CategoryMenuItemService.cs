@@ -51,7 +51,8 @@ namespace Ralvario.Quokka.Product.Service.Application.Impl
 
         /// <summary>
         /// Moves every link from oldCategory to newCateogry. Each link is removed under its old key
-        /// and then re-added under the new one. There is no transaction, so a failure partway
+        /// and then re-added under the new one, unless newCateogry already links that item.
+        /// There is no transaction, so a failure partway
         /// through leaves the links split across the two categories.
         /// </summary>
         public void UpdateCategory(string oldCategory,string newCateogry)
@@ -63,7 +64,8 @@ namespace Ralvario.Quokka.Product.Service.Application.Impl
                 {
                     item.Category = newCateogry;
                     this.GetRepository().RemoveById(oldCategory,item.ItemCode);
-                    this.GetRepository().Add(item);
+                    if (this.GetRepository().GetCategoryMenuItem(newCateogry, item.ItemCode) == null)
+                        this.GetRepository().Add(item);
                 }
             }
         }
