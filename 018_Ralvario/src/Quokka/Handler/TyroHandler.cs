@@ -79,9 +79,8 @@ namespace Ralvario.Quokka.Handler
         {
             if(req.IsSuccess())
             {
-                // Type is compared case-insensitively but Format only matches lowercase "xml",
-                // while the txt branch below lowercases Format.
-                if(req.Type.ToLower() == "detail" && req.Format == "xml")
+                // Type and Format are both compared case-insensitively, as in the txt branch below.
+                if(req.Type.ToLower() == "detail" && req.Format.ToLower() == "xml")
                 {
                     // The body arrives as a string, so it is re-encoded to UTF-8 bytes for the XML
                     // loader; a null or malformed body throws here instead of returning false.
