@@ -125,7 +125,10 @@ namespace Ralvario.Infrastructure.Common.Config
 
         public void Open()
         {
-            connection.Open();
+            if (connection.State != ConnectionState.Open)
+            {
+                connection.Open();
+            }
         }
 
         public void BeginUse()

@@ -45,6 +45,18 @@ namespace Ralvario.Tests.Infrastructure
         }
 
         [Fact]
+        public void APooledConnectionLeftOpenIsOpenedAgain()
+        {
+            TestDb.Use();
+            var first = StaticConfig.GetDbConnection();
+            first.Open();
+            first.Dispose();
+            using var again = StaticConfig.GetDbConnection();
+            again.Open();
+            Assert.Equal(System.Data.ConnectionState.Open, again.State);
+        }
+
+        [Fact]
         public void RepositoryAddsReadsUpdatesAndRemoves()
         {
             TestDb.Use();
