@@ -1320,7 +1320,7 @@ namespace Ralvario.Infrastructure.Common.DDD
             // wiped, so the backup becomes a snapshot of the live table at this moment.
             var allRecords = this.getItemsWithVersion();
 
-            string sql = "DELETE FROM " + backupTablePrefix + GetTableName();
+            string sql = "DELETE FROM " + backupTablePrefix + GetTableName() + " WHERE 1=1 " + GetMerSqlCon();
             using (var ut = new UnitOfWork())
             {
                 using (var cn = GetDbConnection())
@@ -1352,7 +1352,7 @@ namespace Ralvario.Infrastructure.Common.DDD
 
             // The whole staging table is replaced, not merged; rows absent from the list are
             // dropped.
-            string sql = "DELETE FROM " + prepareTablePrefix + GetTableName();
+            string sql = "DELETE FROM " + prepareTablePrefix + GetTableName() + " WHERE 1=1 " + GetMerSqlCon();
             using (var ut = new UnitOfWork())
             {
                 using (var cn = GetDbConnection())
@@ -1424,7 +1424,7 @@ namespace Ralvario.Infrastructure.Common.DDD
             // rows are gone.
             var allRecords = this.getPrepares();
 
-            string sql = "DELETE FROM " + GetTableName();
+            string sql = "DELETE FROM " + GetTableName() + " WHERE 1=1 " + GetMerSqlCon();
             using (var ut = new UnitOfWork())
             {
                 using (var cn = GetDbConnection())
@@ -1456,7 +1456,7 @@ namespace Ralvario.Infrastructure.Common.DDD
             // includes the version columns so they are written back unchanged.
             var allRecords = this.getBackups();
 
-            string sql = "DELETE FROM " + this.GetTableName();
+            string sql = "DELETE FROM " + this.GetTableName() + " WHERE 1=1 " + GetMerSqlCon();
             using (var ut = new UnitOfWork())
             {
                 using (var cn = GetDbConnection())

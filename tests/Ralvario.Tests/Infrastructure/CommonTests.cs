@@ -24,11 +24,26 @@ namespace Ralvario.Tests.Infrastructure
         public override string[] ListColumns() => new[] { "BuzId", "Name", "Price" };
     }
 
+    [TableName("MenuDish")]
+    public class MenuDish : Dish
+    {
+        public int Version { get; set; }
+        public string MenuVersion { get; set; }
+        public int DealMethod { get; set; }
+    }
+
+    public class MenuDishRepository : BaseRepository<MenuDish>
+    {
+        public override string[] ListColumns() => new[] { "BuzId", "Name", "Price" };
+    }
+
     public class CommonTests
     {
         static CommonTests()
         {
             TestDb.Exec("CREATE TABLE IF NOT EXISTS dish(BuzId INTEGER PRIMARY KEY, Name TEXT, Price NUMERIC, TMerchantId TEXT, TBranchId TEXT)");
+            foreach (var table in new[] { "menudish", "pre_menudish", "back_menudish" })
+                TestDb.Exec($"CREATE TABLE IF NOT EXISTS {table}(BuzId INTEGER PRIMARY KEY, Name TEXT, Price NUMERIC, Version INTEGER, MenuVersion TEXT, DealMethod INTEGER, TMerchantId TEXT, TBranchId TEXT)");
         }
 
         [Fact]
@@ -89,6 +104,32 @@ namespace Ralvario.Tests.Infrastructure
 
             RequestContext.ClearValue();
             Assert.Throws<System.Exception>(() => repo.GetById(dish.BuzId));
+        }
+
+        [Fact]
+        public void CloudMenuSwapLeavesOtherMerchantsRows()
+        {
+            TestDb.Use(DeployTypeEnum.Cloud);
+            var repo = new MenuDishRepository();
+            RequestContext.SetValue("m2", "b1");
+            repo.addItemWithVersion(new MenuDish { Name = "Pho", Version = 1 });
+            repo.clearAddBackups();
+            repo.clearAddPrepares(new List<MenuDish> { new MenuDish { Name = "Bun", Version = 2 } });
+
+            // Merchant m1 backs up, stages and confirms its menu, then rolls it back.
+            RequestContext.SetValue("m1", "b1");
+            repo.addItemWithVersion(new MenuDish { Name = "Laksa", Version = 1 });
+            repo.clearAddBackups();
+            repo.clearAddPrepares(new List<MenuDish> { new MenuDish { Name = "Satay", Version = 2 } });
+            repo.replaceAllWithPrepares();
+            Assert.Equal("Satay", repo.getItemsWithVersion().Single().Name);
+            repo.replaceAllWithBackups();
+            Assert.Equal("Laksa", repo.getItemsWithVersion().Single().Name);
+
+            RequestContext.SetValue("m2", "b1");
+            Assert.Equal("Pho", repo.getItemsWithVersion().Single().Name);
+            Assert.Equal("Pho", repo.getBackups().Single().Name);
+            Assert.Equal("Bun", repo.getPrepares().Single().Name);
         }
 
         [Fact]
