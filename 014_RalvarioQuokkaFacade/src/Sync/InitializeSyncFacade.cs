@@ -317,9 +317,12 @@ namespace Ralvario.Quokka.Facade.Sync
         {
             var idName = "";
             var cacheKey = "ID#" + type.ToString();
-            if (DdEntityAttrsCache.ContainsKey(cacheKey))
+            lock (_lockObj)
             {
-                return DdEntityAttrsCache[cacheKey];
+                if (DdEntityAttrsCache.ContainsKey(cacheKey))
+                {
+                    return DdEntityAttrsCache[cacheKey];
+                }
             }
             var property = type.GetProperties().Where(p => p.GetCustomAttributes(typeof(IdFieldAttribute), true).Any()).FirstOrDefault();
 
@@ -333,8 +336,8 @@ namespace Ralvario.Quokka.Facade.Sync
                 throw new NotSupportedException();
             }
 
-            // The lock guards the add only. Two threads may both compute the value, but only one
-            // entry gets stored.
+            // The lock guards the reads above and this add. Two threads may both compute the
+            // value, but only one entry gets stored.
             lock (_lockObj)
             {
                 if (!DdEntityAttrsCache.ContainsKey(cacheKey))
@@ -352,9 +355,12 @@ namespace Ralvario.Quokka.Facade.Sync
         {
             var parentName = "";
             var cacheKey = "PARENT#" + type.ToString();
-            if (DdEntityAttrsCache.ContainsKey(cacheKey))
+            lock (_lockObj)
             {
-                return DdEntityAttrsCache[cacheKey];
+                if (DdEntityAttrsCache.ContainsKey(cacheKey))
+                {
+                    return DdEntityAttrsCache[cacheKey];
+                }
             }
             var property = type.GetProperties().Where(p => p.GetCustomAttributes(typeof(ParentIdFieldAttribute), true).Any()).FirstOrDefault();
 
@@ -385,9 +391,12 @@ namespace Ralvario.Quokka.Facade.Sync
         {
             var orderByName = "";
             var cacheKey = "ORDER#" + type.ToString();
-            if (DdEntityAttrsCache.ContainsKey(cacheKey))
+            lock (_lockObj)
             {
-                return DdEntityAttrsCache[cacheKey];
+                if (DdEntityAttrsCache.ContainsKey(cacheKey))
+                {
+                    return DdEntityAttrsCache[cacheKey];
+                }
             }
             var property = type.GetProperties().Where(p => p.GetCustomAttributes(typeof(OrderByFieldAttribute), true).Any()).FirstOrDefault();
 

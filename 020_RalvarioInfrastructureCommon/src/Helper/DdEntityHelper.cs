@@ -27,8 +27,11 @@ namespace Ralvario.Infrastructure.Common.Helper
             var idName = "";
             var type = typeof(T);
             var cacheKey = "ID#" + type.ToString();
-            if (DdEntityAttrsCache.ContainsKey(type.ToString()))
-                return DdEntityAttrsCache[cacheKey];
+            lock (_lockObj)
+            {
+                if (DdEntityAttrsCache.ContainsKey(type.ToString()))
+                    return DdEntityAttrsCache[cacheKey];
+            }
 
             var p = type.GetProperties().Where(p => p.GetCustomAttributes(typeof(IdFieldAttribute), true).Any())
                 .FirstOrDefault();
@@ -56,8 +59,11 @@ namespace Ralvario.Infrastructure.Common.Helper
             var parentIdName = "";
             var type = typeof(T);
             var cacheKey = "PARENT#" + type.ToString();
-            if (DdEntityAttrsCache.ContainsKey(type.ToString()))
-                return DdEntityAttrsCache[cacheKey];
+            lock (_lockObj)
+            {
+                if (DdEntityAttrsCache.ContainsKey(type.ToString()))
+                    return DdEntityAttrsCache[cacheKey];
+            }
 
             var p = type.GetProperties()
                 .Where(p => p.GetCustomAttributes(typeof(ParentIdFieldAttribute), true).Any()).FirstOrDefault();
@@ -85,8 +91,11 @@ namespace Ralvario.Infrastructure.Common.Helper
             var orderByName = "";
             var type = typeof(T);
             var cacheKey = "ORDER#" + type.ToString();
-            if (DdEntityAttrsCache.ContainsKey(type.ToString()))
-                return DdEntityAttrsCache[cacheKey];
+            lock (_lockObj)
+            {
+                if (DdEntityAttrsCache.ContainsKey(type.ToString()))
+                    return DdEntityAttrsCache[cacheKey];
+            }
 
             var p = type.GetProperties()
                 .Where(p => p.GetCustomAttributes(typeof(OrderByFieldAttribute), true).Any()).FirstOrDefault();
@@ -118,8 +127,11 @@ namespace Ralvario.Infrastructure.Common.Helper
             var type = typeof(T);
             // 检查缓存中是否已有表名信息
             var cacheKey = "TNAME#" + RequestContext.MerchantId + type.ToString();
-            if (DdEntityAttrsCache.ContainsKey(type.ToString()))
-                return DdEntityAttrsCache[cacheKey];
+            lock (_lockObj)
+            {
+                if (DdEntityAttrsCache.ContainsKey(type.ToString()))
+                    return DdEntityAttrsCache[cacheKey];
+            }
 
             //1.获取原始表名
             var attr = type.GetCustomAttributes(typeof(TableNameAttribute), true).FirstOrDefault() as TableNameAttribute;
