@@ -75,7 +75,7 @@ namespace Ralvario.Infrastructure.Common.Helper
             using (var cs = new CryptoStream(ms, ict, CryptoStreamMode.Read))
             {
                 var strmReader = new StreamReader(cs);
-                backString = strmReader.ReadLine();
+                backString = strmReader.ReadToEnd();
             }
             return backString;
         }
