@@ -58,8 +58,8 @@ public class HttpGeneralHelper<T>
             }
             catch (WebException ex)
             {
-                // A WebException without a response (timeout, DNS or connection failure) leaves
-                // Code unset and is only logged.
+                // A WebException without a response (timeout, DNS or connection failure) also
+                // sets Code "400" and is logged.
                 if (ex.Response != null)
                 {
                     var response = (HttpWebResponse)ex.Response;
@@ -78,8 +78,8 @@ public class HttpGeneralHelper<T>
                                 }
                             break;
                     }
-                    respMessage.Code = "400";
                 }
+                respMessage.Code = "400";
                 LogHelper.Error("HTTPGet exception", ex);
             }
             catch (Exception ex)
@@ -116,8 +116,11 @@ public class HttpGeneralHelper<T>
                 request.ContentType = "application/json";
                 request.Method = "GET";
 
-                outstring = new StreamReader((request.GetResponse() as HttpWebResponse).GetResponseStream(), ENCODING)
-            .ReadToEnd();
+                using (var getResponse = request.GetResponse() as HttpWebResponse)
+                using (var getReader = new StreamReader(getResponse.GetResponseStream(), ENCODING))
+                {
+                    outstring = getReader.ReadToEnd();
+                }
                 
             }
             catch (WebException ex)
@@ -140,9 +143,10 @@ public class HttpGeneralHelper<T>
                             }
                     }
                 }
-                // Reached for other status codes and for failures without a response; the method
-                // then returns an empty string.
+                // Reached for other status codes and for failures without a response; the
+                // exception is logged and rethrown to the caller.
                 LogHelper.Error("HTTPJsonGet exception", ex);
+                throw;
             }
             catch (Exception ex)
             {
@@ -194,8 +198,8 @@ public class HttpGeneralHelper<T>
                             }
                             break;
                     }
-                    respMessage.Code = "400";
                 }
+                respMessage.Code = "400";
                 LogHelper.Error("HTTPGet exception", ex);
             }
             catch (Exception ex)
