@@ -61,8 +61,12 @@ public class HttpHelper<T>
                 AddHeader(request, entity, headerPairs);
                 request.Method = "GET";
 
-                var StrResult = new StreamReader((request.GetResponse() as HttpWebResponse).GetResponseStream(), ENCODING)
-            .ReadToEnd();
+                string StrResult;
+                using (var response = request.GetResponse() as HttpWebResponse)
+                using (var reader = new StreamReader(response.GetResponseStream(), ENCODING))
+                {
+                    StrResult = reader.ReadToEnd();
+                }
                 respMessage = JsonConvert.DeserializeObject<RespMessage<T>>(StrResult, jsonSerializerSettings);
              
             }
@@ -325,7 +329,7 @@ public class HttpHelper<T>
                 var k = keyValue.Key;
                 var v = keyValue.Value;
                 if (v != null && !string.IsNullOrEmpty(v.ToString()))
-                    sbUrl.Append(k + "=" + v + "&");
+                    sbUrl.Append(k + "=" + Uri.EscapeDataString(v.ToString()) + "&");
             }
             return sbUrl.ToString().Substring(0, sbUrl.ToString().Length - 1);
         }
