@@ -99,6 +99,7 @@ namespace Ralvario.Infrastructure.Common.Helper
                             });
                             return true;
                         }                        
+                        return false;
                     }
                     else
                     {
