@@ -108,7 +108,7 @@ namespace Ralvario.Infrastructure.Common.Helper
             using (RSACryptoServiceProvider rsaProvider = new RSACryptoServiceProvider())
             {
                 rsaProvider.FromXmlString(xmlPublicKey);
-                byte[] encryptBytes = rsaProvider.Encrypt(Encoding.UTF8.GetBytes(plaintext), false);
+                byte[] encryptBytes = Encoding.UTF8.GetBytes(plaintext);
                 // PKCS#1 v1.5 padding takes 11 bytes per block, so a 2048-bit key leaves 256 - 11
                 // = 245 input bytes per block.
                 int blockLength = rsaProvider.KeySize / 8 - 11;
