@@ -32,6 +32,10 @@ namespace Ralvario.Infrastructure.Common.Helper
             {
                 throw;
             }
+            finally
+            {
+                stream.Close();
+            }
             // Whenever the call returns it returns true. Failures surface only as exceptions,
             // never as false.
             return true;
@@ -47,13 +51,15 @@ namespace Ralvario.Infrastructure.Common.Helper
         {
             try
             {
-                // The file is opened for writing as well as reading, so a read-only file fails. A
+                // The file is opened for reading only. A
                 // missing file or invalid XML throws, and the exception is rethrown unchanged.
-                FileStream stream = new FileStream(path, FileMode.Open, FileAccess.ReadWrite, FileShare.Read);
-                XmlSerializer xmlFormat = new XmlSerializer(typeof(T));
-                T ent = (T)xmlFormat.Deserialize(stream);
-                stream.Close();
-                return ent;
+                using (FileStream stream = new FileStream(path, FileMode.Open, FileAccess.Read, FileShare.Read))
+                {
+                    XmlSerializer xmlFormat = new XmlSerializer(typeof(T));
+                    T ent = (T)xmlFormat.Deserialize(stream);
+                    stream.Close();
+                    return ent;
+                }
             }
             catch (InvalidOperationException)
             {
