@@ -75,7 +75,14 @@ public class CryptUtils
     public static Dictionary<string, object> ToMap(object o)
     {
         if (o == null) return null;
-        if (o.GetType().FullName.IndexOf("Dictionary") > 0) return (Dictionary<string, object>)o;
+        if (o is Dictionary<string, object> map) return map;
+        if (o is System.Collections.IDictionary od)
+        {
+            Dictionary<string, object> converted = new Dictionary<string, object>();
+            foreach (System.Collections.DictionaryEntry e in od)
+                converted[e.Key.ToString()] = e.Value;
+            return converted;
+        }
 
         Dictionary<string, object> dict = new Dictionary<string, object>();
         PropertyInfo[] ps = o.GetType().GetProperties(BindingFlags.Public | BindingFlags.Instance);
