@@ -51,7 +51,7 @@ public class DateUtils
 
     public static string DateForEn(long date)
     {
-        return ConvertLongToDateTime(date).ToString("R");
+        return DateTimeOffset.FromUnixTimeMilliseconds(date).UtcDateTime.ToString("R");
     }
 
     /// <summary>  
