@@ -39,7 +39,7 @@ namespace Ralvario.Kangaroo.Sync.Common.Utils
         {
             try
             {
-                using (FileStream fs = new FileStream(path, FileMode.Open, FileAccess.ReadWrite, FileShare.Read))
+                using (FileStream fs = new FileStream(path, FileMode.Open, FileAccess.Read, FileShare.Read))
                 {
                     XmlSerializer xmlSerializer = new XmlSerializer(typeof(T));
                     T t = (T)xmlSerializer.Deserialize(fs);
