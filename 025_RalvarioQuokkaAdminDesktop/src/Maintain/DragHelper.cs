@@ -94,6 +94,10 @@ namespace Ralvario.Quokka.Admin.Desktop.Maintain
     {
       DataGridViewRow rowToMove = e.Data.GetData(
           typeof(DataGridViewRow)) as DataGridViewRow;
+      if (rowToMove == null)
+      {
+        return;
+      }
 
       T itemToMove = (T)rowToMove.DataBoundItem;
 
