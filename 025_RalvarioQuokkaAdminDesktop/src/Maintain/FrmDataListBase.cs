@@ -409,6 +409,7 @@ namespace Ralvario.Quokka.Admin.Desktop.Maintain
             this.dataGridView1.SelectionMode = DataGridViewSelectionMode.FullRowSelect;
             this.dataGridView1.Size = new Size(958, 658);
             this.dataGridView1.TabIndex = 1;
+            this.dataGridView1.DoubleClick += new EventHandler(this.gridView1_DoubleClick);
             // 
             // panelControl1
             // 
