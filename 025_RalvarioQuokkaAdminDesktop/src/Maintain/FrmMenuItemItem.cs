@@ -385,6 +385,14 @@ namespace Ralvario.Quokka.Admin.Desktop.Maintain
         {
             if (this.openFileDialog1.ShowDialog() == DialogResult.OK)
             {
+                try
+                {
+                    using (Image.FromFile(openFileDialog1.FileName)) { }
+                }
+                catch (OutOfMemoryException)
+                {
+                    return;
+                }
                 Entity.PicturePath = openFileDialog1.FileName;
                 LoadPicture();
             }
