@@ -19,12 +19,12 @@ namespace Ralvario.Quokka.Admin.Facade.Dtos
         [Required]
         public string StaffName { get; set; }
         /// <summary>
-        /// Required on input but left out of JSON output by JsonIgnore, so the secure code is never
+        /// Required on input but left out of JSON output by ShouldSerializeSecureCode, so the secure code is never
         /// serialised back.
         /// </summary>
         [Required]
-        [JsonIgnore]
         public string? SecureCode { get; set; }
+        public bool ShouldSerializeSecureCode() => false;
         public bool Supervisor { get; set; }
         public DateTime Birthday { get; set; }
         public string? Telephone { get; set; }
