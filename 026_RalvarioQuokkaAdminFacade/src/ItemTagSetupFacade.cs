@@ -21,10 +21,11 @@ namespace Ralvario.Quokka.Admin.Facade
 
         public override BooleanResult Update(ItemTagDTO setupDTO, string entityKey, string parentId = null)
         {
-            // The unit of work is never completed here, unlike in the item group facade.
+            // The unit of work is completed here, as in the item group facade.
             using (UnitOfWork unitOfWork = new UnitOfWork())
             {
                 BooleanResult booleanResult = base.Update(setupDTO, entityKey, true, parentId);
+                unitOfWork.Complete();
             
                 return booleanResult;
             }
