@@ -362,9 +362,8 @@ namespace Ralvario.Quokka.Admin.Facade
                     // share MENU_ITEM_INS and _ and $ share MENU_ITEM_SUB, but each prefix
                     // character keeps its own counter.
                     Sequence itemSeq = SequenceRepository.GetById(itemcodeHeader, itemcodeSeqId);
-                    // A missing sequence is created starting at 1, and sub is set to 1, so the
-                    // raise below leaves it alone. A brand new sequence therefore starts at 1
-                    // whatever number the code carried.
+                    // A missing sequence is created starting at 1, and sub is kept at least 1, so
+                    // the raise below lifts it to the number the code carried when that is higher.
                     if (itemSeq == null)
                     {
                         itemSeq = new Sequence()
@@ -375,7 +374,7 @@ namespace Ralvario.Quokka.Admin.Facade
                         };
                         itemSeq.NowNumber++;
                         SequenceRepository.Add(itemSeq);
-                        sub = 1;
+                        sub = Math.Max(sub, 1);
                     }
                     // 一般新同步菜品时标签详情不在Admin端，需要同步並使用當前的流水號
                     if (sub > 0 && itemSeq != null && itemSeq.NowNumber < sub)

@@ -34,6 +34,16 @@ namespace Ralvario.Tests.Admin
         }
 
         [Fact]
+        public void ASubMenuCodeTypedInTheAdminIsNotHandedOutAgain()
+        {
+            var kernel = TestDb.Program();
+            Assert.True(kernel.Get<MenuItemSetupFacade>().Add(new MenuItemDTO { ItemCode = "$002", Description1 = "Sauce", Active = true }).Result);
+            // A sub-menu link added without a code draws the next "$" code.
+            var link = kernel.Get<SubmenuLinkSetupFacade>().AddSubmenuLink(new SubmenuLinkHeadDTO { Description1 = "Sides", CategoryList = new List<CategorySimpleDTO>() });
+            Assert.True(link.Result, link.Message);
+        }
+
+        [Fact]
         public void CategoriesAndGroupsKeepTheirCodesAndNamesUniqueAndLinkedGroupsStay()
         {
             var kernel = TestDb.Program();
