@@ -59,9 +59,8 @@ namespace Ralvario.Quokka.Admin.Facade
 
         public IEnumerable<SubmenuLinkHeadDTO> ListGroupSubmenuLinkHead(string groupCode, bool isSubCategory)
         {
-            // Heads are filtered by their SubCategory flag. The group filter is applied only to
-            // the categories, so the group decides which categories are attached to each head
-            // rather than which heads are returned.
+            // Heads are filtered by their SubCategory flag and by the group: a head is returned
+            // only when at least one of its categories is linked to the requested group.
             var linkHeadList = SubmenuLinkHeadService.ListAll(false).Where(x=>x.SubCategory == isSubCategory);
 
             var menuGroupLinkCategoryList = MenuGroupLinkCategoryService.ListMenuGroupByGroupCode(groupCode);
@@ -84,10 +83,8 @@ namespace Ralvario.Quokka.Admin.Facade
                     {
                         var menuCategory = menuCategoryList.Where(x => x.Code == menuItemHead.CategoryCode);
 
-                        // Where never returns null, so this check always passes. A head whose
-                        // categories all fall outside the group is still returned, just with an
-                        // empty CategoryList.
-                        if (menuCategory != null)
+                        // A head whose categories all fall outside the group is skipped.
+                        if (menuCategory.Any())
                         {
                             var itemDTO = EntityUtils.Mapper<SubmenuLinkHead, SubmenuLinkHeadDTO>(linkHead);
                             itemDTO.Description = menuItemHead.Description1;

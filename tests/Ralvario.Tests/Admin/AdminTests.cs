@@ -44,6 +44,25 @@ namespace Ralvario.Tests.Admin
         }
 
         [Fact]
+        public void AMenuGroupListsOnlyTheSubCategoryLinksOfItsOwnCategories()
+        {
+            var kernel = TestDb.Program();
+            var groups = kernel.Get<MenuGroupSetupFacade>();
+            var categories = kernel.Get<MenuCategorySetupFacade>();
+            var links = kernel.Get<SubmenuLinkSetupFacade>();
+            kernel.Get<MenuItemSetupFacade>().Add(new MenuItemDTO { ItemCode = "SL9", Description1 = "Bread", Active = true });
+            foreach (var (group, code, name, head) in new[] { ("SLG1", "SLC1", "SL-Soups", "SL1"), ("SLG2", "SLC2", "SL-Salads", "SL2") })
+            {
+                groups.Add(new MenuGroupDTO { Code = group, Description = name });
+                categories.SaveCategory(new MenuCategoryDTO { Code = code, Category = name, MenuGroupList = new List<MenuGroupDTO> { new MenuGroupDTO { Code = group } } });
+                Assert.True(links.AddSubmenuLink(new SubmenuLinkHeadDTO { ItemCode = head, Description1 = name, SubCategory = true,
+                    CategoryList = new List<CategorySimpleDTO> { new CategorySimpleDTO { Category = name } },
+                    Items = new List<SubmenuLinkDetailDTO> { new SubmenuLinkDetailDTO { SubMenuCode = "SL9" } } }).Result);
+            }
+            Assert.Equal(new[] { "SL1" }, links.ListGroupSubmenuLinkHead("SLG1", true).Select(x => x.ItemCode).Where(x => x.StartsWith("SL")));
+        }
+
+        [Fact]
         public void CategoriesAndGroupsKeepTheirCodesAndNamesUniqueAndLinkedGroupsStay()
         {
             var kernel = TestDb.Program();
