@@ -83,6 +83,7 @@ namespace Ralvario.Quokka.Admin.Facade
             // first upload and updated afterwards.
             var existPara = sysParas.Where(x => x.ParamCode == image.ParamCode).FirstOrDefault();
 
+            image.ParamType = memberImageTypes;
             if (!String.IsNullOrEmpty(memberImages.image1))
                 image.ParamValue = memberImages.image1;
             if (!String.IsNullOrEmpty(memberImages.cloudImage1))
@@ -99,6 +100,7 @@ namespace Ralvario.Quokka.Admin.Facade
             else
                 image.ParamCode = "CRM_JOIN_MEMBER_IMAGE2_CODE";
             existPara = sysParas.Where(x => x.ParamCode == image.ParamCode).FirstOrDefault();
+            image.ParamType = memberImageTypes;
             if (!String.IsNullOrEmpty(memberImages.image2))
                 image.ParamValue = memberImages.image2;
             if (!String.IsNullOrEmpty(memberImages.cloudImage2))
@@ -114,6 +116,7 @@ namespace Ralvario.Quokka.Admin.Facade
             else
                 image.ParamCode = "CRM_JOIN_MEMBER_IMAGE3_CODE";
             existPara = sysParas.Where(x => x.ParamCode == image.ParamCode).FirstOrDefault();
+            image.ParamType = memberImageTypes;
             if (!String.IsNullOrEmpty(memberImages.image3))
                 image.ParamValue = memberImages.image3;
             if (!String.IsNullOrEmpty(memberImages.cloudImage3))
@@ -129,6 +132,7 @@ namespace Ralvario.Quokka.Admin.Facade
             else
                 image.ParamCode = "CRM_JOIN_MEMBER_IMAGE4_CODE";
             existPara = sysParas.Where(x => x.ParamCode == image.ParamCode).FirstOrDefault();
+            image.ParamType = memberImageTypes;
             if (!String.IsNullOrEmpty(memberImages.image4))
                 image.ParamValue = memberImages.image4;
             if (!String.IsNullOrEmpty(memberImages.cloudImage4))
