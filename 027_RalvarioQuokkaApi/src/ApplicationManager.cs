@@ -71,15 +71,6 @@ namespace Ralvario.Quokka.Api
 
         public void Run(string url, CancellationToken cancellationToken)
         {
-            cancellationToken.Register(() =>
-            {
-                this.Restart();
-                do
-                {
-                    this.Start();
-                } while (this.Restarting);
-            });
-
             QuokkaStaticConfig.HttplistenPrefixes = url;
 
             IHost host = null;
@@ -95,6 +86,15 @@ namespace Ralvario.Quokka.Api
             }
 
             host.RunAsync(cancellationToken).Wait();
+
+            if (cancellationToken.IsCancellationRequested)
+            {
+                this.Restart();
+                do
+                {
+                    this.Start();
+                } while (this.Restarting);
+            }
         }
 
         public static IHostBuilder CreateHostBuilder(string[] args) =>
