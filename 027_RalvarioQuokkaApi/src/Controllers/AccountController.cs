@@ -57,7 +57,7 @@ namespace Ralvario.Quokka.Api.Controllers
                     ExpiresUtc = DateTimeOffset.UtcNow.AddMinutes(60)
                 });
                 
-                if (!string.IsNullOrEmpty(returnUrl))
+                if (!string.IsNullOrEmpty(returnUrl) && Url.IsLocalUrl(returnUrl))
                 {
                     return new ContentResult()
                     {
