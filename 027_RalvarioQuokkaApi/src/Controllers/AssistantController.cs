@@ -121,6 +121,7 @@ namespace Ralvario.Quokka.Api.Controllers
                 return RedirectToAction("Index");
             }
 
+            TempData["ExportFile"] = filePath;
             return RedirectToAction("Download", new { filePath });
         }
 
@@ -128,7 +129,7 @@ namespace Ralvario.Quokka.Api.Controllers
         public FileContentResult Download(string filePath)
         {
             string fileMIMEType = "application/vnd.openxmlformats-officedocument.spreadsheetml.sheet";
-            if (string.IsNullOrWhiteSpace(filePath))
+            if (string.IsNullOrWhiteSpace(filePath) || !string.Equals(TempData["ExportFile"] as string, filePath, StringComparison.Ordinal))
             {
                 return new FileContentResult(new byte[] { }, fileMIMEType);
             }
@@ -167,7 +168,10 @@ namespace Ralvario.Quokka.Api.Controllers
             string fileName = "menuexport" + DateUtils.LocalTime.ToString("yyyyMMddHHmmssfff") + ".xlsx";
             var filePath = Path.Combine(basePath, fileName);
 
-            RequestContext.SetValue("MerchantID", "BranchId");
+            if (!StaticConfig.Settings.SupportMultiMerchant)
+            {
+                RequestContext.SetValue("MerchantID", "BranchId");
+            }
             try
             {
                 var overViews = new List<ExportOverview>();
