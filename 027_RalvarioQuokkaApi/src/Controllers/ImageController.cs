@@ -77,6 +77,7 @@ public class ImageController : AbstractController
         return LoadingVideo(videoPath);
     }
     
+    [NonAction]
     public  IActionResult LoadingVideo(string videoPath)
     {
         System.Diagnostics.Trace.WriteLine("stream video from "+videoPath);
@@ -95,6 +96,7 @@ public class ImageController : AbstractController
         return PhysicalFile(videoPath, contentType, enableRangeProcessing: true);
         
     }
+    [NonAction]
     public  FileContentResult LoadingPhoto(string imgPath)
     {
         System.Diagnostics.Trace.WriteLine("load image from "+imgPath);
