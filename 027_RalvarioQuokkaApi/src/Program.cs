@@ -1,3 +1,4 @@
+using System;
 using System.Threading;
 using Ralvario.Infrastructure.Common.Config;
 using Ralvario.Infrastructure.Common.Helper;
@@ -17,9 +18,10 @@ namespace Ralvario.Quokka.Api
                 } while (applicationManager.Restarting);
                 HostSqliteConnectPool.StopPool();
             }
-            catch
+            catch (Exception ex)
             {
-
+                Console.Error.WriteLine(ex);
+                Environment.ExitCode = 1;
             }
         }
 
