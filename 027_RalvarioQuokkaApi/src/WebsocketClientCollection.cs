@@ -4,8 +4,8 @@ using System.Linq;
 namespace Ralvario.Quokka.Api
 {
     /// <summary>
-    /// Process-wide registry of connected terminals, shared through a static list with no locking
-    /// around add, remove or lookup.
+    /// Process-wide registry of connected terminals, shared through a static list locked
+    /// around add, remove and lookup.
     /// </summary>
     public class WebsocketClientCollection
     {
@@ -13,12 +13,12 @@ namespace Ralvario.Quokka.Api
 
         public static void Add(WebsocketClient client)
         {
-            _clients.Add(client);
+            lock (_clients) _clients.Add(client);
         }
 
         public static void Remove(WebsocketClient client)
         {
-            _clients.Remove(client);
+            lock (_clients) _clients.Remove(client);
         }
 
         /// <summary>
@@ -27,8 +27,11 @@ namespace Ralvario.Quokka.Api
         /// </summary>
         public static WebsocketClient Get(string clientId)
         {
-            var client = _clients.FirstOrDefault(c => c.Id == clientId);
-            return client;
+            lock (_clients)
+            {
+                var client = _clients.FirstOrDefault(c => c.Id == clientId);
+                return client;
+            }
         }
 
         /// <summary>
@@ -37,8 +40,11 @@ namespace Ralvario.Quokka.Api
         /// </summary>
         public static List<WebsocketClient> GetRoomClients(string MachineId)
         {
-            var clients = _clients.Where(c => c.MachineId == MachineId);
-            return clients.ToList();
+            lock (_clients)
+            {
+                var clients = _clients.Where(c => c.MachineId == MachineId);
+                return clients.ToList();
+            }
         }
     }
 }
