@@ -86,7 +86,7 @@ namespace Ralvario.Quokka.Api.core.Areas.Admin
                 var imageRes = ImageFileManager.UploadImage(file, ImageFileManager.ImageFileType.MetaPicture);
                 if (!imageRes.IsSuccess) return ResponseMessage.BoolMessage(imageRes.IsSuccess, imageRes.Message);
                 setupDTO.PicturePath = imageRes.LocalFilePath;
-                setupDTO.PictureUrl = imageRes.NetworkRelativeUrl;
+                setupDTO.PictureCloudAddr = imageRes.NetworkRelativeUrl;
             }
             var res = PictureMetaSetupFacade.Update(setupDTO, metaId);
             return ResponseMessage.BoolMessage(res);
