@@ -79,7 +79,16 @@ namespace Ralvario.Quokka.Data.Service.Application.Impl
                 // Backup database
                 if (includeDatabase)
                 {
+                    int filesBeforeDatabase = result.SuccessfulFiles;
                     await BackupDatabaseAsync(tempBackupDir, result);
+                    if (result.SuccessfulFiles == filesBeforeDatabase)
+                    {
+                        result.Status = "DATABASE_BACKUP_FAILED";
+                        result.ErrorMessage = result.ErrorMessage ?? "Database backup failed";
+                        log($"Database backup failed, backup not uploaded: CommandId={backupCommand.CommandId}");
+                        Directory.Delete(tempBackupDir, true);
+                        return result;
+                    }
                 }
 
                 // Backup logs
@@ -204,7 +213,7 @@ namespace Ralvario.Quokka.Data.Service.Application.Impl
             catch (Exception ex)
             {
                 // Only exceptions that escape the steps land here; the database and log steps
-                // catch their own errors and let the run go on.
+                // catch their own errors, and a failed database step ends the run early.
                 result.Status = "FAILED";
                 result.ErrorMessage = ex.Message;
                 LogHelper.Error($"Backup execution failed: CommandId={backupCommand.CommandId}", ex);
@@ -344,9 +353,11 @@ namespace Ralvario.Quokka.Data.Service.Application.Impl
                                 }
                                 catch (Exception copyEx)
                                 {
-                                    log("Could not copy backup file to temp directory: " + copyEx.Message + ". Using original location.");
+                                    log("Could not copy backup file to temp directory: " + copyEx.Message + ". Leaving file in original location.");
                                     // If copy fails, keep the file in SQL Server's directory
                                     backupFilePath = fallbackBackupFilePath;
+                                    backupSuccess = false;
+                                    result.ErrorMessage = "Database backup copy error: " + copyEx.Message;
                                 }
                             }
                         }
