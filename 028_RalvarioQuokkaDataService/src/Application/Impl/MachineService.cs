@@ -71,7 +71,7 @@ namespace Ralvario.Quokka.Data.Service.Application.Impl
                 // Reads from the cache and removes the other machine outright rather than just
                 // unbinding it.
                 var element = ListAll(true).Where(x => x.ClientUniqueID == clientUniqueID && x.MachineType == machineType && x.MachineID != machineID && x.Disabled == false).FirstOrDefault();
-                if (element != null)
+                if (element != null && (string.IsNullOrWhiteSpace(value.ClientUniqueID) || value.ClientUniqueID == clientUniqueID))
                 {
                     RemoveById(element.MachineID);
                 }
