@@ -390,8 +390,7 @@ namespace Ralvario.Quokka.Data.Service.Domain.Entity
         public bool SplitPrintMultiOrdered { get; set; }
 
         /// <summary>
-        /// GiftCardEnabled is declared on ProfileBranch as well, but ProfileBranch.Map does not
-        /// copy it.
+        /// GiftCardEnabled is declared on ProfileBranch as well, and ProfileBranch.Map copies it.
         /// </summary>
         public bool GiftCardEnabled { get; set; }
 

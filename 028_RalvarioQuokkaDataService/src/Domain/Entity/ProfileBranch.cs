@@ -52,8 +52,8 @@ namespace Ralvario.Quokka.Data.Service.Domain.Entity
         public string Iso3 { get; set; }
 
         /// <summary>
-        /// A null entity throws NullReferenceException on the first property read. GiftCardEnabled
-        /// and Iso3 are not assigned, so they stay false and null.
+        /// A null entity throws NullReferenceException on the first property read. Iso3 is not
+        /// assigned, so it stays null.
         /// </summary>
         public static ProfileBranch Map(Profile entity)
         {
@@ -92,6 +92,7 @@ namespace Ralvario.Quokka.Data.Service.Domain.Entity
                 TableTimeLimit = entity.TableTimeLimit,
                 OrderItemNoteEnabled = entity.OrderItemNoteEnabled,
                 OrderNoteEnabled = entity.OrderNoteEnabled,
+                GiftCardEnabled = entity.GiftCardEnabled,
             };
             return model;
         }
