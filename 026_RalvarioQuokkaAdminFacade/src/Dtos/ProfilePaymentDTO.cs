@@ -181,7 +181,7 @@ public class ProfilePaymentDTO : IProfilePartialDTO
         });
 
         // Unlike the branch and print-format settings, booleans here keep .NET casing
-        // ("True"/"False"). bool.Parse accepts either casing.
+        // ("True"/"False"). bool.TryParse accepts either casing.
         list.Add(new SysParameterDTO
         {
             ParamType = SysParamTypeEnum.EFTPOSPrintReceipt,
@@ -297,27 +297,27 @@ public class ProfilePaymentDTO : IProfilePartialDTO
                 }
             }
 
-            // This chain is separate from the else-if chain above. The receipt flags use
-            // bool.Parse and throw on a bad value, while the frequency and fraction settings below
-            // tolerate bad input.
+            // This chain is separate from the else-if chain above. The receipt flags take "1" or
+            // "True"/"False" in any case, anything else reads as false; the frequency and fraction
+            // settings below tolerate bad input too.
             if (sysParam.ParamCode == "PrintMerchantCopy")
             {
-                this.PrintMerchantCopy = bool.Parse(sysParam.ParamValue);
+                this.PrintMerchantCopy = sysParam.ParamValue == "1" || (bool.TryParse(sysParam.ParamValue, out var flag) && flag);
             }
             
             if (sysParam.ParamCode == "NotPrintCustomerCopy")
             {
-                this.NotPrintCustomerCopy = bool.Parse(sysParam.ParamValue);
+                this.NotPrintCustomerCopy = sysParam.ParamValue == "1" || (bool.TryParse(sysParam.ParamValue, out var flag) && flag);
             }
             
             if (sysParam.ParamCode == "PrintDeclinedCopy")
             {
-                this.PrintDeclinedCopy = bool.Parse(sysParam.ParamValue);
+                this.PrintDeclinedCopy = sysParam.ParamValue == "1" || (bool.TryParse(sysParam.ParamValue, out var flag) && flag);
             }
 
             if (sysParam.ParamCode == "ACC_SALSE_ENABLE")
             {
-                this.ACC_SALSE_ENABLE = bool.Parse(sysParam.ParamValue);
+                this.ACC_SALSE_ENABLE = sysParam.ParamValue == "1" || (bool.TryParse(sysParam.ParamValue, out var flag) && flag);
             }
             
             if (sysParam.ParamCode == "ACC_SALE_EMAIL_FREQUENCY")

@@ -28,23 +28,23 @@ namespace Ralvario.Quokka.Data.Service.Domain.Entity
                 }
                 else if (item.ParamCode == "PrintMerchantCopy")
                 {
-                    // bool.Parse accepts only "True" or "False" ignoring case and spaces; "1",
-                    // null or empty throws and stops the loop midway.
-                    this.PrintMerchantCopy = bool.Parse(item.ParamValue);
+                    // Flags accept "True" or "False" ignoring case and spaces, or "1"/"0"; null,
+                    // empty or other text leaves the current value.
+                    this.PrintMerchantCopy = ParseFlag(item.ParamValue, this.PrintMerchantCopy);
                 }
                 else if (item.ParamCode == "NotPrintCustomerCopy")
                 {
-                    this.NotPrintCustomerCopy = bool.Parse(item.ParamValue);
+                    this.NotPrintCustomerCopy = ParseFlag(item.ParamValue, this.NotPrintCustomerCopy);
                 }
                 else if (item.ParamCode == "PrintDeclinedCopy")
                 {
-                    this.PrintDeclinedCopy = bool.Parse(item.ParamValue);
+                    this.PrintDeclinedCopy = ParseFlag(item.ParamValue, this.PrintDeclinedCopy);
                 }
                 else if (item.ParamCode == "ACC_SALSE_ENABLE")
                 {
                     // The code string must match the property name exactly, including its
                     // spelling.
-                    this.ACC_SALSE_ENABLE = bool.Parse(item.ParamValue);
+                    this.ACC_SALSE_ENABLE = ParseFlag(item.ParamValue, this.ACC_SALSE_ENABLE);
                 }
                 else if (item.ParamCode == "ACC_SALE_EMAIL_FREQUENCY")
                 {
@@ -61,6 +61,16 @@ namespace Ralvario.Quokka.Data.Service.Domain.Entity
                     this.ACC_PAYMENT_TERMS = item.ParamValue;
                 }
             }
+        }
+
+        private static bool ParseFlag(string value, bool current)
+        {
+            if (string.IsNullOrWhiteSpace(value)) return current;
+            var v = value.Trim();
+            if (v == "1") return true;
+            if (v == "0") return false;
+            bool result;
+            return bool.TryParse(v, out result) ? result : current;
         }
     }
 }
