@@ -106,7 +106,7 @@ namespace Ralvario.Quokka.Data.Service.Domain.Service
         private static string cOrderStatusEntreeColor = "#ff7f0080";
         private static string cOrderStatusMainCourseColor = "#ff6e6e01";
         private static string cOrderStatusDesertColor = "#ff000080";
-        private static string cOrderStatusOthersColor = "ff005ab6";
+        private static string cOrderStatusOthersColor = "#ff005ab6";
         private static string cOrderStatusMultiOrdersColor = "#660099";
 
         #endregion
