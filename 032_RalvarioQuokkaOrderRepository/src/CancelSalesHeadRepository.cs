@@ -52,9 +52,9 @@ public class CancelSalesHeadRepository : BaseRepository<CancelSalesHead>, ICance
             where += " and  Operator=@Operator";
         }
 
-        // This MachineID clause is gated on Operator, so it is added only when an operator is
-        // given, and then binds searchField's MachineID.
-        if (!string.IsNullOrEmpty(searchField.Operator))
+        // This MachineID clause is added only when a machine is given, and binds searchField's
+        // MachineID.
+        if (!string.IsNullOrEmpty(searchField.MachineID))
         {
             where += " and  MachineID=@MachineID";
         }
