@@ -33,16 +33,16 @@ namespace Ralvario.Quokka.Order.Repository
         public IEnumerable<ScreenOrderItemVO> GetScreenOrderItemVOs(string orderNo, string itemIDStr)
         {
             string _sql = @"Select orderi.OrderNo, orderi.ItemCode,orderi.CourseSendFlag,orderi.CourseCode, "+ DBCompatibleHelper.ConvertKeyword(nameof(KitchenScreen.Condition)) + @", Qty, PriceSelect, SpecialOrder, KitchenScreen1, KitchenScreen2, KitchenScreen3, KitchenScreen4
-                        ,VoidFlag, SentToKitchen,IDNo, orderi.SourceIdNo From menuitem, {0} AS orderi Where menuitem.ItemCode=orderi.ItemCode and OrderNo=@OrderNo and ABS(Qty) >= 0.01";
+                        ,VoidFlag, SentToKitchen,IDNo, orderi.SourceIdNo From menuitem, {0} AS orderi Where menuitem.ItemCode=orderi.ItemCode and OrderNo=@OrderNo and ABS(Qty) >= 0.01 {1} {2}";
             var itemIDs = new string[0];
             if (!string.IsNullOrEmpty(itemIDStr))
             {
                 // Blank entries are removed and each id is trimmed, so "1, 2,,3" becomes
                 // ["1","2","3"].
                 itemIDs = itemIDStr.Split(new char[] { ',' }, StringSplitOptions.RemoveEmptyEntries).Select(s => s.Trim()).ToArray();
-                // The merchant conditions {1} and {2} appear only in this branch. Without an id
-                // list, string.Format ignores those extra arguments.
-                _sql += " and IDNo In @IDNos {1} {2} ";
+                // The merchant conditions {1} and {2} are in the base query, so this branch adds
+                // only the id filter.
+                _sql += " and IDNo In @IDNos ";
             }
             _sql += " Order By IDNo";
             using (var dbConn = GetDbConnection())
@@ -65,8 +65,8 @@ namespace Ralvario.Quokka.Order.Repository
                         ks.KitchenScreenNumber2,ks.KitchenScreenNumber3,ks.KitchenScreenNumber4,ks.KitchenScreenNumber5,
                         ks.KitchenScreenNumber6,ks.KitchenScreenNumber7,ks.KitchenScreenNumber8,
                         ks.KitchenScreenNumber9,ks.KitchenScreenNumber10,ks.KitchenScreenNumber11,ks.KitchenScreenNumber12,ks.DoneQty,ks.DoneDateTime
-                        from kitchenscreen ks left join menuitem mi on ks.ItemCode=mi.ItemCode {1} {2}
-                        where 1=1 {0} 
+                        from kitchenscreen ks left join menuitem mi on ks.ItemCode=mi.ItemCode {2}
+                        where 1=1 {0} {1} 
                         order by ks.OrderNo, ks.ID;";
             string cmdWhere = "";
             if (beginTime.HasValue)
@@ -183,7 +183,7 @@ where SentDateTime>=@BeginTime and Qty>0 and " + DBCompatibleHelper.ConvertKeywo
         public int CountNewAdded(string lastNotifyTime, string kdsName)
         {
             string _sql = @"select count(1) from {0} 
-where ShouldNotifyTime>=@ShouldNotifyTime and Finished = 0 ";
+where ShouldNotifyTime>=@ShouldNotifyTime and Finished = 0 {1} ";
             if (!string.IsNullOrEmpty(kdsName))
             {
                 // kdsName is concatenated into the SQL, so it must match a listed column, ignoring
@@ -205,7 +205,7 @@ where ShouldNotifyTime>=@ShouldNotifyTime and Finished = 0 ";
         /// </summary>
         public IEnumerable<KitchenScreen> GetKitchenScreenByOrderNo(string orderNo)
         {
-            string _sql = @"select {0} from {1} where orderNo=@OrderNo";
+            string _sql = @"select {0} from {1} where orderNo=@OrderNo {2}";
             using (var dbConn = this.GetDbConnection())
             {
                 return dbConn.Query<KitchenScreen>(string.Format(_sql, GetColumns(), GetTableName(), GetMerSqlCon()), new { OrderNo = orderNo });
@@ -259,7 +259,7 @@ where ShouldNotifyTime>=@ShouldNotifyTime and Finished = 0 ";
 	                    SUM(DoneQty) As DoneQty, 
 	                    MAX(DoneDateTime) As DoneAt, 
 	                    SUM(CASE WHEN Finished = 1 THEN 0 ELSE 1 END) as Unfinished 
-                    FROM KitchenScreen Where 1=1 {0} {1} {2} Group BY OrderNo) x Where Unfinished = 0 And DoneAt >= @DoneAt;";
+                    FROM KitchenScreen Where 1=1 {0} {1} Group BY OrderNo) x Where Unfinished = 0 And DoneAt >= @DoneAt;";
             string cmdWhere = "";
             cmdWhere += " and SentDateTime >= @BeginTime";
             if (screenNumber > 0)
@@ -269,7 +269,7 @@ where ShouldNotifyTime>=@ShouldNotifyTime and Finished = 0 ";
 
              using (var dbConn = GetDbConnection())
             {
-                return dbConn.Query<KitchenDoneOrderVO>(string.Format(_sql, cmdWhere, GetMerSqlCon("ks"), GetMerSqlCon("mi")), new { BeginTime = startTime, DoneAt = doneAt });
+                return dbConn.Query<KitchenDoneOrderVO>(string.Format(_sql, cmdWhere, GetMerSqlCon()), new { BeginTime = startTime, DoneAt = doneAt });
             }
         }
 

@@ -139,7 +139,7 @@ namespace Ralvario.Quokka.Order.Repository
              using (var conn = GetDbConnection()) {
                 // Rows with DelFlag other than 0 are treated as deleted and never returned. The
                 // order number is passed as a parameter rather than formatted into the SQL text.
-                var sqlText = string.Format("select {0} from {1} a where OrderNo = @orderNo and DelFlag = 0",
+                var sqlText = string.Format("select {0} from {1} a where OrderNo = @orderNo and DelFlag = 0 {2}",
                                 GetColumns(), GetTableName(), GetMerSqlCon(null));
                 // The query is buffered (true), so all matching rows are read into memory before
                 // the connection is disposed. It runs without a transaction (null).
