@@ -211,13 +211,13 @@ namespace Ralvario.Quokka.Order.Repository
         public IEnumerable<OrderHead> ListUnpaidOrderHeadByDate(string tableNo, DateTime orderStartTime)
         {
             // The binary collation makes TableNo match exactly and case-sensitively, so "a1" does
-            // not match "A1". There is no Credit filter, so paid orders from the start time onward
-            // are returned too.
-            string sql = $"select {GetColumns()} from {GetTableName()} where OrderDate>= @OrderStartTime AND TableNo COLLATE Latin1_General_BIN =@TableNo {GetMerSqlCon()}";
+            // not match "A1". Only unpaid orders (Credit=0) from the start time onward are
+            // returned.
+            string sql = $"select {GetColumns()} from {GetTableName()} where Credit=0 AND OrderDate>= @OrderStartTime AND TableNo COLLATE Latin1_General_BIN =@TableNo {GetMerSqlCon()}";
             if(StaticConfig.Settings.DatabaseType == DatabaseTypeEnum.Sqlite)
             {
                 // SQLite has no Latin1_General_BIN. BINARY gives the same exact byte comparison.
-                sql = $"select {GetColumns()} from {GetTableName()} where OrderDate>= @OrderStartTime AND TableNo COLLATE BINARY = @TableNo {GetMerSqlCon()}";
+                sql = $"select {GetColumns()} from {GetTableName()} where Credit=0 AND OrderDate>= @OrderStartTime AND TableNo COLLATE BINARY = @TableNo {GetMerSqlCon()}";
             }
             using (var conn = GetDbConnection())
             {
