@@ -79,7 +79,7 @@ public class GiftCardSalesRepository : BaseRepository<GiftCardSales>, IGiftCardS
             where += " And MachineID = @MachineID ";
         }
 
-        var querySql = string.Format(sql, GetColumns(), GetTableName(), where);
+        var querySql = string.Format(sql, GetColumns(), GetTableName(), where + GetMerSqlCon());
         // All four values are always passed; Dapper binds only those the SQL text references.
         var param = new { GiftCardID = cardId, StartDate = startTime, EndDate = endTime, MachineID = machineId };
         using var conn = GetDbConnection();
