@@ -201,9 +201,9 @@ namespace Ralvario.Quokka.Order.Service.Application.Impl
 
                     // Any redo reopens the row, even when RedoQty is zero.
                     item.Finished = false;
-                    // A fixed 1970-01-01 date stands for "not done"; it is parsed with the current
+                    // A fixed 1970-01-01 date stands for "not done"; it is parsed with the invariant
                     // culture on every call.
-                    item.DoneDateTime = DateTime.ParseExact("1970/01/01", "yyyy/MM/dd", CultureInfo.CurrentCulture);
+                    item.DoneDateTime = DateTime.ParseExact("1970/01/01", "yyyy/MM/dd", CultureInfo.InvariantCulture);
                     // Refreshing the notify time makes the reopened row show up again as new on
                     // screens.
                     item.ShouldNotifyTime = DateTime.Now;
