@@ -133,6 +133,20 @@ namespace Ralvario.Tests.Orders
             Assert.Equal(new[] { ("Entree", true), ("Main", false) }, courses.Select(x => (x.CourseCode, x.SendCompleted)).OrderBy(x => x.CourseCode));
         }
 
+        [Fact]
+        public void AnOrderPaidOnlineWithPartFromTheBalanceGetsOnePaymentLineForEach()
+        {
+            var kernel = TestDb.Program();
+            var req = Order("N1");
+            req.OnlineOrderId = "ON-N1";
+            req.Credit = true;
+            req.PaidAmount = 25m;
+            req.BalanceDeduction = 10m;
+            var orderNo = kernel.Get<BalanceFacade>().Balance(req).OrderNo;
+            Assert.Equal(new[] { (1, "ONLINE", 15m), (2, "DEPOSIT", 10m) },
+                kernel.Get<IRecvAcctService>().ListOrderRecvAcct(orderNo).Select(x => (x.IDNo, x.PayBy, x.PaidAmount)).OrderBy(x => x.IDNo));
+        }
+
         /// <summary>An order on the table with one line routed to kitchen screen 1 and printer 1; saving it sends the line to the screen unless it waits for approval.</summary>
         private static string KitchenOrder(IKernel kernel, string tableNo, bool? payAfterDinner = true, ItemPendingStatus pending = ItemPendingStatus.NotPending)
         {

@@ -584,7 +584,7 @@ namespace Ralvario.Quokka.Order.Service.Application.Impl
                 if (!string.IsNullOrWhiteSpace(targetNewOrderItem.ParentSerialNo) && targetNewOrderItem.SerialNo != targetNewOrderItem.ParentSerialNo)
                 {
                     //目标订单只有子项 则设置父子关联关系
-                    var findtarParentItem = tarOrder.OrderItems.FirstOrDefault(x => x.SourceSerialNo == targetNewOrderItem.ParentItemCode);
+                    var findtarParentItem = tarOrder.OrderItems.FirstOrDefault(x => x.SourceSerialNo == targetNewOrderItem.ParentSerialNo);
                     if (findtarParentItem != null)
                     {
                         targetNewOrderItem.ParentSerialNo = findtarParentItem.SerialNo;
@@ -604,7 +604,7 @@ namespace Ralvario.Quokka.Order.Service.Application.Impl
 
             // When the source order has no draft items left to keep, its draft head is removed as
             // well.
-            var allremove = souceOrder.OrderItems.All(x => x.PendingFlag != ItemPendingStatus.Reject || x.PendingFlag != ItemPendingStatus.Move);
+            var allremove = souceOrder.OrderItems.All(x => x.PendingFlag == ItemPendingStatus.Reject || x.PendingFlag == ItemPendingStatus.Move);
             if (allremove)
             {
                 this.OrderHeadDraftRepository.RemoveById(command.OrderNo);
@@ -876,6 +876,7 @@ namespace Ralvario.Quokka.Order.Service.Application.Impl
                                 VoucherID = vid,
                                 MemberCode = orderHead.MemberID,
                                 DiscountFlag = 0,
+                                Amount = orderHead.VoucherAmount > 0 ? orderHead.VoucherAmount : orderHead.VoucherDiscount,
                                 Notes = orderHead.VoucherAmount > 0 ? orderHead.VoucherAmount.ToString() : orderHead.VoucherDiscount.ToString()
                             };
                             OrderDiscountsRepository.Add(odv);
@@ -1401,6 +1402,7 @@ namespace Ralvario.Quokka.Order.Service.Application.Impl
 
                         if (paidAmount > 0)
                         {
+                            maxId++;
                             var recvAcct = new RecvAcct()
                             {
                                 IDNo = maxId,
@@ -1419,6 +1421,7 @@ namespace Ralvario.Quokka.Order.Service.Application.Impl
 
                         if (balanceDeduction > 0)
                         {
+                            maxId++;
                             var recvAcct = new RecvAcct()
                             {
                                 IDNo = maxId,
@@ -1589,7 +1592,10 @@ namespace Ralvario.Quokka.Order.Service.Application.Impl
                     // Unlike checkout, a refund resets the push flag with false.
                     PushProcessRepository.ResetPushFlag(refundRecvAcct.OrderNo, false);
                 }
-                unitOfWork.Complete();
+                if (result)
+                {
+                    unitOfWork.Complete();
+                }
             }
             return BooleanResult.Value(result);
         }
