@@ -103,12 +103,13 @@ namespace Ralvario.Quokka.Order.Service.Commands
                     //每一天
                     if (!result)
                     {
-                       // The every day tier has no time window check here: any matching every day
-                       // scope allows the charge.
+                       // The every day tier checks each matching every day scope's time window
+                       // through AllowScope.
                        var everyDayChargeList = ChargeScopes.Where(p => p.Model == ChargeScopeModelEnum.Universal && ApplyCope(p, orderType)).ToList();
                         if(everyDayChargeList !=null && everyDayChargeList.Any())
                         {
-                            result = true;
+                            everyDayChargeList = everyDayChargeList.OrderByDescending(x => x.CreatedAt).ToList();
+                            result = AllowScope(everyDayChargeList, orderDate);
                         }
                     }
                 }

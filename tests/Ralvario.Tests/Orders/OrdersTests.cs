@@ -206,6 +206,23 @@ namespace Ralvario.Tests.Orders
         }
 
         [Fact]
+        public void AnEveryDayServiceChargeIsLeftOffOutsideItsHours()
+        {
+            var kernel = TestDb.Program();
+            var later = DateTime.Now.AddHours(2);
+            kernel.Get<IChargeScopeService>().SaveScope(new List<ChargeScopeDTO> { new ChargeScopeDTO { ChargeRate = 10, Model = ChargeScopeModelEnum.Universal,
+                ApplyOnDineIn = true, StartTime = later, EndTime = later.AddHours(1) } });
+            kernel.Get<TableSetSetupFacade>().Add(new TableSetDTO { TableNo = "S2", Description = "S2", Seats = 2 });
+            var req = Order("S1");
+            req.ServiceChargeRate = 10;
+            var orderNo = kernel.Get<BalanceFacade>().Balance(req).OrderNo;
+
+            Assert.True(kernel.Get<OrderMergeFacade>().MergeOrder(new MergeOrderCommand { OrderNo = orderNo, OpName = "Ann", MachineID = "RalvarioPos1", TargetTableNo = "S2",
+                Items = new List<MergeOrderItem> { new MergeOrderItem { IDNo = 2, ItemCode = "O2", Qty = 1 } } }).Result);
+            Assert.Equal(0m, kernel.Get<OrderQueryFacade>().GetOrder(orderNo).ServiceCharge);
+        }
+
+        [Fact]
         public void ATabletOrderSentWithoutPayAfterDinnerIsApprovedToTheKitchenAndItsDoneSlipPrints()
         {
             var kernel = TestDb.Program();
