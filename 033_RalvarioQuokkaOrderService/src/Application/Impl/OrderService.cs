@@ -434,7 +434,7 @@ namespace Ralvario.Quokka.Order.Service.Application.Impl
                 maxSouINDo = souceOrder.GetMaxItemOrderIndex(StaticConfig.Settings.DeployType);
             }
 
-            int maxTarINDo = 0;
+            int maxTarINDo = tarOrder.GetMaxItemIdNo(StaticConfig.Settings.DeployType);
             int maxTarTmpINDo = 0;
             if (tarOrder.OrderItems != null && tarOrder.OrderItems.Count != 0)
             {

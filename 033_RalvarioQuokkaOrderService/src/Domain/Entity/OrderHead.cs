@@ -332,7 +332,7 @@ namespace Ralvario.Quokka.Order.Service.Domain.Entity
             }
             // New IDs continue from the highest ID in this deployment's range (0-999 for server,
             // 1000 and up for client), so a new item never reuses an existing IDNo.
-            int iCurrIDNo = 0;
+            int iCurrIDNo = GetMaxItemIdNo(Ralvario.Infrastructure.Common.Config.StaticConfig.Settings.DeployType);
             if (OrderItems.Count > 0)
             {
                 iCurrIDNo = GetMaxItemIdNo(Ralvario.Infrastructure.Common.Config.StaticConfig.Settings.DeployType);
@@ -555,7 +555,7 @@ namespace Ralvario.Quokka.Order.Service.Domain.Entity
             }
 
             //解决一定打印账单时没有生成应收额和服务费
-            var itemAmount = OrderItems.Where(x => !x.GiftFlag).Sum(x => x.Price * x.Qty);
+            var itemAmount = OrderItems.Where(x => !x.IsRemoved() && !x.GiftFlag).Sum(x => x.Price * x.Qty);
             if (itemAmount <= 0)
             {
                 Amount = 0;
@@ -594,9 +594,9 @@ namespace Ralvario.Quokka.Order.Service.Domain.Entity
                     // Kind 1 charges only on other-charge items, net of their discounts and
                     // redeemed value and never below zero; e.g. 50 of such items with 5 discount
                     // at rate 10 gives 4.5.
-                    var itemRedeemAmount = OrderItems.Where(x => !x.GiftFlag).Where(n => n.OtherChargeItem && n.RedeemItem).Sum(x => x.Price * x.Qty);
-                    var itemDisc = OrderItems.Where(x => !x.GiftFlag).Where(n => n.OtherChargeItem).Sum(n => (n.Price - n.Price * (1 - n.Discount / 100)) * n.Qty);
-                    decimal itemAmount1 = DigitHelper.MoneyRounding(OrderItems.Where(x => !x.GiftFlag).Where(n => n.OtherChargeItem).Sum(x => x.Price * x.Qty) - itemDisc - itemRedeemAmount);
+                    var itemRedeemAmount = OrderItems.Where(x => !x.IsRemoved() && !x.GiftFlag).Where(n => n.OtherChargeItem && n.RedeemItem).Sum(x => x.Price * x.Qty);
+                    var itemDisc = OrderItems.Where(x => !x.IsRemoved() && !x.GiftFlag).Where(n => n.OtherChargeItem).Sum(n => (n.Price - n.Price * (1 - n.Discount / 100)) * n.Qty);
+                    decimal itemAmount1 = DigitHelper.MoneyRounding(OrderItems.Where(x => !x.IsRemoved() && !x.GiftFlag).Where(n => n.OtherChargeItem).Sum(x => x.Price * x.Qty) - itemDisc - itemRedeemAmount);
                     itemAmount1 = itemAmount1 >= 0 ? itemAmount1 : 0;
                     OtherCharge = DigitHelper.MoneyRounding(itemAmount1 * OtherChargeRate / 100M);
                 }
