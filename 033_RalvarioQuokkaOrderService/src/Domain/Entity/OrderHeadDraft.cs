@@ -217,7 +217,7 @@ namespace Ralvario.Quokka.Order.Service.Domain.Entity
             target.PayMode = entity.PayMode;
             target.ChannelOrderDisplayId = entity.ChannelOrderDisplayId;
             target.Channel = entity.Channel;
-            target.OrderType = entity.OrderType;
+            target.SourceOrderType = entity.OrderType;
             target.Kids = entity.Kids;
             
             // A null ManualServiceChargeRate on the balance head becomes -1 rather than 0, so a
@@ -242,7 +242,7 @@ namespace Ralvario.Quokka.Order.Service.Domain.Entity
 
                 return SourceOrderType;
             }
-            // The setter discards its value, so assigning OrderType (as Map does) has no effect;
+            // The setter discards its value, so assigning OrderType has no effect;
             // to change the type, set SourceOrderType instead.
             set
             {
