@@ -45,8 +45,8 @@ namespace Ralvario.Quokka.Order.Service.Domain.Service
                 }
                 if (orderItem.TopLevelID <= 0)
                 {
-                    // Sub-menus and instructions climb to earlier items until no parent is found,
-                    // ending on the earliest qualifying item. The loop ends because each step
+                    // Sub-menus and instructions climb to earlier items until a main dish is reached
+                    // or no parent is found. The loop ends because each step
                     // lowers the ID.
                     if (orderItem.IsSubMenu() || orderItem.IsInstruction())
                     {
@@ -72,6 +72,10 @@ namespace Ralvario.Quokka.Order.Service.Domain.Service
                             else
                             {
                                 orderItem.TopLevelID = parent.IDNo;
+                                if (!parent.IsSubMenu())
+                                {
+                                    break;
+                                }
                             }
                         }
                     }
