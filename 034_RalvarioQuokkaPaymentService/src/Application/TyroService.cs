@@ -103,7 +103,7 @@ namespace Ralvario.Quokka.Payment.Service.Application
                     // counts as OK.
                     transaction.ReconcilResult = Domain.Enums.ReconcilResultEnum.OK;
                 }
-                else if (Math.Abs(transaction.Amount - corresPActivity.Amount - corresPActivity.Tips) != corresPActivity.Surcharge)
+                else if (Math.Abs(transaction.Amount - corresPActivity.Amount - corresPActivity.Tips) == corresPActivity.Surcharge)
                 {
                     transaction.ReconcilResult = Domain.Enums.ReconcilResultEnum.SurchargeDiff;
                     // The note holds the signed difference against Amount only, with Tips left
