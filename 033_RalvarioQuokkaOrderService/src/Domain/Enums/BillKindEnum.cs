@@ -15,7 +15,7 @@ namespace Ralvario.Quokka.Order.Service.Domain.Enums
         TableService = 0,
         QuickSale = 1,
         PhoneOrder = 2,
-        // Kinds the first commit's order screens name besides the three above.
+        // Kinds the order screens name besides the three above.
         Bill_Bar = 4,
         NoProcess = 8,
         Standard = 16,

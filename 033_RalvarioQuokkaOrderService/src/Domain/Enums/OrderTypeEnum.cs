@@ -33,7 +33,7 @@ namespace Ralvario.Quokka.Order.Service.Domain.Enums
         /// Quick sale, as the job list settings name it (POSJobList, AutoPrintQuickChecklist).
         /// </summary>
         Quick = QuickSaleTakeaway,
-        // Types the first commit's checkout, merge and invoice screens name besides the above.
+        // Types the checkout, merge and invoice screens name besides the above.
         TakeOut = 6,
         Express = 7,
         Tablet = 8,
