@@ -133,41 +133,41 @@ namespace Ralvario.Quokka.Admin.Facade.Dtos
             {
                 MenuGroupList = new List<MenuGroup>();
             }
-            foreach (var bpg in MenuGroupList)
+            foreach (var menuGroup in MenuGroupList)
             {
-                bpg.MenuVersion = this.Version;
+                menuGroup.MenuVersion = this.Version;
             }
             if (MenuGroupLinkCategoryList == null)
             {
                 MenuGroupLinkCategoryList = new List<MenuGroupLinkCategory>();
             }
-            foreach (var bpf in MenuGroupLinkCategoryList)
+            foreach (var groupLinkCategory in MenuGroupLinkCategoryList)
             {
-                bpf.MenuVersion = this.Version;
+                groupLinkCategory.MenuVersion = this.Version;
             }
             if (CategoryList == null)
             {
                 CategoryList = new List<MenuCategory>();
             }
-            foreach (var bd in CategoryList)
+            foreach (var category in CategoryList)
             {
-                bd.MenuVersion = this.Version;
+                category.MenuVersion = this.Version;
             }
             if (MenuGroupTimesList == null)
             {
                 MenuGroupTimesList = new List<MenuGroupTimes>();
             }
-            foreach (var bpe in MenuGroupTimesList)
+            foreach (var groupTimes in MenuGroupTimesList)
             {
-                bpe.MenuVersion = this.Version;
+                groupTimes.MenuVersion = this.Version;
             }
             if (CategoryMenuItemList == null)
             {
                 CategoryMenuItemList = new List<CategoryMenuItem>();
             }
-            foreach (var bc in CategoryMenuItemList)
+            foreach (var categoryMenuItem in CategoryMenuItemList)
             {
-                bc.MenuVersion = this.Version;
+                categoryMenuItem.MenuVersion = this.Version;
             }
 
             // Records are stamped one by one, so a record that appears in two lists (or twice in
@@ -176,33 +176,33 @@ namespace Ralvario.Quokka.Admin.Facade.Dtos
             {
                 MenuItemList = new List<MenuItem>();
             }
-            foreach (var ad in MenuItemList)
+            foreach (var menuItem in MenuItemList)
             {
-                ad.MenuVersion = this.Version;
+                menuItem.MenuVersion = this.Version;
             }
             if (SubMenuLinkHeadList == null)
             {
                 SubMenuLinkHeadList = new List<SubmenuLinkHead>();  
             }
-            foreach (var be in SubMenuLinkHeadList)
+            foreach (var linkHead in SubMenuLinkHeadList)
             {
-                be.MenuVersion = this.Version;
+                linkHead.MenuVersion = this.Version;
             }
             if (SubMenuLinkDetailList == null)
             {
                 SubMenuLinkDetailList = new List<SubmenuLinkDetail>();
             }
-            foreach (var bf in SubMenuLinkDetailList)
+            foreach (var linkDetail in SubMenuLinkDetailList)
             {
-                bf.MenuVersion = this.Version;
+                linkDetail.MenuVersion = this.Version;
             }
             if (SubItemGroupList == null)
             {
                 SubItemGroupList = new List<SubItemGroup>();
             }
-            foreach (var bg in SubItemGroupList)
+            foreach (var subItemGroup in SubItemGroupList)
             {
-                bg.MenuVersion = this.Version;
+                subItemGroup.MenuVersion = this.Version;
             }
 
             // The instruction groups and the instruction links are separate lists, and each needs
@@ -211,57 +211,57 @@ namespace Ralvario.Quokka.Admin.Facade.Dtos
             {
                 InstructionLinkGroupList = new List<InstructionLinkGroup>();
             }
-            foreach (var bf in InstructionLinkGroupList)
+            foreach (var instructionLinkGroup in InstructionLinkGroupList)
             {
-                bf.MenuVersion = this.Version;
+                instructionLinkGroup.MenuVersion = this.Version;
             }
             if (InstructionLinkList == null)
             {
                 InstructionLinkList = new List<InstructionLink>();
             }
-            foreach (var bf in InstructionLinkList)
+            foreach (var instructionLink in InstructionLinkList)
             {
-                bf.MenuVersion = this.Version;
+                instructionLink.MenuVersion = this.Version;
             }
             if (MenuItemRelationList == null)
             {
                 MenuItemRelationList = new List<MenuItemRelation>();
             }
-            foreach (var bh in MenuItemRelationList)
+            foreach (var relation in MenuItemRelationList)
             {
-                bh.MenuVersion = this.Version;
+                relation.MenuVersion = this.Version;
             }
             if (CourseList== null)
             {
                 CourseList = new List<Course>();
             }
-            foreach (var be in CourseList)
+            foreach (var course in CourseList)
             {
-                be.MenuVersion = this.Version;
+                course.MenuVersion = this.Version;
             }
             if (ItemGroupList == null)
             {
                 ItemGroupList = new List<ItemGroup>();
             }
-            foreach (var bi in ItemGroupList)
+            foreach (var itemGroup in ItemGroupList)
             {
-                bi.MenuVersion = this.Version;
+                itemGroup.MenuVersion = this.Version;
             }
             if (PresetNoteGroupList == null)
             {
                 PresetNoteGroupList = new List<PresetNoteGroup>();
             }
-            foreach (var bj in PresetNoteGroupList)
+            foreach (var presetNoteGroup in PresetNoteGroupList)
             {
-                bj.MenuVersion = this.Version;
+                presetNoteGroup.MenuVersion = this.Version;
             }
             if (PresetNotesList == null)
             {
                 PresetNotesList = new List<PresetNotes>();
             }
-            foreach (var bp in PresetNotesList)
+            foreach (var presetNote in PresetNotesList)
             {
-                bp.MenuVersion = this.Version;
+                presetNote.MenuVersion = this.Version;
             }
             // Tags and tag links are stamped like the rest, so every record in the container
             // carries one and the same version.
@@ -269,25 +269,25 @@ namespace Ralvario.Quokka.Admin.Facade.Dtos
             {
                 ItemTagList = new List<ItemTag>();
             }
-            foreach (var bf in ItemTagList)
+            foreach (var itemTag in ItemTagList)
             {
-                bf.MenuVersion = Version;
+                itemTag.MenuVersion = Version;
             }
             if (MenuItemTagList == null)
             {
                 MenuItemTagList = new List<MenuItemTag>();
             }
-            foreach (var bf in MenuItemTagList)
+            foreach (var menuItemTag in MenuItemTagList)
             {
-                bf.MenuVersion = this.Version;
+                menuItemTag.MenuVersion = this.Version;
             }
             if (IngredientsList == null)
             {
                 IngredientsList = new List<IngredientsInfo>();
             }
-            foreach (var bk in IngredientsList)
+            foreach (var ingredient in IngredientsList)
             {
-                bk.MenuVersion = this.Version;
+                ingredient.MenuVersion = this.Version;
             }
         }
     }
