@@ -119,24 +119,24 @@ namespace Ralvario.Quokka.Facade.Order
                     }
                     else if (item.OptionType.Equals("UPDATE"))
                     {
-                        var dda = BookingService.GetBookingTableByBookNo(item.TableBusNo);
+                        var bookingTable = BookingService.GetBookingTableByBookNo(item.TableBusNo);
                         // Defaults to 1, so an UPDATE with no local booking, or one not arrived,
                         // is also marked done.
                         status = 1;
-                        if (dda != null )
+                        if (bookingTable != null )
                         {
-                            var bookingTime = dda.BookingDate;                            
+                            var bookingTime = bookingTable.BookingDate;                            
                             // Only bookings dated within the last 7 days and already arrived are
                             // reported. A credited booking reports 5 (checkout), otherwise 4
                             // (arrival).
-                            if (bookingTime.CompareTo(DateUtils.NowTime.AddDays(-7)) >0 && dda.Arrived)
+                            if (bookingTime.CompareTo(DateUtils.NowTime.AddDays(-7)) >0 && bookingTable.Arrived)
                             {
                                 var onlineStatus = 4;//到店
-                                if (dda.Credit)
+                                if (bookingTable.Credit)
                                 {
                                     onlineStatus = 5;//结账
                                 }
-                                var updateCommand = this.assmbleOrderStatusCommand(RequestContext.MerchantId, RequestContext.BranchId, onlineStatus, dda.BookingNo, dda.ThirdBusId, 0L,dda.TableNo);
+                                var updateCommand = this.assmbleOrderStatusCommand(RequestContext.MerchantId, RequestContext.BranchId, onlineStatus, bookingTable.BookingNo, bookingTable.ThirdBusId, 0L,bookingTable.TableNo);
                                 // A failed online update stores status 0 on the row.
                                 status = BookTableService.UpdateTableOrderStatus(updateCommand).isSuccess() ? 1 : 0;
                             }
@@ -157,16 +157,16 @@ namespace Ralvario.Quokka.Facade.Order
         /// 判断单号对应的插入动作是否存在
         /// </summary>
         /// <param name="listChangeData">待处理的时间轴数据</param>
-        /// <param name="ddaBusNo">判断的单号</param>
+        /// <param name="tableBusNo">判断的单号</param>
         /// <returns></returns>
-        public bool CheckExistInsert(IEnumerable<SyncChangeDataTable> listChangeData, string ddaBusNo)
+        public bool CheckExistInsert(IEnumerable<SyncChangeDataTable> listChangeData, string tableBusNo)
         {
             var isCanSync = false;
             foreach (var item in listChangeData)
             {
                 // Matches only INSERT rows still at status 0. Returns false when no row qualifies
                 // or the list is empty.
-                if (item.OptionType.Equals("INSERT") && item.TableBusNo.Equals(ddaBusNo) && item.Status == 0)
+                if (item.OptionType.Equals("INSERT") && item.TableBusNo.Equals(tableBusNo) && item.Status == 0)
                 {
                     isCanSync = true;
                     break;
@@ -343,17 +343,17 @@ namespace Ralvario.Quokka.Facade.Order
                             SyncChangeDataTableService.UpdateSyncChangeDateSuccessBefor(item.TableName, item.TableBusNo, item.BuzId);
                             continue;
                         }
-                        var dda = BookingService.GetBookingTableByBookNo(orderObj.BookingNo);
-                        if (dda == null)
+                        var bookingTable = BookingService.GetBookingTableByBookNo(orderObj.BookingNo);
+                        if (bookingTable == null)
                         {
                             // When no booking is found, the row is left unsynced so a later run
                             // retries it.
                             continue;
                         }
-                        if (dda.Arrived && !string.IsNullOrEmpty(dda.ThirdBusId))
+                        if (bookingTable.Arrived && !string.IsNullOrEmpty(bookingTable.ThirdBusId))
                         {
                             var curStatus = 5;
-                            var updateCommand = this.assmbleOrderStatusCommand(RequestContext.MerchantId, RequestContext.BranchId, curStatus, dda.BookingNo, dda.ThirdBusId, 0L,dda.TableNo);
+                            var updateCommand = this.assmbleOrderStatusCommand(RequestContext.MerchantId, RequestContext.BranchId, curStatus, bookingTable.BookingNo, bookingTable.ThirdBusId, 0L,bookingTable.TableNo);
                             // The row is marked synced only after the online service accepts
                             // status 5. A failure leaves it for a retry.
                             if (BookTableService.UpdateTableOrderStatus(updateCommand).isSuccess())
