@@ -70,15 +70,15 @@ namespace Ralvario.Quokka.Facade.Order
             }
             // Reuses the first existing team number among the tables. Otherwise it creates a new
             // team keyed by a snowflake id.
-            var oTb =  tables.Where(x=>!string.IsNullOrEmpty(x.TeamNo)).FirstOrDefault();
+            var teamTable =  tables.Where(x=>!string.IsNullOrEmpty(x.TeamNo)).FirstOrDefault();
             string curTeamNo = string.Empty;
             var license = OrganizationSettingService.GetLocalLicenseSetting();
             using (var unitOfWork = new UnitOfWork())
             {
                 TeamsOrder teamsOrder = null;
-                if (oTb != null)
+                if (teamTable != null)
                 {
-                    curTeamNo = oTb.TeamNo;
+                    curTeamNo = teamTable.TeamNo;
                 }else
                 {
                     teamsOrder = new TeamsOrder()
