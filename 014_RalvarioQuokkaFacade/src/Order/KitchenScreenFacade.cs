@@ -761,15 +761,15 @@ namespace Ralvario.Quokka.Facade.Order
                 keyIndex = item.ItemCode + "-" + item.PriceSelect + "-" + item.SpecialOrder; //序列字段
                 if (orderHead.OrderType == OrderTypeEnum.TableServiceDineIn)
                 {
-                    kDSItemSummaryDTO.LastPrepareTime = (DateTime)item.EarliestSendTime.AddMinutes(dineInTime);
+                    kDSItemSummaryDTO.LastPrepareTime = item.EarliestSendTime.AddMinutes(dineInTime);
                 }
                 else if (orderHead.OrderType == OrderTypeEnum.PhoneOrderTakeaway || orderHead.OrderType == OrderTypeEnum.PhoneOrderDelivery || orderHead.OrderType == OrderTypeEnum.PhoneOrderPickUp)
                 {
-                    kDSItemSummaryDTO.LastPrepareTime = (DateTime)item.EarliestSendTime.AddMinutes(takeawayTime);
+                    kDSItemSummaryDTO.LastPrepareTime = item.EarliestSendTime.AddMinutes(takeawayTime);
                 }
                 else if (orderHead.OrderType == OrderTypeEnum.QuickSaleTakeaway)
                 {
-                    kDSItemSummaryDTO.LastPrepareTime = (DateTime)item.EarliestSendTime.AddMinutes(quickSaleTime);
+                    kDSItemSummaryDTO.LastPrepareTime = item.EarliestSendTime.AddMinutes(quickSaleTime);
                 }
                 // A merged line keeps the deadline of the first order that created it. Later
                 // orders only add to its quantity.
