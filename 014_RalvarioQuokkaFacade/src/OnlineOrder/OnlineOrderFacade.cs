@@ -419,7 +419,7 @@ namespace Ralvario.Quokka.Facade.OnlineOrder
                         {
                             if (item.Condition == 0 && !item.ReceivingStatus)
                             {
-                                MenuItem menuItem = MenuItemService.GetById(item.ProductCode) as MenuItem;
+                                MenuItem menuItem = MenuItemService.GetById(item.ProductCode);
                                 if (menuItem != null && menuItem.StockControl)
                                 {
                                     SyncBusDataTableService.addMenuItemStockSyncBusData(menuItem.ItemCode);
@@ -777,7 +777,7 @@ namespace Ralvario.Quokka.Facade.OnlineOrder
                     var res = OnlineOrderService.OrderSyncMonitor(monitorReq);
                     if (res.isSuccess())
                     {
-                        var agoDTs = SyncBusDataTableService.ListSyncBusDataNotSuccessBefor(syncItem.BusName, syncItem.BusNo, (long)syncItem.BuzId);
+                        var agoDTs = SyncBusDataTableService.ListSyncBusDataNotSuccessBefor(syncItem.BusName, syncItem.BusNo, syncItem.BuzId);
                         foreach (var item in agoDTs)
                         {
                             item.Status = (int)SyncBusStatusEnum.SyncSuccess;
@@ -1020,7 +1020,7 @@ namespace Ralvario.Quokka.Facade.OnlineOrder
                             {
                                 if (item.Condition == 0 && !item.ReceivingStatus)
                                 {
-                                    MenuItem menuItem = MenuItemService.GetById(item.ProductCode) as MenuItem;
+                                    MenuItem menuItem = MenuItemService.GetById(item.ProductCode);
                                     if (menuItem != null && menuItem.StockControl)
                                     {
                                         SyncBusDataTableService.addMenuItemStockSyncBusData(menuItem.ItemCode);
