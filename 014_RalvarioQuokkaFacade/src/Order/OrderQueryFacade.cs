@@ -929,13 +929,13 @@ namespace Ralvario.Quokka.Facade.Order
                             // With qty set, the draft quantity goes into DraftQty and the real Qty
                             // is kept. A voided draft line is shown as a negative quantity, so a
                             // void of 2 becomes -2.
-                            orderItem.DraftQty = orderItemDraft.VoidFlag ? (decimal)-1 * orderItemDraft.Qty : orderItemDraft.Qty;
+                            orderItem.DraftQty = orderItemDraft.VoidFlag ? -1 * orderItemDraft.Qty : orderItemDraft.Qty;
                         }
                         else
                         {
                             // Without qty, the draft quantity overwrites Qty itself. Approval then
                             // works on the drafted quantities.
-                            orderItem.Qty = orderItemDraft.VoidFlag ? (decimal)-1 * orderItemDraft.Qty : orderItemDraft.Qty;
+                            orderItem.Qty = orderItemDraft.VoidFlag ? -1 * orderItemDraft.Qty : orderItemDraft.Qty;
                         }
 
 
