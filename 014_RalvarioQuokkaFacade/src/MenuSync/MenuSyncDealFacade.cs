@@ -1236,8 +1236,7 @@ namespace Ralvario.Quokka.Facade.MenuSync
             {
                 LogHelper.Info("Stock Sync Start");
                 RequestContext.SetValue(QuokkaStaticConfig.MerchantId, QuokkaStaticConfig.BranchId);
-                RespMessage<string> message = OnlineSettingService.OnlineSyncStock(req);
-                return message;
+                return OnlineSettingService.OnlineSyncStock(req);
             }
             catch (Exception e)
             {

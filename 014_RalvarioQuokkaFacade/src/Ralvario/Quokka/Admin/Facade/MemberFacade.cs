@@ -414,8 +414,7 @@ namespace Ralvario.Quokka.Admin.Facade
         public RespMessage<MemberCodeRuleDTO> GetMemberCodeRule()
         {
             string merchantId = Ralvario.Infrastructure.Common.Entities.RequestContext.MerchantId;
-            RespMessage<MemberCodeRuleDTO> result =  MemberService.MemberCodeRuleQuery(merchantId);
-            return result;
+            return MemberService.MemberCodeRuleQuery(merchantId);
         }
 
         /// <summary>
