@@ -747,10 +747,8 @@ namespace Ralvario.Quokka.Facade.Sync
                         pictureMeta = PictureMetaRepository.GetById(newestDownload.RelatedPictureId);
                     }
                     string savePath = "";
-                    bool isVideo = false;
                     if (pictureMeta != null && pictureMeta.MetaType == PictureMetaType.KioskVideo)
                     {
-                        isVideo = true;
                        savePath = FileUtils.DownLoadNetVideo(newestDownload.CloudAddr, newestDownload.PictureType, QuokkaStaticConfig.Settings.Environment, QuokkaStaticConfig.MerchantId, QuokkaStaticConfig.BranchId);
 
                     }
