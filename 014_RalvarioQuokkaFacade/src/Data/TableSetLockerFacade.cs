@@ -11,7 +11,6 @@ using Ralvario.Quokka.Facade.Dtos;
 using Ralvario.Quokka.DataModel.Data;
 using Ralvario.Quokka.Facade.Order;
 using Ralvario.Quokka.Online.Service.Application;
-using Ralvario.Infrastructure.Common.Entities;
 using Ralvario.Quokka.Online.Service.Commands;
 
 namespace Ralvario.Quokka.Facade.Data;
