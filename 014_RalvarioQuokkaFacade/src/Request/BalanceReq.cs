@@ -6,6 +6,7 @@ using Ralvario.Quokka.Common;
 using Ralvario.Quokka.Common.Enums;
 using Ralvario.Quokka.Common.Utils;
 using Ralvario.Quokka.Online.Service.Dommain.OnlineOrder;
+using Ralvario.Quokka.Online.Service.Dommain.OnlineOrder.Enums;
 using DiscountKindEnum = Ralvario.Quokka.Order.Service.Domain.Enums.DiscountKindEnum;
 using Ralvario.Quokka.Order.Service.Domain.Entity;
 using Ralvario.Quokka.Order.Service.Commands;
@@ -79,19 +80,19 @@ namespace Ralvario.Quokka.Facade.Request
             }
             // MealType 1–4 map to Dinein, Walkin, Takeaway and Delivery. Any other value leaves
             // OrderType as it was.
-            if (onlineOrder.MealType == 1)
+            if (onlineOrder.MealType == (int)MealTypeEnum.DINEIN)
             {
                 OrderType = Ralvario.Quokka.Order.Service.Domain.Enums.OrderTypeEnum.TableServiceDineIn;
             }
-            else if (onlineOrder.MealType == 2)
+            else if (onlineOrder.MealType == (int)MealTypeEnum.TAKEAWAY)
             {
                 OrderType = Ralvario.Quokka.Order.Service.Domain.Enums.OrderTypeEnum.PhoneOrderTakeaway;
             }
-            else if (onlineOrder.MealType == 3)
+            else if (onlineOrder.MealType == (int)MealTypeEnum.PICKUP)
             {
                 OrderType = Ralvario.Quokka.Order.Service.Domain.Enums.OrderTypeEnum.PhoneOrderPickUp;
             }
-            else if (onlineOrder.MealType == 4)
+            else if (onlineOrder.MealType == (int)MealTypeEnum.DELIVERY)
             {
                 OrderType = Ralvario.Quokka.Order.Service.Domain.Enums.OrderTypeEnum.PhoneOrderDelivery;
                 Delivery = true;
