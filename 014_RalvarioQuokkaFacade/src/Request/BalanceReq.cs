@@ -78,7 +78,7 @@ namespace Ralvario.Quokka.Facade.Request
                 SourceKind = Ralvario.Quokka.Common.SourceKindEnum.Osk;
                 OpFrom = Ralvario.Quokka.Common.SourceKindEnum.Osk;
             }
-            // MealType 1–4 map to Dinein, Walkin, Takeaway and Delivery. Any other value leaves
+            // MealType 1–4 map to Dinein, Takeaway, Pickup and Delivery. Any other value leaves
             // OrderType as it was.
             if (onlineOrder.MealType == (int)MealTypeEnum.DINEIN)
             {
