@@ -22,6 +22,7 @@ using Ralvario.Quokka.Online.Service.Commands;
 using Ralvario.Quokka.Data.Service.Domain.Enums;
 using Ralvario.Quokka.Online.Service.Application;
 using Ralvario.Quokka.Order.Service.Domain.Entity;
+using Ralvario.Quokka.Order.Service.Domain.Enums;
 using System.Threading;
 using Ralvario.Quokka.Order.Service.Application;
 using Ralvario.Quokka.Data.Service.Domain.Entity;
@@ -1195,7 +1196,7 @@ namespace Ralvario.Quokka.Facade.MenuSync
                         var menuItem = MenuItemRepository.GetById(busItem.BusNo);
                         if (menuItem == null)
                         {
-                            busItem.Status = 1;
+                            busItem.Status = (int)SyncBusStatusEnum.SyncSuccess;
                             SyncBusDataTableService.UpdateById(busItem, busItem.BuzId.ToString());
                             continue;
                         }
@@ -1212,10 +1213,10 @@ namespace Ralvario.Quokka.Facade.MenuSync
                         // response, marks the queued row failed.
                         if (message != null && message.Code == "1000")
                         {
-                            busItem.Status = 1;
+                            busItem.Status = (int)SyncBusStatusEnum.SyncSuccess;
                         } else
                         {
-                            busItem.Status = 2;
+                            busItem.Status = (int)SyncBusStatusEnum.Sending;
                         }
                         SyncBusDataTableService.UpdateById(busItem, busItem.BuzId.ToString());
                     }
