@@ -88,19 +88,19 @@ public class MenuItemImporter : AbstractImporter<MenuItemDTO>
         {
             var categoryList = new List<CategorySimpleDTO>();
             
-            var lmcs = entityDTO.MenuItemCategorySort.Split(new[] { ';' }, StringSplitOptions.RemoveEmptyEntries);
+            var categorySorts = entityDTO.MenuItemCategorySort.Split(new[] { ';' }, StringSplitOptions.RemoveEmptyEntries);
 
-            foreach (var mcs in lmcs)
+            foreach (var categorySort in categorySorts)
             {
-                var mc = mcs.Split(new[] { ',' },StringSplitOptions.RemoveEmptyEntries);
+                var pair = categorySort.Split(new[] { ',' },StringSplitOptions.RemoveEmptyEntries);
                 // Pairs without exactly one comma are dropped; "Drinks,3" gives category Drinks
                 // with order 3, while "Drinks" or "Drinks,3,4" contribute nothing.
-                if (mc.Length == 2)
+                if (pair.Length == 2)
                 {
-                    var category = mc[0];
+                    var category = pair[0];
                     // int.Parse throws on a non-numeric sort value, so one malformed pair such as
                     // "Drinks,x" fails the whole item rather than being skipped.
-                    var sort = int.Parse(mc[1]);
+                    var sort = int.Parse(pair[1]);
 
                     var categorySimpleDto = new CategorySimpleDTO()
                     {
