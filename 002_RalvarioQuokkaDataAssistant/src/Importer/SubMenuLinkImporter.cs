@@ -77,7 +77,7 @@ namespace Ralvario.Quokka.DataAssistant.Importer
             mapper.Save(fileName, list1, sheetName, false, true);
             // Details are listed through the base facade type, since the link facade's own listing
             // returns heads.
-            var list2 = ((BaseSetupFacade<ISubmenuLinkDetailService, SubmenuLinkDetailDTO, SubmenuLinkDetail>)SubmenuLinkSetupFacade).List(); 
+            var list2 = SubmenuLinkSetupFacade.List(); 
             mapper.Save(fileName, list2, attachSheetName, false, true);
             // The count is heads plus details, for example 3 heads and 10 details give 13.
             return list1.Count() + list2.Count();
