@@ -36,7 +36,7 @@ namespace Ralvario.Quokka.Payment.Repository
                 // version that are not in that status.
                 sql = $"select {GetColumns()} from {GetTableName()} where OrderNo = @OrderNo and OrderVersion= @OrderVersion and Channel = @Channel and Status!=3 {GetMerSqlCon()}";
 
-                return (IEnumerable<ChannelPaymentActivity>)conn.Query<ChannelPaymentActivity>(sql, new { OrderNo = orderNo, OrderVersion = orderVersion, Channel = channel });
+                return conn.Query<ChannelPaymentActivity>(sql, new { OrderNo = orderNo, OrderVersion = orderVersion, Channel = channel });
             }
         }
 
@@ -47,7 +47,7 @@ namespace Ralvario.Quokka.Payment.Repository
                 string sql = "";
                 sql = $"select {GetColumns()} from {GetTableName()} where OrderNo = @OrderNo and Channel = @Channel {GetMerSqlCon()}";
 
-                return (IEnumerable<ChannelPaymentActivity>)conn.Query<ChannelPaymentActivity>(sql, new { OrderNo = orderNo, Channel = channel });
+                return conn.Query<ChannelPaymentActivity>(sql, new { OrderNo = orderNo, Channel = channel });
             }
         }
 
@@ -61,7 +61,7 @@ namespace Ralvario.Quokka.Payment.Repository
                 string sql = "";
                 sql = $"select {GetColumns()} from {GetTableName()} where OrderNo = @OrderNo {GetMerSqlCon()}";
 
-                return (IEnumerable<ChannelPaymentActivity>)conn.Query<ChannelPaymentActivity>(sql, new { OrderNo = orderNo });
+                return conn.Query<ChannelPaymentActivity>(sql, new { OrderNo = orderNo });
             }
         }
 
@@ -72,7 +72,7 @@ namespace Ralvario.Quokka.Payment.Repository
                 // Several rows can match; only the first one returned is used, and there is no
                 // ORDER BY, so which one comes back is not fixed when there are duplicates.
                 string sql = $"select {GetColumns()} from {GetTableName()} where OrderNo = @OrderNo and OrderVersion=@OrderVersion  and ChannelOrderId = @ChannelOrderId and Channel = @Channel {GetMerSqlCon()}";
-                var pymentActivity = (ChannelPaymentActivity)conn.Query<ChannelPaymentActivity>(sql, new { OrderNo = orderNo, OrderVersion = orderVersion, ChannelOrderId = chenelOrderId, Channel = channel }).FirstOrDefault();
+                var pymentActivity = conn.Query<ChannelPaymentActivity>(sql, new { OrderNo = orderNo, OrderVersion = orderVersion, ChannelOrderId = chenelOrderId, Channel = channel }).FirstOrDefault();
 
                 return pymentActivity;
             }
@@ -91,7 +91,7 @@ namespace Ralvario.Quokka.Payment.Repository
                 string sql = $"select {GetColumns()} from {GetTableName()} " +
                     $"where PaymentTime >= @StartTime and PaymentTime <= @EndTime and Status = 1 " +
                     $"and LinkToDevice in (3, 4)";
-                return (IEnumerable<ChannelPaymentActivity>)conn.Query<ChannelPaymentActivity>(sql, new { StartTime = startTime , EndTime = endTime });
+                return conn.Query<ChannelPaymentActivity>(sql, new { StartTime = startTime , EndTime = endTime });
             }
         }
 
@@ -102,7 +102,7 @@ namespace Ralvario.Quokka.Payment.Repository
                 // Highest BuzId first, so FirstOrDefault gives the latest record by BuzId, or null
                 // when none match.
                 string sql = $"select {GetColumns()} from {GetTableName()} where OrderNo = @OrderNo and OrderVersion= @OrderVersion and Channel = @Channel {GetMerSqlCon()} ORDER BY BuzId DESC";
-                var paymentActivity = (ChannelPaymentActivity)conn.Query<ChannelPaymentActivity>(sql, new { OrderNo = orderNo, OrderVersion = orderVersion, Channel = channel }).FirstOrDefault();
+                var paymentActivity = conn.Query<ChannelPaymentActivity>(sql, new { OrderNo = orderNo, OrderVersion = orderVersion, Channel = channel }).FirstOrDefault();
 
                 return paymentActivity;
             }
@@ -114,7 +114,7 @@ namespace Ralvario.Quokka.Payment.Repository
             {
                 // Same as SelectLatestPaymentActivity but across all order versions.
                 string sql = $"select {GetColumns()} from {GetTableName()} where OrderNo = @OrderNo and Channel = @Channel {GetMerSqlCon()} ORDER BY BuzId DESC";
-                var paymentActivity = (ChannelPaymentActivity)conn.Query<ChannelPaymentActivity>(sql, new { OrderNo = orderNo, Channel = channel }).FirstOrDefault();
+                var paymentActivity = conn.Query<ChannelPaymentActivity>(sql, new { OrderNo = orderNo, Channel = channel }).FirstOrDefault();
 
                 return paymentActivity;
             }
@@ -128,7 +128,7 @@ namespace Ralvario.Quokka.Payment.Repository
                 string sql = $"select {GetColumns()} from {GetTableName()} " +
                     $"where PaymentTime >= @StartTime and PaymentTime <= @EndTime " +
                     $"and LinkToDevice in (1) {GetMerSqlCon()}";
-                return (IEnumerable<ChannelPaymentActivity>)conn.Query<ChannelPaymentActivity>(sql, new { StartTime = startTime, EndTime = endTime });
+                return conn.Query<ChannelPaymentActivity>(sql, new { StartTime = startTime, EndTime = endTime });
             }
         }
 
@@ -139,7 +139,7 @@ namespace Ralvario.Quokka.Payment.Repository
                 // If more than one row shares the session id, the first returned wins, with no
                 // defined order.
                 string sql = $"select {GetColumns()} from {GetTableName()} where SessionId = @SessionId {GetMerSqlCon()}";
-                var pymentActivity = (ChannelPaymentActivity)conn.Query<ChannelPaymentActivity>(sql, new { SessionId = sessionId }).FirstOrDefault();
+                var pymentActivity = conn.Query<ChannelPaymentActivity>(sql, new { SessionId = sessionId }).FirstOrDefault();
 
                 return pymentActivity;
             }
@@ -153,7 +153,7 @@ namespace Ralvario.Quokka.Payment.Repository
                 // yield the highest BuzId.
                 string sql = $"select {GetColumns()} from {GetTableName()} where OrderNo = @OrderNo and Channel = @Channel and IDNo = @IDNo  " +
                     $"{GetMerSqlCon()} ORDER BY PaymentTime DESC,BuzId DESC";
-                var pymentActivity = (ChannelPaymentActivity)conn.Query<ChannelPaymentActivity>(sql, new { OrderNo = orderNo, Channel = channel, IDNo = idNo }).FirstOrDefault();
+                var pymentActivity = conn.Query<ChannelPaymentActivity>(sql, new { OrderNo = orderNo, Channel = channel, IDNo = idNo }).FirstOrDefault();
 
                 return pymentActivity;
             }

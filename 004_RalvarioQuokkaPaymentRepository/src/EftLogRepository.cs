@@ -23,7 +23,7 @@ namespace Ralvario.Quokka.Payment.Repository
             using (var conn = GetDbConnection())
             {
                 // Ordered by CreateAt so log lines come back in the order they were written.
-                return (IEnumerable<EftLog>)conn.Query<EftLog>(
+                return conn.Query<EftLog>(
                     $"SELECT {GetColumns()} FROM {GetTableName()} where MachineID = @MachineID AND LogKey=@LogKey AND Seq=@Seq {GetMerSqlCon()} ORDER BY CreateAt",
                     new { MachineID = machineID, LogKey = logKey , Seq = Seq });
             }

@@ -28,7 +28,7 @@ namespace Ralvario.Quokka.Payment.Repository
             {
                 // GROUP BY collapses pairs that share MerID, TerminalID and IntegrationKey, so
                 // each combination appears once even when several machines use it.
-                return (IEnumerable<TyroMachinePairSimpleVO>)conn.Query<TyroMachinePairSimpleVO>(
+                return conn.Query<TyroMachinePairSimpleVO>(
                     $"select MerID,TerminalID,IntegrationKey from {GetTableName()} WHERE EftEnvironment=@EftEnvironment {GetMerSqlCon()} GROUP BY MerID,TerminalID,IntegrationKey", new { EftEnvironment = eftEnvironment });
             }
         }
@@ -56,7 +56,7 @@ namespace Ralvario.Quokka.Payment.Repository
                 // No merchant condition here, so a pairing from any merchant can be returned; null
                 // when none matches.
                 string sql = $"SELECT {GetColumns()} FROM {GetTableName()} WHERE MachineID = @MachineID AND Seq = @Seq";
-                return (EftMachinePair)conn.Query<EftMachinePair>(
+                return conn.Query<EftMachinePair>(
                     sql,
                     new { MachineID = MachineID, Seq = Seq }).FirstOrDefault();
             }

@@ -23,7 +23,7 @@ namespace Ralvario.Quokka.Payment.Repository
             {
                 // Newest CreateAt first, then highest BuzId, so a transaction with several
                 // receipts yields the latest one.
-                return (EftMerReceipt)conn.Query<EftMerReceipt>(
+                return conn.Query<EftMerReceipt>(
                     $"SELECT {GetColumns()} FROM {GetTableName()} where TransactionId = @TransactionId {GetMerSqlCon()} ORDER BY CreateAt DESC,BuzId DESC",
                     new { TransactionId = transactionId }).FirstOrDefault();
             }
@@ -35,7 +35,7 @@ namespace Ralvario.Quokka.Payment.Repository
             {
                 // Dapper expands the list into an IN clause. No ordering, and a transaction id
                 // with no receipt simply contributes no rows.
-                return (IEnumerable<EftMerReceipt>)conn.Query<EftMerReceipt>(
+                return conn.Query<EftMerReceipt>(
                     $"SELECT {GetColumns()} FROM {GetTableName()} where TransactionId IN @TransactionIds {GetMerSqlCon()}",
                     new { TransactionIds = transactionIds });
             }

@@ -27,7 +27,7 @@ namespace Ralvario.Quokka.Payment.Repository
             using (var conn = GetDbConnection())
             {
                 // Returns every row for the id; use this when more than one row may exist.
-                return (IEnumerable<EftTransactionActive>)conn.Query<EftTransactionActive>(
+                return conn.Query<EftTransactionActive>(
                     $"SELECT {GetColumns()} FROM {GetTableName()} where TransactionId = @TransactionId {GetMerSqlCon()}",
                     new { TransactionId = transactionId });
             }
@@ -48,7 +48,7 @@ namespace Ralvario.Quokka.Payment.Repository
         {
             using (var conn = GetDbConnection())
             {
-                return (IEnumerable<EftTransactionActive>)conn.Query<EftTransactionActive>(
+                return conn.Query<EftTransactionActive>(
                     $"SELECT {GetColumns()} FROM {GetTableName()} where OrderNo = @OrderNo {GetMerSqlCon()}",
                     new { OrderNo = orderNo });
             }
@@ -60,7 +60,7 @@ namespace Ralvario.Quokka.Payment.Repository
             {
                 // Half-open range: rows at startTime are included, rows at endTime are not, so
                 // consecutive periods do not double count.
-                return (IEnumerable<EftTransactionActive>)conn.Query<EftTransactionActive>(
+                return conn.Query<EftTransactionActive>(
                     $"SELECT {GetColumns()} FROM {GetTableName()} where MachineId=@MachineId AND Seq=@Seq AND CreateAt>=@StartTime AND CreateAt<@EndTime {GetMerSqlCon()}"
                     , new { MachineId = machineId, Seq = Seq ,StartTime = startTime, EndTime = endTime });
             }

@@ -26,7 +26,7 @@ namespace Ralvario.Quokka.Payment.Repository
             {
                 // terminalBusinessDay is matched as text, so its format must equal the stored
                 // form.
-                return (IEnumerable<TyroReconcilTransaction>)conn.Query<TyroReconcilTransaction>(
+                return conn.Query<TyroReconcilTransaction>(
                     $"SELECT {GetColumns()} FROM {GetTableName()} where TerminalBusinessDay = @TerminalBusinessDay and MerID= @MerID and TerminalID = @TerminalID {GetMerSqlCon()}", 
                     new { TerminalBusinessDay= terminalBusinessDay ,MerID= merId,TerminalID= terminalID});
             }

@@ -25,7 +25,7 @@ namespace Ralvario.Quokka.Payment.Repository
         {
             using (var conn = GetDbConnection())
             {
-                return (IEnumerable<TyroReconciliation>)conn.Query<TyroReconciliation>(
+                return conn.Query<TyroReconciliation>(
                     $"SELECT {GetColumns()} FROM {GetTableName()} where TerminalBusinessDay = @TerminalBusinessDay and MerID= @MerID and TerminalID = @TerminalID {GetMerSqlCon()}"
                     , new { TerminalBusinessDay= terminalBusinessDay ,MerID= merID ,TerminalID= terminalID });
             }
