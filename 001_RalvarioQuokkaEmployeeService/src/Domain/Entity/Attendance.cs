@@ -26,13 +26,12 @@ namespace Ralvario.Quokka.Employee.Service.Domain.Entity
         /// </summary>
         public AttendanceDetailTypeEnum GetAttendanceDetailType()
         {
-            // LoginTime is a non-nullable DateTime, so the null test is always true; only
-            // LogoutTime decides open versus closed.
-            if (Type == AttendanceTypeEnum.ClockInAndOut && LoginTime != null && !LogoutTime.HasValue)
+            // Only LogoutTime decides open versus closed.
+            if (Type == AttendanceTypeEnum.ClockInAndOut && !LogoutTime.HasValue)
                 return AttendanceDetailTypeEnum.ClockIn;
-            if (AttendanceTypeEnum.MealBreak == Type && LoginTime != null && !LogoutTime.HasValue)
+            if (AttendanceTypeEnum.MealBreak == Type && !LogoutTime.HasValue)
                 return AttendanceDetailTypeEnum.StartMealBreak;
-            if (AttendanceTypeEnum.RestBreak == Type && LoginTime != null && !LogoutTime.HasValue)
+            if (AttendanceTypeEnum.RestBreak == Type && !LogoutTime.HasValue)
                 return AttendanceDetailTypeEnum.StartRestBreak;
             if (AttendanceTypeEnum.MealBreak == Type && LogoutTime.HasValue)
                 return AttendanceDetailTypeEnum.EndMealBreak;
