@@ -170,7 +170,7 @@ namespace Ralvario.Quokka.DataModel.Data
         ServiceCallType = 34,
         CallerIconPath = 35,
         FaceRecognition = 36,
-        // Groups the first commit's callers name; each is stored as the type of the parameters it
+        // Groups that callers name; each is stored as the type of the parameters it
         // holds (the upgrade scripts seed HOLD_ENABLED as 5, AutoPrintTableChecklist as 18, ...).
         COMMON = Course,
         MAIN = Course,
