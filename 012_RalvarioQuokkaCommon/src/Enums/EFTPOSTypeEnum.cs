@@ -76,7 +76,7 @@ namespace Ralvario.Quokka.Common.Enums
         Spi = 45,
         Stripe = 46,
         RalvarioPay = 47,
-        // Terminal families the first commit names once: the refund rule (WindcaveV2) and the
+        // Terminal families named once: the refund rule (WindcaveV2) and the
         // pairing request (UST, SMARTRO).
         WindcaveV2 = 48,
         UST = 49,
