@@ -100,7 +100,7 @@ public enum PrintJobKindEnum
     CashFloat = 19,
     CourseJobList = 20,
     TakingDetail=21,
-    // Kinds the first commit's print and payment facades name besides the above.
+    // Kinds the print and payment facades name besides the above.
     Settle = 22,
     ItemDockingPicking = 23,
     BackPrintText = 24,
