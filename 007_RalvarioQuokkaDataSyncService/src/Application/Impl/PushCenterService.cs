@@ -336,8 +336,8 @@ namespace Ralvario.Quokka.DataSync.Service.Application.Impl
                         PushProcessService.UpdatePushProcess(arrays, Domain.Enums.UpFieldEnum.XeroCustomerFlag);
                         // CustomerPushed becomes true only when the placeholder entry was in a
                         // batch that was accepted.
-                        var isP = arrays.Find((String on) => { return "CUSTOMER".Equals(on); });
-                        if (!string.IsNullOrEmpty(isP))
+                        var customerEntry = arrays.Find((String on) => { return "CUSTOMER".Equals(on); });
+                        if (!string.IsNullOrEmpty(customerEntry))
                         {
                             CustomerPushed = true;
                         }
@@ -649,9 +649,9 @@ namespace Ralvario.Quokka.DataSync.Service.Application.Impl
                         if (itemMake == null)
                         {
                             isNotfit = true;
-                            var ss = PushProcessRepository.GetById(order.OrderNo);
-                            ss.Msg = "The menu item no longer exists.";
-                            PushProcessRepository.UpdateById(ss, ss.OrderNo);
+                            var pushProcess = PushProcessRepository.GetById(order.OrderNo);
+                            pushProcess.Msg = "The menu item no longer exists.";
+                            PushProcessRepository.UpdateById(pushProcess, pushProcess.OrderNo);
                             continue;
                         }
                         var catid = MenuCategoryRepository.GetById(item.CategoryCode);
@@ -661,9 +661,9 @@ namespace Ralvario.Quokka.DataSync.Service.Application.Impl
                         if (!string.IsNullOrEmpty(itemMake.XeroAccountCode) && string.IsNullOrEmpty(itemMake.XeroAccountId))
                         {
                             isNotfit = true;
-                            var ss = PushProcessRepository.GetById(order.OrderNo);
-                            ss.Msg = "The account code has not been successfully pushed yet.";
-                            PushProcessRepository.UpdateById(ss, ss.OrderNo);
+                            var pushProcess = PushProcessRepository.GetById(order.OrderNo);
+                            pushProcess.Msg = "The account code has not been successfully pushed yet.";
+                            PushProcessRepository.UpdateById(pushProcess, pushProcess.OrderNo);
                         }
                         discountItems[item.ItemCode] = itemMake.TaxRate;
                         InvoiceItemDTO invoiceItemDTO = new InvoiceItemDTO()
@@ -796,9 +796,9 @@ namespace Ralvario.Quokka.DataSync.Service.Application.Impl
                     // plug item
                     if (!subItems.Any())
                     {
-                        var ss = PushProcessRepository.GetById(order.OrderNo);
-                        ss.Msg = "Abnormal quantity of items.";
-                        PushProcessRepository.UpdateById(ss, ss.OrderNo);
+                        var pushProcess = PushProcessRepository.GetById(order.OrderNo);
+                        pushProcess.Msg = "Abnormal quantity of items.";
+                        PushProcessRepository.UpdateById(pushProcess, pushProcess.OrderNo);
                     }
 
                     if (!isNotfit && subItems.Any())
@@ -842,9 +842,9 @@ namespace Ralvario.Quokka.DataSync.Service.Application.Impl
                                         // whole invoice, and the order is retried on a later run.
                                         if (!payDTOs.Any() || isNotfit)
                                         {
-                                            var ss = PushProcessRepository.GetById(order.OrderNo);
-                                            ss.Msg = "The payment method has not been successfully pushed yet.";
-                                            PushProcessRepository.UpdateById(ss, ss.OrderNo);
+                                            var pushProcess = PushProcessRepository.GetById(order.OrderNo);
+                                            pushProcess.Msg = "The payment method has not been successfully pushed yet.";
+                                            PushProcessRepository.UpdateById(pushProcess, pushProcess.OrderNo);
                                             continue;
                                         }
                                         else
@@ -906,9 +906,9 @@ namespace Ralvario.Quokka.DataSync.Service.Application.Impl
                                     }
                                     if (!payDTOs.Any() || isNotfit)
                                     {
-                                        var ss = PushProcessRepository.GetById(order.OrderNo);
-                                        ss.Msg = "The payment method has not been successfully pushed yet.";
-                                        PushProcessRepository.UpdateById(ss, ss.OrderNo);
+                                        var pushProcess = PushProcessRepository.GetById(order.OrderNo);
+                                        pushProcess.Msg = "The payment method has not been successfully pushed yet.";
+                                        PushProcessRepository.UpdateById(pushProcess, pushProcess.OrderNo);
                                         continue;
                                     }
                                     else
@@ -1209,8 +1209,8 @@ namespace Ralvario.Quokka.DataSync.Service.Application.Impl
                     // sending anything.
                     if (isAll)
                     {
-                        var fux = new List<string>() { order.OrderNo };
-                        PushProcessService.UpdatePushProcess(fux, Domain.Enums.UpFieldEnum.XeroCreditNoteFlag);
+                        var orderNos = new List<string>() { order.OrderNo };
+                        PushProcessService.UpdatePushProcess(orderNos, Domain.Enums.UpFieldEnum.XeroCreditNoteFlag);
                     }
                 }
             }

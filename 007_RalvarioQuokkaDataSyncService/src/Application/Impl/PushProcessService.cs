@@ -42,10 +42,10 @@ namespace Ralvario.Quokka.DataSync.Service.Application.Impl
             {
                 // An order counts as fully pushed only once all four parts are flagged; orders
                 // missing any part are left unchanged.
-                var ct = pushProcesses.Where(pp=>pp.XeroCustomerFlag && pp.XeroAccountFlag && pp.XeroInvoiceFlag && pp.XeroCreditNoteFlag).ToList();
-                if (ct.Any())
+                var fullyPushed = pushProcesses.Where(pp=>pp.XeroCustomerFlag && pp.XeroAccountFlag && pp.XeroInvoiceFlag && pp.XeroCreditNoteFlag).ToList();
+                if (fullyPushed.Any())
                 {
-                    var subOrderNos = ct.Select(ups => ups.OrderNo).ToList();
+                    var subOrderNos = fullyPushed.Select(pp => pp.OrderNo).ToList();
                     PushProcessRepository.UpdatePushProcess(subOrderNos, UpFieldEnum.XeroPushFlag, 1);
                 }
             }
