@@ -22,8 +22,7 @@ namespace Ralvario.Quokka.Crm.Service.Application.Impl
             // different route rather than an error here.
             string url = $"{QuokkaStaticConfig.Settings.KiwiServiceUrl}/api/vs/eft/callback/{sessionId}/sign-bill";
 
-            var respData = new HttpHelper<EftCallbackDTO>().HTTPGet(url);
-            return respData;
+            return new HttpHelper<EftCallbackDTO>().HTTPGet(url);
         }
 
 
@@ -34,8 +33,7 @@ namespace Ralvario.Quokka.Crm.Service.Application.Impl
         public RespMessage<EftCallbackDTO> GetLastDisplay(string sessionId)
         {
             string url = $"{QuokkaStaticConfig.Settings.KiwiServiceUrl}/api/vs/eft/callback/{sessionId}/display";
-            var respData = new HttpHelper<EftCallbackDTO>().HTTPGet(url);
-            return respData;
+            return new HttpHelper<EftCallbackDTO>().HTTPGet(url);
         }
 
         /// <summary>
@@ -47,8 +45,7 @@ namespace Ralvario.Quokka.Crm.Service.Application.Impl
             // The bare session path returns both the sign receipt and the last display line in one
             // call, where the two methods above fetch them separately.
             string url = $"{QuokkaStaticConfig.Settings.KiwiServiceUrl}/api/vs/eft/callback/{sessionId}";
-            var respData = new HttpHelper<EftCallbackDTO>().HTTPGet(url);
-            return respData;
+            return new HttpHelper<EftCallbackDTO>().HTTPGet(url);
         }
 
         /// <summary>
@@ -60,8 +57,7 @@ namespace Ralvario.Quokka.Crm.Service.Application.Impl
             // The answer comes back as a string and is not parsed here, so callers must interpret
             // its content themselves.
             string url = $"{QuokkaStaticConfig.Settings.KiwiServiceUrl}/api/vs/eft/callback/{sessionId}/isExist";
-            var respData = new HttpHelper<string>().HTTPGet(url);
-            return respData;
+            return new HttpHelper<string>().HTTPGet(url);
         }
 
         /// <summary>
@@ -71,8 +67,7 @@ namespace Ralvario.Quokka.Crm.Service.Application.Impl
         public RespMessage<EftTokenDTO> RefreshEftToken(string eftType)
         {
             string url = $"{QuokkaStaticConfig.Settings.KiwiServiceUrl}/api/vs/eft/callback/{eftType}/refreshEftToken";
-            var respData = new HttpHelper<EftTokenDTO>().HTTPGet(url);
-            return respData;
+            return new HttpHelper<EftTokenDTO>().HTTPGet(url);
         }
     }
 }

@@ -31,8 +31,7 @@ namespace Ralvario.Quokka.Crm.Service.Application.Impl
                 $"{StaticConfig.Settings.ServiceUrl}/api/vs/merchant-card/gift-card/info";
 
             // Sent as a GET, so the card code travels in the query string rather than a body.
-            var respData = new HttpHelper<PosGiftCardInfoDTO>().HTTPGet(url, requestData);
-            return respData;
+            return new HttpHelper<PosGiftCardInfoDTO>().HTTPGet(url, requestData);
         }
 
 
@@ -64,8 +63,7 @@ namespace Ralvario.Quokka.Crm.Service.Application.Impl
                 $"{StaticConfig.Settings.ServiceUrl}/api/vs/merchant-card/gift-card/activation";
 
             // Sent as a JSON POST because activation changes card state.
-            var respData = new HttpHelper<PosGiftCardInfoDTO>().HTTPJsonPost(url, requestData);
-            return respData;
+            return new HttpHelper<PosGiftCardInfoDTO>().HTTPJsonPost(url, requestData);
         }
 
 
@@ -96,8 +94,7 @@ namespace Ralvario.Quokka.Crm.Service.Application.Impl
             string url =
                 $"{StaticConfig.Settings.ServiceUrl}/api/vs/merchant-card/gift-card/actvities";
 
-            var respData = new HttpHelper<PagerRecord<PosGiftCardActivityDTO>>().HTTPGet(url, requestData);
-            return respData;
+            return new HttpHelper<PagerRecord<PosGiftCardActivityDTO>>().HTTPGet(url, requestData);
         }
 
         /// <summary>
@@ -124,8 +121,7 @@ namespace Ralvario.Quokka.Crm.Service.Application.Impl
 
             // The result is a plain string; this method does not turn a failed check into an
             // exception.
-            var respData = new HttpHelper<string>().HTTPJsonPost(url, requestData);
-            return respData;
+            return new HttpHelper<string>().HTTPJsonPost(url, requestData);
         }
 
         /// <summary>
@@ -148,8 +144,7 @@ namespace Ralvario.Quokka.Crm.Service.Application.Impl
             string url =
                 $"{StaticConfig.Settings.ServiceUrl}/api/vs/merchant-card/gift-card/balance-verification";
 
-            var respData = new HttpHelper<string>().HTTPJsonPost(url, requestData);
-            return respData;
+            return new HttpHelper<string>().HTTPJsonPost(url, requestData);
         }
     }
 }

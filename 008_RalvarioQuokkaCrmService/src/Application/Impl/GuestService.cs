@@ -23,8 +23,7 @@ namespace Ralvario.Quokka.Crm.Service.Application.Impl
                 { "userName", userName }
             };
 
-            var respData = new HttpHelper<ItemListRecord<GuestDTO>>().HTTPGet(url, requestData);
-            return respData;
+            return new HttpHelper<ItemListRecord<GuestDTO>>().HTTPGet(url, requestData);
         }
 
         public RespMessage<GuestDTO> AddGuestV2(string merchantId, string branchId, CreateGuestCommand command)
@@ -33,16 +32,14 @@ namespace Ralvario.Quokka.Crm.Service.Application.Impl
             // type for both.
             string url = $"{StaticConfig.Settings.ServiceUrl}/api/vs/pos/guests/{merchantId}/{branchId}/guests-v2";
 
-            var respData = new HttpHelper<GuestDTO>().HTTPJsonPost(url, command);
-            return respData;
+            return new HttpHelper<GuestDTO>().HTTPJsonPost(url, command);
         }
         // 创建宾客信息
         public RespMessage<GuestDTO> AddGuest(string merchantId, string branchId, CreateGuestCommand command)
         {
             string url = $"{StaticConfig.Settings.ServiceUrl}/api/vs/pos/guests/{merchantId}/{branchId}/guests";
 
-            var respData = new HttpHelper<GuestDTO>().HTTPJsonPost(url, command);
-            return respData;
+            return new HttpHelper<GuestDTO>().HTTPJsonPost(url, command);
         }
 
         // 查询全部宾客信息
@@ -52,8 +49,7 @@ namespace Ralvario.Quokka.Crm.Service.Application.Impl
 
             // Fetches every guest of the branch in one response; QueryPageGuests below returns
             // them page by page.
-            var respData = new HttpHelper<ItemListRecord<GuestDTO>>().HTTPGet(url);
-            return respData;
+            return new HttpHelper<ItemListRecord<GuestDTO>>().HTTPGet(url);
         }
 
         public RespMessage<GuestDTO> EnableAccountSales(string merchantId, string branchId,UpdateGuestCommand request)
@@ -62,8 +58,7 @@ namespace Ralvario.Quokka.Crm.Service.Application.Impl
             // guest.
             string url = $"{StaticConfig.Settings.ServiceUrl}/api/vs/pos/guests/{merchantId}/{branchId}/change-acc-sales";
             
-            var respData = new HttpHelper<GuestDTO>().HTTPJsonPost(url,request);
-            return respData;
+            return new HttpHelper<GuestDTO>().HTTPJsonPost(url,request);
         }
 
         /// <summary>
@@ -76,17 +71,14 @@ namespace Ralvario.Quokka.Crm.Service.Application.Impl
             // without checks.
             string url = $"{StaticConfig.Settings.ServiceUrl}/api/vs/pos/guests/{merchantId}/{branchId}/guests/{Id}";
 
-            var respData = new HttpHelper<GuestDTO>().HTTPGet(url);
-            
-            return respData;
+            return new HttpHelper<GuestDTO>().HTTPGet(url);
         }
 
         public RespMessage<int> QueryAllGuestsCount(string merchantId, string branchId)
         {
             string url = $"{StaticConfig.Settings.ServiceUrl}/api/vs/pos/guests/{merchantId}/{branchId}/guests-count";
             
-            var respData = new HttpHelper<int>().HTTPGet(url);
-            return respData;
+            return new HttpHelper<int>().HTTPGet(url);
         }
 
         /// <summary>
@@ -105,8 +97,7 @@ namespace Ralvario.Quokka.Crm.Service.Application.Impl
                 {"searchKey", searchKey }
             };
 
-            var respData = helper.HTTPGet(url, requestData);
-            return respData;
+            return helper.HTTPGet(url, requestData);
         }
 
         /// <summary>
@@ -126,8 +117,7 @@ namespace Ralvario.Quokka.Crm.Service.Application.Impl
                 { "guestIds", guestIds }
             };
 
-            var respData = new HttpHelper<ItemListRecord<KDSMemberDisplayInfoDTO>>().HTTPGet(url, requestData);
-            return respData;
+            return new HttpHelper<ItemListRecord<KDSMemberDisplayInfoDTO>>().HTTPGet(url, requestData);
         }
     }
 }

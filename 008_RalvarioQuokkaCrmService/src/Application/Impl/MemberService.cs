@@ -69,8 +69,7 @@ namespace Ralvario.Quokka.Crm.Service.Application.Impl
             string url =
                 $"{StaticConfig.Settings.ServiceUrl}/api/vs/merchant-card/{merchantId}/hardware-modify";
 
-            var respData = new HttpHelper<string>().HTTPJsonPost(url, command);
-            return respData;
+            return new HttpHelper<string>().HTTPJsonPost(url, command);
         }
 
         /// <summary>
@@ -127,8 +126,7 @@ namespace Ralvario.Quokka.Crm.Service.Application.Impl
                 { "memberCodes", memberCodes }
             };
 
-            var respData = new HttpHelper<ItemListRecord<KDSMemberDisplayInfoDTO>>().HTTPGet(url, requestData);
-            return respData;
+            return new HttpHelper<ItemListRecord<KDSMemberDisplayInfoDTO>>().HTTPGet(url, requestData);
         }
     }
 }

@@ -20,8 +20,7 @@ namespace Ralvario.Quokka.Crm.Service.Application.Impl
                 { "branchId", branchId }
             };
 
-            var respData = new HttpHelper<BranchInfoResp>().HTTPGet(url, requestData);
-            return respData;
+            return new HttpHelper<BranchInfoResp>().HTTPGet(url, requestData);
         }
 
         /// <summary>
@@ -33,8 +32,7 @@ namespace Ralvario.Quokka.Crm.Service.Application.Impl
             // Takes no merchant or branch, so it lists across all merchants.
             string url = $"{StaticConfig.Settings.ServiceUrl}/api/vs/pos-merchant/hospitality-branches";
             
-            var respData = new HttpHelper<ItemListRecord<BranchInfoResp>>().HTTPGet(url);
-            return respData;
+            return new HttpHelper<ItemListRecord<BranchInfoResp>>().HTTPGet(url);
         }
     }
 }
