@@ -30,7 +30,7 @@ namespace Ralvario.Kangaroo.Sync.Service.Application.impl
                 SystemCode = StaticConfig.Settings.SystemCode,
                 MerchantId = KangarooConfig.MerchantId,
                 BranchId = KangarooConfig.BranchId,
-                TimeStamp = (long)((DateTime.Now.Ticks - new DateTime(1970, 1, 1, 8, 0, 0).Ticks) / 10000),
+                TimeStamp = (DateTime.Now.Ticks - new DateTime(1970, 1, 1, 8, 0, 0).Ticks) / 10000,
                 Token = Ralvario.Infrastructure.Common.Entities.RequestContext.GetCurrentSystemToken(),
                 Body = JsonHelper.SerializeObjectDateFormat(context)
             };
@@ -47,7 +47,7 @@ namespace Ralvario.Kangaroo.Sync.Service.Application.impl
                 SystemCode = StaticConfig.Settings.SystemCode,
                 MerchantId = KangarooConfig.MerchantId,
                 BranchId = KangarooConfig.BranchId,
-                TimeStamp = (long)((DateTime.Now.Ticks - new DateTime(1970, 1, 1, 8, 0, 0).Ticks) / 10000),
+                TimeStamp = (DateTime.Now.Ticks - new DateTime(1970, 1, 1, 8, 0, 0).Ticks) / 10000,
                 Token = Ralvario.Infrastructure.Common.Entities.RequestContext.GetCurrentSystemToken(),
                 Body = JsonHelper.SerializeObjectDateFormat(context)
             };
