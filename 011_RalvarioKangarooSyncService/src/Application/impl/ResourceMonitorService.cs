@@ -16,6 +16,7 @@ using System.IO;
 using Ralvario.Infrastructure.Common.Helper;
 using System.Diagnostics;
 using System.Text.RegularExpressions;
+using Ralvario.Quokka.Common.Enums;
 
 namespace Ralvario.Kangaroo.Sync.Service.Application.impl
 {
@@ -96,11 +97,11 @@ namespace Ralvario.Kangaroo.Sync.Service.Application.impl
                     var resourceType = TrackingResourceTypeEnum.POSPAD;
                     // MachineType 1 maps to KDSPAD and 2 maps to ADSPAD. Any other value stays
                     // POSPAD.
-                    if(machine.MachineType == 1)
+                    if(machine.MachineType == (int)MachineTypeEnum.KDS)
                     {
                         resourceType = TrackingResourceTypeEnum.KDSPAD;
                     }
-                    if (machine.MachineType == 2)
+                    if (machine.MachineType == (int)MachineTypeEnum.TV)
                     {
                         resourceType = TrackingResourceTypeEnum.ADSPAD;
                     }

@@ -1,3 +1,5 @@
+using Ralvario.Quokka.Common.Enums;
+
 namespace Ralvario.Kangaroo.Sync.Service.Domain.Entity
 {
     /// <summary>
@@ -22,13 +24,13 @@ namespace Ralvario.Kangaroo.Sync.Service.Domain.Entity
             {
                 // Codes 0, 1 and 2 map to fixed labels; any other value returns "Unkown-" plus the
                 // number, for example "Unkown-5".
-                if(MachineType == 0)
+                if(MachineType == (int)MachineTypeEnum.POS)
                 {
                     return "PAD-POS";
-                }else if(MachineType == 1)
+                }else if(MachineType == (int)MachineTypeEnum.KDS)
                 {
                     return "PAD-RalvarioKDS";
-                }else if(MachineType == 2)
+                }else if(MachineType == (int)MachineTypeEnum.TV)
                 {
                     return "PAD-RalvarioADS";
                 }else
