@@ -78,7 +78,7 @@ namespace Ralvario.Quokka.Online.Service.Application.Impl
                 Version = priceTableConfig.Version,
                 PriceTableCode = priceTableConfig.PriceTableCode,
                 PriceTableName = priceTableConfig.PriceTableName,
-                PriceType = (PriceTypeEnum)priceTableConfig.PriceType,
+                PriceType = priceTableConfig.PriceType,
                 RoundingType = priceTableConfig.RoundingType,
                 Channels = !string.IsNullOrWhiteSpace(priceTableConfig.Channels)
                     ? priceTableConfig.Channels.Split(',').Select(x => int.Parse(x)).ToList()
