@@ -19,7 +19,7 @@ public class StringExtUtils
   {
     Int32 code;
 
-    code = (Int32)c;
+    code = c;
 
     // CJK Unified Ideographs
     if (0x4E00 <= code && code <= 0x9FA5)
