@@ -61,7 +61,7 @@ public class QuokkaDateUtils
     {
       merchantTimeZone = TimeZoneInfo.FindSystemTimeZoneById(timeZoneId);
     }
-    catch (Exception ex)
+    catch (Exception)
     {
       // An unknown or invalid id silently falls back to the server's zone.
       merchantTimeZone = TimeZoneInfo.Local;
@@ -81,7 +81,7 @@ public class QuokkaDateUtils
     {
       merchantTimeZone = TimeZoneInfo.FindSystemTimeZoneById(timeZoneId);
     }
-    catch (Exception ex)
+    catch (Exception)
     {
       merchantTimeZone = TimeZoneInfo.Local;
     }

@@ -126,7 +126,7 @@ public class StringExtUtils
 
       return resultList;
     }
-    catch (Exception ex)
+    catch (Exception)
     {
       return new List<String> { inputString };
     }
