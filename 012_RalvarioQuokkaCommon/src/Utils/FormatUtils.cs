@@ -21,14 +21,14 @@ public static class FormatUtils
     var dstString = "";
     for (var i = 0; i <= srcString.Length; i++)
     {
-      var num1 = i % lineWidth;
-      var num2 = srcString.Length / lineWidth * lineWidth;
-      if (i != 0 && i <= num2)
+      var column = i % lineWidth;
+      var wholeLinesLength = srcString.Length / lineWidth * lineWidth;
+      if (i != 0 && i <= wholeLinesLength)
       {
-        if (num1 == 0)
+        if (column == 0)
           dstString = dstString + srcString.Substring(i - lineWidth, lineWidth) + Environment.NewLine;
       }
-      else if (i > num2)
+      else if (i > wholeLinesLength)
       {
         dstString += srcString.Substring(i - 1);
         break;
