@@ -458,14 +458,14 @@ namespace Ralvario.Quokka.Hardware.Commands
                 if (image.Width > scaleValue)
                 {
                     // scale factor = scale value / image width
-                    scale = (double)((double)scaleValue / (double)image.Width);
+                    scale = scaleValue / image.Width;
                 }
                 // -- make new image data array --
 
                 // image height
-                int ret_height = (int)((double)image.Height * scale);
+                int ret_height = (int)(image.Height * scale);
                 // image width
-                int ret_width = (int)((double)image.Width * scale);
+                int ret_width = (int)(image.Width * scale);
 
                 BitArray ret_dots = new BitArray(ret_width * ret_height);
 
@@ -489,8 +489,8 @@ namespace Ralvario.Quokka.Hardware.Commands
                 RalvarioBitmapData ret = new RalvarioBitmapData()
                 {
                     Dots = ret_dots,
-                    Height = (int)((double)image.Height * scale),
-                    Width = (int)((double)image.Width * scale)
+                    Height = (int)(image.Height * scale),
+                    Width = (int)(image.Width * scale)
                 };
                 return ret;
             }
@@ -771,8 +771,8 @@ namespace Ralvario.Quokka.Hardware.Commands
                         {
                             for (int x = 0; x < retWidth; x++)
                             {
-                                int src_x = (int)((double)x / scale);
-                                int src_y = (int)((double)y / scale);
+                                int src_x = (int)(x / scale);
+                                int src_y = (int)(y / scale);
                                 int gray;
                                 if (src_y < 0 || src_y >= image.Height || src_x < 0 || src_x >= image.Width)
                                 {
