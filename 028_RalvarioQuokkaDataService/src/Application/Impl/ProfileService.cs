@@ -47,8 +47,8 @@ public class ProfileService : BaseService<Profile, IProfileRepository>, IProfile
         var syslstPrintFormat = sysParameterRepository.ListByParamType(SysParamTypeEnum.EXTPRINTFORMATEXTPARAMS);
         FillPrintFormatExtProperties(root, syslstPrintFormat);
 
-        var syslst1 = sysParameterRepository.ListByParamType(SysParamTypeEnum.EXTBUSINESSFUNCTIONPARAMS);
-        FillExtProperties(root, syslst1);
+        var syslstBusinessFunction = sysParameterRepository.ListByParamType(SysParamTypeEnum.EXTBUSINESSFUNCTIONPARAMS);
+        FillExtProperties(root, syslstBusinessFunction);
 
         var syslstSecurity = sysParameterRepository.ListByParamType(SysParamTypeEnum.EXTSECURITYPARAMS);
         FillExtProperties(root, syslstSecurity);
@@ -135,8 +135,8 @@ public class ProfileService : BaseService<Profile, IProfileRepository>, IProfile
 
     public bool CheckInitialData()
     {
-        IEnumerable<Profile> syss = ListAll();
-        if (syss == null || syss.Count() == 0)
+        IEnumerable<Profile> profiles = ListAll();
+        if (profiles == null || profiles.Count() == 0)
         {
             Quokka.Data.Service.Domain.Entity.Profile profile = GetDefault();
             this.Add(profile);
