@@ -1,4 +1,5 @@
 using Newtonsoft.Json;
+using Ninject;
 using System;
 using System.Collections.Concurrent;
 using System.Collections.Generic;
@@ -79,36 +80,36 @@ namespace Ralvario.Quokka.Facade.Print
         /// Services are resolved from the kernel on every access, not held in fields.
         /// </summary>
         private static Ralvario.Quokka.Data.Service.Application.IPrintJobQueueService PrintJobQueueService
-        { get { return Ninject.ResolutionExtensions.Get<Ralvario.Quokka.Data.Service.Application.IPrintJobQueueService>((Ninject.Syntax.IResolutionRoot)Ralvario.Infrastructure.Common.Utilities.StaticUtility.Kernel, Array.Empty<Ninject.Parameters.IParameter>()); }
+        { get { return StaticUtility.Kernel.Get<IPrintJobQueueService>(); }
         }
 
         private static Ralvario.Quokka.Data.Service.Application.IPrinterDeviceService PrinterDeviceService { 
-            get { return Ninject.ResolutionExtensions.Get<Ralvario.Quokka.Data.Service.Application.IPrinterDeviceService>((Ninject.Syntax.IResolutionRoot)Ralvario.Infrastructure.Common.Utilities.StaticUtility.Kernel, Array.Empty<Ninject.Parameters.IParameter>()); }
+            get { return StaticUtility.Kernel.Get<IPrinterDeviceService>(); }
         }
 
         private static Ralvario.Quokka.Data.Service.Application.IPrinterDeviceItemService PrinterDeviceItemService
         {
-            get { return Ninject.ResolutionExtensions.Get<Ralvario.Quokka.Data.Service.Application.IPrinterDeviceItemService>((Ninject.Syntax.IResolutionRoot)Ralvario.Infrastructure.Common.Utilities.StaticUtility.Kernel, System.Array.Empty<Ninject.Parameters.IParameter>()); }
+            get { return StaticUtility.Kernel.Get<IPrinterDeviceItemService>(); }
         }
 
         private static Ralvario.Quokka.Data.Service.Application.IProfileService ProfileService
-        { get { return Ninject.ResolutionExtensions.Get<Ralvario.Quokka.Data.Service.Application.IProfileService>((Ninject.Syntax.IResolutionRoot)Ralvario.Infrastructure.Common.Utilities.StaticUtility.Kernel, Array.Empty<Ninject.Parameters.IParameter>()); }
+        { get { return StaticUtility.Kernel.Get<IProfileService>(); }
         }
 
         private static Ralvario.Quokka.Data.Service.Application.IMachineService MachineService
-        { get{ return Ninject.ResolutionExtensions.Get<Ralvario.Quokka.Data.Service.Application.IMachineService>((Ninject.Syntax.IResolutionRoot)Ralvario.Infrastructure.Common.Utilities.StaticUtility.Kernel, Array.Empty<Ninject.Parameters.IParameter>()); }
+        { get{ return StaticUtility.Kernel.Get<IMachineService>(); }
         }
 
         private static Ralvario.Quokka.Data.Service.Application.IPrintJobService PrintJobService
-        { get { return Ninject.ResolutionExtensions.Get<Ralvario.Quokka.Data.Service.Application.IPrintJobService>((Ninject.Syntax.IResolutionRoot)Ralvario.Infrastructure.Common.Utilities.StaticUtility.Kernel, Array.Empty<Ninject.Parameters.IParameter>()); }
+        { get { return StaticUtility.Kernel.Get<IPrintJobService>(); }
         }
 
         private static Ralvario.Quokka.Data.Service.Application.IPrinterTaskQueueService PrinterTaskQueueService
-        { get { return Ninject.ResolutionExtensions.Get<Ralvario.Quokka.Data.Service.Application.IPrinterTaskQueueService>((Ninject.Syntax.IResolutionRoot)Ralvario.Infrastructure.Common.Utilities.StaticUtility.Kernel, Array.Empty<Ninject.Parameters.IParameter>()); }
+        { get { return StaticUtility.Kernel.Get<IPrinterTaskQueueService>(); }
         }
 
         private static Ralvario.Quokka.Data.Service.Application.IPictureMetaService PictureMetaService
-        { get { return Ninject.ResolutionExtensions.Get<Ralvario.Quokka.Data.Service.Application.IPictureMetaService>((Ninject.Syntax.IResolutionRoot)Ralvario.Infrastructure.Common.Utilities.StaticUtility.Kernel, Array.Empty<Ninject.Parameters.IParameter>()); }
+        { get { return StaticUtility.Kernel.Get<IPictureMetaService>(); }
         }
 
         /// <summary>
