@@ -52,7 +52,7 @@ namespace Ralvario.Quokka.Facade.Print.JobList
       result.MachineID = orderHead.MachineID;
       result.Channel = orderHead.Channel;
       result.ChannelOrderDisplayId = orderHead.ChannelOrderDisplayId;
-      result.DueTime = orderHead.DueTime.HasValue ? orderHead.DueTime.Value : (DateTime?) null;
+      result.DueTime = orderHead.DueTime.HasValue ? orderHead.DueTime.Value : null;
       result.VIPNo = orderHead.VIPNo;
       result.MemberID = orderHead.MemberID;
       result.CustomerName = orderHead.CustomerName;
@@ -122,8 +122,7 @@ namespace Ralvario.Quokka.Facade.Print.JobList
             printItem.CourseCode = abItem.CourseCode;
           }
           
-          // Items must be OrderItem instances, otherwise the following reads throw.
-          var orderItem = abItem as OrderItem;
+          var orderItem = abItem;
           printItem.ItemCode = abItem.ItemCode;
           printItem.SerialNo = orderItem.SerialNo;
           printItem.ParentSerialNo = orderItem.ParentSerialNo;
