@@ -96,7 +96,7 @@ namespace Ralvario.Quokka.Facade.Payment.Windcave
                     Station = posClient.StationId,
                     TxnType = "Purchase",
                     TxnRef = purchaseRequest.PosRefId,
-                    Amount = ((decimal)(purchaseRequest.AmountCent + purchaseRequest.TipCent + purchaseRequest.SurchargeCent) / (decimal)100).ToString("#0.00"),
+                    Amount = ((decimal)(purchaseRequest.AmountCent + purchaseRequest.TipCent + purchaseRequest.SurchargeCent) / 100).ToString("#0.00"),
                     DeviceId = posClient.MachineID,
                     PosVersion = VersionUtils.GetVersion(),
                     MRef = purchaseRequest.PosRefOrderNo,
