@@ -132,7 +132,6 @@ namespace Ralvario.Quokka.Facade.Print.Invoice
         /// </summary>
         private EscCommand PrintOutWithEFTPOS(PrintContext printContext, PrinterDeviceItem defaultPrinter, InvoicePrintSourceData sourceData)
         {
-            int n = 40;
             string lineAA = "";
             for (int idx = 1; idx <= 40; idx++)
             {

@@ -213,13 +213,6 @@ namespace Ralvario.Quokka.Facade.Print.KdsDone
             }
 
             var jobListCopies = printer.JobListCopies;
-            var isContinousCourse = false;
-            // This flag is set whenever any row has a course code, but later code does not read
-            // it.
-            if (jobListItemDatas.Any(x => !string.IsNullOrEmpty(x.CourseCode)))
-            {
-                isContinousCourse = true;
-            }
 
             var printOutTableNo = "";
 
