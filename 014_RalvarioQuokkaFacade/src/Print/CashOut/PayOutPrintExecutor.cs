@@ -92,17 +92,13 @@ public class PayOutPrintExecutor: IPrintExecutor
             // padding.
             int paddingLeft = (chars - str.Length) / 2;
             format = "{0," + paddingLeft.ToString() + "}";
-            string s22 = "";
-            s22= FormatHelper.PaddingStringFormat(format, str);
-            escCommand.OutPutToPrinter(s22);
+            escCommand.OutPutToPrinter(FormatHelper.PaddingStringFormat(format, str));
             
             
             str = FormatHelper.PaddingStringFormat("TOTAL:   {0}", payOut.Amount.ToString("f2"));
             paddingLeft = (chars - str.Length) / 2;
             format = "{0," + paddingLeft.ToString() + "}";
-            string s2 = "";
-            s2= FormatHelper.PaddingStringFormat(format, str);
-            escCommand.OutPutToPrinter(s2);
+            escCommand.OutPutToPrinter(FormatHelper.PaddingStringFormat(format, str));
             
             // Description is not trimmed or wrapped; when it is longer than 40 characters it
             // prints unpadded rather than building a negative width.
@@ -125,14 +121,12 @@ public class PayOutPrintExecutor: IPrintExecutor
              // line exceed 41 characters gives a negative width, which left-aligns instead.
              paddingLeft = (chars - str.Length) / 2;
             format = "{0," + paddingLeft.ToString() + "}";
-            string s32 = FormatHelper.PaddingStringFormat(format, str);
-            escCommand.OutPutToPrinter(s32);
+            escCommand.OutPutToPrinter(FormatHelper.PaddingStringFormat(format, str));
 
             str = "Date: " + payOut.PaymentDate.ToString("dd/MM/yyyy HH:mm:ss") ;
             paddingLeft = (chars - str.Length) / 2;
             format = "{0," + paddingLeft.ToString() + "}";
-            string s4 = FormatHelper.PaddingStringFormat(format, str);
-            escCommand.OutPutToPrinter(s4);
+            escCommand.OutPutToPrinter(FormatHelper.PaddingStringFormat(format, str));
 
             escCommand.OutPutToPrinter(line);
 
