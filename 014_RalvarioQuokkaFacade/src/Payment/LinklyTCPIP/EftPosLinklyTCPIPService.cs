@@ -165,7 +165,7 @@ namespace Ralvario.Quokka.Facade.Payment.LinklyTCPIP
                     LogHelper.Info("Request: " + request.ToString() + " done!", "DoTransaction");
                 }
             }
-            catch (TaskCanceledException _) //Timeout
+            catch (TaskCanceledException) //Timeout
             {
                 ConsoleWriteLine(connectionId, "EFT-Client Timeout", EftMSGConst.MSG_COMMON_INFO);
             }
