@@ -82,11 +82,11 @@ namespace Ralvario.Quokka.Facade.Response
             // as 2/UNPAIRED. 1 only means the keys exist, not that a connection is up.
             if (string.IsNullOrWhiteSpace(SecretsEncKey) || string.IsNullOrWhiteSpace(SecretsHmacKey))
             {
-                PairStatus = 2;
+                PairStatus = (int)MachinePairStatusEnum.Unpaired;
                 PairStatusDesc = "UNPAIRED";
                 return;
             }
-            PairStatus = 1;
+            PairStatus = (int)MachinePairStatusEnum.Paired;
             PairStatusDesc = "PAIRED BUT STILL TRYING TO CONNECT";
         }
     }

@@ -21,7 +21,7 @@ namespace Ralvario.Quokka.Facade.Response
         /// </summary>
         public override string GetPairDescription()
         {
-            if (PairStatus == 1 && EftPosAddress != null)
+            if (PairStatus == (int)MachinePairStatusEnum.Paired && EftPosAddress != null)
             {
                 return string.Format("Linkly[Connected ip:{0}]", EftPosAddress);
             }
@@ -46,10 +46,10 @@ namespace Ralvario.Quokka.Facade.Response
                 EftEnvironment = EftEnvironmentEnum.Prod;
             }
             if (AutoAddress) {
-                PairStatus = 1;
+                PairStatus = (int)MachinePairStatusEnum.Paired;
                 return;
             }
-            PairStatus = 2;
+            PairStatus = (int)MachinePairStatusEnum.Unpaired;
         }
     }
 }

@@ -84,12 +84,12 @@ namespace Ralvario.Quokka.Facade.Response
             // Whitespace-only secrets count as missing here.
             if (string.IsNullOrWhiteSpace(SecretsEncKey) || string.IsNullOrWhiteSpace(SecretsHmacKey))
             {
-                PairStatus = 2;
+                PairStatus = (int)MachinePairStatusEnum.Unpaired;
                 PairStatusDesc = "UNPAIRED";
             }
             else
             {
-                PairStatus = 1;
+                PairStatus = (int)MachinePairStatusEnum.Paired;
                 PairStatusDesc = "PAIRED BUT STILL TRYING TO CONNECT";
             }
             ApiKey = "<SPI_API_KEY>";
