@@ -122,7 +122,7 @@ public class ChannelPaymentFacade
             && LinkToDeviceEnum.LINKLY == x.LinkToDevice).FirstOrDefault();
 
             //eftpos terminal had expired need to try qr payment
-            if (channelPayCommand.Seq == 2)
+            if (channelPayCommand.Seq == (int)SeqEnum.POS2)
             {
                 redirectPaymentMethod = paymentMethods.Where(x => x.Payment == channelPayCommand.Channel
                    && LinkToDeviceEnum.KMC_RETRY == x.LinkToDevice).FirstOrDefault();

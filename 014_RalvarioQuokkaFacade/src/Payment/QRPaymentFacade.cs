@@ -61,7 +61,7 @@ public class QRPaymentFacade
     public string RedirectPage(ChannelPayCommand command)
     {
         var activity = NewActivity(command.OrderNo, command.OrderVersion, command.Channel,
-            command.Seq == 2 ? LinkToDeviceEnum.EFTPOSSubSidy : LinkToDeviceEnum.Linkly, command.OpName, command.MachineID);
+            command.Seq == (int)SeqEnum.POS2 ? LinkToDeviceEnum.EFTPOSSubSidy : LinkToDeviceEnum.Linkly, command.OpName, command.MachineID);
         activity.Amount = command.PayAmount;
         activity.Surcharge = command.Surcharge;
         activity.Specialcharge = command.SpecialCharge;
@@ -70,7 +70,7 @@ public class QRPaymentFacade
         ChannelPaymentRecordRepository.Add(activity);
         return string.Format("/eftui/purchase?merchantId={0}&branchId={1}&transactionId={2}&machineId={3}&Seq={4}&amountCent={5}&surchargeCent={6}&sessionId={7}&linklyTxnRef={8}&isNew=1&tipCent={9}",
             RequestContext.MerchantId, RequestContext.BranchId, activity.BuzId, Uri.EscapeDataString(command.MachineID ?? ""),
-            command.Seq == 2 ? 2 : 1, DigitHelper.MoneyToCent(activity.Amount + activity.Specialcharge), DigitHelper.MoneyToCent(activity.Surcharge),
+            command.Seq == (int)SeqEnum.POS2 ? (int)SeqEnum.POS2 : (int)SeqEnum.POS1, DigitHelper.MoneyToCent(activity.Amount + activity.Specialcharge), DigitHelper.MoneyToCent(activity.Surcharge),
             activity.SessionId, Uri.EscapeDataString(activity.GetLinklyTxnRef()), DigitHelper.MoneyToCent(activity.Tips));
     }
 
@@ -219,7 +219,7 @@ public class QRPaymentFacade
     /// </summary>
     public EftRefundResp TryRefund(EftRefundReq req)
     {
-        var device = req.Seq == 2 ? LinkToDeviceEnum.EFTPOSSubSidy : LinkToDeviceEnum.Linkly;
+        var device = req.Seq == (int)SeqEnum.POS2 ? LinkToDeviceEnum.EFTPOSSubSidy : LinkToDeviceEnum.Linkly;
         // The refund goes back on the refunded receipt's payment method; without one, on the first
         // method linked to the terminal.
         var channel = RecvAcctService.ListByParentId(req.OrderNo).Where(x => x.IDNo == req.RefundIDNo).Select(x => x.PayBy).FirstOrDefault()

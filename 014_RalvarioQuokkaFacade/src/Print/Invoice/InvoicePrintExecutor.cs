@@ -149,8 +149,8 @@ namespace Ralvario.Quokka.Facade.Print.Invoice
                 // Transactions with Seq 2 are checked against the machine pair with seq 2; all
                 // other Seq values are checked against the pair with seq 1. Each group is handled
                 // on its own, so one print job can hold copies from both groups.
-                List<EftTransactionActive> currentData = eftTransactionActives.Where(item => item.Seq == 2).ToList();
-                List<EftTransactionActive> afterData = eftTransactionActives.Where(item => item.Seq != 2).ToList();
+                List<EftTransactionActive> currentData = eftTransactionActives.Where(item => item.Seq == (int)SeqEnum.POS2).ToList();
+                List<EftTransactionActive> afterData = eftTransactionActives.Where(item => item.Seq != (int)SeqEnum.POS2).ToList();
                 if (currentData != null && currentData.Count() > 0)
                 {
                     EftMachinePair eftMachinePairOfCurrent = EftMachinePairService.GetPairByMachineIDAndSeq(printContext.PrintJob.MachineID, 2);
