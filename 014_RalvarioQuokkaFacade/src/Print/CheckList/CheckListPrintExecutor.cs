@@ -497,23 +497,23 @@ namespace Ralvario.Quokka.Facade.Print.CheckList
                     var lblDue = "Due Time: ";
                     // Labels follow the raw OrderType values: 3 delivery, 4 pick up, 2 take away,
                     // 1 dine-in, 5 quick sale. Any other value keeps "Due Time: ".
-                    if (headData.OrderType == 3)
+                    if (headData.OrderType == (int)OrderTypeEnum.PhoneOrderDelivery)
                     {
                         lblDue = "Delivery Time: ";
                     }
-                    else if (headData.OrderType == 4)
+                    else if (headData.OrderType == (int)OrderTypeEnum.PhoneOrderPickUp)
                     {
                         lblDue = "Pick Up Time: ";
                     }
-                    else if (headData.OrderType == 2)
+                    else if (headData.OrderType == (int)OrderTypeEnum.PhoneOrderTakeaway)
                     {
                         lblDue = "Take Away Time: ";
                     }
-                    else if (headData.OrderType == 1)
+                    else if (headData.OrderType == (int)OrderTypeEnum.TableServiceDineIn)
                     {
                         lblDue = "Dine-In Time: ";
                     }
-                    else if (headData.OrderType == 5)
+                    else if (headData.OrderType == (int)OrderTypeEnum.QuickSaleTakeaway)
                     {
                         lblDue = "Quick Sale Time: ";
                     }

@@ -314,11 +314,11 @@ namespace Ralvario.Quokka.Facade.Print.KdsDone
                             headerStr = "Quick Sale";
                         }
                     }
-                    else if (jobListHeadData.OrderType == 3)
+                    else if (jobListHeadData.OrderType == (int)OrderTypeEnum.PhoneOrderDelivery)
                     {
                         headerStr = "Delivery";
                     }
-                    else if (jobListHeadData.OrderType == 4)
+                    else if (jobListHeadData.OrderType == (int)OrderTypeEnum.PhoneOrderPickUp)
                     {
                         headerStr = "Pick Up";
                     }
