@@ -324,7 +324,7 @@ namespace Ralvario.Quokka.Facade.Print.Invoice
             CommonPrinterUtil.PrintLogoToPOSPrinter(printContext, ref command);
 
             OrderHead head;
-            bool veg;
+            bool priceIncludesGst;
             // The order number prints here only when both flags are on. With the top flag off it
             // prints near the end instead.
             if (printContext.ProfilePrintOption.PrintOrderNoOnTaxInvoice && printContext.ProfilePrintOption.PrintOrderNumberOnInvoiceTop)
@@ -579,9 +579,9 @@ namespace Ralvario.Quokka.Facade.Print.Invoice
             decimal tips = head.Tips;
             decimal surCharge = head.Surcharge;//额外收费
             decimal specialCharge = head.SpecialCharge;//特殊收费(消税)
-            // veg is true when item prices already include tax. Tax is then extracted from prices
+            // priceIncludesGst is true when item prices already include tax. Tax is then extracted from prices
             // rather than added on top.
-            veg = head.PriceIncludesGST;
+            priceIncludesGst = head.PriceIncludesGST;
             decimal redeemPoints = head.RedeemPoints;//返现金额
 
             // MemberID is used as the member key, and the literal text "null" is treated as no
@@ -844,7 +844,7 @@ namespace Ralvario.Quokka.Facade.Print.Invoice
 
                         //item price
                         //数额
-                        decimal dj;
+                        decimal qty;
                         //税率
                         decimal dk_rate;
 
@@ -853,7 +853,7 @@ namespace Ralvario.Quokka.Facade.Print.Invoice
                         //金额
                         decimal dec_je;
 
-                        dj = orderItem.Qty;
+                        qty = orderItem.Qty;
                         dk_rate = orderItem.TaxRate;
                         dec_price = orderItem.Price;
 
@@ -864,7 +864,7 @@ namespace Ralvario.Quokka.Facade.Print.Invoice
                             dec_price = 0;
                         }
 
-                        itemTotalPrice += (dec_price * dj);
+                        itemTotalPrice += (dec_price * qty);
 
                         // Only Percent and CrossTotal orders take per-item discounts. Discount is
                         // a percentage, and anything below 0.01 counts as none. Example at 10%
@@ -882,50 +882,50 @@ namespace Ralvario.Quokka.Facade.Print.Invoice
                                 discountRate = orderItem.Discount / 100;
                                 decimal price_d = dec_price * (decimal.One - discountRate);
 
-                                itemDiscountTotal += (dec_price - price_d) * dj;
+                                itemDiscountTotal += (dec_price - price_d) * qty;
 
-                                if (veg)
+                                if (priceIncludesGst)
                                 {
-                                    itemGSTTotal += (price_d * dj) * (decimal.One - decimal.One / (decimal.One + dk_rate / 100));
+                                    itemGSTTotal += (price_d * qty) * (decimal.One - decimal.One / (decimal.One + dk_rate / 100));
                                 }
                                 else
                                 {
-                                    itemGSTTotal += dj * price_d * (dk_rate / 100);
+                                    itemGSTTotal += qty * price_d * (dk_rate / 100);
                                 }
                             }
                             else
                             {
-                                if (veg)
+                                if (priceIncludesGst)
                                 {
-                                    itemGSTTotal += (dec_price * dj) * (decimal.One - decimal.One / (decimal.One + dk_rate / 100));
+                                    itemGSTTotal += (dec_price * qty) * (decimal.One - decimal.One / (decimal.One + dk_rate / 100));
                                 }
                                 else
                                 {
-                                    itemGSTTotal += dj * dec_price * (dk_rate / 100);
+                                    itemGSTTotal += qty * dec_price * (dk_rate / 100);
                                 }
                             }
                         }
                         else
                         {
-                            if (veg)
+                            if (priceIncludesGst)
                             {
-                                itemGSTTotal += (dec_price * dj) * (decimal.One - decimal.One / (decimal.One + dk_rate / 100));
+                                itemGSTTotal += (dec_price * qty) * (decimal.One - decimal.One / (decimal.One + dk_rate / 100));
                             }
                             else
                             {
-                                itemGSTTotal += dj * dec_price * (dk_rate / 100);
+                                itemGSTTotal += qty * dec_price * (dk_rate / 100);
                             }
                         }
 
                         // && binds tighter than ||, so the quantity line prints when qty and price
                         // are both non-zero, or for a gift item with non-zero qty.
-                        if (Math.Abs(dj) > decimal.Zero && Math.Abs(dec_price) > decimal.Zero ||
-                            Math.Abs(dj) > decimal.Zero && Math.Abs(dec_price) == decimal.Zero && orderItem.GiftFlag)
+                        if (Math.Abs(qty) > decimal.Zero && Math.Abs(dec_price) > decimal.Zero ||
+                            Math.Abs(qty) > decimal.Zero && Math.Abs(dec_price) == decimal.Zero && orderItem.GiftFlag)
                         {
                             if (!menuItem.Scalable)
                             {
-                                dec_je = (dec_price * dj);
-                                str1 = dj.ToString("0.###") + " X " + FormatHelper.FormatCurrency(dec_price) + " = " + FormatHelper.FormatCurrency(dec_je);
+                                dec_je = (dec_price * qty);
+                                str1 = qty.ToString("0.###") + " X " + FormatHelper.FormatCurrency(dec_price) + " = " + FormatHelper.FormatCurrency(dec_je);
                                 space1 = FormatHelper.PaddingStringFormat("{0," + n.ToString() + "}", str1);
                                 command.OutPutToPrinter(space1);
                             }
@@ -933,16 +933,16 @@ namespace Ralvario.Quokka.Facade.Print.Invoice
                             {
                                 str1 = FormatHelper.PaddingStringFormat("Preset Tare {0} Grams Removed", Math.Truncate(menuItem.TareWeight));
                                 command.OutPutToPrinter(str1);
-                                dec_je = (dec_price * dj);
-                                str1 = FormatHelper.PaddingStringFormat("{0}{1} NET", dj.ToString("0.###"), weightUnit) + " X " + FormatHelper.FormatCurrency(dec_price)
+                                dec_je = (dec_price * qty);
+                                str1 = FormatHelper.PaddingStringFormat("{0}{1} NET", qty.ToString("0.###"), weightUnit) + " X " + FormatHelper.FormatCurrency(dec_price)
                                     + "/" + weightUnit + " = " + FormatHelper.FormatCurrency(dec_je);
                                 space1 = FormatHelper.PaddingStringFormat("{0," + n.ToString() + "}", str1);
                                 command.OutPutToPrinter(space1);
                             }
                             else
                             {
-                                dec_je = (dec_price * dj);
-                                str1 = FormatHelper.PaddingStringFormat("{0}{1}", dj.ToString("0.###"), weightUnit) + " X " + FormatHelper.FormatCurrency(dec_price)
+                                dec_je = (dec_price * qty);
+                                str1 = FormatHelper.PaddingStringFormat("{0}{1}", qty.ToString("0.###"), weightUnit) + " X " + FormatHelper.FormatCurrency(dec_price)
                                     + "/" + weightUnit + " = " + FormatHelper.FormatCurrency(dec_je);
                                 space1 = FormatHelper.PaddingStringFormat("{0," + n.ToString() + "}", str1);
                                 command.OutPutToPrinter(space1);
@@ -962,11 +962,11 @@ namespace Ralvario.Quokka.Facade.Print.Invoice
                                         // × 10 / 100 prints as -4.00. NoSVCIncludeTax orders show
                                         // this line, but their discount total is replaced at the
                                         // totals step.
-                                        area = discountText + " (" + orderItem.Discount.ToString("0.##") + "%) = " + FormatHelper.FormatCurrency((decimal.Zero - dec_price * dj * orderItem.Discount / 100));
+                                        area = discountText + " (" + orderItem.Discount.ToString("0.##") + "%) = " + FormatHelper.FormatCurrency((decimal.Zero - dec_price * qty * orderItem.Discount / 100));
                                     }
                                     else
                                     {
-                                        area = "Discount" + " (" + orderItem.Discount.ToString("0.##") + "%) = " + FormatHelper.FormatCurrency((decimal.Zero - dec_price * dj * orderItem.Discount / 100));
+                                        area = "Discount" + " (" + orderItem.Discount.ToString("0.##") + "%) = " + FormatHelper.FormatCurrency((decimal.Zero - dec_price * qty * orderItem.Discount / 100));
                                     }
 
                                     space1 = "{0,-" + n.ToString() + "}";
@@ -994,7 +994,7 @@ namespace Ralvario.Quokka.Facade.Print.Invoice
                 // prices include tax, or 11 × 0.1 = 1.10 when they don't.
                 itemDiscountTotal = dollarDiscount + voucher_discount;
                 //折扣方式：折扣之后再开单（如折扣之后Svc与税不变）
-                if (veg)
+                if (priceIncludesGst)
                 {
                     //从GST中剪去折扣的金额
                     itemGSTTotal -= itemDiscountTotal * (decimal.One - decimal.One / (decimal.One + sourceData.OrderHead.CurrentGSTRate / 100));
@@ -1009,7 +1009,7 @@ namespace Ralvario.Quokka.Facade.Print.Invoice
             itemDiscountTotal = FormatHelper.RoundToCurrency(itemDiscountTotal);
 
             //返現金額
-            if (veg)
+            if (priceIncludesGst)
             {
                 // Redeemed points reduce tax the same way a discount does, at the order rate.
                 itemGSTTotal -= redeemPoints * (decimal.One - decimal.One / (decimal.One + sourceData.OrderHead.CurrentGSTRate / 100));
@@ -1020,7 +1020,7 @@ namespace Ralvario.Quokka.Facade.Print.Invoice
             }
 
             //其他费用，加上GST
-            if (veg)
+            if (priceIncludesGst)
             {
                 // Service, other, package and delivery charges carry tax at the order rate. Tips,
                 // surcharge and special charge add no tax.
@@ -1170,7 +1170,7 @@ namespace Ralvario.Quokka.Facade.Print.Invoice
                 }
             }
 
-            if (veg)
+            if (priceIncludesGst)
             {
                 // When prices include tax, the tax is already inside the item total and is not
                 // added again. Example: items 100, discount 10, service 5 and exclusive tax 9.50
@@ -1227,7 +1227,7 @@ namespace Ralvario.Quokka.Facade.Print.Invoice
                 fee = fee - head.DropFraction;
             }
 
-            if (veg)
+            if (priceIncludesGst)
             {
                 str1 = "Total:";
                 area = minusStr + FormatHelper.PaddingStringFormat("{0}", FormatHelper.FormatCurrency(fee));
@@ -1917,7 +1917,7 @@ namespace Ralvario.Quokka.Facade.Print.Invoice
 
                         //item price
                         //数额
-                        decimal dj = payOrderItem.PaidQty;
+                        decimal qty = payOrderItem.PaidQty;
                         //税率
                         decimal dk_rate = orderItem.TaxRate;
                         //单价
@@ -1926,7 +1926,7 @@ namespace Ralvario.Quokka.Facade.Print.Invoice
                         decimal dec_je;
 
                         dec_je = decimal.Zero;
-                        itemTotalPrice += (dec_price * dj);
+                        itemTotalPrice += (dec_price * qty);
 
                         if (head.DiscountKind == DiscountKindEnum.Percent || head.DiscountKind == DiscountKindEnum.ItemDiscount)
                         {
@@ -1935,26 +1935,26 @@ namespace Ralvario.Quokka.Facade.Print.Invoice
                                 decimal d = orderItem.Discount / 100;
                                 decimal price_d = dec_price * (decimal.One - d);
 
-                                itemDiscountTotal += (dec_price - price_d) * dj;
+                                itemDiscountTotal += (dec_price - price_d) * qty;
 
                                 if (PriceIncludesSVC)
                                 {
-                                    itemGSTTotal += (price_d * dj) * (decimal.One - decimal.One / (decimal.One + dk_rate / 100));
+                                    itemGSTTotal += (price_d * qty) * (decimal.One - decimal.One / (decimal.One + dk_rate / 100));
                                 }
                                 else
                                 {
-                                    itemGSTTotal += dj * price_d * (dk_rate / 100);
+                                    itemGSTTotal += qty * price_d * (dk_rate / 100);
                                 }
                             }
                             else
                             {
                                 if (PriceIncludesSVC)
                                 {
-                                    itemGSTTotal += (dec_price * dj) * (decimal.One - decimal.One / (decimal.One + dk_rate / 100));
+                                    itemGSTTotal += (dec_price * qty) * (decimal.One - decimal.One / (decimal.One + dk_rate / 100));
                                 }
                                 else
                                 {
-                                    itemGSTTotal += dj * dec_price * (dk_rate / 100);
+                                    itemGSTTotal += qty * dec_price * (dk_rate / 100);
                                 }
                             }
                         }
@@ -1962,20 +1962,20 @@ namespace Ralvario.Quokka.Facade.Print.Invoice
                         {
                             if (PriceIncludesSVC)
                             {
-                                itemGSTTotal += (dec_price * dj) * (decimal.One - decimal.One / (decimal.One + dk_rate / 100));
+                                itemGSTTotal += (dec_price * qty) * (decimal.One - decimal.One / (decimal.One + dk_rate / 100));
                             }
                             else
                             {
-                                itemGSTTotal += dj * dec_price * (dk_rate / 100);
+                                itemGSTTotal += qty * dec_price * (dk_rate / 100);
                             }
                         }
 
-                        if (Math.Abs(dj) > decimal.Zero && Math.Abs(dec_price) > decimal.Zero)
+                        if (Math.Abs(qty) > decimal.Zero && Math.Abs(dec_price) > decimal.Zero)
                         {
                             if (menuItem.Scalable == false)
                             {
-                                dec_je = (dec_price * dj);
-                                printRes = dj.ToString("0.###") + " X " + FormatHelper.FormatCurrency(dec_price) + " = " + FormatHelper.FormatCurrency(dec_je);
+                                dec_je = (dec_price * qty);
+                                printRes = qty.ToString("0.###") + " X " + FormatHelper.FormatCurrency(dec_price) + " = " + FormatHelper.FormatCurrency(dec_je);
                                 outStr = FormatHelper.PaddingStringFormat("{0," + n.ToString() + "}", printRes);
                                 escCommand.OutPutToPrinter(outStr);
                             }
@@ -1983,16 +1983,16 @@ namespace Ralvario.Quokka.Facade.Print.Invoice
                             {
                                 printRes = FormatHelper.PaddingStringFormat("Preset Tare {0} Grams Removed", Math.Truncate(menuItem.TareWeight));
                                 escCommand.OutPutToPrinter(printRes);
-                                dec_je = (dec_price * dj);
-                                printRes = FormatHelper.PaddingStringFormat("{0}{1} NET", dj.ToString("0.###"), weightUnit) + " X " + FormatHelper.FormatCurrency(dec_price)
+                                dec_je = (dec_price * qty);
+                                printRes = FormatHelper.PaddingStringFormat("{0}{1} NET", qty.ToString("0.###"), weightUnit) + " X " + FormatHelper.FormatCurrency(dec_price)
                                     + "/" + weightUnit + " = " + FormatHelper.FormatCurrency(dec_je);
                                 outStr = FormatHelper.PaddingStringFormat("{0," + n.ToString() + "}", printRes);
                                 escCommand.OutPutToPrinter(outStr);
                             }
                             else
                             {
-                                dec_je = (dec_price * dj);
-                                printRes = FormatHelper.PaddingStringFormat("{0}{1}", dj.ToString("0.###"), weightUnit) + " X " + FormatHelper.FormatCurrency(dec_price)
+                                dec_je = (dec_price * qty);
+                                printRes = FormatHelper.PaddingStringFormat("{0}{1}", qty.ToString("0.###"), weightUnit) + " X " + FormatHelper.FormatCurrency(dec_price)
                                     + "/" + weightUnit + " = " + FormatHelper.FormatCurrency(dec_je);
                                 outStr = FormatHelper.PaddingStringFormat("{0," + n.ToString() + "}", printRes);
                                 escCommand.OutPutToPrinter(outStr);
