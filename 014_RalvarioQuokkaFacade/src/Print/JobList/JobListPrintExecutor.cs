@@ -686,7 +686,7 @@ namespace Ralvario.Quokka.Facade.Print.JobList
             //打印工单
             int printJobListCopies = printer.JobListCopies;
             bool existCourses = jobListItemDatas.Any(x => !string.IsNullOrEmpty(x.CourseCode));
-            string temp2 = "";
+            string printedOrderNo = "";
             if (printContext.ProfilePrintOption.OnlyPrintLastTwoDigitalOrderNo)
             {
                 // Only the last two digits of the three at positions 7–9 are shown. For example,
@@ -699,12 +699,12 @@ namespace Ralvario.Quokka.Facade.Print.JobList
                 {
                     jobListOrderNo = 100;
                 }
-                temp2 = jobListOrderNo.ToString().PadLeft(3, '0');
+                printedOrderNo = jobListOrderNo.ToString().PadLeft(3, '0');
             }
             else
             {
                 // This shows the 4 characters at positions 6–9 of BusinessNo.
-                temp2 = printContext.PrintJob.BusinessNo.Substring(6, 4);
+                printedOrderNo = printContext.PrintJob.BusinessNo.Substring(6, 4);
             }
 
             for (int i = 0; i < printJobListCopies; i++)
@@ -922,7 +922,7 @@ namespace Ralvario.Quokka.Facade.Print.JobList
                             // used only when the name is not null.
                             bool PrintCustomNameOnLabel = (printContext.ProfilePrintOption.PrintCustomerNameOnJobList && jobListHeadData.CustomerName != null);
                             string temp1 = "";
-                            string temp3 = temp2;
+                            string temp3 = printedOrderNo;
                             if (PrintCustomNameOnLabel)
                             {
                                 if (printContext.ProfilePrintOption.PrintCustNameInsteadOnLabelJobList)
@@ -954,7 +954,7 @@ namespace Ralvario.Quokka.Facade.Print.JobList
                             }
 
                             temp = DateTime.Now.ToString("HH:mm") + "   " + temp3;
-                            string temp4 = myCopies.ToString() + "/" + allCopies.ToString();
+                            string copiesText = myCopies.ToString() + "/" + allCopies.ToString();
                             if (JobListFormat == 20 || JobListFormat == 23)
                             {
                                 temp = "LF:#" + temp3 + "   " + DateTime.Now.ToString("HH:mm");
@@ -968,7 +968,7 @@ namespace Ralvario.Quokka.Facade.Print.JobList
                             // The left column width is PaperWidth minus half the text length. For
                             // example, with PaperWidth 20 and a 12-character line, the width is 20
                             // - 12 / 2 = 14, and the "n/total" counter follows it.
-                            temp = FormatHelper.PaddingStringFormat("{0,-" + (PaperWidth - temp.Length / 2).ToString() + "}  {1}", temp, temp4);
+                            temp = FormatHelper.PaddingStringFormat("{0,-" + (PaperWidth - temp.Length / 2).ToString() + "}  {1}", temp, copiesText);
 
                             escCommand.OutPutToPrinter(temp);
                             if (temp1 != "")
@@ -1128,7 +1128,7 @@ namespace Ralvario.Quokka.Facade.Print.JobList
                                 }
                                 if (!string.IsNullOrEmpty(temp1)) { temp1 += "/"; }
 
-                                orderNoText = "#" + temp2;
+                                orderNoText = "#" + printedOrderNo;
 
                                 temp1 += orderNoText;
 
@@ -1223,12 +1223,12 @@ namespace Ralvario.Quokka.Facade.Print.JobList
                                 if (printContext.ProfilePrintFormat.JobListTimeFormat == 0)
                                 {
                                     temp = DateTime.Now.ToString("dd/MM/yyyy HH:mm") +
-                            " #" + temp2 + " " + temp3;
+                            " #" + printedOrderNo + " " + temp3;
                                 }
                                 else
                                 {
                                     temp = DateTime.Now.ToString("yyyy-MM-dd HH:mm") +
-                            " #" + temp2 + " " + temp3;
+                            " #" + printedOrderNo + " " + temp3;
                                 }
 
                                 string temp4 = j.ToString() + "/" + jobListItemDatasWhere.Count().ToString();
