@@ -47,6 +47,8 @@ namespace Ralvario.Quokka.Admin.Desktop
 
 		/// <summary>
 		/// Must be set before FrmAdminDesk loads, because its rights lookup uses this name.
+		/// Static, so one name is shared by the whole process; it stays null until a value is
+		/// assigned.
 		/// </summary>
 		public static string LoginUserName
 		{
