@@ -162,14 +162,14 @@ namespace Ralvario.Quokka.Api.Controllers
         [HttpPost("task/reprint")]
         public RespMessage<bool> reprint([FromBody] ReprintReq req)
         {
-            PrinterTaskItemVO vO = PrintHandler.reprint(req.taskId);
-            if (vO.PrintResult == PrinterTaskExecuteResult.Success)
+            PrinterTaskItemVO taskItem = PrintHandler.reprint(req.taskId);
+            if (taskItem.PrintResult == PrinterTaskExecuteResult.Success)
             {
                 return RespMessage<bool>.Success(true);
             }
             else
             {
-                return RespMessage<bool>.Error(vO.PrintMessage);
+                return RespMessage<bool>.Error(taskItem.PrintMessage);
             }
         }
 

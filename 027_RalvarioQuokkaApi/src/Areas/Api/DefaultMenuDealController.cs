@@ -33,10 +33,10 @@ public class DefaultMenuDealController : AbstractController
     public RespMessage<MenuDealHolder> GetContainer()
     {
         var menuContainer = DefaultMenuDealFacade.GetContainer();
-        var ress = new List<DefaultMenuDealDTO>();
-        ress.AddRange(menuContainer.AuditDefaultMenus);
-        ress.AddRange(menuContainer.KidsDefaultMenus);
-        var items = MenuQueryFacade.MapperMenuItemList(ress.Select(x => x.MenuItemCode).ToList());
+        var menuDeals = new List<DefaultMenuDealDTO>();
+        menuDeals.AddRange(menuContainer.AuditDefaultMenus);
+        menuDeals.AddRange(menuContainer.KidsDefaultMenus);
+        var items = MenuQueryFacade.MapperMenuItemList(menuDeals.Select(x => x.MenuItemCode).ToList());
         List<MenuItemDTO> itemList = new List<MenuItemDTO>();
         foreach (var item in items)
         {
