@@ -152,14 +152,14 @@ order by ks.OrderNo;";
             string _sql = @"select OrderNo,ItemCode,PriceSelect,SUM(Qty-DoneQty) AS Qty,SpecialOrder,min(SentDateTime) AS EarliestSendTime from {0} 
 where SentDateTime>=@BeginTime and Qty>0 and " + DBCompatibleHelper.ConvertKeyword(nameof(KitchenScreen.Condition)) + @" in (0,9)
                         {1} {2} group by OrderNo,ItemCode,PriceSelect,SpecialOrder";
-            string conk = "";
+            string screenCondition = "";
             if (screenId.HasValue && screenId.Value > 0)
             {
-                conk = " and KitchenScreenNumber" + screenId.Value + "= 1";
+                screenCondition = " and KitchenScreenNumber" + screenId.Value + "= 1";
             }
             using (var dbConn = GetDbConnection())
             {
-                return dbConn.Query<KDSItemSummaryVO>(string.Format(_sql, GetTableName(), conk,
+                return dbConn.Query<KDSItemSummaryVO>(string.Format(_sql, GetTableName(), screenCondition,
                 GetMerSqlCon()), new { BeginTime = beginTime });
             }
         }
