@@ -11,14 +11,12 @@ namespace Ralvario.Quokka.Order.Service.Application.Impl
     {
         public IEnumerable<OrderDiscounts> ListOrderDiscountsByDiscountsType(string orderNo, string discountsType)
         {
-            var cnt = GetRepository().ListByParentId(orderNo).Where(x => x.DiscountType == discountsType);
-            return cnt;
+            return GetRepository().ListByParentId(orderNo).Where(x => x.DiscountType == discountsType);
         }
 
         public IEnumerable<OrderDiscounts> ListOrderDiscountsByOrderNo(string orderNo)
         {
-            var cnt = GetRepository().ListByParentId(orderNo);
-            return cnt;
+            return GetRepository().ListByParentId(orderNo);
         }
 
         /// <summary>

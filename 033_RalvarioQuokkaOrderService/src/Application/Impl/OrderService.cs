@@ -1357,8 +1357,7 @@ namespace Ralvario.Quokka.Order.Service.Application.Impl
 
         public OrderHead GetOrderByOrderNoWithNoItem(string orderNo)
         {
-            var orderOrder = OrderHeadRepository.GetById(orderNo);
-            return orderOrder;
+            return OrderHeadRepository.GetById(orderNo);
         }
 
         public IEnumerable<OrderHead> ListOrderHByBookingNos(string bookingNos)
