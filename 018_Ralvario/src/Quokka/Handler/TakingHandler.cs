@@ -97,7 +97,7 @@ namespace Ralvario.Quokka.Handler
                 {
                     // Average spend per person rounded to 2 places, for example 250.00 over 3
                     // persons gives 83.33.
-                    dtoSaleDetail.SalesAverage = Math.Round(dtoSaleDetail.SalesAmount / (decimal)rCustomeCount.Persons, 2);
+                    dtoSaleDetail.SalesAverage = Math.Round(dtoSaleDetail.SalesAmount / rCustomeCount.Persons, 2);
                 }else
                 {
                     // With no persons recorded the average falls back to the total sales amount,
