@@ -166,9 +166,7 @@ namespace Ralvario.Quokka.Handler
             auidtDetail.StartTime = preEndTime;
             auidtDetail.EndTime = curTime;
 
-            var rr = EntityUtils.Mapper<TakingRecord, TakingRecordDTO>(auidtDetail);
-
-            return rr;
+            return EntityUtils.Mapper<TakingRecord, TakingRecordDTO>(auidtDetail);
         }
     }
 }
