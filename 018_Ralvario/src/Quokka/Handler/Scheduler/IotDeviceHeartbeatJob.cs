@@ -21,9 +21,9 @@ namespace Ralvario.Quokka.Handler.Scheduler
     public class IotDeviceHeartbeatJob : AbstractJob
     {
         /// <summary>
-        /// The static field hides the base member; GetJobRunModel returns this value.
+        /// GetJobRunModel returns this value.
         /// </summary>
-        public new static JobRunModelEnum JobRunModel = JobRunModelEnum.Both;
+        public static JobRunModelEnum JobRunModel = JobRunModelEnum.Both;
 
         private static int _failBackoffSeconds = 0; // 失敗退避秒數（30s 起倍增，上限 300s）
 
