@@ -11,10 +11,9 @@ namespace Ralvario.Quokka.Admin.Facade.Dtos;
 public class ProfileBranchDTO : ProfileBranch, IProfilePartialDTO
 {
 	/// <summary>
-	/// Hides the base SpecialTimeInfo with the DTO type, so code holding a ProfileBranch reference
-	/// still sees the base property, not this one.
+	/// The branch's special-time settings, as the DTO type; ProfileBranch has no such member.
 	/// </summary>
-	public new ProfileSpecialTimeDTO SpecialTimeInfo { get; set; }
+	public ProfileSpecialTimeDTO SpecialTimeInfo { get; set; }
 	
     public IList<SpecialDayDTO> SpecialDays { get; set; }
 
