@@ -1,7 +1,5 @@
 using Ralvario.Infrastructure.Common.Config;
 
-using Ralvario.Infrastructure.Common.Config;
-
 namespace Ralvario.Infrastructure.Common.Entities
 {
     public class BooleanResult
