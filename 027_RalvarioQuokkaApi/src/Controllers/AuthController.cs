@@ -51,8 +51,7 @@ namespace Ralvario.Quokka.Api.Controllers
             {
                 ipAdress = null;
             }
-            var response = AuthHandler.Login(loginReq, ipAdress);
-            return response;
+            return AuthHandler.Login(loginReq, ipAdress);
         }
 
         private bool IsIPAddress(String str1)

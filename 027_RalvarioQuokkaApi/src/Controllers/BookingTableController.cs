@@ -86,8 +86,7 @@ namespace Ralvario.Quokka.Api.Controllers
         [ActionName("place-order")]
         public RespMessage<TableOrderPlacelDTO> PushBooking([FromBody] TableBookingReq command)
         {
-            var response = bookingTableHandler.PushBooking(command);
-            return response;
+            return bookingTableHandler.PushBooking(command);
         }
         /// <summary>
         /// 预定确认

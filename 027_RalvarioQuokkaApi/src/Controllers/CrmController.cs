@@ -123,8 +123,7 @@ public class CrmController : AbstractController
      [ActionName("valid-preferential")]
      public RespMessage<ValidDiscountDTO> ValidPreferential([FromBody] CouponRightReq rightReq)
      {
-          var result = CrmHandler.ValidPreferential(rightReq);
-          return result;
+          return CrmHandler.ValidPreferential(rightReq);
      }
 
 
@@ -137,8 +136,7 @@ public class CrmController : AbstractController
      [ActionName("points-activities")]
      public ResponseMessage AddMemberPointActivity([FromBody]  MemberPointActivityReq pointActivityReq)
      {
-          var result = CrmHandler.AddMemberPointActivity( pointActivityReq);
-          return result;
+          return CrmHandler.AddMemberPointActivity( pointActivityReq);
      }
      
 
@@ -163,8 +161,7 @@ public class CrmController : AbstractController
      [ActionName("payment-token-verify")]
      public ResponseMessage PaymentTokenVerify([FromBody] PaymentTokenVerifyReq verifyReq)
      {
-          var result = CrmHandler.PaymentTokenVerify(verifyReq);
-          return result;
+          return CrmHandler.PaymentTokenVerify(verifyReq);
      }
 
      /// <summary>
@@ -176,8 +173,7 @@ public class CrmController : AbstractController
      [ActionName("fund-activities")]
      public ResponseMessage AddMemberFundActivity([FromBody]  MemberFundActivityReq fundActivityReq)
      {
-          var result = CrmHandler.AddMemberFundActivity(fundActivityReq);
-          return result;
+          return CrmHandler.AddMemberFundActivity(fundActivityReq);
      }
 
      /// <summary>
@@ -189,8 +185,7 @@ public class CrmController : AbstractController
      [ActionName("balance-payment-verify")]
      public ResponseMessage PaymentTokenOrPwdVerify([FromBody] PaymentTokenOrPwdVerifyReq verifyReq)
      {
-          var result = CrmHandler.PaymentTokenOrPwdVerify(verifyReq);
-          return result;
+          return CrmHandler.PaymentTokenOrPwdVerify(verifyReq);
      }
 
      /// <summary>
@@ -213,8 +208,7 @@ public class CrmController : AbstractController
      [ActionName("member-hardware-modify")]
      public ResponseMessage MemberHardwareModify([FromBody] MemberHardwareModifyReq modifyReq)
      {
-          var result = CrmHandler.MemberHardwareModify(modifyReq);
-          return result;
+          return CrmHandler.MemberHardwareModify(modifyReq);
      }
 
      /// <summary>
@@ -226,8 +220,7 @@ public class CrmController : AbstractController
      [ActionName("send-verify-code")]
      public RespMessage<object> SendVerifyCode(SendVerifyCodeCommand command)
      {
-          var result = AuthHandler.SendVerifyCode(command);
-          return result;
+          return AuthHandler.SendVerifyCode(command);
      }
 
      /// <summary>
@@ -239,8 +232,7 @@ public class CrmController : AbstractController
      [ActionName("send-order-email")]
      public ResponseMessage SendOrderEmail(SendOrderEmailCommand command)
      {
-          var result = CrmHandler.SendOrderEmail( command);
-          return result;
+          return CrmHandler.SendOrderEmail( command);
      }
 
      /// <summary>
@@ -252,8 +244,7 @@ public class CrmController : AbstractController
      [ActionName("points-adjustment")]
      public ResponseMessage PointsAdjustment(PointsAdjustmentCommand command)
      {
-          var result = CrmHandler.PointsAdjustment( command);
-          return result;
+          return CrmHandler.PointsAdjustment( command);
      }
      
 }

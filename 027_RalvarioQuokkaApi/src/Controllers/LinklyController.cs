@@ -52,8 +52,7 @@ public class LinklyController : AbstractController
     [ActionName("sign-bill")]
     public ResponseMessage SignBill(string machineId, string sessionId)
     {
-        var r= EftHandler.GetSignBill(machineId, sessionId);
-        return r;
+        return EftHandler.GetSignBill(machineId, sessionId);
     }
     
     [HttpGet]

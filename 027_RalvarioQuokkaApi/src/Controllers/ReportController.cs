@@ -21,8 +21,7 @@ namespace Ralvario.Quokka.Api.Controllers
         [HttpPost, ActionName("daily")]
         public RespMessage<Ralvario.Quokka.Facade.Dtos.DailyReportDTO> GetDailyReport([FromBody] Facade.Request.DaiyReportReq reportReq)
         {
-            var result = ReportHandler.GetDailyReport(reportReq);
-            return result;
+            return ReportHandler.GetDailyReport(reportReq);
         }
 
         /// <summary>

@@ -24,39 +24,34 @@ namespace Ralvario.Quokka.Api.core.Areas.Api
         [ActionName("search-guests")]
         public ResponseMessage SearchGeust(string name)
         {
-            var resp = GuestHandler.SearchGeust(name);
-            return resp;
+            return GuestHandler.SearchGeust(name);
         }
 
         [HttpPost]
         [ActionName("save-guests")]
         public ResponseMessage SaveGeust([FromBody] CreateGuestCommand request)
         {
-            var resp = GuestHandler.SaveGeust(request);
-            return resp;
+            return GuestHandler.SaveGeust(request);
         }
         [HttpPost]
         [ActionName("save-guests-v2")]
         public ResponseMessage SaveGeustV2([FromBody] CreateGuestCommand request)
         {
-            var resp = GuestHandler.SaveGeustV2(request);
-            return resp;
+            return GuestHandler.SaveGeustV2(request);
         }
 
         [HttpGet]
         [ActionName("all-guests")]
         public ResponseMessage GetAllGeust()
         {
-            var resp = GuestHandler.GetAllGeust();
-            return resp;
+            return GuestHandler.GetAllGeust();
         }
 
         [HttpGet]
         [ActionName("guests-count")]
         public ResponseMessage GetAllGeustCount()
         {
-            var resp = GuestHandler.GetAllGeustCount();
-            return resp;
+            return GuestHandler.GetAllGeustCount();
         }
 
         [HttpGet]
@@ -70,8 +65,7 @@ namespace Ralvario.Quokka.Api.core.Areas.Api
         /// <returns></returns>
         public ResponseMessage GetPageGeust(int pageSize, int pageIndex, string? searchKey)
         {
-            var resp = GuestHandler.GetPageGeust(pageSize, pageIndex, searchKey);
-            return resp;
+            return GuestHandler.GetPageGeust(pageSize, pageIndex, searchKey);
         }
 
         [HttpGet]
@@ -82,8 +76,7 @@ namespace Ralvario.Quokka.Api.core.Areas.Api
         /// <returns></returns>
         public ResponseMessage GetAllAccountSalesGeust()
         {
-            var resp = GuestHandler.GetAllAccountSalesGeust();
-            return resp;
+            return GuestHandler.GetAllAccountSalesGeust();
         }
 
         [HttpPost]
@@ -95,8 +88,7 @@ namespace Ralvario.Quokka.Api.core.Areas.Api
         /// <returns></returns>
         public ResponseMessage EnableAccountSales([FromBody] UpdateGuestCommand request)
         {
-            var resp = GuestHandler.EnableAccountSales(request);
-            return resp;
+            return GuestHandler.EnableAccountSales(request);
         }
 
         [HttpGet]
@@ -107,8 +99,7 @@ namespace Ralvario.Quokka.Api.core.Areas.Api
         /// <returns></returns>
         public ResponseMessage GetGeustById(long guestId)
         {
-            var resp = GuestHandler.getGuestById(guestId);
-            return resp;
+            return GuestHandler.getGuestById(guestId);
         }
     }
 }
