@@ -50,7 +50,6 @@ public class EftController: AbstractController
     [ActionName("completeCallback")]
     public ResponseMessage CompleteCallback([FromBody] EftTransactionActiveReq req)
     {
-        var seq = req.Seq;
         if (req.Seq == 0)
             req.Seq = 1;
         return EftHandler.CompleteCallback(req);
@@ -59,7 +58,6 @@ public class EftController: AbstractController
     [ActionName("pairCallback")]
     public ResponseMessage PairCallback([FromBody] EftPairReq req)
     {
-        var seq = req.Seq;
         if (req.Seq == 0)
             req.Seq = 1;
         return EftHandler.PairCallback(req);
@@ -87,7 +85,6 @@ public class EftController: AbstractController
         }
         else
         {
-            var seq = req.Seq;
             if (req.Seq == 0)
                 req.Seq = 1;
             return EftHandler.SettlementPrintCallback(req);
