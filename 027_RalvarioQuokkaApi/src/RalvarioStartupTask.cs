@@ -288,7 +288,7 @@ public class RalvarioStartupTask
                 LogHelper.Info(msg);
             }
         }
-        catch (Exception ex)
+        catch (Exception)
         {
         }
     }
