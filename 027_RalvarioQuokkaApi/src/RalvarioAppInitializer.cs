@@ -19,7 +19,7 @@ namespace Ralvario.Quokka.Api
         /// </summary>
         public static bool InitGlobal(DeployTypeEnum deployType, RunEnvironmentTypeEnum runEnvironmentType)
         {
-            if (QuokkaStaticConfig.DeployType != 0)
+            if (QuokkaStaticConfig.DeployType != DeployTypeEnum.None)
             {
                 return false;
             }
@@ -39,7 +39,7 @@ namespace Ralvario.Quokka.Api
             XmlConfigurator.Configure(repository, new FileInfo(configPath));
 
             //只能由调用层决定具体是使用那个运行环境
-            if (runEnvironmentType != 0)
+            if (runEnvironmentType != RunEnvironmentTypeEnum.None)
             {
                 StaticConfig.Environment = runEnvironmentType;
             }
