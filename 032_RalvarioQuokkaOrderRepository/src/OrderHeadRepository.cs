@@ -235,11 +235,11 @@ namespace Ralvario.Quokka.Order.Repository
                 var sqlParams = new DynamicParameters(searchField);
                 // A PaymentStatus of 0 means unpaid and 1 means paid. Any other value adds no
                 // Credit filter.
-                if (searchField.PaymentStatus == 0)
+                if (searchField.PaymentStatus == (int)OrderPaymentStatusEnum.Unpaid)
                 {
                     sql += " and Credit=0";
                 }
-                else if (searchField.PaymentStatus == 1)
+                else if (searchField.PaymentStatus == (int)OrderPaymentStatusEnum.Paid)
                 {
                     sql += " and Credit=1";
                 }
@@ -296,7 +296,7 @@ namespace Ralvario.Quokka.Order.Repository
                     sql += " and  BillKind=@BillKind";
                     // For BillKind 2 only, the results are further narrowed by SourceOrderType
                     // from @OrderType.
-                    if (searchField.BillKind == 2)
+                    if (searchField.BillKind == (int)BillKindEnum.PhoneOrder)
                     {
                         sql += " and  SourceOrderType=@OrderType";
                     }
