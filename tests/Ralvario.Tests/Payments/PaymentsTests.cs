@@ -64,12 +64,16 @@ namespace Ralvario.Tests.Payments
             MachineID = "RalvarioPos1", CustomerReceipt = "APPROVED"
         };
 
+        /// <summary>An unpaid dine-in order of one line at the given amount.</summary>
+        private static string Ordered(IKernel kernel, string tableNo, decimal amount) =>
+            kernel.Get<BalanceFacade>().Balance(new BalanceReq { TableNo = tableNo, Persons = 1, OpName = "Ann", MachineID = "RalvarioPos1",
+                SourceKind = SourceKindEnum.POS, OpFrom = SourceKindEnum.POS, OrderType = OrderTypeEnum.TableServiceDineIn, PayAfterDinner = true, Amount = amount,
+                Items = new List<Ralvario.Quokka.Order.Service.Domain.Entity.BalanceItem> { new Ralvario.Quokka.Order.Service.Domain.Entity.BalanceItem { ItemCode = "C1", Qty = 1, Price = amount } } }).OrderNo;
+
         /// <summary>A paid dine-in order of one line, paid on the card method through the first terminal.</summary>
         private static (string OrderNo, string TransactionId) PaidByCard(IKernel kernel, string method, string tableNo, decimal amount, EFTPOSTypeEnum type, string result)
         {
-            var orderNo = kernel.Get<BalanceFacade>().Balance(new BalanceReq { TableNo = tableNo, Persons = 1, OpName = "Ann", MachineID = "RalvarioPos1",
-                SourceKind = SourceKindEnum.POS, OpFrom = SourceKindEnum.POS, OrderType = OrderTypeEnum.TableServiceDineIn, PayAfterDinner = true, Amount = amount,
-                Items = new List<Ralvario.Quokka.Order.Service.Domain.Entity.BalanceItem> { new Ralvario.Quokka.Order.Service.Domain.Entity.BalanceItem { ItemCode = "C1", Qty = 1, Price = amount } } }).OrderNo;
+            var orderNo = Ordered(kernel, tableNo, amount);
             var version = kernel.Get<OrderQueryFacade>().GetOrder(orderNo).OrderVersion;
             var purchase = kernel.Get<ChannelPaymentFacade>().ChannelPay(new ChannelPayCommand
             {
@@ -117,9 +121,7 @@ namespace Ralvario.Tests.Payments
             var kernel = TestDb.Program();
             // The seeded cash method, by its code: another test renames it.
             var cash = kernel.Get<IPaymentMethodService>().GetById("001").Payment;
-            var orderNo = kernel.Get<BalanceFacade>().Balance(new BalanceReq { TableNo = "33", Persons = 1, OpName = "Ann", MachineID = "RalvarioPos1",
-                SourceKind = SourceKindEnum.POS, OpFrom = SourceKindEnum.POS, OrderType = OrderTypeEnum.TableServiceDineIn, PayAfterDinner = true, Amount = 25m,
-                Items = new List<Ralvario.Quokka.Order.Service.Domain.Entity.BalanceItem> { new Ralvario.Quokka.Order.Service.Domain.Entity.BalanceItem { ItemCode = "C1", Qty = 1, Price = 25m } } }).OrderNo;
+            var orderNo = Ordered(kernel, "33", 25m);
             kernel.Get<CheckOutFacade>().CheckOut(new PayCommand
             {
                 OrderNo = orderNo, TableNo = "33", OpName = "Ann", MachineID = "RalvarioPos1", OrderVersion = kernel.Get<OrderQueryFacade>().GetOrder(orderNo).OrderVersion, OpFrom = SourceKindEnum.POS,
