@@ -20,9 +20,7 @@ namespace Ralvario.Quokka.Product.Repository
         {
             using (var context = GetDbConnection())
             {
-                // This query has no merchant filter, so tags with the same code from any merchant
-                // can come back.
-                var sql = $"select {GetColumns()} from {GetTableName()} where Code in @codes";
+                var sql = $"select {GetColumns()} from {GetTableName()} where Code in @codes {GetMerSqlCon()}";
 
                 return context.Query<ItemTag>(sql,new { codes = codes});
             }

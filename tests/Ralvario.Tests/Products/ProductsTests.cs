@@ -1,6 +1,8 @@
 using System.Collections.Generic;
 using System.Linq;
 using Ninject;
+using Ralvario.Infrastructure.Common.Entities;
+using Ralvario.Infrastructure.Common.Config;
 using Ralvario.Quokka.Admin.Facade;
 using Ralvario.Quokka.Admin.Facade.Dtos;
 using Ralvario.Quokka.Common;
@@ -71,6 +73,31 @@ namespace Ralvario.Tests.Products
             Assert.Contains(categories.ListRefer(), x => x.CategoryCode == "PNDL" && x.CultureCategory == "P-Noodles");
             categories.SaveCategory(new MenuCategoryDTO { Code = "PDEL", Category = "P-Gone" });
             Assert.True(categories.Delete("PDEL").Result);
+        }
+
+        [Fact]
+        public void OnTheCentreTagsListedByCodeAreTheMerchantsOwn()
+        {
+            var kernel = Program();
+            TestDb.TenantColumns("itemtag");
+            TestDb.Use(DeployTypeEnum.Cloud);
+            try
+            {
+                // Two merchants on the centre keep a tag under the same code.
+                var tags = kernel.Get<ItemTagSetupFacade>();
+                RequestContext.SetValue("m2", "b2");
+                Assert.True(tags.Add(new ItemTagDTO { Code = "PCLD", Description1 = "Theirs" }).Result);
+                RequestContext.SetValue("m1", "b1");
+                Assert.True(tags.Add(new ItemTagDTO { Code = "PCLD", Description1 = "Mine" }).Result);
+
+                var listed = kernel.Get<IItemTagService>().ListByCodes(new List<string> { "PCLD" });
+                Assert.Equal("Mine", Assert.Single(listed).Description1);
+            }
+            finally
+            {
+                TestDb.Exec("DELETE FROM itemtag WHERE Code = 'PCLD'");
+                RequestContext.SetValue("m1", "b1");
+            }
         }
 
         [Fact]
