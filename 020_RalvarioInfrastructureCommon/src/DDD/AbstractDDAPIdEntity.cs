@@ -18,6 +18,7 @@ namespace Ralvario.Infrastructure.Common.DDD
                 // Snowflake ids are time-ordered, so later records sort after earlier ones.
                 this.PId = IdUtil.GetNextSnowflakeID();
             }
+            base.AutoSetupID();
         }
     }
 }

@@ -2,6 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using Ninject;
+using Ralvario.Infrastructure.Common.Config;
 using Ralvario.Quokka.Admin.Facade;
 using Ralvario.Quokka.Admin.Facade.Dtos;
 using Ralvario.Quokka.Common;
@@ -220,6 +221,25 @@ namespace Ralvario.Tests.Orders
             Assert.True(kernel.Get<OrderMergeFacade>().MergeOrder(new MergeOrderCommand { OrderNo = orderNo, OpName = "Ann", MachineID = "RalvarioPos1", TargetTableNo = "S2",
                 Items = new List<MergeOrderItem> { new MergeOrderItem { IDNo = 2, ItemCode = "O2", Qty = 1 } } }).Result);
             Assert.Equal(0m, kernel.Get<OrderQueryFacade>().GetOrder(orderNo).ServiceCharge);
+        }
+
+        [Fact]
+        public void OnTheCentreAServiceChargeScopeIsKeptUnderTheMerchantThatSavedIt()
+        {
+            var kernel = TestDb.Program();
+            TestDb.TenantColumns("chargescope");
+            TestDb.Use(DeployTypeEnum.Cloud);
+            var scopes = kernel.Get<IChargeScopeService>();
+            try
+            {
+                scopes.SaveScope(new List<ChargeScopeDTO> { new ChargeScopeDTO { ChargeRate = 7, Model = ChargeScopeModelEnum.Universal,
+                    ApplyOnDineIn = true, StartTime = DateTime.Today, EndTime = DateTime.Today.AddHours(23) } });
+                Assert.Equal(7m, Assert.Single(scopes.ListAll()).ChargeRate);
+            }
+            finally
+            {
+                TestDb.Exec("DELETE FROM chargescope WHERE ChargeRate = 7");
+            }
         }
 
         [Fact]
