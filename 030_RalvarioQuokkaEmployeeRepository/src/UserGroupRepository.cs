@@ -84,11 +84,9 @@ namespace Ralvario.Quokka.Employee.Repository
                     // Because only those two values are possible, no user text reaches the SQL
                     // this way.
                     string authorize = userGroup.Authorized ? "1" : "0";
-                    // Spaces are removed from the group name on this path only, so names such as
-                    // "Head Chef" are stored as "HeadChef". The MySQL path stores the name
-                    // unchanged. Parameter names take the row index as a suffix, such as
-                    // GroupName0 and GroupName1, so every row gets distinct placeholders.
-                    parameters.Add($"GroupName{index}", userGroup.GroupName.Replace(" ", ""));
+                    // Parameter names take the row index as a suffix, such as GroupName0 and
+                    // GroupName1, so every row gets distinct placeholders.
+                    parameters.Add($"GroupName{index}", userGroup.GroupName);
                     parameters.Add($"FieldName{index}", userGroup.FieldName);
                     if (StaticConfig.Settings.SupportMultiMerchant == true)
                     {

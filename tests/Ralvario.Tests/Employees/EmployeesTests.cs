@@ -76,6 +76,15 @@ namespace Ralvario.Tests.Employees
         }
 
         [Fact]
+        public void AGroupNamedWithASpaceKeepsItsRightsUnderThatName()
+        {
+            var groups = TestDb.Program().Get<UserGroupSetupFacade>();
+            groups.AddUserGroup(new UserGroupReq { GroupName = "Head Chef", Rights = new[] { new AccessRightReq { FieldName = "UserManager", Authorized = true } } });
+            Assert.Contains("Head Chef", groups.ListGroupNames().Select(x => x.GroupName));
+            Assert.True(groups.GetUserGroup("Head Chef").Rights.Single(x => x.FieldName == "UserManager").Authorized);
+        }
+
+        [Fact]
         public void TheDailyReportCountsAPaidOrderOfTheTerminal()
         {
             var kernel = TestDb.Program();
