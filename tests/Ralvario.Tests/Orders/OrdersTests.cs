@@ -243,6 +243,18 @@ namespace Ralvario.Tests.Orders
         }
 
         [Fact]
+        public void AllChangesOfAnOrderIncludeTheOnesAlreadySynced()
+        {
+            var changes = TestDb.Program().Get<ISyncChangeDataTableService>();
+            var change = new SyncChangeDataTable { TableName = "OrderH", TableBusNo = "SC20", OptionType = "UPDATE", CreateAt = DateTime.Now };
+            changes.Add(change);
+            changes.UpdateSyncChangeDateSuccessBefor("OrderH", "SC20", change.BuzId);
+
+            Assert.Empty(changes.ListSyncChangeDataByBusNo("OrderH", "SC20"));
+            Assert.Equal(1, Assert.Single(changes.ListAllSyncChangeDataByBusNo("OrderH", "SC20")).Status);
+        }
+
+        [Fact]
         public void ATabletOrderSentWithoutPayAfterDinnerIsApprovedToTheKitchenAndItsDoneSlipPrints()
         {
             var kernel = TestDb.Program();

@@ -25,7 +25,7 @@ namespace Ralvario.Quokka.Order.Service.Application.Impl
 
         public IEnumerable<SyncChangeDataTable> ListAllSyncChangeDataByBusNo(string tableName, string busNo)
         {
-            return GetRepository().ListSyncChangeDataByBusNo(tableName, busNo);
+            return GetRepository().ListAllSyncChangeDataByBusNo(tableName, busNo);
         }
 
         public IEnumerable<SyncChangeDataTable> ListChangeDataByTime(string tableName, DateTime startTime, DateTime endTime)
