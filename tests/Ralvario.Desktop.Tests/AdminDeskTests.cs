@@ -178,6 +178,22 @@ namespace Ralvario.Desktop.Tests
         }
 
         [Fact]
+        public void TheSecondValidationHelperReportsAnEmptyRequiredFieldOnAScreenAndNoneOnceItIsFilled()
+        {
+            using (var form = Desk().Get<FrmPaymentMethodItem>())
+            {
+                form.OpState = OpState.NEW;
+                form.Show();
+                Find<TextBox>(form, "txtPayment").Text = "Cheque";
+                var code = Find<TextBox>(form, "txtCode");
+                code.Text = "  ";
+                Assert.True(ValidationHelper2.hasValidationErrors(form.Controls));
+                code.Text = "CHQ";
+                Assert.False(ValidationHelper2.hasValidationErrors(form.Controls));
+            }
+        }
+
+        [Fact]
         public void ATerminalAddedOnItsScreenShowsInTheListAtOnce()
         {
             var kernel = Desk();

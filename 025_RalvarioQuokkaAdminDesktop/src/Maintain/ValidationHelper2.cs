@@ -29,8 +29,9 @@ namespace Ralvario.Quokka.Admin.Desktop.Maintain
       return IsHaveError;
     }
     /// <summary>
-    /// Finds the static key field "EventValidating" on the control's type or a base type. It then
-    /// raises that key's handlers from the protected Events list with fresh CancelEventArgs.
+    /// Finds the static key field "EventValidating" (on Mono "ValidatingEvent") on the control's type
+    /// or a base type. It then raises that key's handlers from the protected Events list with fresh
+    /// CancelEventArgs.
     /// </summary>
     private static Boolean IsValid(Object eventSource)
     {
@@ -46,7 +47,7 @@ namespace Ralvario.Quokka.Admin.Desktop.Maintain
                          System.Reflection.BindingFlags.Instance |
                          System.Reflection.BindingFlags.Static))
         {
-          if (fieldInfo.Name == eventName)
+          if (fieldInfo.Name == eventName || fieldInfo.Name == "ValidatingEvent")
           {
             var eventHandlerList = eventSource.GetType().GetProperty(
                 "Events",
