@@ -5,7 +5,7 @@ namespace Ralvario.Quokka.Crm.Service.Dommain.Dtos
     /// </summary>
     public class MemberBalanceActvityResp
     {
-        private int CardBalance { get; set; }
-        private int GiftBalance { get; set; }
+        public int CardBalance { get; set; }
+        public int GiftBalance { get; set; }
     }
 }
