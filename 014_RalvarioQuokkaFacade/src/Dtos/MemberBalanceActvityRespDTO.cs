@@ -1,12 +1,12 @@
 namespace Ralvario.Quokka.Facade.Dtos
 {
     /// <summary>
-    /// Both balances are declared private.
+    /// Balance reply for a member with card and gift balances.
     /// </summary>
     public class MemberBalanceActvityRespDTO
     {
-        private int CardBalance { get; set; }
+        public int CardBalance { get; set; }
 
-        private int GiftBalance { get; set; }
+        public int GiftBalance { get; set; }
     }
 }
