@@ -28,7 +28,7 @@ namespace Ralvario.Quokka.Payment.Service.Domain.Dtos
         public string spbill_create_ip { get; set; }
 
         // order's total CNY price
-        public int total_fee { get; set; }
+        public decimal total_fee { get; set; }
 
         //fee type like CNY
         public string fee_type { get; set; }
