@@ -185,5 +185,44 @@ namespace Ralvario.Tests.Facade
                 kernel.Get<PrinterDeviceSetupFacade>().Delete("1");
             }
         }
+
+        [Fact]
+        public void AGoWithSlipGoesToEveryKitchenPrinterOfTheOrdersItems()
+        {
+            var kernel = TestDb.Program();
+            var setup = kernel.Get<PrinterDeviceSetupFacade>();
+            setup.SavePrinterDevice(new Dtos.PrinterDeviceDTO { DefaultPrinterIDNo = 1, FeedLinesBeforeCut = 3, FeedLinesBeforePringJob = 0 });
+            foreach (var (no, name) in new[] { (1, "Grill"), (2, "Bar") })
+                Assert.True(setup.UpdateReq(new Dtos.PrinterDeviceItemReq { PrinterNo = no, PrinterName = name, Thermal = true, ModelType = "Thermal", PortType = "NET",
+                    PortSetting = "127.0.0.1", GoWithMessage = true }, no).Result);
+            var settings = QuokkaStaticConfig.Settings;
+            bool clientPrint = settings.ClientPrint;
+            settings.ClientPrint = true;
+            try
+            {
+                kernel.Get<MenuCategorySetupFacade>().SaveCategory(new Dtos.MenuCategoryDTO { Code = "GW", Category = "Go with" });
+                foreach (var (code, port) in new[] { ("G1", 1), ("G2", 2) })
+                    Assert.True(kernel.Get<MenuItemSetupFacade>().Add(new Dtos.MenuItemDTO { ItemCode = code, Description1 = code, Price = 5m, PrinterPort = port,
+                        CategoryList = new List<Dtos.CategorySimpleDTO> { new Dtos.CategorySimpleDTO { Category = "Go with" } } }).Result);
+                var orderNo = kernel.Get<BalanceFacade>().Balance(new BalanceReq { TableNo = "23", Persons = 1, OpName = "Ann", MachineID = "RalvarioPos1",
+                    SourceKind = SourceKindEnum.POS, OpFrom = SourceKindEnum.POS, OrderType = OrderTypeEnum.TableServiceDineIn, Amount = 10m,
+                    Items = new List<BalanceItem> { new BalanceItem { ItemCode = "G1", Qty = 1, Price = 5m }, new BalanceItem { ItemCode = "G2", Qty = 1, Price = 5m } } }).OrderNo;
+                var print = kernel.Get<PrintFacade>();
+                Assert.True(print.OrderPrint(new OrderPrintReq { JobKind = PrintJobKindEnum.PrintGoWithMessage, OrderNo = orderNo, PrintAll = true, MachineID = "RalvarioPos1", OpName = "Ann" }).Result);
+                var job = Assert.Single(print.ListJobs(new PrintJobQuery { BusinessNo = orderNo, JobKind = (int)PrintJobKindEnum.PrintGoWithMessage, Take = 10 }));
+
+                var resp = print.GetActiveAsyncPrintJob(job.JobId, false);
+                Assert.Equal(PrintProcessResultEnum.Success, resp.Result);
+                var slips = Assert.Single(resp.Jobs).Items;
+                Assert.Equal(new[] { "Bar", "Grill" }, slips.Select(x => x.Printer.PrinterName).OrderBy(x => x));
+                Assert.All(slips, x => Assert.Contains("GO WITH TABLE: 23", string.Concat(x.Commands.Select(c => c.CmdText))));
+            }
+            finally
+            {
+                settings.ClientPrint = clientPrint;
+                setup.Delete("1");
+                setup.Delete("2");
+            }
+        }
     }
 }

@@ -60,6 +60,7 @@ namespace Ralvario.Quokka.Facade.Print.GoWithMessage
           lineStr += "=";
         }
 
+        PrintBuildResult result = null;
         foreach (var printPort in printers)
         {
           // Ports with no matching printer entry, incomplete config, or GoWithMessage off are
@@ -99,16 +100,15 @@ namespace Ralvario.Quokka.Facade.Print.GoWithMessage
             command.OutPutToPrinter(" ");
             command.AddFeedPaperCutPartial();
 
-            // Returns after the first eligible printer, so only one slip is built even when
-            // several printers qualify.
-            return new PrintBuildResult
+            // One slip for each eligible printer, all in one result.
+            result = (result ?? new PrintBuildResult
             {
               PrintJobId = printContext.PrintJob.JobId,
               JobKind = printContext.PrintJob.JobKind
-            }.AddItem(printer, command);
+            }).AddItem(printer, command);
           }
         }
-        return PrintBuildResult.NoPrintResult(QuokkaMessage.GetMessage(QuokkaMessageType.NoItemsConfigToPrint));
+        return result ?? PrintBuildResult.NoPrintResult(QuokkaMessage.GetMessage(QuokkaMessageType.NoItemsConfigToPrint));
       }
       return PrintBuildResult.NoPrintResult(QuokkaMessage.GetMessage(QuokkaMessageType.NoItemsToPrint));
       
