@@ -67,7 +67,7 @@ namespace Ralvario.Quokka.Facade.Request
         /// <summary>
         /// 客户留言
         /// </summary>
-        public int Notes { get; set; }
+        public string Notes { get; set; }
     };
 
 
