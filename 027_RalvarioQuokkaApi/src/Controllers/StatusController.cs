@@ -63,7 +63,7 @@ public class StatusController: Controller
     [ActionName("Restart")]
     public string Restart(string cmd)
     {
-        if(StaticConfig.Settings.DeployType==DeployTypeEnum.Merchant)
+        if(StaticConfig.Settings.DeployType==DeployTypeEnum.Merchant && User.Identity.IsAuthenticated)
         {
             appManager.Restart();
             return "Restart";
@@ -74,7 +74,7 @@ public class StatusController: Controller
     [ActionName("Start")]
     public string Start(string cmd)
     {
-        if (StaticConfig.Settings.DeployType == DeployTypeEnum.Merchant)
+        if (StaticConfig.Settings.DeployType == DeployTypeEnum.Merchant && User.Identity.IsAuthenticated)
         {
             appManager.Start();
             return "Start";
@@ -153,7 +153,7 @@ public class StatusController: Controller
     [ActionName("ReloadDb")]
     public string reloadDb()
     {
-        return fileHandler.reloadDb();
+        return User.Identity.IsAuthenticated ? fileHandler.reloadDb() : "NOT ALLOW";
     }
     [HttpGet]
     [ActionName("test")]

@@ -46,6 +46,20 @@ namespace Ralvario.Tests.Server
         }
 
         [Fact]
+        public void RestartStartAndReloadDbAnswerOnlyASignedInMerchant()
+        {
+            using var cloud = new StandIn("KangarooServer", "/api/vs/connect-test/test");
+            using var server = new BuiltServer("M0001", "B0001", shipped => shipped.Replace("http://127.0.0.1:9006", cloud.Url));
+            using var http = new HttpClient();
+            foreach (var path in new[] { "/Status/Restart", "/Status/Start", "/Status/ReloadDb" })
+                Assert.Equal("NOT ALLOW", http.GetStringAsync(server.Url + path).Result);
+            // Signed in at /Account/Login with the merchant's cloud account, the same client's cookie
+            // reaches them (Start leaves the running server as it is).
+            http.PostAsync(server.Url + "/Account/Login", new FormUrlEncodedContent(new Dictionary<string, string> { ["UserName"] = "demo@example.com", ["Password"] = "demo123" })).Result.EnsureSuccessStatusCode();
+            Assert.Equal("Start", http.GetStringAsync(server.Url + "/Status/Start").Result);
+        }
+
+        [Fact]
         public void TheTerminalHubAnswersOnlyTheTillThatAsked()
         {
             WithServer(url =>
