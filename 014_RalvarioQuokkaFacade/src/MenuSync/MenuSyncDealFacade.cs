@@ -156,12 +156,15 @@ namespace Ralvario.Quokka.Facade.MenuSync
                     return;
                 }
                 // Only the first two steps move the pipeline forward here. None downloads and then
-                // merges; DownloadJson reuses the file that is already on disk. Any later step
-                // goes straight to the confirm check below.
+                // merges, or returns when the download fails; DownloadJson reuses the file that is
+                // already on disk. Any later step goes straight to the confirm check below.
                 switch (localItem.NextVersionStep)
                 {
                     case MenuUpdateStep.Init:
-                        DownloadCloudMenu(localItem);
+                        if (string.IsNullOrEmpty(DownloadCloudMenu(localItem)))
+                        {
+                            return;
+                        }
                         mainMergeStep();
                         break;
                     case MenuUpdateStep.JsonDownload:

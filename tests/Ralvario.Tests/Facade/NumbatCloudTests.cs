@@ -159,5 +159,44 @@ namespace Ralvario.Tests.Facade
                 cloud.Dispose();
             }
         }
+
+        // The head office publishes a menu of one item, due in an hour.
+        static void Publish(string url, string code, string name) => Send(HttpMethod.Post, url + "/headoffice/m1/b1/menus", JObject.FromObject(new CloudMenuContainer
+        {
+            EffectiveTime = DateTime.Now.AddHours(1),
+            CategoryList = new List<MenuCategory> { new MenuCategory { Code = "N" + code, Category = "Cloud", Version = 1 } },
+            MenuItemList = new List<MenuItem> { new MenuItem { ItemCode = code, Description1 = name, Price1 = 9.5m, Active = true, Version = 1 } },
+            CategoryMenuItemList = new List<CategoryMenuItem> { new CategoryMenuItem { Category = "N" + code, ItemCode = code, Version = 1 } }
+        }));
+
+        // The branch's menu sync row as before any cloud menu, for the stand-in's versions 1, 2, ….
+        static ICloudMenuSyncRepository NoCloudMenuYet(IKernel kernel)
+        {
+            var sync = kernel.Get<ICloudMenuSyncRepository>();
+            var row = sync.GetMenu();
+            (row.CurrentVersion, row.NextVersion) = ("0", "");
+            sync.UpdateById(row, row.PId.ToString());
+            return sync;
+        }
+
+        [Fact]
+        public void AVersionThatCannotBeDownloadedIsNotMergedFromTheFileOfTheVersionBefore()
+        {
+            var kernel = TestDb.Program();
+            using var cloud = Cloud(out string url);
+            var sync = NoCloudMenuYet(kernel);
+            var facade = kernel.Get<MenuSyncDealFacade>();
+            // Version 1 is downloaded and staged; version 2 is found before 1 is due.
+            Publish(url, "NS1", "Spring soup");
+            facade.checkMenuProcess(false);
+            Publish(url, "NS2", "Spring salad");
+            facade.queryCloudVersion();
+
+            // The update is forced while the cloud is down.
+            cloud.Dispose();
+            facade.checkMenuProcess(true);
+            Assert.NotEqual("2", sync.GetMenu().CurrentVersion);
+            Assert.Null(kernel.Get<IMenuItemRepository>().GetById("NS1"));
+        }
     }
 }
