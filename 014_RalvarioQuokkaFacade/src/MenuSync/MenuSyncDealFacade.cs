@@ -132,11 +132,10 @@ namespace Ralvario.Quokka.Facade.MenuSync
                     return;
                 }
                 // A forced update may only start once the staged data is complete: at
-                // AddPrepareMenus, HandleDealMethod or FinishedMenuUpdate. Earlier steps fall
-                // through to the normal download and merge path.
+                // HandleDealMethod or FinishedMenuUpdate. Earlier steps fall through to the normal
+                // download and merge path.
                 if ((localItem.NextVersionStep == MenuUpdateStep.Finish
-                    || localItem.NextVersionStep == MenuUpdateStep.DealMethodFillComplete
-                    || localItem.NextVersionStep == MenuUpdateStep.PrepareDataImported) && forceUpdate)
+                    || localItem.NextVersionStep == MenuUpdateStep.DealMethodFillComplete) && forceUpdate)
                 {
                     LogHelper.Info($"version {localItem.NextVersion} forceUpdate");
                     // Sold-out and stock values are copied into the staged rows again right before
@@ -155,8 +154,9 @@ namespace Ralvario.Quokka.Facade.MenuSync
                     }
                     return;
                 }
-                // Only the first two steps move the pipeline forward here. None downloads and then
-                // merges, or returns when the download fails; DownloadJson reuses the file that is
+                // Only the steps before HandleDealMethod move the pipeline forward here. None
+                // downloads and then merges, or returns when the download fails; DownloadJson, and
+                // a merge left at BackupMenus or AddPrepareMenus, merge again from the file that is
                 // already on disk. Any later step goes straight to the confirm check below.
                 switch (localItem.NextVersionStep)
                 {
@@ -168,6 +168,8 @@ namespace Ralvario.Quokka.Facade.MenuSync
                         mainMergeStep();
                         break;
                     case MenuUpdateStep.JsonDownload:
+                    case MenuUpdateStep.BackupComplete:
+                    case MenuUpdateStep.PrepareDataImported:
                         mainMergeStep();
                         break;
                 }

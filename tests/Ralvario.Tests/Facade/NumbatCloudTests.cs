@@ -198,5 +198,30 @@ namespace Ralvario.Tests.Facade
             Assert.NotEqual("2", sync.GetMenu().CurrentVersion);
             Assert.Null(kernel.Get<IMenuItemRepository>().GetById("NS1"));
         }
+
+        [Fact]
+        public void AForcedUpdateOfAStageLeftUnmarkedKeepsTheDroppedItemInactive()
+        {
+            var kernel = TestDb.Program();
+            using var cloud = Cloud(out string url);
+            var sync = NoCloudMenuYet(kernel);
+            var facade = kernel.Get<MenuSyncDealFacade>();
+            Publish(url, "NR1", "Summer soup");
+            facade.checkMenuProcess(false);
+            facade.confirmMenuUpdate();
+
+            // Version 2 drops the soup; its merge stops once the menu is staged, before the deal
+            // methods are marked.
+            Publish(url, "NR2", "Summer salad");
+            facade.queryCloudVersion();
+            var menu = JsonConvert.DeserializeObject<CloudMenuContainer>(File.ReadAllText(facade.DownloadCloudMenu(sync.GetMenu())), new DateTimeJsonConverter());
+            menu.mapVersion();
+            facade.backupMenus();
+            facade.addPrepareMenus(menu);
+
+            facade.checkMenuProcess(true);
+            Assert.Equal("2", sync.GetMenu().CurrentVersion);
+            Assert.Equal(false, kernel.Get<IMenuItemRepository>().GetById("NR1")?.Active);
+        }
     }
 }
