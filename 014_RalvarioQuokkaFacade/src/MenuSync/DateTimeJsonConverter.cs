@@ -34,8 +34,7 @@ namespace Ralvario.Quokka.Facade.MenuSync
             return dt1970.ToLocalTime();
         }
         /// <summary>
-        /// Writes whole seconds, while reading expects milliseconds, so a value written here and
-        /// read back lands near 1970.
+        /// Writes a Unix timestamp in whole milliseconds, as reading expects.
         /// </summary>
         public override void WriteJson(JsonWriter writer, object value, JsonSerializer serializer)
         {
@@ -52,7 +51,7 @@ namespace Ralvario.Quokka.Facade.MenuSync
                 }
                 else
                 {
-                    result = (long)ts.TotalSeconds;
+                    result = (long)ts.TotalMilliseconds;
                 }
             }
             else

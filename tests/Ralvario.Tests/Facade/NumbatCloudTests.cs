@@ -223,5 +223,13 @@ namespace Ralvario.Tests.Facade
             Assert.Equal("2", sync.GetMenu().CurrentVersion);
             Assert.Equal(false, kernel.Get<IMenuItemRepository>().GetById("NR1")?.Active);
         }
+
+        [Fact]
+        public void AMenuDateWrittenWithTheMenuDateConverterReadsBackTheSame()
+        {
+            var due = new DateTime(2024, 5, 1, 12, 30, 15, DateTimeKind.Local);
+            var json = JsonConvert.SerializeObject(new CloudMenuContainer { EffectiveTime = due }, new DateTimeJsonConverter());
+            Assert.Equal(due, JsonConvert.DeserializeObject<CloudMenuContainer>(json, new DateTimeJsonConverter()).EffectiveTime);
+        }
     }
 }
