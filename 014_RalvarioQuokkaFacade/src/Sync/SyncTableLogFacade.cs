@@ -45,8 +45,8 @@ namespace Ralvario.Quokka.Facade.Sync
         }
 
         /// <summary>
-        /// Runs at most once: it does nothing after the cut-off time or once SYNC_TABLE_LOG_RECOVER
-        /// is "false", and it sets that parameter to "false" at the end.
+        /// Runs until it succeeds once: it does nothing after the cut-off time or once
+        /// SYNC_TABLE_LOG_RECOVER is "false", and it sets that parameter to "false" at the end.
         /// </summary>
         public void ProcessToRecoverData()
         {
@@ -98,9 +98,10 @@ namespace Ralvario.Quokka.Facade.Sync
             }
             catch (Exception ex)
             {
-                // An insert failure is only logged, and the flag below is still set to "false", so
-                // the recovery is not retried.
+                // An insert failure is logged and leaves the flag below unset, so a later run
+                // rebuilds the logs deleted above.
                 LogHelper.Error("SyncTableLog表数据重处理失败", ex);
+                return;
             }
 
             config.ParamValue = "false";
@@ -142,6 +143,7 @@ namespace Ralvario.Quokka.Facade.Sync
             catch (Exception ex)
             {
                 LogHelper.Error("SyncTableLog表数据重处理失败", ex);
+                throw;
             }
         }
 
