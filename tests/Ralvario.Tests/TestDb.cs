@@ -44,26 +44,6 @@ namespace Ralvario.Tests
         }
 
         /// <summary>
-        /// Gives a table the TMerchantId and TBranchId columns, as the upgrade of a Cloud start
-        /// (multi-merchant) gives every table; a table that has them is left as it is.
-        /// </summary>
-        public static void TenantColumns(string table)
-        {
-            Use();
-            using var cn = StaticConfig.GetDbConnection();
-            if (cn.State != System.Data.ConnectionState.Open) cn.Open();
-            foreach (var column in new[] { "TMerchantId", "TBranchId" })
-            {
-                using var check = cn.CreateCommand();
-                check.CommandText = $"SELECT count(1) FROM pragma_table_info('{table}') WHERE name = '{column}' COLLATE NOCASE";
-                if (System.Convert.ToInt64(check.ExecuteScalar()) != 0) continue;
-                using var alter = cn.CreateCommand();
-                alter.CommandText = $"ALTER TABLE {table} ADD COLUMN {column} TEXT";
-                alter.ExecuteNonQuery();
-            }
-        }
-
-        /// <summary>
         /// Joins the program as the server's start does: the kernel of 014, the schema brought to
         /// the current version by the upgrade path, and the initial data seeded; once per run.
         /// Returns the kernel, with the request context set to merchant m1, branch b1.

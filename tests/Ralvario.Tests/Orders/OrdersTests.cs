@@ -3,6 +3,7 @@ using System.Collections.Generic;
 using System.Linq;
 using Ninject;
 using Ralvario.Infrastructure.Common.Config;
+using Ralvario.Quokka.Data.Repository.dbStructrue;
 using Ralvario.Quokka.Admin.Facade;
 using Ralvario.Quokka.Admin.Facade.Dtos;
 using Ralvario.Quokka.Common;
@@ -227,8 +228,9 @@ namespace Ralvario.Tests.Orders
         public void OnTheCentreAServiceChargeScopeIsKeptUnderTheMerchantThatSavedIt()
         {
             var kernel = TestDb.Program();
-            TestDb.TenantColumns("chargescope");
+            // The centre's own upgrade gives the tables their merchant and branch columns.
             TestDb.Use(DeployTypeEnum.Cloud);
+            SqliteUpdateStructrue.updateStructrue();
             var scopes = kernel.Get<IChargeScopeService>();
             try
             {

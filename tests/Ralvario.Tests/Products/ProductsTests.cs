@@ -3,6 +3,7 @@ using System.Linq;
 using Ninject;
 using Ralvario.Infrastructure.Common.Entities;
 using Ralvario.Infrastructure.Common.Config;
+using Ralvario.Quokka.Data.Repository.dbStructrue;
 using Ralvario.Quokka.Admin.Facade;
 using Ralvario.Quokka.Admin.Facade.Dtos;
 using Ralvario.Quokka.Common;
@@ -79,8 +80,9 @@ namespace Ralvario.Tests.Products
         public void OnTheCentreTagsListedByCodeAreTheMerchantsOwn()
         {
             var kernel = Program();
-            TestDb.TenantColumns("itemtag");
+            // The centre's own upgrade gives the tables their merchant and branch columns.
             TestDb.Use(DeployTypeEnum.Cloud);
+            SqliteUpdateStructrue.updateStructrue();
             try
             {
                 // Two merchants on the centre keep a tag under the same code.
