@@ -26,7 +26,7 @@ namespace Ralvario.Infrastructure.Platform.Winform
         /// Validating only when at least one exists. Calling it twice for the same control adds
         /// duplicate entries and a second handler.
         /// </summary>
-        void AddTextEditValidate(Control textEdit, string fieldName)
+        public void AddTextEditValidate(Control textEdit, string fieldName)
         {
             var properties = typeof(D).GetProperties();
             bool isAddValidate = false;
