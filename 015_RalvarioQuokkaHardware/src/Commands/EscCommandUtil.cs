@@ -564,8 +564,8 @@ namespace Ralvario.Quokka.Hardware.Commands
             return stream.ToArray();
         }
         /// <summary>
-        /// Writes a rendered symbol in 24-dot rows, as GetCurrencySymbolCmdBytes does, then line
-        /// spacing 30.
+        /// Writes a rendered symbol in 24-dot rows, as GetCurrencySymbolCmdBytes does, each row after
+        /// the first on a new line at line spacing 24, then line spacing 30.
         /// </summary>
         private static byte[] GetCurrencyRasterBytes(RalvarioBitmapData bitmap)
         {
@@ -575,6 +575,8 @@ namespace Ralvario.Quokka.Hardware.Commands
             {
                 for (int offset = 0; offset < bitmap.Height; offset += 24)
                 {
+                    if (offset > 0)
+                        writer.Write(new byte[] { 0x1B, (byte)'3', 24, (byte)'\n' });
                     writer.Write(new byte[] { 0x1B, (byte)'*', 33, widthArray[0], widthArray[1] });
                     for (int x = 0; x < bitmap.Width; ++x)
                     {
@@ -796,6 +798,14 @@ namespace Ralvario.Quokka.Hardware.Commands
                             // Print the letter image in 24-dot mode
                             for (int offset = 0; offset < retHeight; offset += 24)
                             {
+                                // Each band after the first goes on a new line, 24 dots below.
+                                if (offset > 0)
+                                {
+                                    writer.Write((byte)0x1B);
+                                    writer.Write('3');
+                                    writer.Write((byte)24);
+                                    writer.Write('\n');
+                                }
                                 writer.Write((byte)0x1B);
                                 writer.Write('*');
                                 writer.Write((byte)33);

@@ -43,5 +43,13 @@ namespace Ralvario.Tests.Hardware
             Assert.StartsWith(Encoding.ASCII.GetString(EscCommandUtil.EscPosUpsideDownOn), text);
             Assert.EndsWith(Encoding.ASCII.GetString(EscCommandUtil.EscPosUpsideDownOff), text);
         }
+
+        [Fact]
+        public void LargeCurrencySymbolPrintsItsSecondBandOnANewLine()
+        {
+            byte[] bytes = EscCommandUtil.GetCurrencySymbolCmdBytes("₫", 30);
+            int firstBandEnd = 5 + 3 * (bytes[3] + bytes[4] * 256);
+            Assert.Equal(new byte[] { 0x1B, (byte)'3', 24, (byte)'\n', 0x1B, (byte)'*', 33 }, bytes.Skip(firstBandEnd).Take(7));
+        }
     }
 }
