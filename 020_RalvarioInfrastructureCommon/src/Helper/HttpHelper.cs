@@ -197,11 +197,18 @@ public class HttpHelper<T>
 
          
 
-            // With withHeader false no headers are added at all, including the caller's
-            // headerPairs.
+            // With withHeader false only the caller's headerPairs are added, without the generated
+            // defaults.
             if (withHeader)
             {
                 AddHeader(myRequest, data, headerPairs);
+            }
+            else if (headerPairs != null)
+            {
+                foreach (var keyValue in headerPairs)
+                {
+                    myRequest.Headers.Add(keyValue.Key, keyValue.Value);
+                }
             }
 
 

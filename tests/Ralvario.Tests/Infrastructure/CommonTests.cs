@@ -1,5 +1,7 @@
 using System.Collections.Generic;
 using System.Data.SqlClient;
+using System.Net;
+using System.Net.Sockets;
 using MySql.Data.MySqlClient;
 using Newtonsoft.Json;
 using Ralvario.Infrastructure.Common;
@@ -168,6 +170,37 @@ namespace Ralvario.Tests.Infrastructure
             var json = JsonHelper.SerializeObject(new { Ids = new[] { 1, 2, 3 } });
             Assert.Contains("[1,2,3]", json);
             Assert.Equal(new[] { 1, 2, 3 }, JsonConvert.DeserializeAnonymousType(json, new { Ids = new int[0] }).Ids);
+        }
+
+        /// <summary>Answers the first request on a free loopback port with status and json, after handing it to seen.</summary>
+        private static HttpListener Answer(int status, string json, Action<HttpListenerRequest> seen, out string url)
+        {
+            var probe = new TcpListener(IPAddress.Loopback, 0);
+            probe.Start();
+            url = $"http://127.0.0.1:{((IPEndPoint)probe.LocalEndpoint).Port}/";
+            probe.Stop();
+            var listener = new HttpListener();
+            listener.Prefixes.Add(url);
+            listener.Start();
+            listener.GetContextAsync().ContinueWith(t =>
+            {
+                seen(t.Result.Request);
+                t.Result.Response.StatusCode = status;
+                var bytes = System.Text.Encoding.UTF8.GetBytes(json);
+                t.Result.Response.OutputStream.Write(bytes, 0, bytes.Length);
+                t.Result.Response.Close();
+            });
+            return listener;
+        }
+
+        [Fact]
+        public void CallerHeadersAreSentWithoutTheDefaults()
+        {
+            string key = null, sign = "unset";
+            using var server = Answer(200, "ok", r => { key = r.Headers["X-Key"]; sign = r.Headers["Sign"]; }, out var url);
+            Assert.Equal("ok", new HttpHelper<string>().CommonHttpResponseJson(new { A = 1 }, url, "PUT", new Dictionary<string, string> { { "X-Key", "k1" } }));
+            Assert.Equal("k1", key);
+            Assert.Null(sign);
         }
     }
 }
