@@ -217,7 +217,7 @@ public class HttpGeneralHelper<T>
 
         /// <summary>
         /// DELETE with a JSON body. For 400, 403 and 500 replies the server body is thrown as an
-        /// exception; any other failure returns an envelope whose Code stays unset.
+        /// exception; any other failed request returns an envelope with Code "400".
         /// </summary>
         public RespMessage<T> HTTPJsonDelete(String url, object data, IDictionary<string, string> headers = null)
         {
@@ -248,6 +248,7 @@ public class HttpGeneralHelper<T>
                                 }
                     }
                 }
+                respMessage.Code = "400";
                 LogHelper.Error("HTTPJsonGet exception", ex);
             }
             catch (Exception ex)
@@ -293,6 +294,7 @@ public class HttpGeneralHelper<T>
                                 }
                     }
                 }
+                respMessage.Code = "400";
                 LogHelper.Error("HTTPJsonGet exception", ex);
             }
             catch (Exception ex)

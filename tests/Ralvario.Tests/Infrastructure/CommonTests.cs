@@ -202,5 +202,15 @@ namespace Ralvario.Tests.Infrastructure
             Assert.Equal("k1", key);
             Assert.Null(sign);
         }
+
+        [Fact]
+        public void AFailedPutOrDeleteComesBackAsCode400()
+        {
+            var server = Answer(404, "{}", _ => { }, out var url);
+            Assert.Equal("400", new HttpGeneralHelper<string>().HTTPJsonPut(url, "x", new Dictionary<string, string>()).Code);
+            server.Close();
+            // The port is closed now, so the DELETE gets no response at all.
+            Assert.Equal("400", new HttpGeneralHelper<string>().HTTPJsonDelete(url, null).Code);
+        }
     }
 }
