@@ -201,8 +201,8 @@ public class RalvarioStartupTask
     #region upgrade DB Information
 
     /// <summary>
-    /// Returns false only when configuration is not initialized; the running flag is set first, so
-    /// a later call skips verification and returns true.
+    /// Returns false only when configuration is not initialized, leaving the running flag unset, so
+    /// a later call verifies the database; once it has, later calls skip verification and return true.
     /// </summary>
     private static bool UpgradeDBInfo()
     {
@@ -216,9 +216,9 @@ public class RalvarioStartupTask
                 ShowProcessMessage("sqlite connection : " + StaticConfig.Settings.ConnectionString);
             }
 
-            _upgradeRunningFlag = true;
             if (!QuokkaStaticConfig.ConfigIsInitialized())
                 return false;
+            _upgradeRunningFlag = true;
 
 
             if (StaticConfig.Settings != null)

@@ -35,6 +35,9 @@ namespace Ralvario.Tests
         /// <summary>The folder of its database, quokka.db.</summary>
         public string Dir { get; }
 
+        /// <summary>Its appsettings.json, read again when the server restarts its host.</summary>
+        public string Settings => appsettings;
+
         /// <summary>Ends the server and starts it again on the same files.</summary>
         public void Restart()
         {

@@ -1,8 +1,10 @@
 using System;
 using System.Collections.Generic;
+using System.IO;
 using System.Linq;
 using System.Net.Http;
 using System.Text;
+using System.Threading;
 using Newtonsoft.Json;
 using Newtonsoft.Json.Linq;
 using Xunit;
@@ -57,6 +59,21 @@ namespace Ralvario.Tests.Server
             // reaches them (Start leaves the running server as it is).
             http.PostAsync(server.Url + "/Account/Login", new FormUrlEncodedContent(new Dictionary<string, string> { ["UserName"] = "demo@example.com", ["Password"] = "demo123" })).Result.EnsureSuccessStatusCode();
             Assert.Equal("Start", http.GetStringAsync(server.Url + "/Status/Start").Result);
+        }
+
+        [Fact]
+        public void AServerStartedBeforeItsDeployTypeUpgradesItsDatabaseWhenInstalledAndRestarted()
+        {
+            using var server = new BuiltServer("M0001", "B0001", shipped => shipped.Replace("\"DeployType\": \"Merchant\"", "\"DeployType\": \"None\""));
+            using var http = new HttpClient();
+            File.WriteAllText(server.Settings, File.ReadAllText(server.Settings).Replace("\"DeployType\": \"None\"", "\"DeployType\": \"Merchant\""));
+            // Saving the install page's profile restarts the host in the same process.
+            http.PostAsync(server.Url + "/Install/SaveSetting", new FormUrlEncodedContent(new Dictionary<string, string> { ["MerchantId"] = "M0001", ["BranchId"] = "B0001", ["SystemToken"] = "T1", ["DBType"] = "2", ["DataSource"] = server.Dir, ["InitialCatalog"] = "quokka.db", ["HttplistenPrefixes"] = server.Url + "/" })).Result.EnsureSuccessStatusCode();
+            string staff = "";
+            for (int i = 0; i < 60 && !staff.Contains("SUPERVISOR"); i++, Thread.Sleep(500))
+                try { staff = http.GetStringAsync(server.Url + "/api/auth/usernames").Result; } catch (AggregateException) { }
+            // The restart upgraded the database and seeded its supervisor.
+            Assert.Contains("\"UserName\":\"SUPERVISOR\"", staff);
         }
 
         [Fact]
