@@ -378,6 +378,14 @@ namespace Ralvario.Quokka.Product.Repository
             });
         }
 
+        public void UpdateMenuItemSoldOutSync(string itemCode, DateTime updateTime, bool soldOutSyncFlag)
+        {
+            UpdatePartialById(itemCode, new[] { "SoldOutUpdateTime", "SoldOutSyncFlag" }, new
+            {
+                SoldOutUpdateTime = updateTime, SoldOutSyncFlag = soldOutSyncFlag
+            });
+        }
+
         public void UpdateItemImageInfo(string itemCode, string picturePath, string pictureCloudAddr)
         {
             UpdatePartialById(itemCode, new[] { "PicturePath", "PictureCloudAddr" }, new

@@ -1120,7 +1120,7 @@ namespace Ralvario.Quokka.Facade.MenuSync
                     // failed items are sent again on the next run.
                     menuItem.SoldOutUpdateTime = DateTime.Now;
                     menuItem.SoldOutSyncFlag = false;
-                    MenuItemRepository.UpdateById(menuItem, menuItem.ItemCode);
+                    MenuItemRepository.UpdateMenuItemSoldOutSync(menuItem.ItemCode, menuItem.SoldOutUpdateTime.Value, menuItem.SoldOutSyncFlag);
                     LogHelper.Info("SoldOut Sync End ItemCode: {0}", menuItem.ItemCode);
                 }
             }

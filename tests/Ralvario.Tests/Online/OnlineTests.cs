@@ -5,14 +5,18 @@ using System.Linq;
 using System.Net;
 using System.Net.Sockets;
 using System.Text;
+using System.Threading;
 using System.Threading.Tasks;
 using Ninject;
 using Ralvario.Infrastructure.Common.Config;
+using Ralvario.Infrastructure.Common.Entities;
 using Ralvario.Quokka.Common.Config;
 using Ralvario.Quokka.Crm.Service.Application;
+using Ralvario.Quokka.Facade.MenuSync;
 using Ralvario.Quokka.Facade.Sync;
 using Ralvario.Quokka.Online.Service.Application;
 using Ralvario.Quokka.Online.Service.Dommain.PriceTable;
+using Ralvario.Quokka.Product.Service.Application;
 using Ralvario.Quokka.Product.Service.Domain.Entity;
 using Ralvario.Quokka.Product.Service.Domain.Enums;
 using Ralvario.Quokka.Product.Service.Domain.Respository;
@@ -141,6 +145,31 @@ namespace Ralvario.Tests.Online
             // An unreachable CRM is a failure, not an exception.
             crm.Dispose();
             Assert.False(cards.GiftCardBalanceVerification("GC-1", 2000).isSuccess());
+        }
+
+        [Fact]
+        public void ASaleMadeWhileTheSoldOutIsSentKeepsItsStock()
+        {
+            var kernel = TestDb.Program();
+            var items = kernel.Get<IMenuItemService>();
+            (QuokkaStaticConfig.MerchantId, QuokkaStaticConfig.BranchId) = ("m1", "b1");
+            items.Add(new MenuItem { ItemCode = "OL9", Description1 = "Pie", Active = true, SoldOut = true, SoldOutSyncFlag = true, StockControl = true, StockQty = 2 });
+            // The till sells a pie while the job's sold-out request is with the platform.
+            using var online = new CloudStandIn(r =>
+            {
+                if (r.Contains("\"OL9\""))
+                {
+                    RequestContext.SetValue("m1", "b1");
+                    items.UpdateMenuItemStock(items.GetById("OL9"), -1);
+                }
+                return (200, "{\"Code\":\"1000\"}");
+            });
+            QuokkaStaticConfig.Settings.EagleServiceUrl = online.Url;
+
+            kernel.Get<MenuSyncDealFacade>().SyncMenuItemSoldOut();
+            for (int i = 0; i < 100 && items.GetById("OL9").SoldOutSyncFlag; i++) Thread.Sleep(50);
+            Assert.False(items.GetById("OL9").SoldOutSyncFlag);
+            Assert.Equal(1m, items.GetById("OL9").StockQty);
         }
     }
 }

@@ -104,6 +104,8 @@ namespace Ralvario.Quokka.Product.Service.Domain.Repository
         /// <param name="isSoldOut"></param>
         void UpdateMenuItemSoldOut(string itemCode, bool isSoldOut, System.DateTime updateTime, bool SoldOutSyncFlag);
 
+        void UpdateMenuItemSoldOutSync(string itemCode, System.DateTime updateTime, bool soldOutSyncFlag);
+
         /// <summary>
         /// 更新商品的图片信息
         /// </summary>
