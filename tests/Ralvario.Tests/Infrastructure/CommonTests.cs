@@ -1,7 +1,6 @@
 using System.Collections.Generic;
 using System.Data.SqlClient;
-using System.Net;
-using System.Net.Sockets;
+using System.Linq;
 using MySql.Data.MySqlClient;
 using Newtonsoft.Json;
 using Ralvario.Infrastructure.Common;
@@ -172,43 +171,22 @@ namespace Ralvario.Tests.Infrastructure
             Assert.Equal(new[] { 1, 2, 3 }, JsonConvert.DeserializeAnonymousType(json, new { Ids = new int[0] }).Ids);
         }
 
-        /// <summary>Answers the first request on a free loopback port with status and json, after handing it to seen.</summary>
-        private static HttpListener Answer(int status, string json, Action<HttpListenerRequest> seen, out string url)
-        {
-            var probe = new TcpListener(IPAddress.Loopback, 0);
-            probe.Start();
-            url = $"http://127.0.0.1:{((IPEndPoint)probe.LocalEndpoint).Port}/";
-            probe.Stop();
-            var listener = new HttpListener();
-            listener.Prefixes.Add(url);
-            listener.Start();
-            listener.GetContextAsync().ContinueWith(t =>
-            {
-                seen(t.Result.Request);
-                t.Result.Response.StatusCode = status;
-                var bytes = System.Text.Encoding.UTF8.GetBytes(json);
-                t.Result.Response.OutputStream.Write(bytes, 0, bytes.Length);
-                t.Result.Response.Close();
-            });
-            return listener;
-        }
-
         [Fact]
         public void CallerHeadersAreSentWithoutTheDefaults()
         {
-            string key = null, sign = "unset";
-            using var server = Answer(200, "ok", r => { key = r.Headers["X-Key"]; sign = r.Headers["Sign"]; }, out var url);
-            Assert.Equal("ok", new HttpHelper<string>().CommonHttpResponseJson(new { A = 1 }, url, "PUT", new Dictionary<string, string> { { "X-Key", "k1" } }));
-            Assert.Equal("k1", key);
-            Assert.Null(sign);
+            using var server = new CloudStandIn(_ => (200, "ok"));
+            Assert.Equal("ok", new HttpHelper<string>().CommonHttpResponseJson(new { A = 1 }, server.Url + "/", "PUT", new Dictionary<string, string> { { "X-Key", "k1" } }));
+            Assert.Contains("\nX-Key: k1", server.Requests.Single());
+            Assert.DoesNotContain("\nSign:", server.Requests.Single());
         }
 
         [Fact]
         public void AFailedPutOrDeleteComesBackAsCode400()
         {
-            var server = Answer(404, "{}", _ => { }, out var url);
+            var server = new CloudStandIn(_ => (404, "{}"));
+            var url = server.Url + "/";
             Assert.Equal("400", new HttpGeneralHelper<string>().HTTPJsonPut(url, "x", new Dictionary<string, string>()).Code);
-            server.Close();
+            server.Dispose();
             // The port is closed now, so the DELETE gets no response at all.
             Assert.Equal("400", new HttpGeneralHelper<string>().HTTPJsonDelete(url, null).Code);
         }
